@@ -1,0 +1,9 @@
+namespace FaceRecognition.Model.ReadSense
+{
+    /// <summary>
+    /// HoursData
+    /// </summary>
+    public class HoursData : FaceHoursData
+    {
+    }
+}

@@ -1,0 +1,307 @@
+using JalviNo.CalteNo.Common;
+using JalviNo.CalteNo.Domain.Admin.Contract;
+using JalviNo.CalteNo.Domain.Admin.Implement;
+using JalviNo.CalteNo.Domain.Bas.Contract;
+using JalviNo.CalteNo.Domain.Bas.Implement;
+using JalviNo.CalteNo.Domain.Core;
+using JalviNo.CalteNo.Domain.DCM.Contract;
+using JalviNo.CalteNo.Domain.Pur.Contract;
+using JalviNo.CalteNo.Domain.Pur.Implement;
+using JalviNo.CalteNo.Entity;
+using JalviNo.CalteNo.Infrastructure.Repositories;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace JalviNo.CalteNo.Domain.DCM.Implement
+{
+    /// <summary>
+    /// 销售转试用单数据验证
+    /// </summary>
+    public class TCValidator : BaseBusinessValidator<t_im_sheet_master, t_im_sheet_detail>, ITCValidator
+    {
+        /// <summary>
+        /// 供应商业务
+        /// </summary>
+        private ISupplyService _supSrv = new SupplyService();
+
+        /// <summary>
+        /// 操作员业务类
+        /// </summary>
+        private IOperService _operSrv = new OperService();
+
+        /// <summary>
+        /// 基础资料-仓库类
+        /// </summary>
+        private IBranchService _branchSrv = new BranchService();
+
+        /// <summary>
+        /// 基础资料-采购配置类
+        /// </summary>
+        private IPOSetting _poSetSrv = new POSetting();
+
+        /// <summary>
+        /// 基础资料-配送配置类
+        /// </summary>
+        private IDOSetting _doSetSrv = new DOSetting();
+
+        /// <summary> DB操作辅助类 </summary>
+        private EvmetorRepository _rep = new EvmetorRepository();
+
+        #region ITCValidator 成员
+
+        #region 单据保存、编辑保存、审核、审核反审核、删除
+        /// <summary>
+        /// 新单保存前验证
+        /// </summary>
+        /// <param name="master">单据主档</param>
+        /// <param name="details">单据明细集合</param>
+        /// <param name="err">验证失败返回的具体错误信息</param>
+        /// <param name="focus">错误焦点</param>
+        /// <returns>验证成功返回true，验证失败返回false</returns>
+        public override bool ValidateBeforeNewSave(t_im_sheet_master master, IList<t_im_sheet_detail> details, ref string err, FocusHelper focus)
+        {
+            // The master is checked before the base checks, so a bad warehouse or operator stops
+            // the save before any detail lines are looked at.
+            if (!ValidateMaster(master, ref err))
+                return false;
+
+            // Only reached once the master is valid; the base class decides the rules for the
+            // detail lines.
+            var result = base.ValidateBeforeNewSave(master, details, ref err, focus);
+            return result;
+        }
+
+        /// <summary>
+        /// 编辑保存前验证
+        /// </summary>
+        /// <param name="master">单据主档</param>
+        /// <param name="details">全部单据明细集合</param>
+        /// <param name="addedDetails">新增的单据明细集合</param>
+        /// <param name="updatedDetails">修改过的单据明细集合</param>
+        /// <param name="deletedDetails">删除的单据明细集合</param>
+        /// <param name="err">验证失败返回的具体错误信息</param>
+        /// <param name="focus">错误焦点</param>
+        /// <returns>验证成功返回true，验证失败返回false</returns>
+        public override bool ValidateBeforeUpdateSave(t_im_sheet_master master, IList<t_im_sheet_detail> details, IList<t_im_sheet_detail> addedDetails, IList<t_im_sheet_detail> updatedDetails, IList<t_im_sheet_detail> deletedDetails, ref string err, FocusHelper focus)
+        {
+            // The same master checks run on edit, because the warehouse or operator may have
+            // changed or been closed since the sheet was first saved.
+            if (!ValidateMaster(master, ref err))
+                return false;
+
+            var result = base.ValidateBeforeUpdateSave(master, details, addedDetails, updatedDetails, deletedDetails, ref err, focus);
+            return result;
+        }
+
+        /// <summary>
+        /// 审核验证
+        /// </summary>
+        /// <param name="master">单据主档</param>
+        /// <param name="details">单据明细集合</param>
+        /// <param name="err">验证失败返回的具体错误信息</param>
+        /// <param name="focus">错误焦点</param>
+        /// <returns>验证成功返回true，验证失败返回false</returns>
+        public override bool ValidateBeforeApprove(t_im_sheet_master master, IList<t_im_sheet_detail> details, ref string err, FocusHelper focus)
+        {
+            // Approval checks the master again, since a warehouse can be closed or an operator
+            // stopped between saving and approving.
+            if (!ValidateMaster(master, ref err))
+                return false;
+
+            var result = base.ValidateBeforeApprove(master, details, ref err, focus);
+            return result;
+        }
+        #endregion
+
+        #region 精准验证，主要供control中数据编辑时使用
+        /// <summary>
+        /// 验证单据主档
+        /// </summary>
+        /// <param name="model">单据主档数据实体</param>
+        /// <param name="msg">验证失败详细信息</param>
+        /// <returns>验证成功返回true，否则返回false</returns>
+        public override bool ValidateMaster(t_im_sheet_master model, ref string msg)
+        {
+            // Both checks always run and their messages are collected, so the user sees every
+            // master problem at once instead of one at a time.
+            StringBuilder sbErr = new StringBuilder();
+            // The same buffer is reused by both checks; it is only appended when a check fails, so
+            // a leftover message from the first check is never added twice.
+            string errMsg = "";
+
+            // 校验仓库
+            if (!CheckStock(model, ref errMsg))
+                sbErr.AppendLine(errMsg);
+
+            //校验登记人
+            if (!CheckOrderMan(model.order_man, ref errMsg))
+                sbErr.AppendLine(errMsg);
+
+            // Any collected text means at least one check failed; msg is left unchanged when all
+            // checks pass.
+            if (sbErr.Length > 0)
+            {
+                msg = sbErr.ToString();
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 批量导入明细前验证
+        /// </summary>
+        /// <param name="param">输入条件参数</param>
+        /// <param name="msg">验证失败详细信息</param>
+        /// <returns>验证成功返回true，否则返回false</returns>
+        public override bool ValidateBeforeBatchInputDetails(Dictionary<string, object> param, ref string err)
+        {
+            // Adds nothing beyond the base checks for batch import.
+            if (!base.ValidateBeforeBatchInputDetails(param, ref err))
+                return false;
+
+            return true;
+        }
+        #endregion
+
+        #endregion
+
+        #region 辅助方法
+
+        #region 商品
+        /// <summary>
+        /// 采购明细信息
+        /// </summary>
+        private class PODetailInfo
+        {
+            /// <summary>
+            /// 配码解析
+            /// </summary>
+            public t_bd_item_info combsplit;
+
+            /// <summary>
+            /// 采购方式
+            /// </summary>
+            public string sale_flag;
+
+            /// <summary>
+            /// 订购件数
+            /// </summary>
+            public decimal item_qty;
+        }
+
+        /// <summary>
+        /// 查询商品是否已调入的对象结构
+        /// </summary>
+        private class ItemQtyModel
+        {
+            /// <summary>
+            /// 商品编码
+            /// </summary>
+            public string item_no { get; set; }
+
+            /// <summary>
+            /// (1/2/3)次零件/次增值/老次品已调入数量
+            /// </summary>
+            public decimal? real_qty { get; set; }
+        }
+
+        /// <summary>
+        /// 查询商品的库存
+        /// </summary>
+        /// <param name="itemNos">商品编码集合</param>
+        /// <param name="branchNo">仓库商号</param>
+        /// <returns></returns>
+        private IQueryable<t_im_stock_target> GetItemsStockTarget(List<string> itemNos, string branchNo)
+        {
+            //获取仓库的库存信息 
+            var query = _rep.t_im_stock_target.Where(p => itemNos.Contains(p.item_no) && p.branch_no == branchNo);
+            // Returned as a deferred query, so nothing runs against the database until the caller
+            // enumerates it.
+            return query;
+        }
+        #endregion
+
+        #region 验证部门，仓库，账户，负责人
+        /// <summary>
+        /// 校验仓库
+        /// </summary>
+        /// <param name="model">单据master</param>
+        /// <param name="msg">错误信息描述</param>
+        /// <returns>成功返回true 失败返回false</returns>
+        private bool CheckStock(t_im_sheet_master master, ref string msg)
+        {
+            // branch_no must not be null, because Trim is called on it before the empty check.
+            string branchNo = master.branch_no;
+
+            //判断仓库编码
+            if (string.IsNullOrEmpty(branchNo.Trim()))
+            {
+                msg = "仓库编号为空!";
+                return false;
+            }
+
+            // The code is trimmed before lookup, so padded values such as "01 " find the same
+            // warehouse.
+            var branchBasic = _branchSrv.GetBranch(branchNo.Trim());
+            if (branchBasic == null)
+            {
+                msg = string.Format("仓库【{0}】不存在!", branchNo.Trim());
+                return false;
+            }
+            //判断仓库是否已经关闭
+            if (_branchSrv.CheckIsClose(branchBasic))
+            {
+                // The message shows the stored branch_no rather than the typed value.
+                msg = string.Format("仓库【{0}】已关闭，禁止发生业务!", branchBasic.branch_no);
+                return false;
+            }
+            //判断是否是试用品仓库
+            if (!_branchSrv.CheckIsSampleBranch(branchBasic))
+            {
+                // This sheet may only be posted against a trial warehouse; ordinary warehouses are
+                // refused.
+                msg = string.Format("仓库【{0}】不是试用品仓库，禁止发生业务!", branchBasic.branch_no);
+                return false;
+            }
+
+            return true;
+        }
+        #endregion
+
+        #region 验证负责人
+        /// <summary>
+        /// 校验登记人
+        /// </summary>
+        /// <param name="model">单据master</param>
+        /// <param name="msg">错误信息描述</param>
+        /// <returns>成功返回true 失败返回false</returns>
+        private bool CheckOrderMan(string manNo, ref string msg)
+        {
+            // An empty or blank registering operator is allowed and skips the checks; a null one
+            // is not, because Trim is called first.
+            if (string.IsNullOrEmpty(manNo.Trim()))
+            {
+                return true;
+            }
+            var operBasic = _operSrv.GetOperator(manNo.Trim());
+            if (operBasic == null)
+            {
+                msg = string.Format("登记人【{0}】不存在!", manNo.Trim());
+                return false;
+            }
+            // An operator who exists but has been stopped is refused just like a missing one.
+            if (_operSrv.CheckIsBlockUp(operBasic))
+            {
+                msg = string.Format("登记人【{0}】已停用！", manNo.Trim());
+                return false;
+            }
+            return true;
+        }
+        #endregion
+
+        #endregion
+    }
+}

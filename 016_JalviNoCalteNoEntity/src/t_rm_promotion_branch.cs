@@ -1,0 +1,14 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace JalviNo.CalteNo.Entity
+{
+	public class t_rm_promotion_branch:BaseEntity
+	{
+		 /// <summary>
+		 /// A non-nullable decimal, so it is 0 on a new instance.
+		 /// </summary>
+		 public decimal flow_no{get;set;}
+		 public string branch_no{get;set;}
+	}
+}

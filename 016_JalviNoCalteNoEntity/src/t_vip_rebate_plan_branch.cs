@@ -1,0 +1,24 @@
+using JalviNo.CalteNo.Common.Data;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity;
+using JalviNo.CalteNo.Common;
+
+namespace JalviNo.CalteNo.Entity
+{
+    /// <summary>
+    /// 返利活动_分店存储表
+    /// </summary>
+    public class t_vip_rebate_plan_branch : BaseEntity
+    {
+        /// <summary>
+        /// 促销方案号
+        /// </summary>
+        public string plan_no { get; set; }
+
+        /// <summary>
+        /// 门店编号
+        /// </summary>
+        public string branch_no { get; set; }
+    }
+}

@@ -1,0 +1,4 @@
+public partial class CommenPage_ReportPrint
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}

@@ -1,0 +1,4 @@
+public partial class CommonPage_DownloadFile
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}

@@ -1,0 +1,7 @@
+namespace JalviNo.CalteNo.Web
+{
+    public partial class DCLogin
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,6 @@
+namespace JalviNo.CalteNo.Web {
+    
+    
+    public partial class MainPage_ValidateNumControl_ValidateNumControl {
+    }
+}

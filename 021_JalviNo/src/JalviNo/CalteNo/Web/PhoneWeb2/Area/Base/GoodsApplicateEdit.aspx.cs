@@ -1,0 +1,27 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using EVMETOR.Common;
+using EVMETOR.ISHOP4.BLL;
+using EVMETOR.ISHOP4.MODEL;
+
+using JalviNo.CalteNo.Domain.Base.Interface;
+using JalviNo.CalteNo.Domain.Base;
+using JalviNo.CalteNo.Application.Core.Interface;
+using JalviNo.CalteNo.Infrastructure.Base.Interface;
+using JalviNo.CalteNo.Infrastructure.Base.Implement;
+using JalviNo.CalteNo.Application.Core;
+using JalviNo.CalteNo.Entity;
+
+namespace JalviNo.CalteNo.Web.PhoneWeb2.Area.Base
+{
+    public partial class GoodsApplicateEdit : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        { 
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using EVMETOR.Common;
+using EVMETOR.ISHOP4.BLL;
+using EVMETOR.WebControl;
+using JalviNo.CalteNo.Common.Constant.AdCodes;
+
+namespace JalviNo.CalteNo.Web.PhoneWeb2.Area.Dcm
+{
+    public partial class MDYSheetQuery : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

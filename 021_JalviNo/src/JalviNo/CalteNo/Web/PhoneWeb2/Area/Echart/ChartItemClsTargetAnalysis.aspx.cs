@@ -1,0 +1,20 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using EVMETOR.Common;
+using EVMETOR.ISHOP4.DAL;
+using System.Web.UI.HtmlControls;
+using EVMETOR.ISHOP4.BLL;
+using EVMETOR.ISHOP4.MODEL;
+using EVMETOR.WebControl;
+
+namespace JalviNo.CalteNo.Web.PhoneWeb2.Area.Echart
+{
+    public partial class ChartItemClsTargetAnalysis : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}

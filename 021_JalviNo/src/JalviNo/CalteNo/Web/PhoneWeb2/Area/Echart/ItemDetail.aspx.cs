@@ -1,0 +1,17 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using EVMETOR.ISHOP4.DAL;
+using EVMETOR.ISHOP4.BLL;
+using EVMETOR.ISHOP4.MODEL;
+
+namespace JalviNo.CalteNo.Web.PhoneWeb2.Area.Echart
+{
+    public partial class ItemDetail : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        { }
+    }
+}

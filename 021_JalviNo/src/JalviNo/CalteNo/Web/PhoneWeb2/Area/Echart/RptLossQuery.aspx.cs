@@ -1,0 +1,17 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using EVMETOR.Common;
+using EVMETOR.ISHOP4.BLL;
+
+namespace JalviNo.CalteNo.Web.PhoneWeb2.Area.Echart
+{
+    public partial class RptLossQuery : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace JalviNo.CalteNo.Web.PhoneWeb2.Area.Echart
+{
+    using System;
+    using System.Web;
+    using System.Web.UI;
+    using System.Web.UI.HtmlControls;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.WebControls.WebParts;
+    using EVMETOR.Common;
+    using EVMETOR.ISHOP4.BLL;
+    using EVMETOR.WebControl;
+
+    public partial class RptSalesAmountOfToDayQuery : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+
+namespace JalviNo.CalteNo.Web.PhoneWeb2.Area.Rpt
+{
+    public partial class MRpt : System.Web.UI.MasterPage
+    {
+        /// <summary>
+        /// Report pages fill the style, body, query and scripts placeholders; renaming one breaks
+        /// every page that targets it by ID.
+        /// </summary>
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.ContentPlaceHolder style;
+        protected global::System.Web.UI.WebControls.ContentPlaceHolder body;
+        protected global::System.Web.UI.WebControls.ContentPlaceHolder query;
+        protected global::System.Web.UI.WebControls.ContentPlaceHolder scripts;
+
+        /// <summary>
+        /// The master does no server work of its own, so each report page loads its own data.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

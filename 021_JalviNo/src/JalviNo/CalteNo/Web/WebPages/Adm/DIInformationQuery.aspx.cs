@@ -1,0 +1,22 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using JalviNo.CalteNo.DistributionInterface.DIWebService;
+using JalviNo.eShop.FrameWorkLib;
+
+namespace JalviNo.CalteNo.Web.WebPages.Adm
+{
+    public partial class DIInformationQuery : System.Web.UI.Page
+    {
+
+        /// <summary>
+        /// Runs on first load and every postback, with no IsPostBack check.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+      
+
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using EVMETOR.AjaxControls;
+using JalviNo.CalteNo.Application.Core;
+using JalviNo.eShop.FrameWorkLib;
+
+namespace JalviNo.CalteNo.Web.WebPages.AutoMess
+{
+    public partial class PhraseQuery : System.Web.UI.Page
+    {
+
+        /// <summary>
+        /// Runs on first load and every postback alike, with no IsPostBack check.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}

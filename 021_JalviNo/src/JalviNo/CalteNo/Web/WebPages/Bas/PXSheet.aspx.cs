@@ -1,0 +1,29 @@
+using System;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using JalviNo.CalteNo.Application.Core;
+using JalviNo.CalteNo.Common;
+
+using JalviNo.CalteNo.Domain;
+using JalviNo.eShop.FrameWorkLib;
+using EVMETOR.AjaxControls;
+using NPOI.XSSF.UserModel;
+
+namespace JalviNo.CalteNo.Web.WebPages.Bas
+{
+    public partial class PXSheet : System.Web.UI.Page
+    {
+
+        /// <summary>
+        /// Runs on first load and on every postback alike; nothing here branches on IsPostBack, so
+        /// both match.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+
+
+    }
+}

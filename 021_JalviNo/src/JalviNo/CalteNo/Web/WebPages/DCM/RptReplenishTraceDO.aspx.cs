@@ -1,0 +1,24 @@
+using System;
+using System.Web.UI.WebControls;
+using System.Web;
+using System.Web.UI;
+using JalviNo.CalteNo.Application.Core;
+using JalviNo.CalteNo.Common;
+using JalviNo.CalteNo.Domain;
+using NPOI.XSSF.UserModel;
+using JalviNo.eShop.FrameWorkLib;
+
+namespace JalviNo.CalteNo.Web.WebPages.DCM
+{
+    public partial class RptReplenishTraceDO : System.Web.UI.Page
+    {
+
+        /// <summary>
+        /// Wired by name when AutoEventWireup is on; keep this name and signature.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Web.UI;
+using JalviNo.CalteNo.Application.Core;
+using JalviNo.CalteNo.Common;
+using JalviNo.CalteNo.Domain;
+using JalviNo.eShop.FrameWorkLib;
+
+namespace JalviNo.CalteNo.Web.WebPages.DCM
+{
+    public partial class RptReplenishTraceSumHorRow : System.Web.UI.Page
+    {
+
+        /// <summary>
+        /// Runs on first load and every postback, with no IsPostBack check.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+          
+        }
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace JalviNo.CalteNo.Web.WebPages
+{
+    public partial class Do
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

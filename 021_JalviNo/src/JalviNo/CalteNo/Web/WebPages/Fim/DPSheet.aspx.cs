@@ -1,0 +1,22 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using JalviNo.CalteNo.Application.Core;
+using JalviNo.CalteNo.Common;
+using NPOI.XSSF.UserModel;
+using JalviNo.eShop.FrameWorkLib;
+using JalviNo.CalteNo.Domain;
+
+namespace JalviNo.CalteNo.Web.WebPages.Fim
+{
+    public partial class DPSheet : System.Web.UI.Page
+    {
+        /// <summary>
+        /// Runs on first load and every postback alike, with no IsPostBack check.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+           }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using JalviNo.CalteNo.Application.Core;
+using JalviNo.eShop.FrameWorkLib;
+
+namespace JalviNo.CalteNo.Web.WebPages.Fim
+{
+    public partial class RPSheetQuery : System.Web.UI.Page
+    {
+        /// <summary>
+        /// Runs on first load and every postback, with no IsPostBack check.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

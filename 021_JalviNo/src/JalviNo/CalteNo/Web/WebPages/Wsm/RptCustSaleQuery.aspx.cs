@@ -1,0 +1,20 @@
+using System;
+using System.Data.SqlClient;
+
+using JalviNo.eShop.FrameWorkLib;
+using JalviNo.CalteNo.Application.Core;
+
+namespace JalviNo.CalteNo.Web.WebPages.Wsm
+{
+    public partial class RptCustSaleQuery : System.Web.UI.Page
+    {
+        /// <summary>
+        /// Runs on first load and every postback, with no IsPostBack check.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {         
+                          
+         }   
+
+    }
+}

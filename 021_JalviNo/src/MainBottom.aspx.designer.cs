@@ -1,0 +1,4 @@
+public partial class MainPage_MainBottom
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}

@@ -1,0 +1,4 @@
+public partial class MainPage_MainFlow
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}

@@ -1,0 +1,4 @@
+public partial class ProCode_Adm_SysTool
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}
