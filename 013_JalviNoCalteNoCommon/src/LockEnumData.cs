@@ -20,7 +20,12 @@ namespace JalviNo.CalteNo.Common
         /// <summary>
         /// 无授权
         /// </summary>
-        None = 3
+        None = 3,
+
+        /// <summary>
+        /// 子授权
+        /// </summary>
+        Child = 4
     }
 
     /// <summary>
@@ -41,7 +46,12 @@ namespace JalviNo.CalteNo.Common
         /// <summary>
         /// 已停用
         /// </summary>
-        Stopped = 3
+        Stopped = 3,
+
+        /// <summary>
+        /// 使用中
+        /// </summary>
+        Using = 4
     }
 
     /// <summary>
@@ -78,5 +88,10 @@ namespace JalviNo.CalteNo.Common
         /// 客户端系统已经脱机
         /// </summary>
         OffLine,
+
+        /// <summary>
+        /// 前台交易端错误
+        /// </summary>
+        TradeError,
     }
 }

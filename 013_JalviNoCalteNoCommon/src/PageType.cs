@@ -6,7 +6,9 @@ namespace JalviNo.CalteNo.Common
     public enum PageType
     {
         RowNumber,
-        FetchNext
+        FetchNext,
+        Row2Row,
+        OracleRowNumber
     }
 
 

@@ -1,0 +1,9 @@
+namespace JalviNo.CalteNo.Common
+{
+    /// <summary>
+    /// SQL脚本参数 (SqlScript.Parameters / DatabaseInvokeResult.OutParameters)
+    /// </summary>
+    public class ScriptParameter
+    {
+    }
+}
