@@ -30,10 +30,10 @@ namespace FaceRecognition
                     switch (param.FaceSettingData.DeviceType)
                     {
                         case DeviceType.qiangji:
-                            func = new ReadSense.Rs_Lig_Sta_FaceDataFunc();
+                            func = new Func.ReadSense.Rs_Lig_Sta_FaceDataFunc();
                             break;
                         case DeviceType.dianji:
-                            func = new ReadSense.Rs_Sta_FaceDataFunc();
+                            func = new Func.ReadSense.Rs_Sta_FaceDataFunc();
                             break;
                         default:
                             break;
@@ -61,10 +61,10 @@ namespace FaceRecognition
                     switch (serviceSettingData.DeviceType)
                     {
                         case DeviceType.qiangji:
-                            func = new ReadSense.Rs_Lig_Con_FaceDataFunc();
+                            func = new Func.ReadSense.Rs_Lig_Con_FaceDataFunc();
                             break;
                         case DeviceType.dianji:
-                            func = new ReadSense.Rs_Con_FaceDataFunc();
+                            func = new Func.ReadSense.Rs_Con_FaceDataFunc();
                             break;
                         default:
                             break;
@@ -95,7 +95,7 @@ namespace FaceRecognition
             {
                 //讀森(認易)模型
                 case ModelType.ReadSense:
-                    func = new ReadSense.Rs_Sta_TotalDataFunc();
+                    func = new Func.ReadSense.Rs_Sta_TotalDataFunc();
                     break;
 
                 //睿慧科(認知)模型
@@ -125,7 +125,7 @@ namespace FaceRecognition
                     switch (param.FaceSettingData.DeviceType)
                     {
                         case DeviceType.qiangji:
-                            func = new ReadSense.Rs_Lig_Sta_RegisterFunc();
+                            func = new Func.ReadSense.Rs_Lig_Sta_RegisterFunc();
                             break;
                         case DeviceType.dianji:
                             break;

@@ -5,7 +5,7 @@ namespace FaceRecognition.Model
 	/// </summary>
 	public enum ModelType
     {
-        NONE = 0, ReadSense = 1, Reconova = 2, FormData = 3//FormData 用作非json格式传参
+        NONE = 0, None = 0, ReadSense = 1, Reconova = 2, FormData = 3//FormData 用作非json格式传参
     }
 
     /// <summary>
@@ -13,7 +13,7 @@ namespace FaceRecognition.Model
     /// </summary>
     public enum DeviceType
     {
-        dianji = 0, qiangji = 1
+        dianji = 0, qiangji = 1, cx = 2, shuangmuxunluo = 3
     }
 
     public enum FuncResultStatus
