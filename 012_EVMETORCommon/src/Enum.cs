@@ -175,7 +175,15 @@ namespace EVMETOR.Common
         /// <summary>
         /// 全部会员
         /// </summary>
-        VipInfo
+        VipInfo,
+        // Members the web pages (021) name in full; they count on from VipInfo.
+        ItemType,
+        Brand,
+        Sale,
+        FrmMenu,
+        VipCardType,
+        VipMarketingGroup,
+        貨号,
     }
 
     /// <summary>
@@ -235,6 +243,9 @@ namespace EVMETOR.Common
         /// 门店仓库(不含总中心)
         /// </summary>
         AllStoreNoAll,
+        // Members the web pages (021) name in full; they count on from AllStoreNoAll.
+        HQ,
+        BRANCH,
     }
 
     /// <summary>
@@ -261,7 +272,15 @@ namespace EVMETOR.Common
         /// <summary>
         /// 已注销(失效卡) 注销后无法进行该卡的任何操作,只能重新办一张新卡
         /// </summary>
-        Other = 5
+        Other = 5,
+        // Names the web pages (021) use for the same card_status codes: 0 正常, 2 挂失, 3 作废, 4 黑名单, 5 无效.
+        Lost = 2,
+        Discard = 3,
+        Past = 5,
+        CardNormal = 0,
+        CardLost = 2,
+        CardInvalid = 3,
+        BlackListCard = 4,
     }
 
     /// <summary>
@@ -322,7 +341,10 @@ namespace EVMETOR.Common
         /// <summary>
         /// 监控日志
         /// </summary>
-        Monitor
+        Monitor,
+        // 004 writes these two kinds too; their original numbers are unknown, so they count on from Monitor.
+        Warning,
+        Introduction,
     }
 
     /// <summary>
@@ -483,6 +505,19 @@ namespace EVMETOR.Common
         /// 盘点差异明细表
         /// </summary>
         YPCheckDetailsReport,
+        // Members the web pages (021) name in full; they count on from YPCheckDetailsReport.
+        StockImport,
+        ImportStock,
+        SupplierInput,
+        Oper,
+        JCBranch,
+        VipMarkPlanInfo_MultiSelect,
+        ValueCardRecharge_Multi,
+        VipMarkPlanInfo,
+        VipRecharge,
+        CouponTurnSetup,
+        基础代码设置,
+        Branch,
     }
 
     /// <summary>
@@ -496,7 +531,24 @@ namespace EVMETOR.Common
         Approve,
         unAgree,
         Agree,
-        Stop
+        Stop,
+        // States the web pages (021) name in full; they count on from Stop, so each keeps a value of its own.
+        Saving,
+        Approved,
+        Agreeing,
+        Agreed,
+        Approving,
+        Agreed1,
+        Default,
+        Insert,
+        Change,
+        Modify,
+        Stoped,
+        制单,
+        查看,
+        查询,
+        审核,
+        添加,
     }
 
     /// <summary>
@@ -662,5 +714,25 @@ namespace EVMETOR.Common
         /// 全部会员
         /// </summary>
         VipInfo,
+        // Members the web pages (021) name in full; they count on from VipInfo.
+        ProCode1,
+        ProCode2,
+        ProCode3,
+        ProCode4,
+        ProCode5,
+        ProCode6,
+        ProCode7,
+        ProCode8,
+        ProCode9,
+        移动支付1,
+        移动支付2,
+        移动支付3,
+        移动支付4,
+        移动支付5,
+        移动支付6,
+        移动支付7,
+        移动支付8,
+        移动支付9,
+        移动支付10,
     }
 }

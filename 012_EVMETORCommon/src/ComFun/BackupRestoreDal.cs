@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
-using DBCommon;
+using static EVMETOR.Common.DBCommon;
 
 namespace EVMETOR.Common.ComFun
 {

@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using EVMETOR.Common.Common;
+using JalviNo.CalteNo.Common;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -90,11 +91,11 @@ namespace EVMETOR.Common.Common
             string url = string.Empty;
             if (IsTest())
             {
-                url = "https://test-member.cloud-vip.example" + operation;
+                url = Gfunc.GetConfigValue("CloudMemberTestUrl", "https://test-member.cloud-vip.example") + operation;
             }
             else
             {
-                url = "https://vipcloud.cloud-vip.example" + operation;
+                url = Gfunc.GetConfigValue("CloudMemberUrl", "https://vipcloud.cloud-vip.example") + operation;
             }
             return url;
         }

@@ -1,0 +1,2 @@
+-- The database StandInTest of the SQL Server stand-in's tests (tests/Shared/SqlServerStandIn.cs,
+-- SqlServerStandIn.Shared). It starts empty: each test creates the tables it needs.
