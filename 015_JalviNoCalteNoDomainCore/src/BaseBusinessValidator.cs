@@ -133,6 +133,18 @@ namespace JalviNo.CalteNo.Domain.Core
         }
 
         /// <summary>
+        /// 单据终止之前的业务验证
+        /// </summary>
+        /// <param name="master">单据主表</param>
+        /// <param name="details">单据明细</param>
+        /// <param name="err">错误信息</param>
+        /// <returns>true=通过 false=拒绝</returns>
+        public virtual bool ValidateBeforeStop(TMaster master, IList<TDetail> details, ref string err)
+        {
+            return true;
+        }
+
+        /// <summary>
         /// 获取指定的商品信息
         /// </summary>
         /// <param name="itemNos">商品编号列表</param>

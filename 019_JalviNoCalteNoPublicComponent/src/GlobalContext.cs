@@ -156,7 +156,7 @@ namespace JalviNo.CalteNo.PublicComponent
                     gVar.ServerIP = HttpUtility.UrlDecode(userCookie.Values["ServerIP"], encoding);
                     gVar.LocalMac = HttpUtility.UrlDecode(userCookie.Values["LocalMac"], encoding);
                     gVar.LockKey = HttpUtility.UrlDecode(userCookie.Values["LockKey"], encoding);
-                    gVar.DynamicKey = HttpUtility.UrlEncode(userCookie.Values["DynamicKey"], encoding);
+                    gVar.DynamicKey = HttpUtility.UrlDecode(userCookie.Values["DynamicKey"], encoding);
                     gVar.ScanCode = HttpUtility.UrlDecode(userCookie.Values["ScanCode"], encoding);
                     string state = userCookie.Values["OpenState"];
                     gVar.OpenState = string.IsNullOrEmpty(state) ? null : HttpUtility.UrlDecode(state, encoding);

@@ -14,7 +14,7 @@ namespace JalviNo.CalteNo.Infrastructure.Repositories
     /// <summary>
     /// 存储仓储类
     /// </summary>
-    public class EvmetorRepository : EvmetorDbContext
+    public partial class EvmetorRepository : EvmetorDbContext
     {
         /// <summary>
         /// 储蓄券款流水

@@ -13,7 +13,7 @@ using JalviNo.CalteNo.Common;
 
 namespace JalviNo.CalteNo.Infrastructure.Repositories
 {
-    public class EvmetorRepository : EvmetorDbContext
+    public partial class EvmetorRepository : EvmetorDbContext
     {
         /// <summary>
         /// These statics are shared by all instances and threads, and the last writer wins.
@@ -38,7 +38,7 @@ namespace JalviNo.CalteNo.Infrastructure.Repositories
                 if (System.IO.File.Exists(path))
                 {
                     //解密
-                    _defaultConnectString = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(EVMETOR.Common.Common.RsaHelper.DESDecrypt(EVMETOR.Common.Common.RsaHelper.DESDecrypt(System.Configuration.ConfigurationManager.ConnectionStrings["issESHOP5"].ConnectionString, "DES_KEY_1_PLACEHOLDER"), "DES_KEY_2_PLACEHOLDER"));
+                    _defaultConnectString = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(JalviNo.CalteNo.Common.RsaHelper.DESDecrypt(JalviNo.CalteNo.Common.RsaHelper.DESDecrypt(System.Configuration.ConfigurationManager.ConnectionStrings["issESHOP5"].ConnectionString, "DES_KEY_1_PLACEHOLDER"), "DES_KEY_2_PLACEHOLDER"));
                 }
                 else
                 {//4.0的老连接字符串用base64编码
