@@ -8,9 +8,10 @@ maps to one SQLite database, created at first login from db/<Name>/*.sql (name o
 GO lines, run through the same rewrite as the clients' SQL); a name without a folder answers error 4060.
 "master" always exists. In memory unless --data-dir keeps <Name>.sqlite files there.
 
-    python3 stubs/sqlserver/server.py --port 14330 [--db-root DIR] [--data-dir DIR] [--check]
+    python3 stubs/sqlserver/server.py --port 14330 [--db-root DIR[:DIR...]] [--data-dir DIR] [--check]
 
 prints "READY <port>" once listening. --check loads every db/ folder, prints the errors and exits.
+With SQLSTANDIN_LOG=<file> in the environment, every batch and error is appended to that file.
 
 Served: SQL batches, RPC sp_executesql with typed parameters, transaction-manager requests (begin,
 commit, rollback, save) and BEGIN TRAN/COMMIT/ROLLBACK in batches, result sets typed from the declared
@@ -25,11 +26,16 @@ OFFSET/FETCH, WITH (NOLOCK) hints, ISNULL, GETDATE, LEN, CHARINDEX, LEFT/RIGHT, 
 date styles), DATEADD/DATEDIFF/DATEPART/DATENAME, YEAR/MONTH/DAY, NEWID, SCOPE_IDENTITY/@@IDENTITY,
 @@ROWCOUNT, string + concatenation (an operand that is a literal, a char column, a char parameter or
 a string function), INSERT/DELETE without INTO/FROM, several statements per batch, SET options
-(ignored), DECLARE/SET/SELECT @variables, IF [NOT] EXISTS/ELSE, BEGIN..END, RAISERROR, CREATE TABLE
-(IDENTITY, defaults, constraints; char columns compare case-insensitively), CREATE INDEX, TRUNCATE.
-One SQLite connection and one lock per database: connections see each other's open transactions.
+(ignored), DECLARE/SET/SELECT @variables, IF [NOT] EXISTS/ELSE, BEGIN..END, RAISERROR, SELECT INTO,
+'SELECT alias = expr', 'a JOIN b JOIN c ON .. ON ..', 'UNION (SELECT ..)',
+CREATE TABLE (IDENTITY, defaults, constraints; char columns compare as CI_AS does: case and trailing
+blanks ignored), CREATE INDEX, TRUNCATE, DELETE TOP (n).
+Not handled (answer 50000): MERGE, WHILE, TRY/CATCH, table variables, EXEC of a string, FOR XML,
+APPLY, PIVOT, user functions (195). Values are stored as SQLite stores them (datetimes as ISO text).
+One SQLite connection and one lock per database; a request waits (3 s at most) while another connection
+has a transaction open.
 """
-import argparse, datetime as dt, decimal, os, re, socket, sqlite3, struct, sys, threading, traceback, uuid
+import argparse, datetime as dt, decimal, os, re, socket, sqlite3, struct, sys, threading, time, traceback, uuid
 
 D = decimal.Decimal
 
@@ -41,10 +47,14 @@ class SqlError(Exception):
 def unsupported(what):
     return SqlError(50000, "SQL Server stand-in does not handle: %s" % what)
 
+def log(line):
+    """With SQLSTANDIN_LOG=<file> set, every batch and error is appended to that file."""
+    if os.environ.get('SQLSTANDIN_LOG'):
+        with open(os.environ['SQLSTANDIN_LOG'], 'a', encoding='utf-8') as f: f.write(line + '\n')
+
 def internal(e):
     traceback.print_exc()
     return SqlError(50000, 'SQL Server stand-in failed on this statement: %r' % e)
-
 
 class Return(Exception):
     pass
@@ -199,7 +209,7 @@ def nn(f):
 
 def register_functions(db):
     c = db.conn
-
+    c.create_collation('tsql', lambda a, b: (a.rstrip(' ').lower() > b.rstrip(' ').lower()) - (a.rstrip(' ').lower() < b.rstrip(' ').lower()))
     def wrap(f):
         def g(*a):
             try: return f(*a)
@@ -380,6 +390,7 @@ STRFUNCS = {'SUBSTRING', 'SUBSTR', 'LTRIM', 'RTRIM', 'TRIM', 'UPPER', 'LOWER', '
             'REPLICATE', 'SPACE', '_DATENAME', 'NEWID', 'CHAR', 'NCHAR', 'DB_NAME', 'STR', 'GETDATE'}
 BOUNDARY = set('SELECT FROM WHERE AND OR ON AS WHEN THEN ELSE END SET VALUES LIKE IN IS NOT BETWEEN ORDER GROUP BY '
                'HAVING JOIN UNION CASE INTO LIMIT OFFSET RETURN PRINT'.split())
+JOINWORDS = {'INNER', 'LEFT', 'RIGHT', 'FULL', 'JOIN', 'CROSS', 'OUTER'}
 LIST_END = set('FROM INTO WHERE GROUP ORDER UNION HAVING EXCEPT INTERSECT OPTION FOR'.split())
 VARS = {'@@IDENTITY': [('w', 'last_insert_rowid'), ('o', '('), ('o', ')')],
         '@@ROWCOUNT': [('w', 'changes'), ('o', '('), ('o', ')')], '@@ERROR': [('n', '0')],
@@ -394,7 +405,6 @@ class Rewriter:
     def __init__(self, sess):
         self.s = sess
         self.hints = {}
-
     def names(self, t):
         out, i = [], 0
         while i < len(t):
@@ -417,7 +427,6 @@ class Rewriter:
             out.append(x)
             i += 1
         return out
-
     def prepass(self, t):
         """Hints, CAST/CONVERT/DATEADD argument reshaping, alias types (in place, before the main pass)."""
         out, i = [], 0
@@ -480,7 +489,6 @@ class Rewriter:
             out.append(x)
             i += 1
         return out
-
     def select_aliases(self, t):
         """T-SQL 'SELECT name = expr' items -> 'expr AS name'."""
         for i in reversed([i for i, x in enumerate(t) if W(x) == 'SELECT']):
@@ -502,7 +510,29 @@ class Rewriter:
                 new += it + [('o', ',')]
             t = t[:j] + new[:-1] + t[e:]
         return t
-
+    def nested_joins(self, t):
+        """'a JOIN b JOIN c ON b-c ON a-b' (SQL Server) -> 'a JOIN (b JOIN c ON b-c) ON a-b'."""
+        ins, stacks, depth = {}, {}, 0
+        for i, x in enumerate(t):
+            if O(x, '('): depth += 1
+            elif O(x, ')'): depth -= 1
+            elif W(x) == 'JOIN':
+                j = match_paren(t, i + 1) + 1 if O(t[i + 1], '(') else i + 2
+                while j + 1 < len(t) and O(t[j], '.'): j += 2
+                if j < len(t) and W(t[j]) == 'AS': j += 1
+                if j < len(t) and isname(t[j]) and W(t[j]) not in JOINWORDS | {'ON', 'WHERE'}: j += 1
+                nested = j < len(t) and W(t[j]) in JOINWORDS and W(t[j]) != 'CROSS'
+                if W(t[i - 1]) != 'CROSS':
+                    stacks.setdefault(depth, []).append(nested)
+                    if nested: ins[i + 1] = ('o', '(')
+            elif W(x) == 'ON' and stacks.get(depth):
+                if stacks[depth].pop(): ins[i] = ('o', ')')
+        if not ins: return t
+        out = []
+        for i, x in enumerate(t):
+            if i in ins: out.append(ins[i])
+            out.append(x)
+        return out
     def main(self, t):
         out, i, depth, limits = [], 0, 0, {}
         while i < len(t):
@@ -584,13 +614,11 @@ class Rewriter:
                 k -= 1
             return self.is_str_call(t, k) if k > 0 and isname(t[k - 1]) else self.is_str_end(t, j - 1)
         return False
-
     def is_str_call(self, t, k):
         f = t[k - 1][1].upper()
         if f == '_CONVERT': return split_type(t[k + 1][1])[0] in STRS
         if f in ('IFNULL', 'COALESCE', 'MAX', 'MIN', 'NULLIF'): return self.is_str_start(t, k + 1)
         return f in STRFUNCS
-
     def is_str_start(self, t, j):
         if j >= len(t): return False
         x = t[j]
@@ -601,7 +629,6 @@ class Rewriter:
             while j + 2 < len(t) and O(t[j + 1], '.') and isname(t[j + 2]): j += 2
             return self.s.db.is_strcol(t[j][1])
         return False
-
     def concat(self, t):
         plus = [i for i, x in enumerate(t) if O(x, '+')]
         if not plus: return t
@@ -623,16 +650,14 @@ class Rewriter:
             if any(self.is_str_end(t, i - 1) or self.is_str_start(t, i + 1) for i in ch):
                 for i in ch: t[i] = ('o', '||')
         return t
-
     def rewrite(self, t):
-        return render(self.concat(self.main(self.prepass(self.select_aliases(self.names(t))))))
+        return render(self.concat(self.main(self.nested_joins(self.prepass(self.select_aliases(self.names(t)))))))
 
 # -------------------------------------------------------------------------------------- database
 
 class TV:
     """A value read from a column with a declared type (from sqlite3 converters)."""
     __slots__ = ('k', 'raw')
-
     def __init__(self, k, raw):
         self.k, self.raw = k, raw
 
@@ -644,7 +669,6 @@ def register_converter(name):
         REGISTERED.add(name)
         sqlite3.register_converter(name, lambda b, k=name: TV(k, b))
 
-
 for _n in list(INTS) + list(STRS) + list(DECS) + list(DATES) + list(BINS) + ['bit', 'uniqueidentifier']:
     register_converter(_n)
 
@@ -652,6 +676,7 @@ class Database:
     def __init__(self, server, name, folders):
         self.name, self.server = name, server
         self.lock = threading.RLock()
+        self.turn, self.owner = threading.Condition(self.lock), None    # owner: the session with an open transaction
         self.fn_error = None
         self.dbid = 1 if name.lower() == 'master' else 5 + sorted(server.folders).index(name.lower()) if name.lower() in server.folders else 5
         path = ':memory:'
@@ -662,7 +687,7 @@ class Database:
         self.conn = sqlite3.connect(path, check_same_thread=False, isolation_level=None,
                                     detect_types=sqlite3.PARSE_DECLTYPES)
         register_functions(self)
-        self.strcols, self.numcols, self.bigids = set(), set(), set()
+        self.strcols, self.numcols, self.coltypes = set(), set(), {}
         self.errors = []
         if not exists:
             self.conn.executescript(SYSVIEWS)
@@ -680,20 +705,17 @@ class Database:
                             self.errors.append('%s/%s: error %d: %s' % (name, fn, e.num, e.msg))
                         s.close()
         self.refresh()
-
     def refresh(self):
-        self.strcols, self.numcols, self.bigids = set(), set(), set()
+        self.strcols, self.numcols, self.bigids, self.coltypes = set(), set(), set(), {}
         for (tn, sql) in self.conn.execute("SELECT name || '', sql || '' FROM sqlite_master WHERE type='table'").fetchall():
             for row in self.conn.execute('PRAGMA table_info("%s")' % tn.replace('"', '""')).fetchall():
                 ty = re.split(r'[\s(]', row[2].lower() or 'x')[0]
                 if ty.startswith(('decimal_', 'numeric_')): register_converter(ty)
                 (self.strcols if ty in STRS else self.numcols).add(row[1].lower())
-                if ty == 'integer' and sql and re.search(r'/\*bigint\*/', sql): self.bigids.add(row[1].lower())
-
+                self.coltypes.setdefault(row[1].lower(), set()).add(ty)
     def is_strcol(self, n):
         n = n.lower()
         return n in self.strcols and n not in self.numcols
-
     def object_id(self, n):
         if n is None: return None
         n = str(n).split('.')[-1].strip('[]"')
@@ -781,7 +803,7 @@ def convert_column(k, name, vals, db):
     kind = kind_of(k)
     txt = [None if v is None else raw_text(v) for v in vals]
     if kind == 'int':
-        n = 8 if k == 'bigint' or (k == 'integer' and name.lower() in db.bigids) else INTS[k]
+        n = INTS[k]
         if k == 'integer' and n == 4 and any(v is not None and not -2**31 <= int(D(v)) < 2**31 for v in txt): n = 8
         return t_int(n) + ([None if v is None else int(D(v.strip())) for v in txt],)
     if kind == 'bit':
@@ -832,11 +854,13 @@ def result_set(names, rows, hints, db):
         col = None
         try:
             if tv is not None: col = convert_column(tv.k, name, [v.raw if isinstance(v, TV) else v for v in vals], db)
-            elif name.lower() in hints and kind_of(split_type(hints[name.lower()])[0]) not in (None, 'str'):
+            elif name.lower() in hints and kind_of(split_type(hints[name.lower()])[0]):
                 b, n, s = split_type(hints[name.lower()])
                 k = '%s_%s_%s' % (b, n or 18, s or 0) if b in ('decimal', 'numeric') else b
-                col = convert_column(k, name, vals, db)
+                col = convert_column(k, name, [None if v is None else raw_text(v) if kind_of(b) == 'str' else v for v in vals], db)
         except Exception: col = None
+        types = db.coltypes.get(name.lower(), ()) if col is None and all(v is None for v in vals) else ()
+        if len(types) == 1 and kind_of(next(iter(types))): col = convert_column(next(iter(types)), name, vals, db)
         if col is None: col = infer_column([raw_text(v.raw) if isinstance(v, TV) else v for v in vals])
         cols.append(col)
     out = bytearray(b'\x81' + struct.pack('<H', len(names)))
@@ -856,18 +880,15 @@ class Out:
     """Token stream of one response. DONE tokens get their 'more' bit when the stream is finished."""
     def __init__(self, inproc):
         self.parts, self.inproc = [], inproc
-
     def add(self, b):
         self.parts.append(b)
-
     def done(self, status, cmd=0, count=0):
         self.parts.append([status, cmd, count])
-
     def error(self, e, server='stand-in'):
+        log('  error %d: %s' % (e.num, e.msg))
         body = struct.pack('<iBB', e.num, e.state, e.cls) + us_varchar(e.msg) + b_varchar(server) + b_varchar('') + struct.pack('<i', 1)
         self.add(b'\xaa' + struct.pack('<H', len(body)) + body)
         self.done(0x02)
-
     def bytes(self, final=None):
         if final: self.parts.append(final)
         dones = [i for i, p in enumerate(self.parts) if isinstance(p, list)]
@@ -889,7 +910,6 @@ class Session:
         self.db = db
         self.vars, self.strvars = {}, set()
         self.trans = []            # open transaction descriptors (savepoint names), innermost last
-
     def close(self):
         while self.trans: self.tran('rollback', None, Out(False))
 
@@ -903,6 +923,7 @@ class Session:
             desc = self.db.server.next_desc()
             c.execute('SAVEPOINT t%d' % desc)
             self.trans.append(desc)
+            self.db.owner = self.db.owner or self
             out.add(envchange(8, b'\x08' + struct.pack('<Q', desc), b'\x00'))
         elif op == 'save': c.execute('SAVEPOINT "s_%s"' % (name or '').replace('"', ''))
         elif not self.trans:
@@ -921,11 +942,12 @@ class Session:
                 c.execute('RELEASE t%d' % desc)
             except sqlite3.Error: pass
             self.trans = []
+            if self.db.owner is self:
+                self.db.owner = None
+                self.db.turn.notify_all()
             out.add(envchange(9 if op == 'commit' else 10, b'\x00', b'\x08' + struct.pack('<Q', desc)))
-
     def params(self):
         return {k: to_sqlite(v) for k, v in self.vars.items()}
-
     def sqlite(self, sql, rw=None):
         self.db.fn_error = None
         try:
@@ -933,7 +955,6 @@ class Session:
             cur.execute(sql, self.params())
             return cur
         except sqlite3.Error as e: raise self.map_error(e, sql)
-
     def map_error(self, e, sql):
         m = str(e)
         if self.db.fn_error: return self.db.fn_error
@@ -949,15 +970,14 @@ class Session:
             mm = re.match(pat, m)
             if mm: return SqlError(num, fmt % mm[1].strip())
         return SqlError(50000, 'SQLite: %s (in: %s)' % (m, sql[:200]))
-
     def scalar(self, t):
         rw = Rewriter(self)
         cur = self.sqlite('SELECT ' + rw.rewrite(t))
         r = cur.fetchone()
         v = r[0] if r else None
         return raw_text(v.raw) if isinstance(v, TV) else v
-
     def batch(self, sql, out):
+        log('%s> %s %s' % (self.db.name, sql.strip(), self.vars or ''))
         t = tokenize(sql)
         nodes, i = [], skip_semis(t, 0)
         while i < len(t):
@@ -967,7 +987,6 @@ class Session:
         try:
             for n in nodes: self.run(n, out)
         except Return: pass
-
     def run(self, node, out):
         if node[0] == 'if':
             c = self.scalar([('w', 'CASE'), ('w', 'WHEN')] + node[1] + [('w', 'THEN'), ('n', '1'), ('w', 'ELSE'), ('n', '0'), ('w', 'END')])
@@ -975,9 +994,10 @@ class Session:
             if branch: self.run(branch, out)
         elif node[0] == 'block':
             for n in node[1]: self.run(n, out)
-        elif node[0] == 'tran': self.tran(node[1], node[2], out)
+        elif node[0] == 'tran':
+            self.tran(node[1], node[2], out)
+            out.done(0)
         else: self.statement(node[1], node[2], out)
-
     def statement(self, first, t, out):
         w1 = W(t[1]) if len(t) > 1 else None
         if first == 'SET':
@@ -1076,7 +1096,6 @@ class Session:
             out.done(0x10, 0xc1, len(rows))
         elif first in CURCMD: out.done(0x10, CURCMD[first], max(cur.rowcount, 0))
         if first in ('CREATE', 'DROP'): self.db.refresh()
-
     def column_def(self, item, rw):
         """T-SQL column definition -> (SQLite column definition, is identity, is primary key)."""
         name, j = item[0][1], 1
@@ -1116,16 +1135,16 @@ class Session:
             elif u in ('CONSTRAINT', 'COLLATE'): j += 2
             elif u in ('REFERENCES', 'CHECK', 'FOREIGN'): break
             else: j += 1
-        if ident and ty in INTS or ident and ty in ('decimal', 'numeric'):
-            return '"%s" INTEGER PRIMARY KEY AUTOINCREMENT%s' % (name, ' /*bigint*/' if ty != 'int' else ''), True, True
-        if sty in STRS or sty == 'uniqueidentifier': extra.append('COLLATE NOCASE')
-        return '"%s" %s %s' % (name, sty, ' '.join(extra)), False, pk
-
+        if ident and ty == 'int': return '"%s" INTEGER PRIMARY KEY AUTOINCREMENT' % name, 'rowid', True
+        if ident:             # other identity types keep their type; a trigger gives them the rowid
+            return '"%s" %s %s' % (name, sty, ' '.join(e for e in extra if e != 'NOT NULL')), 'trigger', pk
+        if sty in STRS or sty == 'uniqueidentifier': extra.append('COLLATE TSQL')
+        return '"%s" %s %s' % (name, sty, ' '.join(extra)), None, pk
     def create_table(self, t, out):
         name = t[2][1]
         if not O(t[3], '('): raise SqlError(102, "Incorrect syntax near '%s'." % t[3][1])
         items = split_commas(t[4:match_paren(t, 3)])
-        cols, cons, ident, pkcols = [], [], None, None
+        cols, cons, ident, pkcols, trig = [], [], None, None, None
         rw = Rewriter(self)
         for item in items:
             u = W(item[0])
@@ -1138,13 +1157,17 @@ class Session:
                 continue
             if u in ('FOREIGN', 'CHECK', 'INDEX', 'PERIOD'): continue
             d, isid, pk = self.column_def(item, rw)
-            if isid: ident = item[0][1]
+            if isid == 'rowid': ident = item[0][1]
             elif pk: pkcols = pkcols or [item[0][1]]
+            if isid == 'trigger': trig = item[0][1]
             cols.append(d)
         if pkcols and not (ident and [c.lower() for c in pkcols] == [ident.lower()]):
             cons.append(('UNIQUE (%s)' if ident else 'PRIMARY KEY (%s)') % ', '.join('"%s"' % n for n in pkcols))
         temp = 'TEMP ' if name.startswith('#') else ''
         self.sqlite('CREATE %sTABLE "%s" (%s)' % (temp, name, ', '.join(cols + cons)))
+        if trig:
+            self.sqlite('CREATE %sTRIGGER "%s_identity" AFTER INSERT ON "%s" WHEN NEW."%s" IS NULL BEGIN UPDATE "%s" SET "%s" = NEW.rowid '
+                        'WHERE rowid = NEW.rowid; END' % (temp, name, name, trig, name, trig))
         self.db.refresh()
 
 # ------------------------------------------------------------------------------------------- TDS
@@ -1156,18 +1179,12 @@ CODEPAGES = {0x0804: 'gbk', 0x1004: 'gbk', 0x0404: 'big5', 0x0c04: 'big5', 0x041
 class Reader:
     def __init__(self, b, i=0):
         self.b, self.i = b, i
-
     def take(self, n):
         v = self.b[self.i:self.i + n]
         self.i += n
         return v
-
-    def u8(self):
-        return self.take(1)[0]
-
-    def un(self, fmt):
-        return struct.unpack(fmt, self.take(struct.calcsize(fmt)))[0]
-
+    def u8(self): return self.take(1)[0]
+    def un(self, fmt): return struct.unpack(fmt, self.take(struct.calcsize(fmt)))[0]
     def plp(self):
         total = self.un('<Q')
         if total == 0xffffffffffffffff: return None
@@ -1258,12 +1275,10 @@ class Server:
                 if os.path.isdir(os.path.join(root, n)): found.setdefault(n.lower(), []).append(os.path.join(root, n))
             self.folders.update(found)
         self.dbs, self.lock, self.desc = {}, threading.Lock(), 0
-
     def next_desc(self):
         with self.lock:
             self.desc += 1
             return self.desc
-
     def database(self, name):
         key = name.lower()
         with self.lock:
@@ -1279,7 +1294,6 @@ class Connection:
         self.srv, self.sock, self.spid = server, sock, spid
         self.pktsize, self.pktid = 4096, 1
         self.session = None
-
     def recvn(self, n):
         b = b''
         while len(b) < n:
@@ -1287,7 +1301,6 @@ class Connection:
             if not c: return None
             b += c
         return b
-
     def recv_msg(self):
         data, status = b'', 0
         while True:
@@ -1298,7 +1311,6 @@ class Connection:
             if body is None: return None
             data += body
             if status & 1: return typ, status, data
-
     def send(self, payload, typ=4):
         size = self.pktsize - 8
         chunks = [payload[i:i + size] for i in range(0, len(payload), size)] or [b'']
@@ -1307,7 +1319,6 @@ class Connection:
             out += struct.pack('>BBHHBB', typ, 1 if i == len(chunks) - 1 else 0, len(c) + 8, self.spid, self.pktid & 0xff, 0) + c
             self.pktid += 1
         self.sock.sendall(out)
-
     def serve(self):
         try:
             while True:
@@ -1328,7 +1339,6 @@ class Connection:
             if self.session:
                 with self.session.db.lock: self.session.close()
             self.sock.close()
-
     def prelogin(self):
         opts = [(0, bytes([10, 50, 6, 64, 0, 0])), (1, b'\x02'), (2, b'\x00'), (3, b''), (4, b'\x00')]
         head, body, off = b'', b'', 5 * len(opts) + 1
@@ -1337,7 +1347,6 @@ class Connection:
             body += val
             off += len(val)
         return head + b'\xff' + body
-
     def login(self, data):
         size = struct.unpack('<I', data[8:12])[0]
         ib, cch = struct.unpack('<HH', data[68:72])
@@ -1359,13 +1368,15 @@ class Connection:
         out.done(0)
         self.send(out.bytes())
         return True
-
     def request(self, typ, data):
         s = self.session
         hl = struct.unpack('<I', data[:4])[0] if len(data) >= 4 else 0
         if not 4 <= hl <= len(data) or typ not in (1, 3, 0x0e): hl = 0
         out = Out(typ == 3)
         with s.db.lock:
+            # another connection's open transaction: wait for its end (3 s at most, then share it)
+            end = time.monotonic() + 3
+            while s.db.owner not in (None, s) and time.monotonic() < end: s.db.turn.wait(end - time.monotonic())
             try:
                 if typ == 1:
                     s.vars, s.strvars = {}, set()
@@ -1378,7 +1389,6 @@ class Connection:
             except SqlError as e: out.error(e)
             except Exception as e: out.error(internal(e))
             self.send(out.bytes([0, 0, 0, DONE] if not any(isinstance(p, list) for p in out.parts) else None))
-
     def rpc(self, r, out):
         s = self.session
         n = r.un('<H')
@@ -1400,7 +1410,6 @@ class Connection:
             final = [0x02, 0, 0, DONEPROC]
         out.inproc = True
         self.send(out.bytes(final))
-
     def tm(self, r, out):
         req = r.un('<H')
         ops = {5: 'begin', 7: 'commit', 8: 'rollback', 9: 'save'}
@@ -1440,6 +1449,5 @@ def main():
         sock.setsockopt(socket.IPPROTO_TCP, socket.TCP_NODELAY, 1)
         threading.Thread(target=Connection(srv, sock, spid).serve, daemon=True).start()
         spid = spid + 1 if spid < 30000 else 51
-
 
 if __name__ == '__main__': main()
