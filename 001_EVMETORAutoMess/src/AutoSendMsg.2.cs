@@ -7,9 +7,7 @@ using System.IO;
 
 using EVMETOR.AutoMess.Comm;
 using System.Text;
-using VELTEVIK.WeChat;
 using System.Data.SqlClient;
-using VELTEVIK;
 using System.Linq;
 using EVMETOR.AutoMess.Model;
 
@@ -615,7 +613,7 @@ namespace EVMETOR.AutoMess
                         string strSend = "";
                         if (sSupplier.Equals("吉信通"))
                         {
-                            strSend = @"http://service.winic.org:8009/sys_port/gateway/?id=" + System.Web.HttpUtility.UrlEncode(sUser, Encoding.GetEncoding("gb2312")) +
+                            strSend = dtInfo.Rows[0]["link_net_ref"].ToString() + "id=" + System.Web.HttpUtility.UrlEncode(sUser, Encoding.GetEncoding("gb2312")) +
                                    "&pwd=" + System.Web.HttpUtility.UrlEncode(sPass, Encoding.GetEncoding("gb2312")) + "&to=" + System.Web.HttpUtility.UrlEncode(sArray[2].ToString(), Encoding.GetEncoding("gb2312")) + "&content=" + System.Web.HttpUtility.UrlEncode(sContTemp, Encoding.GetEncoding("gb2312")) +
                                    "&time=&filter=" + System.DateTime.Now.ToString();
                         }

@@ -243,7 +243,7 @@ namespace EVMETOR.AutoMess
                                             // For the supplier named above, the same fields go
                                             // into the query string, each URL-encoded in gb2312,
                                             // and are also posted in the body.
-                                            msg_url = "http://service.winic.org:8009/sys_port/gateway/?id=" +
+                                            msg_url = link_net_ref + "id=" +
                                                         HttpUtility.UrlEncode(link_net_user, System.Text.Encoding.GetEncoding("gb2312")) +
                                                     "&pwd=" + HttpUtility.UrlEncode(info, System.Text.Encoding.GetEncoding("gb2312")) +
                                                      "&to=" + HttpUtility.UrlEncode(sa_mobile, System.Text.Encoding.GetEncoding("gb2312")) +
@@ -357,7 +357,7 @@ namespace EVMETOR.AutoMess
                                 string msg_url = "";
                                 if (mess_supplier.Equals("吉信通"))
                                 {
-                                    msg_url = "http://service.winic.org:8009/sys_port/gateway/?id=" +
+                                    msg_url = link_net_ref + "id=" +
                                                 HttpUtility.UrlEncode(link_net_user, System.Text.Encoding.GetEncoding("gb2312")) +
                                             "&pwd=" + HttpUtility.UrlEncode(info, System.Text.Encoding.GetEncoding("gb2312")) +
                                              "&to=" + HttpUtility.UrlEncode(ss_mobile, System.Text.Encoding.GetEncoding("gb2312")) +
@@ -375,7 +375,7 @@ namespace EVMETOR.AutoMess
                                 }
                                 else if (mess_supplier.Equals("快易通"))
                                 {
-                                    msg_url = "http://sdk2.zucp.net:8060/z_mdsmssend.aspx?";
+                                    msg_url = link_net_ref;
                                 }
                                 else
                                 {
@@ -495,7 +495,7 @@ namespace EVMETOR.AutoMess
                                         string msg_url = "";
                                         if (mess_supplier.Equals("吉信通"))
                                         {
-                                            msg_url = "http://service.winic.org:8009/sys_port/gateway/?id=" +
+                                            msg_url = link_net_ref + "id=" +
                                                         HttpUtility.UrlEncode(link_net_user, System.Text.Encoding.GetEncoding("gb2312")) +
                                                     "&pwd=" + HttpUtility.UrlEncode(info, System.Text.Encoding.GetEncoding("gb2312")) +
                                                      "&to=" + HttpUtility.UrlEncode(aa_mobile, System.Text.Encoding.GetEncoding("gb2312")) +
@@ -504,7 +504,7 @@ namespace EVMETOR.AutoMess
                                         }
                                         else if (mess_supplier.Equals("三三得玖"))
                                         {
-                                            msg_url = "http://GATEWAY.IEMS.NET.CN/GsmsHttp?username=" + link_net_id + ":"
+                                            msg_url = link_net_ref + "username=" + link_net_id + ":"
                                                      + link_net_user
                                                      + "&password=" + link_net_pass
                                                      + "&from=001&to=" + aa_mobile + "&content="
@@ -513,7 +513,7 @@ namespace EVMETOR.AutoMess
                                         }
                                         else if (mess_supplier.Equals("快易通"))
                                         {
-                                            msg_url = "http://sdk2.zucp.net:8060/z_mdsmssend.aspx?";
+                                            msg_url = link_net_ref;
                                         }
                                         else
                                         {
@@ -616,7 +616,7 @@ namespace EVMETOR.AutoMess
                                     string msg_url = "";
                                     if (mess_supplier.Equals("吉信通"))
                                     {
-                                        msg_url = "http://service.winic.org:8009/sys_port/gateway/?id=" +
+                                        msg_url = link_net_ref + "id=" +
                                                     HttpUtility.UrlEncode(link_net_user, System.Text.Encoding.GetEncoding("gb2312")) +
                                                 "&pwd=" + HttpUtility.UrlEncode(info, System.Text.Encoding.GetEncoding("gb2312")) +
                                                  "&to=" + HttpUtility.UrlEncode(kk_mobile, System.Text.Encoding.GetEncoding("gb2312")) +
@@ -625,7 +625,7 @@ namespace EVMETOR.AutoMess
                                     }
                                     else if (mess_supplier.Equals("三三得玖"))
                                     {
-                                        msg_url = "http://GATEWAY.IEMS.NET.CN/GsmsHttp?username=" + link_net_id + ":"
+                                        msg_url = link_net_ref + "username=" + link_net_id + ":"
                                                  + link_net_user
                                                  + "&password=" + link_net_pass
                                                  + "&from=001&to=" + kk_mobile + "&content="
@@ -634,7 +634,7 @@ namespace EVMETOR.AutoMess
                                     }
                                     else if (mess_supplier.Equals("快易通"))
                                     {
-                                        msg_url = "http://sdk2.zucp.net:8060/z_mdsmssend.aspx?";
+                                        msg_url = link_net_ref;
                                     }
                                     else
                                     {
@@ -735,7 +735,7 @@ namespace EVMETOR.AutoMess
                                 string msg_url = "";
                                 if (mess_supplier.Equals("吉信通"))
                                 {
-                                    msg_url = "http://service.winic.org:8009/sys_port/gateway/?id=" +
+                                    msg_url = link_net_ref + "id=" +
                                                 HttpUtility.UrlEncode(link_net_user, System.Text.Encoding.GetEncoding("gb2312")) +
                                             "&pwd=" + HttpUtility.UrlEncode(info, System.Text.Encoding.GetEncoding("gb2312")) +
                                              "&to=" + HttpUtility.UrlEncode(cz_mobile, System.Text.Encoding.GetEncoding("gb2312")) +
@@ -744,7 +744,7 @@ namespace EVMETOR.AutoMess
                                 }
                                 else if (mess_supplier.Equals("三三得玖"))
                                 {
-                                    msg_url = "http://GATEWAY.IEMS.NET.CN/GsmsHttp?username=" + link_net_id + ":"
+                                    msg_url = link_net_ref + "username=" + link_net_id + ":"
                                                  + link_net_user
                                                  + "&password=" + link_net_pass
                                                  + "&from=001&to=" + cz_mobile + "&content="
@@ -753,7 +753,7 @@ namespace EVMETOR.AutoMess
                                 }
                                 else if (mess_supplier.Equals("快易通"))
                                 {
-                                    msg_url = "http://sdk2.zucp.net:8060/z_mdsmssend.aspx?";
+                                    msg_url = link_net_ref;
                                 }
                                 else
                                 {
@@ -855,7 +855,7 @@ namespace EVMETOR.AutoMess
                                 string msg_url = "";
                                 if (mess_supplier.Equals("吉信通"))
                                 {
-                                    msg_url = "http://service.winic.org:8009/sys_port/gateway/?id=" +
+                                    msg_url = link_net_ref + "id=" +
                                                 HttpUtility.UrlEncode(link_net_user, System.Text.Encoding.GetEncoding("gb2312")) +
                                             "&pwd=" + HttpUtility.UrlEncode(info, System.Text.Encoding.GetEncoding("gb2312")) +
                                              "&to=" + HttpUtility.UrlEncode(chz_mobile, System.Text.Encoding.GetEncoding("gb2312")) +
@@ -864,7 +864,7 @@ namespace EVMETOR.AutoMess
                                 }
                                 else if (mess_supplier.Equals("三三得玖"))
                                 {
-                                    msg_url = "http://GATEWAY.IEMS.NET.CN/GsmsHttp?username=" + link_net_id + ":"
+                                    msg_url = link_net_ref + "username=" + link_net_id + ":"
                                                  + link_net_user
                                                  + "&password=" + link_net_pass
                                                  + "&from=001&to=" + chz_mobile + "&content="
@@ -873,7 +873,7 @@ namespace EVMETOR.AutoMess
                                 }
                                 else if (mess_supplier.Equals("快易通"))
                                 {
-                                    msg_url = "http://sdk2.zucp.net:8060/z_mdsmssend.aspx?";
+                                    msg_url = link_net_ref;
                                 }
                                 else
                                 {
@@ -974,7 +974,7 @@ namespace EVMETOR.AutoMess
                                 string msg_url = "";
                                 if (mess_supplier.Equals("吉信通"))
                                 {
-                                    msg_url = "http://service.winic.org:8009/sys_port/gateway/?id=" +
+                                    msg_url = link_net_ref + "id=" +
                                                 HttpUtility.UrlEncode(link_net_user, System.Text.Encoding.GetEncoding("gb2312")) +
                                             "&pwd=" + HttpUtility.UrlEncode(info, System.Text.Encoding.GetEncoding("gb2312")) +
                                              "&to=" + HttpUtility.UrlEncode(kh_mobile, System.Text.Encoding.GetEncoding("gb2312")) +
@@ -983,7 +983,7 @@ namespace EVMETOR.AutoMess
                                 }
                                 else if (mess_supplier.Equals("三三得玖"))
                                 {
-                                    msg_url = "http://GATEWAY.IEMS.NET.CN/GsmsHttp?username=" + link_net_id + ":"
+                                    msg_url = link_net_ref + "username=" + link_net_id + ":"
                                                  + link_net_user
                                                  + "&password=" + link_net_pass
                                                  + "&from=001&to=" + kh_mobile + "&content="
@@ -992,7 +992,7 @@ namespace EVMETOR.AutoMess
                                 }
                                 else if (mess_supplier.Equals("快易通"))
                                 {
-                                    msg_url = "http://sdk2.zucp.net:8060/z_mdsmssend.aspx?";
+                                    msg_url = link_net_ref;
                                 }
                                 else
                                 {
@@ -1091,7 +1091,7 @@ namespace EVMETOR.AutoMess
                                 string msg_url = "";
                                 if (mess_supplier.Equals("吉信通"))
                                 {
-                                    msg_url = "http://service.winic.org:8009/sys_port/gateway/?id=" +
+                                    msg_url = link_net_ref + "id=" +
                                                 HttpUtility.UrlEncode(link_net_user, System.Text.Encoding.GetEncoding("gb2312")) +
                                             "&pwd=" + HttpUtility.UrlEncode(info, System.Text.Encoding.GetEncoding("gb2312")) +
                                              "&to=" + HttpUtility.UrlEncode(kkP_mobile, System.Text.Encoding.GetEncoding("gb2312")) +
@@ -1100,7 +1100,7 @@ namespace EVMETOR.AutoMess
                                 }
                                 else if (mess_supplier.Equals("三三得玖"))
                                 {
-                                    msg_url = "http://GATEWAY.IEMS.NET.CN/GsmsHttp?username=" + link_net_id + ":"
+                                    msg_url = link_net_ref + "username=" + link_net_id + ":"
                                                  + link_net_user
                                                  + "&password=" + link_net_pass
                                                  + "&from=001&to=" + kkP_mobile + "&content="
@@ -1109,7 +1109,7 @@ namespace EVMETOR.AutoMess
                                 }
                                 else if (mess_supplier.Equals("快易通"))
                                 {
-                                    msg_url = "http://sdk2.zucp.net:8060/z_mdsmssend.aspx?";
+                                    msg_url = link_net_ref;
                                 }
                                 else
                                 {

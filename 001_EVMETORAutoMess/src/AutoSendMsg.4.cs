@@ -56,7 +56,7 @@ namespace EVMETOR.AutoMess
                          // The form values are copied into a new collection before the upload, so
                          // postValues itself is not handed to the WebClient.
                          NameValueCollection newchargesValues = new NameValueCollection(postValues);
-                         client.UploadValues("http://www.vendor.example/online/sendMsgNum.aspx", "POST", newchargesValues);
+                         client.UploadValues(SIXmlEditor.GetXmlNode(Application.StartupPath + @"\" + GlobalVar.ConfigFile, "MMSSETTINGS", "SendMsgNumUrl", "http://www.vendor.example/online/sendMsgNum.aspx"), "POST", newchargesValues);
                     }
                 }
                 catch (Exception error)

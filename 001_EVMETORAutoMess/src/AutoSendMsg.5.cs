@@ -7,11 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using MyRCD.MyPol;
-using Renviren.AutoMess.Messager.Beauty;
-using SIS;
 using EVMETOR.AutoMess.Model;
-using EVMETOR.PDA;
 namespace EVMETOR.AutoMess {
     public partial class AutoSendMsg : Form {
         /// <summary>

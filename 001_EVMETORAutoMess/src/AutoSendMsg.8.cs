@@ -324,7 +324,7 @@ namespace EVMETOR.AutoMess
         {
             // TryInt is used so that blank or non-numeric text counts as not positive, and the
             // check fails instead of throwing.
-            if (ckbVipStoredExpireWarn.Checked && EVMETOR.AutoMess.Comm.SIGfunc.TryInt(txtVipStoredExpireWarn.Text) <= 0)
+            if (ckbVipStoredExpireWarn.Checked && SIGfunc.TryInt(txtVipStoredExpireWarn.Text) <= 0)
             {
                 MessageBox.Show("选择了计次充值即将到期前提醒，请填写相应的天数！", GlobalVar.AppName);
                 this.txtVipStoredExpireWarn.Focus();
@@ -357,7 +357,7 @@ namespace EVMETOR.AutoMess
             // value is left as it was.
             if (this.IsVafunc19on())
             {
-                EVMETOR.AutoMess.Comm.SIGfunc.SetMessSysParm("vip_iteminstructions"
+                SIGfunc.SetMessSysParm("vip_iteminstructions"
                     , String.Format("{0}/{1}"
                     , this.cbxVipItemInstructions.Checked ? "1" : "0"
                     , this.txtVipItemInstructions.Text.ToString()));
@@ -762,7 +762,7 @@ namespace EVMETOR.AutoMess
         {
             // The default "/" splits into two empty parts, which keeps array[1] in range when the
             // setting has never been saved.
-            string param = EVMETOR.AutoMess.Comm.SIGfunc.GetMessSysParm("vip_iteminstructions", "/");
+            string param = SIGfunc.GetMessSysParm("vip_iteminstructions", "/");
             string[] array = param.Split('/');
             this.txtVipItemInstructions.Text = array[1].ToString();
             this.cbxVipItemInstructions.Checked = ("1".Equals(array[0].ToString()) ? true : false);
@@ -825,7 +825,7 @@ namespace EVMETOR.AutoMess
             {
                 return;
             }
-            EVMETOR.AutoMess.Comm.SIGfunc.SetMessSysParm("vip_comein"
+            SIGfunc.SetMessSysParm("vip_comein"
                 , String.Format("{0}/{1}"
                 , this.cbxStoreSendVipMsg.Checked ? "1" : "0"
                 , this.txtStoreSendVipMsg.Text.ToString().Trim()));
@@ -834,7 +834,7 @@ namespace EVMETOR.AutoMess
                 , String.Format("{0}"
                 , this.cbxStoreSendVipProMsg.Checked ? "1" : "0"));
 
-            EVMETOR.AutoMess.Comm.SIGfunc.SetMessSysParm("vipcome_man"
+            SIGfunc.SetMessSysParm("vipcome_man"
                 , String.Format("{0}/{1}"
                 , this.cbxStoreSendSaleManMsg.Checked ? "1" : "0"
                 , this.txtStoreSendSaleManMsg.Text.ToString().Trim()));

@@ -5,8 +5,6 @@ using EVMETOR.AutoMess.BusinessService.Shop5;
 using EVMETOR.AutoMess.DAL;
 using EVMETOR.AutoMess.Model;
 using EVMETOR.BaseFW.UControl;
-using EVMETOR.Util.RegEditor;
-using EVMETOR.Util.XMLEditor;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

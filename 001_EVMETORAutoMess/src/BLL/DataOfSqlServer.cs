@@ -3440,7 +3440,7 @@ WHERE 1=1     AND a.status='1'
             sqlList.Add("update mess_t_vip_message  set send_flag='1' where send_flag='0' and oper_date<DateAdd(Month,-3,getdate()) ");
             sqlList.Add("update mess_t_vip_message  set send_flag_wx='1' where send_flag_wx='0' and oper_date<DateAdd(Month,-3,getdate()) ");
             sqlList.Add(" update t_rm_vip_savelist set com_flag = '1'  WHERE  com_flag = '0' and ope_date<DateAdd(Month,-3,getdate()) ");
-            if (Model.GlobalVar.AppCode==Model.ProductInfo.ehopYYT6_DB_Name)//如果是YYT6产品的数据库 则更新储值表以外的再充值表的数据
+            if (GlobalVar.AppCode==Model.ProductInfo.ehopYYT6_DB_Name)//如果是YYT6产品的数据库 则更新储值表以外的再充值表的数据
             {
                 sqlList.Add(" update t_rm_vip_plusflow set com_flag = '1'  WHERE  com_flag = '0' and oper_date<DateAdd(Month,-3,getdate()) ");
             }

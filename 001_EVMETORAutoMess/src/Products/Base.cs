@@ -201,7 +201,7 @@ namespace EVMETOR.AutoMess.Products
                                         // only path.
                                         if (GlobalVar.SendType == "1" || GlobalVar.SendType == "2")
                                         {
-                                            int a = bllDataOfSqlServer.Eshop5InsertNewVipScoreWx(card_id, "D", Convert.ToInt32(ary[1]));//写提示消息
+                                            bool a = bllDataOfSqlServer.Eshop5InsertNewVipScoreWx(card_id, "D", Convert.ToInt32(ary[1]));//写提示消息
                                         }
                                     }
                                     catch (Exception ex)
@@ -351,7 +351,7 @@ namespace EVMETOR.AutoMess.Products
                                         }
                                         if (GlobalVar.SendType == "1" || GlobalVar.SendType == "2")
                                         {
-                                            int a = bllDataOfSqlServer.Eshop5InsertNewVipBirthdayWx(card_id, System.DateTime.Now.Year.ToString(), "7");//生日提示
+                                            bool a = bllDataOfSqlServer.Eshop5InsertNewVipBirthdayWx(card_id, System.DateTime.Now.Year.ToString(), "7");//生日提示
                                         }
                                     }
                                     catch (Exception ex)
@@ -429,7 +429,7 @@ namespace EVMETOR.AutoMess.Products
                                         }
                                         if (GlobalVar.SendType == "1" || GlobalVar.SendType == "2")
                                         {
-                                            int a = bllDataOfSqlServer.Eshop5InsertNewVipBirthdayWx(card_id, System.DateTime.Now.Year.ToString(), "B");//生日提示
+                                            bool a = bllDataOfSqlServer.Eshop5InsertNewVipBirthdayWx(card_id, System.DateTime.Now.Year.ToString(), "B");//生日提示
                                         }
                                     }
                                     catch (Exception ex)
@@ -495,7 +495,7 @@ namespace EVMETOR.AutoMess.Products
                                     }
                                     if (GlobalVar.SendType == "1" || GlobalVar.SendType == "2")
                                     {
-                                        int a = bllDataOfSqlServer.Eshop5InsertNewVipScoreWx(card_id, "J", Convert.ToInt32(ary[1]));//积分满一定扣提示
+                                        bool a = bllDataOfSqlServer.Eshop5InsertNewVipScoreWx(card_id, "J", Convert.ToInt32(ary[1]));//积分满一定扣提示
                                     }
                                 }
                                 catch (Exception ex)
@@ -572,7 +572,7 @@ namespace EVMETOR.AutoMess.Products
                                     if (GlobalVar.SendType == "1" || GlobalVar.SendType == "2")
                                     {
                                         //积分满一定扣提示
-                                        int a = bllDataOfSqlServer.Eshop5InsertNewVipScoreWx(card_id, "R", scoreAmt);
+                                        bool a = bllDataOfSqlServer.Eshop5InsertNewVipScoreWx(card_id, "R", scoreAmt);
                                     }
                                 }
                                 catch (Exception ex)
@@ -883,7 +883,7 @@ namespace EVMETOR.AutoMess.Products
                                 {
                                     if (kind == "0")
                                     {
-                                        int a = bllDataOfSqlServer.Eshop5InsertNewGiftGrantWX(card_id, dr["giftcert_no"].ToString(), dr["gift_money"].ToString());//发送成功 写提醒信息
+                                        bool a = bllDataOfSqlServer.Eshop5InsertNewGiftGrantWX(card_id, dr["giftcert_no"].ToString(), dr["gift_money"].ToString());//发送成功 写提醒信息
                                     }
                                 }
                             }
@@ -987,7 +987,7 @@ namespace EVMETOR.AutoMess.Products
                                         // Messenger notices are queued only for gift_kind "0".
                                         if (kind == "0")
                                         {
-                                            int a = bllDataOfSqlServer.Eshop5InsertNewGift_OverdateWX(card_id, giftcert_no, "T", dt.Rows[i]["gift_money"].ToString());
+                                            bool a = bllDataOfSqlServer.Eshop5InsertNewGift_OverdateWX(card_id, giftcert_no, "T", dt.Rows[i]["gift_money"].ToString());
                                         }//写提示信息
                                     }
                                 }

@@ -1,3 +1,4 @@
+using Model;
 using System;
 using System.Collections.Generic;
 using System.Data;

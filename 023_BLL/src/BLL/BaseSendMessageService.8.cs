@@ -10,7 +10,7 @@ using DAL;
 
 namespace BLL
 {
-    public class BaseSendMessageService:IBaseSendMessageService
+    public partial class BaseSendMessageService:IBaseSendMessageService
     {
         public DataOfSqlServer bllDataOfSqlServer = new DataOfSqlServer();
         public SendMessage sendMessage = new SendMessage();
@@ -38,7 +38,7 @@ namespace BLL
                 // Each row is one voucher of one member, so a member with several vouchers due in
                 // dayNum days can get several messages in one run.
                 DataTable dtVip = bllDataOfSqlServer.GetObjpoAllList13(dayNum);
-                List<SettingMessing.SendVipMessing> sendVipMessing = new List<SettingMessing.SendVipMessing>();
+                List<WxMessageSend.Model.SettingMessing.SendVipMessing> sendVipMessing = new List<WxMessageSend.Model.SettingMessing.SendVipMessing>();
                
                 foreach (DataRow dr in dtVip.Rows)
                 {

@@ -1,3 +1,4 @@
+using Model;
 using System;
 using System.Linq;
 using System.Xml.XPath;
@@ -14,13 +15,8 @@ namespace BLL
     /// <summary>
     /// 短信服务的公共基础类
     /// </summary>
-    public class BaseSendMessageService : IBaseSendMessageService
+    public partial class BaseSendMessageService : IBaseSendMessageService
     {
-        public DataOfSqlServer bllDataOfSqlServer;
-        /// <summary>
-        /// 短信发送的公共类
-        /// </summary>
-        public SendMessage sendMessage;
 
         #region 属性
         /// <summary>

@@ -162,7 +162,7 @@ namespace BLL
         /// </summary>
         public void InsertLog(string content, string mobile, string memo, string cust_name)
         {
-            Model.Messageflow messflow = new Model.Messageflow();
+            Messageflow messflow = new Messageflow();
             messflow.memo = memo;
             messflow.mess = content;
             messflow.mobile = mobile;
@@ -180,7 +180,7 @@ namespace BLL
         /// </summary>
         public void InsertLog(string content, string mobile, string memo, string cust_name, string card_id)
         {
-            Model.Messageflow messflow = new Model.Messageflow();
+            Messageflow messflow = new Messageflow();
             messflow.memo = memo;
             messflow.mess = content;
             messflow.mobile = mobile;
@@ -195,7 +195,7 @@ namespace BLL
             InsertMessageSendLogWx(messflow);
         }
 
-        public bool InsertMessageSendLogWx(Model.Messageflow model)
+        public bool InsertMessageSendLogWx(Messageflow model)
         {
             try
             {
@@ -217,7 +217,7 @@ namespace BLL
         /// </summary>
         public void InsertLogWX(string content, string mobile, string memo, string cust_name, string card_id)
         {
-            Model.Messageflow messflow = new Model.Messageflow();
+            Messageflow messflow = new Messageflow();
             messflow.memo = memo;
             messflow.mess = content;
             messflow.mobile = mobile;
@@ -233,7 +233,7 @@ namespace BLL
         /// <summary>
         /// 保存消费日志
         /// </summary>
-        public bool InsertMessageSendLog(Model.Messageflow model)
+        public bool InsertMessageSendLog(Messageflow model)
         {
             try
             {
@@ -259,7 +259,7 @@ namespace BLL
         /// <summary>
         /// 配置参数
         /// </summary>
-        public SqlParameter[] GetPara(Model.Messageflow model)
+        public SqlParameter[] GetPara(Messageflow model)
         {
             // The index order must match the assignments below. The VarChar sizes cap what is
             // sent, so longer text such as a cust_name over 20 characters is cut.

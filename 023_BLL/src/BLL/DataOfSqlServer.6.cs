@@ -764,7 +764,7 @@ AND vipInfo.card_id = t_rm_gift_certificate.card_id) GROUP by vipInfo.card_id,vi
         /// The number is drawn before the insert. If GetGiftNo fails, the insert still runs with an
         /// empty giftcert_no.
         /// </summary>
-        public bool AddSingleCert(Model.t_rm_gift_certificate m)
+        public bool AddSingleCert(t_rm_gift_certificate m)
         {
             m.giftcert_no = GetGiftNo(m.cert_code);
             var sc = new ModSqlExecute();

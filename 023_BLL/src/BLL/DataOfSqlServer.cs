@@ -96,7 +96,7 @@ namespace BLL
             // compares against the start of that day rather than the current time of day.
             string strSql = @"select count(*) from t_sys_trace_apilog wtih(NOLOCK) 
 where create_date<convert(VARCHAR(10),dateadd(day,-7,getdate()),120)";
-            object obj = DAL.DBHelper.GetScalar(strSql);
+            object obj = DBHelper.GetScalar(strSql);
             if (obj != null)
                 return Convert.ToInt32(obj);
             else
@@ -229,7 +229,7 @@ end", size);
             if (!string.IsNullOrEmpty(systemId))
             {
                 string strSql = @"select Sys_var_value from t_sys_parameters where Sys_var_id=@systemId";
-                object obj = DAL.DBHelper.GetScalar(strSql, new SqlParameter[] { new SqlParameter("@systemId", systemId) });
+                object obj = DBHelper.GetScalar(strSql, new SqlParameter[] { new SqlParameter("@systemId", systemId) });
                 if (obj != null)
                     return obj.ToString();
                 else
@@ -524,7 +524,7 @@ from t_sys_trace_apilog wtih(NOLOCK) where create_date=convert(VARCHAR(10),datea
                 str.Append(" SELECT sys_var_value ");
                 str.Append(" FROM t_sys_system    ");
                 str.Append(" WHERE sys_var_id =@systemId ");
-                object obj = DAL.DBHelper.GetScalar(str.ToString(), new SqlParameter[] { new SqlParameter("@systemId", systemId ?? "") });
+                object obj = DBHelper.GetScalar(str.ToString(), new SqlParameter[] { new SqlParameter("@systemId", systemId ?? "") });
                 if (obj != null)
                     strSystemValue = obj.ToString();
             }
@@ -543,7 +543,7 @@ from t_sys_trace_apilog wtih(NOLOCK) where create_date=convert(VARCHAR(10),datea
                 string strSql = null;
                 object obj = null;
                 strSql = "SELECT count(1) FROM t_sys_system WHERE sys_var_id ='" + EscapeSqlLiteral(systemId) + "'";
-                obj = DAL.DBHelper.GetScalar(strSql.ToString());
+                obj = DBHelper.GetScalar(strSql.ToString());
                 // A count of 0 inserts a new row with an empty name; otherwise the existing value
                 // is updated. The count and the write are separate statements, so two concurrent
                 // callers can both insert.
@@ -581,7 +581,7 @@ from t_sys_trace_apilog wtih(NOLOCK) where create_date=convert(VARCHAR(10),datea
             str.Append(" SELECT top 1 name ");
             str.Append(" FROM t_sys_customer    ");
 
-            object obj = DAL.DBHelper.GetScalar(str.ToString());
+            object obj = DBHelper.GetScalar(str.ToString());
             if (obj != null)
                 customeName = obj.ToString();
 

@@ -18,7 +18,7 @@ namespace EVMETOR.AutoMess.BusinessService.Brinoria
         VipStoredBLL bllVipStored { get; set; }
         DataOfSqlServer dataOfSqlServer { get; set; }
         #region PPO
-        mess_t_vip_message messageBll { get; set; }
+        BLL.mess_t_vip_message messageBll { get; set; }
 
         #endregion
 
@@ -30,7 +30,7 @@ namespace EVMETOR.AutoMess.BusinessService.Brinoria
         {
             bllVipStored = new VipStoredBLL();
             dataOfSqlServer = new DataOfSqlServer();
-            messageBll = new mess_t_vip_message();
+            messageBll = new BLL.mess_t_vip_message();
         }
 
         #region PPO/计次充值
@@ -125,7 +125,7 @@ namespace EVMETOR.AutoMess.BusinessService.Brinoria
 
                     // The history record is built before sending. It is stored only when an SMS
                     // succeeds, or always for WeChat.
-                    mess_t_vip_message messModel = new mess_t_vip_message()
+                    Model.mess_t_vip_message messModel = new Model.mess_t_vip_message()
                     {
                         oper_type = "O",
                         mess_type = "O",

@@ -1,3 +1,4 @@
+using Model;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -20,7 +21,7 @@ namespace BLL.ProductBLL
     /// </summary>
     public class ProductEbeauty5 : SendMessingBase
     {
-        public ProductEbeauty5(WxMessageSend.Model.ProductDataInfo p)
+        public ProductEbeauty5(Model.ProductDataInfo p)
             : base(p)
         {
             this.ProductModel = p;

@@ -35,7 +35,7 @@ namespace BLL.ProductBLL
                         ljson = ljson.Replace("[", "");
                         ljson = ljson.Replace("]", "");
                         string result1 = SmartHttp.Post(file, ljson);//调用新接口发送
-                        Model.ErrorLog.WriteErrorLog("监测执行上传基础返回..." + result1);
+                        ErrorLog.WriteErrorLog("监测执行上传基础返回..." + result1);
                         if (!string.IsNullOrEmpty(result1))//返回不为空就退出
                         {
                             break;

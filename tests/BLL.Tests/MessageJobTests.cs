@@ -1,0 +1,289 @@
+using System;
+using System.Data;
+using BLL.ProductBLL;
+using Xunit;
+
+namespace BLL.Tests
+{
+    /// <summary>
+    /// One test per message job: the job finds its member in the store database and writes the member's queued
+    /// message (WeChat send, so no SMS gateway is involved).
+    /// </summary>
+    [Collection("store")]
+    public class MessageJobTests
+    {
+        private readonly StoreDb db;
+
+        public MessageJobTests(StoreDb db)
+        {
+            this.db = db;
+        }
+
+        [Fact]
+        public void Birthday_QueuesThisYearsGreetingForMemberWithBirthdaySoon()
+        {
+            db.Member("B001", "王芳", "13800000001", null, DateTime.Today.AddDays(1).AddYears(-30));
+            db.Member("B002", "李四", "13800000002", null, DateTime.Today.AddDays(20).AddYears(-30));
+            db.Setting("vip", "1/3/#cust，祝您生日快乐！");
+            ProductEshop4 shop = db.Start(p => new ProductEshop4(p), "eShop4", "1");
+
+            shop.vip_BirthdaySend(null, null);
+
+            DataTable queued = db.Query("select card_id, oper_type, send_year from mess_t_vip_message where card_id in ('B001','B002')");
+            Assert.Equal(1, queued.Rows.Count);
+            Assert.Equal("B001", queued.Rows[0]["card_id"]);
+            Assert.Equal("7", queued.Rows[0]["oper_type"]);
+            Assert.Equal(DateTime.Now.Year.ToString(), queued.Rows[0]["send_year"]);
+        }
+    
+
+        [Fact]
+        public void LowBalance_MarksWaitingNoticeForWeChatWithFilledText()
+        {
+            db.Member("L001", "赵六", "13800000011", "openid-L001");
+            db.Pending("L001", "D");
+            db.Setting("card_little", "1/50/#cust，您的储值卡余额已不足50元");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "2", true);
+
+            shop.vip_CardLowerAmountSend(null, null);
+
+            DataTable row = db.Query("select send_flag, mess from mess_t_vip_message where card_id='L001'");
+            Assert.Equal("2", row.Rows[0]["send_flag"]);
+            Assert.Equal("赵六，您的储值卡余额已不足50元", row.Rows[0]["mess"]);
+        }
+
+        [Fact]
+        public void Recharge_SendsSmsForRecentRechargeMarksFlowAndLogsIt()
+        {
+            db.Member("R001", "孙七", "13800000021");
+            db.Exec("insert into t_rm_vip_savelist (flow_no, card_id, oper_type, oper_des, consum_amt, real_amt, ope_date, com_flag) values ('CZ001', 'R001', '4', '储值卡充值', 100, 100, getdate(), '0')");
+            db.Exec("insert into t_rm_payflow (flow_no) values ('CZ001')");
+            db.Pending("R001", "4", "CZ001");
+            db.Member("R002", "钱八", "13800000022");
+            db.Exec("insert into t_rm_vip_savelist (flow_no, card_id, oper_type, oper_des, consum_amt, real_amt, ope_date, com_flag) values ('CZ002', 'R002', '4', '储值卡充值', 100, 100, dateadd(hour, -30, getdate()), '0')");
+            db.Exec("insert into t_rm_payflow (flow_no) values ('CZ002')");
+            db.Pending("R002", "4", "CZ002");
+            db.Setting("card_save", "1/#cust，您的储值卡充值成功");
+            ProductEshop4 shop = db.Start(p => new ProductEshop4(p), "eShop4", "0");
+            // allsalehh 24 (db/): a recharge stays eligible 24 hours, whatever the SMS window of the day.
+            shop.MessageAutoModel.saveStartSendTiem = DateTime.Now.AddDays(-2);
+
+            shop.vip_RechargeSend(null, null);
+
+            Assert.Equal("孙七，您的储值卡充值成功[门店]", db.Sms.TextTo("13800000021"));
+            Assert.Equal("1", db.Query("select com_flag from t_rm_vip_savelist where flow_no='CZ001'").Rows[0][0]);
+            Assert.Equal("储值卡充值自动发送", db.Query("select memo from t_ms_mess_flow where card_id='R001'").Rows[0][0]);
+            Assert.Null(db.Sms.TextTo("13800000022"));
+        }
+
+        [Fact]
+        public void NewCard_SendsWelcomeSmsAndMarksItSent()
+        {
+            db.Member("N001", "周八", "13800000031");
+            db.Pending("N001", "8");
+            db.Setting("vip_new", "1/欢迎#cust成为本店会员");
+            ProductEshop4 shop = db.Start(p => new ProductEshop4(p), "eShop4", "0");
+
+            shop.vip_NewEstablish(null, null);
+
+            Assert.Equal("欢迎周八成为本店会员[门店]", db.Sms.TextTo("13800000031"));
+            Assert.Equal("1", db.Query("select send_flag from mess_t_vip_message where card_id='N001'").Rows[0][0]);
+        }
+
+        [Fact]
+        public void PointsReached_QueuesOneWeChatNoticePerThreshold()
+        {
+            db.Member("J001", "吴九", "13800000041");
+            db.Pending("J001", "J");
+            db.Setting("acc_num", "1/500/#cust，您的积分已满500分");
+            ProductEshop4 shop = db.Start(p => new ProductEshop4(p), "eShop4", "1");
+
+            shop.vip_CumulativeIntegralSend(null, null);
+
+            DataTable queued = db.Query("select acc_num from mess_t_vip_message where card_id='J001' and acc_num is not null");
+            Assert.Equal(1, queued.Rows.Count);
+            Assert.Equal(500m, Convert.ToDecimal(queued.Rows[0][0]));
+        }
+
+        [Fact]
+        public void PlusPurchase_QueuesWeChatNoticeForBuyer()
+        {
+            db.Member("P001", "郑十", "13800000051", "openid-P001");
+            db.Exec("insert into t_rm_vip_plusinfo (card_id, plus_no, stop_flag, end_date) values ('P001', 'P1', '0', dateadd(day, 300, getdate()))");
+            db.Exec("insert into t_rm_vip_plusflow (flow_no, card_id, plus_no, oper_date, com_flag) values ('PL001', 'P001', 'P1', getdate(), '0')");
+            db.Setting("plusvip_save", "1/#cust，您已成为PLUS会员");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "1");
+
+            shop.PlusVipBuySendMessage(null, null);
+
+            DataTable queued = db.Query("select oper_type, mess from mess_t_vip_message where card_id='P001'");
+            Assert.Equal(1, queued.Rows.Count);
+            Assert.Equal("U", queued.Rows[0]["oper_type"]);
+            Assert.Equal("郑十，您已成为PLUS会员", queued.Rows[0]["mess"]);
+        }
+
+        [Fact]
+        public void WaitingQueue_SendsLoggedSmsAndMarksItSent()
+        {
+            db.Exec("insert into t_ms_mess_flow (mobile, mess, region, memo, oper_date) values ('13800000061', '您预订的商品已到店', '0', '', getdate())");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+
+            shop.SpecialInfo(null, null);
+
+            Assert.Equal("您预订的商品已到店", db.Sms.TextTo("13800000061"));
+            Assert.Equal("1", db.Query("select region from t_ms_mess_flow where mobile='13800000061'").Rows[0][0]);
+        }
+    
+
+        [Fact]
+        public void BabyBirthday_QueuesGreetingForMotherOfWaitingNotice()
+        {
+            db.Member("M001", "陈一", "13800000071");
+            db.Exec("insert into t_rm_vip_info_spec_mombaby (card_id, baby_name, baby_birthday) values ('M001', '小宝', dateadd(day, 2, getdate()))");
+            db.Pending("M001", "B");
+            db.Setting("vipbabybirthday", "1/3/#cust，宝宝生日快乐");
+            ProductEshop4 shop = db.Start(p => new ProductEshop4(p), "eShop4", "1");
+
+            shop.vip_BabyBirthdaySend(null, null);
+
+            DataTable queued = db.Query("select oper_type, send_year from mess_t_vip_message where card_id='M001' and send_year is not null");
+            Assert.Equal(1, queued.Rows.Count);
+            Assert.Equal(DateTime.Now.Year.ToString(), queued.Rows[0]["send_year"]);
+        }
+
+        [Fact]
+        public void PlusBirthday_MarksWaitingNoticeForWeChat()
+        {
+            db.Member("E001", "林二", "13800000081");
+            db.Pending("E001", "E");
+            db.Setting("plus_vip", "1/0/#cust，PLUS会员生日快乐");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "1");
+
+            shop.vip_PlusBirthdaySend(null, null);
+
+            DataTable row = db.Query("select send_flag, mess from mess_t_vip_message where card_id='E001'");
+            Assert.Equal("2", row.Rows[0]["send_flag"]);
+            Assert.Equal("林二，PLUS会员生日快乐", row.Rows[0]["mess"]);
+        }
+
+        [Fact]
+        public void Deposit_SendsSmsAndRecordsTheDepositNotice()
+        {
+            db.Member("D001", "何三", "13800000091");
+            db.Exec("insert into t_rm_tend_luggage_info (flow_no, card_no, item_no, other2, branch_no, sell_way, com_flag, memo, oper_date) values ('JC001', 'D001', 'I001', '', '000101', 'A', '0', '', getdate())");
+            db.Setting("jc_save", "1/#cust，您的商品已寄存本店");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+
+            shop.vip_DepositSend(null, null);
+
+            Assert.Equal("何三，您的商品已寄存本店[门店]", db.Sms.TextTo("13800000091"));
+            DataTable row = db.Query("select oper_type, send_flag from mess_t_vip_message where card_id='D001' and flow_no='JC001'");
+            Assert.Equal("H", row.Rows[0]["oper_type"]);
+            Assert.Equal("1", row.Rows[0]["send_flag"]);
+        }
+
+        [Fact]
+        public void Clearance_DeletesOldSentMessagesAndKeepsRecentOnes()
+        {
+            db.Exec("insert into mess_t_vip_message (mess_type, oper_type, send_flag, card_id, oper_date) values ('2', '7', '1', 'C001', dateadd(day, -40, getdate()))");
+            db.Exec("insert into mess_t_vip_message (mess_type, oper_type, send_flag, card_id, oper_date) values ('2', '7', '1', 'C002', dateadd(day, -5, getdate()))");
+            db.Exec("insert into t_ms_mess_flow (mobile, mess, region, card_id, send_date) values ('1', 'old', '1', 'C001', dateadd(day, -20, getdate()))");
+            db.Exec("insert into t_ms_mess_flow (mobile, mess, region, card_id, send_date) values ('1', 'new', '1', 'C002', getdate())");
+            db.Setting("clearmsg_save", "1/30");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "1");
+
+            shop.Timing_Clearance(null, null);
+
+            Assert.Equal("C002", db.Query("select card_id from mess_t_vip_message where card_id in ('C001','C002')").Rows[0][0]);
+            Assert.Equal(1, db.Query("select card_id from mess_t_vip_message where card_id in ('C001','C002')").Rows.Count);
+            Assert.Equal(1, db.Query("select card_id from t_ms_mess_flow where card_id in ('C001','C002')").Rows.Count);
+        }
+    
+
+        [Fact]
+        public void VoucherExpiring_QueuesWeChatNoticeWithCertificate()
+        {
+            db.Member("G001", "高五", "13800000101");
+            db.Exec("insert into t_rm_giftcert_baseinfo (cert_code, cert_type, memo) values ('Q10', '代金券', '满100用')");
+            db.Exec("insert into t_rm_gift_certificate (giftcert_no, cert_code, gift_money, card_id, status, begin_date, end_date) values ('GC0001', 'Q10', 10, 'G001', '1', dateadd(day, -10, getdate()), dateadd(day, 2, getdate()))");
+            db.Setting("gift_overdate", "1/3/#cust，您的礼券#giftcert_no即将到期");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "1");
+
+            shop.vip_VoucherDaySend(null, null);
+
+            DataTable queued = db.Query("select oper_type, send_flag_wx, mess from mess_t_vip_message where card_id='G001'");
+            Assert.Equal(1, queued.Rows.Count);
+            Assert.Equal("T", queued.Rows[0]["oper_type"]);
+            Assert.Equal("0", queued.Rows[0]["send_flag_wx"]);
+        }
+
+        [Fact]
+        public void StoredValueExpiring_MarksWaitingNoticeForWeChat()
+        {
+            db.Member("W001", "梁六", "13800000111");
+            db.Pending("W001", "W");
+            db.Setting("vip_sav_overdate", "1/7/#cust，您的储值即将到期");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "1");
+
+            shop.vip_SavOverdaySend(null, null);
+
+            DataTable row = db.Query("select send_flag, mess from mess_t_vip_message where card_id='W001'");
+            Assert.Equal("2", row.Rows[0]["send_flag"]);
+            Assert.Equal("梁六，您的储值即将到期", row.Rows[0]["mess"]);
+        }
+
+        [Fact]
+        public void StoredPlanExpiring_SendsSmsWithPlanNameAndLogsIt()
+        {
+            db.Member("S001", "宋七", "13800000121");
+            db.Exec("insert into t_rm_vip_storedinfo (server_no, server_name, stored_flag, begin_flag) values ('SV1', '洗护套餐', '1', '0')");
+            db.Exec("insert into t_rm_vip_stored (sheet_no, card_id, server_no, tot_num, ret_num, approve_flag, oper_date, valid_date) values ('CK0001', 'S001', 'SV1', 10, 5, '1', getdate(), dateadd(day, 2, getdate()))");
+            db.Setting("stored_expire_warn", "1/3/#cust，您的#stored_name即将到期");
+            ProductEykl shop = db.Start(p => new ProductEykl(p), "CalteNo", "0");
+
+            shop.VipStoredExpireWarnSendMessage(null, null);
+
+            Assert.Equal("宋七，您的洗护套餐即将到期[门店]", db.Sms.TextTo("13800000121"));
+            Assert.Equal(1, db.Query("select flow_id from t_ms_mess_flow where mobile='13800000121'").Rows.Count);
+        }
+    
+
+        /// <summary>
+        /// The eShop6 product with its 04:00 upload callable at any hour.
+        /// </summary>
+        private class UploadingShop6 : ProductEshop6
+        {
+            public UploadingShop6(Model.ProductDataInfo p) : base(p) { }
+            public void Upload() { UploadBaseMess(); }
+        }
+
+        [Fact]
+        public void MonitorUpload_PostsStoreBaseInfoToMonitorService()
+        {
+            foreach (var pair in new[] { new[] { "soft_no", "12345678" }, new[] { "customer", "测试门店" }, new[] { "wsapi_access_url", db.Sms.Root + "/" }, new[] { "wsapi_machine_name", "POS1" } })
+                db.Exec("insert into t_sys_parameters (Sys_var_id, Sys_var_value) values (@p0, @p1)", pair[0], pair[1]);
+            Model.GlobalVar.MonitorUrl = db.Sms.Root;
+            UploadingShop6 shop = db.Start(p => new UploadingShop6(p), "eShopXN6", "1");
+
+            shop.Upload();
+
+            var post = db.Sms.Posted.Find(x => x.Key == "/api/reportdog");
+            Assert.Contains("\"dog_no\":\"12345678\"", post.Value);
+            Assert.Contains("\"machine\":\"POS1\"", post.Value);
+        }
+
+        [Fact]
+        public void Appointment_SendsQueuedConfirmationAndMarksItSent()
+        {
+            db.Member("Y001", "冯一", "13800000141");
+            db.Exec("insert into mess_t_vip_message (mess_type, oper_type, send_flag, card_id, flow_no, mess, oper_date) values ('2', 'Y', '0', 'Y001', 'YY001', '冯一您好，您的预约已确认', getdate())");
+            db.Setting("vipapp_confirm", "1/#cust您好，您的预约已确认");
+            ProductEykl shop = db.Start(p => new ProductEykl(p), "CalteNo", "0");
+
+            shop.vip_AppointmentSend(null, null);
+
+            Assert.Equal("冯一您好，您的预约已确认[门店]", db.Sms.TextTo("13800000141"));
+            Assert.Equal("1", db.Query("select send_flag from mess_t_vip_message where card_id='Y001'").Rows[0][0]);
+        }
+    }
+}
