@@ -148,6 +148,8 @@ namespace EVMETOR.eShop.Monitor
             if (this._cloudMemberTimer != null)
             {
                 // Besides this switch, the timer's own interval and handler are set here.
+                this._cloudMemberTimer.Interval = _internal * 1000;
+                this._cloudMemberTimer.Elapsed += new System.Timers.ElapsedEventHandler(CloudMemberInfo);
                 this._cloudMemberTimer.Enabled = true;
             }
         }
@@ -312,6 +314,12 @@ namespace EVMETOR.eShop.Monitor
             if (_intTimer % _saveCardTime == 0)
             {
                 SaveModify();
+            }
+
+            //机构价格检查
+            if (_intTimer % _branchPriceTime == 0)
+            {
+                BranchPirceMoify();
             }
 
             //计算传秤任务

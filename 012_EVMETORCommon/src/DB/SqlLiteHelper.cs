@@ -8,7 +8,7 @@ namespace EVMETOR.Common.DB
     /// One SQLite database file held open between OpenLite and CloseLite, as AutoDoBranchDownDataBll
     /// builds a branch's offline database table by table.
     /// </summary>
-    public class SqlLiteHelper
+    public partial class SqlLiteHelper
     {
         private SQLiteConnection _conn;
 
