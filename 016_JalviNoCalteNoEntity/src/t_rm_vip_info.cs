@@ -40,6 +40,11 @@ namespace JalviNo.CalteNo.Entity
         public DateTime? birthday { get; set; }
 
         /// <summary>
+        /// 生日类型（0=公历 1=农历）
+        /// </summary>
+        public string bth_flag { get; set; }
+
+        /// <summary>
         /// 储值余额（加密存放）
         /// </summary>
         public string residual_amt { get; set; }

@@ -20,6 +20,10 @@ namespace JalviNo.CalteNo.Domain.Admin.Contract
         /// <summary>
         /// 交易类型
         /// </summary>
-        JCType
+        JCType,
+        /// <summary>
+        /// 交易数据 (t_sys_oper_data_grant.data_type other than "0")
+        /// </summary>
+        JCData
     }
 }

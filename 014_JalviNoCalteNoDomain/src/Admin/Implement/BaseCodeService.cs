@@ -9,7 +9,6 @@ using System.Linq.Expressions;
 using JalviNo.CalteNo.Domain.Admin.Contract;
 using JalviNo.CalteNo.Domain.Admin.Implement;
 using System.Data.Entity.Core.Objects;
-using JalviNo.CalteNo.Common.Exception;
 using System.Data; 
 
 namespace JalviNo.CalteNo.Domain.Admin.Implement 

@@ -19,6 +19,7 @@ using System.Linq;
 using System.Web;
 namespace JalviNo.CalteNo.Domain.Admin.Implement
 {
+    using Common = JalviNo.CalteNo.Common;
     public class OperGrantService : IOperGrantService
     {
         private EvmetorRepository _rep;

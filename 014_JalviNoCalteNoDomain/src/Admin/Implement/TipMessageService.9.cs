@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using JalviNo.CalteNo.Domain.Admin.Contract;
-using JalviNo.CalteNo.Domain.Admin.Models;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 using JalviNo.CalteNo.PublicComponent;

@@ -3,7 +3,7 @@ using System.Linq;
 using JalviNo.CalteNo.Domain.Bas.Contract;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Infrastructure;
-using JalviNo.CalteNo.PublicComponent.GlobalContext;
+using static JalviNo.CalteNo.PublicComponent.GlobalContext;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 using System;
 namespace JalviNo.CalteNo.Domain.Bas.Implement
@@ -70,11 +70,11 @@ namespace JalviNo.CalteNo.Domain.Bas.Implement
         /// <returns></returns>
         public bool AddItemChangeRecord(int plan_id, string card_id, string item_no, decimal unit_price, string oper_id, PlanState plan_state, string sale_id, out string msg)
         {
-            // Any state other than Normal blocks the swap; the message calls Stop "暂停" and every
+            // Any state other than Normal blocks the swap; the message calls Pause "暂停" and every
             // other state "停止".
             if (plan_state != PlanState.Normal)
             {
-                msg = string.Format("该订奶单[{0}]状态为[{1}]，禁止更换商品！", plan_id, plan_state == PlanState.Stop ? "暂停" : "停止");
+                msg = string.Format("该订奶单[{0}]状态为[{1}]，禁止更换商品！", plan_id, plan_state == PlanState.Pause ? "暂停" : "停止");
                 return false;
             }
             // Because plan_state is Normal by this point, the plan is only found while it is still

@@ -7,7 +7,6 @@ using System.Transactions;
 using JalviNo.CalteNo.Domain.Core;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.PublicComponent;
-using EVMETOR.ISHOP4.DAL;
 using JalviNo.CalteNo.Domain.DCM.Contract;
 using JalviNo.CalteNo.Domain.Pur.Contract;
 using JalviNo.CalteNo.Domain.Pur.Implement;

@@ -12,7 +12,7 @@ using JalviNo.CalteNo.Domain.Admin.Implement;
 using JalviNo.CalteNo.Domain.Bas.Contract;
 using JalviNo.CalteNo.Domain.Bas.Implement;
 using JalviNo.CalteNo.Infrastructure.Repositories;
-using JalviNo.CalteNo.PublicComponent.GlobalContext;
+using static JalviNo.CalteNo.PublicComponent.GlobalContext;
 using System.Data.Entity;
 using System.Data.SqlClient;
 

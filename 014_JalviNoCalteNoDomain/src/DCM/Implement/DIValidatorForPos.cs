@@ -13,8 +13,6 @@ using JalviNo.CalteNo.Domain.Admin.Implement;
 using JalviNo.CalteNo.Domain.Bas.Contract;
 using JalviNo.CalteNo.Domain.Bas.Implement;
 using JalviNo.CalteNo.Domain.Core.Error;
-using JalviNo.CalteNo.Domain.Im.Implement;
-using JalviNo.CalteNo.Domain.Im.Contract;
 
 namespace JalviNo.CalteNo.Domain.DCM.Implement
 {

@@ -7,7 +7,7 @@ using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Common;
 using JalviNo.CalteNo.Domain.Core;
 using JalviNo.CalteNo.Infrastructure.Repositories;
-using JalviNo.CalteNo.PublicComponent.GlobalContext;
+using static JalviNo.CalteNo.PublicComponent.GlobalContext;
 using System.Data.SqlClient;
 using JalviNo.CalteNo.Domain.Admin.Contract;
 using JalviNo.CalteNo.Domain.Pur.Contract;
@@ -20,7 +20,7 @@ using JalviNo.CalteNo.Domain.Bas.Implement;
 
 namespace JalviNo.CalteNo.Domain.DCM.Implement
 {
-	public class DOValidator : BaseBusinessValidator<t_im_sheet_master, t_im_sheet_detail>, DCM.Contract.IDOValidator
+	public partial class DOValidator : BaseBusinessValidator<t_im_sheet_master, t_im_sheet_detail>, DCM.Contract.IDOValidator
 	{
 		/// <summary>
 		/// 操作接口类

@@ -11,7 +11,6 @@ using JalviNo.CalteNo.Infrastructure.Repositories;
 using System.Text;
 using JalviNo.CalteNo.Domain.Admin.Implement;
 using JalviNo.CalteNo.Domain.Admin.Contract;
-using EVMETOR.ISHOP4.DAL;
 using System.Linq;
 using System.Data.Entity;
 using System.Linq.Expressions;

@@ -7,6 +7,7 @@ using JalviNo.CalteNo.Infrastructure.Repositories;
 
 namespace JalviNo.CalteNo.Domain.DCM.Implement
 {
+    using Common = JalviNo.CalteNo.Common;
     /// <summary>
     /// 大仓订货单系统设置
     /// </summary>

@@ -18,7 +18,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
     /// <summary>
     /// 调拨单业务验证器
     /// </summary>
-    public class MDValidator : BaseBusinessValidator<t_im_sheet_master, t_im_sheet_detail>, IMDValidator
+    public partial class MDValidator : BaseBusinessValidator<t_im_sheet_master, t_im_sheet_detail>, IMDValidator
     {
         private ISupplyService _supSrv = new SupplyService();
         private IOperService _operSrv = new OperService();

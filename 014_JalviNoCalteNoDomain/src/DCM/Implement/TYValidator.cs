@@ -3,22 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using JalviNo.CalteNo.Domain.Core;
-using JalviNo.Common.Lib;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Domain.Pur.Contract;
 using JalviNo.CalteNo.Domain.Admin.Contract;
-using JalviNo.CalteNo.Domain.Fin.Contract;
 using JalviNo.CalteNo.Domain.Bas.Contract;
 using JalviNo.CalteNo.Domain.DCM.Contract;
-using JalviNo.CalteNo.Entity.Base;
 using JalviNo.CalteNo.Domain.Pur.Implement;
 using JalviNo.CalteNo.Domain.Admin.Implement;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 using System.Data.SqlClient;
 using JalviNo.CalteNo.Infrastructure.Repositories.Base;
-using JalviNo.CalteNo.Entity.Shop;
 using JalviNo.CalteNo.Domain.Bas.Implement;
-using JalviNo.CalteNo.Domain.Sal.Implement;
 
 namespace JalviNo.CalteNo.Domain.DCM.Implement
 {

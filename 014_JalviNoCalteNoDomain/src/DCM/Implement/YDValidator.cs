@@ -296,7 +296,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// <param name="details"></param>
         /// <param name="err"></param>
         /// <returns></returns>
-        private bool ValidateForCombineSta(t_pm_sheet_master master,
+        internal bool ValidateForCombineSta(t_pm_sheet_master master,
             IList<t_pm_sheet_detail> details, ref string err)
         {
             // Only detail items marked as bundled are checked; detail lines for other items pass
@@ -405,7 +405,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// <param name="details"></param>
         /// <param name="err"></param>
         /// <returns></returns>
-        private bool ValidateForAutoProcess(t_pm_sheet_master master,
+        internal bool ValidateForAutoProcess(t_pm_sheet_master master,
             IList<t_pm_sheet_detail> details, ref string err)
         {
             // Same checks as for bundled items, applied to items marked for automatic processing.

@@ -15,7 +15,6 @@ using JalviNo.CalteNo.Domain.Vip.Implement;
 using JalviNo.CalteNo.Domain.Vip.Contract;
 using JalviNo.CalteNo.Entity.Vip;
 using System.Data.SqlClient;
-using JalviNo.CalteNo.Entity.Marketing;
 
 namespace JalviNo.CalteNo.Domain.Feature.Implement
 {

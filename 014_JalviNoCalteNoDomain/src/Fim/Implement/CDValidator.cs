@@ -210,7 +210,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
             // The member-card method skips the payment-type lookup only when setting
             // supcust_async_vip is "1"; the raw value is upper-cased for this test but trimmed for
             // the lookup below, so " menber" with padding falls through to the lookup.
-            if (payway.ToUpper() == JalviNo.CalteNo.Entity.payment_flag.MENBER.ToString())
+            if (payway.ToUpper() == "MENBER")
             {
                 if (_sysSetSrv.GetSystemValByVarId("supcust_async_vip", "0", true) == "1")
                 {

@@ -9,7 +9,6 @@ using JalviNo.CalteNo.Domain.Pur.Implement;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 using JalviNo.CalteNo.Domain.Admin.Implement;
-using EVMETOR.Common.Extensions;
 using JalviNo.CalteNo.Domain.Admin.Contract;
 
 namespace JalviNo.CalteNo.Domain.Fim.Implement

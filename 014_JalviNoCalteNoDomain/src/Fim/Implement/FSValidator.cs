@@ -9,7 +9,6 @@ using JalviNo.CalteNo.Domain.Pur.Contract;
 using JalviNo.CalteNo.Domain.Pur.Implement;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Infrastructure.Repositories;
-using EVMETOR.Common.Extensions;
 using JalviNo.CalteNo.Domain.Admin.Contract;
 using JalviNo.CalteNo.Domain.Admin.Implement;
 

@@ -6,7 +6,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
     using Core;
     using Entity;
     using Infrastructure.Repositories;
-    using PublicComponent.GlobalContext;
+    using GlobalContext = JalviNo.CalteNo.PublicComponent.GlobalContext;
     using System.Collections.Generic;
     using System;
     using System.Linq;

@@ -8,7 +8,7 @@ using JalviNo.CalteNo.Domain.Bas.Contract;
 using JalviNo.CalteNo.Domain.Bas.Implement;
 using JalviNo.CalteNo.Domain.Wsm.Contract;
 using JalviNo.CalteNo.Domain.Wsm.Implement;
-using JalviNo.CalteNo.PublicComponent.GlobalContext;
+using static JalviNo.CalteNo.PublicComponent.GlobalContext;
 
 namespace JalviNo.CalteNo.Domain.Fim.Implement
 {

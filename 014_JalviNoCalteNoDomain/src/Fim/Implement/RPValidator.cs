@@ -126,7 +126,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
             // When supcust_async_vip is set to "1", the HYK method is accepted without checking
             // the payment table; the comparison with the enum name is case-insensitive only on the
             // input side.
-            if (payway.ToUpper() == JalviNo.CalteNo.Entity.payment_flag.HYK.ToString() && _sysSetSrv.GetSystemValByVarId("supcust_async_vip", "0", true) == "1")
+            if (payway.ToUpper() == "HYK" && _sysSetSrv.GetSystemValByVarId("supcust_async_vip", "0", true) == "1")
             {
                 return true;
             }

@@ -6,7 +6,6 @@ using JalviNo.CalteNo.Domain.Common.Contract;
 using JalviNo.CalteNo.Domain.Common.Implement;
 using JalviNo.CalteNo.Domain.Core;
 using JalviNo.CalteNo.Domain.Pur.Contract;
-using JalviNo.CalteNo.Domain.Pur.Contract.DTO;
 using JalviNo.CalteNo.Entity;
 using System;
 using System.Collections.Generic;

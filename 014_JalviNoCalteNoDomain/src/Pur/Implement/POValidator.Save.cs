@@ -4,7 +4,6 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
     using System.Collections.Generic;
     using System.Data;
     using System.Linq;
-    using JalviNo.CalteNo.DAO;
     using JalviNo.CalteNo.Domain.Admin.Contract;
     using JalviNo.CalteNo.Domain.Admin.Implement;
     using JalviNo.CalteNo.Domain.Bas.Contract;

@@ -10,7 +10,7 @@ using System.Text;
 
 namespace JalviNo.CalteNo.Domain.Pur.Implement
 {
-    public class ROValidator
+    public partial class ROValidator
         : BaseBusinessValidator<t_pm_sheet_master, t_pm_sheet_detail>
         , IROValidator
     {
@@ -628,7 +628,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         ///<summary>
         ///判断监测商品是否是捆绑商品
         ///</summary>
-        private bool ValidateForCombineSta(t_pm_sheet_master master, IList<t_pm_sheet_detail> details, ref string err)
+        internal bool ValidateForCombineSta(t_pm_sheet_master master, IList<t_pm_sheet_detail> details, ref string err)
         {
             var itemNos = details.Select(c => c.item_no).ToList();
 

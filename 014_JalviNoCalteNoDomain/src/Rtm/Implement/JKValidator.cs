@@ -7,8 +7,6 @@ using JalviNo.CalteNo.Domain.Pur.Contract;
 using JalviNo.CalteNo.Domain.Pur.Implement;
 using JalviNo.CalteNo.Domain.Rtm.Contract;
 using JalviNo.CalteNo.Domain.Rtm.Implement;
-using JalviNo.CalteNo.Domain.Sys.Contract;
-using JalviNo.CalteNo.Domain.Sys.Implement;
 
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Infrastructure.Repositories;

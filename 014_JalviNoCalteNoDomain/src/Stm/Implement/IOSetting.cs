@@ -1,5 +1,4 @@
 using JalviNo.CalteNo.Domain.Stm.Contract;
-using JalviNo.CalteNo.Entity.Stm.Net;
 
 namespace JalviNo.CalteNo.Domain.Stm.Implement
 {

@@ -8,7 +8,7 @@ using JalviNo.CalteNo.Domain.Pur.Implement;
 using JalviNo.CalteNo.Domain.Stm.Contract;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Infrastructure.Repositories;
-using JalviNo.CalteNo.PublicComponent.GlobalContext;
+using static JalviNo.CalteNo.PublicComponent.GlobalContext;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -1,5 +1,4 @@
 using JalviNo.CalteNo.Domain.Stm.Contract;
-using JalviNo.CalteNo.Stm.Entity;
 
 namespace JalviNo.CalteNo.Domain.Stm.Implement
 {

@@ -16,7 +16,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
     /// Validates price-change documents before saving or approving; each check stops at the first
     /// failure and returns its message through err.
     /// </summary>
-    public class PCValidator : BaseBusinessValidator<t_pc_price_flow_master, t_pc_price_flow_detail>, IPCValidator
+    public partial class PCValidator : BaseBusinessValidator<t_pc_price_flow_master, t_pc_price_flow_detail>, IPCValidator
     {
         IBranchService _cusSrv = new BranchService();
         EvmetorRepository _rep = new EvmetorRepository();

@@ -1,13 +1,9 @@
 using JalviNo.CalteNo.Common.Enums;
 using JalviNo.CalteNo.Common.Logging;
 using JalviNo.CalteNo.Common.Utils;
-using JalviNo.CalteNo.Dapper;
-using JalviNo.CalteNo.Domain.AD.Implement;
 using JalviNo.CalteNo.Domain.Bas.Contract;
 using JalviNo.CalteNo.Domain.Bas.Implement;
 using JalviNo.CalteNo.Domain.Core;
-using JalviNo.CalteNo.Domain.Ict.Contract;
-using JalviNo.CalteNo.Domain.Ict.Implement;
 using JalviNo.CalteNo.Domain.Stm.Contract;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Infrastructure.Repositories;
@@ -18,10 +14,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Text;
 
-using JalviNo.CalteNo.Domain.SC3.Contract;
-using JalviNo.CalteNo.Domain.SC3.Implement;
-using JalviNo.CalteNo.Domain.Sup.Contract;
-using JalviNo.CalteNo.Domain.Sup.Implement;
 using System.Data.SqlClient;
 
 namespace JalviNo.CalteNo.Domain.Stm.Implement

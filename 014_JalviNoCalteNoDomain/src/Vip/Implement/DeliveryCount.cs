@@ -19,7 +19,7 @@ namespace JalviNo.CalteNo.Domain.Vip.Implement
             var deliveryDates = new List<DeliveryDate>();
             // A cycle plan alternates delivery runs and rest gaps. Any other type is treated as a
             // plain weekly pattern.
-            if (plan.delivery_type == DeliveryType.按周期配送)
+            if (plan.delivery_type == DeliveryType.DeliveryCycle)
             {
                 // The per-day amount is the per-drop quantity times the number of delivery times,
                 // e.g. 2 bottles at 3 times gives 6 a day.

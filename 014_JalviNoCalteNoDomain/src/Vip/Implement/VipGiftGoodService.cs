@@ -7,6 +7,7 @@ using JalviNo.CalteNo.Infrastructure.Repositories;
 
 namespace JalviNo.CalteNo.Domain.Vip.Implement
 {
+    using Common = JalviNo.CalteNo.Common;
     /// <summary>
     /// Records goods given to members.
     /// </summary>

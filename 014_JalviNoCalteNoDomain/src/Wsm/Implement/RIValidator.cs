@@ -13,7 +13,6 @@ using JalviNo.CalteNo.Domain.Admin.Implement;
 using JalviNo.CalteNo.Domain.Vip.Implement;
 using JalviNo.CalteNo.PublicComponent;
 using System.Web;
-using JalviNo.CalteNo.Entity.CustomEntity;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 
 namespace JalviNo.CalteNo.Domain.Wsm.Implement
@@ -278,7 +277,7 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
 
 
         //捆绑销售商品的成分商品检查
-        private bool ValidateForCombineSta(t_wm_sheet_master master, IList<t_wm_sheet_detail> details, ref string err)
+        internal bool ValidateForCombineSta(t_wm_sheet_master master, IList<t_wm_sheet_detail> details, ref string err)
         {
             var itemNos = details.Select(c => c.item_no).ToList();
 
@@ -346,7 +345,7 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
 
 
         //自动拆分商品的成分商品检查
-        private bool ValidateForAutoProcess(t_wm_sheet_master master, IList<t_wm_sheet_detail> details, ref string err)
+        internal bool ValidateForAutoProcess(t_wm_sheet_master master, IList<t_wm_sheet_detail> details, ref string err)
         {
             var itemNos = details.Select(c => c.item_no).ToList();
 

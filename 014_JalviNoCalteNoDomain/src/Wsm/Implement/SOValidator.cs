@@ -10,16 +10,11 @@ using System.Data;
 using System.Data.SqlClient;
 using JalviNo.CalteNo.PublicComponent;
 using System.Collections;
-using JalviNo.CalteNo.Entity.SheetReport;
-using JalviNo.CalteNo.Domain.Ren.Contract;
 using JalviNo.CalteNo.Common;
-using EVMETOR.Core;
 using JalviNo.CalteNo.Domain.Admin.Contract;
 using JalviNo.CalteNo.Domain.Admin.Implement;
 using JalviNo.CalteNo.Domain.Bas.Contract;
-using JalviNo.CalteNo.Domain.Wam.Contract;
 using JalviNo.CalteNo.Infrastructure;
-using JalviNo.CalteNo.Entity.VipMember;
 using JalviNo.CalteNo.Domain.Vip.Implement;
 
 namespace JalviNo.CalteNo.Domain.Wsm.Implement

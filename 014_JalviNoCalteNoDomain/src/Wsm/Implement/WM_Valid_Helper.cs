@@ -3,7 +3,6 @@ using JalviNo.CalteNo.Common.Filter;
 using JalviNo.CalteNo.Common.Helper;
 using JalviNo.CalteNo.Common.Utility;
 using JalviNo.CalteNo.Domain.Bas.Contract;
-using JalviNo.CalteNo.Domain.Crm.Contract;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 using JalviNo.CalteNo.PublicComponent;
@@ -119,7 +118,7 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
                 var ssrv = new Admin.Implement.SysSettingService();
                 // On-account payment skips the payment table lookup only when the
                 // supcust_async_vip setting is "1"; the setting defaults to "0" when absent.
-                if (master.pay_way.ToUpper() == payment_flag.挂账.ToString() && ssrv.GetSystemValByVarId("supcust_async_vip", "0", true) == "1")
+                if (master.pay_way.ToUpper() == "挂账" && ssrv.GetSystemValByVarId("supcust_async_vip", "0", true) == "1")
                     return true;
                 //付款方式
                 var pymObj = _rep.t_bd_payment_info.SingleOrDefault(t => t.pay_flag == "2" && t.pay_way == master.pay_way);

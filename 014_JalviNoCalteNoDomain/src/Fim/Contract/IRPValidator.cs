@@ -1,0 +1,9 @@
+namespace JalviNo.CalteNo.Domain.Fim.Contract
+{
+    /// <summary>
+    /// Contract of the RPValidator business rules. Its implementations declare no members through it.
+    /// </summary>
+    public interface IRPValidator
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace JalviNo.CalteNo.Domain.Fim.Contract
+{
+    /// <summary>
+    /// Contract of the RebatePlanValidator business rules. Its implementations declare no members through it.
+    /// </summary>
+    public interface IRebatePlanValidator
+    {
+    }
+}

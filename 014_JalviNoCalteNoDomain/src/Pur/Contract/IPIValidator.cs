@@ -1,0 +1,9 @@
+namespace JalviNo.CalteNo.Domain.Pur.Contract
+{
+    /// <summary>
+    /// Contract of the PIValidator business rules. Its implementations declare no members through it.
+    /// </summary>
+    public interface IPIValidator
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace JalviNo.CalteNo.Domain.Wsm.Contract
+{
+    /// <summary>
+    /// Contract of the RIValidator business rules. Its implementations declare no members through it.
+    /// </summary>
+    public interface IRIValidator
+    {
+    }
+}
