@@ -2,7 +2,7 @@ using System;
 
 using PubPosFileUpdate.lib;
 using PubPosFileUpdate.BLL;
-using PubPosFileUpdate.Properties;
+using JalviNo.eShop.Pos.ApiServiceClient;
 
 namespace PubPosFileUpdate
 {

@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using PubPosFileUpdate.lib;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,4 +1,6 @@
 using Newtonsoft.Json;
+using JalviNo.eShop.Pos.ApiServiceClient;
+using PubPosFileUpdate.lib.model;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -10,10 +10,8 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using JalviNo.CalteNo.Transfer.BLL.Weixin;
-using JalviNo.CalteNo.BLL;
-using JalviNo.CalteNo.Common;
+using SIString = JalviNo.CalteNo.Common.SIConverter;
 using JalviNo.CalteNo.Entity.Weixin;
-using JalviNo.CalteNo.Entity.WOrder;
 using JalviNo.CalteNo.Entity.Cav;
 using JalviNo.eShop.Pos.ApiServiceClient;
 using System.Threading.Tasks;
@@ -52,6 +50,7 @@ namespace JalviNo.CalteNo.Transfer
         public FormMain()
         {
             InitializeComponent();
+            Application.ApplicationExit += Application_ApplicationExit;
         }
         private ApiService apiService;
         protected override void WndProc(ref Message m)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
+using EVMETOR.Common.DB;
 namespace JalviNo.CalteNo.Transfer
 {
     public class ScanLocalData

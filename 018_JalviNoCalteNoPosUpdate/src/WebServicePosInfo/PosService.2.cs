@@ -31,168 +31,168 @@ namespace JalviNo.CalteNo.PosUpdate.WebServicePosInfo {
             // Every event below follows this pattern: add and remove go through ChangeHandler on
             // the event's own backing field. Adding a null handler leaves the list as it was,
             // because Combine with null returns the other operand.
-            add { ChangeHandler(ref bd, value, true); }
+            add { ChangeHandler(ref UpdateAppointmentCompletedEventHandler, value, true); }
             // Removal takes off only the last matching occurrence, so a handler subscribed twice
             // must be removed twice before it stops being called.
-            remove { ChangeHandler(ref bd, value, false); }
+            remove { ChangeHandler(ref UpdateAppointmentCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event ConfirmAppointmentCompletedEventHandler ConfirmAppointmentCompleted {
-            add { ChangeHandler(ref be, value, true); }
-            remove { ChangeHandler(ref be, value, false); }
+            add { ChangeHandler(ref ConfirmAppointmentCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref ConfirmAppointmentCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event CancelAppointmentCompletedEventHandler CancelAppointmentCompleted {
-            add { ChangeHandler(ref bg, value, true); }
-            remove { ChangeHandler(ref bg, value, false); }
+            add { ChangeHandler(ref CancelAppointmentCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref CancelAppointmentCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event ActiveAppointmentCompletedEventHandler ActiveAppointmentCompleted {
-            add { ChangeHandler(ref bh, value, true); }
-            remove { ChangeHandler(ref bh, value, false); }
+            add { ChangeHandler(ref ActiveAppointmentCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref ActiveAppointmentCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event GetTechnicianInfosCompletedEventHandler GetTechnicianInfosCompleted {
-            add { ChangeHandler(ref bi, value, true); }
-            remove { ChangeHandler(ref bi, value, false); }
+            add { ChangeHandler(ref GetTechnicianInfosCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref GetTechnicianInfosCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event GetJcPlanListCompletedEventHandler GetJcPlanListCompleted {
-            add { ChangeHandler(ref bj, value, true); }
-            remove { ChangeHandler(ref bj, value, false); }
+            add { ChangeHandler(ref GetJcPlanListCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref GetJcPlanListCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event OLScoreUpdateStockCompletedEventHandler OLScoreUpdateStockCompleted {
-            add { ChangeHandler(ref bk, value, true); }
-            remove { ChangeHandler(ref bk, value, false); }
+            add { ChangeHandler(ref OLScoreUpdateStockCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref OLScoreUpdateStockCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event OLScoreItembarcodeCompletedEventHandler OLScoreItembarcodeCompleted {
-            add { ChangeHandler(ref bl, value, true); }
-            remove { ChangeHandler(ref bl, value, false); }
+            add { ChangeHandler(ref OLScoreItembarcodeCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref OLScoreItembarcodeCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event CheckItemInfoCompletedEventHandler CheckItemInfoCompleted {
-            add { ChangeHandler(ref bm, value, true); }
-            remove { ChangeHandler(ref bm, value, false); }
+            add { ChangeHandler(ref CheckItemInfoCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref CheckItemInfoCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event UpdateWorderStateCompletedEventHandler UpdateWorderStateCompleted {
-            add { ChangeHandler(ref bn, value, true); }
-            remove { ChangeHandler(ref bn, value, false); }
+            add { ChangeHandler(ref UpdateWorderStateCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref UpdateWorderStateCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event checkWOrderNewStateCompletedEventHandler checkWOrderNewStateCompleted {
-            add { ChangeHandler(ref bo, value, true); }
-            remove { ChangeHandler(ref bo, value, false); }
+            add { ChangeHandler(ref checkWOrderNewStateCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref checkWOrderNewStateCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event checkCHOrderNewStateCompletedEventHandler checkCHOrderNewStateCompleted {
-            add { ChangeHandler(ref bp, value, true); }
-            remove { ChangeHandler(ref bp, value, false); }
+            add { ChangeHandler(ref checkCHOrderNewStateCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref checkCHOrderNewStateCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event checkOrderRetStatusCompletedEventHandler checkOrderRetStatusCompleted {
-            add { ChangeHandler(ref bq, value, true); }
-            remove { ChangeHandler(ref bq, value, false); }
+            add { ChangeHandler(ref checkOrderRetStatusCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref checkOrderRetStatusCompletedEventHandler, value, false); }
         }
         
         /// <remarks/>
         public event getFlowNoCompletedEventHandler getFlowNoCompleted {
-            add { ChangeHandler(ref br, value, true); }
-            remove { ChangeHandler(ref br, value, false); }
+            add { ChangeHandler(ref getFlowNoCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref getFlowNoCompletedEventHandler, value, false); }
         }
         
         /// <remarks/>
         public event GetWOrderNewByWhereCompletedEventHandler GetWOrderNewByWhereCompleted {
-            add { ChangeHandler(ref bs, value, true); }
-            remove { ChangeHandler(ref bs, value, false); }
+            add { ChangeHandler(ref GetWOrderNewByWhereCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref GetWOrderNewByWhereCompletedEventHandler, value, false); }
         }
         
         /// <remarks/>
         public event CheckNewWOrderNewCompletedEventHandler CheckNewWOrderNewCompleted {
-            add { ChangeHandler(ref bt, value, true); }
-            remove { ChangeHandler(ref bt, value, false); }
+            add { ChangeHandler(ref CheckNewWOrderNewCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref CheckNewWOrderNewCompletedEventHandler, value, false); }
         }
         
         /// <remarks/>
         public event GetWOrderNewDetailCompletedEventHandler GetWOrderNewDetailCompleted {
-            add { ChangeHandler(ref bu, value, true); }
-            remove { ChangeHandler(ref bu, value, false); }
+            add { ChangeHandler(ref GetWOrderNewDetailCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref GetWOrderNewDetailCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event UpdateWOrderNewStateCompletedEventHandler UpdateWOrderNewStateCompleted {
-            add { ChangeHandler(ref bv, value, true); }
-            remove { ChangeHandler(ref bv, value, false); }
+            add { ChangeHandler(ref UpdateWOrderNewStateCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref UpdateWOrderNewStateCompletedEventHandler, value, false); }
         }
         
         /// <remarks/>
         public event InsertGZFlowCompletedEventHandler InsertGZFlowCompleted {
-            add { ChangeHandler(ref bw, value, true); }
-            remove { ChangeHandler(ref bw, value, false); }
+            add { ChangeHandler(ref InsertGZFlowCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref InsertGZFlowCompletedEventHandler, value, false); }
         }
         
         /// <remarks/>
         public event UpdateGZFlowCompletedEventHandler UpdateGZFlowCompleted {
-            add { ChangeHandler(ref bx, value, true); }
-            remove { ChangeHandler(ref bx, value, false); }
+            add { ChangeHandler(ref UpdateGZFlowCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref UpdateGZFlowCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event InsertGZCustomerCompletedEventHandler InsertGZCustomerCompleted {
             // This event uses bz, while the one above uses bx. Each event must keep a field no
             // other event uses, or subscribers would receive another call's completion notice.
-            add { ChangeHandler(ref bz, value, true); }
-            remove { ChangeHandler(ref bz, value, false); }
+            add { ChangeHandler(ref InsertGZCustomerCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref InsertGZCustomerCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event GetGZCustomerCompletedEventHandler GetGZCustomerCompleted {
-            add { ChangeHandler(ref ca, value, true); }
-            remove { ChangeHandler(ref ca, value, false); }
+            add { ChangeHandler(ref GetGZCustomerCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref GetGZCustomerCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event GetGZCustomerNoCompletedEventHandler GetGZCustomerNoCompleted {
-            add { ChangeHandler(ref cb, value, true); }
-            remove { ChangeHandler(ref cb, value, false); }
+            add { ChangeHandler(ref GetGZCustomerNoCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref GetGZCustomerNoCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event GetGZCustomerFlowCompletedEventHandler GetGZCustomerFlowCompleted {
-            add { ChangeHandler(ref cc, value, true); }
-            remove { ChangeHandler(ref cc, value, false); }
+            add { ChangeHandler(ref GetGZCustomerFlowCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref GetGZCustomerFlowCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event GetGZHCustomerCompletedEventHandler GetGZHCustomerCompleted {
-            add { ChangeHandler(ref cd, value, true); }
-            remove { ChangeHandler(ref cd, value, false); }
+            add { ChangeHandler(ref GetGZHCustomerCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref GetGZHCustomerCompletedEventHandler, value, false); }
         }
         
         /// <remarks/>
         public event GetGZVipAllAmtCompletedEventHandler GetGZVipAllAmtCompleted {
-            add { ChangeHandler(ref ce, value, true); }
-            remove { ChangeHandler(ref ce, value, false); }
+            add { ChangeHandler(ref GetGZVipAllAmtCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref GetGZVipAllAmtCompletedEventHandler, value, false); }
         }
 
         /// <remarks/>
         public event IsCloseStoreCompletedEventHandler IsCloseStoreCompleted {
-            add { ChangeHandler(ref cf, value, true); }
-            remove { ChangeHandler(ref cf, value, false); }
+            add { ChangeHandler(ref IsCloseStoreCompletedEventHandler, value, true); }
+            remove { ChangeHandler(ref IsCloseStoreCompletedEventHandler, value, false); }
         }
     }
 }

@@ -1,4 +1,5 @@
 namespace JalviNo.CalteNo.PosUpdate.WebServicePosInfo {
+    using JalviNo.CalteNo.Entity;
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3163.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -1,4 +1,5 @@
 namespace JalviNo.CalteNo.PosUpdate.WebServicePosInfo {
+    using JalviNo.CalteNo.Entity;
     using System.Diagnostics;
     using System.Xml.Serialization;
     using System;

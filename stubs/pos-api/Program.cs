@@ -1,0 +1,27 @@
+// Stand-in for the head-office server's POS update Web API (see PosApiServer.cs):
+//   mono PosApiStandIn.exe --port PORT --root DIR
+// prints "READY <port>" once listening on 127.0.0.1 and serves until stopped.
+using System;
+using System.Threading;
+
+namespace PosApiStandIn
+{
+    static class Program
+    {
+        static void Main(string[] args)
+        {
+            int port = 18080;
+            string root = ".";
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--port") port = int.Parse(args[i + 1]);
+                if (args[i] == "--root") root = args[i + 1];
+            }
+            using (new PosApiServer(port, root))
+            {
+                Console.WriteLine("READY " + port);
+                Thread.Sleep(Timeout.Infinite);
+            }
+        }
+    }
+}
