@@ -31,7 +31,10 @@ a string function), INSERT/DELETE without INTO/FROM, several statements per batc
 CREATE TABLE (IDENTITY, defaults, constraints; char columns compare as CI_AS does: case and trailing
 blanks ignored), CREATE INDEX, TRUNCATE, DELETE TOP (n).
 Not handled (answer 50000): MERGE, WHILE, TRY/CATCH, table variables, EXEC of a string, FOR XML,
-APPLY, PIVOT, user functions (195). Values are stored as SQLite stores them (datetimes as ISO text).
+APPLY, PIVOT, user functions (195). Values are stored as SQLite stores them (datetimes as ISO text:
+a string put in or compared with a datetime column is converted as SQL Server does with us_english, e.g.
+'12/13/2026 10:05:00 AM', '2026/12/13 10:05', '20261213'). A name, @variable or (call) compared with a
+numeric string literal that holds a number is compared as a number.
 One SQLite connection and one lock per database; a request waits (3 s at most) while another connection
 has a transaction open.
 """
@@ -63,12 +66,17 @@ class Return(Exception):
 
 DT_RE = re.compile(r"^\s*(\d{4})[-/.]?(\d{1,2})[-/.]?(\d{1,2})(?:[ T]+(\d{1,2}):(\d{1,2})(?::(\d{1,2})(?:[.:](\d{1,7}))?)?\s*([AaPp][Mm])?)?\s*$")
 TM_RE = re.compile(r"^\s*(\d{1,2}):(\d{1,2})(?::(\d{1,2})(?:\.(\d{1,7}))?)?\s*$")
+NUM_RE = re.compile(r"^\s*-?(?:\d+\.?\d*|\.\d+)\s*$")
+MDY_RE = re.compile(r"^\s*(\d{1,2})([-/.])(\d{1,2})\2(\d{4})(\s.*)?$", re.S)     # us_english: M/d/yyyy [time]
 DT0 = dt.datetime(1900, 1, 1)
 
 def parse_dt(v):
     if isinstance(v, dt.datetime): return v
     if isinstance(v, (int, float)): return DT0 + dt.timedelta(days=v)
     s = v.decode() if isinstance(v, bytes) else str(v)
+    if not s.strip(): return DT0
+    m = MDY_RE.match(s)
+    if m: s = '%s-%s-%s%s' % (m[4], m[1], m[3], m[5] or '')
     m = DT_RE.match(s)
     if m:
         y, mo, d, h, mi, se, fr, ap = m.groups()
@@ -83,6 +91,11 @@ def parse_dt(v):
 def fmt_dt(d):
     s = d.strftime('%Y-%m-%d %H:%M:%S')
     return s + '.%03d' % (d.microsecond // 1000) if d.microsecond // 1000 else s
+
+def dt_norm(v, ty='datetime'):
+    """A string put in or compared with a datetime column -> the stored form (SQL Server converts it)."""
+    try: return f_convert(ty, v) if isinstance(v, str) else v
+    except (SqlError, ValueError): return v
 
 def now():
     d = dt.datetime.now()
@@ -209,6 +222,7 @@ def nn(f):
 
 def register_functions(db):
     c = db.conn
+    c.create_collation('tsqldt', lambda a, b: (dt_norm(a) > dt_norm(b)) - (dt_norm(a) < dt_norm(b)))
     c.create_collation('tsql', lambda a, b: (a.rstrip(' ').lower() > b.rstrip(' ').lower()) - (a.rstrip(' ').lower() < b.rstrip(' ').lower()))
     def wrap(f):
         def g(*a):
@@ -226,7 +240,7 @@ def register_functions(db):
         ('len', 1, nn(lambda s: len(str(s).rstrip(' ')))), ('datalength', 1, nn(lambda s: len(s) if isinstance(s, bytes) else len(str(s)) * 2)),
         ('charindex', 2, f_charindex), ('charindex', 3, f_charindex),
         ('_left', 2, nn(lambda s, k: str(s)[:max(int(k), 0)])), ('_right', 2, nn(lambda s, k: str(s)[-int(k):] if int(k) > 0 else '')),
-        ('_convert', 2, f_convert), ('_convert', 3, f_convert), ('_dateadd', 3, f_dateadd),
+        ('_convert', 2, f_convert), ('_convert', 3, f_convert), ('_dtnorm', 2, dt_norm), ('_dateadd', 3, f_dateadd),
         ('_datediff', 3, f_datediff), ('_datepart', 2, f_datepart), ('_datename', 2, f_datename),
         ('year', 1, nn(lambda v: parse_dt(v).year)), ('month', 1, nn(lambda v: parse_dt(v).month)),
         ('day', 1, nn(lambda v: parse_dt(v).day)), ('ceiling', 1, nn(lambda v: int(-(-D(str(v)) // 1)))),
@@ -650,8 +664,25 @@ class Rewriter:
             if any(self.is_str_end(t, i - 1) or self.is_str_start(t, i + 1) for i in ch):
                 for i in ch: t[i] = ('o', '||')
         return t
+    def numlits(self, t):
+        """x op '12.5' (x a name, @variable or (call)): SQL Server makes the string a number when x is numeric (here: holds one)."""
+        for i in range(len(t) - 1, 1, -1):
+            if not (t[i][0] == 's' and NUM_RE.match(t[i][1]) and t[i - 1][0] == 'o' and t[i - 1][1] in ('=', '<>', '!=', '<', '>', '<=', '>=')):
+                continue
+            k, depth = i - 2, 0
+            if O(t[k], ')'):
+                for k in range(i - 2, -1, -1):
+                    depth += O(t[k], ')') - O(t[k], '(')
+                    if depth == 0: break
+                k -= k > 0 and isname(t[k - 1]) and W(t[k - 1]) not in BOUNDARY
+            elif k > 1 and O(t[k - 1], '.'): k -= 2
+            elif not (t[k][0] == 'v' or isname(t[k]) and W(t[k]) not in BOUNDARY): continue
+            if k == 0 or O(t[k - 1], '(') or O(t[k - 1], ',') or W(t[k - 1]) in BOUNDARY:
+                t = t[:i] + [('w', 'CASE'), ('w', 'WHEN'), ('w', 'typeof'), ('o', '(')] + t[k:i - 1] + [('o', ')'), ('w', 'IN'), ('o', '('), ('s', 'integer'),
+                             ('o', ','), ('s', 'real'), ('o', ')'), ('w', 'THEN'), ('n', t[i][1].strip()), ('w', 'ELSE'), t[i], ('w', 'END')] + t[i + 1:]
+        return t
     def rewrite(self, t):
-        return render(self.concat(self.main(self.nested_joins(self.prepass(self.select_aliases(self.names(t)))))))
+        return render(self.numlits(self.concat(self.main(self.nested_joins(self.prepass(self.select_aliases(self.names(t))))))))
 
 # -------------------------------------------------------------------------------------- database
 
@@ -1139,12 +1170,13 @@ class Session:
         if ident:             # other identity types keep their type; a trigger gives them the rowid
             return '"%s" %s %s' % (name, sty, ' '.join(e for e in extra if e != 'NOT NULL')), 'trigger', pk
         if sty in STRS or sty == 'uniqueidentifier': extra.append('COLLATE TSQL')
+        if sty in DATES: sty, extra = sty + ' text', extra + ['COLLATE TSQLDT']      # text affinity: '20261213' stays a string
         return '"%s" %s %s' % (name, sty, ' '.join(extra)), None, pk
     def create_table(self, t, out):
         name = t[2][1]
         if not O(t[3], '('): raise SqlError(102, "Incorrect syntax near '%s'." % t[3][1])
         items = split_commas(t[4:match_paren(t, 3)])
-        cols, cons, ident, pkcols, trig = [], [], None, None, None
+        cols, cons, ident, pkcols, trig, dts = [], [], None, None, None, []
         rw = Rewriter(self)
         for item in items:
             u = W(item[0])
@@ -1160,6 +1192,8 @@ class Session:
             if isid == 'rowid': ident = item[0][1]
             elif pk: pkcols = pkcols or [item[0][1]]
             if isid == 'trigger': trig = item[0][1]
+            ty = split_type(item[1][1])[0] if len(item) > 1 and isname(item[1]) else None
+            if ty in DATES: dts.append('"%s" = _dtnorm("%s", \'%s\')' % (item[0][1], item[0][1], ty))
             cols.append(d)
         if pkcols and not (ident and [c.lower() for c in pkcols] == [ident.lower()]):
             cons.append(('UNIQUE (%s)' if ident else 'PRIMARY KEY (%s)') % ', '.join('"%s"' % n for n in pkcols))
@@ -1168,6 +1202,9 @@ class Session:
         if trig:
             self.sqlite('CREATE %sTRIGGER "%s_identity" AFTER INSERT ON "%s" WHEN NEW."%s" IS NULL BEGIN UPDATE "%s" SET "%s" = NEW.rowid '
                         'WHERE rowid = NEW.rowid; END' % (temp, name, name, trig, name, trig))
+        for ev in (['INSERT', 'UPDATE OF ' + ', '.join(d.split(' = ')[0] for d in dts)] if dts else []):   # dates given as text -> stored form
+            self.sqlite('CREATE %sTRIGGER "%s_%s_dates" AFTER %s ON "%s" BEGIN UPDATE "%s" SET %s WHERE rowid = NEW.rowid; END'
+                        % (temp, name, ev[:6], ev, name, name, ', '.join(dts)))
         self.db.refresh()
 
 # ------------------------------------------------------------------------------------------- TDS
