@@ -1,9 +1,13 @@
-// Stand-in for the head-office server's POS update Web API, which is not in the repo: the calls the
+// Stand-in for the head-office server's till Web API, which is not in the repo: the calls the
 // POS updater (018) makes through ApiService (api/Pos/GetPosFileLists, GetPosVersionByFramework,
-// GetPosTempFileLists) and the download of the update package from {server}/POS/{file}. It serves
-// one folder: POS/*.zip is the update package, version.txt the server's POS version (yyyyMMdd),
-// PosTempUpdate.zip an optional temporary patch.
+// GetPosTempFileLists) and the download of the update package from {server}/POS/{file}, and the
+// calls of the transfer program (020): api/Pos/TestConnection, GetDBSystemValue and api/UpLoad/...
+// For 018 it serves one folder: POS/*.zip is the update package, version.txt the server's POS
+// version (yyyyMMdd), PosTempUpdate.zip an optional temporary patch. For 020 GetDBSystemValue answers
+// the default the caller passes (strSystemValue: the setting is not set at the head office),
+// TestConnection and the uploads answer true (taken), the queries answer empty.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -19,6 +23,30 @@ namespace PosApiStandIn
         private readonly HttpListener _listener = new HttpListener();
         private readonly string _root;
         private readonly Thread _thread;
+
+        private static readonly Dictionary<string, object> Replies = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "/api/Pos/TestConnection", true },
+            { "/api/UpLoad/UploadMaxDays", "0" },
+            { "/api/UpLoad/UploadSaleData", true },
+            { "/api/UpLoad/UploadSaleData2", true },
+            { "/api/UpLoad/UploadPosAccount", true },
+            { "/api/UpLoad/UploadPosFuncOper", true },
+            { "/api/UpLoad/UpdateLotteryLoss", true },
+            { "/api/UpLoad/UpgradeHistoryUploadSuccess", true },
+            { "/api/UpLoad/GetBranchName", string.Empty },
+            { "/api/UpLoad/GetSqlVersion", string.Empty },
+            { "/api/UpLoad/GetUpdateVersionNum", 0 },
+            { "/api/UpLoad/GetSubShopid", string.Empty },
+            { "/api/UpLoad/InsertMailMsg", null },
+            { "/api/UpLoad/UploadCavResolve", null },
+            { "/api/UpLoad/UploadCavData", null },
+        };
+
+        /// <summary>
+        /// The body last posted to each path, as received.
+        /// </summary>
+        public ConcurrentDictionary<string, string> Posted { get; } = new ConcurrentDictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         public int Port { get; private set; }
 
@@ -66,6 +94,9 @@ namespace PosApiStandIn
         {
             string path = context.Request.Url.AbsolutePath.TrimEnd('/');
             string posDir = Path.Combine(_root, "POS");
+            string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+            Posted[path] = body;
+            Console.WriteLine(path + " " + body.Length);
             if (path.StartsWith("/POS/", StringComparison.OrdinalIgnoreCase))
             {
                 string file = Path.Combine(posDir, Path.GetFileName(path));
@@ -99,6 +130,16 @@ namespace PosApiStandIn
                     ErrorCode = string.Empty,
                     Result = hasTemp ? new List<object> { new { Name = "PosTempUpdate.zip", ServerName = "PosTempUpdate.zip", LastVer = string.Empty, Size = 0 } } : new List<object>()
                 });
+                return;
+            }
+            else if (path.Equals("/api/Pos/GetDBSystemValue", StringComparison.OrdinalIgnoreCase))
+            {
+                Json(context.Response, context.Request.QueryString["strSystemValue"] ?? string.Empty);
+                return;
+            }
+            else if (Replies.ContainsKey(path))
+            {
+                Json(context.Response, Replies[path]);
                 return;
             }
             context.Response.StatusCode = 404;

@@ -1,5 +1,6 @@
-// Stand-in for the head-office server's POS update Web API (see PosApiServer.cs):
-//   mono PosApiStandIn.exe --port PORT --root DIR
+// Stand-in for the head-office server's till Web API (see PosApiServer.cs):
+//   mono PosApiStandIn.exe --port PORT [--root DIR]
+// (DIR: the POS update files 018 fetches; the transfer program 020 needs none)
 // prints "READY <port>" once listening on 127.0.0.1 and serves until stopped.
 using System;
 using System.Threading;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
@@ -8,56 +7,35 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Text;
-using System.Threading;
 using JalviNo.eShop.Pos.ApiServiceClient;
 using Newtonsoft.Json;
+using PosApiStandIn;
 using Xunit;
 
 namespace JalviNo.CalteNo.Transfer.Tests
 {
     /// <summary>
     /// One upload pass of the transfer form (the 即时处理 run, DoWorkAtOnce) against the head office
-    /// API played on 127.0.0.1: each unsent sale goes up by its document type and is then marked sent.
+    /// API stand-in (stubs/pos-api) on 127.0.0.1: each unsent sale goes up by its document type and is then marked sent.
     /// </summary>
     public class UploadTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "transfer-" + Guid.NewGuid().ToString("N"));
-        private readonly HttpListener _listener = new HttpListener();
-        private readonly ConcurrentDictionary<string, string> _posted = new ConcurrentDictionary<string, string>();
-        private readonly int _port;
+        private readonly PosApiServer _server;
 
         public UploadTests()
         {
             Directory.CreateDirectory(_dir);
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            _port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            _listener.Prefixes.Add("http://127.0.0.1:" + _port + "/");
-            _listener.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
-        }
-
-        private void Serve()
-        {
-            while (_listener.IsListening)
-            {
-                HttpListenerContext ctx;
-                try { ctx = _listener.GetContext(); }
-                catch (Exception) { return; }
-                string path = ctx.Request.Url.AbsolutePath;
-                _posted[path] = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                string reply = path.EndsWith("/UploadMaxDays") ? "\"0\"" : "true";
-                byte[] body = Encoding.UTF8.GetBytes(reply);
-                ctx.Response.OutputStream.Write(body, 0, body.Length);
-                ctx.Response.Close();
-            }
+            _server = new PosApiServer(port, _dir);
         }
 
         public void Dispose()
         {
-            _listener.Close();
+            _server.Dispose();
             SQLiteConnection.ClearAllPools();
             Directory.Delete(_dir, true);
         }
@@ -96,7 +74,7 @@ namespace JalviNo.CalteNo.Transfer.Tests
             {
                 Type type = typeof(FormMain);
                 BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-                type.GetField("apiService", flags).SetValue(form, new ApiService("http://127.0.0.1:" + _port, "1", null));
+                type.GetField("apiService", flags).SetValue(form, new ApiService(_server.Url, "1", null));
                 type.GetField("_dbPath", flags).SetValue(form, Path.Combine(_dir, "sale.db"));
                 type.GetField("_dbItemPath", flags).SetValue(form, Path.Combine(_dir, "item.db"));
 
@@ -109,11 +87,11 @@ namespace JalviNo.CalteNo.Transfer.Tests
 
             // A normal sale goes with its sale and pay rows; a delivery payment (外送回款) with its pay rows
             // only; a sale without sale rows waits.
-            DataSet sale = Posted(_posted["/api/UpLoad/UploadSaleData"]);
+            DataSet sale = Posted(_server.Posted["/api/UpLoad/UploadSaleData"]);
             Assert.Equal(2, sale.Tables.Count);
             Assert.Equal("I1", sale.Tables[0].Rows[0]["item_no"]);
             Assert.Equal("F1", sale.Tables[1].Rows[0]["flow_no"]);
-            DataSet delivery = Posted(_posted["/api/UpLoad/UploadSaleData2"]);
+            DataSet delivery = Posted(_server.Posted["/api/UpLoad/UploadSaleData2"]);
             Assert.Equal("F2", delivery.Tables.Cast<DataTable>().Single().Rows[0]["flow_no"]);
             Assert.Equal(new[] { "F3" }, new ScanLocalData().GetFlow(Path.Combine(_dir, "sale.db"), 0).Rows.Cast<DataRow>().Select(r => r["flow_no"].ToString()).ToArray());
         }
