@@ -51,7 +51,7 @@ namespace GarriVio
         /// </summary>
         /// <param name="sqlText"></param>
         /// <param name="para"></param>
-        public CommandInfo(string sqlText, SqlParameter[] para)
+        public CommandInfo(string sqlText, params SqlParameter[] para)
         {
             CommandText = sqlText;
             Parameters = para;

@@ -3,9 +3,9 @@ using System.Windows.Forms;
 using System.Threading;
 using System.IO;
 using System.Diagnostics;
-using EVMETOR.ESHOP.FrameWorkLib.Configurations;
-using EVMETOR.ESHOP.FrameWorkLib.Autofac;
-using EVMETOR.ESHOP.FrameWorkLib.JsonNet;
+using JalviNo.eShop.FrameWorkLib.Configurations;
+using JalviNo.eShop.FrameWorkLib.Autofac;
+using JalviNo.eShop.FrameWorkLib.JsonNet;
 using iShopFSMini.Infrastructure;
 using iShopFSMini.Main;
 

@@ -26,11 +26,19 @@ namespace GarriVio.AccessDal
                 return this._oleDbconn;
             }
         }
+        /// <summary>
+        /// Mono has no OLE DB: its OleDbConnection throws NotImplementedException from the
+        /// constructor and again from the finalizer, which ends the process. There no connection
+        /// is made, and dbConnect(path) reports that the Access file cannot be opened.
+        /// </summary>
+        private static readonly bool noOleDb = Type.GetType("Mono.Runtime") != null;
+
         //构造函数 默认指定源
         public DBAccessHelper()
         {
             // Relative Data Source, so the database file is resolved against the process working
             // directory.
+            if (!noOleDb)
             _oleDbconn = new OleDbConnection(@"Provider=Microsoft.Jet.OleDb.4.0;Data Source=SCANINFO.mdb");
         }
 
@@ -62,6 +70,7 @@ namespace GarriVio.AccessDal
                 // The path is concatenated directly into the connection string. A path containing
                 // ';' would be read as extra connection-string keywords.
                 this._connectString = "Provider=Microsoft.Jet.OleDb.4.0;Data Source=" + path;
+                if (noOleDb) throw new NotSupportedException("ACCESS数据库(Jet OLEDB)在 Mono 下不可用");
                 this._oleDbconn = new OleDbConnection(this._connectString);
             }
             catch (Exception ex)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using GarriVio.Mod;
 using GarriVio.Dal;
+using GarriVio.Com;
 
 namespace GarriVio.Bll
 {

@@ -1,5 +1,4 @@
 using GarriVio.Com;
-using DbOperate;
 
 namespace GarriVio.Mod
 {

@@ -1,0 +1,15 @@
+using System.Diagnostics;
+
+namespace iShopFSMini.Infrastructure
+{
+    public class AssemblyHelper
+    {
+        /// <summary>
+        /// The file-version Comments of a program file (its version number for update checks).
+        /// </summary>
+        public static string GetComments(string fileName)
+        {
+            return FileVersionInfo.GetVersionInfo(fileName).Comments;
+        }
+    }
+}
