@@ -18,7 +18,7 @@ using JalviNo.CalteNo.Entity.Core.EnumerateName;
 using JalviNo.CalteNo.Infrastructure;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 using JalviNo.CalteNo.PublicComponent;
-using JalviNo.CalteNo.PublicComponent.GlobalContext;
+
 
 namespace JalviNo.CalteNo.WebApi.Common
 {

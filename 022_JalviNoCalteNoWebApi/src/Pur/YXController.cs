@@ -256,11 +256,11 @@ namespace JalviNo.CalteNo.WebApi.Pur
                 // reads details for that branch.
                 if (string.IsNullOrEmpty(branchNo))
                 {
-                    details = _sheetAS.GetDetails(sheetNo, page, rows, sort, asc, ref total);
+                    details = _sheetAS.GetDetails(sheetNo, page, rows, sort, asc, out total);
                 }
                 else
                 {
-                    details = YXAS.GetDetails(sheetNo, branchNo, page, rows, sort, asc, ref total);
+                    details = YXAS.GetDetails(sheetNo, branchNo, page, rows, sort, asc, out total);
                 }
                 // With loadAll, total is the count of rows returned, replacing the service's
                 // count.

@@ -11,7 +11,7 @@ using JalviNo.CalteNo.Domain.Admin.Contract;
 using JalviNo.CalteNo.Domain.Admin.Implement;
 using JalviNo.CalteNo.Domain.Common.Implement;
 using JalviNo.CalteNo.Entity;
-using JalviNo.CalteNo.PublicComponent.GlobalContext;
+
 
 namespace JalviNo.CalteNo.WebApi.Stm
 {

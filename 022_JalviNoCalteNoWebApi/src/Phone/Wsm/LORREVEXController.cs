@@ -313,7 +313,7 @@ namespace JalviNo.CalteNo.WebApi.Phone.Wsm
                 DetailErrors myErrors = new DetailErrors();
 
                 var masterNew = _sheetAS.ApproveSheet(master, details, CurrentOperId, CurrentOperName, CurrentBranchNo, CurrentBranchName
-                                        , ref message, myErrors, freshDto);
+                                        , out message, myErrors, freshDto);
                 // Line errors are returned whether or not approval succeeds.
                 pkg.detail_errors = myErrors.Data;
 

@@ -12,7 +12,7 @@ using JalviNo.CalteNo.Domain.Admin.Implement;
 using JalviNo.CalteNo.Domain.Admin.Contract;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Infrastructure.Repositories;
-using JalviNo.CalteNo.PublicComponent.GlobalContext;
+
 
 namespace JalviNo.CalteNo.WebApi.Phone.Wsm
 {

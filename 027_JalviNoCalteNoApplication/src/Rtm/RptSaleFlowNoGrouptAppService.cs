@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using JalviNo.CalteNo.Application.Core;
+using JalviNo.CalteNo.Entity;
+
+namespace JalviNo.CalteNo.Application.Rtm
+{
+    /// <summary>
+    /// 销售流水报表行
+    /// </summary>
+    public partial class RptSaleFlowDTO
+    {
+
+    }
+
+    /// <summary>
+    /// 销售流水(不分组)报表服务
+    /// </summary>
+    public partial class RptSaleFlowNoGrouptAppService : BaseReportAppService<RptSaleFlowDTO>
+    {
+
+    }
+}

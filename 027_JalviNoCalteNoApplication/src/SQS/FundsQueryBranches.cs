@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using JalviNo.CalteNo.Application.Core;
+
+namespace JalviNo.CalteNo.Application.SQS
+{
+    public partial class RptBranchFundsQueryAppService
+    {
+        /// <summary>
+        /// 分区的分店: branches of area dic["clsNo"] whose number or name contains dic["query"].
+        /// </summary>
+        public List<BranchDTO> QueryBranches(Dictionary<string, JToken> dic)
+        {
+            JToken clsNo, query;
+            dic.TryGetValue("clsNo", out clsNo);
+            dic.TryGetValue("query", out query);
+            int total;
+            return QueryBranchDTOs(null, clsNo == null ? null : clsNo.ToObject<string>(), null, null, query == null ? null : query.ToObject<string>(), null, null, out total);
+        }
+
+        public List<BranchDTO> QueryBranchById(string id)
+        {
+            int total;
+            return QueryBranchDTOs(null, null, null, null, null, null, null, out total).Where(b => b.id == id).ToList();
+        }
+    }
+
+    public partial class RptSupplierFundsQueryAppService
+    {
+        /// <summary>
+        /// 分区的分店: branches of area dic["clsNo"] whose number or name contains dic["query"].
+        /// </summary>
+        public List<BranchDTO> QueryBranches(Dictionary<string, JToken> dic)
+        {
+            JToken clsNo, query;
+            dic.TryGetValue("clsNo", out clsNo);
+            dic.TryGetValue("query", out query);
+            int total;
+            return QueryBranchDTOs(null, clsNo == null ? null : clsNo.ToObject<string>(), null, null, query == null ? null : query.ToObject<string>(), null, null, out total);
+        }
+
+        public List<BranchDTO> QueryBranchById(string id)
+        {
+            int total;
+            return QueryBranchDTOs(null, null, null, null, null, null, null, out total).Where(b => b.id == id).ToList();
+        }
+    }
+
+    public partial class RptVipFundsQueryAppService
+    {
+        /// <summary>
+        /// 分区的分店: branches of area dic["clsNo"] whose number or name contains dic["query"].
+        /// </summary>
+        public List<BranchDTO> QueryBranches(Dictionary<string, JToken> dic)
+        {
+            JToken clsNo, query;
+            dic.TryGetValue("clsNo", out clsNo);
+            dic.TryGetValue("query", out query);
+            int total;
+            return QueryBranchDTOs(null, clsNo == null ? null : clsNo.ToObject<string>(), null, null, query == null ? null : query.ToObject<string>(), null, null, out total);
+        }
+
+        public List<BranchDTO> QueryBranchById(string id)
+        {
+            int total;
+            return QueryBranchDTOs(null, null, null, null, null, null, null, out total).Where(b => b.id == id).ToList();
+        }
+    }
+}
