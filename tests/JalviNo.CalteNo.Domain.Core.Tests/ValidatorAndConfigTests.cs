@@ -1,15 +1,15 @@
+using Enterprise.Tests.Shared;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Infrastructure.Repositories;
-using JalviNo.CalteNo.Infrastructure.Tests;
 using Xunit;
 
 namespace JalviNo.CalteNo.Domain.Core.Tests
 {
-    public class ValidatorAndConfigTests : IClassFixture<CalteNoDatabase>
+    public class ValidatorAndConfigTests : IClassFixture<CalteNoSite>
     {
-        private readonly CalteNoDatabase _db;
+        private readonly CalteNoSite _db;
 
-        public ValidatorAndConfigTests(CalteNoDatabase db)
+        public ValidatorAndConfigTests(CalteNoSite db)
         {
             _db = db;
         }

@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Web.Http;
 using System.Web.Http.Controllers;
 using System.Web.Http.Hosting;
+using Enterprise.Tests.Shared;
 using JalviNo.CalteNo.Domain.Admin.Implement;
 using JalviNo.CalteNo.Domain.Vip.Implement;
 using JalviNo.CalteNo.Infrastructure.Repositories;
@@ -13,15 +14,24 @@ using Xunit;
 namespace JalviNo.CalteNo.Domain.Tests
 {
     /// <summary>
+    /// The tests that need the site share one (its stand-in database and its ASP.NET domain).
+    /// </summary>
+    [CollectionDefinition(Name)]
+    public class SiteCollection : ICollectionFixture<CalteNoSite>
+    {
+        public const string Name = "CalteNo site";
+    }
+
+    /// <summary>
     /// Value-added function 19 (VIP marketing) is asked of the licence server, which this machine has not got:
     /// a stored registration code does not open the feature.
     /// </summary>
     [Collection(SiteCollection.Name)]
     public class LicenceTests
     {
-        private readonly DomainSite _site;
+        private readonly CalteNoSite _site;
 
-        public LicenceTests(DomainSite site)
+        public LicenceTests(CalteNoSite site)
         {
             _site = site;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Enterprise.Tests.Shared;
 using JalviNo.CalteNo.Domain.Bas.Implement;
 using JalviNo.CalteNo.Domain.Vip.Implement;
 using JalviNo.CalteNo.Entity;
@@ -50,9 +51,9 @@ namespace JalviNo.CalteNo.Domain.Tests
     [Collection(SiteCollection.Name)]
     public class MilkPlanItemChangeTests
     {
-        private readonly DomainSite _site;
+        private readonly CalteNoSite _site;
 
-        public MilkPlanItemChangeTests(DomainSite site)
+        public MilkPlanItemChangeTests(CalteNoSite site)
         {
             _site = site;
         }

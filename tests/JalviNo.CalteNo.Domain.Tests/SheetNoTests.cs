@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using Enterprise.Tests.Shared;
 using JalviNo.CalteNo.Domain.Common.Implement;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 using Xunit;
@@ -9,9 +10,9 @@ namespace JalviNo.CalteNo.Domain.Tests
     [Collection(SiteCollection.Name)]
     public class SheetNoTests
     {
-        private readonly DomainSite _site;
+        private readonly CalteNoSite _site;
 
-        public SheetNoTests(DomainSite site)
+        public SheetNoTests(CalteNoSite site)
         {
             _site = site;
         }

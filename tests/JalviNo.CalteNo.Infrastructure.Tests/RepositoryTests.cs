@@ -14,11 +14,11 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Infrastructure.Tests
 {
-    public class RepositoryTests : IClassFixture<CalteNoDatabase>
+    public class RepositoryTests : IClassFixture<CalteNoSite>
     {
-        private readonly CalteNoDatabase _db;
+        private readonly CalteNoSite _db;
 
-        public RepositoryTests(CalteNoDatabase db)
+        public RepositoryTests(CalteNoSite db)
         {
             _db = db;
         }

@@ -1,25 +1,62 @@
 using System.Data.SqlClient;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
+using System.Web;
+using System.Web.Http;
+using Enterprise.Tests.Shared;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace JalviNo.CalteNo.WebApi.Tests
 {
+    [CollectionDefinition(Name)]
+    public class SiteCollection : ICollectionFixture<CalteNoSite>
+    {
+        public const string Name = "CalteNo Web API";
+    }
+
     [Collection(SiteCollection.Name)]
     public class ControllerTests
     {
-        private readonly WebApiSite _site;
+        private readonly CalteNoSite _site;
 
-        public ControllerTests(WebApiSite site)
+        public ControllerTests(CalteNoSite site)
         {
             _site = site;
         }
 
+        /// <summary>
+        /// POSTs body (JSON) to url through a Web API server configured with the site's route;
+        /// call inside Run.
+        /// </summary>
+        private static HttpResponseMessage Post(string url, string body)
+        {
+            // the controllers' assembly, which the default resolver finds among the loaded ones
+            System.Reflection.Assembly.Load(typeof(BaseController).Assembly.GetName());
+            var config = new HttpConfiguration();
+            config.Routes.MapHttpRoute("DefaultApi", "api/{controller}/{action}");
+            config.IncludeErrorDetailPolicy = IncludeErrorDetailPolicy.Always;
+            using (var server = new HttpServer(config))
+            using (var invoker = new HttpMessageInvoker(server))
+            {
+                var request = new HttpRequestMessage(HttpMethod.Post, "http://localhost/" + url)
+                {
+                    Content = new StringContent(body, Encoding.UTF8, "application/json")
+                };
+                // the request's session and login cookies stay the current context's for the next call
+                var context = HttpContext.Current;
+                var response = invoker.SendAsync(request, System.Threading.CancellationToken.None).Result;
+                HttpContext.Current = context;
+                return response;
+            }
+        }
+
         private static JObject PostJson(string url, string body)
         {
-            var response = WebApiSite.Post(url, body);
+            var response = Post(url, body);
             string text = response.Content.ReadAsStringAsync().Result;
             Assert.True(response.StatusCode == HttpStatusCode.OK, response.StatusCode + " " + text);
             return JObject.Parse(text);
@@ -85,7 +122,7 @@ namespace JalviNo.CalteNo.WebApi.Tests
                 SetSystemValue("AddrSoftKey", "127.0.0.1:" + DeadPort());
                 SetSystemValue("vafunc_19", "REGCODE");
 
-                var response = WebApiSite.Post("api/VipBdMarketing/LoadData", "{\"rows\":10,\"page\":1}");
+                var response = Post("api/VipBdMarketing/LoadData", "{\"rows\":10,\"page\":1}");
                 Assert.Equal(HttpStatusCode.Unauthorized, response.StatusCode);
                 Assert.Contains("19", response.Content.ReadAsStringAsync().Result);
             });
@@ -102,11 +139,11 @@ namespace JalviNo.CalteNo.WebApi.Tests
             {
                 SetSystemValue("AddrSoftKey", "127.0.0.1:" + DeadPort());
                 SetSystemValue("vafunc_17", null);
-                var off = WebApiSite.Post("api/POS/KZFunCheck?branchNo=0000&operId=1001", "");
+                var off = Post("api/POS/KZFunCheck?branchNo=0000&operId=1001", "");
                 Assert.Equal("false", off.Content.ReadAsStringAsync().Result);
 
                 SetSystemValue("vafunc_17", "REGCODE");
-                var stillOff = WebApiSite.Post("api/POS/KZFunCheck?branchNo=0000&operId=1001", "");
+                var stillOff = Post("api/POS/KZFunCheck?branchNo=0000&operId=1001", "");
                 Assert.Equal("false", stillOff.Content.ReadAsStringAsync().Result);
             });
         }

@@ -4,31 +4,27 @@ using System.Text;
 using System.Web;
 using System.Web.Hosting;
 using System.Web.SessionState;
-using Enterprise.Tests.Shared;
 
-namespace JalviNo.CalteNo.Domain.Tests
+namespace Enterprise.Tests.Shared
 {
     /// <summary>
-    /// The tests that need the site share one (its stand-in database and its ASP.NET domain).
-    /// </summary>
-    [Xunit.CollectionDefinition(Name)]
-    public class SiteCollection : Xunit.ICollectionFixture<DomainSite>
-    {
-        public const string Name = "CalteNo site";
-    }
-
-    /// <summary>
     /// The SQL Server stand-in with the CalteNo database, and a web site root hosted in its own ASP.NET application
-    /// domain (as the web site runs the domain services): web.config holds the repository's connection string
+    /// domain, as the web site runs the CalteNo assemblies: web.config holds the repository's connection string
     /// (issESHOP5, Base64 as the site keeps it) pointed at the stand-in, the EF settings, the site's appSettings
-    /// (TimeOut, TextEncoding) and the licence server's address pattern; bin/ holds these assemblies.
+    /// (TimeOut, TextEncoding) and the licence server's address pattern; bin/ holds the test's assemblies.
+    /// (Under Mono, once HttpRuntime is in use the configuration is read as a web site's, so a plain application
+    /// domain would lose the connection string.)
     /// </summary>
-    public sealed class DomainSite : IDisposable
+    public sealed class CalteNoSite : IDisposable
     {
         private readonly SqlServerStandIn _server = SqlServerStandIn.Start();
-        private readonly string _site = Path.Combine(Path.GetTempPath(), "caltenodomain-" + Guid.NewGuid().ToString("N"));
+        private readonly string _site = Path.Combine(Path.GetTempPath(), "caltenosite-" + Guid.NewGuid().ToString("N"));
         private readonly Runner _runner;
 
+        /// <summary>
+        /// EF's SQL Server connection factory serves the contexts' default constructors (hosted, EF would otherwise
+        /// pick LocalDB with an |DataDirectory| file).
+        /// </summary>
         private const string WebConfig = @"<?xml version=""1.0""?>
 <configuration>
   <configSections>
@@ -50,7 +46,7 @@ namespace JalviNo.CalteNo.Domain.Tests
   </entityFramework>
 </configuration>";
 
-        public DomainSite()
+        public CalteNoSite()
         {
             Directory.CreateDirectory(Path.Combine(_site, "bin"));
             foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
@@ -63,8 +59,8 @@ namespace JalviNo.CalteNo.Domain.Tests
         }
 
         /// <summary>
-        /// Runs a test body in the site's domain, inside a request of store 0001's logged-in operator 1001
-        /// (session and login cookies as the site writes them); a failure there fails the test with its full text.
+        /// Runs a test body in the site's domain, inside a request of store 0000's logged-in operator 1001 (session
+        /// and login cookies as the site writes them); a failure there fails the test with its full text.
         /// </summary>
         public void Run(CrossAppDomainDelegate test)
         {
@@ -93,13 +89,15 @@ namespace JalviNo.CalteNo.Domain.Tests
             {
                 try
                 {
-                    var context = new HttpContext(new HttpRequest("", "http://localhost/ProCode/Adm/Main.aspx", ""), new HttpResponse(new StringWriter()));
+                    var context = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
                     SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(),
                         new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
                     context.Request.Cookies.Add(new HttpCookie("TimeOut", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
                     var login = new HttpCookie("SessionVar");
                     login.Values["OperId"] = "1001";
-                    login.Values["LoginBranchNo"] = "0001";
+                    login.Values["OperName"] = "admin";
+                    login.Values["LoginBranchNo"] = "0000";
+                    login.Values["TradeType"] = "0";
                     context.Request.Cookies.Add(login);
                     HttpContext.Current = context;
                     test();
