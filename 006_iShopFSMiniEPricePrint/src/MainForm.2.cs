@@ -8,7 +8,7 @@ using iShopFSMini.EPrincPrintBiz;
 using iShopFSMini.Infrastructure;
 using iShopFsMini.PrintDesign;
 using iShopFSMini.Window.Forms;
-using HezCommon;
+using MivinorCommon;
 using iShopFSMini.EPricePrint.PrintDriver;
 using System.Data.OleDb;
 
@@ -844,7 +844,7 @@ namespace iShopFSMini.EPricePrint
                     if (!string.IsNullOrEmpty(itemNo.ToString().Trim()))
                     {
                         // Each exported line ends with a tab.
-                        exportList.Add(HezCommon.utility.GetValidateData(TypeCode.String, itemNo, "") + "\t");
+                        exportList.Add(MivinorCommon.utility.GetValidateData(TypeCode.String, itemNo, "") + "\t");
                     }
                 }
                 if (exportList.Count == 0)

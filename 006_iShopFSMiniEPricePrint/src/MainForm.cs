@@ -6,23 +6,19 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using GalmeBex.CReaterExcel.CReaterExcel;
 using iShopFSMini.EPrincPrintBiz;
 using iShopFSMini.Infrastructure;
-using iShopFSMini.Infrastructure.WinformUI;
-using iShopFSMini.PrintDesign;
+using iShopFsMini.PrintDesign;
 using iShopFSMini.Window.Forms;
-using iShopFSMini.Printe;
+using iShopFsMini.Printe;
 using Newtonsoft.Json;
 using EVMETOR.ExControls.UControl;
 using System.Drawing.Printing;
 using System.Data.OleDb;
-using MivinorCommon.Ext;
 using System.Linq;
 using MivinorCommon;
 using iShopFSMini.EPrincPrintBiz.PrintService;
 using System.Net.Http;
-using BarcodeLib;
 
 namespace iShopFSMini.EPricePrint
 {

@@ -4,7 +4,7 @@ namespace iShopFSMini.Infrastructure
     /// Process-wide state of the iShopFSMini tools: the product chosen at setup, the signed-in
     /// operator and the rights read at sign-in (LoginBll), shared with the plug-ins.
     /// </summary>
-    public static class AppInfo
+    public static partial class AppInfo
     {
         /// <summary>
         /// Caption of the program's message boxes.

@@ -2,7 +2,7 @@ using System.Diagnostics;
 
 namespace iShopFSMini.Infrastructure
 {
-    public class AssemblyHelper
+    public partial class AssemblyHelper
     {
         /// <summary>
         /// The file-version Comments of a program file (its version number for update checks).

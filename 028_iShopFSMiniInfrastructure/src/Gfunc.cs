@@ -9,7 +9,7 @@ namespace iShopFSMini.Infrastructure
     /// database connection of DbHelper.Instance and encryption. Settings and encryption are those
     /// of GarriVio.Com.Gfunc.
     /// </summary>
-    public class Gfunc
+    public partial class Gfunc
     {
         /// <summary>
         /// 是否成功加载配置: the program's .config has at least one appSettings key.
