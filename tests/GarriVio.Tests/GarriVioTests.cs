@@ -1,5 +1,8 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
@@ -17,37 +20,30 @@ namespace GarriVio.Tests
 {
     /// <summary>
     /// The jobs of 002 against the SQL Server stand-in (database eBeauty5, the setup's default
-    /// edition). The program keeps its settings in the running exe's .config, which here is the
-    /// test host's: each test puts that file back as it found it.
+    /// edition). The program keeps its settings in Application.ExecutablePath + ".config"; under
+    /// Mono that path is the process's argv[0] (here the SDK's shared test host), which no AppDomain
+    /// setting changes. The setup test therefore runs the program's code in a child process started
+    /// from an exe in a folder of its own.
     /// </summary>
     public class GarriVioTests : IDisposable
     {
-        private readonly string configFile = Application.ExecutablePath + ".config";
-        private readonly byte[] savedConfig;
-
-        public GarriVioTests()
-        {
-            savedConfig = File.Exists(configFile) ? File.ReadAllBytes(configFile) : null;
-        }
-
         public void Dispose()
         {
             Gfunc.db.Close();
-            if (savedConfig != null)
-                File.WriteAllBytes(configFile, savedConfig);
-            else if (File.Exists(configFile))
-                File.Delete(configFile);
         }
 
-        private static object Call(object target, string method, params object[] args)
+        internal static object Call(object target, string method, params object[] args)
         {
             return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(target, args);
         }
 
-        private static T Field<T>(object target, string name)
+        internal static T Field<T>(object target, string name)
         {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+            Type type = target.GetType();
+            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+                type = type.BaseType;
+            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
         private static void Connect()
@@ -59,29 +55,74 @@ namespace GarriVio.Tests
         public void VersionSetup_IsSavedAndReadBack()
         {
             string port = SqlServerStandIn.Shared.Port.ToString();
-            using (FrmVersionSetup frm = new FrmVersionSetup())
+            string appBase = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = Path.Combine(appBase, "setup-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
             {
-                // Index 1 (eBeauty5) is the constructor's default; only the server port changes.
-                Field<TextBox>(frm, "txtServerPort").Text = port;
-                Call(frm, "btnSave_Click", null, EventArgs.Empty);
+                // The child's exe: it loads this assembly and calls VersionSetupChild.Run. Its
+                // config file starts as a copy of the program's own.
+                string exe = Path.Combine(dir, "GarriVio.Setup.exe");
+                File.Copy(Path.Combine(appBase, "GarriVio.exe.config"), exe + ".config");
+                CompilerResults built = CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(
+                    new CompilerParameters(new[] { "System.dll" }, exe) { GenerateExecutable = true },
+                    "public static class Launcher { public static int Main(string[] a) { return (int)System.Reflection.Assembly.LoadFrom(a[0])"
+                    + ".GetType(\"GarriVio.Tests.VersionSetupChild\").GetMethod(\"Run\").Invoke(null, new object[] { a }); } }");
+                Assert.Empty(built.Errors);
+
+                var psi = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName,
+                    "\"" + exe + "\" \"" + typeof(GarriVioTests).Assembly.Location + "\" " + port)
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                    RedirectStandardError = true,
+                    StandardOutputEncoding = Encoding.UTF8,
+                    WorkingDirectory = dir,
+                };
+                var result = new Dictionary<string, string>();
+                var errors = new StringBuilder();
+                using (Process child = new Process { StartInfo = psi })
+                {
+                    child.OutputDataReceived += (s, e) =>
+                    {
+                        int eq = e.Data == null ? -1 : e.Data.IndexOf('=');
+                        if (eq > 0)
+                            lock (result) result[e.Data.Substring(0, eq)] = e.Data.Substring(eq + 1);
+                    };
+                    child.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
+                    child.Start();
+                    child.BeginOutputReadLine();
+                    child.BeginErrorReadLine();
+                    // A message box left open by the form would keep the child waiting.
+                    if (!child.WaitForExit(60000))
+                        child.Kill();
+                    child.WaitForExit();
+                    lock (errors) Assert.True(child.ExitCode == 0, "child failed: " + errors);
+                }
+
+                Assert.Equal(exe + ".config", result["ConfigFile"]);
+                Assert.Equal(port, result["DbPort"]);
+                Assert.Equal("eBeauty5", result["DbName"]);
+                Assert.Equal("思迅eShop美丽管家管理系统5", result["Version"]);
+                Assert.Equal("SX3700+", result["SXpdType"]);
+                // The password is stored encrypted, not as typed.
+                Assert.NotEqual("DB_PASSWORD", result["DbPass"]);
+                Assert.Equal("1", result["cmbVersion"]);
+                Assert.Equal(port, result["txtServerPort"]);
+                Assert.Equal("eBeauty5", result["txtDbName"]);
+                Assert.Equal("DB_PASSWORD", result["txtDbPwd"]);
+                Assert.Equal("True", result["isDbCon"]);
+
+                // The settings are in the child's config file itself.
+                Configuration saved = ConfigurationManager.OpenMappedExeConfiguration(
+                    new ExeConfigurationFileMap { ExeConfigFilename = exe + ".config" }, ConfigurationUserLevel.None);
+                Assert.Equal(port, saved.AppSettings.Settings["DbPort"].Value);
+                Assert.Equal("eBeauty5", saved.AppSettings.Settings["DbName"].Value);
             }
-
-            Assert.Equal(port, Gfunc.GetConfigValue("DbPort", ""));
-            Assert.Equal("eBeauty5", Gfunc.GetConfigValue("DbName", ""));
-            Assert.Equal("思迅eShop美丽管家管理系统5", Gfunc.GetConfigValue("Version", ""));
-            Assert.Equal("SX3700+", Gfunc.GetConfigValue("SXpdType", ""));
-            // The password is stored encrypted, not as typed.
-            Assert.NotEqual("DB_PASSWORD", Gfunc.GetConfigValue("DbPass", ""));
-
-            using (FrmVersionSetup frm = new FrmVersionSetup())
+            finally
             {
-                Call(frm, "FrmVersionSetup_Load", null, EventArgs.Empty);
-                Assert.Equal(1, Field<ComboBox>(frm, "cmbVersion").SelectedIndex);
-                Assert.Equal(port, Field<TextBox>(frm, "txtServerPort").Text);
-                Assert.Equal("eBeauty5", Field<TextBox>(frm, "txtDbName").Text);
-                Assert.Equal("DB_PASSWORD", Field<TextBox>(frm, "txtDbPwd").Text);
+                Directory.Delete(dir, true);
             }
-            Assert.True(Gfunc.isDbCon());
         }
 
         [Fact]
@@ -104,11 +145,13 @@ namespace GarriVio.Tests
             }
         }
 
-        // The sheet's detail rows are priced through dbo.fn_get_sale_price, a function of the
-        // product database that is not in the repo (like its stored procedures); the stand-in
-        // answers it with error 195. With that function served, this test passes.
-        [Fact(Skip = "dbo.fn_get_sale_price (product database function) is not served by the SQL Server stand-in")]
-        public void StocktakeUpload_WritesTheSheetToTheDatabase()
+        // Each detail insert of the sheet prices its item through dbo.fn_get_sale_price, a
+        // function of the product database that is not in the repo; the stand-in refuses it with
+        // error 195, as SQL Server does for a missing function. The upload then fails as a whole:
+        // the transaction is rolled back, the error reaches the caller and ePos.txt stays for
+        // another try.
+        [Fact]
+        public void StocktakeUpload_RefusedByTheDatabase_LeavesNoSheetAndKeepsTheFile()
         {
             Connect();
             Gfunc.db.ExecuteSqlTran(new List<CommandInfo> {
@@ -132,6 +175,11 @@ namespace GarriVio.Tests
             // '/'), two paths under the test host, whose ApplicationBase does not.
             string appBase = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
             Directory.SetCurrentDirectory(appBase);
+            // The program's log folder (beside its exe, here the shared test host) is pointed into
+            // this test's folder.
+            string savedLog = GlobalVar.pathLog;
+            GlobalVar.pathLog = Path.Combine(appBase, "log-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(GlobalVar.pathLog);
             string lines = ",,UT0001,测试商品,0,个,,3,0,0,1.5,2.5\r\n,,UT0001,测试商品,0,个,,2,0,0,1.5,2.5\r\n";
             File.WriteAllText(appBase + "ePos.txt", lines, Encoding.GetEncoding("GB2312"));
             File.WriteAllText("ePos.txt", lines, Encoding.GetEncoding("GB2312"));
@@ -141,22 +189,67 @@ namespace GarriVio.Tests
                 using (Upload frm = new Upload())
                 {
                     frm.Show();
-                    frm.Read();
-                    Assert.StartsWith("上传成功", Field<Label>(frm, "lblMessage").Text);
+                    SqlException ex = Assert.Throws<SqlException>(() => frm.Read());
+                    Assert.Equal(195, ex.Number);
+                    Assert.Contains("fn_get_sale_price", ex.Message);
+                    Assert.Equal("", Field<Label>(frm, "lblMessage").Text);
                 }
-                Assert.False(File.Exists(appBase + "ePos.txt"));
+                Assert.True(File.Exists(appBase + "ePos.txt"));
             }
             finally
             {
                 File.Delete(appBase + "ePos.txt");
                 File.Delete("ePos.txt");
+                Directory.Delete(GlobalVar.pathLog, true);
+                GlobalVar.pathLog = savedLog;
             }
 
-            DataTable dt = Gfunc.db.GetData("select m.check_no,d.item_no,d.real_qty from t_im_check_master m join t_im_check_detail d on d.sheet_no=m.sheet_no where d.item_no=@no",
-                new SqlParameter("@no", "UT0001"));
-            Assert.Equal(1, dt.Rows.Count);
-            Assert.Equal("PC000001", dt.Rows[0]["check_no"].ToString());
-            Assert.Equal(5m, Convert.ToDecimal(dt.Rows[0]["real_qty"]));
+            // The master row was inserted first in the same transaction: it is gone too.
+            Assert.Equal(0, Convert.ToInt32(Gfunc.db.GetData("select count(*) from t_im_check_master where check_no=@sheet",
+                new SqlParameter("@sheet", "PC000001")).Rows[0][0]));
+            Assert.Equal(0, Convert.ToInt32(Gfunc.db.GetData("select count(*) from t_im_check_detail where item_no=@no",
+                new SqlParameter("@no", "UT0001")).Rows[0][0]));
+        }
+    }
+
+    /// <summary>
+    /// The child process of VersionSetup_IsSavedAndReadBack: saves the setup through the form's
+    /// own Save button handler, reads it back through Gfunc and the form's Load, and prints what
+    /// it found as name=value lines. Arguments: this assembly's path (which the launcher loads)
+    /// and the stand-in's port.
+    /// </summary>
+    public static class VersionSetupChild
+    {
+        public static int Run(string[] args)
+        {
+            string port = args[1];
+            var output = new StringBuilder();
+            output.Append("ConfigFile=").Append(Application.ExecutablePath + ".config").Append('\n');
+            using (FrmVersionSetup frm = new FrmVersionSetup())
+            {
+                // Index 1 (eBeauty5) is the constructor's default; only the server port changes.
+                GarriVioTests.Field<TextBox>(frm, "txtServerPort").Text = port;
+                GarriVioTests.Call(frm, "btnSave_Click", null, EventArgs.Empty);
+            }
+            foreach (string key in new[] { "DbPort", "DbName", "Version", "SXpdType", "DbPass" })
+                output.Append(key).Append('=').Append(Gfunc.GetConfigValue(key, "")).Append('\n');
+
+            using (FrmVersionSetup frm = new FrmVersionSetup())
+            {
+                GarriVioTests.Call(frm, "FrmVersionSetup_Load", null, EventArgs.Empty);
+                output.Append("cmbVersion=").Append(GarriVioTests.Field<ComboBox>(frm, "cmbVersion").SelectedIndex).Append('\n');
+                foreach (string name in new[] { "txtServerPort", "txtDbName", "txtDbPwd" })
+                    output.Append(name).Append('=').Append(GarriVioTests.Field<TextBox>(frm, name).Text).Append('\n');
+            }
+            output.Append("isDbCon=").Append(Gfunc.isDbCon()).Append('\n');
+            Gfunc.db.Close();
+
+            using (Stream stdout = Console.OpenStandardOutput())
+            {
+                byte[] bytes = Encoding.UTF8.GetBytes(output.ToString());
+                stdout.Write(bytes, 0, bytes.Length);
+            }
+            return 0;
         }
     }
 }
