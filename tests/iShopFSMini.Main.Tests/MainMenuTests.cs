@@ -27,7 +27,8 @@ namespace iShopFSMini.Main.Tests
         public void PriceTagButtonOpensThePluginOfTheEditionFolder()
         {
             // The clothing edition 5 reads its plug-ins from pluginsEShopFS5 beside the program.
-            File.WriteAllText(Application.StartupPath + "\\" + AppInfo.ConfigFile,
+            string config = Application.StartupPath + "\\" + AppInfo.ConfigFile;
+            File.WriteAllText(config,
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><Config><MMSSETTINGS><add key=\"Product\" value=\"eShopfs5\" /></MMSSETTINGS></Config>");
             string folder = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"\pluginsEShopFS5";
             Directory.CreateDirectory(folder);
@@ -36,10 +37,18 @@ namespace iShopFSMini.Main.Tests
 
             AppInfo.GrantStr = "1111111";
             AppDomain.CurrentDomain.SetData("iShopFSMini.Tests.Loaded", null);
-            using (MainForm form = new MainForm())
+            try
             {
-                typeof(MainForm).GetMethod("picPriTag_Click", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(form, new object[] { form, EventArgs.Empty });
+                using (MainForm form = new MainForm())
+                {
+                    typeof(MainForm).GetMethod("picPriTag_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(form, new object[] { form, EventArgs.Empty });
+                }
+            }
+            finally
+            {
+                // Application.StartupPath is the test host's folder: leave nothing there.
+                File.Delete(config);
             }
             Assert.Equal("价格标签", AppDomain.CurrentDomain.GetData("iShopFSMini.Tests.Loaded"));
         }
