@@ -17,6 +17,7 @@ namespace JalviNo.CalteNo.Common
         {
             Date = dt.Date;
             int year = calendar.GetYear(dt);
+            ChineseYear = year;
             int month = calendar.GetMonth(dt);
             int leapMonth = calendar.GetLeapMonth(year);
             // 有闰月的年份，闰月及其后的月份序号要减一才是农历月份
@@ -48,6 +49,11 @@ namespace JalviNo.CalteNo.Common
         /// 公历日期
         /// </summary>
         public DateTime Date { get; private set; }
+
+        /// <summary>
+        /// 农历年 (set from a solar date)
+        /// </summary>
+        public int ChineseYear { get; private set; }
 
         /// <summary>
         /// 农历月

@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Data.SqlClient;
 using EVMETOR.AutoMess.Model;
+using ChineseCalendar = JalviNo.CalteNo.Common.ChineseCalendar;
 
 namespace EVMETOR.AutoMess.BLL
 {

@@ -1,0 +1,12 @@
+-- 001_EVMETORAutoMess (the AutoSendMsg tray program) on an eShop5 store database: the common phrases
+-- (message templates) its template picker lists and edits. The settings and member tables it shares
+-- with 023_BLL are created in 023_bll.sql.
+
+CREATE TABLE t_ms_comm_used (
+    id            int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    mess_title    varchar(50)   NULL,
+    mess_content  varchar(500)  NULL,
+    mess_type     varchar(20)   NULL
+);
+
+INSERT INTO t_ms_comm_used (mess_title, mess_content, mess_type) VALUES ('生日祝福', '#cust#sex，祝您生日快乐！', '会员生日');

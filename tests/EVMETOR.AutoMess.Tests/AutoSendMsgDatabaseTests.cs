@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Specialized;
+using System.Data;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
+using System.Web;
+using System.Windows.Forms;
+using Enterprise.Tests.Shared;
+using Xunit;
+using static EVMETOR.AutoMess.Tests.AutoSendMsgJobTests;
+
+namespace EVMETOR.AutoMess.Tests
+{
+    /// <summary>
+    /// Jobs of the AutoSendMsg window against the SQL Server stand-in (database eShop5, db/eShop5/*.sql).
+    /// The SMS gateway is an HTTP listener on this machine, named in the gateway address setting.
+    /// </summary>
+    [Collection("AutoMess database")]
+    public class AutoSendMsgDatabaseTests
+    {
+        public AutoSendMsgDatabaseTests()
+        {
+            var db = SqlServerStandIn.Shared;
+            GlobalVar.ServerName = "127.0.0.1," + db.Port;
+            GlobalVar.DataBase = "eShop5";
+            GlobalVar.DbLogin = "sa";
+            GlobalVar.DbPassword = "x";
+        }
+
+        [Fact]
+        public void TestSms_GoesToTheConfiguredGatewayWithSignature()
+        {
+            var listener = new HttpListener();
+            int port = new Random().Next(20000, 40000);
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            string query = null;
+            Task gateway = Task.Run(() =>
+            {
+                var ctx = listener.GetContext();
+                query = ctx.Request.Url.Query.TrimStart('?');
+                byte[] body = Encoding.ASCII.GetBytes("000/Send:1/Consumption:.1/Tmoney:9.9/sid:1");
+                ctx.Response.OutputStream.Write(body, 0, body.Length);
+                ctx.Response.Close();
+            });
+            try
+            {
+                // The supplier settings as the settings screen stores them.
+                Assert.True(SIGfunc.SetSysParm("mess_supplier", "吉信通"));
+                Assert.True(SIGfunc.SetSysParm("link_net_ref", "http://127.0.0.1:" + port + "/sys_port/gateway/?"));
+                Assert.True(SIGfunc.SetSysParm("link_net_user", "shop01"));
+                Assert.True(SIGfunc.SetSysParm("link_net_pass", "pw01"));
+
+                using (var frm = new AutoSendMsg())
+                {
+                    Field<TextBox>(frm, "txtNoteTitle").Text = "测试";
+                    Field<TextBox>(frm, "txtNotePhone").Text = "13800000001";
+                    Field<TextBox>(frm, "txtNoteContent").Text = "测试短信";
+                    var shown = CloseMessages(frm, () => Call(frm, "btnSend_Click", frm, EventArgs.Empty));
+                    Assert.Single(shown);
+                    Assert.Contains("短信发送成功！", shown[0]);
+                }
+                Assert.True(gateway.Wait(5000));
+                NameValueCollection sent = HttpUtility.ParseQueryString(query, Encoding.GetEncoding("gb2312"));
+                Assert.Equal("shop01", sent["id"]);
+                Assert.Equal("13800000001", sent["to"]);
+                Assert.Equal("测试短信[门店]", sent["content"]);
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
+
+        [Fact]
+        public void TemplatePicker_NewPhraseIsListedAndPickedIntoTheRule()
+        {
+            using (var picker = new frmSelectMsg())
+            {
+                string picked = null;
+                picker.DataArrivalEvent += msg => picked = msg;
+                picker.GetMsgList();
+
+                using (var edit = new frmEditMsg { EditMode = "New", Owner = picker })
+                {
+                    Field<TextBox>(edit, "txtTitle").Text = "到店提醒";
+                    Field<TextBox>(edit, "txtType").Text = "智慧门店";
+                    Field<TextBox>(edit, "txtContent").Text = "#cust，欢迎光临！";
+                    Call(edit, "btnSave_Click", edit, EventArgs.Empty);
+                }
+
+                var grid = Field<DataGridView>(picker, "dgvDetail");
+                var rows = ((DataTable)grid.DataSource).Rows.Cast<DataRow>().ToList();
+                Assert.Contains(rows, r => (string)r["mess_title"] == "生日祝福");
+                DataRow added = rows.Single(r => (string)r["mess_title"] == "到店提醒");
+                Assert.Equal("智慧门店", added["mess_type"]);
+
+                picker.Show();
+                grid.CurrentCell = grid.Rows[rows.IndexOf(added)].Cells["mess_content"];
+                Call(picker, "btnOK_Click", picker, EventArgs.Empty);
+                Assert.Equal("#cust，欢迎光临！", picked);
+            }
+        }
+    }
+}
