@@ -5,49 +5,10 @@ using JalviNo.CalteNo.Application.Core;
 
 namespace JalviNo.CalteNo.Application.SQS
 {
-    public partial class RptBranchFundsQueryAppService
-    {
-        /// <summary>
-        /// 分区的分店: branches of area dic["clsNo"] whose number or name contains dic["query"].
-        /// </summary>
-        public List<BranchDTO> QueryBranches(Dictionary<string, JToken> dic)
-        {
-            JToken clsNo, query;
-            dic.TryGetValue("clsNo", out clsNo);
-            dic.TryGetValue("query", out query);
-            int total;
-            return QueryBranchDTOs(null, clsNo == null ? null : clsNo.ToObject<string>(), null, null, query == null ? null : query.ToObject<string>(), null, null, out total);
-        }
-
-        public List<BranchDTO> QueryBranchById(string id)
-        {
-            int total;
-            return QueryBranchDTOs(null, null, null, null, null, null, null, out total).Where(b => b.id == id).ToList();
-        }
-    }
-
-    public partial class RptSupplierFundsQueryAppService
-    {
-        /// <summary>
-        /// 分区的分店: branches of area dic["clsNo"] whose number or name contains dic["query"].
-        /// </summary>
-        public List<BranchDTO> QueryBranches(Dictionary<string, JToken> dic)
-        {
-            JToken clsNo, query;
-            dic.TryGetValue("clsNo", out clsNo);
-            dic.TryGetValue("query", out query);
-            int total;
-            return QueryBranchDTOs(null, clsNo == null ? null : clsNo.ToObject<string>(), null, null, query == null ? null : query.ToObject<string>(), null, null, out total);
-        }
-
-        public List<BranchDTO> QueryBranchById(string id)
-        {
-            int total;
-            return QueryBranchDTOs(null, null, null, null, null, null, null, out total).Where(b => b.id == id).ToList();
-        }
-    }
-
-    public partial class RptVipFundsQueryAppService
+    /// <summary>
+    /// 资金查询报表服务基类: the branch pickers the branch, supplier and vip funds queries share.
+    /// </summary>
+    public class FundsQueryAppService<TDTO> : BaseReportAppService<TDTO> where TDTO : class, new()
     {
         /// <summary>
         /// 分区的分店: branches of area dic["clsNo"] whose number or name contains dic["query"].

@@ -16,7 +16,7 @@ namespace JalviNo.CalteNo.Application.SQS
     /// <summary>
     /// RptBranchFundsQuery 报表服务
     /// </summary>
-    public partial class RptBranchFundsQueryAppService : BaseReportAppService<RptBranchFundsQueryDTO>
+    public partial class RptBranchFundsQueryAppService : FundsQueryAppService<RptBranchFundsQueryDTO>
     {
 
     }

@@ -16,7 +16,7 @@ namespace JalviNo.CalteNo.Application.SQS
     /// <summary>
     /// RptSupplierFundsQuery 报表服务
     /// </summary>
-    public partial class RptSupplierFundsQueryAppService : BaseReportAppService<RptSupplierFundsQueryDTO>
+    public partial class RptSupplierFundsQueryAppService : FundsQueryAppService<RptSupplierFundsQueryDTO>
     {
 
     }

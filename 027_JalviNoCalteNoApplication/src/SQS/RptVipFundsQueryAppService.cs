@@ -16,7 +16,7 @@ namespace JalviNo.CalteNo.Application.SQS
     /// <summary>
     /// RptVipFundsQuery 报表服务
     /// </summary>
-    public partial class RptVipFundsQueryAppService : BaseReportAppService<RptVipFundsQueryDTO>
+    public partial class RptVipFundsQueryAppService : FundsQueryAppService<RptVipFundsQueryDTO>
     {
 
     }

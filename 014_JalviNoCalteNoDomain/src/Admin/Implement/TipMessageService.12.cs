@@ -3,6 +3,7 @@ using JalviNo.CalteNo.Entity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 
 namespace JalviNo.CalteNo.Domain.Admin.Implement
 {
@@ -17,23 +18,11 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
         /// </summary>
         private int GetWMSheetMaster(string transNO, string grantBranch, int approveFlag, string branchNo, out string minDate)
         {
-            minDate = string.Empty;
             string approveStr = approveFlag.ToString();
             var query = _rep.t_wm_sheet_master
                 .Where(sm => sm.trans_no == transNO && sm.approve_flag == approveStr && sm.branch_no.Substring(0, 4) == branchNo)
                 .Select(sm => new { sm.branch_flag, sm.oper_date });
-            if (!string.IsNullOrEmpty(grantBranch))
-            {
-                var grantBranchArr = grantBranch.Replace("'", "").Split(',');
-                query = query.Where(t => grantBranchArr.Contains(t.branch_flag.Substring(0, 4)));
-            }
-            var data = query.ToList();
-            if (data.Count > 0)
-            {
-                var res = data.Min(t => t.oper_date);
-                minDate = res == null ? string.Empty : res.Value.ToString("yyyy-MM-dd");
-            }
-            return data.Count;
+            return CountAndMinDate(InGrantBranch(query, grantBranch, arr => t => arr.Contains(t.branch_flag.Substring(0, 4))), t => t.oper_date, out minDate);
         }
         #endregion
 
@@ -43,22 +32,10 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
         /// </summary>
         private int GetRecpayMaster(string transNO, string grantBranch, int approveFlag, out string minDate)
         {
-            minDate = string.Empty;
             string approveStr = approveFlag.ToString();
             var query = _rep.t_fm_recpay_master.Where(t => t.trans_no == transNO && t.approve_flag == approveStr)
                 .Select(t => new { t.branch_flag, t.oper_date });
-            if (!string.IsNullOrEmpty(grantBranch))
-            {
-                var grantBranchArr = grantBranch.Replace("'", "").Split(',');
-                query = query.Where(t => grantBranchArr.Contains(t.branch_flag.Substring(0, 4)));
-            }
-            var data = query.ToList();
-            if (data.Count > 0)
-            {
-                var res = data.Min(t => t.oper_date);
-                minDate = res == null ? string.Empty : res.Value.ToString("yyyy-MM-dd");
-            }
-            return data.Count;
+            return CountAndMinDate(InGrantBranch(query, grantBranch, arr => t => arr.Contains(t.branch_flag.Substring(0, 4))), t => t.oper_date, out minDate);
         }
 
         /// <summary>
@@ -66,22 +43,10 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
         /// </summary>
         private int GetRecpayLYMaster(string transNO, string grantBranch, int approveFlag, out string minDate)
         {
-            minDate = string.Empty;
             string approveStr = approveFlag.ToString();
             var query = _rep.t_fm_recpay_ly_master.Where(t => t.trans_no == transNO && t.approve_flag == approveStr)
                 .Select(t => new { t.branch_no, t.oper_date });
-            if (!string.IsNullOrEmpty(grantBranch))
-            {
-                var grantBranchArr = grantBranch.Replace("'", "").Split(',');
-                query = query.Where(t => grantBranchArr.Contains(t.branch_no.Substring(0, 4)));
-            }
-            var data = query.ToList();
-            if (data.Count > 0)
-            {
-                var res = data.Min(t => t.oper_date);
-                minDate = res == null ? string.Empty : res.Value.ToString("yyyy-MM-dd");
-            }
-            return data.Count;
+            return CountAndMinDate(InGrantBranch(query, grantBranch, arr => t => arr.Contains(t.branch_no.Substring(0, 4))), t => t.oper_date, out minDate);
         }
         #endregion
 
@@ -131,11 +96,7 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
                         join i in _rep.t_bd_item_info on s.item_no equals i.item_no
                         where s.stock_qty < 0
                         select new { s.branch_no, i.item_clsno, i.item_brand };
-            if (!string.IsNullOrEmpty(grantBranch))
-            {
-                var grantBranchArr = grantBranch.Replace("'", "").Split(',');
-                query = query.Where(t => grantBranchArr.Contains(t.branch_no.Substring(0, 4)));
-            }
+            query = InGrantBranch(query, grantBranch, arr => t => arr.Contains(t.branch_no.Substring(0, 4)));
             if (dataGrant == "0" && !string.IsNullOrEmpty(classValue))
             {
                 var classArr = classValue.Replace("'", "").Split(',');
@@ -157,12 +118,7 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
             var today = DateTime.Today.AddDays(1);
             var query = _rep.t_pm_sheet_master.Where(t => t.trans_no == "PO" && t.approve_flag == "1" && t.order_status != "1"
                 && t.valid_date != null && t.valid_date < today);
-            if (!string.IsNullOrEmpty(grantBranch))
-            {
-                var grantBranchArr = grantBranch.Replace("'", "").Split(',');
-                query = query.Where(t => grantBranchArr.Contains(t.branch_no.Substring(0, 4)));
-            }
-            return query.Count();
+            return InGrantBranch(query, grantBranch, arr => t => arr.Contains(t.branch_no.Substring(0, 4))).Count();
         }
 
         /// <summary>
@@ -173,12 +129,7 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
             var today = DateTime.Today;
             var end = today.AddDays(7);
             var query = _rep.t_rm_plan_master.Where(t => t.approve_flag == "1" && t.end_date >= today && t.end_date < end);
-            if (!string.IsNullOrEmpty(grantBranch))
-            {
-                var grantBranchArr = grantBranch.Replace("'", "").Split(',');
-                query = query.Where(t => grantBranchArr.Contains(t.oper_branch.Substring(0, 4)));
-            }
-            return query.Count();
+            return InGrantBranch(query, grantBranch, arr => t => arr.Contains(t.oper_branch.Substring(0, 4))).Count();
         }
 
         /// <summary>
@@ -199,22 +150,33 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
 
         private int GetDueFunds(string supcustFlag, string grantBranch, out string minDate)
         {
-            minDate = string.Empty;
             var today = DateTime.Today.AddDays(1);
             var query = from f in _rep.t_fm_recpay_flow
                         join s in _rep.t_bd_supcust_info on f.supcust_no equals s.supcust_no
                         where s.supcust_flag == supcustFlag && f.pay_date != null && f.pay_date < today
                             && (f.should_amt ?? 0) != (f.already_amt ?? 0) + (f.already_amt2 ?? 0)
                         select new { f.branch_no, f.pay_date };
-            if (!string.IsNullOrEmpty(grantBranch))
-            {
-                var grantBranchArr = grantBranch.Replace("'", "").Split(',');
-                query = query.Where(t => grantBranchArr.Contains(t.branch_no.Substring(0, 4)));
-            }
+            return CountAndMinDate(InGrantBranch(query, grantBranch, arr => t => arr.Contains(t.branch_no.Substring(0, 4))), t => t.pay_date, out minDate);
+        }
+
+        /// <summary>
+        /// 机构权限: grantBranch 为空时不过滤, 否则只留 inBranches(机构号数组) 成立的行
+        /// </summary>
+        private static IQueryable<T> InGrantBranch<T>(IQueryable<T> query, string grantBranch, Func<string[], Expression<Func<T, bool>>> inBranches)
+        {
+            return string.IsNullOrEmpty(grantBranch) ? query : query.Where(inBranches(grantBranch.Replace("'", "").Split(',')));
+        }
+
+        /// <summary>
+        /// 单据数, 及最早日期 (yyyy-MM-dd, 没有时为空)
+        /// </summary>
+        private static int CountAndMinDate<T>(IQueryable<T> query, Func<T, DateTime?> date, out string minDate)
+        {
+            minDate = string.Empty;
             var data = query.ToList();
             if (data.Count > 0)
             {
-                var res = data.Min(t => t.pay_date);
+                var res = data.Min(date);
                 minDate = res == null ? string.Empty : res.Value.ToString("yyyy-MM-dd");
             }
             return data.Count;

@@ -1,32 +1,13 @@
-using System.Linq;
-
 namespace JalviNo.CalteNo.Domain.Vip.Implement
 {
     public partial class CFValidator
     {
         /// <summary>
-        /// 会员卡检查: 卡号不为空, 会员存在且卡状态正常("0")
+        /// 会员卡检查: 同 CCValidator
         /// </summary>
         private bool checkVipCard(string card_id, string oper_id, string branch_no, ref string err)
         {
-            if (string.IsNullOrEmpty(card_id) || string.IsNullOrEmpty(card_id.Trim()))
-            {
-                err = "会员卡为空!";
-                return false;
-            }
-            var id = card_id.Trim();
-            var vip = _rep.t_rm_vip_info.FirstOrDefault(v => v.card_id == id);
-            if (vip == null)
-            {
-                err = string.Format("会员卡[{0}]不存在!", id);
-                return false;
-            }
-            if (vip.card_status != "0")
-            {
-                err = string.Format("会员卡[{0}]状态不正常!", id);
-                return false;
-            }
-            return true;
+            return CCValidator.checkVipCard(_rep, card_id, ref err);
         }
     }
 }
