@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using JalviNo.CalteNo.Entity;
+using JalviNo.CalteNo.Infrastructure.Repositories;
 
 namespace JalviNo.CalteNo.Domain.Pur.Implement
 {
@@ -14,15 +15,20 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
             return new ROValidator().ValidateForCombineSta(master, details, ref err);
         }
 
-        /// <summary>
-        /// 证照情况检查: 明细填写的批文号必须已在商品批文登记表(t_bd_licence_info)中登记
-        /// </summary>
         private bool ValidateForLicence(t_pm_sheet_master master, IList<t_pm_sheet_detail> details, ref string err)
+        {
+            return ValidateForLicence(_rep, details, ref err);
+        }
+
+        /// <summary>
+        /// 证照情况检查 (PIValidator 和 PIValidatorForPos 共用): 明细填写的批文号必须已在商品批文登记表(t_bd_licence_info)中登记
+        /// </summary>
+        internal static bool ValidateForLicence(EvmetorRepository rep, IList<t_pm_sheet_detail> details, ref string err)
         {
             foreach (var d in details.Where(d => !string.IsNullOrWhiteSpace(d.licence)))
             {
                 var licence = d.licence.Trim();
-                if (!_rep.t_bd_licence_info.Any(l => l.item_no == d.item_no && l.licence == licence))
+                if (!rep.t_bd_licence_info.Any(l => l.item_no == d.item_no && l.licence == licence))
                 {
                     err = string.Format("商品[{0}]的批文号[{1}]未登记!", d.item_no, licence);
                     return false;

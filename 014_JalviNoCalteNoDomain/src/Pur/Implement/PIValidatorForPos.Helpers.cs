@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using JalviNo.CalteNo.Entity;
 
 namespace JalviNo.CalteNo.Domain.Pur.Implement
@@ -15,20 +14,11 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         }
 
         /// <summary>
-        /// 证照情况检查: 明细填写的批文号必须已在商品批文登记表(t_bd_licence_info)中登记
+        /// 证照情况检查: 同 PIValidator
         /// </summary>
         private bool ValidateForLicence(t_pm_sheet_master master, IList<t_pm_sheet_detail> details, ref string err)
         {
-            foreach (var d in details.Where(d => !string.IsNullOrWhiteSpace(d.licence)))
-            {
-                var licence = d.licence.Trim();
-                if (!_rep.t_bd_licence_info.Any(l => l.item_no == d.item_no && l.licence == licence))
-                {
-                    err = string.Format("商品[{0}]的批文号[{1}]未登记!", d.item_no, licence);
-                    return false;
-                }
-            }
-            return true;
+            return PIValidator.ValidateForLicence(_rep, details, ref err);
         }
     }
 }
