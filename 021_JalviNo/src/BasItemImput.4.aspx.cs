@@ -4,6 +4,7 @@ using EVMETOR.ISHOP4.MODEL;
 using JalviNo.CalteNo.Application.API;
 using JalviNo.CalteNo.Common;
 using System;
+using EVMETOR.WebControl;
 using System.Collections.Generic;
 using System.Data;
 using System.Web;

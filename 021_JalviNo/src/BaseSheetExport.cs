@@ -13,7 +13,7 @@ using EVMETOR.Common;
 
 using Microsoft.Reporting.WebForms;
 
-using EVMETOR.WebControlNew;
+using EVMETOR.WebControl;
 public class BaseSheetExport : System.Web.UI.Page
 {
     /// <summary>

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using EVMETOR.WebControlNew;
+using EVMETOR.WebControl;
 using AjaxPro;
 
 public abstract class BaseSheetPage : BasePage

@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 using EVMETOR.Common;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
-using EVMETOR.WebControlNew;
+using EVMETOR.WebControl;
 
 
 public class ProCode_Vip_CardChange : BasePage

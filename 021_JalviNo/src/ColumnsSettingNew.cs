@@ -5,7 +5,7 @@ using System.Linq;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.Common;
-using EVMETOR.WebControlNew;
+using EVMETOR.WebControl;
 using System.Web.UI.WebControls;
 using EVMETOR.ISHOP4.BLL.RPTBll;
 using System.Web.UI;

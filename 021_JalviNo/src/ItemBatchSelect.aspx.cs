@@ -191,7 +191,7 @@ public partial class CommonPage_ItemBatchSelect : BasePage
 
     public void DataBindGridView()
     {
-        PagingBase pmDataModel = EVMETOR.ISHOP4.BLL.ColumnsSetting.GetPagingModel(gvItemList);
+        PagingBase pmDataModel = ColumnsSetting.GetPagingModel(gvItemList);
 
         string colNO = this.TxtNoValue;
 
@@ -210,7 +210,7 @@ public partial class CommonPage_ItemBatchSelect : BasePage
         bdItemInfoBll.ItemBatchForWeight(stockNo, chSelectFlag, colNO, this.txtQuery.Text.Trim(),
                     pmDataModel);
 
-        EVMETOR.ISHOP4.BLL.ColumnsSetting.SetPagingModel(pmDataModel, gvItemList);
+        ColumnsSetting.SetPagingModel(pmDataModel, gvItemList);
 
         hidRowCount.Value = pmDataModel.RowCount.ToString();
     }

@@ -188,7 +188,7 @@ public partial class CommonPage_ItemClsSelect : BasePage
 
     public void DataBindGridView()
     {
-        PagingBase pmDataModel = EVMETOR.ISHOP4.BLL.ColumnsSetting.GetPagingModel(gvItemList);
+        PagingBase pmDataModel = ColumnsSetting.GetPagingModel(gvItemList);
 
         if (Request.QueryString["IsWorder"] != null)
         {
@@ -201,7 +201,7 @@ public partial class CommonPage_ItemClsSelect : BasePage
         }
 
 
-        EVMETOR.ISHOP4.BLL.ColumnsSetting.SetPagingModel(pmDataModel, gvItemList);
+        ColumnsSetting.SetPagingModel(pmDataModel, gvItemList);
     }
 
     protected void TVItemType_SelectedNodeChanged(object sender, EventArgs e)

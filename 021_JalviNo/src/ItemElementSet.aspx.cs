@@ -38,11 +38,11 @@ public class ProCode_Bas_ItemElementSet : BasePage
     protected Controls_UCCalendar ucOperDate;
     protected System.Web.UI.WebControls.Button btnReSet;
     protected System.Web.UI.WebControls.Image Image4;
-    protected EVMETOR.WebControlNew.GridViewEx gvSheetQuery;
+    protected EVMETOR.WebControl.GridViewEx gvSheetQuery;
     protected System.Web.UI.UpdatePanel UpdatePanel2;
     protected System.Web.UI.WebControls.Image Image2;
     protected System.Web.UI.WebControls.Button ImgDeleteRow;
-    protected EVMETOR.WebControlNew.GridViewEx gvStandard;
+    protected EVMETOR.WebControl.GridViewEx gvStandard;
     protected System.Web.UI.WebControls.Button btnSelectRow;
     protected System.Web.UI.WebControls.HiddenField HSelectID;
 

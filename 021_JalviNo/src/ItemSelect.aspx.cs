@@ -7,6 +7,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using EVMETOR.WebControl;
+using PriceGrantType = EVMETOR.WebControl.PriceGrantType;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.Common;
 using EVMETOR.ISHOP4.MODEL;
@@ -16,6 +17,7 @@ using EVMETOR.ISHOP4.UTIL;
 using JalviNo.CalteNo.PublicComponent;
 using JalviNo.CalteNo.Application.Adm;
 using JalviNo.CalteNo.Domain.Admin.Contract;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class CommonPage_ItemSelect : BasePage
 {

@@ -16,5 +16,5 @@ public partial class ProCode_Adm_OperatorStop
 
     protected global::System.Web.UI.WebControls.Image Image4;
 
-    protected global::EVMETOR.WebControlNew.GridViewEx gvRpt;
+    protected global::EVMETOR.WebControl.GridViewEx gvRpt;
 }

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using EVMETOR.WebControlNew;
+using EVMETOR.WebControl;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.ISHOP4.DAL;

@@ -9,7 +9,7 @@ using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.ISHOP4.DAL;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL.Common;
-using EVMETOR.WebControlNew;
+using EVMETOR.WebControl;
 using EVMETOR.Common;
 
 public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
@@ -791,5 +791,54 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
         }
         SheetModel.TempSheetNo = string.Empty;
         return true;
+    }
+
+    /// <summary>
+    /// 保存前把客户端提交的明细写回明细表格的数据源: hidDetailData holds the edited grid as JSON cells
+    /// [{rowIndex, colName, value}]; the detail rows become exactly the rows sent, in rowIndex order.
+    /// </summary>
+    private void PrepareDetailDataBeforeSave()
+    {
+        GridViewEx gv = GetGridViewEx();
+        string detailData = hidDetailData.Value;
+        if (gv.DtSource == null || string.IsNullOrEmpty(detailData))
+        {
+            return;
+        }
+        Newtonsoft.Json.Linq.JArray cells = Newtonsoft.Json.Linq.JArray.Parse(detailData.Replace("\\", "/"));
+        DataTable dt = gv.DtSource;
+        dt.Rows.Clear();
+        foreach (var row in cells.GroupBy(c => (int)c["rowIndex"]).OrderBy(g => g.Key))
+        {
+            DataRow dr = dt.NewRow();
+            foreach (var cell in row)
+            {
+                string colName = (string)cell["colName"];
+                string value = (string)cell["value"];
+                if (!dt.Columns.Contains(colName))
+                {
+                    continue;
+                }
+                Type type = dt.Columns[colName].DataType;
+                if (type == typeof(string))
+                {
+                    dr[colName] = value;
+                }
+                else if (!string.IsNullOrEmpty(value))
+                {
+                    dr[colName] = type == typeof(DateTime) ? (object)SIString.TryDateTime(value) ?? DBNull.Value : Convert.ChangeType(SIString.TryDec(value), type);
+                }
+            }
+            dt.Rows.Add(dr);
+        }
+        gv.IsChange = true;
+    }
+
+    /// <summary>
+    /// 保存前写回明细 (the sheet type does not change how the cells are read).
+    /// </summary>
+    private void PrepareDetailDataBeforeSave(string transNo)
+    {
+        PrepareDetailDataBeforeSave();
     }
 }

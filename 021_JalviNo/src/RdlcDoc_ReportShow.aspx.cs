@@ -404,7 +404,7 @@ public partial class RdlcDoc_ReportShow : System.Web.UI.Page
         {
             ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "commprint", "<script>alert('请先选择打印的单据,才可进行打印...');window.close();</script> ", false);
         }
-        if (EVMETOR.Common.PubClass.GetSystemValue("TradeVersions") == "A")
+        if (EVMETOR.ISHOP4.BLL.PubClass.GetSystemValue("TradeVersions") == "A")
         {
             Title = "思迅eShop小象称重管理系统5";
         }

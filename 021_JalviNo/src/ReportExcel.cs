@@ -10,6 +10,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using EVMETOR.WebControl;
 using NPOI.XSSF.UserModel;
+using BorderStyle = NPOI.SS.UserModel.BorderStyle;
 using EVMETOR.Common;
 
 
@@ -202,6 +203,36 @@ public partial class ReportExcel
             }
         }
         return result;
+    }
+
+    /// <summary>
+    /// 工作表转为DataTable: 有列标题时首行为列名, 否则列名为 Column1, Column2...; 空行跳过
+    /// </summary>
+    private static DataTable GetDataTable(ISheet sheet, bool hasColumnHeader)
+    {
+        DataTable dt = new DataTable(sheet.SheetName);
+        IRow first = sheet.GetRow(sheet.FirstRowNum);
+        if (first == null) return dt;
+        int colCount = first.LastCellNum;
+        for (int i = 0; i < colCount; i++)
+        {
+            ICell cell = first.GetCell(i);
+            string name = hasColumnHeader && cell != null ? cell.ToString().Trim() : "";
+            if (name == "" || dt.Columns.Contains(name)) name = "Column" + (i + 1);
+            dt.Columns.Add(name, typeof(object));
+        }
+        for (int r = hasColumnHeader ? sheet.FirstRowNum + 1 : sheet.FirstRowNum; r <= sheet.LastRowNum; r++)
+        {
+            IRow row = sheet.GetRow(r);
+            if (row == null || IsEmptyRow(row)) continue;
+            DataRow dr = dt.NewRow();
+            for (int i = 0; i < colCount; i++)
+            {
+                dr[i] = GetCellValue(row.GetCell(i), typeof(object));
+            }
+            if (!IsEmptyRow(dr, colCount)) dt.Rows.Add(dr);
+        }
+        return dt;
     }
 
     public static DataTable GetDataTable(Stream file, string contentType, string sheetName)

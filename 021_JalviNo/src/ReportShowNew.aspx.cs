@@ -9,7 +9,7 @@ using System.Xml;
 using Microsoft.Reporting.WebForms;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
-using EVMETOR.WebControlNew;
+using EVMETOR.WebControl;
 using EVMETOR.Common;
 
 public partial class RdlcDoc_ReportShowNew : System.Web.UI.Page

@@ -18,6 +18,8 @@ using NPOI.XSSF.UserModel;
 using NPOI.SS.UserModel;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
+using SIString = EVMETOR.Common.SIString;
+using ICommPrint = EVMETOR.Common.ICommPrint;
 
 public partial class ProCode_RptPage : System.Web.UI.MasterPage
 {

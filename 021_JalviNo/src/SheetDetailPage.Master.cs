@@ -16,11 +16,13 @@ using System.Collections.Generic;
 using System.Text;
 using System.Linq;
 using EVMETOR.WebControl;
+using PriceGrantType = EVMETOR.WebControl.PriceGrantType;
 using System.IO;
 using JalviNo.CalteNo.Common;
 using System.Reflection;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 using JalviNo.CalteNo.Domain.Admin.Contract;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_SheetDetailPage : System.Web.UI.MasterPage
 {

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.Common;
-using EVMETOR.WebControlNew;
+using EVMETOR.WebControl;
 using EVMETOR.ISHOP4.WEBSERVICE;
 
 public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage

@@ -57,7 +57,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                     DeleteTempSheet();
                     break;
                 case "SaveAndNewSheet":
-                    if (SaveSheet(out strMessage))
+                    if (SaveSheet(ref strMessage))
                     {
                         // strMessage is placed inside single quotes in the script, so it must not
                         // contain an unescaped quote.
@@ -69,7 +69,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                     }
                     break;
                 case "SaveSheet":
-                    if (SaveSheet(out strMessage))
+                    if (SaveSheet(ref strMessage))
                     {
                         // Clears the client-side unsaved-changes prompt, but only once the save
                         // has succeeded.
@@ -115,7 +115,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                     }
                     break;
                 case "SaveAndReturn":
-                    if (SaveSheet(out strMessage))
+                    if (SaveSheet(ref strMessage))
                     {
                         ScriptManager.RegisterStartupScript(Page, Page.GetType(), "ReturnHome", "GoToSheetQurey('" + strMessage + "')", true);
                     }
@@ -125,7 +125,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                     }
                     break;
                 case "DeleteSheet":
-                    if (DeleteSheet(out strMessage))
+                    if (DeleteSheet(ref strMessage))
                     {
                         ScriptManager.RegisterStartupScript(Page, Page.GetType(), "NewSheet", "GoToNewSheet('" + strMessage + "')", true);
                     }
@@ -209,7 +209,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                     break;
                 case "ApproveSheet":
                     strMessage = string.Empty;
-                    bool iSresult = ApproveSheet(out strMessage);
+                    bool iSresult = ApproveSheet(ref strMessage);
                     if (iSresult)
                     {
                         // The grid is refreshed only after a successful approval. A failure leaves
@@ -271,7 +271,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                     break;
                 case "SaveAndApproveSheet":
                     strMessage = string.Empty;
-                    if (SaveSheet(out strMessage))
+                    if (SaveSheet(ref strMessage))
                     {
                         ScriptManager.RegisterStartupScript(Page, Page.GetType(), "ReturnHome", "GoToApproveSheet('" + strMessage + "')", true);
                     }

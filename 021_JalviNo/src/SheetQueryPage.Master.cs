@@ -101,7 +101,7 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
                 btnQuery_Click(sender, e);
             }
         }
-        bool IsAreaOper = JalviNo.CalteNo.Web.BasePage.GVar.IsAreaOper;
+        bool IsAreaOper = BasePage.GVar.IsAreaOper;
         if (Request["menuId"].Trim() == "9207")
         {
             rblAPPROVE_FLAG.Enabled = false;
@@ -113,8 +113,8 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
     protected void ProCode_SheetQueryPage_Bind()
     {
         EVMETOR.WebControl.GridViewEx gv = (EVMETOR.WebControl.GridViewEx)this.CPHMessage.FindControl("gvSheetQuery");
-        EVMETOR.ISHOP4.BLL.ColumnsSetting.GetSettings(Request["menuId"].Trim(), 1, JalviNo.CalteNo.Web.BasePage.GVar.OperId, gv);
-        EVMETOR.ISHOP4.MODEL.PagingBase pageModel = EVMETOR.ISHOP4.BLL.ColumnsSetting.GetPagingModel(gv);
+        ColumnsSetting.GetSettings(Request["menuId"].Trim(), 1, BasePage.GVar.OperId, gv);
+        EVMETOR.ISHOP4.MODEL.PagingBase pageModel = ColumnsSetting.GetPagingModel(gv);
         this.GetData(pageModel);
         #region 按显示终端显示审核字段
         if (WhereObject.TransNo == "AP")
@@ -132,7 +132,7 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
 
         }
         #endregion
-        EVMETOR.ISHOP4.BLL.ColumnsSetting.SetPagingModel(pageModel, gv);
+        ColumnsSetting.SetPagingModel(pageModel, gv);
     }
     protected void gvSheetQuery_RowDataBound(object sender, GridViewRowEventArgs e)
     {
@@ -177,7 +177,7 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
     protected void btnQuery_Click(object sender, EventArgs e)
     {
         //是否启用多机构编号模块
-        bool CorVerExt = JalviNo.CalteNo.Web.BasePage.GVar.IsAreaOper;
+        bool CorVerExt = BasePage.GVar.IsAreaOper;
         try
         {
             EVMETOR.WebControl.GridViewEx gve = (EVMETOR.WebControl.GridViewEx)CPHMessage.FindControl("gvSheetQuery");
@@ -213,21 +213,21 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
 
             if (this._commSheetBll.IsApprove(this.WhereObject.TransNo, this.hidSheet_No.Text.Trim()))
             {
-                JalviNo.CalteNo.Web.BasePage.Alert("已审核的单据不能删除！", this.Page);
+                BasePage.Alert("已审核的单据不能删除！", this.Page);
                 return;
             }
             else
             {
                 if (_commSheetBll.DeleteSheetPage(this.WhereObject.TransNo, this.hidSheet_No.Text.Trim(), string.Empty))
                 {
-                    JalviNo.CalteNo.Web.BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
+                    BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
                     //刷新数据
                     btnQuery_Click(sender, e);
                     return;
                 }
                 else
                 {
-                    JalviNo.CalteNo.Web.BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
+                    BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
                 }
             }
         }
@@ -248,29 +248,29 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
         {
             if (this.WhereObject.TransNo == "DO")
             {
-                if (_commSheetBll.StopSheet1(this.WhereObject.TransNo, this.hidSheet_No.Text.Trim(), JalviNo.CalteNo.Web.BasePage.GVar.LoginBranchNo, JalviNo.CalteNo.Web.BasePage.GVar.OperId))
+                if (_commSheetBll.StopSheet1(this.WhereObject.TransNo, this.hidSheet_No.Text.Trim(), BasePage.GVar.LoginBranchNo, BasePage.GVar.OperId))
                 {
-                    JalviNo.CalteNo.Web.BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
+                    BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
                     //刷新数据
                     btnQuery_Click(sender, e);
                 }
                 else
                 {
-                    JalviNo.CalteNo.Web.BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
+                    BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
                 }
             }
             else
             {
-                if (_commSheetBll.StopSheet(this.WhereObject.TransNo, this.hidSheet_No.Text.Trim(), JalviNo.CalteNo.Web.BasePage.GVar.OperId))
+                if (_commSheetBll.StopSheet(this.WhereObject.TransNo, this.hidSheet_No.Text.Trim(), BasePage.GVar.OperId))
                 {
 
-                    JalviNo.CalteNo.Web.BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
+                    BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
                     //刷新数据
                     btnQuery_Click(sender, e);
                 }
                 else
                 {
-                    JalviNo.CalteNo.Web.BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
+                    BasePage.Alert(_commSheetBll.AlterMessage, this.Page);
                 }
             }
 
@@ -291,9 +291,9 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
 
         string menuId = Request.QueryString["menuId"].ToString();
         int ItemNo = 1;
-        string OperID = JalviNo.CalteNo.Web.BasePage.GVar.OperId;
+        string OperID = BasePage.GVar.OperId;
         EVMETOR.WebControl.GridViewEx gv = (EVMETOR.WebControl.GridViewEx)CPHMessage.FindControl("gvSheetQuery");
-        JalviNo.CalteNo.Web.BasePage.OpenColumnsSettingWindow(menuId, ItemNo, OperID, gv, this.Page, this.btnQuery.ClientID);
+        BasePage.OpenColumnsSettingWindow(menuId, ItemNo, OperID, gv, this.Page, this.btnQuery.ClientID);
     }
     /// <summary>
     /// 临时单据
@@ -303,11 +303,11 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
     public void btnTempSheet_Click(object sender, EventArgs e)
     {
         string menuId = Request.QueryString["menuId"].ToString();
-        string OperID = JalviNo.CalteNo.Web.BasePage.GVar.OperId;
+        string OperID = BasePage.GVar.OperId;
         string TransNo = this.WhereObject.TransNo;
         if (menuId == string.Empty || OperID == string.Empty || TransNo == string.Empty)
         {
-            JalviNo.CalteNo.Web.BasePage.Alert("参数残缺！", this.Page);
+            BasePage.Alert("参数残缺！", this.Page);
             return;
         }
         string openUrl = this.WhereObject.TransNo + "Sheet.aspx?menuId=" + Request.QueryString["menuId"] + "&SHEET_NO=&general=" + GetWhere() + "&TEMP_SHEET_NO=";
@@ -327,7 +327,7 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
         try
         {
             EVMETOR.WebControl.GridViewEx gve = (EVMETOR.WebControl.GridViewEx)CPHMessage.FindControl("gvSheetQuery");
-            EVMETOR.ISHOP4.MODEL.PagingBase pb = EVMETOR.ISHOP4.BLL.ColumnsSetting.GetPagingModel(gve);
+            EVMETOR.ISHOP4.MODEL.PagingBase pb = ColumnsSetting.GetPagingModel(gve);
             pb.GeAllData = true;
             CommReport myEasyReport = new CommReport();
             string menuId = Request.QueryString["MenuId"].ToString();
@@ -335,11 +335,11 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
             string MenuName = EVMETOR.ISHOP4.BLL.CommonBLL.GetMenuName(menuId).Trim();//从数据集中读取，可能会中断，如报损单，暂从数据库还取
             if (gve.RowCount == 0)
             {
-                JalviNo.CalteNo.Web.BasePage.Alert("当前列表无数据，不能打印！", this.Page);
+                BasePage.Alert("当前列表无数据，不能打印！", this.Page);
                 return;
             }
             #region DEMO版判断
-            if (JalviNo.CalteNo.Web.BasePage.GVar.IsDemo || JalviNo.CalteNo.Web.BasePage.GVar.IsNoneDog)
+            if (BasePage.GVar.IsDemo || BasePage.GVar.IsNoneDog)
             {
                 if (PubClass.GetSystemValue("print_demo_use") == "1")
                 {
@@ -354,7 +354,7 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
             }
             //演示版参数判断
             string TradeVersions = PubClass.GetSystemValue("TradeVersions");
-            if (TradeVersions == "A" && JalviNo.CalteNo.Web.BasePage.GVar.IsDemo)
+            if (TradeVersions == "A" && BasePage.GVar.IsDemo)
             {
                 if (PubClass.GetSystemValue("print_demo_use") == "1")
                 {
@@ -362,7 +362,7 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
                 }
                 else
                 {
-                    JalviNo.CalteNo.Web.BasePage.Alert("演示版状态下,不支持打印功能！", this.Page);
+                    BasePage.Alert("演示版状态下,不支持打印功能！", this.Page);
                     return;
                 }
             }
@@ -370,12 +370,12 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
             GetData(pb);
             if (pb.ResultDt == null || pb.ResultDt.Rows.Count == 0)
             {
-                JalviNo.CalteNo.Web.BasePage.Alert("查无数据或查询条件发生变化，请重新查询后再打印！", this.Page);
+                BasePage.Alert("查无数据或查询条件发生变化，请重新查询后再打印！", this.Page);
                 return;
 
 
             }
-            ReportParameter operParm = new ReportParameter("inoper_id", JalviNo.CalteNo.Web.BasePage.GVar.OperName);
+            ReportParameter operParm = new ReportParameter("inoper_id", BasePage.GVar.OperName);
             ReportParameter titleParm = new ReportParameter("print_title", MenuName);
             ReportParameter searchParm = new ReportParameter("searchTime", "");
             ReportParameter[] rptParams = new ReportParameter[] { operParm, titleParm, searchParm };
@@ -414,51 +414,51 @@ public partial class ProCode_SheetQueryPage : System.Web.UI.MasterPage
             this.WhereObject = new EVMETOR.ISHOP4.MODEL.SheetWhere();
         }
 
-        if (JalviNo.CalteNo.Web.BasePage.GVar != null)
+        if (BasePage.GVar != null)
         {
-            this.WhereObject.LoginOperId = JalviNo.CalteNo.Web.BasePage.GVar.OperId;
+            this.WhereObject.LoginOperId = BasePage.GVar.OperId;
         }
         else
         {
             this.WhereObject.LoginOperId = null;
         }
-        if (JalviNo.CalteNo.Web.BasePage.GVar != null)
+        if (BasePage.GVar != null)
         {
-            this.WhereObject.TradeType = JalviNo.CalteNo.Web.BasePage.GVar.TradeType;
+            this.WhereObject.TradeType = BasePage.GVar.TradeType;
         }
         else
         {
             this.WhereObject.TradeType = null;
         }
-        if (JalviNo.CalteNo.Web.BasePage.GVar != null)
+        if (BasePage.GVar != null)
         {
-            this.WhereObject.BranchHeader = JalviNo.CalteNo.Web.BasePage.GVar.BranchHeader;
+            this.WhereObject.BranchHeader = BasePage.GVar.BranchHeader;
         }
         else
         {
             this.WhereObject.BranchHeader = null;
         }
-        if (JalviNo.CalteNo.Web.BasePage.GVar != null)
+        if (BasePage.GVar != null)
         {
-            this.WhereObject.IsBranchLeague = JalviNo.CalteNo.Web.BasePage.GVar.IsBranchLeague;
+            this.WhereObject.IsBranchLeague = BasePage.GVar.IsBranchLeague;
         }
         else
         {
             this.WhereObject.IsBranchLeague = false;
         }
-        if (JalviNo.CalteNo.Web.BasePage.GVar != null)
+        if (BasePage.GVar != null)
         {
-            this.WhereObject.BranchFlag = JalviNo.CalteNo.Web.BasePage.GVar.LoginBranchNo;
+            this.WhereObject.BranchFlag = BasePage.GVar.LoginBranchNo;
         }
         else
         {
             this.WhereObject.BranchFlag = null;
         }
-        if (JalviNo.CalteNo.Web.BasePage.GVar != null)
+        if (BasePage.GVar != null)
         {
-            if (JalviNo.CalteNo.Web.BasePage.GVar.IsAreaOper)
+            if (BasePage.GVar.IsAreaOper)
             {
-                this.WhereObject.BranchArea = JalviNo.CalteNo.Web.BasePage.GVar.CBranchAearNo;
+                this.WhereObject.BranchArea = BasePage.GVar.CBranchAearNo;
             }
         }
         else

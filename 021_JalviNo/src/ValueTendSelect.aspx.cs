@@ -2,6 +2,7 @@ using System;
 using System.Data;
 
 using EVMETOR.ISHOP4.BLL;
+using EVMETOR.ISHOP4.MODEL;
 
 public partial class CommonPage_ValueTendSelect : BasePage
 {

@@ -17,7 +17,7 @@ public class ProCode_Vip_VipBranchSaveSet : BasePage
     protected System.Web.UI.WebControls.Image Image8;
     protected ScriptManager ScriptManager1;
     protected UpdatePanel UpdatePanel1;
-    protected EVMETOR.WebControlNew.GridViewEx gvVipRecharge;
+    protected EVMETOR.WebControl.GridViewEx gvVipRecharge;
     protected Button btnGetData;
     protected HiddenField HFlowID;
     protected Controls_UCBaseCode txtBranchList;

@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.Common;
-using EVMETOR.WebControlNew;
+using EVMETOR.WebControl;
 using System.IO.Ports;
 
 using JalviNo.eShop.FrameWorkLib;

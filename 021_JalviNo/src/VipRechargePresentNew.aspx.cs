@@ -56,7 +56,7 @@ public class ProCode_Vip_VipRechargePresentNew : BasePage
                 DataControlFieldCollection dcfc = gvVipRecharge.Columns;
                 foreach (DataControlField dcf in dcfc)
                 {
-                    EVMETOR.WebControlNew.BoundFieldEx bfe = dcf as EVMETOR.WebControlNew.BoundFieldEx;
+                    EVMETOR.WebControl.BoundFieldEx bfe = dcf as EVMETOR.WebControl.BoundFieldEx;
                     if (bfe != null)
                     {
                         if (bfe.DataField == "send_cnt")

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.WebControl;
-using Panel = EVMETOR.WebControl.Panel;
 using Label = System.Web.UI.WebControls.Label;
 using CheckBox = System.Web.UI.WebControls.CheckBox;
 using EVMETOR.Common;

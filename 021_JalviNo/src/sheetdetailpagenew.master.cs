@@ -20,6 +20,7 @@ using System.Text;
 using System.IO;
 using JalviNo.eShop.FrameWorkLib.TechnologyModule.Authorize;
 using JalviNo.CalteNo.Common;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
 {

@@ -1,12 +1,7 @@
 using JalviNo.CalteNo.Application.Core;
 using JalviNo.CalteNo.Common;
-using JalviNo.CalteNo.Domain.Entity;
-using JalviNo.CalteNo.Model;
-using JalviNo.CalteNo.Service;
-using JalviNo.CalteNo.Simba.Service;
 using System.Web;
 using System.Web.Http;
-using YZSdk;
 
 namespace YZApi
 {
@@ -22,6 +17,18 @@ namespace YZApi
         public object response { get; set; }
 
         public ResultType retType { get; set; }
+    }
+
+    /// <summary>
+    /// 返回结果类型: Normal 未处理, OK 成功(response 为应答对象), Error 出错(response 为错误信息);
+    /// the callers name OK also Success.
+    /// </summary>
+    public enum ResultType
+    {
+        Normal,
+        OK,
+        Error,
+        Success = OK
     }
 
     /// <summary>

@@ -6,7 +6,7 @@ namespace JalviNo.eShop.FrameWorkLib.Configurations
     /// The framework's start-up configuration: Create() begins the fluent chain
     /// (UseAutofac ... BuildContainer) that a program runs once at start.
     /// </summary>
-    public class Configuration
+    public partial class Configuration
     {
         /// <summary>
         /// The configuration made by the last Create().

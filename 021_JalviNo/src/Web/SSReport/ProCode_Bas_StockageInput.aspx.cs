@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using EVMETOR.ISHOP4.BLL;
 using AjaxPro;
-using EVMETOR.WebControlNew;
+using EVMETOR.WebControl;
 using EVMETOR.ISHOP4.MODEL;
 using System.Text;
 using System.Web.SessionState;

@@ -1,5 +1,3 @@
-namespace JalviNo.CalteNo.Web
-{
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -17,7 +15,7 @@ namespace JalviNo.CalteNo.Web
     using EVMETOR.ISHOP4.BLL;
     using EVMETOR.ISHOP4.DAL;
     using EVMETOR.ISHOP4.MODEL;
-    using EVMETOR.WebControlNew;
+    using EVMETOR.WebControl;
 
     public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
     {
@@ -84,7 +82,7 @@ namespace JalviNo.CalteNo.Web
             if (SheetModel.TransNO == "PX")
                 PrepareDetailDataBeforeSave();
 
-            EVMETOR.WebControlNew.GridViewEx gvSheet = GetGridViewEx();
+            EVMETOR.WebControl.GridViewEx gvSheet = GetGridViewEx();
             if (!gvSheet_PageDataUpdate(gvSheet.DtSource))
             {
                 return false;
@@ -121,7 +119,7 @@ namespace JalviNo.CalteNo.Web
 
         protected bool ChangeItemCombsplit()
         {
-            EVMETOR.WebControlNew.GridViewEx gvSheet = GetGridViewEx();
+            EVMETOR.WebControl.GridViewEx gvSheet = GetGridViewEx();
 
             EVMETOR.ISHOP4.BLL.IMCombSplitMasterBll bll = new EVMETOR.ISHOP4.BLL.IMCombSplitMasterBll();
             // Deletes every detail line of the sheet and empties the grid; returns false even on
@@ -134,7 +132,7 @@ namespace JalviNo.CalteNo.Web
         protected bool SelectItemCombsplit()
         {
             string myItems = hidItems.Text.Trim();
-            EVMETOR.WebControlNew.GridViewEx gvSheet = GetGridViewEx();
+            EVMETOR.WebControl.GridViewEx gvSheet = GetGridViewEx();
 
             if (!gvSheet_PageDataUpdate(gvSheet.DtSource))
             {
@@ -271,7 +269,7 @@ namespace JalviNo.CalteNo.Web
             if (!createNewDt)
             {
                 BasePage.Alert("导入文件格式不匹配", this.Page);
-                EVMETOR.WebControlNew.GridViewEx gvSheet = GetGridViewEx();
+                EVMETOR.WebControl.GridViewEx gvSheet = GetGridViewEx();
                 gvSheet.DataTableBing();
                 return;
             }
@@ -598,7 +596,7 @@ namespace JalviNo.CalteNo.Web
                 File.Delete(serverPath);
             // Imported rows are added to the existing grid rows, not put in place of them.
             PrepareDetailDataBeforeSave();
-            EVMETOR.WebControlNew.GridViewEx gvSheet = GetGridViewEx();
+            EVMETOR.WebControl.GridViewEx gvSheet = GetGridViewEx();
             try
             {
                 for (int i = 0; i < dtInfoDetails.Rows.Count; i++)
@@ -738,7 +736,7 @@ namespace JalviNo.CalteNo.Web
                 // Renamed so the detail file's header round-trips back into rownum on import.
                 myPage.ResultDt.Columns["rownum"].ColumnName = "row_number";
 
-                EVMETOR.WebControlNew.GridViewEx gvSheet = GetGridViewEx();
+                EVMETOR.WebControl.GridViewEx gvSheet = GetGridViewEx();
                 if (exportType.Equals("ExportItemNo"))
                 {
                     DataTable _copyDt = myPage.ResultDt.Copy();
@@ -776,7 +774,7 @@ namespace JalviNo.CalteNo.Web
         }
 
         //将DATAGRID中的数据导出到TXT
-        public void ExportDataGridToTxt(EVMETOR.WebControlNew.GridViewEx gvSheet, DataTable dt, string exportType)
+        public void ExportDataGridToTxt(EVMETOR.WebControl.GridViewEx gvSheet, DataTable dt, string exportType)
         {
             // "hh" is a 12-hour clock, so morning and afternoon names can clash. Server.UrlEncode
             // writes spaces as '+', which browsers do not decode in the file name.
@@ -967,7 +965,7 @@ namespace JalviNo.CalteNo.Web
             if (this.CurSheetState == EVMETOR.Common.SheetState.Stoped)
                 return false;
 
-            EVMETOR.WebControlNew.GridViewEx gvSheet = GetGridViewEx();
+            EVMETOR.WebControl.GridViewEx gvSheet = GetGridViewEx();
 
             int curPageIndex = gvSheet.CurrentPageIndex;
 
@@ -1012,4 +1010,3 @@ namespace JalviNo.CalteNo.Web
         }
 
     }
-}

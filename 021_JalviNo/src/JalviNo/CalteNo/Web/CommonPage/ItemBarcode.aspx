@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CommonPage_ItemBarcode" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" Text="hidQuery" />
+    <tc3:GridViewEx ID="gvItembarcodeList" runat="server"></tc3:GridViewEx>
+    <asp:TextBox ID="hidPreItem" runat="server" />
+</form>
+</body>
+</html>

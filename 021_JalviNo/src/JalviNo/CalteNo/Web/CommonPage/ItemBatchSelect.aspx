@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CommonPage_ItemBatchSelect" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:Button ID="btnSelectAll" runat="server" Text="btnSelectAll" />
+    <asp:CheckBox ID="chSelectF" runat="server" />
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit"></tc3:GridViewEx>
+    <asp:HiddenField ID="hidCallback" runat="server" />
+    <asp:HiddenField ID="hidCallbackArgs" runat="server" />
+    <asp:HiddenField ID="hidMutilSelectFlag" runat="server" />
+    <asp:TextBox ID="hidPreItem" runat="server" />
+    <asp:HiddenField ID="hidReturnRowData" runat="server" />
+    <asp:HiddenField ID="hidRowCount" runat="server" />
+    <asp:HiddenField ID="hidSelectAllFlag" runat="server" />
+    <asp:HiddenField ID="hidShowColorCol" runat="server" />
+    <asp:TextBox ID="txtQuery" runat="server" />
+</form>
+</body>
+</html>

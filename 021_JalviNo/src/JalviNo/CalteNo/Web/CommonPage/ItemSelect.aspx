@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CommonPage_ItemSelect" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:DropDownList ID="ddlTreeSelect" runat="server" OnSelectedIndexChanged="ddlTreeSelect_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:TextBox ID="txtQuery" runat="server" />
+    <asp:CheckBox ID="cbOutItem" runat="server" OnCheckedChanged="cbOutItem_CheckedChanged" AutoPostBack="True" />
+    <asp:Button ID="hidQuery" runat="server" Text="hidQuery" />
+    <asp:Button ID="btnInsert" runat="server" Text="btnInsert" />
+    <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" />
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit"></tc3:GridViewEx>
+    <asp:HiddenField ID="hidMutilSelectFlag" runat="server" />
+    <asp:HiddenField ID="hidSelectAllFlag" runat="server" />
+    <asp:HiddenField ID="hidShowColorCol" runat="server" />
+    <asp:HiddenField ID="hidReturnRowData" runat="server" />
+    <asp:HiddenField ID="hidCallback" runat="server" />
+    <asp:HiddenField ID="hidCallbackArgs" runat="server" />
+    <asp:HiddenField ID="hidRowCount" runat="server" />
+    <asp:TextBox ID="hidPreItem" runat="server" />
+    <asp:Button ID="btnSelectAll" runat="server" Text="btnSelectAll" />
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CommonPage_PayWaySelect" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <table id="mainTB" runat="server"><tr><td></td></tr></table>
+    <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" />
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnRowDataBound="gvItemList_RowDataBound"></tc3:GridViewEx>
+    <asp:HiddenField ID="hidCallback" runat="server" />
+    <asp:HiddenField ID="hidCallbackArgs" runat="server" />
+    <asp:TextBox ID="hidPreItem" runat="server" />
+</form>
+</body>
+</html>

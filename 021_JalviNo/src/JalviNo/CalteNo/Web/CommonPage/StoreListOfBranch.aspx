@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CommonPage_StoreListOfBranch" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" Text="hidQuery" />
+    <asp:TextBox ID="hidTypeNo" runat="server" />
+    <tc3:GridViewEx ID="gvList" runat="server" OnBind="gvList_Bind"></tc3:GridViewEx>
+    <asp:HiddenField ID="hidShowColorCol" runat="server" />
+</form>
+</body>
+</html>

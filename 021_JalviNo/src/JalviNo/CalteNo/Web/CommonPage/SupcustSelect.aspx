@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CommonPage_SupcustSelect" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:Label ID="lblTitle" runat="server"></asp:Label>
+    <asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="hidQuery" />
+    <asp:Button ID="btnInsert" runat="server" Text="btnInsert" />
+    <asp:Button ID="btnOK1" runat="server" Text="btnOK1" />
+    <asp:TextBox ID="txtPageName" runat="server" />
+    <asp:TextBox ID="txtUCType" runat="server" />
+    <asp:TextBox ID="txtItemNO" runat="server" />
+    <asp:TextBox ID="hidflg" runat="server" />
+    <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" />
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnSorting="gvItemList_Sorting" OnPageIndexChanging="gvItemList_PageIndexChanging" OnRowDataBound="gvItemList_RowDataBound"></tc3:GridViewEx>
+    <asp:HiddenField ID="hidMutilSelectFlag" runat="server" />
+    <asp:HiddenField ID="hidShowColorCol" runat="server" />
+    <asp:HiddenField ID="hidReturnRowData" runat="server" />
+    <asp:HiddenField ID="hidCallback" runat="server" />
+    <asp:HiddenField ID="hidCallbackArgs" runat="server" />
+    <asp:TextBox ID="hidPreItem" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CommonPage_UCItemNo" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <div id="divDetail" runat="server"></div>
+    <asp:Label ID="lblQuery" runat="server"></asp:Label>
+    <asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" Text="hidQuery" />
+    <tc3:GridViewEx ID="gvItemNo" runat="server" OnBind="gvItemNo_Bind" OnRowDataBound="gvItemNo_RowDataBound"></tc3:GridViewEx>
+</form>
+</body>
+</html>

@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CommonPage_UCMultipleBranchNo" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" />
+    <asp:CheckBox ID="ckbNoStockHouse" runat="server" OnCheckedChanged="ckbNoStockHouse_CheckedChanged" AutoPostBack="True" />
+    <tc3:GridViewEx ID="gvBaseCode" runat="server" OnRowDataBound="gvBaseCode_RowDataBound" OnSorting="gvBaseCode_Sorting" OnPageIndexChanging="gvBaseCode_PageIndexChanging"></tc3:GridViewEx>
+    <asp:TextBox ID="hidParentCls" runat="server" />
+    <asp:TextBox ID="hidflg" runat="server" />
+    <asp:TextBox ID="txtBranchCls" runat="server" />
+    <asp:TextBox ID="txtItemNO" runat="server" />
+    <asp:TextBox ID="txtPageName" runat="server" />
+    <asp:TextBox ID="txtQuery" runat="server" />
+    <asp:TextBox ID="txtUCType" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="hidQuery" />
+</form>
+</body>
+</html>

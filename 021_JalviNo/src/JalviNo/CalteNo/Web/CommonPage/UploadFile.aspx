@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CommonPage_UploadFile" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:FileUpload ID="fileUpload" runat="server" />
+    <asp:HiddenField ID="hideFileName" runat="server" />
+    <asp:Button ID="btnUpload" runat="server" OnClick="btnUpload_Click" Text="btnUpload" />
+</form>
+</body>
+</html>

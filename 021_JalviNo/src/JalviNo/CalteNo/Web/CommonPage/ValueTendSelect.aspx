@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CommonPage_ValueTendSelect" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <tc3:GridViewEx ID="gvVipTendInfo" runat="server" OnBind="gvVipTendInfo_Bind" OnRowDataBound="gvVipTendInfo_RowDataBound"></tc3:GridViewEx>
+    <asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="btnSearch" />
+</form>
+</body>
+</html>

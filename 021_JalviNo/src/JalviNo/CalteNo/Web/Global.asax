@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="JalviNo.CalteNo.Web.Global" Language="C#" %>

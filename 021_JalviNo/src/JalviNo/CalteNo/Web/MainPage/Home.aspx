@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Home.aspx.cs" Inherits="JalviNo.CalteNo.Web.MainPage.Home" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>首页</title></head>
+<body>
+  <form id="form1" runat="server">
+  </form>
+</body>
+</html>

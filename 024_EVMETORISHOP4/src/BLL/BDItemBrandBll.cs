@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using EVMETOR.ISHOP4.DAL;
+using static EVMETOR.ISHOP4.BLL.BdSql;
+
+namespace EVMETOR.ISHOP4.BLL
+{
+    /// <summary>
+    /// 商品品牌 (t_bd_item_brand): a tree by brand_parent; top brands carry 2-character numbers, sub-brands more.
+    /// </summary>
+    public class BDItemBrandBll
+    {
+        private const string Columns = "item_brand, item_brandname, item_flag, brand_parent, display_flag, return_rate, comp_rate, licence_type";
+
+        public bool Exists(string brandNo)
+        {
+            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_brand WHERE item_brand = @item_brand",
+                P("@item_brand", (brandNo ?? "").Trim()))) > 0;
+        }
+
+        public string getBrandName(string brandNo)
+        {
+            return Str(DBHelper.GetSingle("SELECT item_brandname FROM t_bd_item_brand WHERE item_brand = @item_brand", P("@item_brand", (brandNo ?? "").Trim())));
+        }
+
+        public DataTable getBrandInfo(string brandNo)
+        {
+            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_item_brand WHERE item_brand = @item_brand", P("@item_brand", (brandNo ?? "").Trim()));
+        }
+
+        /// <summary>The brands of the operator's grant under a parent ("" for the top brands).</summary>
+        public DataTable SelectBrandList(string grant, string parentNo)
+        {
+            var ps = new List<SqlParameter> { P("@parent", (parentNo ?? "").Trim()) };
+            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_item_brand WHERE ISNULL(brand_parent, '') = @parent AND " + Grant("item_brand", grant, "g", ps)
+                + " ORDER BY item_brand", ps.ToArray());
+        }
+
+        /// <summary>The granted brands whose number or name is like the pattern ("%text%").</summary>
+        public DataTable SelectBrand(string grant, string pattern)
+        {
+            var ps = new List<SqlParameter> { P("@text", string.IsNullOrEmpty(pattern) ? "%" : pattern) };
+            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_item_brand WHERE (item_brand LIKE @text OR item_brandname LIKE @text) AND "
+                + Grant("item_brand", grant, "g", ps) + " ORDER BY item_brand", ps.ToArray());
+        }
+
+        public DataTable SelectBrand(string grant)
+        {
+            return SelectBrand(grant, "%");
+        }
+
+        public DataTable SelectMoreBrand(string pattern)
+        {
+            return SelectBrand("", pattern);
+        }
+
+        /// <summary>The brands an operator is granted (SYSOperatorBll.GetItemBrandDataGrant), under a parent.</summary>
+        public DataTable SelectBrandByOperDataGrant(string operId, string parentNo)
+        {
+            string grant = new SYSOperatorBll().GetItemBrandDataGrant(operId);
+            var ps = new List<SqlParameter>();
+            string sql = "SELECT " + Columns + " FROM t_bd_item_brand WHERE " + Grant("item_brand", grant, "g", ps);
+            if (!string.IsNullOrEmpty(parentNo))
+            {
+                sql += " AND brand_parent = @parent";
+                ps.Add(P("@parent", parentNo.Trim()));
+            }
+            return DBHelper.GetData(sql + " ORDER BY item_brand", ps.ToArray());
+        }
+
+        /// <summary>The top brands (厂家) for the operator's grant page.</summary>
+        public DataTable SelectOneItemBrand()
+        {
+            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_item_brand WHERE ISNULL(brand_parent, '') = '' ORDER BY item_brand");
+        }
+
+        /// <summary>True when some brand number has 6 characters or more.</summary>
+        public bool IsHave6bitBrandNo()
+        {
+            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_brand WHERE LEN(item_brand) >= 6")) > 0;
+        }
+
+        /// <summary>True when some top brand has sub-brands.</summary>
+        public bool IsHaveSubBrandForTopBrand()
+        {
+            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_brand WHERE ISNULL(brand_parent, '') <> ''")) > 0;
+        }
+
+        /// <summary>True when there are brands and every brand number has 2 characters.</summary>
+        public bool IsOnlyHave2bitBrandNo()
+        {
+            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_brand")) > 0
+                && Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_brand WHERE LEN(item_brand) <> 2")) == 0;
+        }
+
+        /// <summary>
+        /// The branch areas (t_bd_branch_area) the operator may pick: an area operator his area and below, the head
+        /// office all of them (columns branch_clsno, branch_clsname, branch_cls_parent).
+        /// </summary>
+        public DataTable SelectArea(string text, string operId, string branchNo, bool isAreaOper, string areaNo)
+        {
+            string area = isAreaOper ? (areaNo ?? "").Trim() : "";
+            return DBHelper.GetData("SELECT branch_clsno, branch_clsname, branch_cls_parent FROM t_bd_branch_area WHERE branch_clsno LIKE @area"
+                + " AND (branch_clsno LIKE @text OR branch_clsname LIKE @text) ORDER BY branch_clsno",
+                P("@area", area + "%"), P("@text", "%" + (text ?? "").Trim() + "%"));
+        }
+
+        /// <summary>The print settings of the items of a brand and its sub-brands.</summary>
+        public DataTable GetItemPrintInfoByBrand(string brandNo)
+        {
+            return BDItemInfoBll.ItemPrintInfo("i.item_brand LIKE @p", P("@p", (brandNo ?? "").Trim() + "%"));
+        }
+    }
+}

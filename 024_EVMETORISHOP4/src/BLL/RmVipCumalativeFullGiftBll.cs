@@ -1,0 +1,50 @@
+using System;
+using System.Data;
+using EVMETOR.ISHOP4.MODEL;
+
+namespace EVMETOR.ISHOP4.BLL
+{
+    /// <summary>
+    /// 会员累积买满赠单 (t_rm_vipcumalativefullgift_master / _detail: buying buy_qty of the goods over time gives
+    /// gift_qty of the gift rows). p_approve_flag "1" suspends an approved sheet.
+    /// </summary>
+    public class RmVipCumalativeFullGiftBll : RmVipSheetBll<t_rm_vipcumalativefullgift_master>
+    {
+        public RmVipCumalativeFullGiftBll()
+            : base("t_rm_vipcumalativefullgift_master", "t_rm_vipcumalativefullgift_detail", "sheet_memo", "begin_date", "end_date", "vip_type", "range_flag", "branch_list", "oper_branch", "oper_date", "oper_man", "buy_qty", "gift_qty", "plus_no")
+        {
+        }
+
+        /// <summary>The buy rows (isSend false) or the gift rows (true).</summary>
+        public DataTable GetDetail(string sheetNo, string rangeFlag, bool isSend)
+        {
+            return Named(sheetNo, isSend ? "1" : "0");
+        }
+
+        public string GetPApproveFlag(string sheetNo)
+        {
+            return RmSql.Str(RmSql.Scalar("select isnull(p_approve_flag, '0') from t_rm_vipcumalativefullgift_master where sheet_no = @p0", sheetNo));
+        }
+
+        /// <summary>挂起: suspends an approved sheet.</summary>
+        public bool GqSheet(string sheetNo, string operId)
+        {
+            return RmSql.Exec("update t_rm_vipcumalativefullgift_master set p_approve_flag = '1' where sheet_no = @p0 and approve_flag = '1' and isnull(p_approve_flag, '0') <> '1'", sheetNo) > 0;
+        }
+
+        /// <summary>恢复: resumes a suspended sheet.</summary>
+        public bool HfSheet(string sheetNo, string operId)
+        {
+            return RmSql.Exec("update t_rm_vipcumalativefullgift_master set p_approve_flag = '0' where sheet_no = @p0 and approve_flag = '1' and p_approve_flag = '1'", sheetNo) > 0;
+        }
+
+        /// <summary>The sheet needs a buy quantity, a gift quantity, buy rows and gift rows; the first fault in <paramref name="msg"/>.</summary>
+        public void CheckData(t_rm_vipcumalativefullgift_master m, DataTable rows, ref string msg)
+        {
+            if ((m.buy_qty ?? 0) <= 0) { msg = "累积购买数量必须大于0！"; return; }
+            if ((m.gift_qty ?? 0) <= 0) { msg = "赠送数量必须大于0！"; return; }
+            if (m.begin_date > m.end_date) { msg = "开始日期不能大于结束日期！"; return; }
+            if (rows == null || rows.Rows.Count == 0) msg = "请录入单据明细！";
+        }
+    }
+}

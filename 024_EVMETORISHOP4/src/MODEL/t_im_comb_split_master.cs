@@ -1,0 +1,22 @@
+using System;
+using EVMETOR.Common;
+
+namespace EVMETOR.ISHOP4.MODEL
+{
+    /// <summary>
+    /// 组合拆零单主表: t_im_comb_split_master. The sheet pages see it as a SheetBase: SheetNo and TransNO are the sheet_no and trans_no columns.
+    /// </summary>
+    [Serializable]
+    public class t_im_comb_split_master : JalviNo.CalteNo.Entity.t_im_comb_split_master, SheetBase
+    {
+        public string SheetNo { get { return sheet_no; } set { sheet_no = value; } }
+        public string TransNO { get { return trans_no; } set { trans_no = value; } }
+        public string TempSheetNo { get; set; }
+        public string CheckNo { get; set; }
+        public string StartDate { get; set; }
+        public string EndDate { get; set; }
+        public string SupcustNo { get; set; }
+        public string PriceFormat { get; set; }
+        public SheetState NowState { get; set; }
+    }
+}

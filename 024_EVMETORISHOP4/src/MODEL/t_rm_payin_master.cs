@@ -1,0 +1,11 @@
+using System;
+
+namespace EVMETOR.ISHOP4.MODEL
+{
+    /// <summary>
+    /// t_rm_payin_master: the table's entity.
+    /// </summary>
+    public class t_rm_payin_master : JalviNo.CalteNo.Entity.t_rm_payin_master
+    {
+    }
+}
