@@ -27,7 +27,7 @@ trap stop EXIT INT TERM
 python3 "$REPO/stubs/sqlserver/server.py" --port $DB_PORT --db-root "$REPO/db" > "$RUN/sqlserver.log" 2>&1 &
 DB_PID=$!
 PIDS="$PIDS $DB_PID"
-until grep -q READY "$RUN/sqlserver.log"; do
+until grep -q READY "$RUN/sqlserver.log" 2>/dev/null; do
     kill -0 $DB_PID 2>/dev/null || { cat "$RUN/sqlserver.log" >&2; exit 1; }
     sleep 0.2
 done
@@ -35,7 +35,10 @@ done
 fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT /loglevels=Standard /logfile="$RUN/fastcgi.log" > "$RUN/fastcgi.out" 2>&1 &
 PIDS="$PIDS $!"
 
+# nginx's workers (user nobody) write large request bodies to its temp folder
 mkdir -p "$RUN/nginx"
+chmod 755 "$RUN"
+chmod 777 "$RUN/nginx"
 cat > "$RUN/nginx.conf" <<EOF
 daemon off;
 pid $RUN/nginx.pid;
@@ -49,6 +52,7 @@ http {
     uwsgi_temp_path $RUN/nginx;
     scgi_temp_path $RUN/nginx;
     client_max_body_size 50m;
+    client_body_buffer_size 1m;
     server {
         listen 127.0.0.1:$SITE_PORT;
         root $SITE;

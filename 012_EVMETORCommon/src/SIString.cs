@@ -4,63 +4,64 @@ using JalviNo.CalteNo.Common;
 namespace EVMETOR.Common
 {
     /// <summary>
-    /// The conversions the library and its callers name as EVMETOR.Common.SIString. They are
+    /// The conversions the library and its callers name as EVMETOR.Common.SIString (the pages also call them
+    /// as extensions: row["x"].TryStr(), "1".TryInt()). They are
     /// JalviNo.CalteNo.Common.SIConverter's (null, DBNull and unreadable text give the default), as
     /// 013's own SIString passes them on too.
     /// </summary>
     public static class SIString
     {
-        public static string TryStr(object obj)
+        public static string TryStr(this object obj)
         {
             return SIConverter.TryStr(obj);
         }
 
-        public static string TryStr(object obj, string strDef)
+        public static string TryStr(this object obj, string strDef)
         {
             return SIConverter.TryStr(obj, strDef);
         }
 
-        public static decimal TryDec(object obj)
+        public static decimal TryDec(this object obj)
         {
             return SIConverter.TryDec(obj);
         }
 
-        public static decimal TryDec(object obj, decimal decDef)
+        public static decimal TryDec(this object obj, decimal decDef)
         {
             return SIConverter.TryDec(obj, decDef);
         }
 
-        public static int TryInt(object obj)
+        public static int TryInt(this object obj)
         {
             return SIConverter.TryInt(obj);
         }
 
-        public static int TryInt(object obj, int intDef)
+        public static int TryInt(this object obj, int intDef)
         {
             return SIConverter.TryInt(obj, intDef);
         }
 
-        public static long TryLong(object obj)
+        public static long TryLong(this object obj)
         {
             return SIConverter.TryLong(obj);
         }
 
-        public static double TryDou(object obj, double douDef)
+        public static double TryDou(this object obj, double douDef)
         {
             return SIConverter.TryDou(obj, douDef);
         }
 
-        public static DateTime? TryDateTime(object obj)
+        public static DateTime? TryDateTime(this object obj)
         {
             return SIConverter.TryDateTime(obj);
         }
 
-        public static DateTime TryDateTime(object obj, DateTime dtDef)
+        public static DateTime TryDateTime(this object obj, DateTime dtDef)
         {
             return SIConverter.TryDateTime(obj, dtDef);
         }
 
-        public static double TryDou(object obj)
+        public static double TryDou(this object obj)
         {
             return SIConverter.TryDou(obj);
         }

@@ -9,6 +9,7 @@ using EVMETOR.ISHOP4.Model;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.WebControl;
 using JalviNo.CalteNo.Common;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Bas_BasItemImput : BasePage
 {

@@ -13,6 +13,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Bas_BasItemImput : BasePage
 {
@@ -109,21 +110,6 @@ public partial class ProCode_Bas_BasItemImput : BasePage
     protected Controls_UCPictureUpload upLoadImg;
     protected GridViewEx gvSupList; //关联供应商
     protected GridViewEx gvBranchList; //关联门店
-    private static string strSupTag;
-    private BDItemInfoBll _objItemInfoBll = new BDItemInfoBll();
-    t_bd_item_info model = new t_bd_item_info();
-    private BDSupcustItemBll _objSupBll = new BDSupcustItemBll();
-
-    /// <summary>
-    /// Reads the system setting on every access, so a change takes effect on the next request.
-    /// </summary>
-    private bool EnableYearSeason
-    {
-        get
-        {
-            return PubClass.GetSystemValue("bi_multy_item_prop") == "1";
-        }
-    }
 
     /// <summary>
     /// 控件数据赋值给实体

@@ -648,7 +648,7 @@ public class BasePage : System.Web.UI.Page
                 {
                     loginTime = Convert.ToDateTime(System.Web.HttpContext.Current.Request.Cookies["TimeOut"].Value);
                 }
-                int iTimeSpan = (DateTime.Now - loginTime).Minutes;
+                int iTimeSpan = (int)(DateTime.Now - loginTime).TotalMinutes;
                 if (iTimeSpan > iTimeOut)
                 {
                     return null;

@@ -16,6 +16,7 @@ using System.IO;
 using Aspose.Cells;
 using System.Threading.Tasks;
 using JalviNo.CalteNo.Common;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Bas_BasicCode : BasePage
 { 

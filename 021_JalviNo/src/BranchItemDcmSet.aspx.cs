@@ -21,6 +21,7 @@ using Microsoft.Reporting.WebForms;
 using NPOI.SS.UserModel;
 using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
+using SheetState = EVMETOR.Common.SheetState;
 
 public partial class ProCode_Dcm_BranchItemDcmSet : BasePage
 {

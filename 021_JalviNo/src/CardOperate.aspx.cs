@@ -384,7 +384,7 @@ public class ProCode_Vip_CardOperate : BasePage
                 break;
         }
         save_amt.Text = residual_amt.Text;
-        oper_date.Text = vipObj.oper_date.ToShortDateString();
+        oper_date.Text = vipObj.oper_date?.ToShortDateString();
         pass.Attributes.Add("value", vipObj.pass);
     }
 

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.IO;
-using JalviNo.CalteNo.PublicComponent.GlobalContext;
 
 public partial class ProCode_Adm_CompanyInfo : BasePage
 {
@@ -114,7 +113,7 @@ public partial class ProCode_Adm_CompanyInfo : BasePage
         int iRe = 0;
         EVMETOR.ISHOP4.MODEL.t_sys_customer objModel = new EVMETOR.ISHOP4.MODEL.t_sys_customer();
         objModel.branch_no = GVar.LoginBranchNo;
-        objModel.name = Gvar.ArrLockUser[0].ToString().Trim();
+        objModel.name = GVar.ArrLockUser[0].ToString().Trim();
         objModel.man = txtContactName.Text.Trim();
         objModel.zip = this.txtPostcode.Text.Trim();
         objModel.tel = this.txtTel.Text.Trim();
@@ -139,7 +138,7 @@ public partial class ProCode_Adm_CompanyInfo : BasePage
         }
         if (iRe > 0)
         {
-            int iBusType = GVar.business_type;
+            int iBusType = Convert.ToInt32(GVar.business_type);
             string strFrontTrade = this.txtFrontSoftName.Text.Trim();
             PubClass.SetSystemValue("TradeName", strFrontTrade);
             if (string.IsNullOrEmpty(strFrontTrade))
@@ -185,7 +184,7 @@ public partial class ProCode_Adm_CompanyInfo : BasePage
     {
         string LoginBranchNo = GVar.LoginBranchNo.Trim();
         txtBranchNO.Text = LoginBranchNo;
-        txtName.Text = Gvar.ArrLockUser[0].ToString().Trim();
+        txtName.Text = GVar.ArrLockUser[0].ToString().Trim();
         EVMETOR.ISHOP4.MODEL.t_sys_customer objCus = _objCusBll.SelectCustomer(LoginBranchNo);
         if (objCus != null)
         {

@@ -13,6 +13,7 @@ using EVMETOR.WebControl;
 using EvmetorWxpayCore;
 using JalviNo.CalteNo.Domain.Vip;
 using JalviNo.CalteNo.Domain.Vip.Implement;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Adm_Customize : BasePage
 {

@@ -16,6 +16,7 @@ using System.IO;
 using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
 using NPOI.SS.UserModel;
+using SheetState = EVMETOR.Common.SheetState;
 
 public partial class ProCode_Rtm_DuductExceptItemSet : BasePage
 {

@@ -17,6 +17,7 @@ using EVMETOR.Common.Common;
 using JalviNo.CalteNo.Common;
 using System.Data.SqlClient;
 using JalviNo.CalteNo.Domain;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Adm_Increment : BasePage
 {

@@ -92,8 +92,8 @@ public class ProCode_Bas_ItemElementSet : BasePage
             BindTree("");
             btnSelectRow_Click(null, null);
         }
-        string sControl = this.Request.Params.Get(this.postEventSourceID);
-        string sParam = this.Request.Params.Get(this.postEventArgumentID);
+        string sControl = this.Request.Params.Get(postEventSourceID);
+        string sParam = this.Request.Params.Get(postEventArgumentID);
         if (sControl == "btnSave" && !string.IsNullOrEmpty(sParam))
         {
             string msg = string.Empty;

@@ -18,6 +18,7 @@ using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
 using NPOI.SS.UserModel;
 using System.IO;
+using SIString = EVMETOR.Common.SIString;
 
 
 public partial class ProCode_Bas_ItemOutDis : BasePage

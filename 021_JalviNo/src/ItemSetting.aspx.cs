@@ -13,6 +13,7 @@ using System.Collections;
 using EVMETOR.Common;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Bas_ItemSetting : BasePage
 {

@@ -1,4 +1,5 @@
 using EVMETOR.ISHOP4.MODEL;
+using EVMETOR.Common;
 using System;
 using System.Data;
 using System.Web;

@@ -118,7 +118,7 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
         DateTime endTime = System.DateTime.Now;
         bool success = false;
         int string_yearT;
-        string mdsday = EVMETOR.ISHOP4.PublicComponent.PubClass.GetSystemValue("MonthSettle_Day");
+        string mdsday = EVMETOR.ISHOP4.BLL.PubClass.GetSystemValue("MonthSettle_Day");
         int iday = 0;
         if (string.IsNullOrEmpty(mdsday))
         {

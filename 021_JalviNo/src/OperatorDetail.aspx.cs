@@ -21,6 +21,7 @@ using System.Collections.Generic;
 using JalviNo.CalteNo.WebApi.Adm;
 using System.Text;
 using EVMETOR.ISHOP4.MODEL;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Adm_OperatorDetail : BasePage
 {
@@ -238,7 +239,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
             }
 
             string lkval = string.Empty;
-            if ( !JalviNo.CalteNo.Common.LockOper.ValueAddedFunV2(JalviNo.CalteNo.Domain.SystemKeyConstants.Vfunc2.Value, configval, SIString.TryStr(txtBranchNo.objNo.Text), out lkval) )
+            if ( !JalviNo.CalteNo.Common.LockOper.ValueAddedFunV2(JalviNo.CalteNo.Domain.SystemKeyConstants.Vfunc2.Value, configval, SIString.TryStr(txtBranchNo.objNo.Text), ref lkval) )
             {
                 this.lblConfirmPwd.Visible &= this.txtConfirmPwd.Visible &= false;
             }
@@ -579,7 +580,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
             this.txtOperatorPwd.Text = SIString.Encrypt(this.txtOperatorPwd.Text);
             if (this.hidoperId.Text.Trim() != "1001" && this.hidoperId.Text.Trim() == GVar.OperId.Trim())
             {
-                this.RegisterJs2("messloginout", "alert('修改用户相关权限，需重新登录系统才能启用！');", this.Page);
+                RegisterJs2("messloginout", "alert('修改用户相关权限，需重新登录系统才能启用！');", this.Page);
             }
         }
         else if (Request.QueryString["type"] == "2")//复制新增
@@ -637,7 +638,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
                 this.txtOperatorID.Enabled = false;
                 this.srcOperId.ctlEnabled = false;
             }
-            this.RegisterJs2("messfresh", "try{window.dialogArguments.aspnetForm[" + HttpUtility.JavaScriptStringEncode(Refreshid, true) + "].click();}catch(e){};", this.Page);
+            RegisterJs2("messfresh", "try{window.dialogArguments.aspnetForm[" + HttpUtility.JavaScriptStringEncode(Refreshid, true) + "].click();}catch(e){};", this.Page);
             this.HisSave.Value = "0";
         }
         else
@@ -670,10 +671,10 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
                     bl = _objOperatorBll.UpdateOperator(GetDataFromUI(), this.txtOperatorID.Text.Trim(), GetUseRole(this.txtOperatorID.Text.Trim(), this.txtRole.objNo.Text.Trim()), GetDataGrant(this.txtOperatorID.Text.Trim()), GetServiceGrant(this.txtOperatorID.Text.Trim()), GetMacGrantData(this.txtOperatorID.Text.Trim()), dataGrantNoType);
                     if (this.hidoperId.Text.Trim() != "1001" && this.hidoperId.Text.Trim() == GVar.OperId.Trim())
                     {
-                        this.RegisterJs2("messloginout", "alert('修改用户相关权限，需重新登录系统才能启用！');", this.Page);
+                        RegisterJs2("messloginout", "alert('修改用户相关权限，需重新登录系统才能启用！');", this.Page);
                     }
                 }
-                this.RegisterJs2("pwdfailed", "alert('您的密码组合异常而保存不成功，请重新设置新密码！！')", this.Page);
+                RegisterJs2("pwdfailed", "alert('您的密码组合异常而保存不成功，请重新设置新密码！！')", this.Page);
             }
             else
                 this.ViewState["oldPwd"] = sql;
@@ -751,7 +752,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
     protected void ddlDataGrantType_SelectedIndexChanged(object sender, EventArgs e)
     {
         this.dtDataGrant = _objOperatorBll.SelectDataGrantByOperId(this.hidoperId.Text.Trim());
-        this.RegisterJs("TabShowDiv('divBlock3','btnDataGrant');", this.Page);
+        RegisterJs("TabShowDiv('divBlock3','btnDataGrant');", this.Page);
         GetDataGrantType();
 
     }
@@ -895,7 +896,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
     }
     protected void btnClose_Click(object sender, EventArgs e)
     {
-        this.RegisterJs("TabShowDiv('divBlock1','btnOperatorInfo');",this.Page);
+        RegisterJs("TabShowDiv('divBlock1','btnOperatorInfo');",this.Page);
         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> window.close();try{window.dialogArguments.aspnetForm[" + HttpUtility.JavaScriptStringEncode(Refreshid, true) + "].click();}catch(e){window.dialogArguments.location.href = window.dialogArguments.location.href  + '?filter='+Math.random();}</script>", false);
     }
 
@@ -917,7 +918,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
         {
             btnMacGrant.Enabled = true;
             
-            this.RegisterJs("TabShowDiv('divBlock5','btnMacGrant');alert('请为该用户分配计算机标识权限');", this.Page);
+            RegisterJs("TabShowDiv('divBlock5','btnMacGrant');alert('请为该用户分配计算机标识权限');", this.Page);
         }
         else
         {
@@ -1892,7 +1893,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
         this.ddlOperStatus.SelectedValue = "正常";
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "pass", "<script>document.getElementById('" + txtOperatorPwd.ClientID + "').value='" + txtOperatorPwd.Text + "';</script>", false);
         string sc = this.cbCashierFlag.Checked ? "{keepStatusType:1}" : string.Empty;
-        this.RegisterJs2("SetCheckBoxCheckedStatus", "SetCheckedStatus("+sc+");",this.Page);
+        RegisterJs2("SetCheckBoxCheckedStatus", "SetCheckedStatus("+sc+");",this.Page);
         
     }
     #endregion
@@ -1914,7 +1915,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
             this.ucSaleman.objName.Text = "";
             this.ucSaleman.objTextShow.Text = "";
         }
-        this.RegisterJs("TabShowDiv('divBlock8','btnMarketingInfo');", this.Page);
+        RegisterJs("TabShowDiv('divBlock8','btnMarketingInfo');", this.Page);
     }
 
     /// <summary>

@@ -429,7 +429,7 @@ public class ProCode_Vip_ScoreToGoods : BasePage {
                     bool isBatchItem = info[3] != null ? info[3] == "P" : false;
                     t_rm_vip_good itemModel = new t_rm_vip_good();
                     itemModel.item_no = info[0].Trim();
-                    itemModel.vg_num = Convert.ToInt32(info[1]);
+                    itemModel.vg_num = Convert.ToInt16(info[1]);
                     itemModel.vg_vip_num = Convert.ToDecimal(info[2]);
                     itemModel.item_barcode = isBatchItem ? info[4] : "";
                     itemModel.produce_date = isBatchItem ? info[5] : "";

@@ -19,15 +19,6 @@ using EVMETOR.Common.Common;
 
 public partial class ProCode_Prc_PromotionGuide : BasePage
 {
-    #region 属性
-
-    /// <summary>
-    /// 促销表全局属性
-    /// </summary>
-    public t_rm_plan_master MasterModel { get; set; }
-
-    #endregion
-
     #region 方法
 
 

@@ -212,7 +212,8 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
         public string rule_para { set; get; }
         public string item_no { set; get; }
         public string rule_val { set; get; }
-
+        public string row_id { get; set; }
+        public string other_rule_val { get; set; }
     }
     /// <summary>
     /// 促销方案明细数据格式

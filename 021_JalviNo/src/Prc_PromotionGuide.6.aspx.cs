@@ -204,9 +204,10 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
             // The outer loop walks row_id groups 1, 2, 3 and so on, and stops at the first group
             // with no T, R or L rows. W range reads only group 1. The rules are fetched again on
             // every pass.
+            DataRow[] drs; // read by the while condition below
             do
             {
-                DataRow[] drs = _detailBll.GetWOGvListInfo(planNo).Select("((rule_para like 'T%') or (rule_para like 'R%') or (rule_para like 'L%')) and row_id='" + rowID.ToString() + "' ", "");
+                drs = _detailBll.GetWOGvListInfo(planNo).Select("((rule_para like 'T%') or (rule_para like 'R%') or (rule_para like 'L%')) and row_id='" + rowID.ToString() + "' ", "");
                 int i = 0;
                 // The inner loop ends at the break below, once a tier pair is missing.
                 while (drs.Length > 0)
@@ -348,11 +349,12 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
             {
                 dt.Columns.Add(new DataColumn("full_qty"));
             }
+            DataRow[] drs; // read by the while condition below
             do
             {
                 // Only T rows are read here. Each Tn is one tier, and its para may carry a "_"
                 // suffix.
-                DataRow[] drs = _detailBll.GetWOGvListInfo(planNo).Select("(rule_para like 'T%')  and row_id='" + rowID.ToString() + "' ", "");
+                drs = _detailBll.GetWOGvListInfo(planNo).Select("(rule_para like 'T%')  and row_id='" + rowID.ToString() + "' ", "");
                 int i = 1;
                 while (drs.Length > 0)
                 {
@@ -440,9 +442,10 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                
             }
             
+            DataRow[] drs; // read by the while condition below
             do
             {
-                DataRow[] drs = _detailBll.GetWOGvListInfo(planNo).Select("((rule_para like 'T%') or (rule_para like 'R%') or (rule_para like 'L%')) and row_id='" + rowID.ToString() + "' ", "");
+                drs = _detailBll.GetWOGvListInfo(planNo).Select("((rule_para like 'T%') or (rule_para like 'R%') or (rule_para like 'L%')) and row_id='" + rowID.ToString() + "' ", "");
                 int i = 1;
                 int j = 0;
                 while (drs.Length > 0)

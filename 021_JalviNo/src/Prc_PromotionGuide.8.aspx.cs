@@ -12,6 +12,7 @@ using EVMETOR.WebControl;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using EVMETOR.ISHOP4.MODEL;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Prc_PromotionGuide : BasePage
 {

@@ -9,6 +9,7 @@ using EVMETOR.ISHOP4.BLL;
 using EVMETOR.WebControl;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.Common;
+using SIString = EVMETOR.Common.SIString;
 
 /// <summary>
 /// 礼品赠送查询

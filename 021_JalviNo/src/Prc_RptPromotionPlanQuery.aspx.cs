@@ -16,6 +16,7 @@ using EVMETOR.ISHOP4.MODEL;
 using AjaxPro;
 using EVMETOR.WebControl;
 using System.Data.Common;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Prc_RptPromotionPlanQuery : BasePage,ICommPrint
 {

@@ -8,6 +8,7 @@ using EVMETOR.Common;
 using System.IO;
 using System.Diagnostics;
 using EVMETOR.ISHOP4.MODEL;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Adm_About : BasePage
 {

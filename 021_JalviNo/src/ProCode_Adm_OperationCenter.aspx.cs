@@ -8,6 +8,7 @@ using System.Web;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using SIString = EVMETOR.Common.SIString;
 
 /// <summary>
 ///功能:运营指挥中心设置页面

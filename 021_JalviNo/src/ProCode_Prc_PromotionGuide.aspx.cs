@@ -14,6 +14,7 @@ using EVMETOR.Common;
 using EVMETOR.WebControl;
 using JalviNo.CalteNo.Common;
 using EVMETOR.Common.Common;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Prc_PromotionGuide : BasePage
 {

@@ -2856,7 +2856,7 @@ public class ProCode_Rtm_SaleSetting : BasePage
             else
             {
                 string msg = string.Format("保存成功,前台POS需要重新下载才能生效!!!");
-                this.Alert(msg, this.Page);
+                Alert(msg, this.Page);
             }
         }
         catch (Exception e)
@@ -2877,7 +2877,7 @@ public class ProCode_Rtm_SaleSetting : BasePage
         if (System.IO.File.Exists(HttpContext.Current.Server.MapPath("~/eShopEN.ini")))
         {
             //新方式解密
-            eShopEN = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(EVMETOR.Common.Common.RsaHelper.DESDecrypt(EVMETOR.Common.Common.RsaHelper.DESDecrypt(ConfigurationManager.ConnectionStrings["issESHOP5"].ConnectionString, "DES_KEY_PLACEHOLDER_1"), "DES_KEY_PLACEHOLDER_2"));
+            eShopEN = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(JalviNo.CalteNo.Common.RsaHelper.DESDecrypt(JalviNo.CalteNo.Common.RsaHelper.DESDecrypt(ConfigurationManager.ConnectionStrings["issESHOP5"].ConnectionString, "DES_KEY_PLACEHOLDER_1"), "DES_KEY_PLACEHOLDER_2"));
         }
         else
         {

@@ -7,6 +7,7 @@ using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.WebControl;
 using JalviNo.CalteNo.Common;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Vip_SaveCardSetting : BasePage
 {

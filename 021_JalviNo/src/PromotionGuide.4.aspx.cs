@@ -3415,18 +3415,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
     }
     #endregion
 
-
-    /// <summary>
-    /// This is the JSON shape read from hidrowdata for the extra P values. Only item_no and
-    /// rule_val are used.
     /// </summary>
-    public class barcodemodel
-    {
-        public string row_id { get; set; }
-        public string item_no { get; set; }
-        public string rule_val { get; set; }
-        public string other_rule_val { get; set; }
-    }
 
 
 }

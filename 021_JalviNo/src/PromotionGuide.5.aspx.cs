@@ -31,64 +31,11 @@ using Newtonsoft.Json.Serialization;
 using EVMETOR.eShop.PosModel.Enums;
 using Newtonsoft.Json.Converters;
 using EVMETOR.Data.Pub;
+using SIString = EVMETOR.Common.SIString;
+using BorderStyle = NPOI.SS.UserModel.BorderStyle;
 
 public partial class ProCode_Prc_PromotionGuide : BasePage
 {
-    #region 声明控件变量
-    protected System.Web.UI.WebControls.TextBox hidtxtSelects;
-    /// <summary>
-    /// 过滤商品明细的区分子
-    /// </summary>
-    protected System.Web.UI.WebControls.TextBox hidtxtItemFilter;
-    /// <summary>
-    /// 选择商品显示品牌的RowID
-    /// </summary>
-    protected System.Web.UI.WebControls.TextBox hidtxtSelectsGvlistRowID;
-    /// <summary>
-    /// 当前页
-    /// </summary>
-    protected System.Web.UI.WebControls.TextBox hidCurrentPage;
-    /// <summary>
-    /// 重算批次用商品参数（JSON格式字符串）
-    /// </summary>
-    protected System.Web.UI.WebControls.TextBox hidpc;
-    /// <summary>
-    /// 重算批次用 商品编号
-    /// </summary>
-    protected System.Web.UI.WebControls.TextBox hiditemo;
-    /// <summary>
-    /// 重算批次用 行数据（JSON格式字符串）
-    /// </summary>
-    protected System.Web.UI.WebControls.TextBox hidrowdata;
-    protected System.Web.UI.WebControls.TextBox hidisCls;
-    protected System.Web.UI.WebControls.TextBox txtBranchList;
-    protected System.Web.UI.WebControls.RadioButton rdoITEM;
-    protected System.Web.UI.WebControls.CheckBox chkPS;
-    protected System.Web.UI.WebControls.CheckBox chkPQ;
-    protected System.Web.UI.WebControls.RadioButton rdoFF;
-    protected System.Web.UI.WebControls.RadioButton rdoFO;
-    // <Tab0-4> 主表明细+促销包明细+必购商品+不参与促销的商品
-    //类别品牌 未排序促销用
-    protected EVMETOR.WebControl.GridViewEx gvPubCLS;
-    //品牌-NJ系统从明细根据规则剔除出来
-    protected EVMETOR.WebControl.GridViewEx gvPubBrand;
-    //品牌-NJ系统从明细中过滤出根据规则剔除的商品
-    protected EVMETOR.WebControl.GridViewEx gvPubBrandOther;
-    //商品 未排序促销用
-    protected EVMETOR.WebControl.GridViewEx gvItem;
-    protected EVMETOR.WebControl.GridViewEx gvList;
-    protected EVMETOR.WebControl.GridViewEx Gridbatch;
-    protected EVMETOR.WebControl.GridViewEx GridExcludeItem;
-    #endregion
-
-    #region 声明公共属性
-    /// <summary>
-    /// 单头
-    /// </summary>
-    public t_rm_plan_master MasterModel { get; set; }
-    public bool IsRightToUpdate { get; set; }
-    public bool IsNew => string.IsNullOrEmpty(Request.QueryString["planNo"]) || "new".Equals(Request.QueryString["state"]);
-    #endregion
 
     /// <summary>
     /// 重置选择条件类别品牌的信息

@@ -16,6 +16,7 @@ using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.WebControl;
 using Newtonsoft.Json;
 using JalviNo.eShop.FrameWorkLib.Exceptions;
+using Common = EVMETOR.Common.Common;
 
 public partial class ProCode_Prc_PromotionGuide : BasePage
 {
@@ -368,7 +369,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 bool IsBarcode = false;
                 // The typed text may be a barcode: it is resolved to an item number, and IsBarcode
                 // reports whether it matched a barcode.
-                item_no = m_SMBll.GetItemNoByBarEx(item_no, out IsBarcode);
+                item_no = m_SMBll.GetItemNoByBarEx(item_no, ref IsBarcode);
 
                 if (string.IsNullOrEmpty(item_no))
                 {
@@ -577,7 +578,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 SheetManageBLL m_SMBll = new SheetManageBLL();
 
                 bool IsBarcode = false;
-                item_no = m_SMBll.GetItemNoByBarEx(item_no, out IsBarcode);
+                item_no = m_SMBll.GetItemNoByBarEx(item_no, ref IsBarcode);
 
                 if (string.IsNullOrEmpty(item_no))
                 {

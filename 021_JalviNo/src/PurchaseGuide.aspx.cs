@@ -16,7 +16,7 @@ using EvmetorCommon;
 using JalviNo.CalteNo.Common.Exceptions;
 using JalviNo.CalteNo.Common.Policy;
 using JalviNo.CalteNo.Common.ExcelGenerator;
-using JalviNo.CalteNo.Common;
+using ExcelHelper = JalviNo.CalteNo.Common.ExcelHelper;
 
 public partial class ProCode_Pur_PurchaseGuide : BasePage
 {

@@ -14,7 +14,6 @@ using EVMETOR.Common;
 using EVMETOR.ISHOP4.DALFactory;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
-using Utility;
 using System.Web.Services;
 using AjaxPro;
 using EVMETOR.WebControl;

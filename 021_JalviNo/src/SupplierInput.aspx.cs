@@ -17,6 +17,8 @@ using EVMETOR.ISHOP4.MODEL;
 using System.Collections.Generic;
 using JalviNo.CalteNo.Domain;
 using JalviNo.CalteNo.Common;
+using SIString = EVMETOR.Common.SIString;
+using PageType = EVMETOR.Common.PageType;
 
 public partial class ProCode_Pur_SupplierInput : BasePage
 {

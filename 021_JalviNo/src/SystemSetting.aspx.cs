@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using JalviNo.CalteNo.Domain;
 using EVMETOR.Common;
 using JalviNo.CalteNo.Common.Util;
+using SIString = EVMETOR.Common.SIString;
 
 public partial class ProCode_Adm_SystemSetting : BasePage
 {

@@ -14,6 +14,7 @@ using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.Common;
 using EVMETOR.ISHOP4.WEBSERVICE;
+using EVMETOR.ISHOP4.WEBSERVICE.BLL;
 using EVMETOR.ISHOP4.MODEL.Vip;
 using EVMETOR.WebControl;
 using JalviNo.CalteNo.Domain;
@@ -1814,19 +1815,19 @@ public partial class ProCode_VIP_ValueCardRecharge : BasePage
             if (item != null)
             {
                 txtYhMemo.Text = string.IsNullOrEmpty(item.memo) ? "" : item.memo;
-                txtSendAmt.Text = item.send_amt.ToString("#0.00");
+                txtSendAmt.Text = item.send_amt?.ToString("#0.00");
                 txtSendCnt.Value = item.send_cnt.ToString();
-                this.txtSendAmtSpec.Text = item.send_amt_spec.ToString("#0.00");
+                this.txtSendAmtSpec.Text = item.send_amt_spec?.ToString("#0.00");
                 this.txtSendCntSpec.Value = item.send_cnt_spec.ToString();
                 if (!txtAccFlag.Value.Equals("0"))
                 {
                     if ("0".Equals(item.acc_type))
                     {
-                        txtSendAcc.Value = item.send_acc.ToString("#0.00");
+                        txtSendAcc.Value = item.send_acc?.ToString("#0.00");
                     }
                     else if ("1".Equals(item.acc_type))
                     {
-                        txtSendAcc.Value = (item.send_acc * recharge).ToString("#0.00");
+                        txtSendAcc.Value = (item.send_acc * recharge)?.ToString("#0.00");
                     }
                     else
                     {
@@ -2548,19 +2549,19 @@ public partial class ProCode_VIP_ValueCardRecharge : BasePage
         if (item != null)
         {
             txtYhMemo.Text = string.IsNullOrEmpty(item.memo) ? "" : item.memo;
-            txtSendAmt.Text = item.send_amt.ToString("#0.00");
+            txtSendAmt.Text = item.send_amt?.ToString("#0.00");
             txtSendCnt.Value = item.send_cnt.ToString();
-            txtSendAmtSpec.Text = item.send_amt_spec.ToString("#0.00");
+            txtSendAmtSpec.Text = item.send_amt_spec?.ToString("#0.00");
             txtSendCntSpec.Value = item.send_cnt_spec.ToString();
             if (!txtAccFlag.Value.Equals("0"))
             {
                 if ("0".Equals(item.acc_type))
                 {
-                    txtSendAcc.Value = item.send_acc.ToString("#0.00");
+                    txtSendAcc.Value = item.send_acc?.ToString("#0.00");
                 }
                 else if ("1".Equals(item.acc_type))//如果充值折算积分，此时充值销售可以赠送积分，且按照设置的比率进行积分折算
                 {
-                    txtSendAcc.Value = (item.send_acc * recharge).ToString("#0.00");
+                    txtSendAcc.Value = (item.send_acc * recharge)?.ToString("#0.00");
                 }
                 else
                 {

@@ -279,7 +279,7 @@ public partial class ProCode_Vip_VipBatchScoreEncourage : BasePage
                 }
             }
             str = str.Replace("{0}", conditionstr);
-            List<CardImportDto> tempList = EVMETOR.ISHOP4.WEBSERVICE.DBHelper.GetData(str).ToList<CardImportDto>();
+            List<CardImportDto> tempList = EVMETOR.Common.Common.Convertor.DataTableToList<CardImportDto>(EVMETOR.ISHOP4.DAL.DBHelper.GetData(str)).ToList();
             return tempList;
         }
         catch (Exception ex)

@@ -125,7 +125,7 @@ public class ProCode_Vip_VipClsDiscountSetting : BasePage
                     DataRow row = gvClsDiscountList.DtSource.NewRow();
                     row["cls_no"] = discount.cls_no;
                     row["cls_name"] = discount.cls_name;
-                    row["discount"] = Math.Round(discount.discount, 2);
+                    row["discount"] = Math.Round(discount.discount ?? 0, 2);
                     DataRow[] emptyRows = gvClsDiscountList.DtSource.Select("cls_no='' or cls_no is null ");
                     if (emptyRows.Length > 0)
                     {

@@ -274,8 +274,8 @@ public class ProCode_Vip_VipCumalativeFullGiftSet : BasePage
         txtPlanNo.Text = master.sheet_no;
         txtMemo.Text = master.sheet_memo;
         //生效截至日期
-        txtBeginAndEnd.Text = master.begin_date.ToString("yyyy-MM-dd");
-        txtBeginAndEnd.Text2 = master.end_date.ToString("yyyy-MM-dd");
+        txtBeginAndEnd.Text = master.begin_date?.ToString("yyyy-MM-dd");
+        txtBeginAndEnd.Text2 = master.end_date?.ToString("yyyy-MM-dd");
 
         if (master.vip_type == string.Empty)
         {
@@ -284,8 +284,8 @@ public class ProCode_Vip_VipCumalativeFullGiftSet : BasePage
         txtVipType.objNo.Text = master.vip_type;
         txtPlusNo.objNo.Text = master.plus_no;
         txtBranchList.Text = master.branch_list;
-        txtBuyQty.Text = master.buy_qty.ToString("N0");
-        txtGiftQty.Text = master.gift_qty.ToString("N0");
+        txtBuyQty.Text = master.buy_qty?.ToString("N0");
+        txtGiftQty.Text = master.gift_qty?.ToString("N0");
         txtOperName.Text = CommonBLL.GetOperName(master.oper_man);
         txtOperDate.Text = PubClass.FormatDate(master.oper_date);
         txtConfirmName.Text = CommonBLL.GetOperName(master.confirm_man);

@@ -424,7 +424,7 @@ public partial class ProCode_Vip_VipGoodsInput : BasePage
         t_rm_vip_good model = new t_rm_vip_good();
         //礼品物计类别：0=礼品　1=礼券
         model.item_no = rdoItem.Checked ? txtVg.objNo.Text.Trim() : txtGiftCert.objNo.Text.Trim();
-        model.vg_num = Convert.ToInt32(txtCount.Text.Trim());
+        model.vg_num = Convert.ToInt16(txtCount.Text.Trim());
         if (string.IsNullOrWhiteSpace(txtVipLimitTakeQty.Text))
         {
             model.vip_limit_qty = null;

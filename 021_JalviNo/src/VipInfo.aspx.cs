@@ -11,7 +11,6 @@ using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.WebControl;
 using EVMETOR.Common;
-using EVMETOR.Utility;
 using JalviNo.CalteNo.Domain;
 using System.Collections.Generic;
 

@@ -168,7 +168,7 @@ public partial class ProCode_Vip_VipMarkPlanCertInfo : BasePage
         EVMETOR.ISHOP4.MODEL.t_rm_giftcert_baseinfo model = new EVMETOR.ISHOP4.MODEL.t_rm_giftcert_baseinfo();
         model = _certificateBll.GetGiftCertModel(cert_code);
         decimal cert_amt = 0.00m;
-        cert_amt = model.cert_amt;
+        cert_amt = model.cert_amt ?? 0;
         txtCertAmt.Text = SIString.TryDec(cert_amt).ToString("0.00");
         txtSendNum.Text = SIString.TryStr(SIString.TryInt(txtSendNum.Text, 1));
     }

@@ -14,6 +14,7 @@ using EVMETOR.WebControl;
 using JalviNo.CalteNo.Application.Vip;
 using JalviNo.CalteNo.Application.Vip.Impl;
 using JalviNo.CalteNo.Common;
+using SIString = EVMETOR.Common.SIString;
 using JalviNo.CalteNo.Domain;
 using JalviNo.CalteNo.Domain.Vip.Implement;
 using System;

@@ -15,7 +15,6 @@ using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.ISHOP4.MODEL.DataExportCols;
 using EVMETOR.ISHOP4.MODEL.ReportDataProviders;
 using EVMETOR.Common;
-using DAL_COUP_FLOW = EVMETOR.ISHOP4.DAL.Coup.DAL_COUP_FLOW;
 using Microsoft.Reporting.WebForms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -70,7 +69,7 @@ public partial class ProCode_Vip_VipMarkPlanQuery :BasePage
             {
             }
             ColumnsSetting.DefaultSettings(Request["menuId"].Trim(), 1, GVar.OperId, this.gvSheetQuery);
-            EVMETOR.ISHOP4.MODEL.ColumnsSetting.GetSettings(Request["menuId"].Trim(), 1, GVar.OperId, this.gvSheetQuery);
+            ColumnsSetting.GetSettings(Request["menuId"].Trim(), 1, GVar.OperId, this.gvSheetQuery);
             this.gvSheetQuery.DataTableBing();
         }
 
@@ -96,7 +95,7 @@ public partial class ProCode_Vip_VipMarkPlanQuery :BasePage
     /// </summary>
     protected void gvSheetQuery_Bind()
     {
-        EVMETOR.ISHOP4.MODEL.ColumnsSetting.GetSettings(Request["menuId"].Trim(), 1, GVar.OperId, this.gvSheetQuery);
+        ColumnsSetting.GetSettings(Request["menuId"].Trim(), 1, GVar.OperId, this.gvSheetQuery);
         PagingBase pb = ColumnsSetting.GetPagingModel(this.gvSheetQuery);
         Dictionary<string, string> dicConditions = this.GetConditions();
         _planMasterBll.GetList(pb, dicConditions);

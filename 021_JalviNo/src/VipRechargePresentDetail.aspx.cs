@@ -641,12 +641,12 @@ public class ProCode_Vip_VipRechargePresentDetail : BasePage
             BaseType _type = (BaseType)Enum.Parse(typeof(BaseType), "Branch", false);
             string branName = PubClass.GetBaseName(model.branch_no, _type);
             return string.Format("{{flow_id:'{0}',start_amt:'{1}',end_amt:'{2}',begin_date:'{3}',end_date:'{4}',send_amt:'{5}',branch_no:'{6}',branch_name:'{7}',send_acc:'{8}',send_cnt:'{9}',Send_Cert_code:'{10}',Send_Cert_Name:'{11}',Send_Cert_Amt:'{12}',Send_cert_perqty:'{13}',Send_cert_cnt:'{14}',viptype_list:'{15}',acc_type:'{16}'}}",
-                                  model.flow_id, model.start_amt.ToString("#0.00"), model.end_amt.ToString("#0.00"),
-                                  model.begin_date.ToString("yyyy-MM-dd"), model.end_date.ToString("yyyy-MM-dd"),
-                                  model.send_amt.ToString("#0.00"), model.branch_no, branName,
-                                  model.send_acc.ToString("#0.00"), model.send_cnt, model.Send_Cert_code,
+                                  model.flow_id, model.start_amt?.ToString("#0.00"), model.end_amt?.ToString("#0.00"),
+                                  model.begin_date?.ToString("yyyy-MM-dd"), model.end_date?.ToString("yyyy-MM-dd"),
+                                  model.send_amt?.ToString("#0.00"), model.branch_no, branName,
+                                  model.send_acc?.ToString("#0.00"), model.send_cnt, model.Send_Cert_code,
                                   model.Send_Cert_Name,
-                                  model.Send_Cert_Amt.ToString("#0.00"), model.Send_cert_perqty, model.Send_cert_cnt,
+                                  model.Send_Cert_Amt?.ToString("#0.00"), model.Send_cert_perqty, model.Send_cert_cnt,
                                   model.viptype_list, model.acc_type);
         }
         else return "";

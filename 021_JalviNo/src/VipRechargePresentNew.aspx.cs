@@ -357,7 +357,7 @@ public class ProCode_Vip_VipRechargePresentNew : BasePage
                     BaseType baseType = (BaseType)Enum.Parse(typeof(BaseType), "Branch", false);
                     string branch_name = PubClass.GetBaseName(item.branch_no, baseType);
                     return string.Format("{{flow_id:'{0}',start_amt:'{1}',end_amt:'{2}',begin_date:'{3}',end_date:'{4}',send_amt:'{5}',branch_no:'{6}',branch_name:'{7}',send_acc:'{8}',send_cnt:'{9}',Send_Cert_code:'{10}',Send_Cert_Name:'{11}',Send_Cert_Amt:'{12}',Send_cert_perqty:'{13}',Send_cert_cnt:'{14}',card_type:'{15}'}}",
-                        item.flow_id, item.start_amt.ToString("#0.00"), item.end_amt.ToString("#0.00"), item.begin_date.ToString("yyyy-MM-dd"), item.end_date.ToString("yyyy-MM-dd"), item.send_amt.ToString("#0.00"), item.branch_no, branch_name, item.send_acc.ToString("#0.00"), item.send_cnt,item.Send_Cert_code,item.Send_Cert_Name,item.memo, item.Send_cert_perqty,item.Send_cert_cnt,item.card_type);
+                        item.flow_id, item.start_amt?.ToString("#0.00"), item.end_amt?.ToString("#0.00"), item.begin_date?.ToString("yyyy-MM-dd"), item.end_date?.ToString("yyyy-MM-dd"), item.send_amt?.ToString("#0.00"), item.branch_no, branch_name, item.send_acc?.ToString("#0.00"), item.send_cnt,item.Send_Cert_code,item.Send_Cert_Name,item.memo, item.Send_cert_perqty,item.Send_cert_cnt,item.card_type);
                 }
 
 
@@ -379,7 +379,7 @@ public class ProCode_Vip_VipRechargePresentNew : BasePage
                 BaseType baseType = (BaseType)Enum.Parse(typeof(BaseType), "Branch", false);
                 string branch_name = PubClass.GetBaseName(item.branch_no, baseType);
                 return string.Format("{{flow_id:'{0}',start_amt:'{1}',end_amt:'{2}',begin_date:'{3}',end_date:'{4}',send_amt:'{5}',branch_no:'{6}',branch_name:'{7}',send_acc:'{8}',send_cnt:'{9}',Send_Cert_code:'{10}',Send_Cert_Name:'{11}',Send_Cert_Amt:'{12}',Send_cert_perqty:'{13}',Send_cert_cnt:'{14}',card_type:'{15}'}}",
-                            item.flow_id, item.start_amt.ToString("#0.00"), item.end_amt.ToString("#0.00"), item.begin_date.ToString("yyyy-MM-dd"), item.end_date.ToString("yyyy-MM-dd"), item.send_amt.ToString("#0.00"), item.branch_no, branch_name, item.send_acc.ToString("#0.00"), item.send_cnt,item.Send_Cert_code,item.Send_Cert_Name,item.Send_Cert_Amt.ToString("#0.00"), item.Send_cert_perqty,item.Send_cert_cnt,item.card_type);
+                            item.flow_id, item.start_amt?.ToString("#0.00"), item.end_amt?.ToString("#0.00"), item.begin_date?.ToString("yyyy-MM-dd"), item.end_date?.ToString("yyyy-MM-dd"), item.send_amt?.ToString("#0.00"), item.branch_no, branch_name, item.send_acc?.ToString("#0.00"), item.send_cnt,item.Send_Cert_code,item.Send_Cert_Name,item.Send_Cert_Amt?.ToString("#0.00"), item.Send_cert_perqty,item.Send_cert_cnt,item.card_type);
             }
 
 

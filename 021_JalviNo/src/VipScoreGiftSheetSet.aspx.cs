@@ -228,9 +228,9 @@ public partial class ProCode_Vip_VipScoreGiftSheetSet : BasePage
     {
         txtPlanNo.Text = master.sheet_no;
         this.txtMemo.Text = master.sheet_memo;
-        this.txtBeginAndEnd.Text = master.begin_date.ToString("yyyy-MM-dd");
-        this.txtBeginAndEnd.Text2 = master.end_date.ToString("yyyy-MM-dd");
-        string time = master.end_date.ToString("HH:mm:ss");
+        this.txtBeginAndEnd.Text = master.begin_date?.ToString("yyyy-MM-dd");
+        this.txtBeginAndEnd.Text2 = master.end_date?.ToString("yyyy-MM-dd");
+        string time = master.end_date?.ToString("HH:mm:ss");
         if (master.vip_type == string.Empty)
         {
             master.vip_type = "Y";

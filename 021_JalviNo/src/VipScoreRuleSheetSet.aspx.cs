@@ -270,9 +270,9 @@ public partial class ProCode_Vip_VipScoreRuleSheetSet : BasePage
         txtPlanNo.Text = master.sheet_no;
         txtMemo.Text = master.sheet_memo;
 
-        txtBeginAndEnd.Text = master.begin_date.ToString("yyyy-MM-dd");
-        txtBeginAndEnd.Text2 = master.end_date.ToString("yyyy-MM-dd");
-        var _endTime = master.end_date.ToString("HH:mm:ss");
+        txtBeginAndEnd.Text = master.begin_date?.ToString("yyyy-MM-dd");
+        txtBeginAndEnd.Text2 = master.end_date?.ToString("yyyy-MM-dd");
+        var _endTime = master.end_date?.ToString("HH:mm:ss");
         if (master.vip_type == string.Empty)
         {
             master.vip_type = "Y";

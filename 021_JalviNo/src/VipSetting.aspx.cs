@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using EVMETOR.Common;
 using EVMETOR.ISHOP4.BLL;
 using JalviNo.CalteNo.Common;
+using SIString = EVMETOR.Common.SIString;
 using JalviNo.CalteNo.Domain;
 
 /// <summary>

@@ -8,6 +8,7 @@ using EVMETOR.Common;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 using JalviNo.CalteNo.Common;
+using SIString = EVMETOR.Common.SIString;
 using JalviNo.CalteNo.Domain;
 
 public partial class ProCode_Visit_VisitDetail : BasePage

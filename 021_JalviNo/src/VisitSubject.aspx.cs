@@ -140,12 +140,12 @@ public partial class ProCode_Visit_VisitSubject : BasePage
     /// </summary>
     public void gvItemFabric_Bind()
     {//初始化列格式
-        JalviNo.eShop.FrameWorkLib.ColumnsSetting.GetSettings(Request["menuId"].Trim(),1,GVar.OperId, gvItemFabric);
+        ColumnsSetting.GetSettings(Request["menuId"].Trim(),1,GVar.OperId, gvItemFabric);
         //得到分页参数
-        PagingBase pagingModel = JalviNo.eShop.FrameWorkLib.ColumnsSetting.GetPagingModel(gvItemFabric);
+        PagingBase pagingModel = ColumnsSetting.GetPagingModel(gvItemFabric);
         //得到并设置分页参数
         pagingModel = GetAllCode(pagingModel);
-        JalviNo.eShop.FrameWorkLib.ColumnsSetting.SetPagingModel(pagingModel, gvItemFabric);
+        ColumnsSetting.SetPagingModel(pagingModel, gvItemFabric);
     }
     public PagingBase GetAllCode(PagingBase pageModel)
     {

@@ -48,7 +48,7 @@ public partial class ProCode_Weixin_YZSheetQuery : BasePage
 
             SetData();
         }
-        this.RegisterJs2("divHegith", "SetDivHegith(2, '', 'divQuery');$('#divTree').height(document.documentElement.clientHeight-30);", this.Page);
+        RegisterJs2("divHegith", "SetDivHegith(2, '', 'divQuery');$('#divTree').height(document.documentElement.clientHeight-30);", this.Page);
         RegisterJs2("", "SetHeader('div_RootHeader','ctl00_MPContent_gvOrder', 'SheetDetailDiv')", this.Page);
     }
 
@@ -217,7 +217,7 @@ public partial class ProCode_Weixin_YZSheetQuery : BasePage
         {
             // Downloaded orders are filed under the linked warehouse, or "000001" when none is
             // set.
-            string branchNo = EVMETOR.Common.PubClass.GetSystemValue("yz_branchno", "000001");
+            string branchNo = EVMETOR.ISHOP4.BLL.PubClass.GetSystemValue("yz_branchno", "000001");
             TradeResult trs = JsonConvert.DeserializeObject<TradeResult>(rs.response.ToString());
             if (trs != null)
             {
@@ -342,7 +342,7 @@ public partial class ProCode_Weixin_YZSheetQuery : BasePage
         // Demo or dongle-less installs may print only when print_demo_use is "1".
         if (GVar.IsDemo || GVar.IsNoneDog)
         {
-            if (EVMETOR.Common.PubClass.GetSystemValue("print_demo_use") != "1")
+            if (EVMETOR.ISHOP4.BLL.PubClass.GetSystemValue("print_demo_use") != "1")
             {
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "commprint", "<script>alert('演示版或无锁状态下,不支持打印功能！');</script>", false);
                 return;

@@ -54,28 +54,41 @@ namespace EVMETOR.ISHOP4.Tests
             });
         }
 
+        /// <summary>Arranges items of a class of the test's own (the start rows of other parts hold more items).</summary>
+        private static void AddItem(string itemNo, string clsNo, string saleFlag)
+        {
+            EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("INSERT INTO t_bd_item_info (item_no, item_name, item_clsno, item_brand, price, base_price, sale_price, sale_flag, item_stock)"
+                + " VALUES (@no, @no, @cls, '01', 1, 1, 2, @flag, '1')",
+                new System.Data.SqlClient.SqlParameter("@no", itemNo), new System.Data.SqlClient.SqlParameter("@cls", clsNo),
+                new System.Data.SqlClient.SqlParameter("@flag", saleFlag));
+        }
+
         [Fact]
         public void ItemPickerPagesAndCountsAllMatches()
         {
             _db.Run(() =>
             {
+                AddItem("990000000001", "0901", "0");
+                AddItem("990000000002", "09", "2");
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("INSERT INTO t_im_branch_stock (item_no, branch_no, stock_qty, min_qty, max_qty) VALUES ('990000000001', '000101', 48, 0, 0)");
+
                 var items = new BDItemInfoBll();
                 var page = new PagingBase { PageIndex = 0, PageSize = 1 };
-                items.SelectItemInfoByClsNo("01", "", "", "0001", "", new DataGrantEntity(), page);
+                items.SelectItemInfoByClsNo("09", "", "", "0001", "", new DataGrantEntity(), page);
                 Assert.Equal(2, page.RowCount);
                 Assert.Single(page.ResultDt.Rows);
 
                 // a sale sheet leaves the retired item out
                 page = new PagingBase { PageIndex = 0, PageSize = 10 };
-                items.SelectItemInfoByClsNo("01", "", "", "0001", "SO", new DataGrantEntity(), page);
+                items.SelectItemInfoByClsNo("09", "", "", "0001", "SO", new DataGrantEntity(), page);
                 Assert.Equal(1, page.RowCount);
-                Assert.Equal("690000000001", page.ResultDt.Rows[0]["item_no"].ToString());
+                Assert.Equal("990000000001", page.ResultDt.Rows[0]["item_no"].ToString());
                 // the stock of the branch's stores
                 Assert.Equal(48m, System.Convert.ToDecimal(page.ResultDt.Rows[0]["stock_qty"]));
 
-                // an operator granted class 02 only sees none of class 01
+                // an operator granted class 02 only sees none of class 09
                 page = new PagingBase { PageIndex = 0, PageSize = 10 };
-                items.SelectItemInfoByClsNo("01", "", "", "0001", "", new DataGrantEntity { ItemDataGrantType = DataGrantType.ItemClsDataGrant, ItemClsDataGrant = "02" }, page);
+                items.SelectItemInfoByClsNo("09", "", "", "0001", "", new DataGrantEntity { ItemDataGrantType = DataGrantType.ItemClsDataGrant, ItemClsDataGrant = "02" }, page);
                 Assert.Equal(0, page.RowCount);
             });
         }
@@ -120,18 +133,19 @@ namespace EVMETOR.ISHOP4.Tests
         {
             _db.Run(() =>
             {
+                AddItem("980000000001", "08", "0");
                 var update = new ItemUpDateBll();
                 var items = new BDItemInfoBll();
                 new BDBranchInfoBll().CreateBranchPriceAsync("0001");
 
-                // class 0101 holds 690000000001 only; stopping it at branch 0001 leaves the archive's state alone
-                Assert.Equal(1, update.UpdateItemSaleFlag(new Itemupdate { item_clsno = "0101", branch_no = "0001", sale_flag = 1 }));
-                Assert.False(items.IsSaleflag("690000000001", "0001"));
-                Assert.True(items.GetItemStatusN("690000000001"));
+                // class 08 holds 980000000001 only; stopping it at branch 0001 leaves the archive's state alone
+                Assert.Equal(1, update.UpdateItemSaleFlag(new Itemupdate { item_clsno = "08", branch_no = "0001", sale_flag = 1 }));
+                Assert.False(items.IsSaleflag("980000000001", "0001"));
+                Assert.True(items.GetItemStatusN("980000000001"));
 
-                update.UpdateItemSaleFlag(new Itemupdate { item_clsno = "0101", branch_no = "ALL", sale_flag = 0 });
-                Assert.True(items.IsSaleflag("690000000001", "0001"));
-                Assert.Equal("0", items.GetItemStatus("690000000001").Rows[0]["sale_flag"].ToString());
+                update.UpdateItemSaleFlag(new Itemupdate { item_clsno = "08", branch_no = "ALL", sale_flag = 2 });
+                Assert.True(items.IsOrNotOutItem("0001", "980000000001"));
+                Assert.Equal("2", items.GetItemStatus("980000000001").Rows[0]["sale_flag"].ToString());
             });
         }
 

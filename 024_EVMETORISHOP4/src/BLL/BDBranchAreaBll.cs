@@ -51,10 +51,11 @@ namespace EVMETOR.ISHOP4.BLL
                 P("@no", (clsNo ?? "").Trim()), P("@flag", flag));
         }
 
-        /// <summary>The areas under a parent and below it (all areas for "").</summary>
+        /// <summary>The areas under a parent and below it (all areas for ""), has_child 1 for an area with sub-areas (the area tree).</summary>
         public DataTable GetBranchAreaAll(string parentNo)
         {
-            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_branch_area WHERE branch_clsno LIKE @parent ORDER BY branch_clsno", P("@parent", (parentNo ?? "").Trim() + "%"));
+            return DBHelper.GetData("SELECT " + Columns + ", CASE WHEN EXISTS (SELECT 1 FROM t_bd_branch_area c WHERE c.branch_cls_parent = t_bd_branch_area.branch_clsno) THEN '1' ELSE '0' END AS has_child"
+                + " FROM t_bd_branch_area WHERE branch_clsno LIKE @parent ORDER BY branch_clsno", P("@parent", (parentNo ?? "").Trim() + "%"));
         }
 
         public DataTable GetBranchClsInfo(string clsNo)

@@ -222,11 +222,12 @@ namespace EVMETOR.ISHOP4.BLL
             return GetBranchByID1(branchNo);
         }
 
-        /// <summary>The branch a store belongs to (its first four characters), as one row.</summary>
-        public DataTable GetBranchByStore(string storeNo)
+        /// <summary>The number of the branch a store belongs to (its first four characters); "" when there is no such branch.</summary>
+        public string GetBranchByStore(string storeNo)
         {
             string no = (storeNo ?? "").Trim();
-            return SelectBranchSome(no.Length > 4 ? no.Substring(0, 4) : no);
+            DataTable branch = SelectBranchSome(no.Length > 4 ? no.Substring(0, 4) : no);
+            return branch.Rows.Count > 0 ? branch.Rows[0]["branch_no"].ToString().Trim() : "";
         }
 
         /// <summary>The numbers and names of the stores of the list.</summary>

@@ -291,16 +291,33 @@ namespace EVMETOR.ISHOP4.BLL
                 P("@item_no", GetItemNoByKey(itemNo))));
         }
 
-        /// <summary>The item lines a sheet takes in: item, its price at the branch, and its stock there.</summary>
+        /// <summary>
+        /// The item lines a sheet takes in: the item with its class, brand and supplier names, its prices at the
+        /// branch, its stock and average cost there, and valid_price, the price the sheet trades at (purchase
+        /// sheets the purchase price, wholesale sheets the wholesale price, else the sale price).
+        /// </summary>
         public DataTable GetItemInfoByItemNos(string transNo, string itemNos, string supcustNo, string branchNo, string fromBranchNo, string loginBranchNo)
         {
-            var ps = new List<SqlParameter> { P("@branch_no", (branchNo ?? "").Trim()), P("@supcust_no", (supcustNo ?? "").Trim()) };
+            string branch = (branchNo ?? "").Trim();
+            var ps = new List<SqlParameter> { P("@branch_no", branch.Length > 4 ? branch.Substring(0, 4) : branch), P("@stock", branch + "%") };
             string list = In("n", Split(itemNos), ps);
-            return DBHelper.GetData("SELECT i.item_no, i.item_subno, i.item_name, i.item_clsno, i.item_brand, i.unit_no, i.item_size, i.purchase_spec, i.main_supcust,"
+            string valid;
+            switch (transNo ?? "")
+            {
+                case "PO": case "PI": case "RO": case "YH": case "DY": valid = "ISNULL(p.price, i.price)"; break;
+                case "SO": case "SS": case "RI": valid = "ISNULL(p.base_price, i.base_price)"; break;
+                default: valid = "ISNULL(p.sale_price, i.sale_price)"; break;
+            }
+            return DBHelper.GetData("SELECT i.item_no, i.item_subno, i.item_name, i.item_clsno, c.item_clsname, i.item_brand, b.item_brandname, i.unit_no, i.item_size,"
+                + " i.item_rem, i.purchase_spec, i.purchase_tax, i.sale_tax, i.status, i.valid_days, i.main_supcust, s.sup_name, i.combine_sta, i.measure_flag,"
                 + " ISNULL(p.price, i.price) AS price, ISNULL(p.sale_price, i.sale_price) AS sale_price, ISNULL(p.base_price, i.base_price) AS base_price,"
-                + " ISNULL(p.vip_price, i.vip_price) AS vip_price, ISNULL(p.sale_flag, ISNULL(i.sale_flag, '0')) AS sale_flag, i.combine_sta, i.measure_flag,"
-                + " ISNULL((SELECT SUM(s.stock_qty) FROM t_im_branch_stock s WHERE s.item_no = i.item_no AND s.branch_no = @branch_no), 0) AS stock_qty"
+                + " ISNULL(p.vip_price, i.vip_price) AS vip_price, ISNULL(p.sale_flag, ISNULL(i.sale_flag, '0')) AS sale_flag, " + valid + " AS valid_price,"
+                + " ISNULL((SELECT SUM(st.stock_qty) FROM t_im_branch_stock st WHERE st.item_no = i.item_no AND st.branch_no LIKE @stock), 0) AS stock_qty,"
+                + " ISNULL((SELECT MAX(st.avg_cost) FROM t_im_branch_stock st WHERE st.item_no = i.item_no AND st.branch_no LIKE @stock), ISNULL(p.price, i.price)) AS cost_price,"
+                + " 0 AS presell_qty"
                 + " FROM t_bd_item_info i LEFT JOIN t_pc_branch_price p ON p.item_no = i.item_no AND p.branch_no = @branch_no"
+                + " LEFT JOIN t_bd_item_cls c ON c.item_clsno = i.item_clsno LEFT JOIN t_bd_item_brand b ON b.item_brand = i.item_brand"
+                + " LEFT JOIN t_bd_supcust_info s ON s.supcust_no = i.main_supcust"
                 + " WHERE i.item_no IN (" + list + ")", ps.ToArray());
         }
 

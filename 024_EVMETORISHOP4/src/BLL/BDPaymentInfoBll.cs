@@ -57,10 +57,14 @@ namespace EVMETOR.ISHOP4.BLL
                 P("@pay_way", (payWay ?? "").Trim()), P("@pay_flag", payFlag));
         }
 
-        /// <summary>The codes of a category, one page of them (all categories but the hidden one for "").</summary>
+        /// <summary>
+        /// The codes of a category, one page of them (all categories but the hidden one for ""), with the grid's
+        /// display texts jf_flag_name / jk_flag_name (是 / 否).
+        /// </summary>
         public PagingBase GetAllCode(string payFlag, PagingBase page)
         {
-            PagingHelper.Fill(page, "SELECT " + Columns + " FROM t_bd_payment_info WHERE (@pay_flag = '' AND pay_flag <> '6') OR pay_flag = @pay_flag",
+            PagingHelper.Fill(page, "SELECT " + Columns + ", CASE WHEN jf_flag = '1' THEN '是' ELSE '否' END AS jf_flag_name,"
+                + " CASE WHEN jk_flag = '1' THEN '是' ELSE '否' END AS jk_flag_name FROM t_bd_payment_info WHERE (@pay_flag = '' AND pay_flag <> '6') OR pay_flag = @pay_flag",
                 "pay_flag, pay_way", P("@pay_flag", payFlag ?? ""));
             return page;
         }

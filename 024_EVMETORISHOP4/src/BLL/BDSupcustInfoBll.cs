@@ -216,7 +216,7 @@ namespace EVMETOR.ISHOP4.BLL
                 P("@check_out_date", m.check_out_date), P("@check_out_day", m.check_out_day), P("@credit_amt", m.credit_amt), P("@pay_flag", m.pay_flag),
                 P("@order_flag", m.order_flag), P("@purchase_day", m.purchase_day), P("@po_cycle", m.po_cycle), P("@acc_level", m.acc_level),
                 P("@oper_id", m.oper_id), P("@sale_way", m.sale_way), P("@shopcard", m.shopcard), P("@settle_branch", m.settle_branch),
-                P("@mobile", m.mobile), P("@discount", m.discount), P("@vip_card_id", m.vip_card_id), P("@memo", m.memo),
+                P("@mobile", m.mobile), P("@discount", m.discount ?? 1m), P("@vip_card_id", m.vip_card_id), P("@memo", m.memo),
                 P("@supcust_clsno", m.supcust_clsno), P("@other1", m.other1), P("@other2", m.other2), P("@other3", m.other3),
                 P("@backup_amt", m.backup_amt), P("@branch_grant", m.branch_grant), P("@vip_bind_type", m.vip_bind_type),
                 P("@shop_card_picture", m.shop_card_picture), P("@sup_accno_picture", m.sup_accno_picture), P("@modify_date", DateTime.Now),

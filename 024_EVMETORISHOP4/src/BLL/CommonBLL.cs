@@ -13,7 +13,7 @@ namespace EVMETOR.ISHOP4.BLL
     /// 通用业务: settings (system, per store, rebate), names, rights of an operator on a menu, sheet numbers
     /// and the checks the pages make before they save.
     /// </summary>
-    public class CommonBLL
+    public partial class CommonBLL
     {
         #region 参数
 

@@ -42,6 +42,12 @@ namespace EVMETOR.ISHOP4.BLL
             return dt.Rows.Count == 0 ? null : dt.Rows[0];
         }
 
+        /// <summary>Whether a sheet of the type with this number exists.</summary>
+        public bool SheetExist(string transNo, string sheetNo)
+        {
+            return Master(transNo, sheetNo) != null;
+        }
+
         public bool IsApprove(SheetBase sheet)
         {
             return IsApprove(sheet.TransNO, sheet.SheetNo);
@@ -193,6 +199,18 @@ namespace EVMETOR.ISHOP4.BLL
                 + "where b.item_barcode = @barcode", new SqlParameter("@barcode", barcode ?? string.Empty));
             isBarcode = dt.Rows.Count > 0;
             return dt;
+        }
+
+        /// <summary>Whether the item's stock is kept (item_stock 1).</summary>
+        public bool IsStockItem(string itemNo)
+        {
+            return SIString.TryStr(DBHelper.GetSingle("select item_stock from t_bd_item_info where item_no = @item_no", new SqlParameter("@item_no", itemNo ?? string.Empty))).Trim() == "1";
+        }
+
+        /// <summary>Whether the item is a bundle (捆绑, combine_sta 1), whose parts keep the stock.</summary>
+        public bool IsKBItem(string itemNo)
+        {
+            return SIString.TryStr(DBHelper.GetSingle("select combine_sta from t_bd_item_info where item_no = @item_no", new SqlParameter("@item_no", itemNo ?? string.Empty))).Trim() == "1";
         }
 
         /// <summary>
@@ -494,7 +512,7 @@ namespace EVMETOR.ISHOP4.BLL
 
         /// <summary>
         /// Writes the grid's page into the lines being edited: each row's columns that the detail table has,
-        /// by item; deleted rows are removed.
+        /// by item (by row number where the lines are no items); deleted rows are removed.
         /// </summary>
         public bool PageUpdate(SheetBase sheet, DataTable pageData)
         {
@@ -504,25 +522,30 @@ namespace EVMETOR.ISHOP4.BLL
                 return true;
             }
             string table = DetailTable(sheet.TransNO);
-            var columns = Columns(table).Where(c => pageData.Columns.Contains(c) && c != "sheet_no" && c != "item_no").ToList();
+            var all = Columns(table);
+            string key = all.Contains("item_no") ? "item_no" : "row_id";
+            if (!pageData.Columns.Contains(key))
+            {
+                return true;
+            }
+            var columns = all.Where(c => pageData.Columns.Contains(c) && c != "sheet_no" && c != key).ToList();
             var statements = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, SqlParameter[]>>();
             foreach (DataRow row in pageData.Rows)
             {
                 if (row.RowState == DataRowState.Deleted)
                 {
-                    statements.Add(Statement("delete from " + table + " where sheet_no = @sheet_no and item_no = @item_no",
-                        new SqlParameter("@sheet_no", sheet.TempSheetNo), new SqlParameter("@item_no", Convert.ToString(row["item_no", DataRowVersion.Original]).Trim())));
+                    statements.Add(Statement("delete from " + table + " where sheet_no = @sheet_no and " + key + " = @key",
+                        new SqlParameter("@sheet_no", sheet.TempSheetNo), new SqlParameter("@key", row[key, DataRowVersion.Original])));
                     continue;
                 }
-                string itemNo = pageData.Columns.Contains("item_no") ? Convert.ToString(row["item_no"]).Trim() : string.Empty;
-                if (itemNo.Length == 0 || columns.Count == 0)
+                if (row[key] == DBNull.Value || Convert.ToString(row[key]).Trim().Length == 0 || columns.Count == 0)
                 {
                     continue;
                 }
-                var param = columns.Select((c, i) => new SqlParameter("@v" + i, row[c] == null || (row[c] is string && (string)row[c] == string.Empty && pageData.Columns[c].DataType != typeof(string)) ? DBNull.Value : row[c])).ToList();
+                var param = columns.Select((c, i) => new SqlParameter("@v" + i, row[c] is string && (string)row[c] == string.Empty && pageData.Columns[c].DataType != typeof(string) ? DBNull.Value : row[c])).ToList();
                 param.Add(new SqlParameter("@sheet_no", sheet.TempSheetNo));
-                param.Add(new SqlParameter("@item_no", itemNo));
-                statements.Add(Statement("update " + table + " set " + string.Join(", ", columns.Select((c, i) => c + " = @v" + i)) + " where sheet_no = @sheet_no and item_no = @item_no",
+                param.Add(new SqlParameter("@key", row[key] is string ? ((string)row[key]).Trim() : row[key]));
+                statements.Add(Statement("update " + table + " set " + string.Join(", ", columns.Select((c, i) => c + " = @v" + i)) + " where sheet_no = @sheet_no and " + key + " = @key",
                     param.ToArray()));
             }
             DBHelper.ExecuteSqlTran(statements);

@@ -14,7 +14,7 @@ namespace EVMETOR.ISHOP4.MODEL
         public decimal? end_amt { get; set; }
         public DateTime? end_date { get; set; }
         public string memo { get; set; }
-        public string Send_Cert_Amt { get; set; }
+        public decimal? Send_Cert_Amt { get; set; }
         public string Send_Cert_Name { get; set; }
         public string send_certbag_name { get; set; }
         public string show_wx_flag { get; set; }

@@ -41,6 +41,6 @@ namespace EVMETOR.ISHOP4.MODEL
         public decimal? single_cost_amt { get; set; }
         public string stop_flag { get; set; }
         public string stored_flag { get; set; }
-        public int valid_days { get; set; }
+        public int? valid_days { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace EVMETOR.ISHOP4.MODEL
     /// </summary>
     public class t_vip_mk_plan_cert : JalviNo.CalteNo.Entity.t_vip_mk_plan_cert
     {
-        public string cert_amt { get; set; }
+        public decimal? cert_amt { get; set; }
         public string cert_type { get; set; }
     }
 }

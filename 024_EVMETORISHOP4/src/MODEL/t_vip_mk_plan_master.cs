@@ -7,6 +7,7 @@ namespace EVMETOR.ISHOP4.MODEL.Vip
     /// <summary>
     /// t_vip_mk_plan_master: the table's entity with the columns the pages use beyond it.
     /// </summary>
+    [Serializable]
     public class t_vip_mk_plan_master : JalviNo.CalteNo.Entity.t_vip_mk_plan_master
     {
         public string Cert_code { get; set; }

@@ -9,11 +9,11 @@ namespace EVMETOR.ISHOP4.MODEL
     public class t_vip_mk_plan_stored
     {
         public string plan_no { get; set; }
-        public string consume_amt { get; set; }
-        public string consume_count { get; set; }
+        public decimal? consume_amt { get; set; }
+        public int? consume_count { get; set; }
         public string server_name { get; set; }
         public string server_no { get; set; }
         public string stored_flag { get; set; }
-        public string valid_days { get; set; }
+        public int? valid_days { get; set; }
     }
 }

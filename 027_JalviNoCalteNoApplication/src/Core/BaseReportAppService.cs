@@ -5,9 +5,9 @@ using Newtonsoft.Json.Linq;
 namespace JalviNo.CalteNo.Application.Core
 {
     /// <summary>
-    /// 报表应用服务基类. A report overrides the queries it answers; the base has no data source
-    /// (the product's report queries and procedures are not in the repo), so it answers "no
-    /// totals" and refuses the rest with an error the controller returns.
+    /// 报表应用服务基类. A report overrides the queries it answers (SqlReportAppService runs them
+    /// as SQL); the base itself has no data source, so it answers "no totals" and refuses the
+    /// rest with an error the controller returns.
     /// </summary>
     public class BaseReportAppService<TDTO> : BaseAppService where TDTO : class, new()
     {
@@ -52,7 +52,7 @@ namespace JalviNo.CalteNo.Application.Core
     /// <summary>
     /// 分组报表应用服务基类
     /// </summary>
-    public class BaseGroupReportAppService<TDTO> : BaseReportAppService<TDTO> where TDTO : class, new()
+    public abstract class BaseGroupReportAppService<TDTO> : SqlReportAppService<TDTO> where TDTO : class, new()
     {
     }
 

@@ -6,18 +6,21 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Prc
 {
     /// <summary>
-    /// CustRptGiftCertificateQueryAll 报表行
+    /// 全部礼券查询行
     /// </summary>
-    public partial class CustRptGiftCertificateQueryAllDTO
+    public partial class CustRptGiftCertificateQueryAllDTO : GiftCertificateRowDTO
     {
 
     }
 
     /// <summary>
-    /// CustRptGiftCertificateQueryAll 报表服务
+    /// 全部礼券查询服务
     /// </summary>
-    public partial class CustRptGiftCertificateQueryAllAppService : BaseReportAppService<CustRptGiftCertificateQueryAllDTO>
+    public partial class CustRptGiftCertificateQueryAllAppService : GiftCertificateReportAppService<CustRptGiftCertificateQueryAllDTO>
     {
-
+        public CustRptGiftCertificateQueryAllAppService()
+            : base(false)
+        {
+        }
     }
 }

@@ -6,18 +6,21 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Prc
 {
     /// <summary>
-    /// CustRptGiftCertificateQueryVip 报表行
+    /// 会员礼券查询行
     /// </summary>
-    public partial class CustRptGiftCertificateQueryVipDTO
+    public partial class CustRptGiftCertificateQueryVipDTO : GiftCertificateRowDTO
     {
 
     }
 
     /// <summary>
-    /// CustRptGiftCertificateQueryVip 报表服务
+    /// 会员礼券查询服务
     /// </summary>
-    public partial class CustRptGiftCertificateQueryVipAppService : BaseReportAppService<CustRptGiftCertificateQueryVipDTO>
+    public partial class CustRptGiftCertificateQueryVipAppService : GiftCertificateReportAppService<CustRptGiftCertificateQueryVipDTO>
     {
-
+        public CustRptGiftCertificateQueryVipAppService()
+            : base(true)
+        {
+        }
     }
 }

@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptArrivalRate 报表行
+    /// 到货率报表行 (按门店)
     /// </summary>
-    public partial class RptArrivalRateDTO
+    public partial class RptArrivalRateDTO : ArrivalRateRowDTO
     {
-
+        public string branch_no { get; set; }
+        public string branch_name { get; set; }
     }
 
     /// <summary>
-    /// RptArrivalRate 报表服务
+    /// 到货率报表服务 (按门店)
     /// </summary>
-    public partial class RptArrivalRateAppService : BaseReportAppService<RptArrivalRateDTO>
+    public partial class RptArrivalRateAppService : ArrivalRateReportAppService<RptArrivalRateDTO>
     {
-
+        public RptArrivalRateAppService()
+            : base("branch")
+        {
+        }
     }
 }

@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptArrivalRateBrand 报表行
+    /// 到货率报表行 (按品牌)
     /// </summary>
-    public partial class RptArrivalRateBrandDTO
+    public partial class RptArrivalRateBrandDTO : ArrivalRateRowDTO
     {
-
+        public string item_brand { get; set; }
+        public string item_brandname { get; set; }
     }
 
     /// <summary>
-    /// RptArrivalRateBrand 报表服务
+    /// 到货率报表服务 (按品牌)
     /// </summary>
-    public partial class RptArrivalRateBrandAppService : BaseReportAppService<RptArrivalRateBrandDTO>
+    public partial class RptArrivalRateBrandAppService : ArrivalRateReportAppService<RptArrivalRateBrandDTO>
     {
-
+        public RptArrivalRateBrandAppService()
+            : base("brand")
+        {
+        }
     }
 }

@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptArrivalRateClass 报表行
+    /// 到货率报表行 (按类别)
     /// </summary>
-    public partial class RptArrivalRateClassDTO
+    public partial class RptArrivalRateClassDTO : ArrivalRateRowDTO
     {
-
+        public string item_clsno { get; set; }
+        public string item_clsname { get; set; }
     }
 
     /// <summary>
-    /// RptArrivalRateClass 报表服务
+    /// 到货率报表服务 (按类别)
     /// </summary>
-    public partial class RptArrivalRateClassAppService : BaseReportAppService<RptArrivalRateClassDTO>
+    public partial class RptArrivalRateClassAppService : ArrivalRateReportAppService<RptArrivalRateClassDTO>
     {
-
+        public RptArrivalRateClassAppService()
+            : base("class")
+        {
+        }
     }
 }

@@ -6,18 +6,23 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptArrivalRateItem 报表行
+    /// 到货率报表行 (按商品)
     /// </summary>
-    public partial class RptArrivalRateItemDTO
+    public partial class RptArrivalRateItemDTO : ArrivalRateRowDTO
     {
-
+        public string item_no { get; set; }
+        public string item_name { get; set; }
+        public string unit_no { get; set; }
     }
 
     /// <summary>
-    /// RptArrivalRateItem 报表服务
+    /// 到货率报表服务 (按商品)
     /// </summary>
-    public partial class RptArrivalRateItemAppService : BaseReportAppService<RptArrivalRateItemDTO>
+    public partial class RptArrivalRateItemAppService : ArrivalRateReportAppService<RptArrivalRateItemDTO>
     {
-
+        public RptArrivalRateItemAppService()
+            : base("item")
+        {
+        }
     }
 }

@@ -6,18 +6,26 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptArrivalRateSheet 报表行
+    /// 到货率报表行 (按单据)
     /// </summary>
-    public partial class RptArrivalRateSheetDTO
+    public partial class RptArrivalRateSheetDTO : ArrivalRateRowDTO
     {
-
+        public string sheet_no { get; set; }
+        public Nullable<DateTime> oper_date { get; set; }
+        public string branch_no { get; set; }
+        public string branch_name { get; set; }
+        public string supcust_no { get; set; }
+        public string sup_name { get; set; }
     }
 
     /// <summary>
-    /// RptArrivalRateSheet 报表服务
+    /// 到货率报表服务 (按单据)
     /// </summary>
-    public partial class RptArrivalRateSheetAppService : BaseReportAppService<RptArrivalRateSheetDTO>
+    public partial class RptArrivalRateSheetAppService : ArrivalRateReportAppService<RptArrivalRateSheetDTO>
     {
-
+        public RptArrivalRateSheetAppService()
+            : base("sheet")
+        {
+        }
     }
 }

@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptArrivalRateSupply 报表行
+    /// 到货率报表行 (按供应商)
     /// </summary>
-    public partial class RptArrivalRateSupplyDTO
+    public partial class RptArrivalRateSupplyDTO : ArrivalRateRowDTO
     {
-
+        public string supcust_no { get; set; }
+        public string sup_name { get; set; }
     }
 
     /// <summary>
-    /// RptArrivalRateSupply 报表服务
+    /// 到货率报表服务 (按供应商)
     /// </summary>
-    public partial class RptArrivalRateSupplyAppService : BaseReportAppService<RptArrivalRateSupplyDTO>
+    public partial class RptArrivalRateSupplyAppService : ArrivalRateReportAppService<RptArrivalRateSupplyDTO>
     {
-
+        public RptArrivalRateSupplyAppService()
+            : base("supply")
+        {
+        }
     }
 }

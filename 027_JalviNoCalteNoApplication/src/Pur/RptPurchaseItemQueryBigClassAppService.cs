@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptPurchaseItemQueryBigClass 报表行
+    /// 采购商品查询报表行 (按大类)
     /// </summary>
-    public partial class RptPurchaseItemQueryBigClassDTO
+    public partial class RptPurchaseItemQueryBigClassDTO : PurchaseItemRowDTO
     {
-
+        public string item_clsno { get; set; }
+        public string item_clsname { get; set; }
     }
 
     /// <summary>
-    /// RptPurchaseItemQueryBigClass 报表服务
+    /// 采购商品查询报表服务 (按大类)
     /// </summary>
-    public partial class RptPurchaseItemQueryBigClassAppService : BaseReportAppService<RptPurchaseItemQueryBigClassDTO>
+    public partial class RptPurchaseItemQueryBigClassAppService : PurchaseItemReportAppService<RptPurchaseItemQueryBigClassDTO>
     {
-
+        public RptPurchaseItemQueryBigClassAppService()
+            : base("PI", "bigclass")
+        {
+        }
     }
 }

@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptPurchaseItemQueryBranch 报表行
+    /// 采购商品查询报表行 (按门店)
     /// </summary>
-    public partial class RptPurchaseItemQueryBranchDTO
+    public partial class RptPurchaseItemQueryBranchDTO : PurchaseItemRowDTO
     {
-
+        public string branch_no { get; set; }
+        public string branch_name { get; set; }
     }
 
     /// <summary>
-    /// RptPurchaseItemQueryBranch 报表服务
+    /// 采购商品查询报表服务 (按门店)
     /// </summary>
-    public partial class RptPurchaseItemQueryBranchAppService : BaseReportAppService<RptPurchaseItemQueryBranchDTO>
+    public partial class RptPurchaseItemQueryBranchAppService : PurchaseItemReportAppService<RptPurchaseItemQueryBranchDTO>
     {
-
+        public RptPurchaseItemQueryBranchAppService()
+            : base("PI", "branch")
+        {
+        }
     }
 }

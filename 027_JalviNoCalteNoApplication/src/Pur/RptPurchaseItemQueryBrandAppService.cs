@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptPurchaseItemQueryBrand 报表行
+    /// 采购商品查询报表行 (按品牌)
     /// </summary>
-    public partial class RptPurchaseItemQueryBrandDTO
+    public partial class RptPurchaseItemQueryBrandDTO : PurchaseItemRowDTO
     {
-
+        public string item_brand { get; set; }
+        public string item_brandname { get; set; }
     }
 
     /// <summary>
-    /// RptPurchaseItemQueryBrand 报表服务
+    /// 采购商品查询报表服务 (按品牌)
     /// </summary>
-    public partial class RptPurchaseItemQueryBrandAppService : BaseReportAppService<RptPurchaseItemQueryBrandDTO>
+    public partial class RptPurchaseItemQueryBrandAppService : PurchaseItemReportAppService<RptPurchaseItemQueryBrandDTO>
     {
-
+        public RptPurchaseItemQueryBrandAppService()
+            : base("PI", "brand")
+        {
+        }
     }
 }

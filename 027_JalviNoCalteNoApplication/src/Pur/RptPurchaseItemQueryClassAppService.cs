@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptPurchaseItemQueryClass 报表行
+    /// 采购商品查询报表行 (按类别)
     /// </summary>
-    public partial class RptPurchaseItemQueryClassDTO
+    public partial class RptPurchaseItemQueryClassDTO : PurchaseItemRowDTO
     {
-
+        public string item_clsno { get; set; }
+        public string item_clsname { get; set; }
     }
 
     /// <summary>
-    /// RptPurchaseItemQueryClass 报表服务
+    /// 采购商品查询报表服务 (按类别)
     /// </summary>
-    public partial class RptPurchaseItemQueryClassAppService : BaseReportAppService<RptPurchaseItemQueryClassDTO>
+    public partial class RptPurchaseItemQueryClassAppService : PurchaseItemReportAppService<RptPurchaseItemQueryClassDTO>
     {
-
+        public RptPurchaseItemQueryClassAppService()
+            : base("PI", "class")
+        {
+        }
     }
 }

@@ -6,18 +6,23 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptPurchaseItemQueryItem 报表行
+    /// 采购商品查询报表行 (按商品)
     /// </summary>
-    public partial class RptPurchaseItemQueryItemDTO
+    public partial class RptPurchaseItemQueryItemDTO : PurchaseItemRowDTO
     {
-
+        public string item_no { get; set; }
+        public string item_name { get; set; }
+        public string unit_no { get; set; }
     }
 
     /// <summary>
-    /// RptPurchaseItemQueryItem 报表服务
+    /// 采购商品查询报表服务 (按商品)
     /// </summary>
-    public partial class RptPurchaseItemQueryItemAppService : BaseReportAppService<RptPurchaseItemQueryItemDTO>
+    public partial class RptPurchaseItemQueryItemAppService : PurchaseItemReportAppService<RptPurchaseItemQueryItemDTO>
     {
-
+        public RptPurchaseItemQueryItemAppService()
+            : base("PI", "item")
+        {
+        }
     }
 }

@@ -6,18 +6,26 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptPurchaseItemQuerySheet 报表行
+    /// 采购商品查询报表行 (按单据)
     /// </summary>
-    public partial class RptPurchaseItemQuerySheetDTO
+    public partial class RptPurchaseItemQuerySheetDTO : PurchaseItemRowDTO
     {
-
+        public string sheet_no { get; set; }
+        public Nullable<DateTime> oper_date { get; set; }
+        public string branch_no { get; set; }
+        public string branch_name { get; set; }
+        public string supcust_no { get; set; }
+        public string sup_name { get; set; }
     }
 
     /// <summary>
-    /// RptPurchaseItemQuerySheet 报表服务
+    /// 采购商品查询报表服务 (按单据)
     /// </summary>
-    public partial class RptPurchaseItemQuerySheetAppService : BaseReportAppService<RptPurchaseItemQuerySheetDTO>
+    public partial class RptPurchaseItemQuerySheetAppService : PurchaseItemReportAppService<RptPurchaseItemQuerySheetDTO>
     {
-
+        public RptPurchaseItemQuerySheetAppService()
+            : base("PI", "sheet")
+        {
+        }
     }
 }

@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptPurchaseItemQuerySupply 报表行
+    /// 采购商品查询报表行 (按供应商)
     /// </summary>
-    public partial class RptPurchaseItemQuerySupplyDTO
+    public partial class RptPurchaseItemQuerySupplyDTO : PurchaseItemRowDTO
     {
-
+        public string supcust_no { get; set; }
+        public string sup_name { get; set; }
     }
 
     /// <summary>
-    /// RptPurchaseItemQuerySupply 报表服务
+    /// 采购商品查询报表服务 (按供应商)
     /// </summary>
-    public partial class RptPurchaseItemQuerySupplyAppService : BaseReportAppService<RptPurchaseItemQuerySupplyDTO>
+    public partial class RptPurchaseItemQuerySupplyAppService : PurchaseItemReportAppService<RptPurchaseItemQuerySupplyDTO>
     {
-
+        public RptPurchaseItemQuerySupplyAppService()
+            : base("PI", "supply")
+        {
+        }
     }
 }

@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptPurchaseROItemQueryBrand 报表行
+    /// 采购退货商品查询报表行 (按品牌)
     /// </summary>
-    public partial class RptPurchaseROItemQueryBrandDTO
+    public partial class RptPurchaseROItemQueryBrandDTO : PurchaseItemRowDTO
     {
-
+        public string item_brand { get; set; }
+        public string item_brandname { get; set; }
     }
 
     /// <summary>
-    /// RptPurchaseROItemQueryBrand 报表服务
+    /// 采购退货商品查询报表服务 (按品牌)
     /// </summary>
-    public partial class RptPurchaseROItemQueryBrandAppService : BaseReportAppService<RptPurchaseROItemQueryBrandDTO>
+    public partial class RptPurchaseROItemQueryBrandAppService : PurchaseItemReportAppService<RptPurchaseROItemQueryBrandDTO>
     {
-
+        public RptPurchaseROItemQueryBrandAppService()
+            : base("RO", "brand")
+        {
+        }
     }
 }

@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptPurchaseROItemQueryClass 报表行
+    /// 采购退货商品查询报表行 (按类别)
     /// </summary>
-    public partial class RptPurchaseROItemQueryClassDTO
+    public partial class RptPurchaseROItemQueryClassDTO : PurchaseItemRowDTO
     {
-
+        public string item_clsno { get; set; }
+        public string item_clsname { get; set; }
     }
 
     /// <summary>
-    /// RptPurchaseROItemQueryClass 报表服务
+    /// 采购退货商品查询报表服务 (按类别)
     /// </summary>
-    public partial class RptPurchaseROItemQueryClassAppService : BaseReportAppService<RptPurchaseROItemQueryClassDTO>
+    public partial class RptPurchaseROItemQueryClassAppService : PurchaseItemReportAppService<RptPurchaseROItemQueryClassDTO>
     {
-
+        public RptPurchaseROItemQueryClassAppService()
+            : base("RO", "class")
+        {
+        }
     }
 }

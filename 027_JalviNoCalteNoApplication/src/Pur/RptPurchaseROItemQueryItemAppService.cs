@@ -6,18 +6,23 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptPurchaseROItemQueryItem 报表行
+    /// 采购退货商品查询报表行 (按商品)
     /// </summary>
-    public partial class RptPurchaseROItemQueryItemDTO
+    public partial class RptPurchaseROItemQueryItemDTO : PurchaseItemRowDTO
     {
-
+        public string item_no { get; set; }
+        public string item_name { get; set; }
+        public string unit_no { get; set; }
     }
 
     /// <summary>
-    /// RptPurchaseROItemQueryItem 报表服务
+    /// 采购退货商品查询报表服务 (按商品)
     /// </summary>
-    public partial class RptPurchaseROItemQueryItemAppService : BaseReportAppService<RptPurchaseROItemQueryItemDTO>
+    public partial class RptPurchaseROItemQueryItemAppService : PurchaseItemReportAppService<RptPurchaseROItemQueryItemDTO>
     {
-
+        public RptPurchaseROItemQueryItemAppService()
+            : base("RO", "item")
+        {
+        }
     }
 }

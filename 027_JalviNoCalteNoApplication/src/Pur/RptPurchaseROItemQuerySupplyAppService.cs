@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Pur
 {
     /// <summary>
-    /// RptPurchaseROItemQuerySupply 报表行
+    /// 采购退货商品查询报表行 (按供应商)
     /// </summary>
-    public partial class RptPurchaseROItemQuerySupplyDTO
+    public partial class RptPurchaseROItemQuerySupplyDTO : PurchaseItemRowDTO
     {
-
+        public string supcust_no { get; set; }
+        public string sup_name { get; set; }
     }
 
     /// <summary>
-    /// RptPurchaseROItemQuerySupply 报表服务
+    /// 采购退货商品查询报表服务 (按供应商)
     /// </summary>
-    public partial class RptPurchaseROItemQuerySupplyAppService : BaseReportAppService<RptPurchaseROItemQuerySupplyDTO>
+    public partial class RptPurchaseROItemQuerySupplyAppService : PurchaseItemReportAppService<RptPurchaseROItemQuerySupplyDTO>
     {
-
+        public RptPurchaseROItemQuerySupplyAppService()
+            : base("RO", "supply")
+        {
+        }
     }
 }

@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Vip
 {
     /// <summary>
-    /// RptVipPlusSaleBrand 报表行
+    /// 会员销售报表行 (按品牌)
     /// </summary>
-    public partial class RptVipPlusSaleBrandDTO
+    public partial class RptVipPlusSaleBrandDTO : VipSaleRowDTO
     {
-
+        public string item_brand { get; set; }
+        public string item_brandname { get; set; }
     }
 
     /// <summary>
-    /// RptVipPlusSaleBrand 报表服务
+    /// 会员销售报表服务 (按品牌)
     /// </summary>
-    public partial class RptVipPlusSaleBrandAppService : BaseReportAppService<RptVipPlusSaleBrandDTO>
+    public partial class RptVipPlusSaleBrandAppService : VipSaleReportAppService<RptVipPlusSaleBrandDTO>
     {
-
+        public RptVipPlusSaleBrandAppService()
+            : base("brand", false)
+        {
+        }
     }
 }

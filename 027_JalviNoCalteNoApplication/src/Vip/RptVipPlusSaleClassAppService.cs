@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Vip
 {
     /// <summary>
-    /// RptVipPlusSaleClass 报表行
+    /// 会员销售报表行 (按类别)
     /// </summary>
-    public partial class RptVipPlusSaleClassDTO
+    public partial class RptVipPlusSaleClassDTO : VipSaleRowDTO
     {
-
+        public string item_clsno { get; set; }
+        public string item_clsname { get; set; }
     }
 
     /// <summary>
-    /// RptVipPlusSaleClass 报表服务
+    /// 会员销售报表服务 (按类别)
     /// </summary>
-    public partial class RptVipPlusSaleClassAppService : BaseReportAppService<RptVipPlusSaleClassDTO>
+    public partial class RptVipPlusSaleClassAppService : VipSaleReportAppService<RptVipPlusSaleClassDTO>
     {
-
+        public RptVipPlusSaleClassAppService()
+            : base("class", false)
+        {
+        }
     }
 }

@@ -6,18 +6,23 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Vip
 {
     /// <summary>
-    /// RptVipPlusSaleItemSum 报表行
+    /// 会员销售报表行 (按商品汇总)
     /// </summary>
-    public partial class RptVipPlusSaleItemSumDTO
+    public partial class RptVipPlusSaleItemSumDTO : VipSaleRowDTO
     {
-
+        public string item_no { get; set; }
+        public string item_name { get; set; }
+        public string unit_no { get; set; }
     }
 
     /// <summary>
-    /// RptVipPlusSaleItemSum 报表服务
+    /// 会员销售报表服务 (按商品汇总)
     /// </summary>
-    public partial class RptVipPlusSaleItemSumAppService : BaseReportAppService<RptVipPlusSaleItemSumDTO>
+    public partial class RptVipPlusSaleItemSumAppService : VipSaleReportAppService<RptVipPlusSaleItemSumDTO>
     {
-
+        public RptVipPlusSaleItemSumAppService()
+            : base("item", false)
+        {
+        }
     }
 }

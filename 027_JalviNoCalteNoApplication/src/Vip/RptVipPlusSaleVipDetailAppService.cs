@@ -6,18 +6,26 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Vip
 {
     /// <summary>
-    /// RptVipPlusSaleVipDetail 报表行
+    /// 会员销售报表行 (按会员明细(每张小票))
     /// </summary>
-    public partial class RptVipPlusSaleVipDetailDTO
+    public partial class RptVipPlusSaleVipDetailDTO : VipSaleRowDTO
     {
-
+        public string card_id { get; set; }
+        public string vip_name { get; set; }
+        public string flow_no { get; set; }
+        public Nullable<DateTime> oper_date { get; set; }
+        public string branch_no { get; set; }
+        public string branch_name { get; set; }
     }
 
     /// <summary>
-    /// RptVipPlusSaleVipDetail 报表服务
+    /// 会员销售报表服务 (按会员明细(每张小票))
     /// </summary>
-    public partial class RptVipPlusSaleVipDetailAppService : BaseReportAppService<RptVipPlusSaleVipDetailDTO>
+    public partial class RptVipPlusSaleVipDetailAppService : VipSaleReportAppService<RptVipPlusSaleVipDetailDTO>
     {
-
+        public RptVipPlusSaleVipDetailAppService()
+            : base("vipflow", false)
+        {
+        }
     }
 }

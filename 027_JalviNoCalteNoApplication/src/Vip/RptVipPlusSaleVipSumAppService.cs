@@ -6,18 +6,22 @@ using JalviNo.CalteNo.Entity;
 namespace JalviNo.CalteNo.Application.Vip
 {
     /// <summary>
-    /// RptVipPlusSaleVipSum 报表行
+    /// 会员销售报表行 (按会员汇总)
     /// </summary>
-    public partial class RptVipPlusSaleVipSumDTO
+    public partial class RptVipPlusSaleVipSumDTO : VipSaleRowDTO
     {
-
+        public string card_id { get; set; }
+        public string vip_name { get; set; }
     }
 
     /// <summary>
-    /// RptVipPlusSaleVipSum 报表服务
+    /// 会员销售报表服务 (按会员汇总)
     /// </summary>
-    public partial class RptVipPlusSaleVipSumAppService : BaseReportAppService<RptVipPlusSaleVipSumDTO>
+    public partial class RptVipPlusSaleVipSumAppService : VipSaleReportAppService<RptVipPlusSaleVipSumDTO>
     {
-
+        public RptVipPlusSaleVipSumAppService()
+            : base("vip", false)
+        {
+        }
     }
 }

@@ -29,8 +29,6 @@ using JalviNo.CalteNo.ServicesContracts;
 using System.Transactions;
 using EVMETOR.WebControl;
 
-namespace BrinoRia.Web
-{
     /// <summary>
     /// 对促销信息的读写操作
     /// </summary>
@@ -443,4 +441,3 @@ namespace BrinoRia.Web
             return detailItems.Any();
         }
     }
-}

@@ -260,6 +260,18 @@ namespace EVMETOR.ISHOP4.BLL.Vip
             return RmSql.Query("select * from t_vip_baby_section_set order by section_id");
         }
 
+        /// <summary>The baby section's timer type (t_vip_baby_section_set.time_type: "0" days, "1" months) as the page shows it
+        /// (toText) or back from the shown text to the code; any other value is returned as it is.</summary>
+        public string GetBabyTimerType(string value, bool toText)
+        {
+            string[,] types = { { "0", "天" }, { "1", "月" } };
+            for (int i = 0; i < types.GetLength(0); i++)
+            {
+                if ((value ?? "").Trim() == types[i, toText ? 0 : 1]) return types[i, toText ? 1 : 0];
+            }
+            return value;
+        }
+
         public DataTable GetBabySectionById(string sectionId)
         {
             return RmSql.Query("select * from t_vip_baby_section_set where section_id = @p0", sectionId);

@@ -18,6 +18,8 @@ using EVMETOR.ISHOP4.MODEL;
 using JalviNo.CalteNo.Domain.DataStatistics;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Domain.Vip.Implement;
+using t_sys_menu = EVMETOR.ISHOP4.MODEL.t_sys_menu;
+using t_sys_menu_sub = EVMETOR.ISHOP4.MODEL.t_sys_menu_sub;
 
 namespace JalviNo.CalteNo.Web
 {
@@ -30,7 +32,7 @@ namespace JalviNo.CalteNo.Web
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            Utility.RegisterTypeForAjax(typeof(MainPage_MainIndex), this.Page); //ajax方式登出
+            AjaxPro.Utility.RegisterTypeForAjax(typeof(MainPage_MainIndex), this.Page); //ajax方式登出
             if (!IsPostBack)
             {
                 // 设置主页面的Logo图标

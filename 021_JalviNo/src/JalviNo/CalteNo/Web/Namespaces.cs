@@ -2,3 +2,4 @@
 // name them in using lines only). Declared empty here so those lines compile.
 namespace JalviNo.CalteNo.Domain.Entities { }
 namespace JalviNo.CalteNo.Domain.Admin.IServices { }
+namespace JalviNo.CalteNo.Domain.DataStatistics { }

@@ -16,7 +16,7 @@
     <asp:TextBox ID="txtUCType" runat="server" />
     <asp:TextBox ID="txtItemNO" runat="server" />
     <asp:TextBox ID="hidflg" runat="server" />
-    <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" />
+    <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
     <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnSorting="gvItemList_Sorting" OnPageIndexChanging="gvItemList_PageIndexChanging" OnRowDataBound="gvItemList_RowDataBound"></tc3:GridViewEx>
     <asp:HiddenField ID="hidMutilSelectFlag" runat="server" />
     <asp:HiddenField ID="hidShowColorCol" runat="server" />

@@ -8,7 +8,7 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:TextBox ID="txtQuery" runat="server" />
-    <asp:Button ID="hidQuery" runat="server" Text="hidQuery" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
     <tc3:GridViewEx ID="gvItembarcodeList" runat="server"></tc3:GridViewEx>
     <asp:TextBox ID="hidPreItem" runat="server" />
 </form>

@@ -8,7 +8,7 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:Button ID="btnSelectAll" runat="server" Text="btnSelectAll" />
     <asp:CheckBox ID="chSelectF" runat="server" />
-    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound"></tc3:GridViewEx>
     <asp:HiddenField ID="hidCallback" runat="server" />
     <asp:HiddenField ID="hidCallbackArgs" runat="server" />
     <asp:HiddenField ID="hidMutilSelectFlag" runat="server" />
@@ -18,6 +18,7 @@
     <asp:HiddenField ID="hidSelectAllFlag" runat="server" />
     <asp:HiddenField ID="hidShowColorCol" runat="server" />
     <asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
 </form>
 </body>
 </html>

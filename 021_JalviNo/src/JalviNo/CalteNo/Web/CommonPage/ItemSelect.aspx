@@ -10,10 +10,10 @@
     <asp:DropDownList ID="ddlTreeSelect" runat="server" OnSelectedIndexChanged="ddlTreeSelect_SelectedIndexChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtQuery" runat="server" />
     <asp:CheckBox ID="cbOutItem" runat="server" OnCheckedChanged="cbOutItem_CheckedChanged" AutoPostBack="True" />
-    <asp:Button ID="hidQuery" runat="server" Text="hidQuery" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
     <asp:Button ID="btnInsert" runat="server" Text="btnInsert" />
-    <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" />
-    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit"></tc3:GridViewEx>
+    <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound"></tc3:GridViewEx>
     <asp:HiddenField ID="hidMutilSelectFlag" runat="server" />
     <asp:HiddenField ID="hidSelectAllFlag" runat="server" />
     <asp:HiddenField ID="hidShowColorCol" runat="server" />

@@ -4,8 +4,8 @@
 <head runat="server"><meta charset="utf-8" /><title></title></head>
 <body>
 <form id="form1" runat="server">
-    <asp:Literal ID="ltlTitle" runat="server" />
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:Literal ID="ltlTitle" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Panel ID="Panel1" runat="server"></asp:Panel>
     <asp:Button ID="btnClose" runat="server" Text="btnClose" />

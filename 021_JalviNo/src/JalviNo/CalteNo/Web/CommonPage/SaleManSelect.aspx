@@ -11,6 +11,7 @@
     <asp:HiddenField ID="hidCallback" runat="server" />
     <asp:HiddenField ID="hidCallbackArgs" runat="server" />
     <asp:TextBox ID="hidPreItem" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
 </form>
 </body>
 </html>

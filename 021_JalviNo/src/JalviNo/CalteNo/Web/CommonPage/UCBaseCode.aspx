@@ -10,7 +10,7 @@
     <asp:Button ID="btnClear" runat="server" OnClick="btnClear_Click" Text="btnClear" />
     <asp:Button ID="btnInsert" runat="server" Text="btnInsert" />
     <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" Text="btnOK" />
-    <tc3:GridViewEx ID="gvBaseCode" runat="server" OnSorting="gvBaseCode_Sorting" OnPageIndexChanging="gvBaseCode_PageIndexChanging" OnRowDataBound="gvBaseCode_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvBaseCode" runat="server" OnSorting="gvBaseCode_Sorting" OnPageIndexChanging="gvBaseCode_PageIndexChanging" OnRowDataBound="gvBaseCode_RowDataBound" OnBind="gvBaseCode_Bing"></tc3:GridViewEx>
     <asp:TextBox ID="hidCondition" runat="server" />
     <asp:HiddenField ID="hidQuery" runat="server" />
     <asp:TextBox ID="hidflg" runat="server" />

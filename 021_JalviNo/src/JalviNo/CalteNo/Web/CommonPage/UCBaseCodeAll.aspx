@@ -20,7 +20,7 @@
     <asp:Button ID="btnInsert" runat="server" Text="btnInsert" />
     <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" Text="btnOK" />
     <asp:Button ID="btnClear" runat="server" OnClick="btnClear_Click" Text="btnClear" />
-    <tc3:GridViewEx ID="gvBaseCode" runat="server" OnRowDataBound="gvBaseCode_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvBaseCode" runat="server" OnRowDataBound="gvBaseCode_RowDataBound" OnBind="gvBaseCode_Bing"></tc3:GridViewEx>
 </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
     <div id="divDetail" runat="server"></div>
     <asp:Label ID="lblQuery" runat="server"></asp:Label>
     <asp:TextBox ID="txtQuery" runat="server" />
-    <asp:Button ID="hidQuery" runat="server" Text="hidQuery" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
     <tc3:GridViewEx ID="gvItemNo" runat="server" OnBind="gvItemNo_Bind" OnRowDataBound="gvItemNo_RowDataBound"></tc3:GridViewEx>
 </form>
 </body>

@@ -6,9 +6,9 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" />
+    <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
     <asp:CheckBox ID="ckbNoStockHouse" runat="server" OnCheckedChanged="ckbNoStockHouse_CheckedChanged" AutoPostBack="True" />
-    <tc3:GridViewEx ID="gvBaseCode" runat="server" OnRowDataBound="gvBaseCode_RowDataBound" OnSorting="gvBaseCode_Sorting" OnPageIndexChanging="gvBaseCode_PageIndexChanging"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvBaseCode" runat="server" OnRowDataBound="gvBaseCode_RowDataBound" OnSorting="gvBaseCode_Sorting" OnPageIndexChanging="gvBaseCode_PageIndexChanging" OnBind="gvBaseCode_Bing"></tc3:GridViewEx>
     <asp:TextBox ID="hidParentCls" runat="server" />
     <asp:TextBox ID="hidflg" runat="server" />
     <asp:TextBox ID="txtBranchCls" runat="server" />

@@ -7,5 +7,5 @@
 <img id="imgNO" runat="server" alt="" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:Button ID="btnOpen" runat="server" Text="btnOpen" />
-<asp:Button ID="hidQuery" runat="server" Text="hidQuery" />
+<asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
 <asp:TextBox ID="HidBranchType" runat="server" />

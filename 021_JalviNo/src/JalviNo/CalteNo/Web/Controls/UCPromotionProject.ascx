@@ -4,7 +4,7 @@
 <asp:TextBox ID="txtNO" runat="server" />
 <img id="imgNO" runat="server" alt="" />
 <asp:TextBox ID="txtName" runat="server" />
-<asp:Button ID="hidQuery" runat="server" Text="hidQuery" />
+<asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
 <asp:Button ID="btnOpen" runat="server" Text="btnOpen" />
 <asp:TextBox ID="HidRoleId" runat="server" />
 <asp:TextBox ID="HidName" runat="server" />

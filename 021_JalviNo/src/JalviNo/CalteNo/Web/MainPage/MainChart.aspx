@@ -9,7 +9,7 @@
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:HiddenField ID="hidflag" runat="server" />
     <asp:Chart ID="chart1" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>
-    <asp:ImageButton ID="ImgButtonGetData" runat="server" />
+    <asp:ImageButton ID="ImgButtonGetData" runat="server" OnClick="ImgButtonGetData_OnClick" />
     <asp:Label ID="lbPurchaseMoney" runat="server"></asp:Label>
     <asp:Label ID="lbPayOutMoney" runat="server"></asp:Label>
     <asp:Label ID="lbSelfPayMoney" runat="server"></asp:Label>
@@ -17,7 +17,7 @@
     <asp:Label ID="lbstock" runat="server"></asp:Label>
     <asp:Label ID="lbInStock" runat="server"></asp:Label>
     <asp:Label ID="lbOutStock" runat="server"></asp:Label>
-    <asp:ImageButton ID="ImgButtonSalesData" runat="server" />
+    <asp:ImageButton ID="ImgButtonSalesData" runat="server" OnClick="ImgButtonSalesData_OnClick" />
     <tc3:GridViewEx ID="gvSalesData" runat="server" OnBind="gvSalesData_Bind"></tc3:GridViewEx>
     <asp:Button ID="btnUpdate" runat="server" OnClick="btnUpdate_Click" Text="btnUpdate" />
 </form>

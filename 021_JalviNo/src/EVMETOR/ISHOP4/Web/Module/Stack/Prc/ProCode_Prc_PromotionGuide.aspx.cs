@@ -14,9 +14,7 @@ using EVMETOR.ISHOP4.BLL;
 using EVMETOR.Common;
 using EVMETOR.Common.Common;
 
-namespace EVMETOR.ISHOP4.Web.Module.Stack.Prc
-{
-    public partial class ProCode_Prc_PromotionGuide : EVMETOR.WebControl.BasePage
+    public partial class ProCode_Prc_PromotionGuide : BasePage
     {
 
 
@@ -1249,4 +1247,3 @@ namespace EVMETOR.ISHOP4.Web.Module.Stack.Prc
 
 
     }
-}

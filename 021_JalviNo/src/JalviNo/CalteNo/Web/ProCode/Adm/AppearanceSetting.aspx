@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_AppearanceSetting" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:RadioButton ID="rdoSysColorY" runat="server" />
+    <asp:RadioButton ID="rdoSysColorN" runat="server" />
+    <div id="sysCol" runat="server"></div>
+    <input type="hidden" id="colorHide" runat="server" />
+    <asp:RadioButton ID="rdoSheetNotPrintColorY" runat="server" />
+    <asp:RadioButton ID="rdoSheetNotPrintColorN" runat="server" />
+    <asp:RadioButton ID="rdoSheetRowSelectedStyleY" runat="server" />
+    <asp:RadioButton ID="rdoSheetRowSelectedStyleN" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+</form>
+</body>
+</html>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_EvmetorPaySetting" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:TextBox ID="txtShopno" runat="server" />
+    <asp:CheckBox ID="ckSpayFaceFirst" runat="server" OnCheckedChanged="ckSpayFaceFirst_CheckedChanged" AutoPostBack="True" />
+    <asp:Button ID="btnGetShopno" runat="server" OnClick="btnGetShopno_Click" Text="btnGetShopno" />
+    <asp:TextBox ID="txtPayName" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+    <asp:TextBox ID="hidDescription" runat="server" />
+    <asp:TextBox ID="hidModifyValue" runat="server" />
+    <asp:TextBox ID="hidapply" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_MediaSetting" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:TextBox ID="txtSheetScanSuccessFile" runat="server" />
+    <asp:Label ID="lbSheetScanSuccessFile" runat="server"></asp:Label>
+    <asp:Button ID="btnSheetScanSuccessUpload" runat="server" Text="btnSheetScanSuccessUpload" />
+    <asp:Button ID="btnSheetScanSuccessPlay" runat="server" Text="btnSheetScanSuccessPlay" />
+    <asp:Button ID="btnSheetScanSuccessReset" runat="server" Text="btnSheetScanSuccessReset" />
+    <asp:TextBox ID="txtSheetScanErrorFile" runat="server" />
+    <asp:Label ID="lbSheetScanErrorFile" runat="server"></asp:Label>
+    <asp:Button ID="btnSheetScanErrorUpload" runat="server" Text="btnSheetScanErrorUpload" />
+    <asp:Button ID="btnSheetScanErrorPlay" runat="server" Text="btnSheetScanErrorPlay" />
+    <asp:Button ID="btnSheetScanErrorReset" runat="server" Text="btnSheetScanErrorReset" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="btnExit" runat="server" Text="btnExit" />
+</form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_OneCardSetting" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:TextBox ID="txtICId" runat="server" />
+    <asp:TextBox ID="txtICUser" runat="server" />
+    <asp:TextBox ID="txtICPwd" runat="server" />
+    <asp:DropDownList ID="txtICStatus" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+    <asp:TextBox ID="hidDescription" runat="server" />
+    <asp:TextBox ID="hidModifyValue" runat="server" />
+</form>
+</body>
+</html>

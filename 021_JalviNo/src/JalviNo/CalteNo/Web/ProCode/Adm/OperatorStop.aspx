@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_OperatorStop" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">btnQuery</button>
+    <button type="button" id="btnDelect" runat="server" OnServerClick="btnDelect_Click">btnDelect</button>
+    <asp:TextBox ID="hidFlowId" runat="server" />
+    <asp:Image ID="Image3" runat="server" />
+    <uc:UCBaseCode ID="txtOperId" runat="server" />
+    <asp:TextBox ID="txtComputer" runat="server" />
+    <asp:Image ID="Image4" runat="server" />
+    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+</form>
+</body>
+</html>

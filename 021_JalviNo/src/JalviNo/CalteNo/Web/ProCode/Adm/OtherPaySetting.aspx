@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_OtherPaySetting" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:TextBox ID="txtKEY" runat="server" />
+    <asp:TextBox ID="txtMD5KEY" runat="server" />
+    <asp:TextBox ID="txtYZFSHH" runat="server" />
+    <asp:CheckBox ID="cbxISYZFPrint" runat="server" />
+    <asp:TextBox ID="txtYZFPrintNum" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+    <asp:TextBox ID="hidDescription" runat="server" />
+    <asp:TextBox ID="hidModifyValue" runat="server" />
+</form>
+</body>
+</html>

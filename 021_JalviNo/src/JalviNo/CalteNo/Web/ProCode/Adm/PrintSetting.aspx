@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_PrintSetting" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:RadioButton ID="rdoPrintAutoWidthY" runat="server" />
+    <asp:RadioButton ID="rdoPrintAutoWidthN" runat="server" />
+    <asp:RadioButton ID="rdoPrintAutoLineY" runat="server" />
+    <asp:RadioButton ID="rdoPrintAutoLineN" runat="server" />
+    <asp:RadioButton ID="rdoSheetPrintY" runat="server" />
+    <asp:RadioButton ID="rdoSheetPrintN" runat="server" />
+    <asp:TextBox ID="txtFontSize" runat="server" />
+    <asp:RadioButton ID="rdoPrintTipsY" runat="server" OnCheckedChanged="rdoPrintTipsY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPrintTipsN" runat="server" />
+    <asp:RadioButton ID="rdoPrintTipsOnly" runat="server" OnCheckedChanged="rdoPrintTipsOnly_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPrintTipsLimit" runat="server" />
+    <asp:TextBox ID="txtPrintLimit" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="btnExit" runat="server" Text="btnExit" />
+</form>
+</body>
+</html>

@@ -1,0 +1,50 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_Role" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:TreeView ID="TVRoles" runat="server" OnSelectedNodeChanged="TVRoles_SelectedNodeChanged" />
+    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click">btnInsert</button>
+    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_Click">btnModify</button>
+    <button type="button" id="btnDelete" runat="server">btnDelete</button>
+    <button type="button" id="btnCopy" runat="server" OnServerClick="btnCopy_Click">btnCopy</button>
+    <button type="button" id="btnGrintCoty" runat="server" OnServerClick="btnGrintCoty_Click">btnGrintCoty</button>
+    <button type="button" id="btnSaves" runat="server" OnServerClick="btnSaves_Click">btnSaves</button>
+    <button type="button" id="btnReturn" runat="server">btnReturn</button>
+    <asp:TextBox ID="hidRolesNo" runat="server" />
+    <asp:TextBox ID="hidParentRole" runat="server" />
+    <asp:TextBox ID="hidTic" runat="server" />
+    <asp:TextBox ID="hidSelectRoleId" runat="server" />
+    <asp:TextBox ID="hidBtnState" runat="server" />
+    <asp:TextBox ID="hidIsSave" runat="server" />
+    <asp:DropDownList ID="ddlMoudle" runat="server" OnSelectedIndexChanged="ddlMoudle_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="cbAll" runat="server" />
+    <div id="divHead" runat="server"></div>
+    <div id="divRight" runat="server"></div>
+    <asp:TextBox ID="IDS" runat="server" />
+    <asp:TextBox ID="IDSNO" runat="server" />
+    <asp:Panel ID="pnlInsert" runat="server"></asp:Panel>
+    <asp:Label ID="lblRolesTitle" runat="server"></asp:Label>
+    <asp:TextBox ID="txtRoleNO" runat="server" />
+    <asp:TextBox ID="txtRoleName" runat="server" />
+    <asp:RadioButtonList ID="radioBranch" runat="server" />
+    <asp:TextBox ID="txtMemo" runat="server" />
+    <asp:CheckBox ID="chkInsert" runat="server" />
+    <asp:Label ID="lbInfo" runat="server"></asp:Label>
+    <asp:Button ID="btnSave1" runat="server" Text="btnSave1" />
+    <input type="hidden" id="hidLastRoleId" runat="server" />
+    <asp:Panel ID="pnlCopy" runat="server"></asp:Panel>
+    <asp:Label ID="Label1" runat="server"></asp:Label>
+    <tc3:GridViewEx ID="gvRoleGrant" runat="server"></tc3:GridViewEx>
+    <asp:Button ID="btnCopySave" runat="server" OnClick="btnCopySave_Click" Text="btnCopySave" />
+    <asp:Button ID="btnCopyClose" runat="server" OnClick="btnCopyClose_Click" Text="btnCopyClose" />
+    <asp:Button ID="btnDelect" runat="server" OnClick="btnDelect_Click" Text="btnDelect" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="btnBack" />
+</form>
+</body>
+</html>

@@ -1,0 +1,43 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_SheetSetting" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:RadioButton ID="rdoSheetAutoSaveY" runat="server" />
+    <asp:RadioButton ID="rdoSheetAutoSaveN" runat="server" />
+    <asp:RadioButton ID="rdoSheetApproveY" runat="server" />
+    <asp:RadioButton ID="rdoSheetApproveN" runat="server" />
+    <asp:RadioButton ID="rdoShowNonInventoryY" runat="server" />
+    <asp:RadioButton ID="rdoShowNonInventoryN" runat="server" />
+    <asp:RadioButton ID="rdoSheetTitleY" runat="server" />
+    <asp:RadioButton ID="rdoSheetTitleN" runat="server" />
+    <asp:RadioButton ID="rodSheetViewControlY" runat="server" />
+    <asp:RadioButton ID="rodSheetViewControlN" runat="server" />
+    <asp:RadioButton ID="rdoQtyAmtY" runat="server" />
+    <asp:RadioButton ID="rdoQtyAmtN" runat="server" />
+    <asp:RadioButton ID="rdoSheetNoShowLargeY" runat="server" />
+    <asp:RadioButton ID="rdoSheetNoShowLargeN" runat="server" />
+    <asp:RadioButton ID="rdoEditLargeQtyY" runat="server" />
+    <asp:RadioButton ID="rdoEditLargeQtyN" runat="server" />
+    <asp:TextBox ID="txtSheetPosPrintFontSize" runat="server" />
+    <asp:RadioButton ID="rdoPOSPrintShowSendY" runat="server" />
+    <asp:RadioButton ID="rdoPOSPrintShowSendN" runat="server" />
+    <asp:TextBox ID="txtFreshNo" runat="server" />
+    <asp:TextBox ID="txtFreshAmt" runat="server" />
+    <asp:TextBox ID="txtFreshWgt" runat="server" />
+    <asp:TextBox ID="txtFreshQty" runat="server" />
+    <asp:RadioButton ID="rdoCodeFmtY" runat="server" />
+    <asp:RadioButton ID="rdoCodeFmtN" runat="server" />
+    <asp:TextBox ID="txtWgtLen" runat="server" />
+    <asp:TextBox ID="txtWgtxsw" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+    <asp:TextBox ID="hidDescription" runat="server" />
+    <asp:TextBox ID="hidModifyValue" runat="server" />
+</form>
+</body>
+</html>

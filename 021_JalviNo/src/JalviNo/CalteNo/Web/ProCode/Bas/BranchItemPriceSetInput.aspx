@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Bas_BranchItemPriceSetInput" %>
+<%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
+<%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <uc:UCBranchNo ID="ucWarehouse" runat="server" />
+    <uc:UCBaseCode ID="txtItemNo" runat="server" />
+    <asp:TextBox ID="txtMaxPrice" runat="server" />
+    <asp:TextBox ID="txtMinPrice" runat="server" />
+    <asp:TextBox ID="txtMomo" runat="server" />
+    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
+    <asp:TextBox ID="hidSave" runat="server" />
+</form>
+</body>
+</html>

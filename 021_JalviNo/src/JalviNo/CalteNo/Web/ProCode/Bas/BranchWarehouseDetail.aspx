@@ -1,0 +1,57 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Bas_BranchWarehouseDetail" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:TextBox ID="txtbranch_no" runat="server" />
+    <asp:TextBox ID="txtbranch_name" runat="server" />
+    <asp:DropDownList ID="ddltrade_type" runat="server" />
+    <asp:DropDownList ID="ddlprice_option" runat="server" />
+    <asp:TextBox ID="txtprice_ratio" runat="server" />
+    <asp:DropDownList ID="ddlArea" runat="server" />
+    <asp:TextBox ID="htxtAreaNo" runat="server" />
+    <asp:TextBox ID="txtbranch_man" runat="server" />
+    <asp:DropDownList ID="ddlBranchPrice" runat="server" />
+    <asp:TextBox ID="txtTel" runat="server" />
+    <asp:DropDownList ID="ddlApplyGoodsBranch" runat="server" />
+    <asp:TextBox ID="txtZip" runat="server" />
+    <asp:TextBox ID="txtarea" runat="server" />
+    <asp:CheckBox ID="chkIsVipOnly" runat="server" />
+    <asp:TextBox ID="txtEmail" runat="server" />
+    <asp:Label ID="lblFee" runat="server"></asp:Label>
+    <asp:TextBox ID="txtChannelFee" runat="server" />
+    <asp:TextBox ID="txtoperNum" runat="server" />
+    <asp:Label ID="lblMaxOnlineCount" runat="server"></asp:Label>
+    <asp:TextBox ID="txtMaxOnlineCount" runat="server" />
+    <asp:CheckBox ID="cbxIsSupcust" runat="server" />
+    <asp:Label ID="lblBranchHeader" runat="server"></asp:Label>
+    <asp:DropDownList ID="DDLBranchHeader" runat="server" />
+    <asp:Label ID="lblSavChainMode" runat="server"></asp:Label>
+    <asp:CheckBox ID="cbxSelfSav" runat="server" />
+    <asp:TextBox ID="txtFax" runat="server" />
+    <asp:Label ID="lblCreditAmt" runat="server"></asp:Label>
+    <asp:TextBox ID="txtCreditAmt" runat="server" />
+    <asp:TextBox ID="txtaddress" runat="server" />
+    <asp:CheckBox ID="chkAutoAgreeSelfPur" runat="server" />
+    <asp:CheckBox ID="chkIsClose" runat="server" />
+    <asp:CheckBox ID="chkCloseStore" runat="server" />
+    <asp:TextBox ID="txtMemo" runat="server" />
+    <asp:CheckBox ID="chkNewItemAutoJoin" runat="server" />
+    <asp:CheckBox ID="ckbBranchPay" runat="server" />
+    <asp:TextBox ID="hidChangeBranchPay" runat="server" />
+    <asp:DropDownList ID="ddlType" runat="server" />
+    <asp:TextBox ID="txtUpBranch" runat="server" />
+    <asp:TextBox ID="hidIsChanged" runat="server" />
+    <asp:CheckBox ID="cbxAdd" runat="server" />
+    <asp:Button ID="btnSave" runat="server" Text="btnSave" />
+    <asp:TextBox ID="hidBranchNo" runat="server" />
+    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
+    <asp:Button ID="btnExit" runat="server" OnClick="btnExit_Click" Text="btnExit" />
+    <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="btnDelete" />
+    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
+</form>
+</body>
+</html>

@@ -1,0 +1,107 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Bas_ItemAllUpdate" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:TextBox ID="txtBranchList" runat="server" />
+    <img id="txtBranchImg" runat="server" alt="" />
+    <uc:UCBaseCode ID="txtItemCls" runat="server" />
+    <uc:UCBaseCode ID="txtSupNo" runat="server" />
+    <uc:UCBaseCode ID="txtBrand" runat="server" />
+    <asp:PlaceHolder ID="phMoreCondition" runat="server" />
+    <asp:Label ID="note" runat="server"></asp:Label>
+    <asp:CheckBox ID="rd0" runat="server" />
+    <uc:UCBaseCode ID="txtNewBrand" runat="server" />
+    <asp:CheckBox ID="rd1" runat="server" />
+    <asp:DropDownList ID="ddlItemStatusFlag" runat="server" />
+    <asp:CheckBox ID="rd8" runat="server" />
+    <uc:UCBaseCode ID="txtNewCls" runat="server" />
+    <asp:CheckBox ID="rd10" runat="server" />
+    <uc:UCBaseCode ID="txtNewSup" runat="server" />
+    <asp:CheckBox ID="rd12" runat="server" />
+    <asp:TextBox ID="txtPurchaseTax" runat="server" />
+    <asp:CheckBox ID="rd13" runat="server" />
+    <asp:TextBox ID="txtSaleTax" runat="server" />
+    <asp:CheckBox ID="rd2" runat="server" />
+    <asp:Panel ID="Panel1" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoBranchPriceInputY" runat="server" />
+    <asp:RadioButton ID="rdoBranchPriceInputN" runat="server" />
+    <asp:CheckBox ID="rd3" runat="server" />
+    <asp:Panel ID="Panel2" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoChangePriceInputY" runat="server" />
+    <asp:RadioButton ID="rdoChangePriceInputN" runat="server" />
+    <asp:CheckBox ID="rd4" runat="server" />
+    <asp:Panel ID="Panel3" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoCPriceInputY" runat="server" />
+    <asp:RadioButton ID="rdoCPriceInputN" runat="server" />
+    <asp:CheckBox ID="rd5" runat="server" />
+    <asp:Panel ID="Panel4" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoPresentItemInputY" runat="server" />
+    <asp:RadioButton ID="rdoPresentItemInputN" runat="server" />
+    <asp:CheckBox ID="rd6" runat="server" />
+    <asp:Panel ID="Panel5" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoPointInputY" runat="server" />
+    <asp:RadioButton ID="rdoPointInputN" runat="server" />
+    <asp:CheckBox ID="rd7" runat="server" />
+    <asp:Panel ID="Panel6" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoStockInputY" runat="server" />
+    <asp:RadioButton ID="rdoStockInputN" runat="server" />
+    <asp:CheckBox ID="chkPromotion" runat="server" />
+    <asp:Panel ID="Panel8" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoPromotionY" runat="server" />
+    <asp:RadioButton ID="rdoPromotionN" runat="server" />
+    <asp:CheckBox ID="rd17" runat="server" />
+    <asp:TextBox ID="txtPurchaseSpec" runat="server" />
+    <asp:CheckBox ID="rdChangePrice" runat="server" />
+    <asp:DropDownList ID="ddlPrice" runat="server" />
+    <asp:DropDownList ID="ddlPriceMulVal" runat="server" />
+    <asp:TextBox ID="txtDiscount" runat="server" />
+    <asp:CheckBox ID="rdRateType" runat="server" />
+    <asp:DropDownList ID="ddlListDpfmType" runat="server" />
+    <asp:TextBox ID="txtRate" runat="server" />
+    <asp:CheckBox ID="rdRateChangeCls" runat="server" />
+    <asp:CheckBox ID="rdRateChangeBrand" runat="server" />
+    <asp:DropDownList ID="ddlSSWR" runat="server" />
+    <asp:CheckBox ID="rd9" runat="server" />
+    <asp:TextBox ID="txtFirst_remind" runat="server" />
+    <asp:TextBox ID="txtSecond_remind" runat="server" />
+    <asp:TextBox ID="txtThird_remind" runat="server" />
+    <asp:CheckBox ID="rd11" runat="server" />
+    <asp:TextBox ID="txtSupcustRate" runat="server" />
+    <asp:CheckBox ID="rd14" runat="server" />
+    <asp:Panel ID="Panel7" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoDayClearY" runat="server" />
+    <asp:RadioButton ID="rdoDayClearN" runat="server" />
+    <asp:CheckBox ID="rd16" runat="server" />
+    <asp:TextBox ID="txtSupCombRate" runat="server" />
+    <asp:CheckBox ID="rd15" runat="server" />
+    <asp:DropDownList ID="ddlMeasureFlag" runat="server" />
+    <table><tr><td id="isEnableYear1" runat="server"></td></tr></table>
+    <asp:CheckBox ID="rd18" runat="server" />
+    <asp:Label ID="lbZdy8" runat="server"></asp:Label>
+    <table><tr><td id="isEnableYear2" runat="server"></td></tr></table>
+    <uc:UCBaseCode ID="ucProCode8" runat="server" />
+    <asp:TextBox ID="txtProCode8" runat="server" />
+    <table><tr><td id="isEnableSeason1" runat="server"></td></tr></table>
+    <asp:CheckBox ID="rd19" runat="server" />
+    <asp:Label ID="lbZdy9" runat="server"></asp:Label>
+    <table><tr><td id="isEnableSeason2" runat="server"></td></tr></table>
+    <uc:UCBaseCode ID="ucProCode9" runat="server" />
+    <asp:TextBox ID="txtProCode9" runat="server" />
+    <asp:PlaceHolder ID="phMoreUpdate" runat="server" />
+    <asp:Label ID="lblWarn" runat="server"></asp:Label>
+    <asp:Label ID="lblSafeLenNum" runat="server"></asp:Label>
+    <asp:TextBox ID="txtPwd" runat="server" />
+    <asp:Button ID="BtnOk" runat="server" OnClick="BtnOk_Click" Text="BtnOk" />
+    <asp:Button ID="btnCancel" runat="server" OnClick="btnCancel_Click" Text="btnCancel" />
+    <asp:Label ID="lblShow" runat="server"></asp:Label>
+    <tc3:GridViewEx ID="gvItem" runat="server" OnBind="gvItem_Bind"></tc3:GridViewEx>
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+</form>
+</body>
+</html>

@@ -1,0 +1,110 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Bas_ItemAllUpdateOther" %>
+<%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <uc:UCBaseCode ID="txtBranchNO" runat="server" />
+    <table><tr id="trBrand" runat="server"><td></td></tr></table>
+    <uc:UCBaseCode ID="txtBrand" runat="server" />
+    <table><tr id="trCls" runat="server"><td></td></tr></table>
+    <uc:UCBaseCode ID="txtCls" runat="server" />
+    <asp:CheckBox ID="rd0" runat="server" />
+    <uc:UCBaseCode ID="txtNewBrand" runat="server" />
+    <asp:CheckBox ID="rd1" runat="server" />
+    <asp:DropDownList ID="ddlItemStatusFlag" runat="server" />
+    <asp:CheckBox ID="rd8" runat="server" />
+    <uc:UCBaseCode ID="txtNewCls" runat="server" />
+    <asp:CheckBox ID="rd10" runat="server" />
+    <uc:UCBaseCode ID="txtNewSup" runat="server" />
+    <asp:CheckBox ID="rd12" runat="server" />
+    <asp:TextBox ID="txtPurchaseTax" runat="server" />
+    <asp:CheckBox ID="rd13" runat="server" />
+    <asp:TextBox ID="txtSaleTax" runat="server" />
+    <asp:CheckBox ID="rd2" runat="server" />
+    <asp:Panel ID="Panel1" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoBranchPriceInputY" runat="server" />
+    <asp:RadioButton ID="rdoBranchPriceInputN" runat="server" />
+    <asp:CheckBox ID="rd3" runat="server" />
+    <asp:Panel ID="Panel2" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoChangePriceInputY" runat="server" />
+    <asp:RadioButton ID="rdoChangePriceInputN" runat="server" />
+    <asp:CheckBox ID="rd4" runat="server" />
+    <asp:Panel ID="Panel3" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoCPriceInputY" runat="server" />
+    <asp:RadioButton ID="rdoCPriceInputN" runat="server" />
+    <asp:CheckBox ID="rd5" runat="server" />
+    <asp:Panel ID="Panel4" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoPresentItemInputY" runat="server" />
+    <asp:RadioButton ID="rdoPresentItemInputN" runat="server" />
+    <asp:CheckBox ID="rd6" runat="server" />
+    <asp:Panel ID="Panel5" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoPointInputY" runat="server" />
+    <asp:RadioButton ID="rdoPointInputN" runat="server" />
+    <asp:CheckBox ID="rd7" runat="server" />
+    <asp:Panel ID="Panel6" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoStockInputY" runat="server" />
+    <asp:RadioButton ID="rdoStockInputN" runat="server" />
+    <asp:CheckBox ID="chkPromotion" runat="server" />
+    <asp:Panel ID="Panel8" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoPromotionY" runat="server" />
+    <asp:RadioButton ID="rdoPromotionN" runat="server" />
+    <asp:CheckBox ID="rdHYYYTC" runat="server" />
+    <asp:Panel ID="Panel7" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoHYYYTCY" runat="server" />
+    <asp:RadioButton ID="rdoHYYYTCN" runat="server" />
+    <asp:CheckBox ID="chkIsFocus" runat="server" />
+    <asp:Panel ID="Panel9" runat="server"></asp:Panel>
+    <asp:RadioButton ID="rdoIsFocusY" runat="server" />
+    <asp:RadioButton ID="rdoIsFocusN" runat="server" />
+    <asp:CheckBox ID="rdChangePrice" runat="server" />
+    <asp:DropDownList ID="ddlPrice" runat="server" />
+    <asp:DropDownList ID="ddlPriceMulVal" runat="server" />
+    <asp:TextBox ID="txtDiscount" runat="server" />
+    <asp:DropDownList ID="ddlPricePoint" runat="server" />
+    <table><tr id="trVipAccNum" runat="server"><td></td></tr></table>
+    <asp:CheckBox ID="chkVipAccNum" runat="server" />
+    <asp:DropDownList ID="ddlVipAccNumPrice" runat="server" />
+    <asp:TextBox ID="txtVipAccNumRate" runat="server" />
+    <asp:DropDownList ID="ddlVipAccNumPricePoint" runat="server" />
+    <asp:CheckBox ID="rd9" runat="server" />
+    <asp:TextBox ID="txtFirst_remind" runat="server" />
+    <asp:TextBox ID="txtSecond_remind" runat="server" />
+    <asp:TextBox ID="txtThird_remind" runat="server" />
+    <asp:CheckBox ID="rdRateType" runat="server" />
+    <asp:DropDownList ID="ddlListDpfmType" runat="server" />
+    <asp:TextBox ID="txtRate" runat="server" />
+    <asp:CheckBox ID="rd14" runat="server" />
+    <asp:TextBox ID="txtSupCombRate" runat="server" />
+    <asp:CheckBox ID="rd11" runat="server" />
+    <asp:TextBox ID="txtSupcustRate" runat="server" />
+    <asp:CheckBox ID="rd15" runat="server" />
+    <asp:TextBox ID="txtPurchaseSpec" runat="server" />
+    <asp:CheckBox ID="chkJJ" runat="server" />
+    <asp:DropDownList ID="ddlMeasureFlag" runat="server" />
+    <asp:PlaceHolder ID="phMoreUpdate" runat="server" />
+    <table><tr id="trProCode7" runat="server"><td></td></tr></table>
+    <asp:CheckBox ID="chkProCode7" runat="server" />
+    <asp:Label ID="lblProCode7Name" runat="server"></asp:Label>
+    <uc:UCBaseCode ID="ucProCode7" runat="server" />
+    <asp:TextBox ID="txtProCode7" runat="server" />
+    <table><tr><td id="isEnableYear1" runat="server"></td></tr></table>
+    <asp:CheckBox ID="rd16" runat="server" />
+    <table><tr><td id="isEnableYear2" runat="server"></td></tr></table>
+    <asp:Label ID="lbZdy8" runat="server"></asp:Label>
+    <table><tr><td id="isEnableYear3" runat="server"></td></tr></table>
+    <uc:UCBaseCode ID="ucProCode8" runat="server" />
+    <asp:TextBox ID="txtProCode8" runat="server" />
+    <table><tr id="isEnableSeason" runat="server"><td></td></tr></table>
+    <asp:CheckBox ID="rd17" runat="server" />
+    <asp:Label ID="lbZdy9" runat="server"></asp:Label>
+    <uc:UCBaseCode ID="ucProCode9" runat="server" />
+    <asp:TextBox ID="txtProCode9" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+    <asp:TextBox ID="hidItem_No" runat="server" />
+</form>
+</body>
+</html>

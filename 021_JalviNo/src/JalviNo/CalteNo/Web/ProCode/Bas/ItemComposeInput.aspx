@@ -1,0 +1,45 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Bas_ItemComposeInput" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="fmSheetMaster" runat="server">
+    <asp:ScriptManager ID="ScriptManager2" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">btnSave</button>
+    <button type="button" id="btnItems" runat="server">btnItems</button>
+    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">btnPrint</button>
+    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
+    <button type="button" id="btnReturn" runat="server">btnReturn</button>
+    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">btnQuery</button>
+    <asp:Button ID="ctl00_btnGoServer" runat="server" Text="ctl00_btnGoServer" />
+    <asp:TextBox ID="hidReturnUrl" runat="server" />
+    <asp:TextBox ID="hidNewUrl" runat="server" />
+    <asp:TextBox ID="hidTransNO" runat="server" />
+    <asp:TextBox ID="hidSheetNo" runat="server" />
+    <asp:TextBox ID="hidTempSheetNo" runat="server" />
+    <asp:TextBox ID="hidSheetState" runat="server" />
+    <asp:TextBox ID="hidIsChange" runat="server" />
+    <asp:TextBox ID="hidViewtState" runat="server" />
+    <asp:TextBox ID="hidItems" runat="server" />
+    <asp:Button ID="btnSelectAll" runat="server" Text="btnSelectAll" />
+    <asp:TextBox ID="ctl00_hidCurrSelectedRowId" runat="server" />
+    <asp:TextBox ID="PromptApprove" runat="server" />
+    <asp:Image ID="Image3" runat="server" />
+    <asp:TextBox ID="txtItemNo" runat="server" />
+    <asp:TextBox ID="txtItemName" runat="server" />
+    <asp:TextBox ID="txtPrice" runat="server" />
+    <asp:TextBox ID="txtItemSize" runat="server" />
+    <asp:TextBox ID="txtItemType" runat="server" />
+    <asp:TextBox ID="txtSalePrice" runat="server" />
+    <asp:TextBox ID="txtUnitNo" runat="server" />
+    <asp:Image ID="Image4" runat="server" />
+    <asp:Button ID="btnLeft" runat="server" OnClick="btnLeft_Click" Text="btnLeft" />
+    <asp:Button ID="ImgDeleteRow" runat="server" Text="ImgDeleteRow" />
+    <tc3:GridViewEx ID="gvStandard" runat="server" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" OnRowDataBound="gvStandard_RowDataBound"></tc3:GridViewEx>
+    <asp:HiddenField ID="HSelectID" runat="server" />
+    <asp:Button ID="btnDeleteRow" runat="server" OnClick="btnDeleteRow_Click" Text="btnDeleteRow" />
+</form>
+</body>
+</html>

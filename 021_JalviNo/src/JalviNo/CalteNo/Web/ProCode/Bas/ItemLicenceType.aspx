@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Bas_ItemLicenceType" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <table id="mainTB" runat="server"><tr><td></td></tr></table>
+    <asp:TextBox ID="hidTypeNo" runat="server" />
+    <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="btnRefresh" />
+    <asp:TextBox ID="hidParentCls" runat="server" />
+    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click">btnInsert</button>
+    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_Click">btnModify</button>
+    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">btnDelete</button>
+    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">btnPrint</button>
+    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
+    <button type="button" id="btnReturn" runat="server">btnReturn</button>
+    <asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="btnQuery" runat="server" Text="btnQuery" />
+    <tc3:GridViewEx ID="gvItemGift" runat="server" OnBind="gvItemGift_Bind" OnRowDataBound="gvItemGift_RowDataBound"></tc3:GridViewEx>
+</form>
+</body>
+</html>

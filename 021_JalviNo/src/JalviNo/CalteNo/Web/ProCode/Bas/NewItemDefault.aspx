@@ -1,0 +1,41 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Bas_NewItemDefault" %>
+<%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:Button ID="btnSave" runat="server" Text="btnSave" />
+    <asp:DropDownList ID="ddlItemType" runat="server" OnSelectedIndexChanged="ddlItemType_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:DropDownList ID="ddlListDpfmType" runat="server" />
+    <asp:RadioButtonList ID="rdoBranchPrice" runat="server" />
+    <asp:RadioButtonList ID="rdoChangePrice" runat="server" />
+    <asp:RadioButtonList ID="rdoDiscount" runat="server" />
+    <asp:RadioButtonList ID="rdoPoint" runat="server" />
+    <asp:RadioButtonList ID="rdoPosgive" runat="server" />
+    <asp:RadioButtonList ID="rdoPromotionFlag" runat="server" />
+    <asp:RadioButtonList ID="rdoPurchase" runat="server" />
+    <asp:RadioButtonList ID="rdoStock" runat="server" />
+    <asp:TextBox ID="txtBasePrice" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <asp:TextBox ID="txtHelpCode" runat="server" />
+    <uc:UCBaseCode ID="txtItemCls" runat="server" />
+    <asp:TextBox ID="txtItemSize" runat="server" />
+    <asp:TextBox ID="txtPoCycle" runat="server" />
+    <asp:TextBox ID="txtPrice" runat="server" />
+    <asp:TextBox ID="txtPurchaseTax" runat="server" />
+    <asp:TextBox ID="txtRate" runat="server" />
+    <asp:TextBox ID="txtSaleMinPrice" runat="server" />
+    <asp:TextBox ID="txtSalePrice" runat="server" />
+    <asp:TextBox ID="txtSaleTax" runat="server" />
+    <asp:TextBox ID="txtSchemePrice" runat="server" />
+    <asp:TextBox ID="txtSubName" runat="server" />
+    <uc:UCBaseCode ID="txtSupNo" runat="server" />
+    <asp:TextBox ID="txtUnitNo" runat="server" />
+    <asp:TextBox ID="txtVipPrice" runat="server" />
+    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
+    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
+</form>
+</body>
+</html>

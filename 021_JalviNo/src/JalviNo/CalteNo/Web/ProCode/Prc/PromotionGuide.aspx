@@ -1,0 +1,272 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Prc_PromotionGuide" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
+<%@ Register Src="~/Controls/UCCalendar.ascx" TagName="UCCalendar" TagPrefix="uc" %>
+<%@ Register Src="~/Controls/UCTime.ascx" TagName="UCTime" TagPrefix="uc" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:HiddenField ID="HIsClose" runat="server" />
+    <asp:Label ID="lbInfo" runat="server"></asp:Label>
+    <input type="button" id="btnpartStop" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="btnSelectRow" runat="server" OnClick="btnSelectRow_Click" Text="btnSelectRow" />
+    <asp:Button ID="hidbtnSelects" runat="server" OnClick="hidbtnSelects_Click" Text="hidbtnSelects" />
+    <asp:Button ID="hidbtnSelectsNew" runat="server" OnClick="hidbtnSelectsNew_Click" Text="hidbtnSelectsNew" />
+    <asp:Button ID="hidbtnItemFilter" runat="server" OnClick="hidbtnItemFilter_Click" Text="hidbtnItemFilter" />
+    <asp:Button ID="hidbtnResetDetail" runat="server" OnClick="hidbtnResetDetail_Click" Text="hidbtnResetDetail" />
+    <asp:Button ID="hidbtnBarcode" runat="server" OnClick="hidbtnBarcode_Click" Text="hidbtnBarcode" />
+    <asp:Button ID="hidBtnPubCLSBrand" runat="server" OnClick="hidBtnPubCLSBrand_Click" Text="hidBtnPubCLSBrand" />
+    <asp:Button ID="btnCloseSave" runat="server" Text="btnCloseSave" />
+    <asp:Button ID="hidItemMode" runat="server" OnClick="hidItemMode_Click" Text="hidItemMode" />
+    <asp:TextBox ID="hidtxtSelects" runat="server" />
+    <asp:TextBox ID="hidtxtItemFilter" runat="server" />
+    <asp:TextBox ID="hidtxtSelectsRowID" runat="server" />
+    <asp:TextBox ID="hidtxtSelectsGvlistRowID" runat="server" />
+    <asp:TextBox ID="hidtxtRuleNo" runat="server" />
+    <asp:TextBox ID="hidtxtRangeFlag" runat="server" />
+    <asp:TextBox ID="hidtxtIsModeChange" runat="server" />
+    <asp:TextBox ID="hidCurrentPage" runat="server" />
+    <asp:TextBox ID="hidRightToUpdate" runat="server" />
+    <asp:TextBox ID="hidDelay" runat="server" />
+    <asp:TextBox ID="hidDetailDataChange" runat="server" />
+    <asp:TextBox ID="hidDetailDataExist" runat="server" />
+    <asp:TextBox ID="hidPubDataChange" runat="server" />
+    <asp:TextBox ID="hidPubDataExist" runat="server" />
+    <asp:TextBox ID="hidBranchNoList" runat="server" />
+    <asp:TextBox ID="hidCurMode" runat="server" />
+    <asp:TextBox ID="hidIsDeleteRow" runat="server" />
+    <asp:TextBox ID="hidCurrSelectedRowId" runat="server" />
+    <asp:TextBox ID="hidCurrSelectedSendRowId" runat="server" />
+    <asp:TextBox ID="hidCurrSelectedbrandRowId" runat="server" />
+    <asp:TextBox ID="hidCurrSelectedBClsRowId" runat="server" />
+    <asp:TextBox ID="hidCurrSelecteddtRowId" runat="server" />
+    <asp:TextBox ID="hidSelectItemOrSend" runat="server" />
+    <asp:TextBox ID="hidSelectBrandOrCls" runat="server" />
+    <asp:TextBox ID="hidMubDataExist" runat="server" />
+    <asp:TextBox ID="editItemIndex" runat="server" />
+    <asp:TextBox ID="hidIsSave" runat="server" />
+    <input type="text" id="hideFileName" runat="server" />
+    <asp:TextBox ID="hidPubtxtRuleNo" runat="server" />
+    <asp:TextBox ID="hidPubtxtRangeFlag" runat="server" />
+    <asp:TextBox ID="hidPE" runat="server" />
+    <input type="hidden" id="hidApproveFlag" runat="server" />
+    <asp:TextBox ID="hidBarcodes" runat="server" />
+    <asp:Button ID="hidbtnBarcodes" runat="server" Text="hidbtnBarcodes" />
+    <asp:TextBox ID="hidpc" runat="server" />
+    <asp:TextBox ID="hiditemo" runat="server" />
+    <asp:TextBox ID="hidrowdata" runat="server" />
+    <asp:TextBox ID="hidisCls" runat="server" />
+    <asp:TextBox ID="hidMitem" runat="server" />
+    <asp:TextBox ID="hidruno" runat="server" />
+    <asp:TextBox ID="hidrdo" runat="server" />
+    <asp:TextBox ID="hidotherfige" runat="server" />
+    <asp:TextBox ID="hidArea" runat="server" />
+    <asp:TextBox ID="hidplanno" runat="server" />
+    <asp:Button ID="btnLoadbrand" runat="server" OnClick="btnLoadbrand_Click" Text="btnLoadbrand" />
+    <asp:TextBox ID="txtPlanNo" runat="server" />
+    <asp:TextBox ID="txtOperName" runat="server" />
+    <asp:TextBox ID="txtPlanName" runat="server" />
+    <asp:TextBox ID="txtOperDate" runat="server" />
+    <asp:TextBox ID="txtPlanMemo" runat="server" />
+    <asp:TextBox ID="txtConfirmName" runat="server" />
+    <uc:UCCalendar ID="txtBeginAndEnd" runat="server" />
+    <asp:TextBox ID="txtConfirmDate" runat="server" />
+    <uc:UCTime ID="txtTime" runat="server" />
+    <asp:CheckBoxList ID="cblWeek" runat="server" />
+    <asp:TextBox ID="txtStopName" runat="server" />
+    <uc:UCBaseCode ID="txtVipType" runat="server" />
+    <asp:TextBox ID="txtStopDate" runat="server" />
+    <asp:TextBox ID="txtArea" runat="server" />
+    <img id="txtAreaImg" runat="server" alt="" />
+    <asp:TextBox ID="txtBranchList" runat="server" />
+    <img id="txtBranchImg" runat="server" alt="" />
+    <table><tr id="trYearSeason" runat="server"><td></td></tr></table>
+    <asp:DropDownList ID="ddlYearNo" runat="server" />
+    <asp:DropDownList ID="ddlSeasonId" runat="server" />
+    <asp:CheckBox ID="chkAccFlag" runat="server" />
+    <table><tr id="isButton5Show" runat="server"><td></td></tr></table>
+    <asp:Button ID="Button5" runat="server" Text="Button5" />
+    <asp:RadioButton ID="rdoSup" runat="server" />
+    <asp:RadioButton ID="rdoSip" runat="server" />
+    <uc:UCBaseCode ID="txtSupNo" runat="server" />
+    <asp:RadioButton ID="rdoRate" runat="server" />
+    <asp:RadioButton ID="rdoFixed" runat="server" />
+    <asp:RadioButton ID="rdoNoSet" runat="server" />
+    <asp:TextBox ID="txbShareValue" runat="server" />
+    <asp:RadioButton ID="rdoD" runat="server" />
+    <asp:RadioButton ID="rdoP" runat="server" />
+    <asp:RadioButton ID="rdoF" runat="server" />
+    <asp:CheckBox ID="chkM" runat="server" />
+    <asp:RadioButton ID="rdoALL" runat="server" />
+    <asp:RadioButton ID="rdoCLS" runat="server" />
+    <asp:RadioButton ID="rdoBRAND" runat="server" />
+    <asp:RadioButton ID="rdoITEM" runat="server" />
+    <asp:RadioButton ID="rdoAnd" runat="server" />
+    <asp:RadioButton ID="rdoOr" runat="server" />
+    <asp:RadioButton ID="rdoDD" runat="server" />
+    <asp:CheckBox ID="chkDD" runat="server" />
+    <asp:RadioButton ID="rdoDA" runat="server" />
+    <asp:RadioButton ID="rdoDQ" runat="server" />
+    <asp:CheckBox ID="chkDQ" runat="server" />
+    <asp:RadioButton ID="rdoDM" runat="server" />
+    <asp:CheckBox ID="chkDM" runat="server" />
+    <asp:RadioButton ID="rdoMD" runat="server" />
+    <asp:CheckBox ID="chkMD" runat="server" />
+    <asp:RadioButton ID="rdoMA" runat="server" />
+    <asp:RadioButton ID="rdoMQ" runat="server" />
+    <asp:CheckBox ID="chkMQ" runat="server" />
+    <asp:RadioButton ID="rdoDE" runat="server" />
+    <asp:CheckBox ID="chkDE" runat="server" />
+    <asp:RadioButton ID="rdoDF" runat="server" />
+    <asp:CheckBox ID="chkDF" runat="server" />
+    <asp:RadioButton ID="rdoPS" runat="server" />
+    <asp:CheckBox ID="chkPS" runat="server" />
+    <div id="vipPS" runat="server"></div>
+    <asp:CheckBox ID="chkVipPS" runat="server" />
+    <asp:RadioButton ID="rdoPQ" runat="server" />
+    <asp:CheckBox ID="chkPQ" runat="server" />
+    <asp:RadioButton ID="rdoPE" runat="server" />
+    <asp:RadioButton ID="rdoPG" runat="server" />
+    <asp:CheckBox ID="rdoPGT" runat="server" />
+    <asp:RadioButton ID="rdoMS" runat="server" />
+    <asp:RadioButton ID="rdoMSWO" runat="server" />
+    <asp:RadioButton ID="rdoMTWO" runat="server" />
+    <asp:RadioButton ID="rdoPV" runat="server" />
+    <asp:Label ID="PVText" runat="server"></asp:Label>
+    <asp:RadioButton ID="rdoFS" runat="server" />
+    <asp:RadioButton ID="rdoFR" runat="server" />
+    <asp:RadioButton ID="rdoFI" runat="server" />
+    <asp:RadioButton ID="rdoFN" runat="server" />
+    <asp:RadioButton ID="rdoFP" runat="server" />
+    <asp:RadioButton ID="rdoFG" runat="server" />
+    <asp:CheckBox ID="cbxDouble" runat="server" />
+    <asp:Label ID="lblMms" runat="server"></asp:Label>
+    <asp:RadioButton ID="rdoMP" runat="server" />
+    <asp:RadioButton ID="rdoFT" runat="server" />
+    <asp:RadioButton ID="rdoFH" runat="server" />
+    <asp:RadioButton ID="rdoFA" runat="server" />
+    <asp:RadioButton ID="rdoFC" runat="server" />
+    <asp:RadioButton ID="rdoFU" runat="server" />
+    <asp:RadioButton ID="rdoFK" runat="server" />
+    <asp:RadioButton ID="rdoFSWO" runat="server" />
+    <asp:RadioButton ID="rdoFRWO" runat="server" />
+    <asp:RadioButton ID="rdoFIWO" runat="server" />
+    <asp:RadioButton ID="rdoFGWO" runat="server" />
+    <asp:CheckBox ID="cbxDoubleWO" runat="server" />
+    <asp:Label ID="lblMmsWO" runat="server"></asp:Label>
+    <asp:RadioButton ID="rdoMPWO" runat="server" />
+    <asp:RadioButton ID="rdoFTWO" runat="server" />
+    <asp:RadioButton ID="rdoFHWO" runat="server" />
+    <asp:RadioButton ID="rdoFB" runat="server" />
+    <asp:RadioButton ID="rdoFF" runat="server" />
+    <asp:CheckBox ID="cbxDoubleFF" runat="server" />
+    <asp:Label ID="lblMmsFF" runat="server"></asp:Label>
+    <asp:RadioButton ID="rdoFO" runat="server" />
+    <asp:RadioButton ID="rdoFD" runat="server" />
+    <asp:RadioButton ID="rdoFM" runat="server" />
+    <table><tr id="trCls" runat="server"><td></td></tr></table>
+    <asp:Image ID="Image6" runat="server" />
+    <asp:ImageButton ID="ImageButton2" runat="server" />
+    <asp:Button ID="Button3" runat="server" Text="Button3" />
+    <asp:Button ID="Button4" runat="server" Text="Button4" />
+    <tc3:GridViewEx ID="gvPubCLS" runat="server"></tc3:GridViewEx>
+    <table><tr id="trBrand" runat="server"><td></td></tr></table>
+    <asp:Image ID="Image3" runat="server" />
+    <asp:ImageButton ID="ImageButton1" runat="server" />
+    <asp:Button ID="Button1" runat="server" Text="Button1" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+    <tc3:GridViewEx ID="gvPubBrand" runat="server"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvPubBrandOther" runat="server"></tc3:GridViewEx>
+    <table><tr id="trItem" runat="server"><td></td></tr></table>
+    <asp:Image ID="Image10" runat="server" />
+    <asp:ImageButton ID="ImageButton4" runat="server" />
+    <asp:Button ID="Button8" runat="server" Text="Button8" />
+    <asp:Button ID="Button11" runat="server" Text="Button11" />
+    <tc3:GridViewEx ID="gvItem" runat="server" OnCellEdit="gvItem_CellEdit" OnBind="gvItem_Bind"></tc3:GridViewEx>
+    <asp:Image ID="Image4" runat="server" />
+    <input type="file" id="fileUploadItemNo" runat="server" />
+    <asp:ImageButton ID="ImgItemFilter" runat="server" OnClick="ImgItemFilter_Click" />
+    <asp:ImageButton ID="ImgGridMore" runat="server" />
+    <asp:Button ID="btnUploadItemNo" runat="server" OnClick="btnUploadItemNo_Click" Text="btnUploadItemNo" />
+    <asp:Button ID="ImgGridInsert" runat="server" Text="ImgGridInsert" />
+    <asp:Button ID="ImgGridDelete" runat="server" Text="ImgGridDelete" />
+    <asp:UpdatePanel ID="UpdatePanel5" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <tc3:GridViewEx ID="gvList" runat="server" OnRowDataBound="gvList_RowDataBound" OnCellEdit="gvList_CellEdit" OnSelectedIndexChanged="gvList_SelectedIndexChanged" AutoPostBack="True" OnRowCommand="gvList_RowCommand" OnBind="gvList_Bind"></tc3:GridViewEx>
+    <table><tr><td id="importRemark" runat="server"></td></tr></table>
+    <asp:Image ID="Image5" runat="server" />
+    <asp:ImageButton ID="ImgGridMoreBrand" runat="server" />
+    <asp:Button ID="ImgGridBrandInsert" runat="server" Text="ImgGridBrandInsert" />
+    <asp:Button ID="ImgGridBrandDelete" runat="server" Text="ImgGridBrandDelete" />
+    <tc3:GridViewEx ID="gvBrand" runat="server"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvBrandOther" runat="server"></tc3:GridViewEx>
+    <asp:Image ID="Image2" runat="server" />
+    <asp:Button ID="ImgSetInsert" runat="server" Text="ImgSetInsert" />
+    <asp:Button ID="ImgSetDelete" runat="server" Text="ImgSetDelete" />
+    <tc3:GridViewEx ID="gvSetBCls" runat="server"></tc3:GridViewEx>
+    <asp:Image ID="Image7" runat="server" />
+    <asp:Button ID="Button6" runat="server" Text="Button6" />
+    <asp:Button ID="Button7" runat="server" Text="Button7" />
+    <tc3:GridViewEx ID="GR1" runat="server"></tc3:GridViewEx>
+    <asp:Image ID="Image1" runat="server" />
+    <input type="file" id="fileUploadSendItemNo" runat="server" />
+    <asp:Button ID="btnUploadSendItemNo" runat="server" OnClick="btnUploadSendItemNo_Click" Text="btnUploadSendItemNo" />
+    <asp:ImageButton ID="ImgSendMore" runat="server" />
+    <asp:Button ID="ImgSendInsert" runat="server" Text="ImgSendInsert" />
+    <asp:Button ID="ImgSendDelete" runat="server" Text="ImgSendDelete" />
+    <tc3:GridViewEx ID="gvGiftCert" runat="server" OnBind="gvGiftCert_Bind" OnCellEdit="gvGiftCert_CellEdit"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvGiftCertOther" runat="server"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvSend" runat="server" OnBind="gvSend_Bind" OnCellEdit="gvSend_CellEdit" OnRowDataBound="gvSend_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvSendOther" runat="server"></tc3:GridViewEx>
+    <table><tr id="import0Remark" runat="server"><td></td></tr></table>
+    <asp:Image ID="Image8" runat="server" />
+    <asp:Button ID="Button9" runat="server" Text="Button9" />
+    <asp:ImageButton ID="ImageButton3" runat="server" />
+    <asp:Button ID="Button10" runat="server" Text="Button10" />
+    <tc3:GridViewEx ID="Gridbatch" runat="server" OnRowDataBound="Gridbatch_RowDataBound" OnBind="Gridbatch_Bind"></tc3:GridViewEx>
+    <asp:Image ID="Image9" runat="server" />
+    <asp:ImageButton ID="ImageItem" runat="server" />
+    <asp:Button ID="btnAddItem" runat="server" Text="btnAddItem" />
+    <asp:Button ID="btrDelItem" runat="server" Text="btrDelItem" />
+    <tc3:GridViewEx ID="GridMItemList" runat="server" OnBind="GridMItemList_Bind" OnCellEdit="GridMItemList_CellEdit"></tc3:GridViewEx>
+    <asp:Image ID="Image11" runat="server" />
+    <input type="file" id="fileUploadExecItemNo" runat="server" />
+    <asp:Button ID="btnUploadExecItemNo" runat="server" Text="btnUploadExecItemNo" />
+    <asp:ImageButton ID="ImageButton5" runat="server" />
+    <asp:ImageButton ID="ImageButton6" runat="server" />
+    <asp:Button ID="Button13" runat="server" Text="Button13" />
+    <asp:Button ID="Button14" runat="server" Text="Button14" />
+    <tc3:GridViewEx ID="GridExcludeItem" runat="server" OnCellEdit="GridExcludeItem_CellEdit"></tc3:GridViewEx>
+    <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:RadioButton ID="rboCheckSale" runat="server" />
+    <input type="text" id="proSale" runat="server" />
+    <asp:RadioButton ID="rboCheckJH" runat="server" />
+    <input type="text" id="proJH" runat="server" />
+    <asp:RadioButton ID="rboCheckJXC" runat="server" />
+    <input type="text" id="proJXC" runat="server" />
+    <asp:RadioButton ID="rboCheckVip" runat="server" />
+    <asp:DropDownList ID="ddlVip" runat="server" />
+    <input type="text" id="proVip" runat="server" />
+    <asp:RadioButton ID="rboCheckZJTJ" runat="server" />
+    <input type="text" id="proZJTJ" runat="server" />
+    <asp:TextBox ID="proNumLen" runat="server" />
+    <asp:Button ID="btnGetData" runat="server" OnClick="btnGetData_Click" Text="btnGetData" />
+    <asp:UpdatePanel ID="UpdatePanel3" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <input type="text" id="txtDis" runat="server" />
+    <asp:Button ID="btnDisOK" runat="server" Text="btnDisOK" />
+    <asp:UpdatePanel ID="UpdatePanel4" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <input type="text" id="txtNum" runat="server" />
+    <asp:Button ID="btnBatchNumOK" runat="server" Text="btnBatchNumOK" />
+    <asp:Button ID="btnRowAdd" runat="server" OnClick="btnRowAdd_Click" Text="btnRowAdd" />
+    <asp:Button ID="btnRowDelete" runat="server" OnClick="btnRowDelete_Click" Text="btnRowDelete" />
+    <asp:Button ID="hidbtnBarcodeSelects" runat="server" OnClick="hidbtnBarcodeSelects_Click" Text="hidbtnBarcodeSelects" />
+    <asp:Button ID="btnPatchDis" runat="server" OnClick="btnPatchDis_Click" Text="btnPatchDis" />
+    <asp:Button ID="btnPatchNum" runat="server" OnClick="btnPatchNum_Click" Text="btnPatchNum" />
+    <asp:Button ID="UploadAndImportExecFile" runat="server" OnClick="UploadAndImportExecFile_Click" Text="UploadAndImportExecFile" />
+</form>
+</body>
+</html>

@@ -1,0 +1,36 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Rtm_PercentageSetting" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:TextBox ID="hidGGNO" runat="server" />
+    <asp:TextBox ID="hidBFNO" runat="server" />
+    <asp:TextBox ID="hidBFFileName" runat="server" />
+    <asp:TextBox ID="hidBFExistNames" runat="server" />
+    <asp:RadioButton ID="RadioButton1" runat="server" />
+    <asp:RadioButton ID="RadioButton2" runat="server" />
+    <asp:RadioButton ID="RadioButton3" runat="server" />
+    <asp:RadioButton ID="RadioButton4" runat="server" OnCheckedChanged="RadioButton4_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="RadioButton5" runat="server" />
+    <asp:RadioButton ID="RadioButton6" runat="server" />
+    <asp:RadioButton ID="rdoCalType1" runat="server" OnCheckedChanged="rdoCalType1_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoCalType2" runat="server" OnCheckedChanged="rdoCalType2_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="chkSpecNotT" runat="server" OnCheckedChanged="chkSpecNotT_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="chkVipPriceP" runat="server" />
+    <asp:CheckBox ID="chkCompon" runat="server" />
+    <asp:CheckBox ID="chkSave" runat="server" />
+    <asp:CheckBox ID="chkSpeSave" runat="server" />
+    <asp:CheckBox ID="chkVipJf" runat="server" />
+    <asp:TextBox ID="txtSaleRate" runat="server" />
+    <asp:RadioButton ID="rdoCoverByProject" runat="server" />
+    <asp:RadioButton ID="rodCoverByDetail" runat="server" />
+    <asp:RadioButton ID="rdoAutoCalcY" runat="server" />
+    <asp:RadioButton ID="rdoAutoCalcN" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+</form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Sms_MessageSetting" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:DropDownList ID="DpSupcustName" runat="server" OnSelectedIndexChanged="DpSupcustName_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:TextBox ID="txtUrl" runat="server" />
+    <asp:TextBox ID="txtLonger" runat="server" />
+    <asp:TextBox ID="txtPwd" runat="server" />
+    <asp:TextBox ID="txtEnd" runat="server" />
+    <table><tr id="trID" runat="server"><td></td></tr></table>
+    <asp:TextBox ID="txtID" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+</form>
+</body>
+</html>

@@ -1,0 +1,31 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Stm_CheckNoApply" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <button type="button" id="btnNew" runat="server">btnNew</button>
+    <button type="button" id="btnSave" runat="server">btnSave</button>
+    <button type="button" id="btnReturn" runat="server">btnReturn</button>
+    <asp:TextBox ID="txtSheetNo" runat="server" />
+    <asp:TextBox ID="txtStatus" runat="server" />
+    <asp:DropDownList ID="ddlOperRange" runat="server" OnSelectedIndexChanged="ddlOperRange_OnSelectedIndexChanged" AutoPostBack="True" />
+    <asp:TextBox ID="txtBranchMsg" runat="server" />
+    <asp:Button ID="imgBtnBranch" runat="server" Text="imgBtnBranch" />
+    <asp:TextBox ID="txtBranchNo" runat="server" />
+    <asp:TextBox ID="txtBranchName" runat="server" />
+    <asp:TextBox ID="txtClsBrandNo" runat="server" />
+    <asp:Button ID="imgBtnClsBrandNo" runat="server" Text="imgBtnClsBrandNo" />
+    <asp:TextBox ID="txtClsBrandName" runat="server" />
+    <asp:TextBox ID="txtRemark" runat="server" />
+    <asp:Panel ID="branchDiv" runat="server"></asp:Panel>
+    <asp:TextBox ID="keyWord" runat="server" />
+    <asp:Button ID="btnBranchSearch" runat="server" Text="btnBranchSearch" />
+    <tc3:GridViewEx ID="gvBranch" runat="server" OnRowDataBound="gvBranch_RowDataBound"></tc3:GridViewEx>
+    <asp:Button ID="select" runat="server" OnClick="select_OnClick" Text="select" />
+</form>
+</body>
+</html>

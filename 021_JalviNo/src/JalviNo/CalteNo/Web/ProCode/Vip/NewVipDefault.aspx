@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_NewVipDefault" %>
+<%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:Button ID="btnSave" runat="server" Text="btnSave" />
+    <uc:UCBaseCode ID="card_type" runat="server" />
+    <asp:TextBox ID="pass" runat="server" />
+    <uc:UCBaseCode ID="sale_id" runat="server" />
+    <asp:TextBox ID="sav_end_date" runat="server" />
+    <asp:TextBox ID="sav_start_date" runat="server" />
+    <asp:TextBox ID="vip_creditamt" runat="server" />
+    <asp:TextBox ID="vip_end_date" runat="server" />
+    <asp:DropDownList ID="vip_sex" runat="server" />
+    <asp:TextBox ID="vip_start_date" runat="server" />
+    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
+</form>
+</body>
+</html>

@@ -1,0 +1,60 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_SaveCardSetting" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:TextBox ID="hidNO1" runat="server" />
+    <asp:RadioButton ID="rdo1" runat="server" />
+    <asp:RadioButton ID="rdo1_2" runat="server" />
+    <asp:RadioButton ID="rdoSaveAmtEqualY" runat="server" />
+    <asp:RadioButton ID="rdoSaveAmtEqualN" runat="server" />
+    <asp:RadioButton ID="rdoVip2SavAmtByAccMultipleOn" runat="server" />
+    <asp:RadioButton ID="rdoVip2SavAmtByAccMultipleOff" runat="server" />
+    <asp:TextBox ID="txtScore" runat="server" />
+    <asp:TextBox ID="txtSavValue" runat="server" />
+    <asp:Button ID="btnAdd1" runat="server" Text="btnAdd1" />
+    <asp:Button ID="btnDel1" runat="server" Text="btnDel1" />
+    <div id="mydiv1" runat="server"></div>
+    <tc3:GridViewEx ID="gv1" runat="server"></tc3:GridViewEx>
+    <asp:TextBox ID="txtSavLimitAmt" runat="server" />
+    <asp:TextBox ID="txtSavingGrantAmt" runat="server" />
+    <asp:TextBox ID="txtVipSaveTopLimit" runat="server" />
+    <asp:TextBox ID="txtVipSaveAmtTopLimit" runat="server" />
+    <asp:TextBox ID="txtVipLowerAmtLimit" runat="server" />
+    <asp:TextBox ID="txtVipRatioAmtTopLimit" runat="server" />
+    <asp:RadioButton ID="rdoCardTKZFY" runat="server" />
+    <asp:RadioButton ID="rdoCardTKZFN" runat="server" />
+    <asp:TextBox ID="txtDayLimit" runat="server" />
+    <asp:TextBox ID="txtMonthLimit" runat="server" />
+    <asp:TextBox ID="txtReBateNum" runat="server" />
+    <asp:RadioButton ID="rdoModifyPresentSpecY" runat="server" />
+    <asp:RadioButton ID="rdoModifyPresentSpecN" runat="server" />
+    <asp:RadioButton ID="rdoSpecPayY" runat="server" />
+    <asp:RadioButton ID="rdoSpecPayN" runat="server" />
+    <table><tr id="Discount" runat="server"><td></td></tr></table>
+    <asp:RadioButton ID="rdoDiscountY" runat="server" OnCheckedChanged="rdoDiscountY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoDiscountN" runat="server" OnCheckedChanged="rdoDiscountN_CheckedChanged" AutoPostBack="True" />
+    <table><tr id="DiscountTips" runat="server"><td></td></tr></table>
+    <asp:RadioButton ID="rdoDisTips1" runat="server" />
+    <asp:RadioButton ID="rdoDisTips2" runat="server" />
+    <asp:RadioButton ID="rdoVipSavBranch" runat="server" />
+    <asp:RadioButton ID="rdoVipSavBranch_2" runat="server" />
+    <asp:RadioButton ID="rdo2" runat="server" />
+    <asp:RadioButton ID="rdo2_2" runat="server" />
+    <asp:RadioButton ID="rdo3" runat="server" />
+    <asp:RadioButton ID="rdo3_2" runat="server" />
+    <asp:RadioButton ID="rdoPosSavPrnAmtY" runat="server" />
+    <asp:RadioButton ID="rdoPosSavPrnAmtN" runat="server" />
+    <asp:RadioButton ID="rdoPosSpecSavPrnAmtY" runat="server" />
+    <asp:RadioButton ID="rdoPosSpecSavPrnAmtN" runat="server" />
+    <asp:TextBox ID="txtSavPrintNum" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+    <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="btnAdd" />
+    <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="btnDel" />
+</form>
+</body>
+</html>

@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_SavePaySetting" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:CheckBox ID="chkEnableSavePay" runat="server" />
+    <asp:DropDownList ID="ddlVipType" runat="server" />
+    <asp:RadioButton ID="rdoCls" runat="server" OnCheckedChanged="rdoCls_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoBrand" runat="server" />
+    <uc:UCBaseCode ID="ucItemCls" runat="server" />
+    <uc:UCBaseCode ID="ucItemBrand" runat="server" />
+    <asp:TextBox ID="txtPayRate" runat="server" />
+    <asp:Button ID="btnAdd1" runat="server" Text="btnAdd1" />
+    <asp:Button ID="btnDel1" runat="server" Text="btnDel1" />
+    <tc3:GridViewEx ID="gvPaySet" runat="server"></tc3:GridViewEx>
+    <asp:TextBox ID="hidDelTypeNo" runat="server" />
+    <asp:Button ID="btnSave" runat="server" Text="btnSave" />
+    <asp:Button ID="btnExit" runat="server" Text="btnExit" />
+    <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="btnAdd" />
+    <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="btnDel" />
+    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
+</form>
+</body>
+</html>

@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_VipGiftGoodsSet" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <button type="button" id="btnItems" runat="server">btnItems</button>
+    <button type="button" id="btnDeleteItem" runat="server" OnServerClick="btnDeleteItem_Click">btnDeleteItem</button>
+    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">btnPrint</button>
+    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
+    <button type="button" id="btnReturn" runat="server">btnReturn</button>
+    <asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
+    <tc3:GridViewEx ID="gvItemCls" runat="server" OnBind="gvItemCls_Bind" OnCellEdit="gvItemCls_CellEdit" OnRowDataBound="gvItemCls_RowDataBound"></tc3:GridViewEx>
+    <asp:TextBox ID="hidSheet_No" runat="server" />
+    <asp:TextBox ID="hidItemNO" runat="server" />
+</form>
+</body>
+</html>

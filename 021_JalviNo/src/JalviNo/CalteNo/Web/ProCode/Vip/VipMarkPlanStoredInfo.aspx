@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_VipMarkPlanStoredInfo" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <input type="hidden" id="hidServerNo" runat="server" />
+    <input type="hidden" id="hidBranchNo" runat="server" />
+    <asp:Button ID="btnSelect" runat="server" Text="btnSelect" />
+    <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="btnAdd" />
+    <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="btnDelete" />
+    <tc3:GridViewEx ID="gvList" runat="server" OnBind="gvList_Bind" OnCellEdit="gvList_CellEdit"></tc3:GridViewEx>
+    <asp:HiddenField ID="hidGiftStoredList" runat="server" />
+    <asp:Button ID="hidGetCertCode" runat="server" OnClick="hidGetCertCode_Click" Text="hidGetCertCode" />
+    <asp:Button ID="linkCerts" runat="server" OnClick="linkCerts_Click" Text="linkCerts" />
+</form>
+</body>
+</html>

@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="HelpCenter.aspx.cs" Inherits="JalviNo.CalteNo.Web.WebPages.Adm.HelpCenter" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+    <form id="form1" runat="server">
+    </form>
+</body>
+</html>

@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ItemTVShowSet.aspx.cs" Inherits="JalviNo.CalteNo.Web.WebPages.Bas.ItemTVShowSet" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+    <form id="form1" runat="server">
+    </form>
+</body>
+</html>

@@ -1,0 +1,4 @@
+﻿public partial class ProCode_Vip_VipAcc2SavAmtRules
+{
+    protected global::EVMETOR.WebControl.GridViewEx gv1;
+}

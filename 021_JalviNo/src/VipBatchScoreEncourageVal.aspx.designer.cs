@@ -1,0 +1,4 @@
+﻿public partial class ProCode_Vip_VipBatchScoreEncourageVal
+{
+    protected global::System.Web.UI.WebControls.TextBox txtPNum;
+}

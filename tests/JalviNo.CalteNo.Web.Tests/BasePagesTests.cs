@@ -1,0 +1,330 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using System.Web.Hosting;
+using Enterprise.Tests.Shared;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>
+    /// The site's markup (021's site root) with the test's assemblies in bin/ and web.config's connection string
+    /// at a SQL Server stand-in, hosted in its own ASP.NET application domain; pages are requested as the browser
+    /// asks for them, with operator 1001's login cookies and a Referer (BasePage sends requests without one to the
+    /// login page).
+    /// </summary>
+    public sealed class PageSite : IDisposable
+    {
+        public readonly SqlServerStandIn Server = SqlServerStandIn.Start();
+        private readonly string _site = Path.Combine(Path.GetTempPath(), "caltenopages-" + Guid.NewGuid().ToString("N"));
+        private readonly PageRunner _runner;
+
+        public PageSite()
+        {
+            string root = Path.Combine(SqlServerStandIn.RepoRoot(), "021_JalviNo", "src", "JalviNo", "CalteNo", "Web");
+            foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories))
+            {
+                string rel = file.Substring(root.Length + 1);
+                string ext = Path.GetExtension(file).ToLowerInvariant();
+                if (rel.StartsWith("bin") || rel.StartsWith("obj") || !(ext == ".aspx" || ext == ".ascx" || ext == ".master" || ext == ".xml"))
+                {
+                    continue;
+                }
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(_site, rel)));
+                File.Copy(file, Path.Combine(_site, rel));
+            }
+            Directory.CreateDirectory(Path.Combine(_site, "bin"));
+            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+            {
+                File.Copy(file, Path.Combine(_site, "bin", Path.GetFileName(file)));
+            }
+            string config = File.ReadAllText(Path.Combine(root, "web.config"));
+            string connection = Convert.ToBase64String(Encoding.ASCII.GetBytes(Server.ConnectionString("CalteNo")));
+            config = Regex.Replace(config, "(<add name=\"issESHOP5\" connectionString=\")[^\"]*", "${1}" + connection);
+            // the site's Global and session module are issue 10's; the pages need neither
+            config = Regex.Replace(config, "<httpModules>.*?</httpModules>", "", RegexOptions.Singleline);
+            File.WriteAllText(Path.Combine(_site, "web.config"), config);
+            _runner = (PageRunner)ApplicationHost.CreateApplicationHost(typeof(PageRunner), "/", _site);
+        }
+
+        /// <summary>GETs page?query; answers the status code, a line break and the page.</summary>
+        public string Get(string page, string query)
+        {
+            return _runner.Process(page, query ?? "", null);
+        }
+
+        /// <summary>
+        /// GETs page?query, then posts the form back as the browser does: its hidden and text inputs (the view
+        /// state among them) with the given fields set (name=value pairs, e.g. the clicked button's name).
+        /// </summary>
+        public string PostBack(string page, string query, params string[] fields)
+        {
+            string first = Get(page, query);
+            var form = new System.Collections.Specialized.NameValueCollection();
+            foreach (Match input in Regex.Matches(first, "<input[^>]*>"))
+            {
+                Match name = Regex.Match(input.Value, "name=\"([^\"]+)\"");
+                Match value = Regex.Match(input.Value, "value=\"([^\"]*)\"");
+                if (name.Success && (input.Value.Contains("type=\"hidden\"") || input.Value.Contains("type=\"text\"")))
+                {
+                    form[name.Groups[1].Value] = value.Success ? HttpUtility.HtmlDecode(value.Groups[1].Value) : "";
+                }
+            }
+            foreach (string field in fields)
+            {
+                int eq = field.IndexOf('=');
+                form[field.Substring(0, eq)] = field.Substring(eq + 1);
+            }
+            var body = new StringBuilder();
+            foreach (string key in form.AllKeys)
+            {
+                body.Append(body.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(key)).Append('=').Append(HttpUtility.UrlEncode(form[key]));
+            }
+            return _runner.Process(page, query ?? "", body.ToString());
+        }
+
+        /// <summary>Runs test in the site's application domain (static code that reads HttpContext sets its own).</summary>
+        public void Run(CrossAppDomainDelegate test)
+        {
+            string failure = _runner.Run(test);
+            if (failure != null)
+            {
+                throw new Xunit.Sdk.XunitException(failure);
+            }
+        }
+
+        /// <summary>Runs SQL on the stand-in's CalteNo database (rows a test enters through other screens).</summary>
+        public void Sql(string sql, params SqlParameter[] ps)
+        {
+            using (var cn = new SqlConnection(Server.ConnectionString("CalteNo")))
+            using (var cmd = new SqlCommand(sql, cn))
+            {
+                cmd.Parameters.AddRange(ps);
+                cn.Open();
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+            try
+            {
+                Directory.Delete(_site, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+
+        public sealed class PageRunner : MarshalByRefObject
+        {
+            public string Process(string page, string query, string form)
+            {
+                var output = new StringWriter();
+                var request = new Request(page, query, output, form);
+                HttpRuntime.ProcessRequest(request);
+                request.Done.WaitOne(TimeSpan.FromMinutes(2));
+                return request.Status + "\n" + output;
+            }
+
+            public string Run(CrossAppDomainDelegate test)
+            {
+                try
+                {
+                    test();
+                    return null;
+                }
+                catch (Exception e)
+                {
+                    return e.ToString();
+                }
+            }
+
+            public override object InitializeLifetimeService()
+            {
+                return null;
+            }
+        }
+
+        private sealed class Request : SimpleWorkerRequest
+        {
+            private readonly byte[] _body;
+            private readonly string _page;
+            public int Status;
+            public readonly System.Threading.ManualResetEvent Done = new System.Threading.ManualResetEvent(false);
+
+            public Request(string page, string query, TextWriter output, string form)
+                : base(page, query, output)
+            {
+                _body = form == null ? null : Encoding.UTF8.GetBytes(form);
+                _page = page;
+            }
+
+            public override void EndOfRequest()
+            {
+                base.EndOfRequest();
+                Done.Set();
+            }
+
+            // pages in the site's folders (SimpleWorkerRequest maps only the application's root)
+            public override string GetUriPath()
+            {
+                return "/" + _page;
+            }
+
+            public override string GetFilePath()
+            {
+                return "/" + _page;
+            }
+
+            public override string GetFilePathTranslated()
+            {
+                return Path.Combine(GetAppPathTranslated(), _page);
+            }
+
+            public override int GetPreloadedEntityBodyLength()
+            {
+                return _body == null ? 0 : _body.Length;
+            }
+
+            public override string GetHttpVerbName()
+            {
+                return _body == null ? "GET" : "POST";
+            }
+
+            public override void SendStatus(int statusCode, string statusDescription)
+            {
+                Status = statusCode;
+                base.SendStatus(statusCode, statusDescription);
+            }
+
+            public override string GetKnownRequestHeader(int index)
+            {
+                switch (index)
+                {
+                    case HeaderCookie:
+                        return "TimeOut=" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
+                            + "; SessionVar=OperId=1001&OperName=admin&LoginBranchNo=0000&LoginBranchName=HQ&TradeType=0&RightDiscountRate=1";
+                    case HeaderReferer:
+                        return "http://localhost/MainPage/MainFrame.aspx";
+                    case HeaderContentType:
+                        return _body == null ? null : "application/x-www-form-urlencoded";
+                    case HeaderContentLength:
+                        return _body == null ? null : _body.Length.ToString();
+                }
+                return base.GetKnownRequestHeader(index);
+            }
+
+            public override byte[] GetPreloadedEntityBody()
+            {
+                return _body;
+            }
+
+            public override bool IsEntireEntityBodyIsPreloaded()
+            {
+                return true;
+            }
+        }
+    }
+
+    [CollectionDefinition(Name)]
+    public class PageSiteCollection : ICollectionFixture<PageSite>
+    {
+        public const string Name = "CalteNo pages";
+    }
+
+    [Collection(PageSiteCollection.Name)]
+    public class BasePagesTests
+    {
+        private readonly PageSite _site;
+
+        public BasePagesTests(PageSite site)
+        {
+            _site = site;
+        }
+
+        /// <summary>
+        /// The brand popup (CommonPage/BrandSelect on BasePage: login from the cookies, view state through BasePage's
+        /// own hidden fields) opens after login, and its query button lists the brands whose name matches the box,
+        /// read from the database, here a brand entered for the test.
+        /// </summary>
+        [Fact]
+        public void BrandSelect_query_lists_the_matching_brands()
+        {
+            _site.Sql("INSERT INTO t_bd_item_brand (item_brand, item_brandname) VALUES (@no, @name)",
+                new SqlParameter("@no", "T9"), new SqlParameter("@name", "TestBrandNine"));
+            string opened = _site.Get("CommonPage/BrandSelect.aspx", "type_no=Brand");
+            Assert.True(opened.StartsWith("200"), Regex.Match(opened, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
+
+            string page = _site.PostBack("CommonPage/BrandSelect.aspx", "type_no=Brand", "txtQuery=TestBrand", "hidQuery=hidQuery");
+
+            Assert.StartsWith("200", page);
+            Assert.Contains("TestBrandNine", page);
+            Assert.DoesNotContain("自有品牌", page);
+        }
+
+        /// <summary>
+        /// BasePage.GVar rebuilds the login from the SessionVar cookie while the TimeOut cookie (the login time)
+        /// is within the appSetting TimeOut (30 minutes), and answers no login after that (70 minutes on: the whole span counts, not its minutes part).
+        /// </summary>
+        [Fact]
+        public void GVar_is_the_cookies_login_until_the_timeout()
+        {
+            _site.Run(() =>
+            {
+                Assert.Equal("1001", LoggedInAt(DateTime.Now.AddMinutes(-5)).OperId);
+                Assert.Null(LoggedInAt(DateTime.Now.AddMinutes(-70)));
+            });
+        }
+
+        private static JalviNo.CalteNo.PublicComponent.GlobalVar LoggedInAt(DateTime login)
+        {
+            var context = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
+            System.Web.SessionState.SessionStateUtility.AddHttpSessionStateToContext(context, new System.Web.SessionState.HttpSessionStateContainer("t",
+                new System.Web.SessionState.SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies,
+                System.Web.SessionState.SessionStateMode.InProc, false));
+            context.Request.Cookies.Add(new HttpCookie("TimeOut", login.ToString("yyyy-MM-dd HH:mm:ss")));
+            var cookie = new HttpCookie("SessionVar");
+            cookie.Values["OperId"] = "1001";
+            cookie.Values["LoginBranchNo"] = "0000";
+            cookie.Values["RightDiscountRate"] = "1";
+            context.Request.Cookies.Add(cookie);
+            HttpContext.Current = context;
+            try
+            {
+                return BasePage.GVar;
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
+        /// <summary>
+        /// An Excel file that the export writes is read back by the import (ReportExcel.GetDataTable, the
+        /// upload path of the sheet and setting pages): header row as the columns, one row per data row.
+        /// </summary>
+        [Fact]
+        public void ReportExcel_reads_back_what_it_exports()
+        {
+            var data = new DataTable();
+            data.Columns.Add("item_no");
+            data.Columns.Add("qty", typeof(decimal));
+            data.Rows.Add("6901", 3m);
+            data.Rows.Add("6902", 4.5m);
+
+            DataTable read = ReportExcel.GetDataTable(new MemoryStream(ReportExcel.GenerateExcel(data)), "application/vnd.ms-excel", null);
+
+            Assert.Equal(new[] { "item_no", "qty" }, read.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(2, read.Rows.Count);
+            Assert.Equal("6902", read.Rows[1]["item_no"]);
+            Assert.Equal(4.5m, Convert.ToDecimal(read.Rows[1]["qty"]));
+        }
+    }
+}
