@@ -32,7 +32,9 @@ until grep -q READY "$RUN/sqlserver.log" 2>/dev/null; do
     sleep 0.2
 done
 
-fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT /loglevels=Standard /logfile="$RUN/fastcgi.log" > "$RUN/fastcgi.out" 2>&1 &
+# its own temp folder: Mono's ASP.NET keeps compiled pages under $TMPDIR, which another server of the same site would share
+mkdir -p "$RUN/tmp"
+TMPDIR="$RUN/tmp" fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT /loglevels=Standard /logfile="$RUN/fastcgi.log" > "$RUN/fastcgi.out" 2>&1 &
 PIDS="$PIDS $!"
 
 # nginx's workers (user nobody) write large request bodies to its temp folder
@@ -56,6 +58,8 @@ http {
     server {
         listen 127.0.0.1:$SITE_PORT;
         root $SITE;
+        # the phone pages' links name the folder in lower case; static files are looked up case-sensitively
+        rewrite ^/phoneweb2/(.*)$ /PhoneWeb2/\$1;
         location / {
             fastcgi_pass 127.0.0.1:$FCGI_PORT;
             include /etc/nginx/fastcgi_params;

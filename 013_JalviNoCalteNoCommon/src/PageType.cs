@@ -8,7 +8,8 @@ namespace JalviNo.CalteNo.Common
         RowNumber,
         FetchNext,
         Row2Row,
-        OracleRowNumber
+        OracleRowNumber,
+        Search
     }
 
 

@@ -8,6 +8,7 @@ namespace JalviNo.CalteNo.Entity
     /// <summary>
     ///  会员累计满赠方案实体类
     /// </summary>
+    [Serializable]
     public class t_rm_vipcumalativefullgift_master : BaseEntity
     {
         #region Model

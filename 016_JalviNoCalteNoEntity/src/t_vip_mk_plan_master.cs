@@ -8,6 +8,7 @@ namespace JalviNo.CalteNo.Entity
     ///<summary>
     /// 营销赠送计划主表
     ///</summary>
+    [Serializable]
     public class t_vip_mk_plan_master : BaseEntity
     {
 

@@ -320,7 +320,7 @@ public class ProCode_Rtm_DeliveryStaffListInput : BasePage
         model.id = txtCodeID.Text.Trim();
         model.name = txtName.Text.Trim();
         model.return_rate = SIString.TryDec(txtRate.Text.Trim());
-        model.is_use = Convert.ToInt32(ddlStatus.SelectedValue);
+        model.is_use = ddlStatus.SelectedValue == "1";
         model.memo = txtMemo.Text.Trim();
         return model;
     }

@@ -1,5 +1,6 @@
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.ISHOP4.WEBSERVICE;
+using EVMETOR.ISHOP4.WEBSERVICE.BLL;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -18,3 +18,5 @@ namespace JalviNo.CalteNo.Infrastructure.DbContexts { }
 namespace JalviNo.CalteNo.Entity.Report.Filter { }
 namespace JalviNo.CalteNo.Entity.BaseInfo { }
 namespace JalviNo.CalteNo.Application.BaseInfo { }
+namespace EVMETOR.WebMMS.Web.Model.Visit { }
+namespace EVMETOR.WebMMS.Model.Visit { }

@@ -19,10 +19,10 @@ public partial class ProCode_Adm_AppearanceSetting : BasePage
     protected global::System.Web.UI.HtmlControls.HtmlInputHidden colorHide;
     protected global::System.Web.UI.WebControls.RadioButton rdoSheetNotPrintColorY;
     protected global::System.Web.UI.WebControls.RadioButton rdoSheetNotPrintColorN;
-    protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl txtSheetNotPrintColor;
+    protected global::System.Web.UI.HtmlControls.HtmlInputText txtSheetNotPrintColor;
     protected global::System.Web.UI.WebControls.RadioButton rdoSheetRowSelectedStyleY;
     protected global::System.Web.UI.WebControls.RadioButton rdoSheetRowSelectedStyleN;
-    protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl txtSheetRowSelectedStyle;
+    protected global::System.Web.UI.HtmlControls.HtmlInputText txtSheetRowSelectedStyle;
     protected global::System.Web.UI.WebControls.Button btnSave;
     protected global::System.Web.UI.WebControls.Button Button2;
 

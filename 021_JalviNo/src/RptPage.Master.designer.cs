@@ -7,13 +7,13 @@ public partial class ProCode_RptPage
     protected global::System.Web.UI.ScriptManager ScriptManager1;
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl Span1;
     protected global::System.Web.UI.HtmlControls.HtmlButton btnCloseOrder;
-    protected global::System.Web.UI.WebControls.Button btnFiltrate;
+    protected global::System.Web.UI.HtmlControls.HtmlButton btnFiltrate;
     protected global::System.Web.UI.HtmlControls.HtmlButton btnOver;
-    protected global::System.Web.UI.WebControls.Button btnQuery;
+    protected global::System.Web.UI.HtmlControls.HtmlButton btnQuery;
     protected global::System.Web.UI.HtmlControls.HtmlButton btnSend;
-    protected global::System.Web.UI.WebControls.Button btnSet;
-    protected global::System.Web.UI.WebControls.Button btnStop;
-    protected global::System.Web.UI.WebControls.Button btnStopAll;
+    protected global::System.Web.UI.HtmlControls.HtmlButton btnSet;
+    protected global::System.Web.UI.HtmlControls.HtmlButton btnStop;
+    protected global::System.Web.UI.HtmlControls.HtmlButton btnStopAll;
     protected global::System.Web.UI.WebControls.HiddenField hdTableID;
     protected global::System.Web.UI.WebControls.TextBox hidCurrSelectedRowId;
     protected global::System.Web.UI.WebControls.HiddenField hidFuncName;

@@ -9,6 +9,8 @@ using System.Web.Services.Protocols;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using EVMETOR.ISHOP4.WEBSERVICE;
+using EVMETOR.ISHOP4.WEBSERVICE.BLL;
+using TraceLevel = EVMETOR.ISHOP4.WEBSERVICE.TraceLevel;
 
 /// <summary>
 /// Times each SOAP call and logs it when it is slow. Timing starts after the arguments are read in

@@ -8,6 +8,7 @@ using EVMETOR.Common;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.WebControl;
+using PageType = JalviNo.CalteNo.Common.PageType;
 using System;
 using System.Collections.Generic;
 using System.Linq;

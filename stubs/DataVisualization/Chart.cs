@@ -165,6 +165,8 @@ namespace System.Web.UI.DataVisualization.Charting
         }
 
         public string Text { get; set; }
+
+        public System.Drawing.ContentAlignment Alignment { get; set; }
     }
 
     public class TitleCollection : Collection<Title>

@@ -1,4 +1,5 @@
-// Stands in for Microsoft.Reporting.WebForms (ReportViewer, not served here): a report parameter, a name with its values.
+// Stands in for Microsoft.Reporting.WebForms (ReportViewer, not served here): a report parameter (a name with its
+// values) and the rendering warning type that LocalReport.Render hands back.
 using System;
 using System.Collections.Specialized;
 

@@ -1,4 +1,5 @@
 using System.Data;
+using System.Text.RegularExpressions;
 using Enterprise.Tests.Shared;
 using Xunit;
 
@@ -55,6 +56,79 @@ namespace JalviNo.CalteNo.Web.Tests
                 Assert.Equal("1", grant["grant2"].ToString());
                 Assert.Equal("1", grant["grant3"].ToString());
             });
+        }
+    }
+    /// <summary>The base-data pages of issue 16 requested as the browser asks for them (markup, postbacks).</summary>
+    [Collection(PageSiteCollection.Name)]
+    public class AdmBasPagePostBackTests
+    {
+        private readonly PageSite _site;
+
+        public AdmBasPagePostBackTests(PageSite site)
+        {
+            _site = site;
+        }
+
+        /// <summary>
+        /// 操作员 (OperatorDetail): a code that is not four characters is refused with the page's message; a new operator with
+        /// a role and a store is saved (default password = code) and shown when the page is opened to edit that operator.
+        /// </summary>
+        [Fact]
+        public void OperatorDetailSavesANewOperator()
+        {
+            const string page = "ProCode/Adm/OperatorDetail.aspx";
+            Assert.Contains("操作员编码必须为4位请重新输入！",
+                _site.PostBack(page, "menuId=A101", "txtOperatorID=12", "txtOperatorName=Tester16", "btnSave=btnSave"));
+
+            Assert.Contains("保存成功！密码框为空默认密码等于编码!", _site.PostBack(page, "menuId=A101", "txtOperatorID=8016",
+                "txtOperatorName=Tester16", "txtRole$txtNO=001", "txtBranchNo$txtNO=0000", "btnSave=btnSave"));
+            string edited = _site.Get(page, "menuId=A101&type=3&OperatorId=8016");
+            Assert.Contains("value=\"Tester16\" name=\"txtOperatorName\"", edited);
+        }
+
+        /// <summary>
+        /// 单据设置 (SheetSetting): a scale-barcode prefix that is not two characters is refused with the page's message and
+        /// nothing is saved; a good one is saved as the system value and shown when the page is opened again.
+        /// </summary>
+        [Fact]
+        public void SheetSettingSavesTheScalePrefix()
+        {
+            const string page = "ProCode/Adm/SheetSetting.aspx";
+            Assert.Contains("电子秤条码标识长度必须为2位!", _site.PostBack(page, "menuId=A1", "txtFreshNo=2", "btnSave=btnSave"));
+            Assert.DoesNotContain("value=\"2\" name=\"txtFreshNo\"", _site.Get(page, "menuId=A1"));
+
+            Assert.Contains("保存成功!", _site.PostBack(page, "menuId=A1", "txtFreshNo=27", "btnSave=btnSave"));
+            Assert.Contains("value=\"27\" name=\"txtFreshNo\"", _site.Get(page, "menuId=A1"));
+        }
+
+        /// <summary>
+        /// 代码管理 (BasicCode): a code starting with 99 is refused with the page's message; a new code is saved under the
+        /// code category selected in the tree, listed by the page, and a second one with the same number is refused.
+        /// </summary>
+        [Fact]
+        public void BasicCodeSavesOnceAndListsTheCode()
+        {
+            const string page = "ProCode/Bas/BasicCode.aspx";
+            string opened = _site.Get(page, "menuId=B1");
+            Assert.True(opened.StartsWith("200"), Regex.Match(opened, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
+
+            Assert.Contains("以99开头的编码为系统编码,请重新输入编码！",
+                _site.PostBack(page, "menuId=B1", "txtCodeID=99", "txtCodeName=TestCodeNine", "btnSave=btnSave"));
+
+            string saved = _site.PostBack(page, "menuId=B1", "txtCodeID=T7", "txtCodeName=TestCodeSeven", "btnSave=btnSave");
+            Assert.Contains("增加成功!", saved);
+            Assert.Contains("TestCodeSeven", saved);
+            var rows = new DataTable();
+            using (var adapter = new System.Data.SqlClient.SqlDataAdapter("select type_no from t_bd_base_code where code_id = 'T7'",
+                _site.Server.ConnectionString("CalteNo")))
+            {
+                adapter.Fill(rows);
+            }
+            Assert.Equal(1, rows.Rows.Count);
+            Assert.NotEqual("", rows.Rows[0]["type_no"].ToString().Trim());
+
+            Assert.Contains("已存在此编码,请重新输入！",
+                _site.PostBack(page, "menuId=B1", "txtCodeID=T7", "txtCodeName=TestCodeOther", "btnSave=btnSave"));
         }
     }
 }

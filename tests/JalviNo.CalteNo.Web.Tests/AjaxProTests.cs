@@ -124,8 +124,7 @@ namespace JalviNo.CalteNo.Web.Tests
             public Answer Send(string verb, string path, Dictionary<string, string> headers, string body)
             {
                 var request = new Request(verb, path, headers, Encoding.UTF8.GetBytes(body));
-                // on a thread of its own, as a web server's worker thread (Response.End aborts the thread it runs on)
-                new Thread(() => HttpRuntime.ProcessRequest(request)).Start();
+                HttpRuntime.ProcessRequest(request);
                 if (!request.Done.WaitOne(TimeSpan.FromSeconds(60)))
                     throw new TimeoutException(verb + " " + path);
                 request.Answer.Body = request.Output.ToArray();

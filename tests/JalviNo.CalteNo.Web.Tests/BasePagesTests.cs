@@ -98,6 +98,12 @@ namespace JalviNo.CalteNo.Web.Tests
             }
         }
 
+        /// <summary>Writes a page's markup into the site (a page of the test's own, on the site's masters).</summary>
+        public void Page(string path, string markup)
+        {
+            File.WriteAllText(Path.Combine(_site, path), markup);
+        }
+
         /// <summary>Runs SQL on the stand-in's CalteNo database (rows a test enters through other screens).</summary>
         public void Sql(string sql, params SqlParameter[] ps)
         {
@@ -267,6 +273,128 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.StartsWith("200", page);
             Assert.Contains("TestBrandNine", page);
             Assert.DoesNotContain("自有品牌", page);
+        }
+
+        /// <summary>
+        /// The import popup (CommonPage/UploadFile) answers a missing sheet number and a missing file with its own
+        /// messages instead of importing.
+        /// </summary>
+        [Fact]
+        public void UploadFile_refuses_an_import_without_sheet_or_file()
+        {
+            Assert.Contains("没有单号!", _site.PostBack("CommonPage/UploadFile.aspx", "", "btnUpload=btnUpload"));
+            Assert.Contains("请先选择要导入的文件，然后再导入!", _site.PostBack("CommonPage/UploadFile.aspx", "sheet_no=PO000001", "btnUpload=btnUpload"));
+        }
+
+        /// <summary>
+        /// Every user control of the site (Controls/*.ascx: the code selectors, date and time pickers, colour/size,
+        /// item place, delivery zone, picture upload, promotion project) compiles with its code-behind and renders
+        /// on a page after login.
+        /// </summary>
+        [Fact]
+        public void User_controls_render_on_a_page()
+        {
+            string[] names = { "UCBaseCode", "UCBranchNo", "UCCalendar", "UCColorSize", "UCDeliveryZone", "UCItemPlace", "UCOperDate",
+                "UCOperDateWithHMS", "UCOperDateWithTime", "UCPictureUpload", "UCPromotionProject", "UCTime", "PictureUpload" };
+            var markup = new StringBuilder("<%@ Page Language=\"C#\" Inherits=\"BasePage\" %>");
+            foreach (string name in names)
+            {
+                markup.Append("<%@ Register Src=\"~/Controls/" + name + ".ascx\" TagName=\"" + name + "\" TagPrefix=\"uc\" %>");
+            }
+            markup.Append("<html><body><form id=\"form1\" runat=\"server\"><asp:ScriptManager ID=\"sm\" runat=\"server\" />");
+            foreach (string name in names)
+            {
+                markup.Append("<uc:" + name + " ID=\"x" + name + "\" runat=\"server\" />");
+            }
+            _site.Page("ControlsProbe.aspx", markup.Append("</form></body></html>").ToString());
+
+            string page = _site.Get("ControlsProbe.aspx", "");
+
+            Assert.True(page.StartsWith("200") && !page.Contains("ErrorPage.aspx"), page);
+            Assert.Contains("xUCOperDate", page);
+        }
+
+        /// <summary>
+        /// The sheet query master (ProCode/SheetQueryPage.master) lists the sheets of the content page's sheet type
+        /// whose memo matches its memo box, when its query button is clicked.
+        /// </summary>
+        [Fact]
+        public void SheetQueryPage_query_lists_the_matching_sheets()
+        {
+            _site.Sql("INSERT INTO t_pm_sheet_master (sheet_no, trans_no, branch_no, oper_id, memo, oper_date, approve_flag) VALUES (@no, 'PO', '0000', '1001', @memo, @date, '0')",
+                new SqlParameter("@no", "PO9000000901"), new SqlParameter("@memo", "ProbeMemoPO"), new SqlParameter("@date", DateTime.Now));
+            _site.Sql("INSERT INTO t_pm_sheet_master (sheet_no, trans_no, branch_no, oper_id, memo, oper_date, approve_flag) VALUES (@no, 'PO', '0000', '1001', @memo, @date, '0')",
+                new SqlParameter("@no", "PO9000000902"), new SqlParameter("@memo", "OtherMemo"), new SqlParameter("@date", DateTime.Now));
+            _site.Page("ProCode/SheetQueryProbe.aspx", "<%@ Page Language=\"C#\" Inherits=\"BasePage\" MasterPageFile=\"~/ProCode/SheetQueryPage.master\" %>"
+                + "<%@ MasterType VirtualPath=\"~/ProCode/SheetQueryPage.master\" %>"
+                + "<%@ Register Assembly=\"EVMETOR.WebControl\" Namespace=\"EVMETOR.WebControl\" TagPrefix=\"tc3\" %>"
+                + "<script runat=\"server\">void Page_Load(object sender, EventArgs e) { Master.WhereObject.TransNo = \"PO\"; }</script>"
+                + "<asp:Content ContentPlaceHolderID=\"CPHWhere\" runat=\"server\"></asp:Content>"
+                + "<asp:Content ContentPlaceHolderID=\"CPHMessage\" runat=\"server\"><tc3:GridViewEx ID=\"gvSheetQuery\" runat=\"server\" AutoGenerateColumns=\"False\"><Columns>"
+                + "<tc3:BoundFieldEx ColName=\"sheet_no\" DataField=\"sheet_no\" HeaderText=\"No\" /><tc3:BoundFieldEx ColName=\"memo\" DataField=\"memo\" HeaderText=\"Memo\" />"
+                + "</Columns></tc3:GridViewEx></asp:Content>");
+            string opened = _site.Get("ProCode/SheetQueryProbe.aspx", "menuId=T902");
+            Assert.True(opened.StartsWith("200") && !opened.Contains("ErrorPage.aspx"), opened);
+
+            string page = _site.PostBack("ProCode/SheetQueryProbe.aspx", "menuId=T902", "ctl00$txtMBZ=ProbeMemo", "__EVENTTARGET=ctl00$btnQuery");
+
+            Assert.True(page.Contains("PO9000000901"), page);
+            Assert.DoesNotContain("PO9000000902", page);
+        }
+
+        /// <summary>
+        /// The settings master (ProCode/SettingPage.master) shows its tabs around a settings page, and a tab's
+        /// button posts back and sends the browser to that settings page with the tab's menu and page type.
+        /// </summary>
+        [Fact]
+        public void SettingPage_tab_opens_its_settings_page()
+        {
+            _site.Page("ProCode/TabProbe.aspx", "<%@ Page Language=\"C#\" Inherits=\"System.Web.UI.Page\" MasterPageFile=\"~/ProCode/SettingPage.master\" %>"
+                + "<asp:Content ContentPlaceHolderID=\"CPHSettingDetail\" runat=\"server\">probe</asp:Content>");
+            string page = _site.Get("ProCode/TabProbe.aspx", "menuId=E201");
+            Assert.StartsWith("200", page);
+            Assert.Contains("probe", page);
+
+            string moved = _site.PostBack("ProCode/TabProbe.aspx", "menuId=E201", "ctl00$btnCompany=btnCompany");
+
+            Assert.StartsWith("302", moved);
+            Assert.Contains("Adm/CompanyInfo.aspx?menuId=E201", moved);
+        }
+
+        /// <summary>
+        /// The report master (ProCode/RptPage.master) queries through its own query button: it binds the content
+        /// page's grid (gvRpt in rptDetail), whose Bind handler fills one page of the result through ColumnsSetting's
+        /// paging model, and shows the time the query took; its settings button keeps the grid's columns for the
+        /// column settings popup.
+        /// </summary>
+        [Fact]
+        public void RptPage_query_button_binds_the_report_grid()
+        {
+            _site.Page("ProCode/RptProbe.aspx", "<%@ Page Language=\"C#\" Inherits=\"BasePage\" MasterPageFile=\"~/ProCode/RptPage.master\" %>"
+                + "<%@ Register Assembly=\"EVMETOR.WebControl\" Namespace=\"EVMETOR.WebControl\" TagPrefix=\"tc3\" %>"
+                + "<script runat=\"server\">protected void gvRpt_Bind() { EVMETOR.ISHOP4.MODEL.PagingBase page = ColumnsSetting.GetPagingModel(gvRpt);"
+                + " System.Data.DataTable dt = new System.Data.DataTable(); dt.Columns.Add(\"branch_no\"); dt.Columns.Add(\"branch_name\");"
+                + " dt.Rows.Add(\"0001\", \"ProbeBranchOne\"); page.ResultDt = dt; page.RowCount = 1; ColumnsSetting.SetPagingModel(page, gvRpt); }</script>"
+                + "<asp:Content ContentPlaceHolderID=\"rptQuery\" runat=\"server\"></asp:Content>"
+                + "<asp:Content ContentPlaceHolderID=\"rptDetail\" runat=\"server\"><tc3:GridViewEx ID=\"gvRpt\" runat=\"server\" OnBind=\"gvRpt_Bind\" AutoGenerateColumns=\"False\"><Columns>"
+                + "<tc3:BoundFieldEx ColName=\"branch_no\" DataField=\"branch_no\" HeaderText=\"No\" /><tc3:BoundFieldEx ColName=\"branch_name\" DataField=\"branch_name\" HeaderText=\"Name\" />"
+                + "</Columns></tc3:GridViewEx></asp:Content>");
+            string opened = _site.Get("ProCode/RptProbe.aspx", "menuId=T901");
+            Assert.True(opened.StartsWith("200") && !opened.Contains("ErrorPage.aspx"), opened);
+            Assert.DoesNotContain("ProbeBranchOne", opened);
+
+            string page = _site.PostBack("ProCode/RptProbe.aspx", "menuId=T901", "__EVENTTARGET=ctl00$btnQuery");
+
+            Assert.Contains("ProbeBranchOne", page);
+            Assert.Contains("本次查询耗时", page);
+
+            // the settings button stores the grid's columns for the menu and opens the column settings popup
+            // (CommonPage/ColumnSet), which lists them
+            Assert.Contains("CommonPage/ColumnSet.aspx", _site.PostBack("ProCode/RptProbe.aspx", "menuId=T901", "__EVENTTARGET=ctl00$btnSetting"));
+            string columns = _site.Get("CommonPage/ColumnSet.aspx", "t=1&frm_id=T901&table_id=1&oper_id=1001");
+            Assert.True(columns.StartsWith("200") && !columns.Contains("ErrorPage.aspx"), columns);
+            Assert.Contains("branch_name", columns);
+            Assert.Contains("设置成功!", _site.PostBack("CommonPage/ColumnSet.aspx", "t=1&frm_id=T901&table_id=1&oper_id=1001", "btnSave=btnSave"));
         }
 
         /// <summary>

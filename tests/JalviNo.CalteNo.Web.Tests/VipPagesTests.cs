@@ -93,5 +93,35 @@ namespace JalviNo.CalteNo.Web.Tests
                 Assert.Equal(2m, decimal.Parse(page.UpdateAcc2AmtProp("10")));
             });
         }
+        /// <summary>
+        /// 自动分配营销员 (VipMarkSetting): with the setting on (3 sales in the period), a member without a saleman gets the
+        /// saleman who served 3 of the member's sales; one served twice is not enough, and a member who has a saleman keeps
+        /// it.
+        /// </summary>
+        [Fact]
+        public void MarketingSettingAllocatesTheSalemanOfTheMembersSales()
+        {
+            _site.Run(() =>
+            {
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_rm_vip_info (card_id, card_no, sale_id) values ('AL01', 'AL01', '')");
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_rm_vip_info (card_id, card_no, sale_id) values ('AL02', 'AL02', '009')");
+                string[] flows = { "AL01:S1:1", "AL01:S1:2", "AL01:S1:3", "AL01:S2:4", "AL01:S2:5", "AL02:S1:6", "AL02:S1:7", "AL02:S1:8" };
+                foreach (string flow in flows)
+                {
+                    string[] f = flow.Split(':');
+                    EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_rm_saleflow (com_no, flow_no, flow_id, card_no, sale_man, oper_date) values (1, @flow, 1, @card, @sale, '2030-03-10')",
+                        new System.Data.SqlClient.SqlParameter("@flow", "ALF" + f[2]), new System.Data.SqlClient.SqlParameter("@card", f[0]),
+                        new System.Data.SqlClient.SqlParameter("@sale", f[1]));
+                }
+                EVMETOR.ISHOP4.BLL.PubClass.SetSystemValue("auto_alloc_sale", "1/2030-03-01/2030-03-31/3/0");
+
+                var page = new ProCode_Vip_VipMarkSetting();
+                typeof(ProCode_Vip_VipMarkSetting).GetMethod("btnAutoAllocSale_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(page, new object[] { page, EventArgs.Empty });
+
+                Assert.Equal("S1", EVMETOR.ISHOP4.DAL.DBHelper.GetSingle("select sale_id from t_rm_vip_info where card_id = 'AL01'").ToString().Trim());
+                Assert.Equal("009", EVMETOR.ISHOP4.DAL.DBHelper.GetSingle("select sale_id from t_rm_vip_info where card_id = 'AL02'").ToString().Trim());
+            });
+        }
     }
 }

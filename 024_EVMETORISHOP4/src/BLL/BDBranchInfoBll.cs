@@ -451,12 +451,11 @@ namespace EVMETOR.ISHOP4.BLL
         /// <summary>The branches (for "") or the stores of a branch, as the item place tree shows them.</summary>
         public DataTable Select(string parentBranchNo)
         {
+            // has_child 1 for a branch with stores under it (numbers that start with its number): the item-place tree
             string parent = (parentBranchNo ?? "").Trim();
-            if (parent.Length == 0)
-            {
-                return SelectBranch();
-            }
-            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_branch_info WHERE branch_no LIKE @parent AND branch_no <> @no ORDER BY branch_no",
+            return DBHelper.GetData("SELECT " + Columns + ", CASE WHEN EXISTS (SELECT 1 FROM t_bd_branch_info c WHERE c.branch_no <> t_bd_branch_info.branch_no"
+                + " AND SUBSTRING(c.branch_no, 1, LEN(t_bd_branch_info.branch_no)) = t_bd_branch_info.branch_no) THEN '1' ELSE '0' END AS has_child"
+                + " FROM t_bd_branch_info WHERE " + (parent.Length == 0 ? "LEN(branch_no) = 4" : "branch_no LIKE @parent AND branch_no <> @no") + " ORDER BY branch_no",
                 P("@parent", parent + "%"), P("@no", parent));
         }
 

@@ -82,7 +82,7 @@ namespace EVMETOR.ISHOP4.BLL
                 sql += " and (branch_no like @text or branch_name like @text)";
                 param.Add(new SqlParameter("@text", (flag == "Y" ? "%" : string.Empty) + text + "%"));
             }
-            PagingHelper.Fill(page, sql, "branch_no", param.ToArray());
+            PagingHelper.Fill(page, "select row_number() over (order by branch_no) as rownum, s.* from (" + sql + ") s", "rownum", param.ToArray());
             return page;
         }
 

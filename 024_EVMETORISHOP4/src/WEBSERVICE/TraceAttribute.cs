@@ -35,6 +35,15 @@ namespace EVMETOR.ISHOP4.WEBSERVICE
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Class, Inherited = true)]
     public class TraceAttribute : Attribute
     {
+        public TraceAttribute()
+        {
+        }
+
+        public TraceAttribute(TraceLevel traceLevel)
+        {
+            TraceLevel = traceLevel;
+        }
+
         public TraceLevel TraceLevel { get; set; }
     }
 }

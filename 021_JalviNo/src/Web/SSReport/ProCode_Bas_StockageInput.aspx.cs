@@ -25,6 +25,7 @@ using JalviNo.CalteNo.Common;
 using EVMETOR.ISHOP4.BLL.Common;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.Script.Serialization;
+using SIString = EVMETOR.Common.SIString;
 namespace Web.SSReport
 {
     public class ProCode_Bas_StockageInput : BasePage

@@ -13,8 +13,6 @@ using JalviNo.CalteNo.Domain;
 using JalviNo.CalteNo.WebApi;
 using JalviNo.CalteNo.WebApi.DR;
 
-namespace shop4.Services
-{
     public partial class PosService : System.Web.Services.WebService
     {
         #region VIP
@@ -1041,4 +1039,3 @@ namespace shop4.Services
             public string refundStatus { get; set; }
         }
     }
-}

@@ -7,6 +7,8 @@ using System.Web;
 using System.Web.Services;
 using System.Web.Services.Protocols;
 using EVMETOR.ISHOP4.WEBSERVICE;
+using EVMETOR.ISHOP4.WEBSERVICE.BLL;
+using EVMETOR.ISHOP4.WEBSERVICE.Model;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json.Linq;
 using EVMETOR.Common;
@@ -17,8 +19,6 @@ using JalviNo.CalteNo.Application.Adm;
 using Newtonsoft.Json;
 using JalviNo.CalteNo.WebApi;
 
-namespace EVMETOR.ISHOP4.WEBSERVICE
-{
     /// <summary>
     /// PosService 的摘要说明
     /// </summary>
@@ -933,4 +933,3 @@ namespace EVMETOR.ISHOP4.WEBSERVICE
             }
         }
     }
-}

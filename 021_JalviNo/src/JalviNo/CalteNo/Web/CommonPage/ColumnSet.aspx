@@ -13,7 +13,19 @@
     <asp:TextBox ID="PageSize" runat="server" />
     <asp:Literal ID="Literal2" runat="server" />
     <asp:TextBox ID="txtPrintName" runat="server" />
-    <tc3:GridViewEx ID="gvCol" runat="server" OnBind="gvCol_Bind" OnRowDataBound="gvCol_RowDataBound" OnRowCommand="gvCol_RowCommand"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvCol" runat="server" OnBind="gvCol_Bind" OnRowDataBound="gvCol_RowDataBound" OnRowCommand="gvCol_RowCommand" AutoGenerateColumns="False" AllowPaging="False">
+        <Columns>
+            <tc3:TemplateFieldEx ColName="col_visible" HeaderText="显示"><ItemTemplate> <input type="checkbox" id="chkView" runat="server" /></ItemTemplate></tc3:TemplateFieldEx>
+            <tc3:TemplateFieldEx ColName="prt_visible" HeaderText="打印"><ItemTemplate> <input type="checkbox" id="chkPrintView" runat="server" /></ItemTemplate></tc3:TemplateFieldEx>
+            <tc3:BoundFieldEx ColName="col_defname" DataField="col_defname" HeaderText="默认名称" />
+            <tc3:EditCellField ColName="col_name" DataField="col_name" HeaderText="名称" />
+            <tc3:EditCellField ColName="col_width" DataField="col_width" HeaderText="宽度" />
+            <tc3:BoundFieldEx ColName="col_id" DataField="col_id" HeaderText="字段" />
+            <tc3:BoundFieldEx ColName="col_order" DataField="col_order" HeaderText="顺序" />
+            <tc3:BoundFieldEx ColName="col_flag" DataField="col_flag" HeaderText="标志" />
+            <tc3:BoundFieldEx ColName="col_format" DataField="col_format" HeaderText="格式" />
+        </Columns>
+    </tc3:GridViewEx>
     <table><tr id="trOther" runat="server"><td></td></tr></table>
     <input type="checkbox" id="chkSummary" runat="server" />
     <asp:Literal ID="ltlSummary" runat="server" />

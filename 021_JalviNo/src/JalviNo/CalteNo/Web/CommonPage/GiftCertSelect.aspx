@@ -10,7 +10,19 @@
     <asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
     <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
-    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound" AutoGenerateColumns="False">
+        <Columns>
+            <tc3:CheckBoxFieldEx ColName="chkItem" HeaderText="选择" />
+            <tc3:TemplateFieldEx ColName="rownum" HeaderText="序号" />
+            <tc3:BoundFieldEx ColName="cert_code" DataField="cert_code" HeaderText="礼券编码" />
+            <tc3:BoundFieldEx ColName="cert_type" DataField="cert_type" HeaderText="礼券类型" />
+            <tc3:BoundFieldEx ColName="cert_clsname" DataField="cert_clsname" HeaderText="礼券类别" />
+            <tc3:BoundFieldEx ColName="cert_amt" DataField="cert_amt" HeaderText="面值" />
+            <tc3:BoundFieldEx ColName="begin_date" DataField="begin_date" HeaderText="开始日期" />
+            <tc3:BoundFieldEx ColName="end_date" DataField="end_date" HeaderText="结束日期" />
+            <tc3:BoundFieldEx ColName="memo" DataField="memo" HeaderText="备注" />
+        </Columns>
+    </tc3:GridViewEx>
     <asp:HiddenField ID="hidMutilSelectFlag" runat="server" />
     <asp:HiddenField ID="hidSelectAllFlag" runat="server" />
     <asp:HiddenField ID="hidShowColorCol" runat="server" />

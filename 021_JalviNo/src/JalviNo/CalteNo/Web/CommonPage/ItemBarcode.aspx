@@ -9,7 +9,14 @@
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
-    <tc3:GridViewEx ID="gvItembarcodeList" runat="server"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItembarcodeList" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+            <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+            <tc3:BoundFieldEx ColName="item_barcode" DataField="item_barcode" HeaderText="条码" />
+            <tc3:BoundFieldEx ColName="modify_date" DataField="modify_date" HeaderText="修改日期" />
+        </Columns>
+    </tc3:GridViewEx>
     <asp:TextBox ID="hidPreItem" runat="server" />
 </form>
 </body>

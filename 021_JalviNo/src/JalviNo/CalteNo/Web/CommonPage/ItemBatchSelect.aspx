@@ -8,7 +8,19 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:Button ID="btnSelectAll" runat="server" Text="btnSelectAll" />
     <asp:CheckBox ID="chSelectF" runat="server" />
-    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound" AutoGenerateColumns="False">
+        <Columns>
+            <tc3:CheckBoxFieldEx ColName="chkItem" HeaderText="选择" />
+            <tc3:TemplateFieldEx ColName="rownum" HeaderText="序号" />
+            <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+            <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+            <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+            <tc3:BoundFieldEx ColName="item_barcode" DataField="item_barcode" HeaderText="批次" />
+            <tc3:BoundFieldEx ColName="stock_qty" DataField="stock_qty" HeaderText="库存" />
+            <tc3:BoundFieldEx ColName="produce_date" DataField="produce_date" HeaderText="生产日期" />
+            <tc3:BoundFieldEx ColName="valid_date" DataField="valid_date" HeaderText="有效期" />
+        </Columns>
+    </tc3:GridViewEx>
     <asp:HiddenField ID="hidCallback" runat="server" />
     <asp:HiddenField ID="hidCallbackArgs" runat="server" />
     <asp:HiddenField ID="hidMutilSelectFlag" runat="server" />

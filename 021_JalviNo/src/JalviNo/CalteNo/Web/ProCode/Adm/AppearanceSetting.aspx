@@ -12,8 +12,10 @@
     <input type="hidden" id="colorHide" runat="server" />
     <asp:RadioButton ID="rdoSheetNotPrintColorY" runat="server" />
     <asp:RadioButton ID="rdoSheetNotPrintColorN" runat="server" />
+    <input type="text" id="txtSheetNotPrintColor" runat="server" />
     <asp:RadioButton ID="rdoSheetRowSelectedStyleY" runat="server" />
     <asp:RadioButton ID="rdoSheetRowSelectedStyleN" runat="server" />
+    <input type="text" id="txtSheetRowSelectedStyle" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
 </form>

@@ -14,7 +14,7 @@
     <button type="button" id="btnRecover" runat="server" OnServerClick="btnRecover_Click">btnRecover</button>
     <asp:DropDownList ID="ddlTreeSelect" runat="server" OnSelectedIndexChanged="ddlTreeSelect_SelectedIndexChanged" AutoPostBack="True" />
     <asp:FileUpload ID="fileUploadItemNo" runat="server" />
-    <tc3:GridViewEx ID="gvOrderList" runat="server" OnBind="gvOrderList_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvOrderList" runat="server" OnBind="gvOrderList_Bind"><Columns><tc3:CheckBoxFieldEx ColName="chkItem" ColFlag="2" /><tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="item_no" /></Columns></tc3:GridViewEx>
     <asp:TextBox ID="hidChkRow" runat="server" />
     <asp:HiddenField ID="hideFileName" runat="server" />
     <asp:RadioButtonList ID="rdoItemState" runat="server" OnSelectedIndexChanged="rdoItemState_SelectedIndexChanged" AutoPostBack="True" />

@@ -4,11 +4,11 @@
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="CPHSheetMaster" runat="server">
     <uc:UCBranchNo ID="txtBranchNo" runat="server" />
-    <tc3:GridViewEx ID="gvStandard" runat="server" OnCellEdit="gvStandard_CellEdit"></tc3:GridViewEx>
     <uc:UCOperDate ID="txtBeginWithEnd" runat="server" />
     <asp:TextBox ID="txtMemo" runat="server" />
     <asp:TextBox ID="hidSheetFLDate" runat="server" />
     <asp:Button ID="btnSupcust" runat="server" OnClick="btnSupcust_Click" Text="btnSupcust" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="CHPSheetDetail" runat="server">
+    <tc3:GridViewEx ID="gvStandard" runat="server" OnCellEdit="gvStandard_CellEdit"></tc3:GridViewEx>
 </asp:Content>

@@ -77,7 +77,7 @@
     <uc:UCCalendar ID="txtBeginAndEnd" runat="server" />
     <asp:TextBox ID="txtConfirmDate" runat="server" />
     <uc:UCTime ID="txtTime" runat="server" />
-    <asp:CheckBoxList ID="cblWeek" runat="server" />
+    <asp:CheckBoxList ID="cblWeek" runat="server"><asp:ListItem Value="1">星期一</asp:ListItem><asp:ListItem Value="2">星期二</asp:ListItem><asp:ListItem Value="3">星期三</asp:ListItem><asp:ListItem Value="4">星期四</asp:ListItem><asp:ListItem Value="5">星期五</asp:ListItem><asp:ListItem Value="6">星期六</asp:ListItem><asp:ListItem Value="7">星期日</asp:ListItem></asp:CheckBoxList>
     <asp:TextBox ID="txtStopName" runat="server" />
     <uc:UCBaseCode ID="txtVipType" runat="server" />
     <asp:TextBox ID="txtStopDate" runat="server" />
@@ -196,7 +196,7 @@
     <asp:Button ID="ImgGridInsert" runat="server" Text="ImgGridInsert" />
     <asp:Button ID="ImgGridDelete" runat="server" Text="ImgGridDelete" />
     <asp:UpdatePanel ID="UpdatePanel5" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <tc3:GridViewEx ID="gvList" runat="server" OnRowDataBound="gvList_RowDataBound" OnCellEdit="gvList_CellEdit" OnSelectedIndexChanged="gvList_SelectedIndexChanged" AutoPostBack="True" OnRowCommand="gvList_RowCommand" OnBind="gvList_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvList" runat="server" OnRowDataBound="gvList_RowDataBound" OnCellEdit="gvList_CellEdit" OnSelectedIndexChanging="gvList_SelectedIndexChanged" AutoPostBack="True" OnRowCommand="gvList_RowCommand" OnBind="gvList_Bind"></tc3:GridViewEx>
     <table><tr><td id="importRemark" runat="server"></td></tr></table>
     <asp:Image ID="Image5" runat="server" />
     <asp:ImageButton ID="ImgGridMoreBrand" runat="server" />

@@ -7,7 +7,7 @@
     <asp:TextBox ID="txtGiftNo" runat="server" />
     <uc:UCBaseCode ID="txtOperMan" runat="server" />
     <asp:DropDownList ID="rblStatus" runat="server" />
-    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
+    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
 </asp:Content>

@@ -3,12 +3,7 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <tc3:GridViewEx ID="gvRpt1" runat="server"></tc3:GridViewEx>
     <uc:UCOperDate ID="txtOperDate" runat="server" />
-    <tc3:GridViewEx ID="gvRpt2" runat="server"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvRpt3" runat="server"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvRpt4" runat="server"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvRpt5" runat="server"></tc3:GridViewEx>
     <asp:RadioButtonList ID="rdbType" runat="server" OnSelectedIndexChanged="rdbType_SelectedIndexChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtSheetNo" runat="server" />
     <uc:UCBaseCode ID="txtBranch" runat="server" />
@@ -18,4 +13,9 @@
     <asp:ImageButton ID="imgBtnItem" runat="server" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
+    <tc3:GridViewEx ID="gvRpt1" runat="server"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt2" runat="server"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt3" runat="server"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt4" runat="server"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt5" runat="server"></tc3:GridViewEx>
 </asp:Content>

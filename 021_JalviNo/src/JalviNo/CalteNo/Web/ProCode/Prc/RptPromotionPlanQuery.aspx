@@ -11,7 +11,7 @@
     <uc:UCBaseCode ID="ucPlanRule" runat="server" />
     <uc:UCBaseCode ID="ucPlanRange" runat="server" />
     <asp:CheckBox ID="chkStop" runat="server" />
-    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind" OnRowDataBound="gvRpt_RowDataBound"></tc3:GridViewEx>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
+    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind" OnRowDataBound="gvRpt_RowDataBound"></tc3:GridViewEx>
 </asp:Content>

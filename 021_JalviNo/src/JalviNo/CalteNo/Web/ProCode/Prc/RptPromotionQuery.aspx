@@ -11,7 +11,7 @@
     <asp:TextBox ID="txtItemNo" runat="server" />
     <uc:UCBaseCode ID="ucClsNo" runat="server" />
     <uc:UCBaseCode ID="ucBrand" runat="server" />
-    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind" OnRowDataBound="gvRpt_RowDataBound"></tc3:GridViewEx>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
+    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind" OnRowDataBound="gvRpt_RowDataBound"></tc3:GridViewEx>
 </asp:Content>

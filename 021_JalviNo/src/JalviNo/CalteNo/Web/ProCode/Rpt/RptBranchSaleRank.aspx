@@ -8,10 +8,10 @@
     <uc:UCBaseCode ID="ucBrachArea" runat="server" />
     <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" Text="btnCreate" />
     <asp:Label ID="lblnewdate" runat="server"></asp:Label>
-    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind" OnRowDataBound="gvRpt_RowDataBound"></tc3:GridViewEx>
     <asp:HiddenField ID="hidRowClickFlag" runat="server" />
     <asp:HiddenField ID="hidNo" runat="server" />
     <asp:HiddenField ID="hidSelectRowNum" runat="server" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
+    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind" OnRowDataBound="gvRpt_RowDataBound"></tc3:GridViewEx>
 </asp:Content>

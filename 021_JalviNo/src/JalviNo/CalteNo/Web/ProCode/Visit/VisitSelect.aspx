@@ -1,19 +1,14 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Visit_VisitSelect" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Visit_VisitSelect" MasterPageFile="~/ProCode/RptPage.master" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ContentPlaceHolderID="rptQuery" runat="server">
     <uc:UCOperDate ID="ucOperDateStart" runat="server" />
     <uc:UCBranchNo ID="txtBranch" runat="server" />
     <uc:UCBaseCode ID="ucVisitSubject" runat="server" />
     <asp:RadioButtonList ID="rdoApproveFlag" runat="server" />
+</asp:Content>
+<asp:Content ContentPlaceHolderID="rptDetail" runat="server">
     <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
-</form>
-</body>
-</html>
+</asp:Content>

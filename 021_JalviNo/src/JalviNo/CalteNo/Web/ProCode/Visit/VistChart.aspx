@@ -1,20 +1,14 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Visit_VistChart" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Visit_VistChart" MasterPageFile="~/ProCode/RptPage.master" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ContentPlaceHolderID="rptQuery" runat="server">
     <uc:UCOperDate ID="ucOperDateStart" runat="server" />
     <uc:UCBranchNo ID="txtBranch" runat="server" />
     <uc:UCBaseCode ID="ucVisitSubject" runat="server" />
     <asp:RadioButtonList ID="rdoApproveFlag" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
     <asp:Chart ID="Chart1" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>
     <asp:Chart ID="Chart8" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>
     <asp:Chart ID="Chart2" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>
@@ -23,6 +17,7 @@
     <asp:Chart ID="Chart5" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>
     <asp:Chart ID="Chart6" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>
     <asp:Chart ID="Chart7" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>
-</form>
-</body>
-</html>
+</asp:Content>
+<asp:Content ContentPlaceHolderID="rptDetail" runat="server">
+    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+</asp:Content>

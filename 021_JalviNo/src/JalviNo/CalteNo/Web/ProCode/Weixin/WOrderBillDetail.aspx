@@ -1,11 +1,6 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Weixin_WOrderBillDetail" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Weixin_WOrderBillDetail" MasterPageFile="~/ProCode/RptPage.master" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ContentPlaceHolderID="rptQuery" runat="server">
     <asp:TextBox ID="txtDate" runat="server" />
     <asp:TextBox ID="txtSheetNo" runat="server" />
     <asp:TextBox ID="txtBranch" runat="server" />
@@ -14,8 +9,8 @@
     <asp:TextBox ID="txtOrderTel" runat="server" />
     <asp:TextBox ID="txtPayState" runat="server" />
     <asp:TextBox ID="txtAddress" runat="server" />
-    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
     <asp:Button ID="btnPosTypePrint" runat="server" OnClick="btnPosTypePrint_Click" Text="btnPosTypePrint" />
-</form>
-</body>
-</html>
+</asp:Content>
+<asp:Content ContentPlaceHolderID="rptDetail" runat="server">
+    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+</asp:Content>

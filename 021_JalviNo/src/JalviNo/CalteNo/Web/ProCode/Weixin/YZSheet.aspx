@@ -1,14 +1,8 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Weixin_YZSheet" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Weixin_YZSheet" MasterPageFile="~/ProCode/RptPage.master" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ContentPlaceHolderID="rptQuery" runat="server">
     <asp:CheckBox ID="chkis_no_express" runat="server" />
     <asp:DropDownList ID="ddlout_stype" runat="server" />
-    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
     <div id="trout" runat="server"></div>
     <asp:TextBox ID="txtBranch" runat="server" />
     <asp:TextBox ID="txtDate" runat="server" />
@@ -20,6 +14,7 @@
     <asp:TextBox ID="txtreceiver_address" runat="server" />
     <asp:TextBox ID="txtreceiver_mobile" runat="server" />
     <asp:TextBox ID="txtreceiver_name" runat="server" />
-</form>
-</body>
-</html>
+</asp:Content>
+<asp:Content ContentPlaceHolderID="rptDetail" runat="server">
+    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+</asp:Content>

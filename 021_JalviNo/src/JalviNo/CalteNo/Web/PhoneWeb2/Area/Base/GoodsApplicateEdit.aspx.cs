@@ -8,11 +8,6 @@ using EVMETOR.Common;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 
-using JalviNo.CalteNo.Domain.Base.Interface;
-using JalviNo.CalteNo.Domain.Base;
-using JalviNo.CalteNo.Application.Core.Interface;
-using JalviNo.CalteNo.Infrastructure.Base.Interface;
-using JalviNo.CalteNo.Infrastructure.Base.Implement;
 using JalviNo.CalteNo.Application.Core;
 using JalviNo.CalteNo.Entity;
 

@@ -1,0 +1,152 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_OperatorDetail" %>
+<%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
+<%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:HiddenField ID="HisSave" runat="server" />
+    <asp:TextBox ID="OPSTATE" runat="server" />
+    <asp:Button ID="btnDataGrant" runat="server" OnClick="btnDataGrant_Click" Text="btnDataGrant" />
+    <asp:Button ID="btnMacGrant" runat="server" OnClick="btnMacGrant_Click" Text="btnMacGrant" />
+    <asp:Button ID="btnMarketingInfo" runat="server" OnClick="btnMarketingInfo_Click" Text="btnMarketingInfo" />
+    <asp:Button ID="btnOperatorInfo" runat="server" OnClick="btnOperatorInfo_Click" Text="btnOperatorInfo" />
+    <asp:Button ID="btnPosGrant" runat="server" OnClick="btnPosGrant_Click" Text="btnPosGrant" />
+    <asp:Button ID="btnPriceGrant" runat="server" OnClick="btnPriceGrant_Click" Text="btnPriceGrant" />
+    <asp:Button ID="btnServiceGrant" runat="server" OnClick="btnServiceGrant_Click" Text="btnServiceGrant" />
+    <asp:Button ID="btnUnBindwxlogin" runat="server" Text="btnUnBindwxlogin" />
+    <asp:CheckBox ID="cb1" runat="server" />
+    <asp:CheckBox ID="cb10" runat="server" />
+    <asp:CheckBox ID="cb11" runat="server" />
+    <asp:CheckBox ID="cb12" runat="server" />
+    <asp:CheckBox ID="cb13" runat="server" />
+    <asp:CheckBox ID="cb14" runat="server" />
+    <asp:CheckBox ID="cb15" runat="server" />
+    <asp:CheckBox ID="cb16" runat="server" />
+    <asp:CheckBox ID="cb17" runat="server" />
+    <asp:CheckBox ID="cb18" runat="server" />
+    <asp:CheckBox ID="cb19" runat="server" />
+    <asp:CheckBox ID="cb2" runat="server" />
+    <asp:CheckBox ID="cb20" runat="server" />
+    <asp:CheckBox ID="cb21" runat="server" />
+    <asp:CheckBox ID="cb22" runat="server" />
+    <asp:CheckBox ID="cb23" runat="server" />
+    <asp:CheckBox ID="cb24" runat="server" />
+    <asp:CheckBox ID="cb25" runat="server" />
+    <input type="checkbox" id="cb26" runat="server" />
+    <asp:CheckBox ID="cb27" runat="server" />
+    <asp:CheckBox ID="cb28" runat="server" />
+    <asp:CheckBox ID="cb29" runat="server" />
+    <asp:CheckBox ID="cb3" runat="server" />
+    <asp:CheckBox ID="cb30" runat="server" />
+    <asp:CheckBox ID="cb31" runat="server" />
+    <asp:CheckBox ID="cb32" runat="server" />
+    <asp:CheckBox ID="cb33" runat="server" />
+    <asp:CheckBox ID="cb34" runat="server" />
+    <asp:CheckBox ID="cb35" runat="server" />
+    <asp:CheckBox ID="cb36" runat="server" />
+    <asp:CheckBox ID="cb37" runat="server" />
+    <asp:CheckBox ID="cb38" runat="server" />
+    <input type="checkbox" id="cb39" runat="server" />
+    <asp:CheckBox ID="cb4" runat="server" />
+    <input type="checkbox" id="cb40" runat="server" />
+    <input type="checkbox" id="cb41" runat="server" />
+    <input type="checkbox" id="cb42" runat="server" />
+    <input type="checkbox" id="cb43" runat="server" />
+    <input type="checkbox" id="cb44" runat="server" />
+    <input type="checkbox" id="cb45" runat="server" />
+    <input type="checkbox" id="cb46" runat="server" />
+    <input type="checkbox" id="cb47" runat="server" />
+    <input type="checkbox" id="cb48" runat="server" />
+    <asp:CheckBox ID="cb49" runat="server" />
+    <asp:CheckBox ID="cb5" runat="server" />
+    <asp:CheckBox ID="cb50" runat="server" />
+    <asp:CheckBox ID="cb51" runat="server" />
+    <asp:CheckBox ID="cb52" runat="server" />
+    <asp:CheckBox ID="cb53" runat="server" />
+    <asp:CheckBox ID="cb54" runat="server" />
+    <asp:CheckBox ID="cb55" runat="server" />
+    <asp:CheckBox ID="cb56" runat="server" />
+    <asp:CheckBox ID="cb57" runat="server" />
+    <asp:CheckBox ID="cb58" runat="server" />
+    <asp:CheckBox ID="cb59" runat="server" />
+    <asp:CheckBox ID="cb6" runat="server" />
+    <asp:CheckBox ID="cb60" runat="server" />
+    <asp:CheckBox ID="cb61" runat="server" />
+    <asp:CheckBox ID="cb62" runat="server" />
+    <asp:CheckBox ID="cb63" runat="server" />
+    <asp:CheckBox ID="cb64" runat="server" />
+    <asp:CheckBox ID="cb65" runat="server" />
+    <asp:CheckBox ID="cb7" runat="server" />
+    <asp:CheckBox ID="cb8" runat="server" />
+    <asp:CheckBox ID="cb9" runat="server" />
+    <asp:CheckBox ID="cbBuyerFlag" runat="server" />
+    <asp:CheckBox ID="cbCashierFlag" runat="server" OnCheckedChanged="cbCashierFlag_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="cbLicesen" runat="server" />
+    <asp:CheckBox ID="cbMacApprovalFlag" runat="server" OnCheckedChanged="cbMacApprovalFlag_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="cbOtherStockFlag" runat="server" />
+    <asp:CheckBox ID="cbSalesmanFlag" runat="server" />
+    <asp:CheckBox ID="cbStockFlag" runat="server" />
+    <asp:CheckBox ID="cbavgguest" runat="server" />
+    <asp:CheckBox ID="cbgross" runat="server" />
+    <asp:CheckBox ID="cbguossamount" runat="server" />
+    <asp:CheckBox ID="cbguossma" runat="server" />
+    <asp:CheckBox ID="cbsale" runat="server" />
+    <asp:CheckBox ID="cbsalezoushi" runat="server" />
+    <asp:CheckBox ID="cbsumguest" runat="server" />
+    <asp:CheckBox ID="cbvipguest" runat="server" />
+    <asp:CheckBox ID="cbxAdd" runat="server" />
+    <asp:CheckBox ID="chkAudit" runat="server" />
+    <asp:CheckBox ID="chkUseDataGrant" runat="server" />
+    <asp:CheckBox ID="chkUseServiceGrant" runat="server" />
+    <asp:CheckBox ID="chkapplogin" runat="server" />
+    <asp:CheckBox ID="chkwxlogin" runat="server" />
+    <asp:CheckBox ID="ckSaleman" runat="server" OnCheckedChanged="ckSaleman_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="ckSuperFlag" runat="server" OnCheckedChanged="ckSuperFlag_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="ckTch" runat="server" OnCheckedChanged="ckTch_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="ckbAlterMemberSalesperson" runat="server" />
+    <asp:CheckBox ID="ckbDecFlag" runat="server" />
+    <asp:CheckBox ID="ckbHomeDr" runat="server" />
+    <asp:DropDownList ID="ddlDataGrantType" runat="server" OnSelectedIndexChanged="ddlDataGrantType_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:DropDownList ID="ddlOperStatus" runat="server" />
+    <tc3:GridViewEx ID="gvDataGrantType" runat="server" OnRowDataBound="gvDataGrantType_OnRowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvMacGrant" runat="server" OnRowDataBound="gvMacGrant_OnRowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvServiceGrantType" runat="server" OnRowDataBound="gvServiceGrantType_OnRowDataBound"></tc3:GridViewEx>
+    <asp:HiddenField ID="hidRefreshid" runat="server" />
+    <asp:TextBox ID="hidbranchtype" runat="server" />
+    <asp:TextBox ID="hidoperId" runat="server" />
+    <asp:Label ID="lblConfirmPwd" runat="server"></asp:Label>
+    <asp:Label ID="lblTitle" runat="server"></asp:Label>
+    <asp:CheckBox ID="r1" runat="server" />
+    <asp:CheckBox ID="r2" runat="server" />
+    <asp:CheckBox ID="r3" runat="server" />
+    <asp:CheckBox ID="r4" runat="server" />
+    <asp:CheckBox ID="r5" runat="server" />
+    <asp:CheckBox ID="r6" runat="server" />
+    <uc:UCBaseCode ID="srcOperId" runat="server" />
+    <uc:UCBaseCode ID="txtBranchArea" runat="server" />
+    <uc:UCBaseCode ID="txtBranchNo" runat="server" />
+    <asp:TextBox ID="txtCashierDctAll" runat="server" />
+    <asp:TextBox ID="txtCashierDctOne" runat="server" />
+    <asp:TextBox ID="txtConfirmPwd" runat="server" />
+    <asp:TextBox ID="txtDiscount" runat="server" />
+    <asp:TextBox ID="txtLastTime" runat="server" />
+    <asp:TextBox ID="txtOpenId" runat="server" />
+    <asp:TextBox ID="txtOperatorID" runat="server" />
+    <asp:TextBox ID="txtOperatorMobile" runat="server" />
+    <asp:TextBox ID="txtOperatorName" runat="server" />
+    <asp:TextBox ID="txtOperatorPwd" runat="server" />
+    <uc:UCBaseCode ID="txtRole" runat="server" />
+    <asp:TextBox ID="txtSaveDiscount" runat="server" />
+    <uc:UCBaseCode ID="ucSaleman" runat="server" />
+    <uc:UCBaseCode ID="ucTch" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="btnMobileGrant" runat="server" OnClick="btnMobileGrant_Click" Text="btnMobileGrant" />
+    <asp:Button ID="btnHid" runat="server" OnClick="btnHid_Click" Text="btnHid" />
+    <asp:Button ID="hidGetArea" runat="server" OnClick="hidGetArea_Click" Text="hidGetArea" />
+    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
+</form>
+</body>
+</html>

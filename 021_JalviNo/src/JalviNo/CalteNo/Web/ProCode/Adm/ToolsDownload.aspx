@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_ToolsDownload" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <asp:Label ID="lbSizeTM" runat="server"></asp:Label>
+    <asp:Label ID="lbTimeTM" runat="server"></asp:Label>
+    <asp:Button ID="Button2" runat="server" Text="Button2" />
+    <asp:Label ID="Label1" runat="server"></asp:Label>
+    <asp:Label ID="lbSize2" runat="server"></asp:Label>
+    <asp:Label ID="lbTime2" runat="server"></asp:Label>
+    <asp:Button ID="btnDownload2" runat="server" OnClick="btnDownload2_Click" Text="btnDownload2" />
+    <div id="Div_islogin" runat="server"></div>
+    <asp:Label ID="Label4" runat="server"></asp:Label>
+    <asp:Label ID="Label5" runat="server"></asp:Label>
+    <asp:Label ID="Label6" runat="server"></asp:Label>
+    <asp:Button ID="Button3" runat="server" Text="Button3" />
+    <asp:Label ID="lbsize" runat="server"></asp:Label>
+    <asp:Label ID="lbtime" runat="server"></asp:Label>
+    <asp:Button ID="btnDownload" runat="server" OnClick="btnDownload_Click" Text="btnDownload" />
+    <asp:Button ID="btnDownload3" runat="server" OnClick="btnDownload3_Click" Text="btnDownload3" />
+    <asp:Button ID="btnDownloadTM" runat="server" OnClick="btnDownloadTM_Click" Text="btnDownloadTM" />
+</form>
+</body>
+</html>

@@ -1,0 +1,71 @@
+using System;
+using System.Data;
+using Enterprise.Tests.Shared;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>
+    /// The tills' SOAP services (issue 14) through the service classes, as the SOAP handler calls them, on the
+    /// CalteNo database of the stand-in.
+    /// </summary>
+    [Collection(SiteCollection.Name)]
+    public class PosServiceTests
+    {
+        private readonly CalteNoSite _site;
+
+        public PosServiceTests(CalteNoSite site)
+        {
+            _site = site;
+        }
+
+        /// <summary>
+        /// Calls a web method of the service class by name (the test project does not reference
+        /// System.Web.Services, the services' base class).
+        /// </summary>
+        private static object Call(object service, string method, params object[] args)
+        {
+            return service.GetType().GetMethod(method).Invoke(service, args);
+        }
+
+        private static object Service(string typeName)
+        {
+            return Activator.CreateInstance(Type.GetType(typeName + ", JalviNo.CalteNo.Web", true));
+        }
+
+        /// <summary>
+        /// 叫号: a number is taken, the next one waits behind it, and the store's record comes back under the
+        /// table name the screen reads.
+        /// </summary>
+        [Fact]
+        public void QueueCallServiceHandsOutNumbersAndReadsTheStore()
+        {
+            _site.Run(() =>
+            {
+                object service = Service("JalviNo.CalteNo.Web.QueueCallService");
+                Assert.True((bool)Call(service, "TestConnection"));
+                Assert.Equal("W001", Call(service, "InsertQueue", "S9", "0001", "W"));
+                Assert.Equal("W002", Call(service, "InsertQueue", "S10", "0001", "W"));
+                Assert.Equal(1, Call(service, "GetQueueWaitNum", "0001", "W", "W002"));
+
+                var branch = (DataTable)Call(service, "GetBranchInfo", "0001");
+                Assert.Equal("GetBranchInfo", branch.TableName);
+                Assert.Equal("一号店", branch.Rows[0]["branch_name"].ToString());
+            });
+        }
+
+        /// <summary>
+        /// IC 卡接口: the card reader's login is checked against the operator's password.
+        /// </summary>
+        [Fact]
+        public void IcServiceLoginChecksThePassword()
+        {
+            _site.Run(() =>
+            {
+                object service = Service("ICService");
+                Assert.Equal("1", Call(service, "GetCheckInfo", "1001", "1001"));
+                Assert.Equal("0", Call(service, "GetCheckInfo", "1001", "x"));
+            });
+        }
+    }
+}

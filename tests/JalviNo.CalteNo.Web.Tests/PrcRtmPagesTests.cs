@@ -1,0 +1,118 @@
+using System.Data;
+using Enterprise.Tests.Shared;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>
+    /// The Prc/Rtm/Rpt/Stm/Pur/Fim/Dcm/Wsm pages (issue 18) through their own server-side methods, as their scripts
+    /// call them through AjaxPro, on the CalteNo database of the stand-in, logged in as store 0000's operator 1001.
+    /// </summary>
+    [Collection(SiteCollection.Name)]
+    public class PrcRtmPagesTests
+    {
+        private readonly CalteNoSite _site;
+
+        public PrcRtmPagesTests(CalteNoSite site)
+        {
+            _site = site;
+        }
+
+        /// <summary>
+        /// 提成计算 (Rtm RebatePercentage): starting a deduction run numbers a DM sheet and records its condition row
+        /// (period, operator, the deduction settings) under that number.
+        /// </summary>
+        [Fact]
+        public void DeductionRunIsNumberedAndRecorded()
+        {
+            _site.Run(() =>
+            {
+                string sheetNo = new ProCode_Rtm_RebatePercentage().GetDudctSheetNo("2026-11-01", "2026-11-30");
+                Assert.StartsWith("DM", sheetNo);
+                DataTable rows = EVMETOR.ISHOP4.DAL.DBHelper.GetData(
+                    "select oper_id, begin_date, end_date from t_bd_deduct_condrcd where deduct_no = @no",
+                    new System.Data.SqlClient.SqlParameter("@no", sheetNo));
+                Assert.Equal(1, rows.Rows.Count);
+                Assert.Equal("1001", rows.Rows[0]["oper_id"].ToString().Trim());
+                Assert.StartsWith("2026-11-01", rows.Rows[0]["begin_date"].ToString());
+            });
+        }
+
+        /// <summary>
+        /// 月结 (Rpt MonthBalance): a period whose month is not 01-12 is refused with the page's message; a good
+        /// period is closed for store 0001 and the page's pre-check then finds it closed.
+        /// </summary>
+        [Fact]
+        public void MonthBalanceRefusesBadPeriodAndClosesGoodOne()
+        {
+            _site.Run(() =>
+            {
+                var page = new ProCode_Rpt_MonthBalance();
+                Assert.Equal("无效的期间数，请重新输入!", page.MonthSum("202613", "2026-10-01", "2026-10-31", "0001"));
+                Assert.False(page.BeforeCheck("202610", "0001"));
+
+                // one day of wholesale for store 0001 in that month
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql(
+                    "insert into t_da_jxc_daysum (branch_no, item_no, oper_date, so_qty, so_amt) values ('0001', '690000000004', '2026-10-05', 2, 20)");
+                Assert.Contains("月结成功", page.MonthSum("202610", "2026-10-01", "2026-10-31", "0001"));
+                Assert.True(page.BeforeCheck("202610", "0001"));
+            });
+        }
+
+        /// <summary>
+        /// 配送向导 (Dcm DYGuide): the page's sheet check finds a saved purchase sheet and not an unknown number.
+        /// </summary>
+        [Fact]
+        public void DistributionGuideFindsSavedSheet()
+        {
+            _site.Run(() =>
+            {
+                var page = new ProCode_Dcm_DYGuide();
+                Assert.Equal("1", page.isExitsBllNO("PO2612010001"));
+                Assert.Equal("0", page.isExitsBllNO("PO0000000000"));
+            });
+        }
+
+        /// <summary>
+        /// 供应商资料 (Pur SupplierInput): the mnemonic code the page fills in from a name is the first letter of each
+        /// character's pinyin.
+        /// </summary>
+        [Fact]
+        public void SupplierMnemonicIsPinyinInitials()
+        {
+            _site.Run(() =>
+            {
+                Assert.Equal("PGGS", new ProCode_Pur_SupplierInput().ChineseCap("苹果公司"));
+            });
+        }
+
+        /// <summary>
+        /// 促销方案 (Prc PromotionGuide): stopping from the page ends an approved plan (approve_flag 2, who and when) and
+        /// leaves a plan that was never approved as it is.
+        /// </summary>
+        [Fact]
+        public void PromotionStopEndsOnlyApprovedPlans()
+        {
+            _site.Run(() =>
+            {
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_rm_plan_master (plan_no, rule_no, range_flag, approve_flag, begin_date, end_date) " +
+                    "values ('PS2610010001', 'MD', 'A', '1', '2026-10-01', '2026-10-31')");
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_rm_plan_master (plan_no, rule_no, range_flag, approve_flag, begin_date, end_date) " +
+                    "values ('PS2610010002', 'MD', 'A', '0', '2026-10-01', '2026-10-31')");
+                // the rest of the login cookie as the login page writes it
+                var login = System.Web.HttpContext.Current.Request.Cookies["SessionVar"];
+                login.Values["RightDiscountRate"] = "1";
+                login.Values["IsVipOnly"] = "0";
+                var page = new ProCode_Prc_PromotionGuide();
+                page.StopOriginalPlan(true, "PS2610010001");
+                page.StopOriginalPlan(true, "PS2610010002");
+
+                DataTable rows = EVMETOR.ISHOP4.DAL.DBHelper.GetData(
+                    "select plan_no, approve_flag, stop_man from t_rm_plan_master where plan_no like 'PS261001000%' order by plan_no");
+                Assert.Equal("2", rows.Rows[0]["approve_flag"].ToString());
+                Assert.Equal("1001", rows.Rows[0]["stop_man"].ToString().Trim());
+                Assert.Equal("0", rows.Rows[1]["approve_flag"].ToString());
+            });
+        }
+    }
+}
