@@ -284,8 +284,13 @@ namespace EVMETOR.AutoMess
             }
         }
 
+        private bool _loadDone;
+
         private void AutoSendMsg_Load(object sender, EventArgs e)
         {
+            // Changing ShowInTaskbar recreates the window handle, which under Mono raises Load again.
+            if (_loadDone) return;
+            _loadDone = true;
             this.InitSelectList();
             if (IsMultiline())
             {
@@ -397,10 +402,14 @@ namespace EVMETOR.AutoMess
                 MmsThreadStart(true);
                 notifyIcon1.Text = this.Text;
                 // After a successful start the form hides itself and is reached only through the
-                // tray icon.
-                this.Hide();
-                notifyIcon1.Visible = true;
-                this.ShowInTaskbar = false;
+                // tray icon. This runs once Load has returned: a Hide() inside Load is undone when
+                // the form is shown.
+                BeginInvoke((MethodInvoker)delegate
+                {
+                    this.ShowInTaskbar = false;
+                    this.Hide();
+                    notifyIcon1.Visible = true;
+                });
             }
             else
             {

@@ -373,6 +373,9 @@ namespace iShopFSMini.EPricePrint
             // 
             // dataGridView1
             // 
+            // No grid-made new row: items are added by hand with 新增行 (AddNewDataRows). Mono's grid,
+            // bound to the item list, throws out of its OnUserAddedRow when a row is started there.
+            this.dataGridView1.AllowUserToAddRows = false;
             this.dataGridView1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridView1.Name = "dataGridView1";
             this.dataGridView1.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView1_CellValueChanged);

@@ -653,13 +653,13 @@ namespace iShopFSMini.EPricePrint
                 // CurrentCell straight away could be overwritten by the binding.
                 dataGridView1.BeginInvoke(new Action(() =>
                 {
-                    // With more than one row, the row above the blank new-entry row is selected
+                    // With more than one row, the added row (the list's last item) is selected
                     // and the cursor goes to column 3. Otherwise the cursor goes to the first
                     // column of the only row.
                     if (dataGridView1.Rows.Count > 1)
                     {
-                        dataGridView1.Rows[dataGridView1.Rows.Count - 2].Selected = true;
-                        dataGridView1.CurrentCell = dataGridView1[3, dataGridView1.Rows.Count - 2];
+                        dataGridView1.Rows[PrintItems.Instance.CurrentPrintItemInfoList.Count - 1].Selected = true;
+                        dataGridView1.CurrentCell = dataGridView1[3, PrintItems.Instance.CurrentPrintItemInfoList.Count - 1];
                     }
                     else
                     {
@@ -735,14 +735,14 @@ namespace iShopFSMini.EPricePrint
             dgr.Cells["单位"].Value = ""; //单位
             dgr.Cells["规格"].Value = ""; //规格
             dgr.Cells["原产地"].Value = ""; //产地
-            // Price cells are reset to the text "0.00" and the print count to "1", not to numbers.
-            dgr.Cells["零售价"].Value = "0.00"; //零售价
-            dgr.Cells["会员价"].Value = "0.00"; //会员价
-            dgr.Cells["会员价2"].Value = "0.00"; //会员价2
-            dgr.Cells["会员价3"].Value = "0.00"; //会员价3
-            dgr.Cells["会员价4"].Value = "0.00"; //会员价4
-            dgr.Cells["会员价5"].Value = "0.00"; //会员价5
-            dgr.Cells["特价"].Value = "0.00"; //特价
+            // The price cells and the print count are bound to decimal properties: they get numbers.
+            dgr.Cells["零售价"].Value = 0m; //零售价
+            dgr.Cells["会员价"].Value = 0m; //会员价
+            dgr.Cells["会员价2"].Value = 0m; //会员价2
+            dgr.Cells["会员价3"].Value = 0m; //会员价3
+            dgr.Cells["会员价4"].Value = 0m; //会员价4
+            dgr.Cells["会员价5"].Value = 0m; //会员价5
+            dgr.Cells["特价"].Value = 0m; //特价
             dgr.Cells["品牌"].Value = ""; //品牌
             dgr.Cells["供应商"].Value = ""; //供应商
             dgr.Cells["供应商编码"].Value = ""; //供应商编码
@@ -751,7 +751,7 @@ namespace iShopFSMini.EPricePrint
             dgr.Cells["打印日期"].Value = ""; //打印日期
             dgr.Cells["备注"].Value = ""; //备注
             dgr.Cells["计价方式"].Value = "";			//计价方式
-            dgr.Cells["打印份数"].Value = "1";
+            dgr.Cells["打印份数"].Value = 1m;
             _bManualChanged = true;
             _isExiststBarcode = false;
         }
@@ -786,11 +786,11 @@ namespace iShopFSMini.EPricePrint
                     {
                         string itemNo = string.Empty;
 
-                        // In colour mode rows are compared by barcode, otherwise by item number. A
-                        // null barcode cell throws here, while a null item number is just skipped.
+                        // In colour mode rows are compared by barcode, otherwise by item number. An
+                        // empty cell is skipped.
                         if (this.IsShowColor)
                         {
-                            itemNo = dgr.Cells["条码"].Value.ToString().Trim();
+                            itemNo = dgr.Cells["条码"].Value as string;
                         }
                         else
                         {

@@ -140,37 +140,7 @@ namespace iShopFSMini.Main
 			string uid = this.txtUser.Text.Trim();
 			string pwd = this.txtPwd.Text.Trim();
 			string version = GetChooseVersion().Trim();
-			if (version.Trim().Equals("思迅eShop商业管理系统4") || version.Trim().Equals("思迅eShop美丽管家管理系统5"))
-				AppInfo.ProductID = "eShop4Mini";
-			else if (version.Trim().Equals("思迅eShop5商业管理系统"))
-				AppInfo.ProductID = "eShop5Mini";
-			else if (version.Trim().Equals("思迅eShop小象称重管理系统5"))
-				AppInfo.ProductID = "eWeight5Mini";
-			else if (version.Trim().Equals("思迅eShop服装管理系统5"))
-				AppInfo.ProductID = "eShopFS5Mini";
-			else if (version.Trim().Equals("思迅eShop考拉母婴管理系统6"))
-				AppInfo.ProductID = "CalteNoMini";
-			else if (version.Trim().Equals("思迅eShop美丽管家管理系统5.5"))
-				AppInfo.ProductID = "eBeauty5.5Mini";
-			else
-				AppInfo.ProductID = "iShopFSMini";
-
-			if (version.Trim().Equals("思迅eShop服装管理系统4"))
-				AppInfo.ProductType = 1;
-			else if (version.Trim().Equals("思迅eShop商业管理系统4"))
-				AppInfo.ProductType = 2;
-			else if (version.Trim().Equals("思迅eShop美丽管家管理系统5"))
-				AppInfo.ProductType = 3;
-			else if (version.Trim().Equals("思迅eShop5商业管理系统"))
-				AppInfo.ProductType = 4;
-			else if (version.Trim().Equals("思迅eShop小象称重管理系统5"))
-				AppInfo.ProductType = 5;
-			else if (version.Trim().Equals("思迅eShop服装管理系统5"))
-				AppInfo.ProductType = 6;
-			else if (version.Trim().Equals("思迅eShop考拉母婴管理系统6"))
-				AppInfo.ProductType = 7;
-			else if (version.Trim().Equals("思迅eShop美丽管家管理系统5.5"))
-				AppInfo.ProductType = 8;
+			ApplyVersion(version);
 
 			bool connStatus = false;
 
@@ -215,6 +185,45 @@ namespace iShopFSMini.Main
 				MessageBox.Show(ex.Message, AppInfo.AppName);
 			}
 		}
+		/// <summary>
+		/// Sets AppInfo.ProductID and AppInfo.ProductType from the edition name saved as the setting
+		/// Version; called on save and by Program.Main at every start.
+		/// </summary>
+		public static void ApplyVersion(string version)
+		{
+			if (version.Trim().Equals("思迅eShop商业管理系统4") || version.Trim().Equals("思迅eShop美丽管家管理系统5"))
+				AppInfo.ProductID = "eShop4Mini";
+			else if (version.Trim().Equals("思迅eShop5商业管理系统"))
+				AppInfo.ProductID = "eShop5Mini";
+			else if (version.Trim().Equals("思迅eShop小象称重管理系统5"))
+				AppInfo.ProductID = "eWeight5Mini";
+			else if (version.Trim().Equals("思迅eShop服装管理系统5"))
+				AppInfo.ProductID = "eShopFS5Mini";
+			else if (version.Trim().Equals("思迅eShop考拉母婴管理系统6"))
+				AppInfo.ProductID = "CalteNoMini";
+			else if (version.Trim().Equals("思迅eShop美丽管家管理系统5.5"))
+				AppInfo.ProductID = "eBeauty5.5Mini";
+			else
+				AppInfo.ProductID = "iShopFSMini";
+
+			if (version.Trim().Equals("思迅eShop服装管理系统4"))
+				AppInfo.ProductType = 1;
+			else if (version.Trim().Equals("思迅eShop商业管理系统4"))
+				AppInfo.ProductType = 2;
+			else if (version.Trim().Equals("思迅eShop美丽管家管理系统5"))
+				AppInfo.ProductType = 3;
+			else if (version.Trim().Equals("思迅eShop5商业管理系统"))
+				AppInfo.ProductType = 4;
+			else if (version.Trim().Equals("思迅eShop小象称重管理系统5"))
+				AppInfo.ProductType = 5;
+			else if (version.Trim().Equals("思迅eShop服装管理系统5"))
+				AppInfo.ProductType = 6;
+			else if (version.Trim().Equals("思迅eShop考拉母婴管理系统6"))
+				AppInfo.ProductType = 7;
+			else if (version.Trim().Equals("思迅eShop美丽管家管理系统5.5"))
+				AppInfo.ProductType = 8;
+		}
+
 		private string GetChooseVersion()
 		{
 			string version = string.Empty;

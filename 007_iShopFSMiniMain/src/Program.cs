@@ -42,6 +42,8 @@ namespace iShopFSMini.Main
             Configuration.Create().UseAutofac().RegisterCommonComponents().UseJsonNet().UseAutofacDefaultRegist().BuildContainer();
            
             Application.EnableVisualStyles();
+            // The edition chosen at setup (setting Version) picks the product id and the menu rights.
+            FrmVersionSetup.ApplyVersion(Gfunc.GetConfigValue("Version", ""));
             // Without a saved configuration and a working database connection, first-time setup
             // opens instead of login.
             if (Gfunc.isInitConfig() && Gfunc.TestConnect())

@@ -22,5 +22,17 @@ namespace EVMETOR.Common
             }
             System.IO.File.AppendAllText(filePath, text + System.Environment.NewLine);
         }
+
+        /// <summary>
+        /// 文件sha1散列值: 40 uppercase hex characters, as the installer hashes are kept in the settings.
+        /// </summary>
+        public static string GetFileSha1(string filePath)
+        {
+            using (var stream = System.IO.File.OpenRead(filePath))
+            using (var sha1 = System.Security.Cryptography.SHA1.Create())
+            {
+                return System.BitConverter.ToString(sha1.ComputeHash(stream)).Replace("-", "");
+            }
+        }
     }
 }

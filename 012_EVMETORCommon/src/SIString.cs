@@ -79,6 +79,12 @@ namespace EVMETOR.Common
             return SIConverter.Decrypt(source);
         }
 
+        /// <summary>全角转半角</summary>
+        public static string ToDBC(string input)
+        {
+            return SIConverter.ToDBC(input);
+        }
+
         public static string DESDecrypt(string encryptedValue)
         {
             return SIConverter.DESDecrypt(encryptedValue);

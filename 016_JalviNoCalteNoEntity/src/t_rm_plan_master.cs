@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace JalviNo.CalteNo.Entity
 {
+	[Serializable]
 	public class t_rm_plan_master:BaseEntity
 	{
         [Key]

@@ -465,6 +465,8 @@ namespace JalviNo.CalteNo.PosUpdate
         private string DownloadFile(string serverName, string fileName, MyThreadMessageProg showMsgProg, string pathPos)
         {
             string fileNameStr = "";
+            // No package: the server has nothing newer for this till.
+            if (string.IsNullOrEmpty(fileName)) return fileNameStr;
 
             try
             {

@@ -167,9 +167,9 @@ public partial class ProCode_Bas_BasItemImput : BasePage
         model.main_supcust = txtSupNo.objNo.Text.Trim();
         model.unit_no = txtUnitNo.Text.Trim();
         model.combine_sta = ddlItemType.SelectedValue;
-        model.po_cycle = SIString.TryInt(txtPoCycle.Text.Trim());
-        model.used_days = SIString.TryInt(txtUseDays.Text.Trim()); //饼干专用
-        model.not_sale_days = SIString.TryInt(txtNotSaleDays.Text.Trim()); //饼干专用        
+        model.po_cycle = (short?)SIString.TryInt(txtPoCycle.Text.Trim());
+        model.used_days = (short?)SIString.TryInt(txtUseDays.Text.Trim()); //饼干专用
+        model.not_sale_days = (short?)SIString.TryInt(txtNotSaleDays.Text.Trim()); //饼干专用        
         model.first_remind = SIString.TryInt(txtFirst_remind.Text, 0);
         model.second_remind = SIString.TryInt(txtSecond_remind.Text, 0);
         model.third_remind = SIString.TryInt(txtThird_remind.Text, 0);

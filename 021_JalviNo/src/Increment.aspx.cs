@@ -38,8 +38,8 @@ public partial class ProCode_Adm_Increment : BasePage
       if (System.IO.File.Exists(HttpContext.Current.Server.MapPath("~/eShopEN.ini")))
       {
         var connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["issESHOP5"].ConnectionString;
-        connectionString = EVMETOR.Common.Common.RsaHelper.DESDecrypt(connectionString, "DES_KEY_PLACEHOLDER_2");
-        connectionString = EVMETOR.Common.Common.RsaHelper.DESDecrypt(connectionString, "DES_KEY_PLACEHOLDER_1");
+        connectionString = JalviNo.CalteNo.Common.RsaHelper.DESDecrypt(connectionString, "DES_KEY_PLACEHOLDER_2");
+        connectionString = JalviNo.CalteNo.Common.RsaHelper.DESDecrypt(connectionString, "DES_KEY_PLACEHOLDER_1");
         connectString = JsonConvert.DeserializeObject<string>(connectionString);
       }
       else
@@ -705,14 +705,14 @@ public partial class ProCode_Adm_Increment : BasePage
     if (System.IO.File.Exists(HttpContext.Current.Server.MapPath("~/eShopEN.ini")))
     {
       var connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["issESHOP5"].ConnectionString;
-      connectionString = EVMETOR.Common.Common.RsaHelper.DESDecrypt(connectionString, "DES_KEY_PLACEHOLDER_2");
-      connectionString = EVMETOR.Common.Common.RsaHelper.DESDecrypt(connectionString, "DES_KEY_PLACEHOLDER_1");
+      connectionString = JalviNo.CalteNo.Common.RsaHelper.DESDecrypt(connectionString, "DES_KEY_PLACEHOLDER_2");
+      connectionString = JalviNo.CalteNo.Common.RsaHelper.DESDecrypt(connectionString, "DES_KEY_PLACEHOLDER_1");
       return JsonConvert.DeserializeObject<string>(connectionString);
     }
     else
     {
       var connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["issESHOP5"].ConnectionString;
-      connectionString = EVMETOR.Common.Common.RsaHelper.DESDecrypt(connectionString, "DES_KEY_PLACEHOLDER_1");
+      connectionString = JalviNo.CalteNo.Common.RsaHelper.DESDecrypt(connectionString, "DES_KEY_PLACEHOLDER_1");
       return JsonConvert.DeserializeObject<string>(connectionString);
 
     }

@@ -59,10 +59,10 @@ public partial class ProCode_Adm_JalviNoPayApply : BasePage
             }
             txttype.Text = "1";
             txtserialno.Text = PubClass.GetSystemValue("spayapply_serialno", "");
-            returnShow.Src = PubClass.GetSystemValue("spayapply_url", "");
+            returnShow.Attributes["src"] = PubClass.GetSystemValue("spayapply_url", "");
             // A new QR request is made automatically when either the serial number or the QR
             // address is missing. Once both are saved, later loads just show the stored QR code.
-            if (txtserialno.Text.Trim() == "" || returnShow.Src == "")
+            if (txtserialno.Text.Trim() == "" || (returnShow.Attributes["src"] ?? "") == "")
             {
                 btnSave_Click(null, null); //请求二维码
             }
@@ -111,7 +111,7 @@ public partial class ProCode_Adm_JalviNoPayApply : BasePage
             if (getInfo != null && getInfo.data != null)
             {
                 string InputID = getInfo.data;
-                returnShow.Src = InputID;
+                returnShow.Attributes["src"] = InputID;
                 //Iframe显示二维码
                 string value = "serialno=(?<name>.*)";
                 // This captures everything after the first "serialno=" to the end of the string.
@@ -245,9 +245,9 @@ public partial class ProCode_Adm_JalviNoPayApply : BasePage
             logData = this.txtserialno.Text;
             PubClass.GetOperLog(logType, logDesc, operType, logData, logTable, "后台数据库日志");
 
-            PubClass.SetSystemValue("spayapply_url", this.returnShow.Src.Trim());
-            logDesc = "思迅pay申请地址：" + this.returnShow.Src;
-            logData = this.returnShow.Src;
+            PubClass.SetSystemValue("spayapply_url", (this.returnShow.Attributes["src"] ?? "").Trim());
+            logDesc = "思迅pay申请地址：" + (this.returnShow.Attributes["src"] ?? "");
+            logData = (this.returnShow.Attributes["src"] ?? "");
             PubClass.GetOperLog(logType, logDesc, operType, logData, logTable, "后台数据库日志");
 
             EVMETOR.ISHOP4.BLL.CommonBLL.InsertMobilePayMess("思迅pay申请设置已经修改");

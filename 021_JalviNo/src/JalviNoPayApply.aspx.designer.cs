@@ -14,7 +14,7 @@ public partial class ProCode_Adm_JalviNoPayApply
 
     protected global::System.Web.UI.WebControls.TextBox txtserialno;
 
-    protected global::System.Web.UI.HtmlControls.HtmlIframe returnShow;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl returnShow;
 
     protected global::System.Web.UI.WebControls.Button btnQuery;
 

@@ -41,7 +41,7 @@ CREATE TABLE t_pm_sheet_master (
     time_stamp     varbinary(8)   NULL
 );
 
-ALTER TABLE t_pm_sheet_detail ADD row_id int NULL;
+ALTER TABLE t_pm_sheet_detail ADD row_id numeric(16, 4) NULL;
 ALTER TABLE t_pm_sheet_detail ADD order_qty numeric(16, 4) NULL;
 ALTER TABLE t_pm_sheet_detail ADD large_qty numeric(16, 4) NULL;
 ALTER TABLE t_pm_sheet_detail ADD orgi_price numeric(16, 4) NULL;
@@ -98,7 +98,7 @@ CREATE TABLE t_im_sheet_master (
     time_stamp      varbinary(8)   NULL
 );
 
-ALTER TABLE t_im_sheet_detail ADD row_id int NULL;
+ALTER TABLE t_im_sheet_detail ADD row_id numeric(16, 4) NULL;
 ALTER TABLE t_im_sheet_detail ADD order_qty numeric(16, 4) NULL;
 ALTER TABLE t_im_sheet_detail ADD large_qty numeric(16, 4) NULL;
 ALTER TABLE t_im_sheet_detail ADD orgi_price numeric(16, 4) NULL;
@@ -138,7 +138,7 @@ CREATE TABLE t_wm_sheet_master (
     time_stamp     varbinary(8)   NULL
 );
 
-ALTER TABLE t_wm_sheet_detail ADD row_id int NULL;
+ALTER TABLE t_wm_sheet_detail ADD row_id numeric(16, 4) NULL;
 ALTER TABLE t_wm_sheet_detail ADD large_qty numeric(16, 4) NULL;
 ALTER TABLE t_wm_sheet_detail ADD orgi_price numeric(16, 4) NULL;
 ALTER TABLE t_wm_sheet_detail ADD valid_price numeric(16, 4) NULL;
@@ -176,7 +176,7 @@ CREATE TABLE t_im_comb_split_master (
     time_stamp     varbinary(8)   NULL
 );
 
-ALTER TABLE t_im_comb_split_detail ADD row_id int NULL;
+ALTER TABLE t_im_comb_split_detail ADD row_id numeric(16, 4) NULL;
 ALTER TABLE t_im_comb_split_detail ADD item_barcode varchar(40) NULL;
 ALTER TABLE t_im_comb_split_detail ADD produce_date datetime NULL;
 ALTER TABLE t_im_comb_split_detail ADD qty numeric(16, 4) NULL;

@@ -32,13 +32,17 @@ CREATE TABLE t_bd_branch_info (
     branch_name   varchar(60) NULL,
     trade_type    varchar(2)  NULL,
     branch_clsno  varchar(20) NULL,
-    isSupVisible  varchar(2)  NULL
+    isSupVisible  varchar(2)  NULL,
+    property      varchar(2)  NULL
 );
 
 CREATE TABLE t_bd_item_info (
     item_no        varchar(20)    NOT NULL PRIMARY KEY,
     item_subno     varchar(20)    NULL,
     item_name      varchar(60)    NULL,
+    item_subname   varchar(40)    NULL,
+    item_clsno     varchar(20)    NULL,
+    item_brand     varchar(20)    NULL,
     unit_no        varchar(10)    NULL,
     item_size      varchar(20)    NULL,
     main_supcust   varchar(20)    NULL,
@@ -120,6 +124,39 @@ CREATE TABLE t_im_pdjin (
     memo            varchar(255)  NULL
 );
 
+-- What the scanner download (下传资料) reads besides the items: stock per branch, branch prices,
+-- suppliers, counters' items and the combination split of an item.
+CREATE TABLE t_im_branch_stock (
+    branch_no  varchar(20)   NOT NULL,
+    item_no    varchar(20)   NOT NULL,
+    stock_qty  decimal(16,4) NULL
+);
+
+CREATE TABLE t_pc_branch_price (
+    branch_no  varchar(20) NOT NULL,
+    item_no    varchar(20) NOT NULL,
+    sale_flag  varchar(1)  NULL
+);
+
+CREATE TABLE t_bd_supcust_info (
+    supcust_no    varchar(20) NOT NULL PRIMARY KEY,
+    sup_name      varchar(60) NULL,
+    supcust_flag  varchar(1)  NULL,
+    sale_way      varchar(1)  NULL,
+    sub_no        varchar(20) NULL
+);
+
+CREATE TABLE t_bd_counter_item_info (
+    counter_id  varchar(20) NOT NULL,
+    item_no     varchar(20) NOT NULL
+);
+
+CREATE TABLE t_bd_item_combsplit (
+    comb_item_no  varchar(20)   NOT NULL,
+    item_no       varchar(20)   NOT NULL,
+    item_qty      decimal(16,4) NULL
+);
+
 -- The first operator: 1001, password 1001 (oper_pw holds the program's Gfunc.Encrypt of it).
 INSERT INTO t_sys_operator (oper_id, oper_name, oper_pw, oper_status, area_no, branch_no, price_grant)
 VALUES ('1001', '系统管理员', '30.-', '正常', '', '0000', '111111');
@@ -132,3 +169,15 @@ INSERT INTO t_sys_system (sys_var_id, sys_var_value) VALUES ('price_data_grant',
 -- Head office 0000 and its warehouse 000001 (trade type 5: a warehouse under the branch).
 INSERT INTO t_bd_branch_info (branch_no, branch_name, trade_type, branch_clsno, isSupVisible) VALUES ('0000', '总部', '0', '', '1');
 INSERT INTO t_bd_branch_info (branch_no, branch_name, trade_type, branch_clsno, isSupVisible) VALUES ('000001', '总部仓库', '5', '', '1');
+GO
+
+-- 门店价格: the price of an item for a branch ('price', 'sale_price' or else 'base_price'), read by the scanner
+-- download (ItemInfoDal). Plainest form: the item's own price; no branch price table is kept here.
+CREATE FUNCTION dbo.fn_get_branch_price (@item_no varchar(20), @price_type varchar(20), @branch_no varchar(20))
+RETURNS decimal(16,4)
+AS
+BEGIN
+    RETURN (SELECT CASE @price_type WHEN 'price' THEN price WHEN 'sale_price' THEN sale_price ELSE base_price END
+            FROM t_bd_item_info WHERE item_no = @item_no)
+END
+GO

@@ -2,10 +2,13 @@
 // POS updater (018) makes through ApiService (api/Pos/GetPosFileLists, GetPosVersionByFramework,
 // GetPosTempFileLists) and the download of the update package from {server}/POS/{file}, and the
 // calls of the transfer program (020): api/Pos/TestConnection, GetDBSystemValue and api/UpLoad/...
-// For 018 it serves one folder: POS/*.zip is the update package, version.txt the server's POS
-// version (yyyyMMdd), PosTempUpdate.zip an optional temporary patch. For 020 GetDBSystemValue answers
-// the default the caller passes (strSystemValue: the setting is not set at the head office),
-// TestConnection and the uploads answer true (taken), the queries answer empty.
+// It serves one folder (--root): POS/*.zip is the update package, version.txt the server's POS
+// version (yyyyMMdd; the package is answered only to a till with an older version or forcing the
+// upgrade), PosTempUpdate.zip an optional temporary patch, settings.txt the head-office settings
+// GetDBSystemValue reads ("systemId=value" lines; a setting not there answers the caller's default).
+// Each upload is kept as UpLoad/<action>/<n>.json (its body, or its query when it has none) and
+// answered true once kept; an upload with nothing readable is refused (false). The other queries
+// (branch name, SQL version ...) answer empty.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -28,19 +31,10 @@ namespace PosApiStandIn
         {
             { "/api/Pos/TestConnection", true },
             { "/api/UpLoad/UploadMaxDays", "0" },
-            { "/api/UpLoad/UploadSaleData", true },
-            { "/api/UpLoad/UploadSaleData2", true },
-            { "/api/UpLoad/UploadPosAccount", true },
-            { "/api/UpLoad/UploadPosFuncOper", true },
-            { "/api/UpLoad/UpdateLotteryLoss", true },
-            { "/api/UpLoad/UpgradeHistoryUploadSuccess", true },
             { "/api/UpLoad/GetBranchName", string.Empty },
             { "/api/UpLoad/GetSqlVersion", string.Empty },
             { "/api/UpLoad/GetUpdateVersionNum", 0 },
             { "/api/UpLoad/GetSubShopid", string.Empty },
-            { "/api/UpLoad/InsertMailMsg", null },
-            { "/api/UpLoad/UploadCavResolve", null },
-            { "/api/UpLoad/UploadCavData", null },
         };
 
         /// <summary>
@@ -108,15 +102,19 @@ namespace PosApiStandIn
             }
             else if (path.Equals("/api/Pos/GetPosFileLists", StringComparison.OrdinalIgnoreCase))
             {
-                // The package for whatever the client holds: the one zip under POS/.
+                // The one zip under POS/, when version.txt is newer than the till's currentVersion or
+                // the till forces the upgrade; else no package.
                 string zip = Directory.Exists(posDir) ? Directory.GetFiles(posDir, "*.zip").OrderBy(f => f).FirstOrDefault() : null;
-                Json(context.Response, zip == null ? string.Empty : Path.GetFileName(zip));
+                int current, server;
+                int.TryParse(context.Request.QueryString["currentVersion"], out current);
+                int.TryParse(ServerVersion(), out server);
+                bool forced = string.Equals(context.Request.QueryString["isforcedUpgrade"], "true", StringComparison.OrdinalIgnoreCase);
+                Json(context.Response, zip == null || !(forced || server > current) ? string.Empty : Path.GetFileName(zip));
                 return;
             }
             else if (path.Equals("/api/Pos/GetPosVersionByFramework", StringComparison.OrdinalIgnoreCase))
             {
-                string version = Path.Combine(_root, "version.txt");
-                Json(context.Response, File.Exists(version) ? File.ReadAllText(version).Trim() : string.Empty);
+                Json(context.Response, ServerVersion());
                 return;
             }
             else if (path.Equals("/api/Pos/GetPosTempFileLists", StringComparison.OrdinalIgnoreCase))
@@ -134,7 +132,17 @@ namespace PosApiStandIn
             }
             else if (path.Equals("/api/Pos/GetDBSystemValue", StringComparison.OrdinalIgnoreCase))
             {
-                Json(context.Response, context.Request.QueryString["strSystemValue"] ?? string.Empty);
+                string settings = Path.Combine(_root, "settings.txt");
+                string prefix = context.Request.QueryString["systemId"] + "=";
+                string line = File.Exists(settings) ? File.ReadAllLines(settings).FirstOrDefault(l => l.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)) : null;
+                Json(context.Response, line != null ? line.Substring(prefix.Length) : context.Request.QueryString["strSystemValue"] ?? string.Empty);
+                return;
+            }
+            else if (Uploads.Contains(path))
+            {
+                string data = body.Length > 0 ? body : context.Request.Url.Query.TrimStart('?');
+                string kept = Keep(path, data, body.Length > 0);
+                Json(context.Response, kept != null && File.ReadAllText(kept) == data);
                 return;
             }
             else if (Replies.ContainsKey(path))
@@ -144,6 +152,38 @@ namespace PosApiStandIn
             }
             context.Response.StatusCode = 404;
             Write(context.Response, new byte[0]);
+        }
+
+        private static readonly HashSet<string> Uploads = new HashSet<string>(new[] { "UploadSaleData", "UploadSaleData2",
+            "UploadPosAccount", "UploadPosFuncOper", "UpdateLotteryLoss", "UpgradeHistoryUploadSuccess", "InsertMailMsg",
+            "UploadCavResolve", "UploadCavData" }.Select(a => "/api/UpLoad/" + a), StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// Writes one upload under UpLoad/<action>/ and gives the file, or null when there is nothing
+        /// readable to keep (no body and no query, or a body that is not JSON).
+        /// </summary>
+        private string Keep(string path, string data, bool isJson)
+        {
+            if (data.Length == 0) return null;
+            if (isJson)
+            {
+                try { Newtonsoft.Json.Linq.JToken.Parse(data); }
+                catch (JsonException) { return null; }
+            }
+            string dir = Path.Combine(_root, "UpLoad", Path.GetFileName(path));
+            lock (Uploads)
+            {
+                Directory.CreateDirectory(dir);
+                string file = Path.Combine(dir, (Directory.GetFiles(dir).Length + 1).ToString("D6") + ".json");
+                File.WriteAllText(file, data);
+                return file;
+            }
+        }
+
+        private string ServerVersion()
+        {
+            string version = Path.Combine(_root, "version.txt");
+            return File.Exists(version) ? File.ReadAllText(version).Trim() : string.Empty;
         }
 
         private static void Json(HttpListenerResponse response, object value)

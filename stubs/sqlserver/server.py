@@ -31,7 +31,9 @@ a string function), INSERT/DELETE without INTO/FROM, several statements per batc
 CREATE TABLE (IDENTITY, defaults, constraints; char columns compare as CI_AS does: case and trailing
 blanks ignored), CREATE INDEX, TRUNCATE, DELETE TOP (n).
 Not handled (answer 50000): MERGE, WHILE, TRY/CATCH, table variables, EXEC of a string, FOR XML,
-APPLY, PIVOT, user functions (195). Values are stored as SQLite stores them (datetimes as ISO text:
+APPLY, PIVOT; a function not created in db/ answers 195. CREATE FUNCTION makes a scalar function
+(parameters, RETURNS, a body of DECLARE/SET/SELECT @v/IF/BEGIN..END/RETURN expr), run in a session of
+its own at each call. Values are stored as SQLite stores them (datetimes as ISO text:
 a string put in or compared with a datetime column is converted as SQL Server does with us_english, e.g.
 '12/13/2026 10:05:00 AM', '2026/12/13 10:05', '20261213'). A name, @variable or (call) compared with a
 numeric string literal that holds a number is compared as a number.
@@ -61,6 +63,8 @@ def internal(e):
 
 class Return(Exception):
     pass
+
+FUNC_RE = re.compile(r'(?:\s+|--[^\n]*|/\*.*?\*/)*CREATE\s+FUNCTION\b', re.I | re.S)
 
 # ------------------------------------------------------------------------------------------ values
 
@@ -724,17 +728,19 @@ class Database:
             self.conn.executescript(SYSVIEWS)
             self.conn.executemany('INSERT INTO sys_databases VALUES (?, ?)',
                                   [(os.path.basename(server.folders[k][0]), i + 5) for i, k in enumerate(sorted(server.folders))] + [('master', 1)])
-            files = sorted((fn, os.path.join(d, fn)) for d in folders for fn in os.listdir(d) if fn.lower().endswith('.sql'))
-            for fn, path in files:
-                with open(path, encoding='utf-8-sig') as f: text = f.read()
-                for b in re.split(r'(?im)^\s*GO\s*;?\s*$', text):
-                    if b.strip():
-                        s = Session(self)
-                        try: s.batch(b, Out(False))
-                        except Exception as e:
-                            e = e if isinstance(e, SqlError) else internal(e)
-                            self.errors.append('%s/%s: error %d: %s' % (name, fn, e.num, e.msg))
-                        s.close()
+        files = sorted((fn, os.path.join(d, fn)) for d in folders for fn in os.listdir(d) if fn.lower().endswith('.sql'))
+        # A kept --data-dir file is not loaded again, but gets its functions again (they live in the connection).
+        for fn, path in files:
+            with open(path, encoding='utf-8-sig') as f: text = f.read()
+            for b in re.split(r'(?im)^\s*GO\s*;?\s*$', text):
+                if b.strip() and (not exists or FUNC_RE.match(b)):
+                    s = Session(self)
+                    try: s.batch(b, Out(False))
+                    except Exception as e:
+                        e = e if isinstance(e, SqlError) else internal(e)
+                        self.errors.append('%s/%s: error %d: %s' % (name, fn, e.num, e.msg))
+                    s.close()
+        self.conn.executescript(SYSVIEWS2)
         self.refresh()
     def refresh(self):
         self.strcols, self.numcols, self.bigids, self.coltypes = set(), set(), set(), {}
@@ -750,7 +756,7 @@ class Database:
     def object_id(self, n):
         if n is None: return None
         n = str(n).split('.')[-1].strip('[]"')
-        r = self.conn.execute("SELECT rowid FROM sqlite_master WHERE lower(name)=lower(?)", (n,)).fetchone()
+        r = self.conn.execute("SELECT rowid + 0 FROM sqlite_master WHERE lower(name)=lower(?)", (n,)).fetchone()    # + 0: no declared type, a plain int
         return r[0] if r else None
 
 SYSVIEWS = """
@@ -764,6 +770,17 @@ CREATE VIEW sys_objects AS SELECT rowid AS object_id, name, CASE type WHEN 'view
   1 AS schema_id FROM sqlite_master WHERE type IN ('table','view');
 CREATE VIEW sys_tables AS SELECT object_id, name, 1 AS schema_id FROM sys_objects WHERE type='U';
 CREATE VIEW sysobjects AS SELECT object_id AS id, name, type AS xtype, type FROM sys_objects;
+"""
+
+# Column catalogue views, from the real tables (also added to --data-dir files made before them).
+# The product's procedures are not in the repo, so sys.procedures has no rows.
+SYSVIEWS2 = """
+CREATE VIEW IF NOT EXISTS sys_all_columns AS SELECT m.rowid AS object_id, p.name AS name, p.cid + 1 AS column_id,
+  p.type AS type_name, 1 - p."notnull" AS is_nullable FROM sqlite_master m, pragma_table_info(m.name) p
+  WHERE m.type IN ('table','view') AND m.name NOT LIKE 'sqlite_%';
+CREATE VIEW IF NOT EXISTS sys_columns AS SELECT * FROM sys_all_columns;
+CREATE VIEW IF NOT EXISTS syscolumns AS SELECT object_id AS id, name, column_id AS colid FROM sys_all_columns;
+CREATE VIEW IF NOT EXISTS sys_procedures AS SELECT object_id, name, 'P' AS type, 1 AS schema_id FROM sys_objects WHERE 0;
 """
 
 # ---------------------------------------------------------------------------------- result sets
@@ -1009,6 +1026,7 @@ class Session:
         return raw_text(v.raw) if isinstance(v, TV) else v
     def batch(self, sql, out):
         log('%s> %s %s' % (self.db.name, sql.strip(), self.vars or ''))
+        if FUNC_RE.match(sql): return self.create_function(sql)
         t = tokenize(sql)
         nodes, i = [], skip_semis(t, 0)
         while i < len(t):
@@ -1018,6 +1036,30 @@ class Session:
         try:
             for n in nodes: self.run(n, out)
         except Return: pass
+    def create_function(self, sql):
+        """CREATE FUNCTION name (@p type, ...) RETURNS type AS <body>: a scalar function on this connection; a call
+        runs the body (DECLARE/SET/SELECT @v/IF/BEGIN..END/RETURN expr) in a session of its own with the arguments."""
+        t = Rewriter(self).names(tokenize(sql))
+        name, e = t[2][1], match_paren(t, 3)
+        params = [(it[0][1].lower()[1:], ' '.join(y[1] for y in it[1:])) for it in split_commas(t[4:e]) if it]
+        j, nodes = next(q for q in range(e, len(t)) if W(t[q]) == 'AS') + 1, []
+        while j < len(t):
+            node, j = parse_stmt(t, j)
+            nodes.append(node)
+            j = skip_semis(t, j)
+        db = self.db
+        def call(*args):
+            s = Session(db)
+            for (p, ty), a in zip(params, args):
+                s.vars[p] = a
+                if split_type(ty)[0] in STRS: s.strvars.add(p)
+            try:
+                for n in nodes: s.run(n, Out(False))
+            except Return as r: return r.args[0] if r.args else None
+            except Exception as ex:
+                db.fn_error = ex if isinstance(ex, SqlError) else internal(ex)
+                raise
+        db.conn.create_function(name, len(params), call)
     def run(self, node, out):
         if node[0] == 'if':
             c = self.scalar([('w', 'CASE'), ('w', 'WHEN')] + node[1] + [('w', 'THEN'), ('n', '1'), ('w', 'ELSE'), ('n', '0'), ('w', 'END')])
@@ -1050,7 +1092,7 @@ class Session:
             name = '.'.join(y[1] for y in t[j:j + 5] if isname(y) or O(y, '.')).split(' ')[0]
             raise SqlError(2812, "Could not find stored procedure '%s'." % name.split('..')[-1].replace('dbo.', '', 1))
         if first in ('PRINT', 'USE', 'GO'): return
-        if first == 'RETURN': raise Return()
+        if first == 'RETURN': raise Return(self.scalar(t[1:])) if len(t) > 1 else Return()
         if first == 'RAISERROR':
             args = split_commas(t[2:match_paren(t, 1)])
             raise SqlError(50000, args[0][0][1] if args[0] and args[0][0][0] == 's' else 'error',

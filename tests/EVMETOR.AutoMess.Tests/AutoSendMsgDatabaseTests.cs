@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -8,6 +9,7 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Windows.Forms;
 using Enterprise.Tests.Shared;
+using EVMETOR.AutoMess.BLL;
 using Xunit;
 using static EVMETOR.AutoMess.Tests.AutoSendMsgJobTests;
 
@@ -102,6 +104,21 @@ namespace EVMETOR.AutoMess.Tests
                 Call(picker, "btnOK_Click", picker, EventArgs.Empty);
                 Assert.Equal("#cust，欢迎光临！", picked);
             }
+        }
+
+        [Fact]
+        public void PrecisionMarketingTexts_AreReadOnceThePlanColumnIsFound()
+        {
+            // GetMkSendContent first looks the plan_no column up in sys.all_columns.
+            SqlHelper.ExecuteSql("INSERT INTO t_rm_vip_info (card_id, card_no, vip_name, mobile) VALUES (@card_id, @card_id, @name, @mobile)",
+                new SqlParameter("@card_id", "MK001"), new SqlParameter("@name", "营销会员"), new SqlParameter("@mobile", "13800000009"));
+            SqlHelper.ExecuteSql("INSERT INTO mess_t_vip_message (mess_type, oper_type, send_flag, branch_no, card_id, mess, plan_no) VALUES ('2', 'M', '0', '0000', @card_id, @mess, @plan_no)",
+                new SqlParameter("@card_id", "MK001"), new SqlParameter("@mess", "周末会员日"), new SqlParameter("@plan_no", "PL01"));
+
+            DataRow row = new DataOfSqlServer().GetMkSendContent().Rows.Cast<DataRow>().Single(r => (string)r["card_id"] == "MK001");
+            Assert.Equal("13800000009", row["mobile"]);
+            Assert.Equal("周末会员日", row["mess"]);
+            Assert.Equal("PL01", row["plan_no"]);
         }
     }
 }

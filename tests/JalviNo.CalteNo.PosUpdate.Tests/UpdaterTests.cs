@@ -34,14 +34,15 @@ namespace JalviNo.CalteNo.PosUpdate.Tests
             }
             // The updater's machine has .NET 4 (the registry key it checks), from stubs/ndp-registry.
             CopyTree(Path.Combine(RepoRoot(), "stubs", "ndp-registry"), Path.Combine(_dir, "registry"));
-            File.WriteAllText(Path.Combine(_serverDir, "version.txt"), "20180707");
+            // The server holds a newer release than the till's stand-in (20180707).
+            File.WriteAllText(Path.Combine(_serverDir, "version.txt"), "20180708");
         }
 
         [Fact]
         public void Upgrade_unpacks_the_server_package_stamps_the_version_and_restarts_the_pos()
         {
             Zip(Path.Combine(_serverDir, "POS", "POSUpdate.zip"),
-                "JalviNo.CalteNo.Pos.exe", File.ReadAllBytes(Path.Combine(_posDir, "JalviNo.CalteNo.Pos.exe")),
+                "JalviNo.CalteNo.Pos.exe", PosExe("20180708"),
                 "Lang\\zh-CN.txt", Encoding.UTF8.GetBytes("new"));
 
             string log = RunUpdater();
@@ -49,9 +50,9 @@ namespace JalviNo.CalteNo.PosUpdate.Tests
             Assert.True(File.Exists(Path.Combine(_posDir, "POSUpdate.zip")));
             Assert.Equal("new", File.ReadAllText(Path.Combine(_posDir, "Lang", "zh-CN.txt")));
             string ini = File.ReadAllText(Path.Combine(_posDir, "JalviNo.CalteNo.Pos.ini"));
-            Assert.Contains("posVersion=20180707", ini);
+            Assert.Contains("posVersion=20180708", ini);
             Assert.Contains("posUpdatedDate=" + DateTime.Now.ToString("yyyy-MM-dd"), ini);
-            Assert.Contains("服务器版本 20180707", log);
+            Assert.Contains("服务器版本 20180708", log);
             Assert.Contains("POS机启动...", log);
         }
 
@@ -59,7 +60,7 @@ namespace JalviNo.CalteNo.PosUpdate.Tests
         public void Upgrade_applies_the_temporary_patch_and_installs_the_payment_files()
         {
             byte[] sxpay = ZipBytes("pay.lic", Encoding.UTF8.GetBytes("licence"));
-            Zip(Path.Combine(_serverDir, "POS", "POSUpdate.zip"), "sxpay.zip", sxpay);
+            Zip(Path.Combine(_serverDir, "POS", "POSUpdate.zip"), "sxpay.zip", sxpay, "JalviNo.CalteNo.Pos.exe", PosExe("20180708"));
             Zip(Path.Combine(_serverDir, "PosTempUpdate.zip"), "patch.txt", Encoding.UTF8.GetBytes("patched"));
 
             RunUpdater();
@@ -67,6 +68,32 @@ namespace JalviNo.CalteNo.PosUpdate.Tests
             Assert.Equal("patched", File.ReadAllText(Path.Combine(_posDir, "patch.txt")));
             Assert.Equal("licence", File.ReadAllText(Path.Combine(_posDir, "JalviNoPay", "Update", "pay.lic")));
             Assert.False(File.Exists(Path.Combine(_posDir, "sxpay.zip")));
+        }
+
+        [Fact]
+        public void Current_till_downloads_nothing_and_restarts_the_pos()
+        {
+            File.WriteAllText(Path.Combine(_serverDir, "version.txt"), "20180707");
+            Zip(Path.Combine(_serverDir, "POS", "POSUpdate.zip"), "Lang\\zh-CN.txt", Encoding.UTF8.GetBytes("new"));
+
+            string log = RunUpdater();
+
+            Assert.False(File.Exists(Path.Combine(_posDir, "POSUpdate.zip")));
+            Assert.False(File.Exists(Path.Combine(_posDir, "Lang", "zh-CN.txt")));
+            Assert.Contains("POS机启动...", log);
+        }
+
+        /// <summary>
+        /// The till program's stand-in built again with another version (its file Comments).
+        /// </summary>
+        private byte[] PosExe(string version)
+        {
+            string exe = Path.Combine(_dir, "Pos" + version + ".exe");
+            var built = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(
+                new System.CodeDom.Compiler.CompilerParameters(new[] { "System.dll" }, exe) { GenerateExecutable = true },
+                "[assembly: System.Reflection.AssemblyDescription(\"" + version + "\")] static class Pos { static void Main() { } }");
+            Assert.Empty(built.Errors);
+            return File.ReadAllBytes(exe);
         }
 
         private string RunUpdater()

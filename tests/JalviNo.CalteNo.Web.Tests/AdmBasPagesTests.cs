@@ -102,6 +102,39 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// 区域 (BranchArea): a code that is not two characters is refused with the page's message; a new area is saved and
+        /// shown in the area tree, and an area under it appears under it in the tree (the tree follows has_child).
+        /// </summary>
+        [Fact]
+        public void BranchAreaSavesAnAreaAndShowsItsTree()
+        {
+            const string page = "ProCode/Bas/BranchArea.aspx";
+            Assert.Contains("请输入两位的区域编码！",
+                _site.PostBack(page, "menuId=B2", "txtCodeID=1", "txtCodeName=AreaSeven", "btnSave=btnSave"));
+
+            string saved = _site.PostBack(page, "menuId=B2", "txtCodeID=Q7", "txtCodeName=AreaSeven", "btnSave=btnSave");
+            Assert.Contains("区域信息增加成功!", saved);
+            Assert.Contains("[Q7]AreaSeven", saved);
+
+            _site.Sql("INSERT INTO t_bd_branch_area (branch_clsno, branch_clsname, branch_flag, branch_cls_parent) VALUES ('Q701', 'AreaSevenOne', 'B', 'Q7')");
+            Assert.Contains("[Q701]AreaSevenOne", _site.Get(page, "menuId=B2"));
+        }
+
+        /// <summary>
+        /// 付款方式 (AccountingCode): the page lists the payment codes with the grid's 是/否 points flag, here a code entered
+        /// for the test.
+        /// </summary>
+        [Fact]
+        public void AccountingCodeListsThePaymentCodes()
+        {
+            _site.Sql("INSERT INTO t_bd_payment_info (pay_way, pay_flag, pay_name, rate, jf_flag, jk_flag, acc_flag) VALUES ('T9', '0', 'TestPayNine', 1, '1', '0', '0')");
+            string opened = _site.Get("ProCode/Bas/AccountingCode.aspx", "menuId=B3");
+            Assert.True(opened.StartsWith("200"), Regex.Match(opened, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
+            Assert.DoesNotContain("ErrorPage.aspx", opened);
+            Assert.Contains("TestPayNine", opened);
+        }
+
+        /// <summary>
         /// 代码管理 (BasicCode): a code starting with 99 is refused with the page's message; a new code is saved under the
         /// code category selected in the tree, listed by the page, and a second one with the same number is refused.
         /// </summary>

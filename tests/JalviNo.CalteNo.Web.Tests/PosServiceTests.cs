@@ -20,20 +20,6 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// Calls a web method of the service class by name (the test project does not reference
-        /// System.Web.Services, the services' base class).
-        /// </summary>
-        private static object Call(object service, string method, params object[] args)
-        {
-            return service.GetType().GetMethod(method).Invoke(service, args);
-        }
-
-        private static object Service(string typeName)
-        {
-            return Activator.CreateInstance(Type.GetType(typeName + ", JalviNo.CalteNo.Web", true));
-        }
-
-        /// <summary>
         /// 叫号: a number is taken, the next one waits behind it, and the store's record comes back under the
         /// table name the screen reads.
         /// </summary>
@@ -42,13 +28,13 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             _site.Run(() =>
             {
-                object service = Service("JalviNo.CalteNo.Web.QueueCallService");
-                Assert.True((bool)Call(service, "TestConnection"));
-                Assert.Equal("W001", Call(service, "InsertQueue", "S9", "0001", "W"));
-                Assert.Equal("W002", Call(service, "InsertQueue", "S10", "0001", "W"));
-                Assert.Equal(1, Call(service, "GetQueueWaitNum", "0001", "W", "W002"));
+                var service = new QueueCallService();
+                Assert.True(service.TestConnection());
+                Assert.Equal("W001", service.InsertQueue("S9", "0001", "W"));
+                Assert.Equal("W002", service.InsertQueue("S10", "0001", "W"));
+                Assert.Equal(1, service.GetQueueWaitNum("0001", "W", "W002"));
 
-                var branch = (DataTable)Call(service, "GetBranchInfo", "0001");
+                DataTable branch = service.GetBranchInfo("0001");
                 Assert.Equal("GetBranchInfo", branch.TableName);
                 Assert.Equal("一号店", branch.Rows[0]["branch_name"].ToString());
             });
@@ -62,9 +48,9 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             _site.Run(() =>
             {
-                object service = Service("ICService");
-                Assert.Equal("1", Call(service, "GetCheckInfo", "1001", "1001"));
-                Assert.Equal("0", Call(service, "GetCheckInfo", "1001", "x"));
+                var service = new ICService();
+                Assert.Equal("1", service.GetCheckInfo("1001", "1001"));
+                Assert.Equal("0", service.GetCheckInfo("1001", "x"));
             });
         }
     }

@@ -103,5 +103,30 @@ namespace iShopFSMini.Main.Tests
                 AppInfo.ProductType = oldType;
             }
         }
+
+        [Fact]
+        public void SignInAfterASavedSetupReadsTheLRights()
+        {
+            Exec("INSERT INTO t_sys_operator (oper_id, oper_name, oper_pw, oper_status, branch_no) VALUES (@p0, @p1, @p2, @p3, @p4)",
+                "2003", "收银", Gfunc.Encrypt("2003"), "正常", "0001");
+            Exec("INSERT INTO t_sys_role (role_id, role_name, branch) VALUES (@p0, @p1, @p2)", "03", "收银员", "1");
+            Exec("INSERT INTO t_sys_oper_roles (oper_id, role_id) VALUES (@p0, @p1)", "2003", "03");
+            Exec("INSERT INTO t_sys_role_grant (role_id, menu_id, grant0) VALUES (@p0, @p1, @p2)", "03", "L103", "1");
+
+            // What Program.Main does at start with the setting Version that the setup form saved.
+            FrmVersionSetup.ApplyVersion("思迅eShop5商业管理系统");
+            try
+            {
+                Assert.Equal("eShop5Mini", AppInfo.ProductID);
+                string errMsg = string.Empty;
+                Assert.Equal(1, new LoginBll().Login("2003", "2003", ref errMsg));
+                Assert.Equal("0010000", AppInfo.GrantStr);
+            }
+            finally
+            {
+                FrmVersionSetup.ApplyVersion(string.Empty);
+                AppInfo.ProductType = 0;
+            }
+        }
     }
 }

@@ -378,11 +378,15 @@ namespace EVMETOR.ISHOP4.BLL
             return GetLeaguerTypeItemList(typeNo);
         }
 
-        /// <summary>The item as an order line reads it (item_no, item_name, unit_no, combine_sta, prices ...).</summary>
+        /// <summary>
+        /// The item's whole row as an order line and the item editor read it, with its class, brand (brand_name) and
+        /// main supplier (supcust_name) names and the name of its last modifier (last_modi_name).
+        /// </summary>
         public DataTable SelectOrderMessage(string itemNo)
         {
-            return DBHelper.GetData("SELECT item_no, item_subno, item_name, item_clsno, item_brand, unit_no, item_size, price, sale_price, base_price, vip_price,"
-                + " combine_sta, measure_flag, item_stock, purchase_spec, main_supcust, ISNULL(sale_flag, '0') AS sale_flag FROM t_bd_item_info WHERE item_no = @item_no",
+            return DBHelper.GetData("SELECT i.*, c.item_clsname, b.item_brandname AS brand_name, s.sup_name AS supcust_name, o.oper_name AS last_modi_name"
+                + " FROM t_bd_item_info i LEFT JOIN t_bd_item_cls c ON c.item_clsno = i.item_clsno LEFT JOIN t_bd_item_brand b ON b.item_brand = i.item_brand"
+                + " LEFT JOIN t_bd_supcust_info s ON s.supcust_no = i.main_supcust LEFT JOIN t_sys_operator o ON o.oper_id = i.modify_oper_id WHERE i.item_no = @item_no",
                 P("@item_no", (itemNo ?? "").Trim()));
         }
 
@@ -735,6 +739,232 @@ namespace EVMETOR.ISHOP4.BLL
             }
             DBHelper.ExecuteSqlTran(statements);
             return true;
+        }
+
+        #endregion
+            #region 商品档案录入 (ProCode_Bas_BasItemImput)
+
+        /// <summary>The columns the item editor writes, read from the model's properties of the same name.</summary>
+        private static readonly string[] EditColumns =
+        {
+            "item_no", "item_subno", "item_name", "item_subname", "item_clsno", "item_brand", "unit_no", "item_size", "price", "base_price",
+            "sale_price", "vip_price", "combine_sta", "measure_flag", "sale_flag", "po_cycle", "en_gift", "change_price", "en_dis", "branch_price",
+            "purchase_tax", "sale_tax", "purchase_spec", "item_supcust", "main_supcust", "item_sup_flag", "sup_rate", "item_stock", "build_date",
+            "modify_date", "item_rem", "sale_min_price", "vip_acc_flag", "vip_acc_num", "dpfm_type", "return_rate", "pro_code1", "pro_code2",
+            "pro_code3", "pro_code4", "pro_code5", "pro_code6", "pro_code7", "pro_code8", "pro_code9", "scheme_price", "vip_price2", "vip_price3",
+            "vip_price4", "vip_price5", "valid_days", "product_area", "memo", "item_picture", "base_price1", "base_price2", "base_price3",
+            "base_price4", "base_price5", "base_price6", "base_price7", "base_price8", "new_oper_id", "modify_oper_id", "base_sn_flag",
+            "used_days", "try_flag", "stock_type", "not_sale_days", "package_ratio", "item_day_clear", "item_englishname", "first_remind",
+            "second_remind", "third_remind", "is_focus", "is_milk", "milkstage_no", "is_high", "promote_flag", "vip_mark_percentage",
+        };
+
+        private static SqlParameter[] EditParams(t_bd_item_info model)
+        {
+            return EditColumns.Select(c => P("@" + c, typeof(t_bd_item_info).GetProperty(c).GetValue(model, null))).ToArray();
+        }
+
+        /// <summary>The count of items on file (the demo edition's limit).</summary>
+        public int GetItemCount()
+        {
+            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_info"));
+        }
+
+        /// <summary>
+        /// Where a new item number is already taken: 1 商品档案, 2 an additional barcode (附加条码), 3 a new-item
+        /// application (新品申请单, t_bd_appitem_info) not yet approved; 0 when free.
+        /// </summary>
+        public int ExistItem(string itemNo)
+        {
+            var p = P("@item_no", (itemNo ?? "").Trim());
+            if (Exists(itemNo)) return 1;
+            if (Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_barcode WHERE item_barcode = @item_no", p)) > 0) return 2;
+            if (Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_appitem_info WHERE item_no = @item_no AND ISNULL(approve_flag, '0') <> '1'",
+                P("@item_no", (itemNo ?? "").Trim()))) > 0) return 3;
+            return 0;
+        }
+
+        /// <summary>
+        /// True when another item holds the value: kind "1&amp;" a name, "2&amp;" a self code (item_subno) for a new
+        /// item; "3&amp;item_no" a name and "4&amp;item_no" a self code for the item being edited (itself left out).
+        /// </summary>
+        public bool ItemExist(string value, string kind)
+        {
+            string[] parts = (kind ?? "").Split('&');
+            string column = parts[0] == "2" || parts[0] == "4" ? "item_subno" : "item_name";
+            string self = parts.Length > 1 ? parts[1].Trim() : "";
+            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_info WHERE " + column + " = @value AND item_no <> @self",
+                P("@value", (value ?? "").Trim()), P("@self", self))) > 0;
+        }
+
+        /// <summary>
+        /// True when the item number is another item's self code, or the self code another item's number
+        /// (state "old": the item being edited is left out).
+        /// </summary>
+        public bool QueryItemInfo(string itemNo, string subNo, string state)
+        {
+            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_info WHERE (item_subno = @item_no OR item_no = @sub_no)"
+                + (state == "old" ? " AND item_no <> @item_no" : ""), P("@item_no", (itemNo ?? "").Trim()), P("@sub_no", (subNo ?? "").Trim()))) > 0;
+        }
+
+        /// <summary>The length of the longest class code under the class (its last level); 0 when none.</summary>
+        public int GetClslong(string clsNo)
+        {
+            object v = DBHelper.GetSingle("SELECT MAX(LEN(item_clsno)) FROM t_bd_item_cls WHERE item_clsno LIKE @cls", P("@cls", (clsNo ?? "").Trim() + "%"));
+            return v == null ? 0 : Convert.ToInt32(v);
+        }
+
+        /// <summary>
+        /// The next free item number (kind "itemno") or self code ("subno") by the rule of 商品设置:
+        /// itemno "cls/类别前缀位数/序号位数/步长/总位数/供应商位数", "gd/固定前缀/步长/总位数/供应商位数";
+        /// subno "cls/前缀位数/步长/步长/位数", "gd/固定前缀/步长/位数", "sup/前缀位数/步长/步长/位数".
+        /// The prefix is the class's (or supplier's) first digits or the fixed text, an item number adds the
+        /// supplier's last digits; the serial number follows the highest one in use by the step. "" when the
+        /// serial number has no room left.
+        /// </summary>
+        public string AutoItemNo(string rule, string clsNo, string kind, string supNo)
+        {
+            string[] r = (rule ?? "").Split('/');
+            clsNo = (clsNo ?? "").Trim();
+            supNo = (supNo ?? "").Trim();
+            Func<int, int> num = i => { int n; return r.Length > i && int.TryParse(r[i], out n) ? n : 0; };
+            string prefix;
+            int step, total;
+            if (kind == "itemno")
+            {
+                prefix = r[0] == "cls" ? Left(clsNo, num(1)) : (r.Length > 1 ? r[1] : "");
+                int v = r[0] == "cls" ? num(5) : num(4);
+                prefix += supNo.Length > v ? supNo.Substring(supNo.Length - v) : supNo;
+                step = r[0] == "cls" ? num(3) : num(2);
+                total = r[0] == "cls" ? num(4) : num(3);
+            }
+            else
+            {
+                prefix = r[0] == "cls" ? Left(clsNo, num(1)) : r[0] == "sup" ? Left(supNo, num(1)) : (r.Length > 1 ? r[1] : "");
+                step = r[0] == "gd" ? num(2) : num(3);
+                total = r[0] == "gd" ? num(3) : num(4);
+            }
+            int digits = total - prefix.Length;
+            if (digits <= 0) return "";
+            string column = kind == "itemno" ? "item_no" : "item_subno";
+            long max = 0;
+            foreach (DataRow row in DBHelper.GetData("SELECT " + column + " FROM t_bd_item_info WHERE " + column + " LIKE @prefix AND LEN(" + column + ") = @total",
+                P("@prefix", prefix + "%"), P("@total", total)).Rows)
+            {
+                long n;
+                if (long.TryParse(Str(row[0]).Substring(prefix.Length), out n) && n > max) max = n;
+            }
+            string next = (max + Math.Max(step, 1)).ToString().PadLeft(digits, '0');
+            return next.Length > digits ? "" : prefix + next;
+        }
+
+        private static string Left(string s, int n)
+        {
+            return s.Length > n ? s.Substring(0, n) : s;
+        }
+
+        /// <summary>
+        /// Saves a new item and, when it names a main supplier, that supplier's price row (t_bd_supcust_item:
+        /// 约定价 = the purchase price, 经营方式 the supplier's).
+        /// </summary>
+        public int InsertItem(t_bd_item_info model, string itemNo)
+        {
+            if (string.IsNullOrEmpty(model.item_no)) model.item_no = (itemNo ?? "").Trim();
+            var statements = new List<KeyValuePair<string, SqlParameter[]>>
+            {
+                new KeyValuePair<string, SqlParameter[]>("INSERT INTO t_bd_item_info (" + string.Join(", ", EditColumns) + ") VALUES ("
+                    + string.Join(", ", EditColumns.Select(c => "@" + c)) + ")", EditParams(model)),
+            };
+            if (!string.IsNullOrEmpty(model.main_supcust))
+            {
+                statements.Add(new KeyValuePair<string, SqlParameter[]>("INSERT INTO t_bd_supcust_item (supcust_no, item_no, supcust_flag, appointed_price, sale_way)"
+                    + " SELECT supcust_no, @item_no, 'S', @price, sale_way FROM t_bd_supcust_info WHERE supcust_no = @sup",
+                    new[] { P("@item_no", model.item_no), P("@price", model.price), P("@sup", model.main_supcust.Trim()) }));
+            }
+            return DBHelper.ExecuteSqlTran(statements);
+        }
+
+        /// <summary>
+        /// Saves the edited item with its supplier (dtSup) and customer (dtCustomer) price rows, which replace
+        /// the item's rows in t_bd_supcust_item; rows without a supplier/customer number are left out.
+        /// </summary>
+        public int UpdateAndSup(t_bd_item_info model, string itemNo, DataTable dtSup, DataTable dtCustomer)
+        {
+            string no = (itemNo ?? "").Trim();
+            var ps = EditParams(model).Where(p => p.ParameterName != "@item_no").ToList();
+            ps.Add(P("@item_no", no));
+            var statements = new List<KeyValuePair<string, SqlParameter[]>>
+            {
+                new KeyValuePair<string, SqlParameter[]>("UPDATE t_bd_item_info SET " + string.Join(", ", EditColumns.Skip(1).Select(c => c + " = @" + c))
+                    + " WHERE item_no = @item_no", ps.ToArray()),
+                new KeyValuePair<string, SqlParameter[]>("DELETE FROM t_bd_supcust_item WHERE item_no = @item_no", new[] { P("@item_no", no) }),
+            };
+            var seen = new HashSet<string>();
+            foreach (var list in new[] { new { Flag = "S", Rows = dtSup }, new { Flag = "C", Rows = dtCustomer } })
+            {
+                if (list.Rows == null) continue;
+                string[] columns = SupcustItemColumns.Where(c => list.Rows.Columns.Contains(c)).ToArray();
+                foreach (DataRow r in list.Rows.Rows)
+                {
+                    if (r.RowState == DataRowState.Deleted || !list.Rows.Columns.Contains("supcust_no") || Str(r["supcust_no"]).Length == 0 || !seen.Add(Str(r["supcust_no"]))) continue;
+                    var rowParams = new List<SqlParameter> { P("@item_no", no), P("@no", Str(r["supcust_no"])), P("@flag", list.Flag) };
+                    rowParams.AddRange(columns.Select(c => P("@" + c, r[c] is string && ((string)r[c]).Trim().Length == 0 ? null : r[c])));
+                    statements.Add(new KeyValuePair<string, SqlParameter[]>("INSERT INTO t_bd_supcust_item (supcust_no, item_no, supcust_flag"
+                        + string.Concat(columns.Select(c => ", " + c)) + ") VALUES (@no, @item_no, @flag" + string.Concat(columns.Select(c => ", @" + c)) + ")", rowParams.ToArray()));
+                }
+            }
+            return DBHelper.ExecuteSqlTran(statements);
+        }
+
+        private static readonly string[] SupcustItemColumns = { "appointed_price", "top_price", "bottom_price", "last_price", "sale_way", "contract_date", "memo", "default_flag" };
+
+        /// <summary>Clears the item's stock at the branch ("" every branch): quantities and amounts to 0, batch rows removed.</summary>
+        public int ClearStock(string itemNo, string branchNo)
+        {
+            var p = new Func<SqlParameter[]>(() => new[] { P("@item_no", (itemNo ?? "").Trim()), P("@branch_no", (branchNo ?? "").Trim()) });
+            return DBHelper.ExecuteSqlTran(new[]
+            {
+                new KeyValuePair<string, SqlParameter[]>("UPDATE t_im_branch_stock SET stock_qty = 0, cost_amt = 0 WHERE item_no = @item_no AND (@branch_no = '' OR branch_no = @branch_no)", p()),
+                new KeyValuePair<string, SqlParameter[]>("DELETE FROM t_im_barcode_stock WHERE item_no = @item_no AND (@branch_no = '' OR branch_no = @branch_no)", p()),
+            });
+        }
+
+        /// <summary>An auto-transfer (自动转货) item's stock type passed on to its component items (t_bd_item_combsplit).</summary>
+        public int UpdateStockTypForComb4(string itemNo, string stockType)
+        {
+            return DBHelper.ExecuteSql("UPDATE t_bd_item_info SET stock_type = @stock_type WHERE item_no IN (SELECT item_no FROM t_bd_item_combsplit WHERE comb_item_no = @item_no)",
+                P("@stock_type", stockType), P("@item_no", (itemNo ?? "").Trim()));
+        }
+
+        /// <summary>Adds the quantity to the batch stock row (made when missing); -10 when written, 0 when not.</summary>
+        public int AddBarcodeStock(t_im_barcode_stock row)
+        {
+            if (row == null) return 0;
+            var p = new Func<SqlParameter[]>(() => new[] { P("@item_no", row.item_no), P("@branch_no", row.branch_no), P("@item_barcode", row.item_barcode),
+                P("@qty", row.stock_qty ?? 0m), P("@valid_date", row.valid_date), P("@produce_date", row.produce_date) });
+            int n = DBHelper.ExecuteSqlTran(new[]
+            {
+                new KeyValuePair<string, SqlParameter[]>("UPDATE t_im_barcode_stock SET stock_qty = ISNULL(stock_qty, 0) + @qty"
+                    + " WHERE item_no = @item_no AND branch_no = @branch_no AND item_barcode = @item_barcode", p()),
+                new KeyValuePair<string, SqlParameter[]>("INSERT INTO t_im_barcode_stock (item_no, branch_no, item_barcode, stock_qty, valid_date, produce_date)"
+                    + " SELECT @item_no, @branch_no, @item_barcode, @qty, @valid_date, @produce_date"
+                    + " WHERE NOT EXISTS (SELECT 1 FROM t_im_barcode_stock WHERE item_no = @item_no AND branch_no = @branch_no AND item_barcode = @item_barcode)", p()),
+            });
+            return n > 0 ? -10 : 0;
+        }
+
+        /// <summary>
+        /// The item's prices at the branches the operator sees: every branch from the head office (0000) or with
+        /// the super grant, the branches of the area for an area operator (trade type 99), else the branch itself;
+        /// sale_flag as text (正常, 停售, 淘汰, 停购).
+        /// </summary>
+        public DataTable GetBranchPrice(string itemNo, string branchNo, string tradeType, bool superConfig)
+        {
+            string branch = (branchNo ?? "").Trim();
+            string where = superConfig || branch == "0000" ? "" : tradeType == "99" ? " AND b.branch_clsno LIKE @branch" : " AND p.branch_no = @branch_no";
+            return DBHelper.GetData("SELECT p.branch_no, b.branch_name, p.price, p.sale_price, p.vip_price, p.base_price, p.scheme_price, p.supcust_no,"
+                + " CASE ISNULL(p.sale_flag, '0') WHEN '1' THEN '停售' WHEN '2' THEN '淘汰' WHEN '3' THEN '停购' ELSE '正常' END AS sale_flag"
+                + " FROM t_pc_branch_price p LEFT JOIN t_bd_branch_info b ON b.branch_no = p.branch_no WHERE p.item_no = @item_no" + where + " ORDER BY p.branch_no",
+                P("@item_no", (itemNo ?? "").Trim()), P("@branch", branch + "%"), P("@branch_no", branch));
         }
 
         #endregion

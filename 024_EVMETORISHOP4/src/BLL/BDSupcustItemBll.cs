@@ -51,12 +51,29 @@ namespace EVMETOR.ISHOP4.BLL
             return GetSupSaleWay(supcustNo);
         }
 
-        /// <summary>The suppliers/customers of an item with their agreed prices.</summary>
+        /// <summary>The suppliers of an item with their agreed prices.</summary>
+        public DataTable SelectSupList(string itemNo)
+        {
+            return SupcustList(itemNo, "S");
+        }
+
+        /// <summary>The sale way (经营方式) of the supplier.</summary>
+        public string selSupFlag(string supcustNo)
+        {
+            return GetSupSaleWay(supcustNo);
+        }
+
+        /// <summary>The customers of an item with their agreed prices.</summary>
         public DataTable SelectCustomerList(string itemNo)
+        {
+            return SupcustList(itemNo, "C");
+        }
+
+        private static DataTable SupcustList(string itemNo, string flag)
         {
             return DBHelper.GetData("SELECT s.item_no, s.supcust_no, c.sup_name, s.supcust_flag, s.sale_way, s.appointed_price, s.top_price, s.bottom_price, s.last_price,"
                 + " s.contract_date, s.memo, s.default_flag FROM t_bd_supcust_item s LEFT JOIN t_bd_supcust_info c ON c.supcust_no = s.supcust_no"
-                + " WHERE s.item_no = @item_no ORDER BY s.supcust_no", P("@item_no", (itemNo ?? "").Trim()));
+                + " WHERE s.item_no = @item_no AND ISNULL(s.supcust_flag, c.supcust_flag) = @flag ORDER BY s.supcust_no", P("@item_no", (itemNo ?? "").Trim()), P("@flag", flag));
         }
 
         /// <summary>

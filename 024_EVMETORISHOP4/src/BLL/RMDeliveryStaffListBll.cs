@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using EVMETOR.ISHOP4.MODEL;
 
 namespace EVMETOR.ISHOP4.BLL
@@ -11,9 +12,19 @@ namespace EVMETOR.ISHOP4.BLL
     {
         private const string StaffSql = "select s.id, s.name, s.branch_no, b.branch_name, s.memo, s.is_use, s.return_rate, s.create_datetime, s.last_modify_datetime from t_rm_delivery_staff s left join t_bd_branch_info b on b.branch_no = s.branch_no";
 
+        /// <summary>
+        /// The staff whose number or name contains key, of the stores matching branchNo (a store number or a
+        /// pattern such as "%" or "0001%", as the page sends it), each with its zones' names (supcust_clsname, "," joined).
+        /// </summary>
         public PagingBase SelectAll(PagingBase pb, string key, string branchNo)
         {
-            return RmSql.Page(pb, StaffSql + " where (s.id like @p0 or s.name like @p0) and (@p1 = '' or s.branch_no = @p1)", "id", "%" + (key ?? "") + "%", branchNo ?? "");
+            pb = RmSql.Page(pb, StaffSql + " where (s.id like @p0 or s.name like @p0) and s.branch_no like @p1", "id", "%" + (key ?? "") + "%", string.IsNullOrEmpty(branchNo) ? "%" : branchNo);
+            pb.ResultDt.Columns.Add("supcust_clsname");
+            foreach (DataRow r in pb.ResultDt.Rows)
+            {
+                r["supcust_clsname"] = string.Join(",", new BDDeliveryStaffAreaBll().GetInfo(RmSql.Str(r["id"])).Rows.Cast<DataRow>().Select(a => RmSql.Str(a["supcust_clsname"])));
+            }
+            return pb;
         }
 
         public DataTable SelectById(string id)

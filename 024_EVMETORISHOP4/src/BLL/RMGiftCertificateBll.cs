@@ -37,6 +37,9 @@ namespace EVMETOR.ISHOP4.BLL
         public t_rm_giftcert_baseinfo GetGiftCertModel(string certCode)
         {
             DataRow r = BdSql.First(RmSql.Query("select * from t_rm_giftcert_baseinfo where cert_code = @p0", certCode));
+            // No code: the settings a new voucher type starts from (every weekday, the default class 00, no limits).
+            if (r == null && string.IsNullOrEmpty(certCode))
+                return new t_rm_giftcert_baseinfo { cert_code = "", week = "1111111", cert_clsno = "00", cert_amt = 0, dis_amt = 0, consume_amt = 0, oper_date = DateTime.Now };
             if (r == null) return null;
             Func<string, string> s = c => r.Table.Columns.Contains(c) ? RmSql.Str(r[c]) : "";
             Func<string, DateTime?> d = c => r[c] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(r[c]);

@@ -19,15 +19,84 @@ namespace EVMETOR.ISHOP4.BLL
             return RmSql.Query("select plan_no, row_id, rule_para, rule_val, stop_flag from t_rm_plan_detail where plan_no = @p0 order by row_id, rule_para", planNo ?? "");
         }
 
-        /// <summary>The parameters with the goods (item_no, item_name), class or brand (brand_no, brand_name) each names.</summary>
+        /// <summary>
+        /// The plan's rows as the promotion grid of the rule and range shows them: one row per row_id, with the goods
+        /// (range I), class (C, and W/O for most rules) or brand (B) the row names and the rule's value columns, read
+        /// back from the parameters the page saves them to (ITEM1/CLS1/BRAND1; T1, T2, R1, L1, L2, Gn).
+        /// </summary>
         public DataTable GetDetail(string planNo, string ruleNo, string rangeFlag)
         {
-            return RmSql.Query(DetailSql + " where d.plan_no = @p0 order by d.row_id, d.rule_para", planNo);
+            ruleNo = (ruleNo ?? "").Trim().ToUpper();
+            rangeFlag = (rangeFlag ?? "").Trim().ToUpper();
+            bool wo = rangeFlag == "W" || rangeFlag == "O";
+            var cols = new List<string> { "row_id" };
+            // FF/FO list their goods and brands in grids of their own (ResetNewGridData), read from these columns too
+            if (rangeFlag == "I")
+                cols.AddRange(new[] { "item_no", "item_name", "item_subno", "sale_price", "in_price", "vip_price", "bfIsStop" });
+            else if (rangeFlag == "B")
+                cols.AddRange(new[] { "brand_no", "brand_name", "bfIsStop" });
+            else if (rangeFlag == "C" && ruleNo != "FO" || wo && "MS/FS/FR/FI/FN/FO/FG/MP/FT/FH/FB/FD/DF/FM".IndexOf(ruleNo) < 0)
+                cols.AddRange(new[] { "cls_no", "cls_name", "bfIsStop" });
+            string values;
+            var ruleCols = new Dictionary<string, string> {
+                { "DD", "discount" }, { "DE", "discount" }, { "DA", "full_amt,discount" }, { "DQ", "full_qty,discount" },
+                { "PS", "spec_price,limit_qty" }, { "PQ", "full_qty,spec_price" }, { "PE", "spec_price" }, { "FS", "full_amt,send_amt" },
+                { "MS", "full_qty,pay_amt" }, { "FN", "full_qty,add_amt,limit_qty,limit_amt" }, { "FO", "full_qty,add_amt,limit_qty,limit_amt" },
+                { "FG", "full_qty,limit_qty,limit_amt" }, { "FF", "full_qty,limit_qty,limit_amt" }, { "PG", "full_qty,spec_price,group_no" },
+                { "PV", "spec_price,vip_num" }, { "FH", "full_amt" }, { "FT", "full_amt" }, { "FA", "full_qty,reduce_amt" },
+                { "FC", "full_qty" }, { "FD", "full_qty" }, { "FP", "full_qty,add_amt" },
+                { "FR", wo ? "full_amt,send_amt" : "full_amt,reduce_amt" }, { "FU", wo ? "full_amt,send_amt" : "full_amt,reduce_amt" },
+                { "FM", wo ? "full_amt,send_amt" : "full_amt,reduce_amt" }, { "MP", rangeFlag == "I" ? "" : "full_qty,send_qty" },
+                { "FB", rangeFlag == "I" ? "" : "full_qty,reduce_amt" }, { "FI", "full_amt,add_amt,limit_qty,limit_amt" },
+                { "FK", wo ? "full_amt,add_amt,limit_qty,limit_amt" : "full_amt,add_amt" } };
+            if (ruleCols.TryGetValue(ruleNo, out values))
+                cols.AddRange(values.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries));
+            var dt = new DataTable();
+            foreach (string c in cols) dt.Columns.Add(c);
+            DataTable raw = RmSql.Query(DetailSql + " where d.plan_no = @p0 order by d.row_id, d.rule_para", planNo ?? "");
+            foreach (var g in raw.Rows.Cast<DataRow>().GroupBy(r => RmSql.Dec(r["row_id"])))
+            {
+                DataRow row = dt.NewRow();
+                row["row_id"] = g.Key.ToString("0");
+                System.Func<string, string> val = k => g.Where(r => RmSql.Str(r["rule_para"]).Trim() == k).Select(r => RmSql.Str(r["rule_val"])).FirstOrDefault();
+                string rowNo = g.Key.ToString("0");
+                var from = new Dictionary<string, string> {
+                    { "discount", "R1" }, { "spec_price", ruleNo == "PG" ? "R" + rowNo : "R1" }, { "reduce_amt", "R1" }, { "send_amt", "R1" },
+                    { "pay_amt", "R1" }, { "send_qty", "R1" }, { "add_amt", "T1" }, { "vip_num", "T1" },
+                    { "full_amt", ruleNo == "FI" || ruleNo == "FK" ? "T2" : "T1" },
+                    { "full_qty", ruleNo == "FN" ? "T2" : ruleNo == "PG" ? "T" + rowNo : "T1" },
+                    { "limit_qty", ruleNo == "PS" ? "T2" : "L1" }, { "limit_amt", "L2" }, { "group_no", "G" + rowNo } };
+                foreach (DataRow r in g)
+                {
+                    string para = RmSql.Str(r["rule_para"]).Trim().ToUpper();
+                    if (para.StartsWith("ITEM") && dt.Columns.Contains("item_no"))
+                    {
+                        foreach (string c in new[] { "item_no", "item_name", "item_subno", "sale_price" }) row[c] = RmSql.Str(r[c]);
+                    }
+                    else if (para.StartsWith("CLS") && dt.Columns.Contains("cls_no"))
+                    {
+                        row["cls_no"] = RmSql.Str(r["item_clsno"]);
+                        row["cls_name"] = RmSql.Str(r["item_clsname"]);
+                    }
+                    else if (para.StartsWith("BRAND") && dt.Columns.Contains("brand_no"))
+                    {
+                        row["brand_no"] = RmSql.Str(r["brand_no"]);
+                        row["brand_name"] = RmSql.Str(r["brand_name"]);
+                    }
+                    else continue;
+                    if (dt.Columns.Contains("bfIsStop")) row["bfIsStop"] = RmSql.Str(r["stop_flag"]) == "1" ? "是" : "否";
+                }
+                foreach (var f in from)
+                    if (dt.Columns.Contains(f.Key)) row[f.Key] = val(f.Value);
+                dt.Rows.Add(row);
+            }
+            return dt;
         }
 
+        /// <summary>The parameters with the goods, class or brand each names (rule_para/rule_val rows).</summary>
         public DataTable GetWOGvListInfo(string planNo)
         {
-            return GetDetail(planNo, null, null);
+            return RmSql.Query(DetailSql + " where d.plan_no = @p0 order by d.row_id, d.rule_para", planNo);
         }
 
         /// <summary>The plan's goods rows (ITEM parameters) with their quantity (item_number) and picture.</summary>

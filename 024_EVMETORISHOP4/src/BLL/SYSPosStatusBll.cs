@@ -73,7 +73,7 @@ namespace EVMETOR.ISHOP4.BLL
         /// </summary>
         public PagingBase SelectAll(PagingBase page, string keyword, string branch, Dictionary<string, string> dataGrantConditions)
         {
-            string sql = "select p.branch_no, b.branch_name, p.pos_id, p.pos_desc, p.pos_store, p.pos_mac, p.host_name, p.status, p.approve_flag, p.ydpos_flag, p.last_time, "
+            string sql = "select p.branch_no, b.branch_name, p.pos_id, p.pos_desc, p.pos_store, p.pos_mac, p.host_name, p.status, p.approve_flag, p.ydpos_flag, p.oper_date, p.last_time, "
                 + "p.last_cashier, p.client_version, p.other from t_sys_pos_status p left join t_bd_branch_info b on b.branch_no = p.branch_no "
                 + "where (p.pos_id like @keyword or p.pos_desc like @keyword) and (p.branch_no like @branch or b.branch_name like @branch)";
             var param = new List<SqlParameter> { new SqlParameter("@keyword", keyword ?? "%"), new SqlParameter("@branch", branch ?? "%") };

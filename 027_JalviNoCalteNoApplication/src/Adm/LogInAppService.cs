@@ -9,7 +9,7 @@ namespace JalviNo.CalteNo.Application.Adm
     /// 登录应用服务: the operator login of the web site and the settings its login and main pages
     /// show (trade version and name, logo, business type, colour theme).
     /// </summary>
-    public class LogInAppService : BaseAppService
+    public partial class LogInAppService : BaseAppService
     {
         private readonly ILogInService _logInSrv = new LoginService();
         private readonly SysSettingService _sysSet = new SysSettingService();

@@ -22,7 +22,21 @@
     <asp:TextBox ID="txtKeyword" runat="server" />
     <uc:UCBranchNo ID="txtBranch" runat="server" />
     <asp:Button ID="btnQuery" runat="server" Text="btnQuery" />
-    <tc3:GridViewEx ID="gvSalesList" runat="server" OnBind="gvSalesList_Bind" OnRowDataBound="gvSalesList_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvSalesList" runat="server" AutoGenerateColumns="False" OnBind="gvSalesList_Bind" OnRowDataBound="gvSalesList_RowDataBound">
+    <Columns>
+        <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
+        <tc3:HyperLinkFieldEx ColName="id" DataTextField="id" HeaderText="编号" />
+        <tc3:BoundFieldEx ColName="name" DataField="name" HeaderText="名称" />
+        <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="门店编号" />
+        <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" />
+        <tc3:BoundFieldEx ColName="is_use" DataField="is_use" HeaderText="状态" />
+        <tc3:BoundFieldEx ColName="return_rate" DataField="return_rate" HeaderText="提成比例" />
+        <tc3:BoundFieldEx ColName="memo" DataField="memo" HeaderText="备注" />
+        <tc3:BoundFieldEx ColName="create_datetime" DataField="create_datetime" HeaderText="创建时间" />
+        <tc3:BoundFieldEx ColName="last_modify_datetime" DataField="last_modify_datetime" HeaderText="修改时间" />
+        <tc3:BoundFieldEx ColName="supcust_clsname" DataField="supcust_clsname" HeaderText="配送区域" />
+    </Columns>
+    </tc3:GridViewEx>
     <asp:TextBox ID="hidGvColIndex" runat="server" />
     <asp:HiddenField ID="hidSaleID" runat="server" />
 </form>

@@ -20,7 +20,16 @@
     <asp:TextBox ID="hidOrder_Status" runat="server" />
     <asp:TextBox ID="txtKeyword" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
-    <tc3:GridViewEx ID="gvKLKLList" runat="server" OnRowDataBound="gvKLKLList_RowDataBound" OnBind="gvKLKLList_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvKLKLList" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvKLKLList_RowDataBound" OnBind="gvKLKLList_Bind">
+    <Columns>
+        <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
+        <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="门店编号" />
+        <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" />
+        <tc3:HyperLinkFieldEx ColName="shopid" DataTextField="shopid" HeaderText="商户号" />
+        <tc3:BoundFieldEx ColName="other" DataField="other" HeaderText="备注" />
+        <tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="登记日期" />
+    </Columns>
+    </tc3:GridViewEx>
     <asp:Panel ID="modalPanel" runat="server"></asp:Panel>
     <asp:Panel ID="panelHeader" runat="server"></asp:Panel>
     <asp:Label ID="lblClsTitle" runat="server"></asp:Label>

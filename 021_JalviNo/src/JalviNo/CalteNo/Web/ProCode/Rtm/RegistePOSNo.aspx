@@ -24,7 +24,26 @@
     <asp:TextBox ID="txtBranch" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
     <asp:Label ID="lblMicroTip" runat="server"></asp:Label>
-    <tc3:GridViewEx ID="gvPOSList" runat="server" OnBind="gvPOSList_Bind" OnRowDataBound="gvPOSList_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvPOSList" runat="server" AutoGenerateColumns="False" OnBind="gvPOSList_Bind" OnRowDataBound="gvPOSList_RowDataBound">
+    <Columns>
+        <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
+        <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="门店编号" />
+        <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" />
+        <tc3:HyperLinkFieldEx ColName="pos_id" DataTextField="pos_id" HeaderText="POS机号" />
+        <tc3:BoundFieldEx ColName="pos_desc" DataField="pos_desc" HeaderText="POS机描述" />
+        <tc3:BoundFieldEx ColName="pos_store" DataField="pos_store" HeaderText="仓库" />
+        <tc3:BoundFieldEx ColName="pos_mac" DataField="pos_mac" HeaderText="MAC地址" />
+        <tc3:BoundFieldEx ColName="host_name" DataField="host_name" HeaderText="计算机名" />
+        <tc3:BoundFieldEx ColName="status" DataField="status" HeaderText="状态" />
+        <tc3:BoundFieldEx ColName="approve_flag" DataField="approve_flag" HeaderText="审核" />
+        <tc3:BoundFieldEx ColName="ydpos_flag" DataField="ydpos_flag" HeaderText="移动POS" />
+        <tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="登记日期" />
+        <tc3:BoundFieldEx ColName="last_time" DataField="last_time" HeaderText="最后登录时间" />
+        <tc3:BoundFieldEx ColName="last_cashier" DataField="last_cashier" HeaderText="最后收银员" />
+        <tc3:BoundFieldEx ColName="client_version" DataField="client_version" HeaderText="客户端版本" />
+        <tc3:BoundFieldEx ColName="other" DataField="other" HeaderText="备注" />
+    </Columns>
+    </tc3:GridViewEx>
     <asp:Panel ID="modalPanel" runat="server"></asp:Panel>
     <asp:Panel ID="panelHeader" runat="server"></asp:Panel>
     <asp:Label ID="lblClsTitle" runat="server"></asp:Label>
