@@ -10,6 +10,7 @@ namespace JalviNo.CalteNo.Entity
 	/// Rebate agreement header with a validity window (begin and end date), a return type and a use
 	/// type.
 	/// </summary>
+	[Serializable]
 	public class t_fm_recpay_fl_master :BaseEntity
 	{
 		/// <summary>

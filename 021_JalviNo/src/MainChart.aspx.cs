@@ -18,7 +18,7 @@ public partial class MainPage_MainChart : BasePage
             string BeginDate = firstDate.ToString("yyyy-MM-dd").Replace("/", "-");
             DateTime lastDate = firstDate.AddMonths(1).AddMilliseconds(-1);//本月月底
 
-            string Enddate = lastDate.ToString("yyyy-MM-dd hh:mm:ss").Replace("/", "-");
+            string Enddate = lastDate.ToString("yyyy-MM-dd HH:mm:ss").Replace("/", "-");
             BindShowNewData(BeginDate, Enddate);
             BindMoneyData(BeginDate, Enddate);
         }
@@ -119,7 +119,7 @@ public partial class MainPage_MainChart : BasePage
         DateTime firstDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);//本月月初
         string BeginDate = firstDate.ToString("yyyy-MM-dd").Replace("/", "-");
         DateTime lastDate = firstDate.AddMonths(1).AddMilliseconds(-1);//本月月底
-        string Enddate = lastDate.ToString("yyyy-MM-dd hh:mm:ss").Replace("/", "-");
+        string Enddate = lastDate.ToString("yyyy-MM-dd HH:mm:ss").Replace("/", "-");
 
         PagingBase pageModel = ColumnsSetting.GetPagingModel(gvSalesData);
         pageModel.GeAllData = true;
@@ -247,7 +247,7 @@ public partial class MainPage_MainChart : BasePage
         DateTime firstDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);//本月月初
         string BeginDate = firstDate.ToString("yyyy-MM-dd").Replace("/", "-");
         DateTime lastDate = firstDate.AddMonths(1).AddMilliseconds(-1);//本月月底
-        string Enddate = lastDate.ToString("yyyy-MM-dd hh:mm:ss").Replace("/", "-");
+        string Enddate = lastDate.ToString("yyyy-MM-dd HH:mm:ss").Replace("/", "-");
         BindShowNewData(BeginDate, Enddate);
         BindMoneyData(BeginDate, Enddate);
         RegisterJs("GetMainChart();", this.Page);

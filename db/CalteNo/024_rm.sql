@@ -527,9 +527,9 @@ CREATE TABLE t_vip_acctoamt_set (
 );
 
 CREATE TABLE t_rm_vip_plusinfo (
-    plus_no     varchar(20)    NOT NULL PRIMARY KEY,
-    plus_name   varchar(60)    NULL,
-    sale_price  numeric(16, 4) NULL
+    flow_id numeric(18, 0) IDENTITY(1,1) NOT NULL PRIMARY KEY, plus_no varchar(20) NULL, card_id varchar(20) NULL,
+    start_date datetime NULL, end_date datetime NULL, stop_flag varchar(1) NULL, stop_date datetime NULL, last_date datetime NULL,
+    last_showmsgdate datetime NULL, tip_flag varchar(1) NULL, limit_consume numeric(16, 4) NULL, time_stamp timestamp NULL
 );
 
 CREATE TABLE t_rm_vip_storedinfo_branch (

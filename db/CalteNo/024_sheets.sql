@@ -38,7 +38,7 @@ CREATE TABLE t_pm_sheet_master (
     branch_flag    varchar(20)    NULL,
     memo           varchar(200)   NULL,
     print_num      int            NULL DEFAULT 0,
-    time_stamp     varbinary(8)   NULL
+    time_stamp     timestamp   NULL
 );
 
 ALTER TABLE t_pm_sheet_detail ADD row_id numeric(16, 4) NULL;
@@ -95,7 +95,7 @@ CREATE TABLE t_im_sheet_master (
     branch_flag     varchar(20)    NULL,
     memo            varchar(200)   NULL,
     print_num       int            NULL DEFAULT 0,
-    time_stamp      varbinary(8)   NULL
+    time_stamp      timestamp   NULL
 );
 
 ALTER TABLE t_im_sheet_detail ADD row_id numeric(16, 4) NULL;
@@ -135,7 +135,7 @@ CREATE TABLE t_wm_sheet_master (
     branch_flag    varchar(20)    NULL,
     memo           varchar(200)   NULL,
     print_num      int            NULL DEFAULT 0,
-    time_stamp     varbinary(8)   NULL
+    time_stamp     timestamp   NULL
 );
 
 ALTER TABLE t_wm_sheet_detail ADD row_id numeric(16, 4) NULL;
@@ -173,7 +173,7 @@ CREATE TABLE t_im_comb_split_master (
     branch_flag    varchar(20)    NULL,
     memo           varchar(200)   NULL,
     print_num      int            NULL DEFAULT 0,
-    time_stamp     varbinary(8)   NULL
+    time_stamp     timestamp   NULL
 );
 
 ALTER TABLE t_im_comb_split_detail ADD row_id numeric(16, 4) NULL;
@@ -216,7 +216,7 @@ CREATE TABLE t_im_check_init (
     com_flag       varchar(1)     NULL,
     memo           varchar(200)   NULL,
     print_num      int            NULL DEFAULT 0,
-    time_stamp     varbinary(8)   NULL
+    time_stamp     timestamp   NULL
 );
 
 CREATE TABLE t_im_check_bak (
@@ -248,7 +248,7 @@ CREATE TABLE t_fm_recpay_master (
     branch_flag    varchar(20)    NULL,
     memo           varchar(200)   NULL,
     print_num      int            NULL DEFAULT 0,
-    time_stamp     varbinary(8)   NULL
+    time_stamp     timestamp   NULL
 );
 
 ALTER TABLE t_fm_recpay_detail ADD branch_no varchar(20) NULL;
@@ -275,7 +275,7 @@ CREATE TABLE t_fm_recpay_gx_master (
     branch_flag    varchar(20)    NULL,
     memo           varchar(200)   NULL,
     print_num      int            NULL DEFAULT 0,
-    time_stamp     varbinary(8)   NULL
+    time_stamp     timestamp   NULL
 );
 
 -- 加盟店返利方案 (FL): each detail is a tier
@@ -335,7 +335,7 @@ CREATE TABLE t_fm_supcyclecost_master (
     branch_flag    varchar(20)    NULL,
     memo           varchar(200)   NULL,
     print_num      int            NULL DEFAULT 0,
-    time_stamp     varbinary(8)   NULL
+    time_stamp     timestamp   NULL
 );
 
 CREATE TABLE t_fm_supcyclecost_detail (
@@ -412,7 +412,7 @@ CREATE TABLE t_fm_rebate_master (
     branch_flag    varchar(20)    NULL,
     memo           varchar(200)   NULL,
     print_num      int            NULL DEFAULT 0,
-    time_stamp     varbinary(8)   NULL
+    time_stamp     timestamp   NULL
 );
 
 CREATE TABLE t_fm_rebate_detail (

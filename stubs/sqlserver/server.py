@@ -17,8 +17,11 @@ Served: SQL batches, RPC sp_executesql with typed parameters, transaction-manage
 commit, rollback, save) and BEGIN TRAN/COMMIT/ROLLBACK in batches, result sets typed from the declared
 column types (int, bigint, smallint, tinyint, bit, decimal, numeric, money, float, real, char, varchar,
 nchar, nvarchar, text, ntext, datetime, smalldatetime, date, uniqueidentifier, varbinary, image), row
-counts, and errors as SQL errors (number, state, class, message). Any procedure call answers 2812, as
-the product's procedures are not in the repo. A construct it does not handle answers error 50000
+counts, and errors as SQL errors (number, state, class, message). A timestamp/rowversion column gets a new
+8-byte value on each insert and update of its row (returned as binary(8)). A procedure created in db/
+(CREATE PROC[EDURE]: parameters with defaults and OUTPUT, a body of the statements below, RETURN n) runs
+by EXEC in a batch or sp_executesql and by an RPC call (result sets, return status, OUTPUT values);
+any other procedure answers 2812. A construct it does not handle answers error 50000
 "SQL Server stand-in does not handle: ...".
 
 T-SQL rewrite: [names], N'..', dbo./db.dbo. prefixes, sys.x and INFORMATION_SCHEMA.x views, TOP n,
@@ -64,7 +67,7 @@ def internal(e):
 class Return(Exception):
     pass
 
-FUNC_RE = re.compile(r'(?:\s+|--[^\n]*|/\*.*?\*/)*CREATE\s+FUNCTION\b', re.I | re.S)
+FUNC_RE = re.compile(r'(?:\s+|--[^\n]*|/\*.*?\*/)*CREATE\s+(FUNCTION|PROC|PROCEDURE)\b', re.I | re.S)
 
 # ------------------------------------------------------------------------------------------ values
 
@@ -257,6 +260,7 @@ def register_functions(db):
         ('concat', -1, lambda *a: ''.join(raw_text(x) for x in a if x is not None)),
         ('quotename', 1, nn(lambda n: '[%s]' % str(n).replace(']', ']]'))),
         ('object_id', 1, lambda n: db.object_id(n)), ('object_id', 2, lambda n, t: db.object_id(n)),
+        ('_rowversion', 0, db.next_rowversion),
     ]:
         c.create_function(name, n, wrap(f))
 
@@ -713,6 +717,8 @@ class Database:
         self.lock = threading.RLock()
         self.turn, self.owner = threading.Condition(self.lock), None    # owner: the session with an open transaction
         self.fn_error = None
+        self.procs = {}           # lower-case name -> (parameters, statements) of CREATE PROCEDURE
+        self.rowversion = 0
         self.dbid = 1 if name.lower() == 'master' else 5 + sorted(server.folders).index(name.lower()) if name.lower() in server.folders else 5
         path = ':memory:'
         exists = False
@@ -742,6 +748,10 @@ class Database:
                     s.close()
         self.conn.executescript(SYSVIEWS2)
         self.refresh()
+    def next_rowversion(self):
+        """A new 8-byte timestamp/rowversion value, rising within the database (also across --data-dir runs)."""
+        self.rowversion = max(self.rowversion + 1, time.time_ns() // 100)
+        return self.rowversion.to_bytes(8, 'big')
     def refresh(self):
         self.strcols, self.numcols, self.bigids, self.coltypes = set(), set(), set(), {}
         for (tn, sql) in self.conn.execute("SELECT name || '', sql || '' FROM sqlite_master WHERE type='table'").fetchall():
@@ -773,7 +783,7 @@ CREATE VIEW sysobjects AS SELECT object_id AS id, name, type AS xtype, type FROM
 """
 
 # Column catalogue views, from the real tables (also added to --data-dir files made before them).
-# The product's procedures are not in the repo, so sys.procedures has no rows.
+# Procedures are kept by the stand-in, not by SQLite, so sys.procedures has no rows.
 SYSVIEWS2 = """
 CREATE VIEW IF NOT EXISTS sys_all_columns AS SELECT m.rowid AS object_id, p.name AS name, p.cid + 1 AS column_id,
   p.type AS type_name, 1 - p."notnull" AS is_nullable FROM sqlite_master m, pragma_table_info(m.name) p
@@ -876,6 +886,9 @@ def convert_column(k, name, vals, db):
     if kind == 'uniqueidentifier':
         return bytes([0x24, 16]), lambda v: b'\0' if v is None else b'\x10' + v.bytes_le, \
             [None if v is None else uuid.UUID(v.strip()) for v in txt]
+    if k == 'rowversion':                         # timestamp/rowversion: binary(8), as SQL Server returns it
+        bs = [v if isinstance(v, bytes) or v is None else str(v).encode() for v in vals]
+        return b'\xad\x08\x00', lambda v: b'\xff\xff' if v is None else struct.pack('<H', len(v)) + v, bs
     if kind == 'bin':
         bs = [v if isinstance(v, bytes) or v is None else str(v).encode() for v in vals]
         return t_bin(bs) + (bs,)
@@ -1026,7 +1039,8 @@ class Session:
         return raw_text(v.raw) if isinstance(v, TV) else v
     def batch(self, sql, out):
         log('%s> %s %s' % (self.db.name, sql.strip(), self.vars or ''))
-        if FUNC_RE.match(sql): return self.create_function(sql)
+        m = FUNC_RE.match(sql)
+        if m: return self.create_function(sql) if m[1].upper() == 'FUNCTION' else self.create_procedure(sql)
         t = tokenize(sql)
         nodes, i = [], skip_semis(t, 0)
         while i < len(t):
@@ -1060,6 +1074,77 @@ class Session:
                 db.fn_error = ex if isinstance(ex, SqlError) else internal(ex)
                 raise
         db.conn.create_function(name, len(params), call)
+    def create_procedure(self, sql):
+        """CREATE PROC[EDURE] name [(]@p type [= default] [OUTPUT], ...[)] AS <body>: kept by the database and run
+        by EXEC (in a batch or sp_executesql) or an RPC call, in a variable scope of its own on the caller's session."""
+        t = Rewriter(self).names(tokenize(sql))
+        name = t[2][1]
+        e = next(q for q in range(3, len(t)) if W(t[q]) == 'AS')
+        head = t[4:e - 1] if e > 3 and O(t[3], '(') and O(t[e - 1], ')') else t[3:e]
+        params = []
+        for it in split_commas(head):
+            if not it: continue
+            out_ = bool(it) and W(it[-1]) in ('OUTPUT', 'OUT')
+            it = [y for y in it if W(y) not in ('OUTPUT', 'OUT', 'READONLY')]
+            eq = next((q for q, y in enumerate(it) if O(y, '=')), None)
+            ty = ' '.join(y[1] for y in it[1:eq]).replace(' (', '(').replace('( ', '(').replace(' )', ')').replace(' ,', ',')
+            params.append((it[0][1].lower()[1:], ty, it[eq + 1:] if eq is not None else None, out_))
+        j, nodes = skip_semis(t, e + 1), []
+        while j < len(t):
+            node, j = parse_stmt(t, j)
+            nodes.append(node)
+            j = skip_semis(t, j)
+        self.db.procs[name.lower()] = (params, nodes)
+    def call_procedure(self, name, args, out):
+        """Run a procedure: args maps a parameter name (or its position) to a value; returns (return code, the
+        parameters' final values). Result sets go to out."""
+        params, nodes = self.db.procs[name.lower()]
+        saved, s = (self.vars, self.strvars), self
+        self.vars, self.strvars = {}, set()
+        try: return self.run_procedure(name, params, nodes, args, out)
+        finally: self.vars, self.strvars = saved
+    def run_procedure(self, name, params, nodes, args, out):
+        s = self
+        for k, (p, ty, default, _) in enumerate(params):
+            if p in args: v = args[p]
+            elif k in args: v = args[k]
+            elif default is not None: v = s.scalar(default)
+            else: raise SqlError(201, "Procedure or function '%s' expects parameter '@%s', which was not supplied." % (name, p))
+            if v is not None and not isinstance(v, (bytes, dt.datetime)):
+                try: v = f_convert(ty, v)
+                except (SqlError, ValueError, decimal.InvalidOperation): pass
+            s.vars[p] = v
+            if split_type(ty)[0] in STRS: s.strvars.add(p)
+        code = 0
+        try:
+            for n in nodes: s.run(n, out)
+        except Return as r: code = r.args[0] if r.args and r.args[0] is not None else 0
+        return int(code), {p: s.vars.get(p) for p, _, _, _ in params}
+    def exec_statement(self, t, out):
+        """EXEC [@ret =] name [@p =] value [OUTPUT], ..."""
+        j = 3 if len(t) > 3 and t[1][0] == 'v' and O(t[2], '=') else 1
+        if j < len(t) and O(t[j], '('): raise unsupported('EXEC of a string')
+        k = j
+        while k + 1 < len(t) and (O(t[k + 1], '.') or (O(t[k], '.') and isname(t[k + 1]))): k += 1
+        name = t[k][1] if k < len(t) else ''
+        if name.lower() not in self.db.procs:
+            full = '.'.join(y[1] for y in t[j:k + 1] if isname(y) or O(y, '.')).split(' ')[0]
+            raise SqlError(2812, "Could not find stored procedure '%s'." % full.split('..')[-1].replace('dbo.', '', 1))
+        params = self.db.procs[name.lower()][0]
+        args, outs = {}, {}
+        for q, it in enumerate(split_commas(t[k + 1:]) if k + 1 < len(t) else []):
+            if not it: continue
+            key = q
+            if len(it) > 2 and it[0][0] == 'v' and O(it[1], '='): key, it = it[0][1].lower()[1:], it[2:]
+            if W(it[-1]) in ('OUTPUT', 'OUT'):
+                it = it[:-1]
+                pn = key if isinstance(key, str) else params[key][0] if key < len(params) else None
+                if it and it[0][0] == 'v' and pn: outs[pn] = it[0][1].lower()[1:]
+            if len(it) == 1 and W(it[0]) == 'DEFAULT': continue
+            args[key] = self.scalar(it)
+        code, vals = self.call_procedure(name, args, out)
+        for pn, var in outs.items(): self.vars[var] = vals.get(pn)
+        if j == 3: self.vars[t[1][1].lower()[1:]] = code
     def run(self, node, out):
         if node[0] == 'if':
             c = self.scalar([('w', 'CASE'), ('w', 'WHEN')] + node[1] + [('w', 'THEN'), ('n', '1'), ('w', 'ELSE'), ('n', '0'), ('w', 'END')])
@@ -1086,11 +1171,10 @@ class Session:
                 if split_type(ty or 'int')[0] in STRS: self.strvars.add(name)
                 self.vars[name] = self.scalar(item[eq + 1:]) if eq else None
             return
-        if first in ('EXEC', 'EXECUTE'):
-            j = 3 if len(t) > 3 and t[1][0] == 'v' and O(t[2], '=') else 1
-            if j < len(t) and O(t[j], '('): raise unsupported('EXEC of a string')
-            name = '.'.join(y[1] for y in t[j:j + 5] if isname(y) or O(y, '.')).split(' ')[0]
-            raise SqlError(2812, "Could not find stored procedure '%s'." % name.split('..')[-1].replace('dbo.', '', 1))
+        if first in ('EXEC', 'EXECUTE'): return self.exec_statement(t, out)
+        if first == 'DROP' and W(t[1]) in ('PROC', 'PROCEDURE'):
+            self.db.procs.pop(t[-1][1].lower(), None)
+            return
         if first in ('PRINT', 'USE', 'GO'): return
         if first == 'RETURN': raise Return(self.scalar(t[1:])) if len(t) > 1 else Return()
         if first == 'RAISERROR':
@@ -1218,7 +1302,7 @@ class Session:
         name = t[2][1]
         if not O(t[3], '('): raise SqlError(102, "Incorrect syntax near '%s'." % t[3][1])
         items = split_commas(t[4:match_paren(t, 3)])
-        cols, cons, ident, pkcols, trig, dts = [], [], None, None, None, []
+        cols, cons, ident, pkcols, trig, dts, rv = [], [], None, None, None, [], None
         rw = Rewriter(self)
         for item in items:
             u = W(item[0])
@@ -1234,6 +1318,7 @@ class Session:
             if isid == 'rowid': ident = item[0][1]
             elif pk: pkcols = pkcols or [item[0][1]]
             if isid == 'trigger': trig = item[0][1]
+            if ' rowversion ' in d: rv = item[0][1]
             ty = split_type(item[1][1])[0] if len(item) > 1 and isname(item[1]) else None
             if ty in DATES: dts.append('"%s" = _dtnorm("%s", \'%s\')' % (item[0][1], item[0][1], ty))
             cols.append(d)
@@ -1247,6 +1332,9 @@ class Session:
         for ev in (['INSERT', 'UPDATE OF ' + ', '.join(d.split(' = ')[0] for d in dts)] if dts else []):   # dates given as text -> stored form
             self.sqlite('CREATE %sTRIGGER "%s_%s_dates" AFTER %s ON "%s" BEGIN UPDATE "%s" SET %s WHERE rowid = NEW.rowid; END'
                         % (temp, name, ev[:6], ev, name, name, ', '.join(dts)))
+        for ev in (['INSERT', 'UPDATE'] if rv else []):     # SQL Server gives a timestamp/rowversion column a new value on each write
+            self.sqlite('CREATE %sTRIGGER "%s_%s_rowversion" AFTER %s ON "%s" BEGIN UPDATE "%s" SET "%s" = _rowversion() WHERE rowid = NEW.rowid; END'
+                        % (temp, name, ev, ev, name, name, rv))
         self.db.refresh()
 
 # ------------------------------------------------------------------------------------------- TDS
@@ -1475,6 +1563,8 @@ class Connection:
         r.un('<H')
         params = []
         try:
+            proc = re.sub(r'[\[\]]', '', name).split('.')[-1]
+            if proc.lower() in s.db.procs: return self.rpc_procedure(proc, r, out)
             if name.lower() != 'sp_executesql': raise SqlError(2812, "Could not find stored procedure '%s'." % name)
             while r.i < len(r.b) and r.b[r.i] not in (0x80, 0xff, 0xfe): params.append(read_param(r))
             s.vars, s.strvars = {}, set()
@@ -1483,6 +1573,27 @@ class Connection:
                 if isstr: s.strvars.add(pname)
             s.batch(params[0][1] or '', out)
             out.add(b'\x79' + struct.pack('<i', 0))
+            final = [0, 0, 0, DONEPROC]
+        except Exception as e:
+            out.error(e if isinstance(e, SqlError) else internal(e))
+            final = [0x02, 0, 0, DONEPROC]
+        out.inproc = True
+        self.send(out.bytes(final))
+    def rpc_procedure(self, name, r, out):
+        """An RPC call of a procedure created in db/: result sets, return status, OUTPUT parameters' values."""
+        args, outs = {}, []
+        try:
+            while r.i < len(r.b) and r.b[r.i] not in (0x80, 0xff, 0xfe):
+                status = r.b[r.i + 1 + 2 * r.b[r.i]]
+                pname, v, _ = read_param(r)
+                args[pname or len(args)] = v
+                if status & 1: outs.append((len(args) - 1, pname))
+            self.session.vars, self.session.strvars = {}, set()
+            code, vals = self.session.call_procedure(name, args, out)
+            out.add(b'\x79' + struct.pack('<i', code))
+            for ordinal, pname in outs:
+                ti, enc, v = infer_column([to_sqlite(vals.get(pname))])
+                out.add(b'\xac' + struct.pack('<H', ordinal) + b_varchar('@' + pname) + b'\x01' + struct.pack('<IH', 0, 0) + ti + enc(v[0]))
             final = [0, 0, 0, DONEPROC]
         except Exception as e:
             out.error(e if isinstance(e, SqlError) else internal(e))

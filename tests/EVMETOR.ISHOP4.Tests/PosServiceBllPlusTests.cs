@@ -70,5 +70,31 @@ namespace EVMETOR.ISHOP4.Tests
                 Assert.Equal(0m, bll.GetResidualAmtByVip("nobody"));
             });
         }
+            [Fact]
+        public void PlusPlanGivenOnRechargeStartsThenExtendsTheMembershipAndATrialIsRefusedTwice()
+        {
+            _db.Run(() =>
+            {
+                DBHelper.ExecuteSql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, branch_no, residual_amt) values ('PL01', 'PL01', '01', 'plus', '0', '0001', '0')");
+                DBHelper.ExecuteSql("insert into t_rm_vip_plus (plus_no, plus_name, sale_price, valid_days, vip_type, dpfm_type, status, return_rate, demo_flag, stop_flag) values ('P30', 'month', 100, 30, 'ALL', '1', '1', 0.1, '1', '0')");
+                DBHelper.ExecuteSql("insert into t_rm_vip_plus (plus_no, plus_name, sale_price, valid_days, vip_type, status, demo_flag, stop_flag) values ('P02', 'other type', 100, 30, '02', '1', '0', '0')");
+                var bll = new PosServiceBll();
+                Assert.Contains("会员储值赠送", bll.PlusCertValidate("P02", "PL01"));
+                Assert.Equal("", bll.PlusCertValidate("P30", "PL01"));
+                var pay = new System.Data.DataTable();
+                pay.Columns.Add("pay_way");
+                pay.Columns.Add("pay_amount", typeof(decimal));
+                pay.Rows.Add("RMB", 0m);
+                Assert.True(bll.BuyVipPlus("PL01", "P30", "PT0001", "0001", "1001", "9999", pay, "C", "gift"));
+                DateTime firstEnd = Convert.ToDateTime(DBHelper.GetSingle("select end_date from t_rm_vip_plusinfo where card_id = 'PL01'"));
+                Assert.Equal(DateTime.Today.AddDays(30), firstEnd.Date);
+                Assert.Equal(10m, Convert.ToDecimal(DBHelper.GetSingle("select return_amt from t_rm_vip_plusflow where card_id = 'PL01' and flow_no = 'PT0001'")));
+                Assert.Equal(1, Convert.ToInt32(DBHelper.GetSingle("select count(*) from t_rm_payflow where flow_no = 'PT0001'")));
+                // the trial plan was had once; a running membership is extended from its end
+                Assert.Contains("只能办理一次", bll.PlusCertValidate("P30", "PL01"));
+                Assert.True(bll.BuyVipPlus("PL01", "P30", "PT0002", "0001", "1001", "9999", pay, "C", "gift"));
+                Assert.Equal(firstEnd.AddDays(30), Convert.ToDateTime(DBHelper.GetSingle("select end_date from t_rm_vip_plusinfo where card_id = 'PL01'")));
+            });
+        }
     }
 }

@@ -132,6 +132,32 @@ namespace JalviNo.CalteNo.Infrastructure.Tests
         }
 
         [Fact]
+        public void SheetIsAddedAndApprovedWithItsTimestampAsConcurrencyToken()
+        {
+            _db.Run(() =>
+            {
+                using (var rep = new EvmetorRepository())
+                {
+                    rep.Add(new t_kb_sheet_master { sheet_no = "KBTS01", approve_flag = "0" });
+                    rep.Save();
+                }
+                using (var rep = new EvmetorRepository())
+                {
+                    var sheet = rep.t_kb_sheet_master.Single(s => s.sheet_no == "KBTS01");
+                    var before = sheet.time_stamp;
+                    sheet.approve_flag = "1";
+                    rep.Save();
+                    Assert.Equal(8, before.Length);
+                    Assert.NotEqual(before, sheet.time_stamp);
+                }
+                using (var rep = new EvmetorRepository())
+                {
+                    Assert.Equal("1", rep.t_kb_sheet_master.AsNoTracking().Single(s => s.sheet_no == "KBTS01").approve_flag);
+                }
+            });
+        }
+
+        [Fact]
         public void StoreFunctionsTranslateToTheDatabaseFunctions()
         {
             _db.Run(() =>

@@ -8,6 +8,7 @@ using System.Web;
 using System.Web.Http;
 using System.Web.Http.ExceptionHandling;
 using Enterprise.Tests.Shared;
+using static Enterprise.Tests.Shared.WebApiRoute;
 using JalviNo.CalteNo.Domain.Admin.Contract;
 using JalviNo.CalteNo.Domain.Admin.Implement;
 using JalviNo.CalteNo.Domain.Common.Contract;
@@ -41,32 +42,6 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// POSTs body (JSON) to url through a Web API server with the site's route, as the login
-        /// page's call arrives; call inside Run.
-        /// </summary>
-        private static JObject Post(string url, string body)
-        {
-            Assembly.Load(typeof(LoginController).Assembly.GetName());
-            var config = new HttpConfiguration();
-            config.Routes.MapHttpRoute("DefaultApi", "api/{controller}/{action}");
-            config.IncludeErrorDetailPolicy = IncludeErrorDetailPolicy.Always;
-            using (var server = new HttpServer(config))
-            using (var invoker = new HttpMessageInvoker(server))
-            {
-                var request = new HttpRequestMessage(HttpMethod.Post, "http://localhost/" + url)
-                {
-                    Content = new StringContent(body, Encoding.UTF8, "application/json")
-                };
-                var context = HttpContext.Current;
-                var response = invoker.SendAsync(request, System.Threading.CancellationToken.None).Result;
-                HttpContext.Current = context;
-                string text = response.Content.ReadAsStringAsync().Result;
-                Assert.True(response.StatusCode == HttpStatusCode.OK, response.StatusCode + " " + text);
-                return JObject.Parse(text);
-            }
-        }
-
-        /// <summary>
         /// The first operator of db/ (1001, password 1001) logs in: the answer says so, the session
         /// holds the operator's GlobalVar and the SessionVar cookie carries it for the next requests.
         /// </summary>
@@ -76,7 +51,7 @@ namespace JalviNo.CalteNo.Web.Tests
             _site.Run(() =>
             {
                 HttpContext.Current.Session.Clear();
-                var answer = Post("api/Login/Login", "{\"Loginid\":\"1001\",\"PassWord\":\"1001\"}");
+                var answer = PostJson("api/Login/Login", "{\"Loginid\":\"1001\",\"PassWord\":\"1001\"}");
                 Assert.True(answer["success"].Value<bool>(), answer.ToString());
                 Assert.Equal(1, answer["data"]["statu"].Value<int>());
 
@@ -99,13 +74,13 @@ namespace JalviNo.CalteNo.Web.Tests
             _site.Run(() =>
             {
                 HttpContext.Current.Session.Clear();
-                var answer = Post("api/Login/Login", "{\"Loginid\":\"1001\",\"PassWord\":\"1002\"}");
+                var answer = PostJson("api/Login/Login", "{\"Loginid\":\"1001\",\"PassWord\":\"1002\"}");
                 Assert.Equal(0, answer["data"]["statu"].Value<int>());
                 Assert.Equal("密码错误！", answer["data"]["message"].Value<string>());
                 Assert.Null(HttpContext.Current.Session["GlobarVar"]);
                 Assert.DoesNotContain("SessionVar", HttpContext.Current.Response.Cookies.AllKeys);
 
-                var unknown = Post("api/Login/Login", "{\"Loginid\":\"9999\",\"PassWord\":\"1001\"}");
+                var unknown = PostJson("api/Login/Login", "{\"Loginid\":\"9999\",\"PassWord\":\"1001\"}");
                 Assert.Equal(0, unknown["data"]["statu"].Value<int>());
                 Assert.Equal("用户不存在！", unknown["data"]["message"].Value<string>());
             });

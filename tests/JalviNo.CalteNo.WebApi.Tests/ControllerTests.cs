@@ -6,6 +6,7 @@ using System.Text;
 using System.Web;
 using System.Web.Http;
 using Enterprise.Tests.Shared;
+using static Enterprise.Tests.Shared.WebApiRoute;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -26,40 +27,6 @@ namespace JalviNo.CalteNo.WebApi.Tests
         public ControllerTests(CalteNoSite site)
         {
             _site = site;
-        }
-
-        /// <summary>
-        /// POSTs body (JSON) to url through a Web API server configured with the site's route;
-        /// call inside Run.
-        /// </summary>
-        private static HttpResponseMessage Post(string url, string body)
-        {
-            // the controllers' assembly, which the default resolver finds among the loaded ones
-            System.Reflection.Assembly.Load(typeof(BaseController).Assembly.GetName());
-            var config = new HttpConfiguration();
-            config.Routes.MapHttpRoute("DefaultApi", "api/{controller}/{action}");
-            config.IncludeErrorDetailPolicy = IncludeErrorDetailPolicy.Always;
-            using (var server = new HttpServer(config))
-            using (var invoker = new HttpMessageInvoker(server))
-            {
-                var request = new HttpRequestMessage(HttpMethod.Post, "http://localhost/" + url)
-                {
-                    Content = new StringContent(body, Encoding.UTF8, "application/json")
-                };
-                // the request's session and login cookies stay the current context's for the next call
-                var context = HttpContext.Current;
-                var response = invoker.SendAsync(request, System.Threading.CancellationToken.None).Result;
-                HttpContext.Current = context;
-                return response;
-            }
-        }
-
-        private static JObject PostJson(string url, string body)
-        {
-            var response = Post(url, body);
-            string text = response.Content.ReadAsStringAsync().Result;
-            Assert.True(response.StatusCode == HttpStatusCode.OK, response.StatusCode + " " + text);
-            return JObject.Parse(text);
         }
 
         /// <summary>

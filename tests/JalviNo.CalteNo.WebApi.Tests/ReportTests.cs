@@ -11,6 +11,7 @@ using JalviNo.CalteNo.Application.Rpt;
 using JalviNo.CalteNo.Common;
 using JalviNo.CalteNo.WebApi.Rpt;
 using Enterprise.Tests.Shared;
+using static Enterprise.Tests.Shared.WebApiRoute;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -42,32 +43,10 @@ namespace JalviNo.CalteNo.WebApi.Tests
             _site = site;
         }
 
-        private static JObject Post(string url, string body)
-        {
-            System.Reflection.Assembly.Load(typeof(BaseController).Assembly.GetName());
-            var config = new HttpConfiguration();
-            config.Routes.MapHttpRoute("DefaultApi", "api/{controller}/{action}");
-            config.IncludeErrorDetailPolicy = IncludeErrorDetailPolicy.Always;
-            using (var server = new HttpServer(config))
-            using (var invoker = new HttpMessageInvoker(server))
-            {
-                var request = new HttpRequestMessage(HttpMethod.Post, "http://localhost/" + url)
-                {
-                    Content = new StringContent(body, Encoding.UTF8, "application/json")
-                };
-                var context = HttpContext.Current;
-                var response = invoker.SendAsync(request, System.Threading.CancellationToken.None).Result;
-                HttpContext.Current = context;
-                string text = response.Content.ReadAsStringAsync().Result;
-                Assert.True(response.StatusCode == HttpStatusCode.OK, response.StatusCode + " " + text);
-                return JObject.Parse(text);
-            }
-        }
-
         /// <summary>A grid page of a report; fails with the report's message when it answers none.</summary>
         private static JObject Grid(string report, string extra = "")
         {
-            var grid = Post("api/" + report + "/Query", "{\"rows\":20,\"page\":1," + Range + extra + "}");
+            var grid = PostJson("api/" + report + "/Query", "{\"rows\":20,\"page\":1," + Range + extra + "}");
             Assert.True(grid["success"].Value<bool>(), grid.ToString());
             return grid;
         }
@@ -94,7 +73,7 @@ namespace JalviNo.CalteNo.WebApi.Tests
                 Assert.Equal(230m, supply["footer"][0]["in_amt"].Value<decimal>());
 
                 // the second page of one row, sorted by item number descending
-                var item = Post("api/RptArrivalRateItem/Query", "{\"rows\":1,\"page\":2,\"sort\":\"item_no\",\"order\":\"desc\"," + Range + "}");
+                var item = PostJson("api/RptArrivalRateItem/Query", "{\"rows\":1,\"page\":2,\"sort\":\"item_no\",\"order\":\"desc\"," + Range + "}");
                 Assert.Equal(2, item["total"].Value<int>());
                 Assert.Single(item["rows"]);
                 Assert.Equal("690000000001", item["rows"][0]["item_no"].Value<string>());
@@ -199,7 +178,7 @@ namespace JalviNo.CalteNo.WebApi.Tests
                 login.Values["LoginBranchNo"] = "000001";
                 Assert.Equal(0, Grid("RptSaleFlowNoGroup")["total"].Value<int>());
 
-                var pos = Post("api/RptSaleFlowHis/QueryPos", "{\"flow_no\":\"2612020001\"}");
+                var pos = PostJson("api/RptSaleFlowHis/QueryPos", "{\"flow_no\":\"2612020001\"}");
                 Assert.False(pos["success"].Value<bool>());
                 Assert.Contains("0001", pos["message"].Value<string>());
             });
@@ -221,7 +200,7 @@ namespace JalviNo.CalteNo.WebApi.Tests
                 Assert.Equal(200m, vip["save_amt"].Value<decimal>());
                 Assert.Equal(50m, vip["consum_amt"].Value<decimal>());
 
-                var sum = Post("api/RptVipFundsQuery/CreateReportSum", "{" + Range + "}");
+                var sum = PostJson("api/RptVipFundsQuery/CreateReportSum", "{" + Range + "}");
                 Assert.True(sum["data"].Value<bool>(), sum.ToString());
             });
         }
@@ -231,7 +210,7 @@ namespace JalviNo.CalteNo.WebApi.Tests
         {
             _site.Run(() =>
             {
-                var export = Post("api/RptPurchaseDetailQuery/Export", "{\"sort\":\"sub_amt\",\"order\":\"desc\"," + Range + "}");
+                var export = PostJson("api/RptPurchaseDetailQuery/Export", "{\"sort\":\"sub_amt\",\"order\":\"desc\"," + Range + "}");
                 Assert.True(export["success"].Value<bool>(), export.ToString());
                 DataTable table = ExcelHelper.GetDataTable(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, export["filePath"].Value<string>()));
                 Assert.Equal(3, table.Rows.Count);
@@ -245,7 +224,7 @@ namespace JalviNo.CalteNo.WebApi.Tests
         {
             _site.Run(() =>
             {
-                var chart = Post("api/ChartVipSaleRate/Query", "{" + Range + "}");
+                var chart = PostJson("api/ChartVipSaleRate/Query", "{" + Range + "}");
                 Assert.True(chart["success"].Value<bool>(), chart.ToString());
                 var day = chart["data"].Single(d => d["sale_date"].Value<string>() == "2026-12-02");
                 Assert.Equal(42m, day["sale_money"].Value<decimal>());
@@ -258,13 +237,13 @@ namespace JalviNo.CalteNo.WebApi.Tests
         {
             _site.Run(() =>
             {
-                var pos = Post("api/RptSaleFlowHis/QueryPos", "{\"flow_no\":\"2612030001\"}");
+                var pos = PostJson("api/RptSaleFlowHis/QueryPos", "{\"flow_no\":\"2612030001\"}");
                 Assert.True(pos["data"] != null, pos.ToString());
                 Assert.Equal(1000m, pos["data"]["sale_money"].Value<decimal>());
                 Assert.Equal(2, pos["data"]["pays"].Count());
                 Assert.Equal("储值卡", pos["data"]["pays"][0]["pay_name"].Value<string>());
 
-                var missing = Post("api/RptSaleFlowHis/QueryPos", "{\"flow_no\":\"9999\"}");
+                var missing = PostJson("api/RptSaleFlowHis/QueryPos", "{\"flow_no\":\"9999\"}");
                 Assert.False(missing["success"].Value<bool>());
             });
         }
@@ -274,8 +253,8 @@ namespace JalviNo.CalteNo.WebApi.Tests
         {
             _site.Run(() =>
             {
-                Assert.Equal("690000000005", Post("api/YX/ItemConvert", "{\"itemNo\":\"690000000001\"}")["itemNo"].Value<string>());
-                Assert.Equal("690000000002", Post("api/YX/ItemConvert", "{\"itemNo\":\"690000000002\"}")["itemNo"].Value<string>());
+                Assert.Equal("690000000005", PostJson("api/YX/ItemConvert", "{\"itemNo\":\"690000000001\"}")["itemNo"].Value<string>());
+                Assert.Equal("690000000002", PostJson("api/YX/ItemConvert", "{\"itemNo\":\"690000000002\"}")["itemNo"].Value<string>());
             });
         }
 
@@ -284,7 +263,7 @@ namespace JalviNo.CalteNo.WebApi.Tests
         {
             _site.Run(() =>
             {
-                var ret = Post("api/CS/CompletePriceInfo", "{\"branchNo\":\"0001\",\"itemNos\":[\"690000000001\",\"690000000002\"]}");
+                var ret = PostJson("api/CS/CompletePriceInfo", "{\"branchNo\":\"0001\",\"itemNos\":[\"690000000001\",\"690000000002\"]}");
                 Assert.True(ret["success"].Value<bool>(), ret.ToString());
                 Assert.Equal(1.1m, ret["data"][0]["price"].Value<decimal>());
                 Assert.Equal(3m, ret["data"][1]["price"].Value<decimal>());
@@ -296,7 +275,7 @@ namespace JalviNo.CalteNo.WebApi.Tests
         {
             _site.Run(() =>
             {
-                var ret = Post("api/CS/QuerySheetNoList", "{\"rows\":10,\"page\":1,\"mode\":\"ALL\",\"branchNo\":\"0001\",\"query\":\"礼盒\"}");
+                var ret = PostJson("api/CS/QuerySheetNoList", "{\"rows\":10,\"page\":1,\"mode\":\"ALL\",\"branchNo\":\"0001\",\"query\":\"礼盒\"}");
                 Assert.True(ret["success"].Value<bool>(), ret.ToString());
                 Assert.Equal("CS2612040001", ret["rows"].Single()["sheet_no"].Value<string>());
             });
@@ -307,11 +286,11 @@ namespace JalviNo.CalteNo.WebApi.Tests
         {
             _site.Run(() =>
             {
-                var one = Post("api/CS/GetItems", "{\"itemNo\":\"5\"}");
+                var one = PostJson("api/CS/GetItems", "{\"itemNo\":\"5\"}");
                 Assert.Equal(1, one["itemCount"].Value<int>());
                 Assert.Equal("690000000005", one["item"]["item_no"].Value<string>());
 
-                var none = Post("api/CS/GetItems", "{\"itemNo\":\"nothing\"}");
+                var none = PostJson("api/CS/GetItems", "{\"itemNo\":\"nothing\"}");
                 Assert.Equal(0, none["itemCount"].Value<int>());
                 Assert.Contains("nothing", none["message"].Value<string>());
             });
@@ -322,7 +301,7 @@ namespace JalviNo.CalteNo.WebApi.Tests
         {
             _site.Run(() =>
             {
-                var ret = Post("api/CS/GetBarcodes", "{\"branchNo\":\"0001\",\"itemNo\":\"690000000001\",\"query\":\"B2026\"}");
+                var ret = PostJson("api/CS/GetBarcodes", "{\"branchNo\":\"0001\",\"itemNo\":\"690000000001\",\"query\":\"B2026\"}");
                 Assert.Equal(1, ret["itemCount"].Value<int>());
                 Assert.Equal(24m, ret["item"]["stock_qty"].Value<decimal>());
             });
@@ -333,7 +312,7 @@ namespace JalviNo.CalteNo.WebApi.Tests
         {
             _site.Run(() =>
             {
-                var ret = Post("api/CS/ImportVoucherOrderDetails", "{\"itemNo\":\"690000000005\",\"branchNo\":\"0001\"}");
+                var ret = PostJson("api/CS/ImportVoucherOrderDetails", "{\"itemNo\":\"690000000005\",\"branchNo\":\"0001\"}");
                 var line = ret["data"].Single();
                 Assert.Equal("690000000001", line["item_no"].Value<string>());
                 Assert.Equal(6m, line["qty"].Value<decimal>());
@@ -346,7 +325,7 @@ namespace JalviNo.CalteNo.WebApi.Tests
         {
             _site.Run(() =>
             {
-                var ret = Post("api/CS/LoadReferenceInfo", "{\"itemNo\":\"690000000001\",\"branchNo\":\"0001\",\"supplyNo\":\"0001\"}");
+                var ret = PostJson("api/CS/LoadReferenceInfo", "{\"itemNo\":\"690000000001\",\"branchNo\":\"0001\",\"supplyNo\":\"0001\"}");
                 Assert.True(ret["success"].Value<bool>(), ret.ToString());
                 Assert.Equal("矿泉水", ret["data"]["item_name"].Value<string>());
                 Assert.Equal(100m, ret["data"]["stock_qty"].Value<decimal>());

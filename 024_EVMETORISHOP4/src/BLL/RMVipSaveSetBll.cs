@@ -143,10 +143,10 @@ namespace EVMETOR.ISHOP4.BLL
             }, ref err) ? 1 : 0;
         }
 
-        /// <summary>Plus-card plans of the page's condition (a fragment on t_rm_vip_plusinfo).</summary>
+        /// <summary>Plus-card plans of the page's condition (a fragment on t_rm_vip_plus).</summary>
         public DataTable GetPlusInfo(string where)
         {
-            return RmSql.Query("select plus_no, plus_name, sale_price from t_rm_vip_plusinfo where 1 = 1 " + where + " order by plus_no");
+            return RmSql.Query("select plus_no, plus_name, sale_price from t_rm_vip_plus where 1 = 1 " + where + " order by plus_no");
         }
         #endregion
 
