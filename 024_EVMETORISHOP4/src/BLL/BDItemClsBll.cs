@@ -13,7 +13,8 @@ namespace EVMETOR.ISHOP4.BLL
     /// </summary>
     public class BDItemClsBll
     {
-        private const string Columns = "item_clsno, item_clsname, item_flag, cls_parent, display_flag, return_rate, comp_rate";
+        private const string Columns = "item_clsno, item_clsname, item_flag, cls_parent, display_flag, return_rate, comp_rate,"
+            + " CASE WHEN EXISTS (SELECT 1 FROM t_bd_item_cls k WHERE k.cls_parent = t_bd_item_cls.item_clsno) THEN '1' ELSE '0' END AS has_child";
 
         /// <summary>True when the class exists with the item flag (0: 商品类别).</summary>
         public bool Exists(string clsNo, string itemFlag)

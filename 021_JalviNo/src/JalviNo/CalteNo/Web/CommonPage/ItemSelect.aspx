@@ -13,7 +13,20 @@
     <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
     <asp:Button ID="btnInsert" runat="server" Text="btnInsert" />
     <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
-    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound" AutoGenerateColumns="False">
+        <Columns>
+            <tc3:CheckBoxFieldEx ColName="chkItem" HeaderText="选择" />
+            <tc3:TemplateFieldEx ColName="rownum" HeaderText="序号" />
+            <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+            <tc3:BoundFieldEx ColName="item_subno" DataField="item_subno" HeaderText="自编码" />
+            <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+            <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+            <tc3:BoundFieldEx ColName="price" DataField="price" HeaderText="进价" />
+            <tc3:BoundFieldEx ColName="stock_qty" DataField="stock_qty" HeaderText="库存" />
+            <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+            <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" />
+        </Columns>
+    </tc3:GridViewEx>
     <asp:HiddenField ID="hidMutilSelectFlag" runat="server" />
     <asp:HiddenField ID="hidSelectAllFlag" runat="server" />
     <asp:HiddenField ID="hidShowColorCol" runat="server" />
