@@ -357,7 +357,7 @@ public class BasePage : System.Web.UI.Page
             byte[] byteMap = Convert.FromBase64String(ajaxByte);
             byteMap = DeCompress(ajaxByte);
             LosFormatter formatter = new LosFormatter(true, string.Empty);
-            return formatter.Deserialize(Convert.ToBase64String(UnprotectPageState(byteMap)));
+            return DeserializePageState(formatter, UnprotectPageState(byteMap));
         }
 
         string state = Request.Form.Get("__MSPVSTATE");
@@ -377,8 +377,16 @@ public class BasePage : System.Web.UI.Page
 
         LosFormatter formater = new LosFormatter(true, string.Empty);
 
-        return formater.Deserialize(Convert.ToBase64String(UnprotectPageState(bCompressMap)));
+        return DeserializePageState(formater, UnprotectPageState(bCompressMap));
 
+    }
+
+    /// <summary>
+    /// A page with no state at all is saved by Mono as an empty string, which LosFormatter can't read back: no state.
+    /// </summary>
+    private static object DeserializePageState(LosFormatter formatter, byte[] state)
+    {
+        return state.Length == 0 ? null : formatter.Deserialize(Convert.ToBase64String(state));
     }
     public static byte[] DeCompress(string pViewState)
     {

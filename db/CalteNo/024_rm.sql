@@ -810,7 +810,7 @@ CREATE TABLE t_rm_delivery_staff (
     name                  varchar(40)    NULL,
     branch_no             varchar(6)     NULL,
     memo                  varchar(100)   NULL,
-    is_use                varchar(1)     NULL,
+    is_use                bit            NULL,
     return_rate           numeric(16, 4) NULL,
     create_datetime       datetime       NULL,
     last_modify_datetime  datetime       NULL

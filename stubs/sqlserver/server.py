@@ -67,6 +67,12 @@ def internal(e):
 class Return(Exception):
     pass
 
+class Break(Exception):
+    pass
+
+class Continue(Exception):
+    pass
+
 FUNC_RE = re.compile(r'(?:\s+|--[^\n]*|/\*.*?\*/)*CREATE\s+(FUNCTION|PROC|PROCEDURE)\b', re.I | re.S)
 
 # ------------------------------------------------------------------------------------------ values
@@ -327,7 +333,7 @@ def render(t):
     return ' '.join(out)
 
 STARTS = set('SELECT INSERT UPDATE DELETE DECLARE SET IF ELSE BEGIN END COMMIT ROLLBACK SAVE EXEC EXECUTE CREATE '
-             'DROP ALTER TRUNCATE PRINT RETURN WHILE USE MERGE WITH GO RAISERROR'.split())
+             'DROP ALTER TRUNCATE PRINT RETURN WHILE USE MERGE WITH GO RAISERROR BREAK CONTINUE'.split())
 
 def stmt_end(t, i, first):
     """Index just past the statement that starts at t[i] (T-SQL needs no ';' between statements)."""
@@ -371,6 +377,11 @@ def parse_stmt(t, i):
     if i >= len(t): raise SqlError(102, "Incorrect syntax near the end of the batch.")
     u = W(t[i])
     nu = W(t[i + 1]) if i + 1 < len(t) else None
+    if u == 'WHILE':
+        c = stmt_end(t, i, 'WHILE')
+        body, j = parse_stmt(t, skip_semis(t, c))
+        return ('while', t[i + 1:c], body), j
+    if u in ('BREAK', 'CONTINUE'): return (u.lower(),), i + 1
     if u == 'IF':
         j = stmt_end(t, i, 'IF')
         then, j = parse_stmt(t, skip_semis(t, j))
@@ -407,7 +418,7 @@ def parse_stmt(t, i):
 HINTS = set('NOLOCK READUNCOMMITTED UPDLOCK ROWLOCK HOLDLOCK READPAST TABLOCK TABLOCKX PAGLOCK XLOCK NOWAIT INDEX '
             'READCOMMITTED SERIALIZABLE REPEATABLEREAD FORCESEEK NOEXPAND'.split())
 FUNCMAP = {'ISNULL': 'ifnull', 'SCOPE_IDENTITY': 'last_insert_rowid', 'LEFT': '_left', 'RIGHT': '_right',
-           'COUNT_BIG': 'count', 'CEILING': 'ceiling'}
+           'COUNT_BIG': 'count', 'CEILING': 'ceiling', 'NCHAR': 'char'}
 STRFUNCS = {'SUBSTRING', 'SUBSTR', 'LTRIM', 'RTRIM', 'TRIM', 'UPPER', 'LOWER', 'REPLACE', '_LEFT', '_RIGHT',
             'REPLICATE', 'SPACE', '_DATENAME', 'NEWID', 'CHAR', 'NCHAR', 'DB_NAME', 'STR', 'GETDATE'}
 BOUNDARY = set('SELECT FROM WHERE AND OR ON AS WHEN THEN ELSE END SET VALUES LIKE IN IS NOT BETWEEN ORDER GROUP BY '
@@ -734,6 +745,7 @@ class Database:
             self.conn.executescript(SYSVIEWS)
             self.conn.executemany('INSERT INTO sys_databases VALUES (?, ?)',
                                   [(os.path.basename(server.folders[k][0]), i + 5) for i, k in enumerate(sorted(server.folders))] + [('master', 1)])
+        self.conn.executescript(MODULES)
         files = sorted((fn, os.path.join(d, fn)) for d in folders for fn in os.listdir(d) if fn.lower().endswith('.sql'))
         # A kept --data-dir file is not loaded again, but gets its functions again (they live in the connection).
         for fn, path in files:
@@ -766,7 +778,7 @@ class Database:
     def object_id(self, n):
         if n is None: return None
         n = str(n).split('.')[-1].strip('[]"')
-        r = self.conn.execute("SELECT rowid + 0 FROM sqlite_master WHERE lower(name)=lower(?)", (n,)).fetchone()    # + 0: no declared type, a plain int
+        r = self.conn.execute("SELECT object_id + 0 FROM sys_objects WHERE lower(name)=lower(?)", (n,)).fetchone()    # + 0: no declared type, a plain int
         return r[0] if r else None
 
 SYSVIEWS = """
@@ -782,15 +794,24 @@ CREATE VIEW sys_tables AS SELECT object_id, name, 1 AS schema_id FROM sys_object
 CREATE VIEW sysobjects AS SELECT object_id AS id, name, type AS xtype, type FROM sys_objects;
 """
 
+# Procedures and functions created from db/ (kept by the stand-in, not by SQLite): a table of this connection, re-filled at
+# each load, listed with the tables by the temporary views sys.objects, sysobjects and sys.procedures (type 'P' / 'FN').
+MODULES = """
+CREATE TEMP TABLE sys_modules(name nvarchar COLLATE NOCASE PRIMARY KEY, type varchar);
+CREATE TEMP VIEW sys_objects AS SELECT rowid AS object_id, name, CASE type WHEN 'view' THEN 'V' ELSE 'U' END AS type,
+  1 AS schema_id FROM main.sqlite_master WHERE type IN ('table','view')
+  UNION ALL SELECT 1000000 + rowid, name, type, 1 FROM sys_modules;
+CREATE TEMP VIEW sysobjects AS SELECT object_id AS id, name, type AS xtype, type FROM sys_objects;
+CREATE TEMP VIEW sys_procedures AS SELECT object_id, name, type, schema_id FROM sys_objects WHERE type = 'P';
+"""
+
 # Column catalogue views, from the real tables (also added to --data-dir files made before them).
-# Procedures are kept by the stand-in, not by SQLite, so sys.procedures has no rows.
 SYSVIEWS2 = """
 CREATE VIEW IF NOT EXISTS sys_all_columns AS SELECT m.rowid AS object_id, p.name AS name, p.cid + 1 AS column_id,
   p.type AS type_name, 1 - p."notnull" AS is_nullable FROM sqlite_master m, pragma_table_info(m.name) p
   WHERE m.type IN ('table','view') AND m.name NOT LIKE 'sqlite_%';
 CREATE VIEW IF NOT EXISTS sys_columns AS SELECT * FROM sys_all_columns;
 CREATE VIEW IF NOT EXISTS syscolumns AS SELECT object_id AS id, name, column_id AS colid FROM sys_all_columns;
-CREATE VIEW IF NOT EXISTS sys_procedures AS SELECT object_id, name, 'P' AS type, 1 AS schema_id FROM sys_objects WHERE 0;
 """
 
 # ---------------------------------------------------------------------------------- result sets
@@ -969,7 +990,7 @@ def envchange(typ, new, old):
 class Session:
     def __init__(self, db):
         self.db = db
-        self.vars, self.strvars = {}, set()
+        self.vars, self.strvars, self.numvars = {}, set(), {}     # numvars: numeric variables' declared types
         self.trans = []            # open transaction descriptors (savepoint names), innermost last
     def close(self):
         while self.trans: self.tran('rollback', None, Out(False))
@@ -1007,6 +1028,16 @@ class Session:
                 self.db.owner = None
                 self.db.turn.notify_all()
             out.add(envchange(9 if op == 'commit' else 10, b'\x00', b'\x08' + struct.pack('<Q', desc)))
+    def declare(self, name, ty):
+        base = split_type(ty)[0]
+        if base in STRS: self.strvars.add(name)
+        elif base in INTS or base in DECS or base == 'bit': self.numvars[name] = ty
+    def typed(self, name, v):
+        """A value set to a numeric variable takes its declared type (a decimal column's value comes back as text)."""
+        ty = self.numvars.get(name)
+        if ty is None or v is None or isinstance(v, bytes): return v
+        try: return f_convert(ty, v)
+        except (SqlError, ValueError, decimal.InvalidOperation): return v
     def params(self):
         return {k: to_sqlite(v) for k, v in self.vars.items()}
     def sqlite(self, sql, rw=None):
@@ -1057,6 +1088,7 @@ class Session:
         name, e = t[2][1], match_paren(t, 3)
         params = [(it[0][1].lower()[1:], ' '.join(y[1] for y in it[1:])) for it in split_commas(t[4:e]) if it]
         j, nodes = next(q for q in range(e, len(t)) if W(t[q]) == 'AS') + 1, []
+        rtype = ''.join(y[1] for y in t[e + 2:j - 1]) if W(t[e + 1]) == 'RETURNS' else 'sql_variant'
         while j < len(t):
             node, j = parse_stmt(t, j)
             nodes.append(node)
@@ -1066,14 +1098,18 @@ class Session:
             s = Session(db)
             for (p, ty), a in zip(params, args):
                 s.vars[p] = a
-                if split_type(ty)[0] in STRS: s.strvars.add(p)
+                s.declare(p, ty)
             try:
                 for n in nodes: s.run(n, Out(False))
-            except Return as r: return r.args[0] if r.args else None
+            except Return as r:
+                v = r.args[0] if r.args else None
+                try: return f_convert(rtype, v) if v is not None and split_type(rtype)[0] in set(INTS) | DECS | {'bit'} else v
+                except (SqlError, ValueError, decimal.InvalidOperation): return v
             except Exception as ex:
                 db.fn_error = ex if isinstance(ex, SqlError) else internal(ex)
                 raise
         db.conn.create_function(name, len(params), call)
+        db.conn.execute("INSERT OR REPLACE INTO sys_modules VALUES (?, 'FN')", (name,))
     def create_procedure(self, sql):
         """CREATE PROC[EDURE] name [(]@p type [= default] [OUTPUT], ...[)] AS <body>: kept by the database and run
         by EXEC (in a batch or sp_executesql) or an RPC call, in a variable scope of its own on the caller's session."""
@@ -1095,14 +1131,15 @@ class Session:
             nodes.append(node)
             j = skip_semis(t, j)
         self.db.procs[name.lower()] = (params, nodes)
+        self.db.conn.execute("INSERT OR REPLACE INTO sys_modules VALUES (?, 'P')", (name,))
     def call_procedure(self, name, args, out):
         """Run a procedure: args maps a parameter name (or its position) to a value; returns (return code, the
         parameters' final values). Result sets go to out."""
         params, nodes = self.db.procs[name.lower()]
-        saved, s = (self.vars, self.strvars), self
-        self.vars, self.strvars = {}, set()
+        saved, s = (self.vars, self.strvars, self.numvars), self
+        self.vars, self.strvars, self.numvars = {}, set(), {}
         try: return self.run_procedure(name, params, nodes, args, out)
-        finally: self.vars, self.strvars = saved
+        finally: self.vars, self.strvars, self.numvars = saved
     def run_procedure(self, name, params, nodes, args, out):
         s = self
         for k, (p, ty, default, _) in enumerate(params):
@@ -1114,7 +1151,7 @@ class Session:
                 try: v = f_convert(ty, v)
                 except (SqlError, ValueError, decimal.InvalidOperation): pass
             s.vars[p] = v
-            if split_type(ty)[0] in STRS: s.strvars.add(p)
+            s.declare(p, ty)
         code = 0
         try:
             for n in nodes: s.run(n, out)
@@ -1150,6 +1187,14 @@ class Session:
             c = self.scalar([('w', 'CASE'), ('w', 'WHEN')] + node[1] + [('w', 'THEN'), ('n', '1'), ('w', 'ELSE'), ('n', '0'), ('w', 'END')])
             branch = node[2] if c else node[3]
             if branch: self.run(branch, out)
+        elif node[0] == 'while':
+            cond = [('w', 'CASE'), ('w', 'WHEN')] + node[1] + [('w', 'THEN'), ('n', '1'), ('w', 'ELSE'), ('n', '0'), ('w', 'END')]
+            while self.scalar(cond):
+                try: self.run(node[2], out)
+                except Break: break
+                except Continue: pass
+        elif node[0] == 'break': raise Break()
+        elif node[0] == 'continue': raise Continue()
         elif node[0] == 'block':
             for n in node[1]: self.run(n, out)
         elif node[0] == 'tran':
@@ -1159,7 +1204,7 @@ class Session:
     def statement(self, first, t, out):
         w1 = W(t[1]) if len(t) > 1 else None
         if first == 'SET':
-            if len(t) > 2 and t[1][0] == 'v' and O(t[2], '='): self.vars[t[1][1].lower()[1:]] = self.scalar(t[3:])
+            if len(t) > 2 and t[1][0] == 'v' and O(t[2], '='): self.vars[t[1][1].lower()[1:]] = self.typed(t[1][1].lower()[1:], self.scalar(t[3:]))
             return
         if first == 'DECLARE':
             for item in split_commas(t[1:]):
@@ -1168,12 +1213,13 @@ class Session:
                 if len(item) > 1 and W(item[1]) == 'TABLE': raise unsupported('table variables')
                 eq = next((q for q, y in enumerate(item) if O(y, '=')), None)
                 ty = ' '.join(y[1] for y in item[1:eq])
-                if split_type(ty or 'int')[0] in STRS: self.strvars.add(name)
-                self.vars[name] = self.scalar(item[eq + 1:]) if eq else None
+                self.declare(name, ty or 'int')
+                self.vars[name] = self.typed(name, self.scalar(item[eq + 1:])) if eq else None
             return
         if first in ('EXEC', 'EXECUTE'): return self.exec_statement(t, out)
         if first == 'DROP' and W(t[1]) in ('PROC', 'PROCEDURE'):
             self.db.procs.pop(t[-1][1].lower(), None)
+            self.db.conn.execute("DELETE FROM sys_modules WHERE name = ? AND type = 'P'", (t[-1][1],))
             return
         if first in ('PRINT', 'USE', 'GO'): return
         if first == 'RETURN': raise Return(self.scalar(t[1:])) if len(t) > 1 else Return()
@@ -1181,7 +1227,7 @@ class Session:
             args = split_commas(t[2:match_paren(t, 1)])
             raise SqlError(50000, args[0][0][1] if args[0] and args[0][0][0] == 's' else 'error',
                            cls=int(args[1][0][1]) if len(args) > 1 and args[1] else 16)
-        if first in ('WHILE', 'MERGE', 'GO'): raise unsupported(first)
+        if first in ('MERGE', 'GO'): raise unsupported(first)
         rw = Rewriter(self)
         t = rw.names(t)
         if first == 'CREATE':
@@ -1228,7 +1274,7 @@ class Session:
             cur = self.sqlite(rw.rewrite(sel[:-1] + t[cut:]))
             rows = cur.fetchall()
             if rows:
-                for n, v in zip(names, rows[-1]): self.vars[n] = raw_text(v.raw) if isinstance(v, TV) else v
+                for n, v in zip(names, rows[-1]): self.vars[n] = self.typed(n, raw_text(v.raw) if isinstance(v, TV) else v)
             return
         if first == 'DELETE' and w1 == 'TOP':              # DELETE TOP (n) [FROM] t WHERE ...
             e = match_paren(t, 2) + 1 if O(t[2], '(') else 3
@@ -1546,7 +1592,7 @@ class Connection:
             while s.db.owner not in (None, s) and time.monotonic() < end: s.db.turn.wait(end - time.monotonic())
             try:
                 if typ == 1:
-                    s.vars, s.strvars = {}, set()
+                    s.vars, s.strvars, s.numvars = {}, set(), {}
                     s.batch(data[hl:].decode('utf-16-le'), out)
                 elif typ == 3:
                     self.rpc(Reader(data, hl), out)
@@ -1567,7 +1613,7 @@ class Connection:
             if proc.lower() in s.db.procs: return self.rpc_procedure(proc, r, out)
             if name.lower() != 'sp_executesql': raise SqlError(2812, "Could not find stored procedure '%s'." % name)
             while r.i < len(r.b) and r.b[r.i] not in (0x80, 0xff, 0xfe): params.append(read_param(r))
-            s.vars, s.strvars = {}, set()
+            s.vars, s.strvars, s.numvars = {}, set(), {}
             for pname, v, isstr in params[2:]:
                 s.vars[pname] = v
                 if isstr: s.strvars.add(pname)
@@ -1588,7 +1634,7 @@ class Connection:
                 pname, v, _ = read_param(r)
                 args[pname or len(args)] = v
                 if status & 1: outs.append((len(args) - 1, pname))
-            self.session.vars, self.session.strvars = {}, set()
+            self.session.vars, self.session.strvars, self.session.numvars = {}, set(), {}
             code, vals = self.session.call_procedure(name, args, out)
             out.add(b'\x79' + struct.pack('<i', code))
             for ordinal, pname in outs:

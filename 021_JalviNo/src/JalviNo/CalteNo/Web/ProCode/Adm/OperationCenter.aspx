@@ -13,8 +13,8 @@
     <asp:TextBox ID="txtName" runat="server" />
     <asp:TextBox ID="txtIP" runat="server" />
     <asp:DropDownList ID="ddlMap" runat="server" />
-    <asp:RadioButton ID="rdoShowMapDataY" runat="server" />
-    <asp:RadioButton ID="rdoShowMapDataN" runat="server" />
+    <asp:RadioButton ID="rdoShowMapDataY" runat="server" GroupName="rdoShowMapData" />
+    <asp:RadioButton ID="rdoShowMapDataN" runat="server" GroupName="rdoShowMapData" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
     <asp:TextBox ID="hidDescription" runat="server" />

@@ -6,15 +6,15 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:RadioButton ID="rdoPrintAutoWidthY" runat="server" />
-    <asp:RadioButton ID="rdoPrintAutoWidthN" runat="server" />
-    <asp:RadioButton ID="rdoPrintAutoLineY" runat="server" />
-    <asp:RadioButton ID="rdoPrintAutoLineN" runat="server" />
-    <asp:RadioButton ID="rdoSheetPrintY" runat="server" />
-    <asp:RadioButton ID="rdoSheetPrintN" runat="server" />
+    <asp:RadioButton ID="rdoPrintAutoWidthY" runat="server" GroupName="rdoPrintAutoWidth" />
+    <asp:RadioButton ID="rdoPrintAutoWidthN" runat="server" GroupName="rdoPrintAutoWidth" />
+    <asp:RadioButton ID="rdoPrintAutoLineY" runat="server" GroupName="rdoPrintAutoLine" />
+    <asp:RadioButton ID="rdoPrintAutoLineN" runat="server" GroupName="rdoPrintAutoLine" />
+    <asp:RadioButton ID="rdoSheetPrintY" runat="server" GroupName="rdoSheetPrint" />
+    <asp:RadioButton ID="rdoSheetPrintN" runat="server" GroupName="rdoSheetPrint" />
     <asp:TextBox ID="txtFontSize" runat="server" />
-    <asp:RadioButton ID="rdoPrintTipsY" runat="server" OnCheckedChanged="rdoPrintTipsY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPrintTipsN" runat="server" />
+    <asp:RadioButton ID="rdoPrintTipsY" runat="server" GroupName="rdoPrintTips" OnCheckedChanged="rdoPrintTipsY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPrintTipsN" runat="server" GroupName="rdoPrintTips" />
     <asp:RadioButton ID="rdoPrintTipsOnly" runat="server" OnCheckedChanged="rdoPrintTipsOnly_CheckedChanged" AutoPostBack="True" />
     <asp:RadioButton ID="rdoPrintTipsLimit" runat="server" />
     <asp:TextBox ID="txtPrintLimit" runat="server" />

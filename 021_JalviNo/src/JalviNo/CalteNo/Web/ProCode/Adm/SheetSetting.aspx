@@ -6,31 +6,31 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:RadioButton ID="rdoSheetAutoSaveY" runat="server" />
-    <asp:RadioButton ID="rdoSheetAutoSaveN" runat="server" />
-    <asp:RadioButton ID="rdoSheetApproveY" runat="server" />
-    <asp:RadioButton ID="rdoSheetApproveN" runat="server" />
-    <asp:RadioButton ID="rdoShowNonInventoryY" runat="server" />
-    <asp:RadioButton ID="rdoShowNonInventoryN" runat="server" />
-    <asp:RadioButton ID="rdoSheetTitleY" runat="server" />
-    <asp:RadioButton ID="rdoSheetTitleN" runat="server" />
-    <asp:RadioButton ID="rodSheetViewControlY" runat="server" />
-    <asp:RadioButton ID="rodSheetViewControlN" runat="server" />
-    <asp:RadioButton ID="rdoQtyAmtY" runat="server" />
-    <asp:RadioButton ID="rdoQtyAmtN" runat="server" />
-    <asp:RadioButton ID="rdoSheetNoShowLargeY" runat="server" />
-    <asp:RadioButton ID="rdoSheetNoShowLargeN" runat="server" />
-    <asp:RadioButton ID="rdoEditLargeQtyY" runat="server" />
-    <asp:RadioButton ID="rdoEditLargeQtyN" runat="server" />
+    <asp:RadioButton ID="rdoSheetAutoSaveY" runat="server" GroupName="rdoSheetAutoSave" />
+    <asp:RadioButton ID="rdoSheetAutoSaveN" runat="server" GroupName="rdoSheetAutoSave" />
+    <asp:RadioButton ID="rdoSheetApproveY" runat="server" GroupName="rdoSheetApprove" />
+    <asp:RadioButton ID="rdoSheetApproveN" runat="server" GroupName="rdoSheetApprove" />
+    <asp:RadioButton ID="rdoShowNonInventoryY" runat="server" GroupName="rdoShowNonInventory" />
+    <asp:RadioButton ID="rdoShowNonInventoryN" runat="server" GroupName="rdoShowNonInventory" />
+    <asp:RadioButton ID="rdoSheetTitleY" runat="server" GroupName="rdoSheetTitle" />
+    <asp:RadioButton ID="rdoSheetTitleN" runat="server" GroupName="rdoSheetTitle" />
+    <asp:RadioButton ID="rodSheetViewControlY" runat="server" GroupName="rodSheetViewControl" />
+    <asp:RadioButton ID="rodSheetViewControlN" runat="server" GroupName="rodSheetViewControl" />
+    <asp:RadioButton ID="rdoQtyAmtY" runat="server" GroupName="rdoQtyAmt" />
+    <asp:RadioButton ID="rdoQtyAmtN" runat="server" GroupName="rdoQtyAmt" />
+    <asp:RadioButton ID="rdoSheetNoShowLargeY" runat="server" GroupName="rdoSheetNoShowLarge" />
+    <asp:RadioButton ID="rdoSheetNoShowLargeN" runat="server" GroupName="rdoSheetNoShowLarge" />
+    <asp:RadioButton ID="rdoEditLargeQtyY" runat="server" GroupName="rdoEditLargeQty" />
+    <asp:RadioButton ID="rdoEditLargeQtyN" runat="server" GroupName="rdoEditLargeQty" />
     <asp:TextBox ID="txtSheetPosPrintFontSize" runat="server" />
-    <asp:RadioButton ID="rdoPOSPrintShowSendY" runat="server" />
-    <asp:RadioButton ID="rdoPOSPrintShowSendN" runat="server" />
+    <asp:RadioButton ID="rdoPOSPrintShowSendY" runat="server" GroupName="rdoPOSPrintShowSend" />
+    <asp:RadioButton ID="rdoPOSPrintShowSendN" runat="server" GroupName="rdoPOSPrintShowSend" />
     <asp:TextBox ID="txtFreshNo" runat="server" />
     <asp:TextBox ID="txtFreshAmt" runat="server" />
     <asp:TextBox ID="txtFreshWgt" runat="server" />
     <asp:TextBox ID="txtFreshQty" runat="server" />
-    <asp:RadioButton ID="rdoCodeFmtY" runat="server" />
-    <asp:RadioButton ID="rdoCodeFmtN" runat="server" />
+    <asp:RadioButton ID="rdoCodeFmtY" runat="server" GroupName="rdoCodeFmt" />
+    <asp:RadioButton ID="rdoCodeFmtN" runat="server" GroupName="rdoCodeFmt" />
     <asp:TextBox ID="txtWgtLen" runat="server" />
     <asp:TextBox ID="txtWgtxsw" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />

@@ -6,42 +6,42 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:DropDownList ID="ddlbussnise_type" runat="server" />
-    <asp:RadioButton ID="rdoEvmetorOnlineY" runat="server" />
-    <asp:RadioButton ID="rdoEvmetorOnlineN" runat="server" />
-    <asp:RadioButton ID="rdoAdmNoMsgY" runat="server" />
-    <asp:RadioButton ID="rdoAdmNoMsgN" runat="server" />
-    <asp:RadioButton ID="rdoAdmNoSheetY" runat="server" />
-    <asp:RadioButton ID="rdoAdmNoSheetN" runat="server" />
-    <asp:RadioButton ID="rdoGrantY" runat="server" />
-    <asp:RadioButton ID="rdoGrantN" runat="server" />
-    <asp:RadioButton ID="rdoBatchY" runat="server" />
-    <asp:RadioButton ID="rdoBatchN" runat="server" />
-    <asp:RadioButton ID="rdoSheetFirstValibaleBatchY" runat="server" />
-    <asp:RadioButton ID="rdoSheetFirstValibaleBatchN" runat="server" />
-    <asp:RadioButton ID="rdoNoBatchInputDateY" runat="server" />
-    <asp:RadioButton ID="rdoNoBatchInputDateN" runat="server" />
-    <asp:RadioButton ID="rdoBrandNoY" runat="server" />
-    <asp:RadioButton ID="rdoBrandNoN" runat="server" />
-    <asp:RadioButton ID="rdoMonthSettleY" runat="server" />
-    <asp:RadioButton ID="rdoMonthSettleN" runat="server" />
-    <asp:RadioButton ID="rdoDPY" runat="server" />
-    <asp:RadioButton ID="rdoDPN" runat="server" />
-    <asp:RadioButton ID="rdoCDY" runat="server" />
-    <asp:RadioButton ID="rdoCDN" runat="server" />
+    <asp:RadioButton ID="rdoEvmetorOnlineY" runat="server" GroupName="rdoEvmetorOnline" />
+    <asp:RadioButton ID="rdoEvmetorOnlineN" runat="server" GroupName="rdoEvmetorOnline" />
+    <asp:RadioButton ID="rdoAdmNoMsgY" runat="server" GroupName="rdoAdmNoMsg" />
+    <asp:RadioButton ID="rdoAdmNoMsgN" runat="server" GroupName="rdoAdmNoMsg" />
+    <asp:RadioButton ID="rdoAdmNoSheetY" runat="server" GroupName="rdoAdmNoSheet" />
+    <asp:RadioButton ID="rdoAdmNoSheetN" runat="server" GroupName="rdoAdmNoSheet" />
+    <asp:RadioButton ID="rdoGrantY" runat="server" GroupName="rdoGrant" />
+    <asp:RadioButton ID="rdoGrantN" runat="server" GroupName="rdoGrant" />
+    <asp:RadioButton ID="rdoBatchY" runat="server" GroupName="rdoBatch" />
+    <asp:RadioButton ID="rdoBatchN" runat="server" GroupName="rdoBatch" />
+    <asp:RadioButton ID="rdoSheetFirstValibaleBatchY" runat="server" GroupName="rdoSheetFirstValibaleBatch" />
+    <asp:RadioButton ID="rdoSheetFirstValibaleBatchN" runat="server" GroupName="rdoSheetFirstValibaleBatch" />
+    <asp:RadioButton ID="rdoNoBatchInputDateY" runat="server" GroupName="rdoNoBatchInputDate" />
+    <asp:RadioButton ID="rdoNoBatchInputDateN" runat="server" GroupName="rdoNoBatchInputDate" />
+    <asp:RadioButton ID="rdoBrandNoY" runat="server" GroupName="rdoBrandNo" />
+    <asp:RadioButton ID="rdoBrandNoN" runat="server" GroupName="rdoBrandNo" />
+    <asp:RadioButton ID="rdoMonthSettleY" runat="server" GroupName="rdoMonthSettle" />
+    <asp:RadioButton ID="rdoMonthSettleN" runat="server" GroupName="rdoMonthSettle" />
+    <asp:RadioButton ID="rdoDPY" runat="server" GroupName="rdoDP" />
+    <asp:RadioButton ID="rdoDPN" runat="server" GroupName="rdoDP" />
+    <asp:RadioButton ID="rdoCDY" runat="server" GroupName="rdoCD" />
+    <asp:RadioButton ID="rdoCDN" runat="server" GroupName="rdoCD" />
     <table><tr id="OpenSizeColor" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoOpenSizeColorY" runat="server" />
-    <asp:RadioButton ID="rdoOpenSizeColorN" runat="server" />
-    <asp:RadioButton ID="rdoFeatureYearSeasonY" runat="server" />
-    <asp:RadioButton ID="rdoFeatureYearSeasonN" runat="server" />
-    <asp:RadioButton ID="rdoSaleManManageY" runat="server" />
-    <asp:RadioButton ID="rdoSaleManManageN" runat="server" />
-    <asp:RadioButton ID="rdoJMZBHCY" runat="server" />
-    <asp:RadioButton ID="rdoJMZBHCN" runat="server" />
+    <asp:RadioButton ID="rdoOpenSizeColorY" runat="server" GroupName="rdoOpenSizeColor" />
+    <asp:RadioButton ID="rdoOpenSizeColorN" runat="server" GroupName="rdoOpenSizeColor" />
+    <asp:RadioButton ID="rdoFeatureYearSeasonY" runat="server" GroupName="rdoFeatureYearSeason" />
+    <asp:RadioButton ID="rdoFeatureYearSeasonN" runat="server" GroupName="rdoFeatureYearSeason" />
+    <asp:RadioButton ID="rdoSaleManManageY" runat="server" GroupName="rdoSaleManManage" />
+    <asp:RadioButton ID="rdoSaleManManageN" runat="server" GroupName="rdoSaleManManage" />
+    <asp:RadioButton ID="rdoJMZBHCY" runat="server" GroupName="rdoJMZBHC" />
+    <asp:RadioButton ID="rdoJMZBHCN" runat="server" GroupName="rdoJMZBHC" />
     <asp:TextBox ID="txtSheetDate" runat="server" />
     <asp:TextBox ID="txtReportDate" runat="server" />
     <asp:TextBox ID="txtPageSize" runat="server" />
-    <asp:RadioButton ID="rdoItemExactMatchY" runat="server" />
-    <asp:RadioButton ID="rdoItemExactMatchN" runat="server" />
+    <asp:RadioButton ID="rdoItemExactMatchY" runat="server" GroupName="rdoItemExactMatch" />
+    <asp:RadioButton ID="rdoItemExactMatchN" runat="server" GroupName="rdoItemExactMatch" />
     <asp:CheckBox ID="cbxShowItemNo" runat="server" />
     <asp:TextBox ID="txtWidthItemNo" runat="server" />
     <asp:CheckBox ID="cbxShowItemSubNo" runat="server" />
@@ -50,25 +50,25 @@
     <asp:TextBox ID="txtWidthItemName" runat="server" />
     <asp:CheckBox ID="cbxShowItemSize" runat="server" />
     <asp:TextBox ID="txtWidthItemSize" runat="server" />
-    <asp:RadioButton ID="rdoForceLoginY" runat="server" />
-    <asp:RadioButton ID="rdoForceLoginN" runat="server" />
-    <asp:RadioButton ID="rdoForcePosLoginY" runat="server" />
-    <asp:RadioButton ID="rdoForcePosLoginN" runat="server" />
-    <asp:RadioButton ID="rdoMobleIsBillY" runat="server" />
-    <asp:RadioButton ID="rdoMobleIsBillN" runat="server" />
-    <asp:RadioButton ID="rdoMobleIsSpecY" runat="server" />
-    <asp:RadioButton ID="rdoMobleIsSpecN" runat="server" />
-    <asp:RadioButton ID="rdoServiceFeeY" runat="server" />
-    <asp:RadioButton ID="rdoServiceFeeN" runat="server" />
-    <asp:RadioButton ID="rdoRptExportSyncY" runat="server" />
-    <asp:RadioButton ID="rdoRptExportSyncN" runat="server" />
-    <asp:RadioButton ID="rdoCreateBranchAyncY" runat="server" />
-    <asp:RadioButton ID="rdoCreateBranchAyncN" runat="server" />
+    <asp:RadioButton ID="rdoForceLoginY" runat="server" GroupName="rdoForceLogin" />
+    <asp:RadioButton ID="rdoForceLoginN" runat="server" GroupName="rdoForceLogin" />
+    <asp:RadioButton ID="rdoForcePosLoginY" runat="server" GroupName="rdoForcePosLogin" />
+    <asp:RadioButton ID="rdoForcePosLoginN" runat="server" GroupName="rdoForcePosLogin" />
+    <asp:RadioButton ID="rdoMobleIsBillY" runat="server" GroupName="rdoMobleIsBill" />
+    <asp:RadioButton ID="rdoMobleIsBillN" runat="server" GroupName="rdoMobleIsBill" />
+    <asp:RadioButton ID="rdoMobleIsSpecY" runat="server" GroupName="rdoMobleIsSpec" />
+    <asp:RadioButton ID="rdoMobleIsSpecN" runat="server" GroupName="rdoMobleIsSpec" />
+    <asp:RadioButton ID="rdoServiceFeeY" runat="server" GroupName="rdoServiceFee" />
+    <asp:RadioButton ID="rdoServiceFeeN" runat="server" GroupName="rdoServiceFee" />
+    <asp:RadioButton ID="rdoRptExportSyncY" runat="server" GroupName="rdoRptExportSync" />
+    <asp:RadioButton ID="rdoRptExportSyncN" runat="server" GroupName="rdoRptExportSync" />
+    <asp:RadioButton ID="rdoCreateBranchAyncY" runat="server" GroupName="rdoCreateBranchAync" />
+    <asp:RadioButton ID="rdoCreateBranchAyncN" runat="server" GroupName="rdoCreateBranchAync" />
     <asp:RadioButton ID="rdoDXMode1" runat="server" />
     <asp:RadioButton ID="rdoDXMode2" runat="server" />
     <asp:RadioButton ID="rdoDXMode3" runat="server" />
-    <asp:RadioButton ID="rdoDateUploadY" runat="server" />
-    <asp:RadioButton ID="rdoDateUploadN" runat="server" />
+    <asp:RadioButton ID="rdoDateUploadY" runat="server" GroupName="rdoDateUpload" />
+    <asp:RadioButton ID="rdoDateUploadN" runat="server" GroupName="rdoDateUpload" />
     <asp:RadioButton ID="rdoZfb1" runat="server" OnCheckedChanged="rdoZfb1_CheckedChanged" AutoPostBack="True" />
     <asp:RadioButton ID="rdoZfb2" runat="server" />
     <asp:CheckBox ID="UseAliPayAuthorization" runat="server" />

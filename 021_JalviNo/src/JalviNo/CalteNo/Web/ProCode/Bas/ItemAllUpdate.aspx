@@ -28,32 +28,32 @@
     <asp:TextBox ID="txtSaleTax" runat="server" />
     <asp:CheckBox ID="rd2" runat="server" />
     <asp:Panel ID="Panel1" runat="server"></asp:Panel>
-    <asp:RadioButton ID="rdoBranchPriceInputY" runat="server" />
-    <asp:RadioButton ID="rdoBranchPriceInputN" runat="server" />
+    <asp:RadioButton ID="rdoBranchPriceInputY" runat="server" GroupName="rdoBranchPriceInput" />
+    <asp:RadioButton ID="rdoBranchPriceInputN" runat="server" GroupName="rdoBranchPriceInput" />
     <asp:CheckBox ID="rd3" runat="server" />
     <asp:Panel ID="Panel2" runat="server"></asp:Panel>
-    <asp:RadioButton ID="rdoChangePriceInputY" runat="server" />
-    <asp:RadioButton ID="rdoChangePriceInputN" runat="server" />
+    <asp:RadioButton ID="rdoChangePriceInputY" runat="server" GroupName="rdoChangePriceInput" />
+    <asp:RadioButton ID="rdoChangePriceInputN" runat="server" GroupName="rdoChangePriceInput" />
     <asp:CheckBox ID="rd4" runat="server" />
     <asp:Panel ID="Panel3" runat="server"></asp:Panel>
-    <asp:RadioButton ID="rdoCPriceInputY" runat="server" />
-    <asp:RadioButton ID="rdoCPriceInputN" runat="server" />
+    <asp:RadioButton ID="rdoCPriceInputY" runat="server" GroupName="rdoCPriceInput" />
+    <asp:RadioButton ID="rdoCPriceInputN" runat="server" GroupName="rdoCPriceInput" />
     <asp:CheckBox ID="rd5" runat="server" />
     <asp:Panel ID="Panel4" runat="server"></asp:Panel>
-    <asp:RadioButton ID="rdoPresentItemInputY" runat="server" />
-    <asp:RadioButton ID="rdoPresentItemInputN" runat="server" />
+    <asp:RadioButton ID="rdoPresentItemInputY" runat="server" GroupName="rdoPresentItemInput" />
+    <asp:RadioButton ID="rdoPresentItemInputN" runat="server" GroupName="rdoPresentItemInput" />
     <asp:CheckBox ID="rd6" runat="server" />
     <asp:Panel ID="Panel5" runat="server"></asp:Panel>
-    <asp:RadioButton ID="rdoPointInputY" runat="server" />
-    <asp:RadioButton ID="rdoPointInputN" runat="server" />
+    <asp:RadioButton ID="rdoPointInputY" runat="server" GroupName="rdoPointInput" />
+    <asp:RadioButton ID="rdoPointInputN" runat="server" GroupName="rdoPointInput" />
     <asp:CheckBox ID="rd7" runat="server" />
     <asp:Panel ID="Panel6" runat="server"></asp:Panel>
-    <asp:RadioButton ID="rdoStockInputY" runat="server" />
-    <asp:RadioButton ID="rdoStockInputN" runat="server" />
+    <asp:RadioButton ID="rdoStockInputY" runat="server" GroupName="rdoStockInput" />
+    <asp:RadioButton ID="rdoStockInputN" runat="server" GroupName="rdoStockInput" />
     <asp:CheckBox ID="chkPromotion" runat="server" />
     <asp:Panel ID="Panel8" runat="server"></asp:Panel>
-    <asp:RadioButton ID="rdoPromotionY" runat="server" />
-    <asp:RadioButton ID="rdoPromotionN" runat="server" />
+    <asp:RadioButton ID="rdoPromotionY" runat="server" GroupName="rdoPromotion" />
+    <asp:RadioButton ID="rdoPromotionN" runat="server" GroupName="rdoPromotion" />
     <asp:CheckBox ID="rd17" runat="server" />
     <asp:TextBox ID="txtPurchaseSpec" runat="server" />
     <asp:CheckBox ID="rdChangePrice" runat="server" />
@@ -74,8 +74,8 @@
     <asp:TextBox ID="txtSupcustRate" runat="server" />
     <asp:CheckBox ID="rd14" runat="server" />
     <asp:Panel ID="Panel7" runat="server"></asp:Panel>
-    <asp:RadioButton ID="rdoDayClearY" runat="server" />
-    <asp:RadioButton ID="rdoDayClearN" runat="server" />
+    <asp:RadioButton ID="rdoDayClearY" runat="server" GroupName="rdoDayClear" />
+    <asp:RadioButton ID="rdoDayClearN" runat="server" GroupName="rdoDayClear" />
     <asp:CheckBox ID="rd16" runat="server" />
     <asp:TextBox ID="txtSupCombRate" runat="server" />
     <asp:CheckBox ID="rd15" runat="server" />

@@ -5,8 +5,8 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:RadioButton ID="rdoAutoItemNOY" runat="server" OnCheckedChanged="rdoAutoItemNOY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoAutoItemNON" runat="server" OnCheckedChanged="rdoAutoItemNON_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoAutoItemNOY" runat="server" GroupName="rdoAutoItemNO" OnCheckedChanged="rdoAutoItemNOY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoAutoItemNON" runat="server" GroupName="rdoAutoItemNO" OnCheckedChanged="rdoAutoItemNON_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtItemNoNum" runat="server" />
     <asp:TextBox ID="txtNoNum" runat="server" />
     <asp:DropDownList ID="ddlItemNoPreType" runat="server" OnSelectedIndexChanged="ddlItemNoPreType_SelectedIndexChanged" AutoPostBack="True" />
@@ -15,8 +15,8 @@
     <div id="divbm2" runat="server"></div>
     <asp:TextBox ID="txtPreNums2" runat="server" />
     <asp:TextBox ID="txtVenderNo" runat="server" />
-    <asp:RadioButton ID="rdoSubNoY" runat="server" OnCheckedChanged="rdoSubNoY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoSubNoN" runat="server" OnCheckedChanged="rdoSubNoN_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoSubNoY" runat="server" GroupName="rdoSubNo" OnCheckedChanged="rdoSubNoY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoSubNoN" runat="server" GroupName="rdoSubNo" OnCheckedChanged="rdoSubNoN_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtSubNo" runat="server" />
     <asp:TextBox ID="txtSubNum" runat="server" />
     <asp:DropDownList ID="ddlPris" runat="server" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True" />
@@ -29,59 +29,59 @@
     <div id="divSub4" runat="server"></div>
     <asp:TextBox ID="txtPreNum4" runat="server" />
     <asp:CheckBox ID="ckGetItemNo" runat="server" OnCheckedChanged="ckGetItemNo_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoSupplierNameY" runat="server" />
-    <asp:RadioButton ID="rdoSupplierNameN" runat="server" />
-    <asp:RadioButton ID="rdoStockSupplierY" runat="server" />
-    <asp:RadioButton ID="rdoStockSupplierN" runat="server" />
-    <asp:RadioButton ID="rdoCustNameY" runat="server" />
-    <asp:RadioButton ID="rdoCustNameN" runat="server" />
-    <asp:RadioButton ID="rdoItemNameY" runat="server" />
-    <asp:RadioButton ID="rdoItemNameN" runat="server" />
-    <asp:RadioButton ID="rdoOneOwnCodingY" runat="server" />
-    <asp:RadioButton ID="rdoOneOwnCodingN" runat="server" />
-    <asp:RadioButton ID="rdoSalePriceY" runat="server" />
-    <asp:RadioButton ID="rdoSalePriceN" runat="server" />
-    <asp:RadioButton ID="rdoItmePluY" runat="server" />
-    <asp:RadioButton ID="rdoItmePluN" runat="server" />
-    <asp:RadioButton ID="rdoItemsubNoY" runat="server" />
-    <asp:RadioButton ID="rdoItemsubNoN" runat="server" />
-    <asp:RadioButton ID="rdoZJMUpdateY" runat="server" />
-    <asp:RadioButton ID="rdoZJMUpdateN" runat="server" />
-    <asp:RadioButton ID="rdoStoeDisY" runat="server" />
-    <asp:RadioButton ID="rdoStoeDisN" runat="server" />
-    <asp:RadioButton ID="rdoWarnAppItemZeroY" runat="server" />
-    <asp:RadioButton ID="rdoWarnAppItemZeroN" runat="server" />
-    <asp:RadioButton ID="rdoInPriceByGoodsY" runat="server" />
-    <asp:RadioButton ID="rdoInPriceByGoodsN" runat="server" />
+    <asp:RadioButton ID="rdoSupplierNameY" runat="server" GroupName="rdoSupplierName" />
+    <asp:RadioButton ID="rdoSupplierNameN" runat="server" GroupName="rdoSupplierName" />
+    <asp:RadioButton ID="rdoStockSupplierY" runat="server" GroupName="rdoStockSupplier" />
+    <asp:RadioButton ID="rdoStockSupplierN" runat="server" GroupName="rdoStockSupplier" />
+    <asp:RadioButton ID="rdoCustNameY" runat="server" GroupName="rdoCustName" />
+    <asp:RadioButton ID="rdoCustNameN" runat="server" GroupName="rdoCustName" />
+    <asp:RadioButton ID="rdoItemNameY" runat="server" GroupName="rdoItemName" />
+    <asp:RadioButton ID="rdoItemNameN" runat="server" GroupName="rdoItemName" />
+    <asp:RadioButton ID="rdoOneOwnCodingY" runat="server" GroupName="rdoOneOwnCoding" />
+    <asp:RadioButton ID="rdoOneOwnCodingN" runat="server" GroupName="rdoOneOwnCoding" />
+    <asp:RadioButton ID="rdoSalePriceY" runat="server" GroupName="rdoSalePrice" />
+    <asp:RadioButton ID="rdoSalePriceN" runat="server" GroupName="rdoSalePrice" />
+    <asp:RadioButton ID="rdoItmePluY" runat="server" GroupName="rdoItmePlu" />
+    <asp:RadioButton ID="rdoItmePluN" runat="server" GroupName="rdoItmePlu" />
+    <asp:RadioButton ID="rdoItemsubNoY" runat="server" GroupName="rdoItemsubNo" />
+    <asp:RadioButton ID="rdoItemsubNoN" runat="server" GroupName="rdoItemsubNo" />
+    <asp:RadioButton ID="rdoZJMUpdateY" runat="server" GroupName="rdoZJMUpdate" />
+    <asp:RadioButton ID="rdoZJMUpdateN" runat="server" GroupName="rdoZJMUpdate" />
+    <asp:RadioButton ID="rdoStoeDisY" runat="server" GroupName="rdoStoeDis" />
+    <asp:RadioButton ID="rdoStoeDisN" runat="server" GroupName="rdoStoeDis" />
+    <asp:RadioButton ID="rdoWarnAppItemZeroY" runat="server" GroupName="rdoWarnAppItemZero" />
+    <asp:RadioButton ID="rdoWarnAppItemZeroN" runat="server" GroupName="rdoWarnAppItemZero" />
+    <asp:RadioButton ID="rdoInPriceByGoodsY" runat="server" GroupName="rdoInPriceByGoods" />
+    <asp:RadioButton ID="rdoInPriceByGoodsN" runat="server" GroupName="rdoInPriceByGoods" />
     <asp:TextBox ID="txtItemNoPreciseLength" runat="server" />
-    <asp:RadioButton ID="rdoBatchSafeLengthY" runat="server" OnCheckedChanged="rdoBatchSafeLengthY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoBatchSafeLengthN" runat="server" OnCheckedChanged="rdoBatchSafeLengthN_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoBatchSafeLengthY" runat="server" GroupName="rdoBatchSafeLength" OnCheckedChanged="rdoBatchSafeLengthY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoBatchSafeLengthN" runat="server" GroupName="rdoBatchSafeLength" OnCheckedChanged="rdoBatchSafeLengthN_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtBatchSafeLength" runat="server" />
-    <asp:RadioButton ID="rdoItemZeroCanChangeStockY" runat="server" />
-    <asp:RadioButton ID="rdoItemZeroCanChangeStockN" runat="server" />
-    <asp:RadioButton ID="rdoItemDieOutWithJoinGroupY" runat="server" />
-    <asp:RadioButton ID="rdoItemDieOutWithJoinGroupN" runat="server" />
-    <asp:RadioButton ID="rdoCheckItemSalePriceY" runat="server" OnCheckedChanged="rdoCheckItemSalePriceY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoCheckItemSalePriceN" runat="server" OnCheckedChanged="rdoCheckItemSalePriceN_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemZeroCanChangeStockY" runat="server" GroupName="rdoItemZeroCanChangeStock" />
+    <asp:RadioButton ID="rdoItemZeroCanChangeStockN" runat="server" GroupName="rdoItemZeroCanChangeStock" />
+    <asp:RadioButton ID="rdoItemDieOutWithJoinGroupY" runat="server" GroupName="rdoItemDieOutWithJoinGroup" />
+    <asp:RadioButton ID="rdoItemDieOutWithJoinGroupN" runat="server" GroupName="rdoItemDieOutWithJoinGroup" />
+    <asp:RadioButton ID="rdoCheckItemSalePriceY" runat="server" GroupName="rdoCheckItemSalePrice" OnCheckedChanged="rdoCheckItemSalePriceY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoCheckItemSalePriceN" runat="server" GroupName="rdoCheckItemSalePrice" OnCheckedChanged="rdoCheckItemSalePriceN_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtCheckItemSalePrice" runat="server" />
     <asp:DropDownList ID="ddlItemType" runat="server" />
     <div id="div1" runat="server"></div>
     <asp:TextBox ID="txtType" runat="server" />
-    <asp:RadioButton ID="rdoItemTypeEndY" runat="server" />
-    <asp:RadioButton ID="rdoItemTypeEndN" runat="server" />
+    <asp:RadioButton ID="rdoItemTypeEndY" runat="server" GroupName="rdoItemTypeEnd" />
+    <asp:RadioButton ID="rdoItemTypeEndN" runat="server" GroupName="rdoItemTypeEnd" />
     <asp:Panel ID="Panel4" runat="server"></asp:Panel>
-    <asp:RadioButton ID="rdoAllPrcChangeY" runat="server" />
-    <asp:RadioButton ID="rdoAllPrcChangeN" runat="server" />
+    <asp:RadioButton ID="rdoAllPrcChangeY" runat="server" GroupName="rdoAllPrcChange" />
+    <asp:RadioButton ID="rdoAllPrcChangeN" runat="server" GroupName="rdoAllPrcChange" />
     <asp:RadioButton ID="rdoPrcChangeItem" runat="server" />
     <asp:RadioButton ID="rdoPrcChangeSheet" runat="server" />
     <asp:Panel ID="Panel1" runat="server"></asp:Panel>
-    <asp:RadioButton ID="rdoPXMemoY" runat="server" />
-    <asp:RadioButton ID="rdoPXMemoN" runat="server" />
+    <asp:RadioButton ID="rdoPXMemoY" runat="server" GroupName="rdoPXMemo" />
+    <asp:RadioButton ID="rdoPXMemoN" runat="server" GroupName="rdoPXMemo" />
     <asp:DropDownList ID="ddlVipPriceNum" runat="server" />
     <asp:DropDownList ID="ddlWsPriceNum" runat="server" />
     <table><tr id="TrPriceAlter" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="RdPriceAlterY" runat="server" />
-    <asp:RadioButton ID="RdPriceAlterN" runat="server" />
+    <asp:RadioButton ID="RdPriceAlterY" runat="server" GroupName="RdPriceAlter" />
+    <asp:RadioButton ID="RdPriceAlterN" runat="server" GroupName="RdPriceAlter" />
     <asp:CheckBox ID="ckOutPrice" runat="server" />
     <asp:CheckBox ID="ckInprice" runat="server" />
     <asp:CheckBox ID="ckExchagePrice" runat="server" />
@@ -99,34 +99,34 @@
     <asp:CheckBox ID="ckVipPrice3" runat="server" />
     <asp:CheckBox ID="ckVipPrice4" runat="server" />
     <asp:CheckBox ID="ckVipPrice5" runat="server" />
-    <asp:RadioButton ID="rdoItemTypeZDY1Y" runat="server" OnCheckedChanged="rdoItemTypeZDY1Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoItemTypeZDY1N" runat="server" OnCheckedChanged="rdoItemTypeZDY1N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY1Y" runat="server" GroupName="rdoItemTypeZDY1" OnCheckedChanged="rdoItemTypeZDY1Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY1N" runat="server" GroupName="rdoItemTypeZDY1" OnCheckedChanged="rdoItemTypeZDY1N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName1" runat="server" />
-    <asp:RadioButton ID="rdoItemTypeZDY2Y" runat="server" OnCheckedChanged="rdoItemTypeZDY2Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoItemTypeZDY2N" runat="server" OnCheckedChanged="rdoItemTypeZDY2N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY2Y" runat="server" GroupName="rdoItemTypeZDY2" OnCheckedChanged="rdoItemTypeZDY2Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY2N" runat="server" GroupName="rdoItemTypeZDY2" OnCheckedChanged="rdoItemTypeZDY2N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName2" runat="server" />
-    <asp:RadioButton ID="rdoItemTypeZDY3Y" runat="server" OnCheckedChanged="rdoItemTypeZDY3Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoItemTypeZDY3N" runat="server" OnCheckedChanged="rdoItemTypeZDY3N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY3Y" runat="server" GroupName="rdoItemTypeZDY3" OnCheckedChanged="rdoItemTypeZDY3Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY3N" runat="server" GroupName="rdoItemTypeZDY3" OnCheckedChanged="rdoItemTypeZDY3N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName3" runat="server" />
-    <asp:RadioButton ID="rdoItemTypeZDY4Y" runat="server" OnCheckedChanged="rdoItemTypeZDY4Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoItemTypeZDY4N" runat="server" OnCheckedChanged="rdoItemTypeZDY4N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY4Y" runat="server" GroupName="rdoItemTypeZDY4" OnCheckedChanged="rdoItemTypeZDY4Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY4N" runat="server" GroupName="rdoItemTypeZDY4" OnCheckedChanged="rdoItemTypeZDY4N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName4" runat="server" />
-    <asp:RadioButton ID="rdoItemTypeZDY5Y" runat="server" OnCheckedChanged="rdoItemTypeZDY5Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoItemTypeZDY5N" runat="server" OnCheckedChanged="rdoItemTypeZDY5N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY5Y" runat="server" GroupName="rdoItemTypeZDY5" OnCheckedChanged="rdoItemTypeZDY5Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY5N" runat="server" GroupName="rdoItemTypeZDY5" OnCheckedChanged="rdoItemTypeZDY5N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName5" runat="server" />
-    <asp:RadioButton ID="rdoItemTypeZDY6Y" runat="server" OnCheckedChanged="rdoItemTypeZDY6Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoItemTypeZDY6N" runat="server" OnCheckedChanged="rdoItemTypeZDY6N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY6Y" runat="server" GroupName="rdoItemTypeZDY6" OnCheckedChanged="rdoItemTypeZDY6Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY6N" runat="server" GroupName="rdoItemTypeZDY6" OnCheckedChanged="rdoItemTypeZDY6N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName6" runat="server" />
-    <asp:RadioButton ID="rdoItemTypeZDY7Y" runat="server" OnCheckedChanged="rdoItemTypeZDY7Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoItemTypeZDY7N" runat="server" OnCheckedChanged="rdoItemTypeZDY7N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY7Y" runat="server" GroupName="rdoItemTypeZDY7" OnCheckedChanged="rdoItemTypeZDY7Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY7N" runat="server" GroupName="rdoItemTypeZDY7" OnCheckedChanged="rdoItemTypeZDY7N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName7" runat="server" />
     <asp:CheckBox ID="chkItemTypeZDY7" runat="server" />
-    <asp:RadioButton ID="rdoItemTypeZDY8Y" runat="server" OnCheckedChanged="rdoItemTypeZDY8Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoItemTypeZDY8N" runat="server" OnCheckedChanged="rdoItemTypeZDY8N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY8Y" runat="server" GroupName="rdoItemTypeZDY8" OnCheckedChanged="rdoItemTypeZDY8Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY8N" runat="server" GroupName="rdoItemTypeZDY8" OnCheckedChanged="rdoItemTypeZDY8N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName8" runat="server" />
     <asp:CheckBox ID="chkItemTypeZDY8" runat="server" />
-    <asp:RadioButton ID="rdoItemTypeZDY9Y" runat="server" OnCheckedChanged="rdoItemTypeZDY9Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoItemTypeZDY9N" runat="server" OnCheckedChanged="rdoItemTypeZDY9N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY9Y" runat="server" GroupName="rdoItemTypeZDY9" OnCheckedChanged="rdoItemTypeZDY9Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoItemTypeZDY9N" runat="server" GroupName="rdoItemTypeZDY9" OnCheckedChanged="rdoItemTypeZDY9N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName9" runat="server" />
     <asp:CheckBox ID="chkItemTypeZDY9" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />

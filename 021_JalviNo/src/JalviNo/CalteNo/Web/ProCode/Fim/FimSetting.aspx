@@ -5,10 +5,10 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:RadioButton ID="rdoAutoBalacneY" runat="server" />
-    <asp:RadioButton ID="rdoAutoBalacneN" runat="server" />
-    <asp:RadioButton ID="rdoPayAtonceY" runat="server" />
-    <asp:RadioButton ID="rdoPayAtonceN" runat="server" />
+    <asp:RadioButton ID="rdoAutoBalacneY" runat="server" GroupName="rdoAutoBalacne" />
+    <asp:RadioButton ID="rdoAutoBalacneN" runat="server" GroupName="rdoAutoBalacne" />
+    <asp:RadioButton ID="rdoPayAtonceY" runat="server" GroupName="rdoPayAtonce" />
+    <asp:RadioButton ID="rdoPayAtonceN" runat="server" GroupName="rdoPayAtonce" />
     <div id="divSub1" runat="server"></div>
     <asp:TextBox ID="txtBalDayNum" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />

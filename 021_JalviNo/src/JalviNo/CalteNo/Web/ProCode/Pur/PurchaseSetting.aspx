@@ -5,8 +5,8 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:RadioButton ID="rdoSupNoY" runat="server" OnCheckedChanged="rdoSupNoY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoSupNoN" runat="server" OnCheckedChanged="rdoSupNoN_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoSupNoY" runat="server" GroupName="rdoSupNo" OnCheckedChanged="rdoSupNoY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoSupNoN" runat="server" GroupName="rdoSupNo" OnCheckedChanged="rdoSupNoN_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtSubNo" runat="server" />
     <asp:TextBox ID="txtSubNum" runat="server" />
     <asp:DropDownList ID="ddlPris" runat="server" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True" />
@@ -16,64 +16,64 @@
     <asp:TextBox ID="txtPreNum2" runat="server" />
     <asp:TextBox ID="txtSheetDate" runat="server" />
     <asp:TextBox ID="txtPayDate" runat="server" />
-    <asp:RadioButton ID="rdoMainSupperY" runat="server" />
-    <asp:RadioButton ID="rdoMainSupperN" runat="server" />
-    <asp:RadioButton ID="rdoSheetPurY" runat="server" />
-    <asp:RadioButton ID="rdoSheetPurN" runat="server" />
-    <asp:RadioButton ID="rdoPIByPOQtyY" runat="server" />
-    <asp:RadioButton ID="rdoPIByPOQtyN" runat="server" />
-    <asp:RadioButton ID="rdoSheetExitY" runat="server" />
-    <asp:RadioButton ID="rdoSheetExitN" runat="server" />
-    <asp:RadioButton ID="rdoPrice1Y" runat="server" />
-    <asp:RadioButton ID="rdoPrice1N" runat="server" />
-    <asp:RadioButton ID="rdoPrice2Y" runat="server" />
-    <asp:RadioButton ID="rdoPrice2N" runat="server" />
-    <asp:RadioButton ID="rdoPODuplicateY" runat="server" />
-    <asp:RadioButton ID="rdoPODuplicateN" runat="server" />
-    <asp:RadioButton ID="rdoPurCostSaveY" runat="server" />
-    <asp:RadioButton ID="rdoPurCostSaveN" runat="server" />
-    <asp:RadioButton ID="rdoAtuoPayY" runat="server" />
-    <asp:RadioButton ID="rdoAtuoPayN" runat="server" />
-    <asp:RadioButton ID="rdoItemPriceY" runat="server" />
-    <asp:RadioButton ID="rdoItemPriceN" runat="server" />
-    <asp:RadioButton ID="rdoPurInpSaveY" runat="server" />
-    <asp:RadioButton ID="rdoPurInpSaveN" runat="server" />
-    <asp:RadioButton ID="rdoNum1Y" runat="server" />
-    <asp:RadioButton ID="rdoNum1N" runat="server" />
-    <asp:RadioButton ID="rdoInPrice0Y" runat="server" />
-    <asp:RadioButton ID="rdoInPrice0N" runat="server" />
-    <asp:RadioButton ID="rdoPrice0Y" runat="server" />
-    <asp:RadioButton ID="rdoPrice0N" runat="server" />
-    <asp:RadioButton ID="rdoPrice0BY" runat="server" />
-    <asp:RadioButton ID="rdoPrice0BN" runat="server" />
-    <asp:RadioButton ID="rdozidongSupY" runat="server" />
-    <asp:RadioButton ID="rdozidongSupN" runat="server" />
-    <asp:RadioButton ID="rdoInOnlyOneY" runat="server" />
-    <asp:RadioButton ID="rdoInOnlyOneN" runat="server" />
-    <asp:RadioButton ID="rdoInSheetY" runat="server" />
-    <asp:RadioButton ID="rdoInSheetN" runat="server" />
-    <asp:RadioButton ID="rdoSheetReturnY" runat="server" />
-    <asp:RadioButton ID="rdoSheetReturnN" runat="server" />
-    <asp:RadioButton ID="rdoPurInOutY" runat="server" />
-    <asp:RadioButton ID="rdoPurInOutN" runat="server" />
-    <asp:RadioButton ID="rdoAllowEditPMY" runat="server" />
-    <asp:RadioButton ID="rdoAllowEditPMN" runat="server" />
-    <asp:RadioButton ID="rdoGenSheetY" runat="server" />
-    <asp:RadioButton ID="rdoGenSheetN" runat="server" />
-    <asp:RadioButton ID="rdoOverNotInY" runat="server" />
-    <asp:RadioButton ID="rdoOverNotInN" runat="server" />
-    <asp:RadioButton ID="rdoPurTaxInputY" runat="server" />
-    <asp:RadioButton ID="rdoPurTaxInputN" runat="server" />
-    <asp:RadioButton ID="rdoPurGuideChangeStockY" runat="server" />
-    <asp:RadioButton ID="rdoPurGuideChangeStockN" runat="server" />
-    <asp:RadioButton ID="rdoCombineSplitUsePromotionY" runat="server" />
-    <asp:RadioButton ID="rdoCombineSplitUsePromotionN" runat="server" />
-    <asp:RadioButton ID="rdoSalesQtyByBranchY" runat="server" />
-    <asp:RadioButton ID="rdoSalesQtyByBranchN" runat="server" />
-    <asp:RadioButton ID="rdoCreateFundsWithPurZeroY" runat="server" />
-    <asp:RadioButton ID="rdoCreateFundsWithPurZeroN" runat="server" />
-    <asp:RadioButton ID="rdoImportInPriceY" runat="server" />
-    <asp:RadioButton ID="rdoImportInPriceN" runat="server" />
+    <asp:RadioButton ID="rdoMainSupperY" runat="server" GroupName="rdoMainSupper" />
+    <asp:RadioButton ID="rdoMainSupperN" runat="server" GroupName="rdoMainSupper" />
+    <asp:RadioButton ID="rdoSheetPurY" runat="server" GroupName="rdoSheetPur" />
+    <asp:RadioButton ID="rdoSheetPurN" runat="server" GroupName="rdoSheetPur" />
+    <asp:RadioButton ID="rdoPIByPOQtyY" runat="server" GroupName="rdoPIByPOQty" />
+    <asp:RadioButton ID="rdoPIByPOQtyN" runat="server" GroupName="rdoPIByPOQty" />
+    <asp:RadioButton ID="rdoSheetExitY" runat="server" GroupName="rdoSheetExit" />
+    <asp:RadioButton ID="rdoSheetExitN" runat="server" GroupName="rdoSheetExit" />
+    <asp:RadioButton ID="rdoPrice1Y" runat="server" GroupName="rdoPrice1" />
+    <asp:RadioButton ID="rdoPrice1N" runat="server" GroupName="rdoPrice1" />
+    <asp:RadioButton ID="rdoPrice2Y" runat="server" GroupName="rdoPrice2" />
+    <asp:RadioButton ID="rdoPrice2N" runat="server" GroupName="rdoPrice2" />
+    <asp:RadioButton ID="rdoPODuplicateY" runat="server" GroupName="rdoPODuplicate" />
+    <asp:RadioButton ID="rdoPODuplicateN" runat="server" GroupName="rdoPODuplicate" />
+    <asp:RadioButton ID="rdoPurCostSaveY" runat="server" GroupName="rdoPurCostSave" />
+    <asp:RadioButton ID="rdoPurCostSaveN" runat="server" GroupName="rdoPurCostSave" />
+    <asp:RadioButton ID="rdoAtuoPayY" runat="server" GroupName="rdoAtuoPay" />
+    <asp:RadioButton ID="rdoAtuoPayN" runat="server" GroupName="rdoAtuoPay" />
+    <asp:RadioButton ID="rdoItemPriceY" runat="server" GroupName="rdoItemPrice" />
+    <asp:RadioButton ID="rdoItemPriceN" runat="server" GroupName="rdoItemPrice" />
+    <asp:RadioButton ID="rdoPurInpSaveY" runat="server" GroupName="rdoPurInpSave" />
+    <asp:RadioButton ID="rdoPurInpSaveN" runat="server" GroupName="rdoPurInpSave" />
+    <asp:RadioButton ID="rdoNum1Y" runat="server" GroupName="rdoNum1" />
+    <asp:RadioButton ID="rdoNum1N" runat="server" GroupName="rdoNum1" />
+    <asp:RadioButton ID="rdoInPrice0Y" runat="server" GroupName="rdoInPrice0" />
+    <asp:RadioButton ID="rdoInPrice0N" runat="server" GroupName="rdoInPrice0" />
+    <asp:RadioButton ID="rdoPrice0Y" runat="server" GroupName="rdoPrice0" />
+    <asp:RadioButton ID="rdoPrice0N" runat="server" GroupName="rdoPrice0" />
+    <asp:RadioButton ID="rdoPrice0BY" runat="server" GroupName="rdoPrice0B" />
+    <asp:RadioButton ID="rdoPrice0BN" runat="server" GroupName="rdoPrice0B" />
+    <asp:RadioButton ID="rdozidongSupY" runat="server" GroupName="rdozidongSup" />
+    <asp:RadioButton ID="rdozidongSupN" runat="server" GroupName="rdozidongSup" />
+    <asp:RadioButton ID="rdoInOnlyOneY" runat="server" GroupName="rdoInOnlyOne" />
+    <asp:RadioButton ID="rdoInOnlyOneN" runat="server" GroupName="rdoInOnlyOne" />
+    <asp:RadioButton ID="rdoInSheetY" runat="server" GroupName="rdoInSheet" />
+    <asp:RadioButton ID="rdoInSheetN" runat="server" GroupName="rdoInSheet" />
+    <asp:RadioButton ID="rdoSheetReturnY" runat="server" GroupName="rdoSheetReturn" />
+    <asp:RadioButton ID="rdoSheetReturnN" runat="server" GroupName="rdoSheetReturn" />
+    <asp:RadioButton ID="rdoPurInOutY" runat="server" GroupName="rdoPurInOut" />
+    <asp:RadioButton ID="rdoPurInOutN" runat="server" GroupName="rdoPurInOut" />
+    <asp:RadioButton ID="rdoAllowEditPMY" runat="server" GroupName="rdoAllowEditPM" />
+    <asp:RadioButton ID="rdoAllowEditPMN" runat="server" GroupName="rdoAllowEditPM" />
+    <asp:RadioButton ID="rdoGenSheetY" runat="server" GroupName="rdoGenSheet" />
+    <asp:RadioButton ID="rdoGenSheetN" runat="server" GroupName="rdoGenSheet" />
+    <asp:RadioButton ID="rdoOverNotInY" runat="server" GroupName="rdoOverNotIn" />
+    <asp:RadioButton ID="rdoOverNotInN" runat="server" GroupName="rdoOverNotIn" />
+    <asp:RadioButton ID="rdoPurTaxInputY" runat="server" GroupName="rdoPurTaxInput" />
+    <asp:RadioButton ID="rdoPurTaxInputN" runat="server" GroupName="rdoPurTaxInput" />
+    <asp:RadioButton ID="rdoPurGuideChangeStockY" runat="server" GroupName="rdoPurGuideChangeStock" />
+    <asp:RadioButton ID="rdoPurGuideChangeStockN" runat="server" GroupName="rdoPurGuideChangeStock" />
+    <asp:RadioButton ID="rdoCombineSplitUsePromotionY" runat="server" GroupName="rdoCombineSplitUsePromotion" />
+    <asp:RadioButton ID="rdoCombineSplitUsePromotionN" runat="server" GroupName="rdoCombineSplitUsePromotion" />
+    <asp:RadioButton ID="rdoSalesQtyByBranchY" runat="server" GroupName="rdoSalesQtyByBranch" />
+    <asp:RadioButton ID="rdoSalesQtyByBranchN" runat="server" GroupName="rdoSalesQtyByBranch" />
+    <asp:RadioButton ID="rdoCreateFundsWithPurZeroY" runat="server" GroupName="rdoCreateFundsWithPurZero" />
+    <asp:RadioButton ID="rdoCreateFundsWithPurZeroN" runat="server" GroupName="rdoCreateFundsWithPurZero" />
+    <asp:RadioButton ID="rdoImportInPriceY" runat="server" GroupName="rdoImportInPrice" />
+    <asp:RadioButton ID="rdoImportInPriceN" runat="server" GroupName="rdoImportInPrice" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />

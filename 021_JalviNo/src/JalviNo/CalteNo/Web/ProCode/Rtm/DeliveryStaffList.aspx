@@ -8,9 +8,9 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="btnInsert" runat="server">btnInsert</button>
-    <button type="button" id="btnModify" runat="server">btnModify</button>
-    <button type="button" id="btnDelete" runat="server">btnDelete</button>
+    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_onClick">btnInsert</button>
+    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_onClick">btnModify</button>
+    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_onClick">btnDelete</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">btnPrint</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
     <button type="button" id="btnReturn" runat="server">btnReturn</button>
@@ -21,7 +21,7 @@
     <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="btnRefresh" />
     <asp:TextBox ID="txtKeyword" runat="server" />
     <uc:UCBranchNo ID="txtBranch" runat="server" />
-    <asp:Button ID="btnQuery" runat="server" Text="btnQuery" />
+    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_onClick" Text="btnQuery" />
     <tc3:GridViewEx ID="gvSalesList" runat="server" AutoGenerateColumns="False" OnBind="gvSalesList_Bind" OnRowDataBound="gvSalesList_RowDataBound">
     <Columns>
         <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />

@@ -14,8 +14,8 @@
     <asp:TextBox ID="hidBFBranchList" runat="server" />
     <input type="button" id="hidBFAdd" runat="server" OnServerClick="hidBFAdd_Click" />
     <asp:TextBox ID="hidBFExistNames" runat="server" />
-    <asp:RadioButton ID="rdoUnifySetY" runat="server" />
-    <asp:RadioButton ID="rdoUnifySetN" runat="server" />
+    <asp:RadioButton ID="rdoUnifySetY" runat="server" GroupName="rdoUnifySet" />
+    <asp:RadioButton ID="rdoUnifySetN" runat="server" GroupName="rdoUnifySet" />
     <asp:Button ID="btnAddfBF" runat="server" Text="btnAddfBF" />
     <asp:Button ID="btnModifyPlay" runat="server" Text="btnModifyPlay" />
     <asp:Button ID="btnDelBF" runat="server" Text="btnDelBF" />

@@ -12,8 +12,8 @@
     <asp:TextBox ID="hidBFFileName" runat="server" />
     <input type="button" id="hidBFAdd" runat="server" OnServerClick="hidBFAdd_Click" />
     <asp:TextBox ID="hidBFExistNames" runat="server" />
-    <asp:RadioButton ID="rdoGoodSaleSetY" runat="server" />
-    <asp:RadioButton ID="rdoGoodSaleSetN" runat="server" />
+    <asp:RadioButton ID="rdoGoodSaleSetY" runat="server" GroupName="rdoGoodSaleSet" />
+    <asp:RadioButton ID="rdoGoodSaleSetN" runat="server" GroupName="rdoGoodSaleSet" />
     <asp:TextBox ID="txtDays" runat="server" />
     <asp:TextBox ID="txtTop" runat="server" />
     <asp:Button ID="btnAuto" runat="server" OnClick="btnAuto_Click" Text="btnAuto" />

@@ -27,8 +27,8 @@
     <asp:TextBox ID="txtSaleRate" runat="server" />
     <asp:RadioButton ID="rdoCoverByProject" runat="server" />
     <asp:RadioButton ID="rodCoverByDetail" runat="server" />
-    <asp:RadioButton ID="rdoAutoCalcY" runat="server" />
-    <asp:RadioButton ID="rdoAutoCalcN" runat="server" />
+    <asp:RadioButton ID="rdoAutoCalcY" runat="server" GroupName="rdoAutoCalc" />
+    <asp:RadioButton ID="rdoAutoCalcN" runat="server" GroupName="rdoAutoCalc" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
 </form>

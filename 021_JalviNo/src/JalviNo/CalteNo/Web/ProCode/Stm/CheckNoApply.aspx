@@ -7,8 +7,8 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="btnNew" runat="server">btnNew</button>
-    <button type="button" id="btnSave" runat="server">btnSave</button>
+    <button type="button" id="btnNew" runat="server" OnServerClick="btnNew_onClick">btnNew</button>
+    <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_onClick">btnSave</button>
     <button type="button" id="btnReturn" runat="server">btnReturn</button>
     <asp:TextBox ID="txtSheetNo" runat="server" />
     <asp:TextBox ID="txtStatus" runat="server" />

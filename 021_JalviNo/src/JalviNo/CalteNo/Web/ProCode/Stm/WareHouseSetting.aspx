@@ -5,24 +5,24 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:RadioButton ID="rdoPDorZCbyHeadY" runat="server" />
-    <asp:RadioButton ID="rdoPDorZCbyHeadN" runat="server" />
-    <asp:RadioButton ID="rdoYPLinkageY" runat="server" />
-    <asp:RadioButton ID="rdoYPLinkageN" runat="server" />
-    <asp:RadioButton ID="rdoStoreY" runat="server" OnCheckedChanged="rdoStoreY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoStoreN" runat="server" OnCheckedChanged="rdoStoreN_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPDorZCbyHeadY" runat="server" GroupName="rdoPDorZCbyHead" />
+    <asp:RadioButton ID="rdoPDorZCbyHeadN" runat="server" GroupName="rdoPDorZCbyHead" />
+    <asp:RadioButton ID="rdoYPLinkageY" runat="server" GroupName="rdoYPLinkage" />
+    <asp:RadioButton ID="rdoYPLinkageN" runat="server" GroupName="rdoYPLinkage" />
+    <asp:RadioButton ID="rdoStoreY" runat="server" GroupName="rdoStore" OnCheckedChanged="rdoStoreY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoStoreN" runat="server" GroupName="rdoStore" OnCheckedChanged="rdoStoreN_CheckedChanged" AutoPostBack="True" />
     <asp:RadioButton ID="rdoTips1" runat="server" OnCheckedChanged="rdoTips1_CheckedChanged" AutoPostBack="True" />
     <asp:RadioButton ID="rdoTips2" runat="server" OnCheckedChanged="rdoTips2_CheckedChanged" AutoPostBack="True" />
     <asp:CheckBox ID="cbxTips" runat="server" />
-    <asp:RadioButton ID="rdoStockQueryY" runat="server" />
-    <asp:RadioButton ID="rdoStockQueryN" runat="server" />
-    <asp:RadioButton ID="rdoCHCheckQtyY" runat="server" />
-    <asp:RadioButton ID="rdoCHCheckQtyN" runat="server" />
-    <asp:RadioButton ID="rdoRtCostPriceY" runat="server" />
-    <asp:RadioButton ID="rdoRtCostPriceN" runat="server" />
+    <asp:RadioButton ID="rdoStockQueryY" runat="server" GroupName="rdoStockQuery" />
+    <asp:RadioButton ID="rdoStockQueryN" runat="server" GroupName="rdoStockQuery" />
+    <asp:RadioButton ID="rdoCHCheckQtyY" runat="server" GroupName="rdoCHCheckQty" />
+    <asp:RadioButton ID="rdoCHCheckQtyN" runat="server" GroupName="rdoCHCheckQty" />
+    <asp:RadioButton ID="rdoRtCostPriceY" runat="server" GroupName="rdoRtCostPrice" />
+    <asp:RadioButton ID="rdoRtCostPriceN" runat="server" GroupName="rdoRtCostPrice" />
     <asp:TextBox ID="txtCostInPriceTimes" runat="server" />
-    <asp:RadioButton ID="rdoCRQtyY" runat="server" />
-    <asp:RadioButton ID="rdoCRQtyN" runat="server" />
+    <asp:RadioButton ID="rdoCRQtyY" runat="server" GroupName="rdoCRQty" />
+    <asp:RadioButton ID="rdoCRQtyN" runat="server" GroupName="rdoCRQty" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />

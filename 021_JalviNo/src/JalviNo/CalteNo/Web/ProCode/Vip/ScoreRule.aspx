@@ -22,12 +22,12 @@
     <asp:RadioButton ID="Radio5" runat="server" />
     <asp:RadioButton ID="Radio5_2" runat="server" />
     <asp:RadioButtonList ID="rdoItem" runat="server" />
-    <asp:RadioButton ID="rbItemY" runat="server" OnCheckedChanged="rbItemY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rbItemN" runat="server" OnCheckedChanged="rbItemN_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rbItemY" runat="server" GroupName="rbItem" OnCheckedChanged="rbItemY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rbItemN" runat="server" GroupName="rbItem" OnCheckedChanged="rbItemN_CheckedChanged" AutoPostBack="True" />
     <asp:DropDownList ID="ddlItemtype" runat="server" />
     <asp:TextBox ID="txtItemRate" runat="server" />
-    <asp:RadioButton ID="rdoVipBabyBirthdayY" runat="server" />
-    <asp:RadioButton ID="rdoVipBabyBirthdayN" runat="server" />
+    <asp:RadioButton ID="rdoVipBabyBirthdayY" runat="server" GroupName="rdoVipBabyBirthday" />
+    <asp:RadioButton ID="rdoVipBabyBirthdayN" runat="server" GroupName="rdoVipBabyBirthday" />
     <asp:TextBox ID="txtVipBabyBirthdayNum" runat="server" />
     <asp:RadioButton ID="Radio6" runat="server" />
     <asp:RadioButton ID="Radio6_2" runat="server" />
@@ -92,11 +92,11 @@
     <asp:Button ID="btnAdd3" runat="server" Text="btnAdd3" />
     <asp:Button ID="btnDel3" runat="server" Text="btnDel3" />
     <tc3:GridViewEx ID="gv3" runat="server"></tc3:GridViewEx>
-    <asp:RadioButton ID="radScoreY" runat="server" />
-    <asp:RadioButton ID="radScoreN" runat="server" />
+    <asp:RadioButton ID="radScoreY" runat="server" GroupName="radScore" />
+    <asp:RadioButton ID="radScoreN" runat="server" GroupName="radScore" />
     <asp:TextBox ID="txtScoreVal" runat="server" />
-    <asp:RadioButton ID="radJcAccY" runat="server" />
-    <asp:RadioButton ID="radJcAccN" runat="server" />
+    <asp:RadioButton ID="radJcAccY" runat="server" GroupName="radJcAcc" />
+    <asp:RadioButton ID="radJcAccN" runat="server" GroupName="radJcAcc" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
     <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="btnAdd" />

@@ -5,38 +5,38 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:RadioButton ID="rdoAutoServerNoY" runat="server" />
-    <asp:RadioButton ID="rdoAutoServerNoN" runat="server" />
-    <asp:RadioButton ID="rdoJCAllowAllY" runat="server" />
-    <asp:RadioButton ID="rdoJCAllowAllN" runat="server" />
-    <asp:RadioButton ID="rdoJCConsumePrintSaleManY" runat="server" />
-    <asp:RadioButton ID="rdoJCConsumePrintSaleManN" runat="server" />
-    <asp:RadioButton ID="rdoJCCustomRechargeY" runat="server" />
-    <asp:RadioButton ID="rdoJCCustomRechargeN" runat="server" />
-    <asp:RadioButton ID="rdoAllowTFCustomSaleY" runat="server" />
-    <asp:RadioButton ID="rdoAllowTFCustomSaleN" runat="server" />
-    <asp:RadioButton ID="rdoJCConsumePrintWorkerY" runat="server" />
-    <asp:RadioButton ID="rdoJCConsumePrintWorkerN" runat="server" />
-    <asp:RadioButton ID="rdoPresellChangePriceY" runat="server" />
-    <asp:RadioButton ID="rdoPresellChangePriceN" runat="server" />
-    <asp:RadioButton ID="rdoXCreverseY" runat="server" />
-    <asp:RadioButton ID="rdoXCreverseN" runat="server" />
-    <asp:RadioButton ID="rdoJCReturnSHPY" runat="server" />
-    <asp:RadioButton ID="rdoJCReturnSHPN" runat="server" />
-    <asp:RadioButton ID="rdoJCAutoPrintY" runat="server" />
-    <asp:RadioButton ID="rdoJCAutoPrintN" runat="server" />
-    <asp:RadioButton ID="rdojiciServerTecherY" runat="server" />
-    <asp:RadioButton ID="rdojiciServerTecherN" runat="server" />
-    <asp:RadioButton ID="rdojiciServerSaleManY" runat="server" />
-    <asp:RadioButton ID="rdojiciServerSaleManN" runat="server" />
-    <asp:RadioButton ID="rdojiciOutdateReturnSheetNoY" runat="server" />
-    <asp:RadioButton ID="rdojiciOutdateReturnSheetNoN" runat="server" />
-    <asp:RadioButton ID="rdojiciOutdateReturnStordY" runat="server" />
-    <asp:RadioButton ID="rdojiciOutdateReturnStordN" runat="server" />
-    <asp:RadioButton ID="rdoJCReturnNPItemStockY" runat="server" />
-    <asp:RadioButton ID="rdoJCReturnNPItemStockN" runat="server" />
-    <asp:RadioButton ID="RdoJCConsumeQueryY" runat="server" />
-    <asp:RadioButton ID="RdoJCConsumeQueryN" runat="server" />
+    <asp:RadioButton ID="rdoAutoServerNoY" runat="server" GroupName="rdoAutoServerNo" />
+    <asp:RadioButton ID="rdoAutoServerNoN" runat="server" GroupName="rdoAutoServerNo" />
+    <asp:RadioButton ID="rdoJCAllowAllY" runat="server" GroupName="rdoJCAllowAll" />
+    <asp:RadioButton ID="rdoJCAllowAllN" runat="server" GroupName="rdoJCAllowAll" />
+    <asp:RadioButton ID="rdoJCConsumePrintSaleManY" runat="server" GroupName="rdoJCConsumePrintSaleMan" />
+    <asp:RadioButton ID="rdoJCConsumePrintSaleManN" runat="server" GroupName="rdoJCConsumePrintSaleMan" />
+    <asp:RadioButton ID="rdoJCCustomRechargeY" runat="server" GroupName="rdoJCCustomRecharge" />
+    <asp:RadioButton ID="rdoJCCustomRechargeN" runat="server" GroupName="rdoJCCustomRecharge" />
+    <asp:RadioButton ID="rdoAllowTFCustomSaleY" runat="server" GroupName="rdoAllowTFCustomSale" />
+    <asp:RadioButton ID="rdoAllowTFCustomSaleN" runat="server" GroupName="rdoAllowTFCustomSale" />
+    <asp:RadioButton ID="rdoJCConsumePrintWorkerY" runat="server" GroupName="rdoJCConsumePrintWorker" />
+    <asp:RadioButton ID="rdoJCConsumePrintWorkerN" runat="server" GroupName="rdoJCConsumePrintWorker" />
+    <asp:RadioButton ID="rdoPresellChangePriceY" runat="server" GroupName="rdoPresellChangePrice" />
+    <asp:RadioButton ID="rdoPresellChangePriceN" runat="server" GroupName="rdoPresellChangePrice" />
+    <asp:RadioButton ID="rdoXCreverseY" runat="server" GroupName="rdoXCreverse" />
+    <asp:RadioButton ID="rdoXCreverseN" runat="server" GroupName="rdoXCreverse" />
+    <asp:RadioButton ID="rdoJCReturnSHPY" runat="server" GroupName="rdoJCReturnSHP" />
+    <asp:RadioButton ID="rdoJCReturnSHPN" runat="server" GroupName="rdoJCReturnSHP" />
+    <asp:RadioButton ID="rdoJCAutoPrintY" runat="server" GroupName="rdoJCAutoPrint" />
+    <asp:RadioButton ID="rdoJCAutoPrintN" runat="server" GroupName="rdoJCAutoPrint" />
+    <asp:RadioButton ID="rdojiciServerTecherY" runat="server" GroupName="rdojiciServerTecher" />
+    <asp:RadioButton ID="rdojiciServerTecherN" runat="server" GroupName="rdojiciServerTecher" />
+    <asp:RadioButton ID="rdojiciServerSaleManY" runat="server" GroupName="rdojiciServerSaleMan" />
+    <asp:RadioButton ID="rdojiciServerSaleManN" runat="server" GroupName="rdojiciServerSaleMan" />
+    <asp:RadioButton ID="rdojiciOutdateReturnSheetNoY" runat="server" GroupName="rdojiciOutdateReturnSheetNo" />
+    <asp:RadioButton ID="rdojiciOutdateReturnSheetNoN" runat="server" GroupName="rdojiciOutdateReturnSheetNo" />
+    <asp:RadioButton ID="rdojiciOutdateReturnStordY" runat="server" GroupName="rdojiciOutdateReturnStord" />
+    <asp:RadioButton ID="rdojiciOutdateReturnStordN" runat="server" GroupName="rdojiciOutdateReturnStord" />
+    <asp:RadioButton ID="rdoJCReturnNPItemStockY" runat="server" GroupName="rdoJCReturnNPItemStock" />
+    <asp:RadioButton ID="rdoJCReturnNPItemStockN" runat="server" GroupName="rdoJCReturnNPItemStock" />
+    <asp:RadioButton ID="RdoJCConsumeQueryY" runat="server" GroupName="RdoJCConsumeQuery" />
+    <asp:RadioButton ID="RdoJCConsumeQueryN" runat="server" GroupName="RdoJCConsumeQuery" />
     <asp:Button ID="btnClose" runat="server" Text="btnClose" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
 </form>

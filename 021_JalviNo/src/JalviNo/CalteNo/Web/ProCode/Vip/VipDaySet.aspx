@@ -7,8 +7,8 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:RadioButton ID="radVipDayY" runat="server" />
-    <asp:RadioButton ID="radVipDayN" runat="server" />
+    <asp:RadioButton ID="radVipDayY" runat="server" GroupName="radVipDay" />
+    <asp:RadioButton ID="radVipDayN" runat="server" GroupName="radVipDay" />
     <asp:RadioButton ID="radDiscount1" runat="server" />
     <asp:DropDownList ID="ddlDay" runat="server" />
     <asp:RadioButton ID="radDiscount2" runat="server" />

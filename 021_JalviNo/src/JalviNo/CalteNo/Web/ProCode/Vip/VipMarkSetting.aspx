@@ -5,15 +5,15 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:RadioButton ID="rdoAllocateY" runat="server" OnCheckedChanged="rdoAllocateY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoAllocateN" runat="server" OnCheckedChanged="rdoAllocateN_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoAllocateY" runat="server" GroupName="rdoAllocate" OnCheckedChanged="rdoAllocateY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoAllocateN" runat="server" GroupName="rdoAllocate" OnCheckedChanged="rdoAllocateN_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtAllocateBegin" runat="server" />
     <asp:TextBox ID="txtAllocateEnd" runat="server" />
     <asp:TextBox ID="txtAllocateNum" runat="server" />
     <asp:CheckBox ID="chkContainsDefaultSaleMan" runat="server" />
     <asp:Button ID="btnAutoAllocSale" runat="server" OnClick="btnAutoAllocSale_Click" Text="btnAutoAllocSale" />
-    <asp:RadioButton ID="rdoNoAllocateY" runat="server" OnCheckedChanged="rdoNoAllocateY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoNoAllocateN" runat="server" OnCheckedChanged="rdoNoAllocateN_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoNoAllocateY" runat="server" GroupName="rdoNoAllocate" OnCheckedChanged="rdoNoAllocateY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoNoAllocateN" runat="server" GroupName="rdoNoAllocate" OnCheckedChanged="rdoNoAllocateN_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtNoAllocateDay" runat="server" />
     <asp:TextBox ID="txtNoAllocateNum" runat="server" />
     <asp:Button ID="btnAutoNoAllocSale" runat="server" Text="btnAutoNoAllocSale" />

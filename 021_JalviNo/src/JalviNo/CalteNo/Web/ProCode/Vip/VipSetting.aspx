@@ -9,10 +9,10 @@
     <asp:RadioButton ID="rdo3_2" runat="server" />
     <asp:RadioButton ID="rdo5" runat="server" />
     <asp:RadioButton ID="rdo5_2" runat="server" />
-    <asp:RadioButton ID="rdoScorePwdY" runat="server" />
-    <asp:RadioButton ID="rdoScorePwdN" runat="server" />
-    <asp:RadioButton ID="rdoPayPwdY" runat="server" />
-    <asp:RadioButton ID="rdoPayPwdN" runat="server" />
+    <asp:RadioButton ID="rdoScorePwdY" runat="server" GroupName="rdoScorePwd" />
+    <asp:RadioButton ID="rdoScorePwdN" runat="server" GroupName="rdoScorePwd" />
+    <asp:RadioButton ID="rdoPayPwdY" runat="server" GroupName="rdoPayPwd" />
+    <asp:RadioButton ID="rdoPayPwdN" runat="server" GroupName="rdoPayPwd" />
     <asp:RadioButton ID="rdo7" runat="server" />
     <asp:RadioButton ID="rdo7_2" runat="server" />
     <asp:RadioButton ID="rdo8" runat="server" />
@@ -24,110 +24,110 @@
     <asp:TextBox ID="txtSaveValidDay" runat="server" />
     <asp:RadioButton ID="rdo9" runat="server" />
     <asp:RadioButton ID="rdo9_2" runat="server" />
-    <asp:RadioButton ID="rdoSocialY" runat="server" />
-    <asp:RadioButton ID="rdoSocialN" runat="server" />
-    <asp:RadioButton ID="rdo10Y" runat="server" />
-    <asp:RadioButton ID="rdo10N" runat="server" />
-    <asp:RadioButton ID="rdoOtherBranchQtyY" runat="server" />
-    <asp:RadioButton ID="rdoOtherBranchQtyN" runat="server" />
-    <asp:RadioButton ID="rdoSetCardBranchY" runat="server" />
-    <asp:RadioButton ID="rdoSetCardBranchN" runat="server" />
-    <asp:RadioButton ID="rdoModifyBranchToWXY" runat="server" />
-    <asp:RadioButton ID="rdoModifyBranchToWXN" runat="server" />
-    <asp:RadioButton ID="rdoSetCardOperY" runat="server" />
-    <asp:RadioButton ID="rdoSetCardOperN" runat="server" />
-    <asp:RadioButton ID="rdoSetReferrerIdY" runat="server" />
-    <asp:RadioButton ID="rdoSetReferrerIdN" runat="server" />
+    <asp:RadioButton ID="rdoSocialY" runat="server" GroupName="rdoSocial" />
+    <asp:RadioButton ID="rdoSocialN" runat="server" GroupName="rdoSocial" />
+    <asp:RadioButton ID="rdo10Y" runat="server" GroupName="rdo10" />
+    <asp:RadioButton ID="rdo10N" runat="server" GroupName="rdo10" />
+    <asp:RadioButton ID="rdoOtherBranchQtyY" runat="server" GroupName="rdoOtherBranchQty" />
+    <asp:RadioButton ID="rdoOtherBranchQtyN" runat="server" GroupName="rdoOtherBranchQty" />
+    <asp:RadioButton ID="rdoSetCardBranchY" runat="server" GroupName="rdoSetCardBranch" />
+    <asp:RadioButton ID="rdoSetCardBranchN" runat="server" GroupName="rdoSetCardBranch" />
+    <asp:RadioButton ID="rdoModifyBranchToWXY" runat="server" GroupName="rdoModifyBranchToWX" />
+    <asp:RadioButton ID="rdoModifyBranchToWXN" runat="server" GroupName="rdoModifyBranchToWX" />
+    <asp:RadioButton ID="rdoSetCardOperY" runat="server" GroupName="rdoSetCardOper" />
+    <asp:RadioButton ID="rdoSetCardOperN" runat="server" GroupName="rdoSetCardOper" />
+    <asp:RadioButton ID="rdoSetReferrerIdY" runat="server" GroupName="rdoSetReferrerId" />
+    <asp:RadioButton ID="rdoSetReferrerIdN" runat="server" GroupName="rdoSetReferrerId" />
     <asp:TextBox ID="txtTSDays" runat="server" />
-    <asp:RadioButton ID="rdoPosNoticeGiftY" runat="server" />
-    <asp:RadioButton ID="rdoPosNoticeGiftN" runat="server" />
+    <asp:RadioButton ID="rdoPosNoticeGiftY" runat="server" GroupName="rdoPosNoticeGift" />
+    <asp:RadioButton ID="rdoPosNoticeGiftN" runat="server" GroupName="rdoPosNoticeGift" />
     <asp:DropDownList ID="ddlVipPrice" runat="server" />
     <asp:DropDownList ID="ddlVipType" runat="server" />
     <asp:TextBox ID="txtVipZK" runat="server" />
-    <asp:RadioButton ID="rdoVipPayY" runat="server" />
-    <asp:RadioButton ID="rdoVipPayN" runat="server" />
+    <asp:RadioButton ID="rdoVipPayY" runat="server" GroupName="rdoVipPay" />
+    <asp:RadioButton ID="rdoVipPayN" runat="server" GroupName="rdoVipPay" />
     <asp:TextBox ID="txtVipAcc" runat="server" />
     <asp:TextBox ID="txtVipRMB" runat="server" />
     <asp:TextBox ID="txtSavPay" runat="server" />
     <asp:TextBox ID="txtSavRMB" runat="server" />
     <table><tr id="IdeqTelShow" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoIdeqTelY" runat="server" />
-    <asp:RadioButton ID="rdoIdeqTelN" runat="server" />
+    <asp:RadioButton ID="rdoIdeqTelY" runat="server" GroupName="rdoIdeqTel" />
+    <asp:RadioButton ID="rdoIdeqTelN" runat="server" GroupName="rdoIdeqTel" />
     <table><tr id="trQuickMakeCard" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoQuickMakeCardY" runat="server" />
-    <asp:RadioButton ID="rdoQuickMakeCardN" runat="server" />
+    <asp:RadioButton ID="rdoQuickMakeCardY" runat="server" GroupName="rdoQuickMakeCard" />
+    <asp:RadioButton ID="rdoQuickMakeCardN" runat="server" GroupName="rdoQuickMakeCard" />
     <table><tr id="trAfterSuccessSavAlert" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoAftSuccessSavAlertY" runat="server" />
-    <asp:RadioButton ID="rdoAftSuccessSavAlertN" runat="server" />
+    <asp:RadioButton ID="rdoAftSuccessSavAlertY" runat="server" GroupName="rdoAftSuccessSavAlert" />
+    <asp:RadioButton ID="rdoAftSuccessSavAlertN" runat="server" GroupName="rdoAftSuccessSavAlert" />
     <table><tr id="SpePrice" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoSpePriceY" runat="server" />
-    <asp:RadioButton ID="rdoSpePriceN" runat="server" />
-    <asp:RadioButton ID="rdoAutoVipSaleJCY" runat="server" />
-    <asp:RadioButton ID="rdoAutoVipSaleJCN" runat="server" />
-    <asp:RadioButton ID="rdoVipJiCiPwdY" runat="server" />
-    <asp:RadioButton ID="rdoVipJiCiPwdN" runat="server" />
-    <asp:RadioButton ID="rdoVipJiCiConPwdY" runat="server" />
-    <asp:RadioButton ID="rdoVipJiCiConPwdN" runat="server" />
-    <asp:RadioButton ID="rdoStoredDiscountY" runat="server" />
-    <asp:RadioButton ID="rdoStoredDiscountN" runat="server" />
+    <asp:RadioButton ID="rdoSpePriceY" runat="server" GroupName="rdoSpePrice" />
+    <asp:RadioButton ID="rdoSpePriceN" runat="server" GroupName="rdoSpePrice" />
+    <asp:RadioButton ID="rdoAutoVipSaleJCY" runat="server" GroupName="rdoAutoVipSaleJC" />
+    <asp:RadioButton ID="rdoAutoVipSaleJCN" runat="server" GroupName="rdoAutoVipSaleJC" />
+    <asp:RadioButton ID="rdoVipJiCiPwdY" runat="server" GroupName="rdoVipJiCiPwd" />
+    <asp:RadioButton ID="rdoVipJiCiPwdN" runat="server" GroupName="rdoVipJiCiPwd" />
+    <asp:RadioButton ID="rdoVipJiCiConPwdY" runat="server" GroupName="rdoVipJiCiConPwd" />
+    <asp:RadioButton ID="rdoVipJiCiConPwdN" runat="server" GroupName="rdoVipJiCiConPwd" />
+    <asp:RadioButton ID="rdoStoredDiscountY" runat="server" GroupName="rdoStoredDiscount" />
+    <asp:RadioButton ID="rdoStoredDiscountN" runat="server" GroupName="rdoStoredDiscount" />
     <table><tr id="DegreeShow" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="yearDegreeY" runat="server" OnCheckedChanged="yearDegreeY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="yearDegreeN" runat="server" OnCheckedChanged="yearDegreeN_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="yearDegreeY" runat="server" GroupName="yearDegree" OnCheckedChanged="yearDegreeY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="yearDegreeN" runat="server" GroupName="yearDegree" OnCheckedChanged="yearDegreeN_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="yearDegreeNum" runat="server" />
-    <asp:RadioButton ID="rdoScoreDhPwdY" runat="server" />
-    <asp:RadioButton ID="rdoScoreDhPwdN" runat="server" />
-    <asp:RadioButton ID="rdoNeedYfInfoInVipInfoY" runat="server" />
-    <asp:RadioButton ID="rdoNeedYfInfoInVipInfoN" runat="server" />
-    <asp:RadioButton ID="rdoVipTelNotNull_Y" runat="server" />
-    <asp:RadioButton ID="rdoVipTelNotNull_N" runat="server" />
-    <asp:RadioButton ID="rdoShowWxVip_Y" runat="server" />
-    <asp:RadioButton ID="rdoShowWxVip_N" runat="server" />
-    <asp:RadioButton ID="rdoShowOtherAreaMsgY" runat="server" />
-    <asp:RadioButton ID="rdoShowOtherAreaMsgN" runat="server" />
+    <asp:RadioButton ID="rdoScoreDhPwdY" runat="server" GroupName="rdoScoreDhPwd" />
+    <asp:RadioButton ID="rdoScoreDhPwdN" runat="server" GroupName="rdoScoreDhPwd" />
+    <asp:RadioButton ID="rdoNeedYfInfoInVipInfoY" runat="server" GroupName="rdoNeedYfInfoInVipInfo" />
+    <asp:RadioButton ID="rdoNeedYfInfoInVipInfoN" runat="server" GroupName="rdoNeedYfInfoInVipInfo" />
+    <asp:RadioButton ID="rdoVipTelNotNull_Y" runat="server" GroupName="rdoVipTelNotNull_" />
+    <asp:RadioButton ID="rdoVipTelNotNull_N" runat="server" GroupName="rdoVipTelNotNull_" />
+    <asp:RadioButton ID="rdoShowWxVip_Y" runat="server" GroupName="rdoShowWxVip_" />
+    <asp:RadioButton ID="rdoShowWxVip_N" runat="server" GroupName="rdoShowWxVip_" />
+    <asp:RadioButton ID="rdoShowOtherAreaMsgY" runat="server" GroupName="rdoShowOtherAreaMsg" />
+    <asp:RadioButton ID="rdoShowOtherAreaMsgN" runat="server" GroupName="rdoShowOtherAreaMsg" />
     <table><tr id="tr1" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoJSFY" runat="server" />
-    <asp:RadioButton ID="rdoJSFN" runat="server" />
-    <asp:RadioButton ID="radoVipSaleRebate_Y" runat="server" />
-    <asp:RadioButton ID="radoVipSaleRebate_N" runat="server" />
-    <asp:RadioButton ID="rdoValidateM1Y" runat="server" />
-    <asp:RadioButton ID="rdoValidateM1N" runat="server" />
-    <asp:RadioButton ID="rdoVipDefaultBranchY" runat="server" />
-    <asp:RadioButton ID="rdoVipDefaultBranchN" runat="server" />
-    <asp:RadioButton ID="rboModifyVIPCheck_Y" runat="server" />
-    <asp:RadioButton ID="rboModifyVIPCheck_N" runat="server" />
+    <asp:RadioButton ID="rdoJSFY" runat="server" GroupName="rdoJSF" />
+    <asp:RadioButton ID="rdoJSFN" runat="server" GroupName="rdoJSF" />
+    <asp:RadioButton ID="radoVipSaleRebate_Y" runat="server" GroupName="radoVipSaleRebate_" />
+    <asp:RadioButton ID="radoVipSaleRebate_N" runat="server" GroupName="radoVipSaleRebate_" />
+    <asp:RadioButton ID="rdoValidateM1Y" runat="server" GroupName="rdoValidateM1" />
+    <asp:RadioButton ID="rdoValidateM1N" runat="server" GroupName="rdoValidateM1" />
+    <asp:RadioButton ID="rdoVipDefaultBranchY" runat="server" GroupName="rdoVipDefaultBranch" />
+    <asp:RadioButton ID="rdoVipDefaultBranchN" runat="server" GroupName="rdoVipDefaultBranch" />
+    <asp:RadioButton ID="rboModifyVIPCheck_Y" runat="server" GroupName="rboModifyVIPCheck_" />
+    <asp:RadioButton ID="rboModifyVIPCheck_N" runat="server" GroupName="rboModifyVIPCheck_" />
     <asp:CheckBox ID="chkVIP" runat="server" />
-    <asp:RadioButton ID="rdoRegisterUseRealBranch_Y" runat="server" />
-    <asp:RadioButton ID="rdoRegisterUseRealBranch_N" runat="server" />
-    <asp:RadioButton ID="rdoPlusAutoUpgrade_Y" runat="server" OnCheckedChanged="rdoPlusAutoUpgrade_Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPlusAutoUpgrade_N" runat="server" />
-    <asp:RadioButton ID="rdoPlusAutoDowngrade_Y" runat="server" />
-    <asp:RadioButton ID="rdoPlusAutoDowngrade_N" runat="server" />
-    <asp:RadioButton ID="rdoWxSetReferrer_Y" runat="server" />
-    <asp:RadioButton ID="rdoWxSetReferrer_N" runat="server" />
-    <asp:RadioButton ID="rdoVipWxdTips_Y" runat="server" />
-    <asp:RadioButton ID="rdoVipWxdTips_N" runat="server" />
-    <asp:RadioButton ID="rdoVipBirNotNull_Y" runat="server" />
-    <asp:RadioButton ID="rdoVipBirNotNull_N" runat="server" />
+    <asp:RadioButton ID="rdoRegisterUseRealBranch_Y" runat="server" GroupName="rdoRegisterUseRealBranch_" />
+    <asp:RadioButton ID="rdoRegisterUseRealBranch_N" runat="server" GroupName="rdoRegisterUseRealBranch_" />
+    <asp:RadioButton ID="rdoPlusAutoUpgrade_Y" runat="server" GroupName="rdoPlusAutoUpgrade_" OnCheckedChanged="rdoPlusAutoUpgrade_Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPlusAutoUpgrade_N" runat="server" GroupName="rdoPlusAutoUpgrade_" />
+    <asp:RadioButton ID="rdoPlusAutoDowngrade_Y" runat="server" GroupName="rdoPlusAutoDowngrade_" />
+    <asp:RadioButton ID="rdoPlusAutoDowngrade_N" runat="server" GroupName="rdoPlusAutoDowngrade_" />
+    <asp:RadioButton ID="rdoWxSetReferrer_Y" runat="server" GroupName="rdoWxSetReferrer_" />
+    <asp:RadioButton ID="rdoWxSetReferrer_N" runat="server" GroupName="rdoWxSetReferrer_" />
+    <asp:RadioButton ID="rdoVipWxdTips_Y" runat="server" GroupName="rdoVipWxdTips_" />
+    <asp:RadioButton ID="rdoVipWxdTips_N" runat="server" GroupName="rdoVipWxdTips_" />
+    <asp:RadioButton ID="rdoVipBirNotNull_Y" runat="server" GroupName="rdoVipBirNotNull_" />
+    <asp:RadioButton ID="rdoVipBirNotNull_N" runat="server" GroupName="rdoVipBirNotNull_" />
     <table><tr id="trPlusDjFlag" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoPlusDjFlagY" runat="server" />
-    <asp:RadioButton ID="rdoPlusDjFlagN" runat="server" />
+    <asp:RadioButton ID="rdoPlusDjFlagY" runat="server" GroupName="rdoPlusDjFlag" />
+    <asp:RadioButton ID="rdoPlusDjFlagN" runat="server" GroupName="rdoPlusDjFlag" />
     <table><tr id="trPlusJfFlag" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoPlusJfFlagY" runat="server" />
-    <asp:RadioButton ID="rdoPlusJfFlagN" runat="server" />
-    <asp:RadioButton ID="rdoPlusStopHasRightY" runat="server" />
-    <asp:RadioButton ID="rdoPlusStopHasRightN" runat="server" />
+    <asp:RadioButton ID="rdoPlusJfFlagY" runat="server" GroupName="rdoPlusJfFlag" />
+    <asp:RadioButton ID="rdoPlusJfFlagN" runat="server" GroupName="rdoPlusJfFlag" />
+    <asp:RadioButton ID="rdoPlusStopHasRightY" runat="server" GroupName="rdoPlusStopHasRight" />
+    <asp:RadioButton ID="rdoPlusStopHasRightN" runat="server" GroupName="rdoPlusStopHasRight" />
     <table><tr id="trVipUseSpecSav" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoVipUseSpecSavY" runat="server" />
-    <asp:RadioButton ID="rdoVipUseSpecSavN" runat="server" />
-    <asp:RadioButton ID="rdoVipChooseSaleManY" runat="server" />
-    <asp:RadioButton ID="rdoVipChooseSaleManN" runat="server" />
-    <asp:RadioButton ID="rdoSetVipLevelAreaY" runat="server" OnCheckedChanged="rdoSetVipLevelAreaY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoSetVipLevelAreaN" runat="server" />
-    <asp:RadioButton ID="rdoSetVipBranchGroupY" runat="server" OnCheckedChanged="rdoSetVipBranchGroupY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoSetVipBranchGroupN" runat="server" />
+    <asp:RadioButton ID="rdoVipUseSpecSavY" runat="server" GroupName="rdoVipUseSpecSav" />
+    <asp:RadioButton ID="rdoVipUseSpecSavN" runat="server" GroupName="rdoVipUseSpecSav" />
+    <asp:RadioButton ID="rdoVipChooseSaleManY" runat="server" GroupName="rdoVipChooseSaleMan" />
+    <asp:RadioButton ID="rdoVipChooseSaleManN" runat="server" GroupName="rdoVipChooseSaleMan" />
+    <asp:RadioButton ID="rdoSetVipLevelAreaY" runat="server" GroupName="rdoSetVipLevelArea" OnCheckedChanged="rdoSetVipLevelAreaY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoSetVipLevelAreaN" runat="server" GroupName="rdoSetVipLevelArea" />
+    <asp:RadioButton ID="rdoSetVipBranchGroupY" runat="server" GroupName="rdoSetVipBranchGroup" OnCheckedChanged="rdoSetVipBranchGroupY_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoSetVipBranchGroupN" runat="server" GroupName="rdoSetVipBranchGroup" />
     <table><tr id="trBranchQuery" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoBranchQueryY" runat="server" />
-    <asp:RadioButton ID="rdoBranchQueryN" runat="server" />
+    <asp:RadioButton ID="rdoBranchQueryY" runat="server" GroupName="rdoBranchQuery" />
+    <asp:RadioButton ID="rdoBranchQueryN" runat="server" GroupName="rdoBranchQuery" />
     <asp:RadioButton ID="rdoVipNo" runat="server" />
     <asp:RadioButton ID="rdoVipNo_2" runat="server" />
     <asp:RadioButton ID="rdoVipName" runat="server" />
@@ -150,63 +150,63 @@
     <asp:RadioButton ID="rdoVipDetailAddress_2" runat="server" />
     <asp:RadioButton ID="rdoVipTel" runat="server" />
     <asp:RadioButton ID="rdoVipTel_2" runat="server" />
-    <asp:RadioButton ID="rdoPosDepositPrintMobileY" runat="server" />
-    <asp:RadioButton ID="rdoPosDepositPrintMobileN" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintVipMemo_Y" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintVipMemo_N" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintVipJC_Y" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintVipJC_N" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintVipQH_Y" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintVipQH_N" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintPickSumY" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintPickSumN" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintItemNoPickSumY" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintItemNoPickSumN" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintPlusPrice_Y" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintPlusPrice_N" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintPlusQRCode_Y" runat="server" OnCheckedChanged="rdoPosPrintPlusQRCode_Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPosPrintPlusQRCode_N" runat="server" />
+    <asp:RadioButton ID="rdoPosDepositPrintMobileY" runat="server" GroupName="rdoPosDepositPrintMobile" />
+    <asp:RadioButton ID="rdoPosDepositPrintMobileN" runat="server" GroupName="rdoPosDepositPrintMobile" />
+    <asp:RadioButton ID="rdoPosPrintVipMemo_Y" runat="server" GroupName="rdoPosPrintVipMemo_" />
+    <asp:RadioButton ID="rdoPosPrintVipMemo_N" runat="server" GroupName="rdoPosPrintVipMemo_" />
+    <asp:RadioButton ID="rdoPosPrintVipJC_Y" runat="server" GroupName="rdoPosPrintVipJC_" />
+    <asp:RadioButton ID="rdoPosPrintVipJC_N" runat="server" GroupName="rdoPosPrintVipJC_" />
+    <asp:RadioButton ID="rdoPosPrintVipQH_Y" runat="server" GroupName="rdoPosPrintVipQH_" />
+    <asp:RadioButton ID="rdoPosPrintVipQH_N" runat="server" GroupName="rdoPosPrintVipQH_" />
+    <asp:RadioButton ID="rdoPosPrintPickSumY" runat="server" GroupName="rdoPosPrintPickSum" />
+    <asp:RadioButton ID="rdoPosPrintPickSumN" runat="server" GroupName="rdoPosPrintPickSum" />
+    <asp:RadioButton ID="rdoPosPrintItemNoPickSumY" runat="server" GroupName="rdoPosPrintItemNoPickSum" />
+    <asp:RadioButton ID="rdoPosPrintItemNoPickSumN" runat="server" GroupName="rdoPosPrintItemNoPickSum" />
+    <asp:RadioButton ID="rdoPosPrintPlusPrice_Y" runat="server" GroupName="rdoPosPrintPlusPrice_" />
+    <asp:RadioButton ID="rdoPosPrintPlusPrice_N" runat="server" GroupName="rdoPosPrintPlusPrice_" />
+    <asp:RadioButton ID="rdoPosPrintPlusQRCode_Y" runat="server" GroupName="rdoPosPrintPlusQRCode_" OnCheckedChanged="rdoPosPrintPlusQRCode_Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPosPrintPlusQRCode_N" runat="server" GroupName="rdoPosPrintPlusQRCode_" />
     <asp:CheckBox ID="ckbPrintPlus" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintPresalePrice_Y" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintPresalePrice_N" runat="server" />
-    <asp:RadioButton ID="rdoPro1Y" runat="server" OnCheckedChanged="rdoPro1Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro1N" runat="server" OnCheckedChanged="rdoPro1N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPosPrintPresalePrice_Y" runat="server" GroupName="rdoPosPrintPresalePrice_" />
+    <asp:RadioButton ID="rdoPosPrintPresalePrice_N" runat="server" GroupName="rdoPosPrintPresalePrice_" />
+    <asp:RadioButton ID="rdoPro1Y" runat="server" GroupName="rdoPro1" OnCheckedChanged="rdoPro1Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro1N" runat="server" GroupName="rdoPro1" OnCheckedChanged="rdoPro1N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName1" runat="server" />
-    <asp:RadioButton ID="rdoPro2Y" runat="server" OnCheckedChanged="rdoPro2Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro2N" runat="server" OnCheckedChanged="rdoPro2N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro2Y" runat="server" GroupName="rdoPro2" OnCheckedChanged="rdoPro2Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro2N" runat="server" GroupName="rdoPro2" OnCheckedChanged="rdoPro2N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName2" runat="server" />
-    <asp:RadioButton ID="rdoPro3Y" runat="server" OnCheckedChanged="rdoPro3Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro3N" runat="server" OnCheckedChanged="rdoPro3N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro3Y" runat="server" GroupName="rdoPro3" OnCheckedChanged="rdoPro3Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro3N" runat="server" GroupName="rdoPro3" OnCheckedChanged="rdoPro3N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName3" runat="server" />
-    <asp:RadioButton ID="rdoPro4Y" runat="server" OnCheckedChanged="rdoPro4Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro4N" runat="server" OnCheckedChanged="rdoPro4N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro4Y" runat="server" GroupName="rdoPro4" OnCheckedChanged="rdoPro4Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro4N" runat="server" GroupName="rdoPro4" OnCheckedChanged="rdoPro4N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName4" runat="server" />
-    <asp:RadioButton ID="rdoPro5Y" runat="server" OnCheckedChanged="rdoPro5Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro5N" runat="server" OnCheckedChanged="rdoPro5N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro5Y" runat="server" GroupName="rdoPro5" OnCheckedChanged="rdoPro5Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro5N" runat="server" GroupName="rdoPro5" OnCheckedChanged="rdoPro5N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName5" runat="server" />
-    <asp:RadioButton ID="rdoPro6Y" runat="server" OnCheckedChanged="rdoPro6Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro6N" runat="server" OnCheckedChanged="rdoPro6N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro6Y" runat="server" GroupName="rdoPro6" OnCheckedChanged="rdoPro6Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro6N" runat="server" GroupName="rdoPro6" OnCheckedChanged="rdoPro6N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName6" runat="server" />
-    <asp:RadioButton ID="rdoPro7Y" runat="server" OnCheckedChanged="rdoPro7Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro7N" runat="server" OnCheckedChanged="rdoPro7N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro7Y" runat="server" GroupName="rdoPro7" OnCheckedChanged="rdoPro7Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro7N" runat="server" GroupName="rdoPro7" OnCheckedChanged="rdoPro7N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName7" runat="server" />
-    <asp:RadioButton ID="rdoPro8Y" runat="server" OnCheckedChanged="rdoPro8Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro8N" runat="server" OnCheckedChanged="rdoPro8N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro8Y" runat="server" GroupName="rdoPro8" OnCheckedChanged="rdoPro8Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro8N" runat="server" GroupName="rdoPro8" OnCheckedChanged="rdoPro8N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName8" runat="server" />
-    <asp:RadioButton ID="rdoPro9Y" runat="server" OnCheckedChanged="rdoPro9Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro9N" runat="server" OnCheckedChanged="rdoPro9N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro9Y" runat="server" GroupName="rdoPro9" OnCheckedChanged="rdoPro9Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro9N" runat="server" GroupName="rdoPro9" OnCheckedChanged="rdoPro9N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName9" runat="server" />
-    <asp:RadioButton ID="rdoPro10Y" runat="server" OnCheckedChanged="rdoPro10Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro10N" runat="server" OnCheckedChanged="rdoPro10N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro10Y" runat="server" GroupName="rdoPro10" OnCheckedChanged="rdoPro10Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro10N" runat="server" GroupName="rdoPro10" OnCheckedChanged="rdoPro10N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtTypeName10" runat="server" />
-    <asp:RadioButton ID="rdoDate1Y" runat="server" OnCheckedChanged="rdoDate1Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoDate1N" runat="server" OnCheckedChanged="rdoDate1N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoDate1Y" runat="server" GroupName="rdoDate1" OnCheckedChanged="rdoDate1Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoDate1N" runat="server" GroupName="rdoDate1" OnCheckedChanged="rdoDate1N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtDateName1" runat="server" />
-    <asp:RadioButton ID="rdoDate2Y" runat="server" OnCheckedChanged="rdoDate2Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoDate2N" runat="server" OnCheckedChanged="rdoDate2N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoDate2Y" runat="server" GroupName="rdoDate2" OnCheckedChanged="rdoDate2Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoDate2N" runat="server" GroupName="rdoDate2" OnCheckedChanged="rdoDate2N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtDateName2" runat="server" />
-    <asp:RadioButton ID="rdoDate3Y" runat="server" OnCheckedChanged="rdoDate3Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoDate3N" runat="server" OnCheckedChanged="rdoDate3N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoDate3Y" runat="server" GroupName="rdoDate3" OnCheckedChanged="rdoDate3Y_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoDate3N" runat="server" GroupName="rdoDate3" OnCheckedChanged="rdoDate3N_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtDateName3" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
