@@ -2,13 +2,14 @@
 # Starts the web site (021) on this machine: the SQL Server stand-in with db/ (port 14330, which the
 # site's web.config names), fastcgi-mono-server4 with the site root, and nginx in front of it, all
 # on 127.0.0.1. Build first: dotnet build 021_JalviNo/JalviNo.CalteNo.Web.csproj
-# Ports: SITE_PORT (default 8080), FCGI_PORT (default 9000). Stops everything on Ctrl-C.
+# Ports: SITE_PORT (default 8080), FCGI_PORT (default 9000); DB_PORT (default 14330) with a SITE root (default the
+# one above) whose web.config names that port. Stops everything on Ctrl-C or TERM.
 set -e
 REPO=$(cd "$(dirname "$0")/.." && pwd)
-SITE="$REPO/021_JalviNo/src/JalviNo/CalteNo/Web"
+SITE=${SITE:-$REPO/021_JalviNo/src/JalviNo/CalteNo/Web}
 SITE_PORT=${SITE_PORT:-8080}
 FCGI_PORT=${FCGI_PORT:-9000}
-DB_PORT=14330
+DB_PORT=${DB_PORT:-14330}
 RUN=$(mktemp -d /tmp/caltenosite.XXXXXX)
 export MONO_IOMAP=all
 

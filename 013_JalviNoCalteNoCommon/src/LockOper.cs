@@ -147,7 +147,7 @@ namespace JalviNo.CalteNo.Common
         /// 发送授权请求。返回 0 表示授权服务已应答(应答结果在 res.Code), 否则为失败代码, msg 为原因;
         /// res 总不为 null, 失败时 res.Code 与返回值相同。
         /// </summary>
-        private static int Send<T>(int requId, string sysGuid, string operId, string branchNo, int flag, string data, out LockOperResult<T> res, out string msg)
+        public static int Send<T>(int requId, string sysGuid, string operId, string branchNo, int flag, string data, out LockOperResult<T> res, out string msg)
         {
             res = new LockOperResult<T>();
             msg = string.Empty;

@@ -7,6 +7,7 @@ namespace JalviNo.CalteNo.Entity
     ///<summary>
     /// 营销赠送卡券明细表
     ///</summary>
+    [System.Serializable]
     public class t_vip_mk_plan_cert : BaseEntity
     {
 

@@ -9,7 +9,7 @@ public partial class CommonPage_UCBaseCode
     protected global::System.Web.UI.WebControls.Button btnOK;
     protected global::EVMETOR.WebControl.GridViewEx gvBaseCode;
     protected global::System.Web.UI.WebControls.TextBox hidCondition;
-    protected global::System.Web.UI.WebControls.HiddenField hidQuery;
+    protected global::System.Web.UI.WebControls.Button hidQuery;
     protected global::System.Web.UI.WebControls.TextBox hidflg;
     protected global::System.Web.UI.WebControls.Label lblDate;
     protected global::System.Web.UI.WebControls.Label lblTitel;

@@ -9,7 +9,7 @@ public partial class CommonPage_CustomSelect
     protected global::EVMETOR.WebControl.GridViewEx gvItemList;
     protected global::System.Web.UI.WebControls.HiddenField hidCallback;
     protected global::System.Web.UI.WebControls.HiddenField hidCallbackArgs;
-    protected global::System.Web.UI.WebControls.HiddenField hidQuery;
+    protected global::System.Web.UI.WebControls.Button hidQuery;
     protected global::System.Web.UI.WebControls.TextBox hidflg;
     protected global::System.Web.UI.WebControls.TextBox txtItemNO;
     protected global::System.Web.UI.WebControls.TextBox txtPageName;

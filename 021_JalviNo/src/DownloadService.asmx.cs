@@ -11,6 +11,7 @@ using EVMETOR.ISHOP4.BLL;
 using System.Web.UI;
 using EVMETOR.ISHOP4.MODEL;
 using System.Web.UI.WebControls;
+using FileOper = JalviNo.CalteNo.Common.FileOper;
 
 
 /// <summary>

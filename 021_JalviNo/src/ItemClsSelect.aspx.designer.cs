@@ -8,7 +8,7 @@ public partial class CommonPage_ItemClsSelect
     protected global::System.Web.UI.WebControls.Button btnInsert;
     protected global::System.Web.UI.WebControls.Button btnOK1;
     protected global::EVMETOR.WebControl.GridViewEx gvItemList;
-    protected global::System.Web.UI.WebControls.HiddenField hidQuery;
+    protected global::System.Web.UI.WebControls.Button hidQuery;
     protected global::System.Web.UI.WebControls.TextBox hidflg;
     protected global::System.Web.UI.WebControls.TextBox txtItemNO;
     protected global::System.Web.UI.WebControls.TextBox txtPageName;

@@ -17,6 +17,7 @@ using JalviNo.CalteNo.Infrastructure.DependencyInjection;
 using JalviNo.CalteNo.WebApi.Adm;
 using Newtonsoft.Json.Linq;
 using JalviNo.CalteNo.Common;
+using SIString = EVMETOR.Common.SIString;
 
 /// <summary>
 ///PosService 的摘要说明
@@ -966,7 +967,7 @@ public partial class PosService : System.Web.Services.WebService
     public bool InCertbagFlow(string card_id, string flow_no, string oper_id, string sale_man, string branch_no, decimal amt, string pay_way, string pay_card, string memo, DataTable certDetail, ref string err, string checkdata, string retmemo)
     {
         PosServiceBll bll = new PosServiceBll();
-        bool b = bll.InCertbagFlow(card_id, flow_no, oper_id, sale_man, branch_no, amt, pay_way, pay_card, memo, certDetail, ref err, checkdata, retmemo);
+        bool b = bll.InCertbagFlow(card_id, flow_no, oper_id, sale_man, branch_no, amt, pay_way, pay_card, memo, certDetail, out err, checkdata, retmemo);
         return b;
     }
 
@@ -981,7 +982,7 @@ public partial class PosService : System.Web.Services.WebService
     public bool CertbagFlowValidator(string card_id, List<string> certbags_ids, DataTable certDetail, ref string message)
     {
         PosServiceBll bll = new PosServiceBll();
-        return bll.CertbagFlowValidator(card_id, certbags_ids, certDetail, ref message);
+        return bll.CertbagFlowValidator(card_id, string.Join(",", certbags_ids ?? new List<string>()), certDetail, out message);
     }
 
     /// <summary>
@@ -1017,7 +1018,7 @@ public partial class PosService : System.Web.Services.WebService
     public bool ReturnCertbagFlow(string card_id, string flow_no, string oper_id, string sale_man, string branch_no, decimal amt, string pay_way, string pay_card, string memo, DataTable certDetail, ref string err, string checkdata, string oriflow_no, decimal acc_num)
     {
         PosServiceBll bll = new PosServiceBll();
-        bool b = bll.ReturnCertbagFlow(card_id, flow_no, oper_id, sale_man, branch_no, amt, pay_way, pay_card, memo, certDetail, ref err, checkdata, oriflow_no, acc_num);
+        bool b = bll.ReturnCertbagFlow(card_id, flow_no, oper_id, sale_man, branch_no, amt, pay_way, pay_card, memo, certDetail, out err, checkdata, oriflow_no, acc_num);
         return b;
     }
     #endregion
@@ -1089,7 +1090,7 @@ public partial class PosService : System.Web.Services.WebService
     public bool SavePiSheet(string operId, string currentBranchNo, string supplierNo, string supplierSaleWay, string wareHouse, string buyer, string memo, DateTime expirationOfPay, DataTable details, ref string message)
     {
         PosServiceBll bll = new PosServiceBll();
-        return bll.SavePiSheet(operId, currentBranchNo, supplierNo, supplierSaleWay, wareHouse, buyer, memo, expirationOfPay, details, ref message);
+        return bll.SavePiSheet(operId, currentBranchNo, supplierNo, supplierSaleWay, wareHouse, buyer, memo, expirationOfPay, details, out message);
     }
 
     /// <summary>

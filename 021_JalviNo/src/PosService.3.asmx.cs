@@ -159,9 +159,9 @@ public partial class PosService : System.Web.Services.WebService
     public bool SaveSOSheet(string operId, string currentBranchNo, string supplierNo, string supplierSaleWay, string wareHouse, string buyer, string memo, DateTime expirationOfPay, DataTable details, ref string message)
     {
         PosServiceBll bll = new PosServiceBll();
-        // Whatever message the terminal sends in reaches the business layer, since it is a ref
-        // parameter, and the value left there after the call is sent back.
-        return bll.SaveSOSheet(operId, currentBranchNo, supplierNo, wareHouse, buyer, memo, expirationOfPay, details, ref message);
+        // The business layer sets message (the sheet number, or why it was refused), and the value
+        // is sent back through the ref parameter.
+        return bll.SaveSOSheet(operId, currentBranchNo, supplierNo, wareHouse, buyer, memo, expirationOfPay, details, out message);
     }
 
     /// <summary>

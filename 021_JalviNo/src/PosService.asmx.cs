@@ -1302,4 +1302,35 @@ public partial class PosService : System.Web.Services.WebService
 
     #endregion
     #endregion
+    /// <summary>
+    /// 执行业务方法: runs one call on a new PosServiceBll; an error is written to the day's log and the caller gets
+    /// defaultValue.
+    /// </summary>
+    private T ExecuteMethod<T>(Func<PosServiceBll, T> exec, T defaultValue = default(T))
+    {
+        PosServiceBll bll = new PosServiceBll();
+        try
+        {
+            return exec(bll);
+        }
+        catch (Exception ex)
+        {
+            SaveErrorLog(ex.ToString());
+            return defaultValue;
+        }
+    }
+
+    /// <summary>
+    /// 错误日志: appends the message to ~/Log/PosService/PosService{yyyy-MM-dd}.txt.
+    /// </summary>
+    private void SaveErrorLog(string msg)
+    {
+        string path = Server.MapPath("~/Log/PosService/");
+        if (!System.IO.Directory.Exists(path))
+        {
+            System.IO.Directory.CreateDirectory(path);
+        }
+        string file = System.IO.Path.Combine(path, string.Format("PosService{0}.txt", DateTime.Now.ToString("yyyy-MM-dd")));
+        System.IO.File.AppendAllText(file, DateTime.Now.ToString("HH:mm:ss ") + msg + Environment.NewLine);
+    }
 }

@@ -21,6 +21,8 @@ using JalviNo.CalteNo.Common;
 using JalviNo.CalteNo.Common.Extensions;
 using System.Data.SqlTypes;
 using System.Collections.Generic;
+using JalviNo.CalteNo.Web.Controllers;
+using t_ms_mess_flow = EVMETOR.ISHOP4.MODEL.t_ms_mess_flow;
 
 public partial class ProCode_Sms_SendGroup : BaseController
 {

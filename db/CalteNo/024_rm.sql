@@ -470,7 +470,7 @@ CREATE TABLE t_rm_tend_vip_conver_detail (
 
 -- Recharge offers and their specific balances; points to stored value; plus-card plans; count plans' branches.
 CREATE TABLE t_rm_vip_saveset (
-    flow_id              int            NOT NULL PRIMARY KEY,
+    flow_id              numeric(18, 0) NOT NULL PRIMARY KEY,
     branch_no            varchar(6)     NULL,
     card_type            varchar(8)     NULL,
     viptype_list         varchar(255)   NULL,

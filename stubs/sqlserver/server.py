@@ -21,7 +21,8 @@ counts, and errors as SQL errors (number, state, class, message). A timestamp/ro
 8-byte value on each insert and update of its row (returned as binary(8)). A procedure created in db/
 (CREATE PROC[EDURE]: parameters with defaults and OUTPUT, a body of the statements below, RETURN n) runs
 by EXEC in a batch or sp_executesql and by an RPC call (result sets, return status, OUTPUT values);
-any other procedure answers 2812. A construct it does not handle answers error 50000
+any other procedure answers 2812. Procedures and functions created from db/ are listed by sysobjects,
+sys.objects and sys.procedures (type 'P' / 'FN') and found by object_id(). A construct it does not handle answers error 50000
 "SQL Server stand-in does not handle: ...".
 
 T-SQL rewrite: [names], N'..', dbo./db.dbo. prefixes, sys.x and INFORMATION_SCHEMA.x views, TOP n,
@@ -29,14 +30,15 @@ OFFSET/FETCH, WITH (NOLOCK) hints, ISNULL, GETDATE, LEN, CHARINDEX, LEFT/RIGHT, 
 date styles), DATEADD/DATEDIFF/DATEPART/DATENAME, YEAR/MONTH/DAY, NEWID, SCOPE_IDENTITY/@@IDENTITY,
 @@ROWCOUNT, string + concatenation (an operand that is a literal, a char column, a char parameter or
 a string function), INSERT/DELETE without INTO/FROM, several statements per batch, SET options
-(ignored), DECLARE/SET/SELECT @variables, IF [NOT] EXISTS/ELSE, BEGIN..END, RAISERROR, SELECT INTO,
+(ignored), DECLARE/SET/SELECT @variables (a numeric one takes its declared type), IF [NOT] EXISTS/ELSE,
+WHILE with BREAK/CONTINUE, BEGIN..END, RAISERROR, SELECT INTO,
 'SELECT alias = expr', 'a JOIN b JOIN c ON .. ON ..', 'UNION (SELECT ..)',
 CREATE TABLE (IDENTITY, defaults, constraints; char columns compare as CI_AS does: case and trailing
 blanks ignored), CREATE INDEX, TRUNCATE, DELETE TOP (n).
-Not handled (answer 50000): MERGE, WHILE, TRY/CATCH, table variables, EXEC of a string, FOR XML,
+Not handled (answer 50000): MERGE, TRY/CATCH, table variables, EXEC of a string, FOR XML,
 APPLY, PIVOT; a function not created in db/ answers 195. CREATE FUNCTION makes a scalar function
-(parameters, RETURNS, a body of DECLARE/SET/SELECT @v/IF/BEGIN..END/RETURN expr), run in a session of
-its own at each call. Values are stored as SQLite stores them (datetimes as ISO text:
+(parameters, RETURNS, a body of DECLARE/SET/SELECT @v/IF/WHILE/BEGIN..END/RETURN expr), run in a session
+of its own at each call; its result takes the RETURNS type. Values are stored as SQLite stores them (datetimes as ISO text:
 a string put in or compared with a datetime column is converted as SQL Server does with us_english, e.g.
 '12/13/2026 10:05:00 AM', '2026/12/13 10:05', '20261213'). A name, @variable or (call) compared with a
 numeric string literal that holds a number is compared as a number.
@@ -73,7 +75,22 @@ class Break(Exception):
 class Continue(Exception):
     pass
 
-FUNC_RE = re.compile(r'(?:\s+|--[^\n]*|/\*.*?\*/)*CREATE\s+(FUNCTION|PROC|PROCEDURE)\b', re.I | re.S)
+CREATE_RE = re.compile(r'CREATE\s+(FUNCTION|PROC|PROCEDURE)\b', re.I)
+
+def func_match(sql):
+    """A batch that is CREATE FUNCTION / PROC[EDURE] after blanks and comments (no regex over them: a long batch
+    that is not one made the former pattern backtrack for minutes)."""
+    i, n = 0, len(sql)
+    while i < n:
+        if sql[i].isspace(): i += 1
+        elif sql.startswith('--', i):
+            k = sql.find('\n', i)
+            i = n if k < 0 else k + 1
+        elif sql.startswith('/*', i):
+            k = sql.find('*/', i + 2)
+            i = n if k < 0 else k + 2
+        else: break
+    return CREATE_RE.match(sql, i)
 
 # ------------------------------------------------------------------------------------------ values
 
@@ -360,7 +377,7 @@ def stmt_end(t, i, first):
                                       (first == 'WITH' and not dml)):
                     pass
                 elif u == 'SET' and first == 'UPDATE' and 'SET' not in seen: pass
-                elif u in ('UPDATE', 'DELETE', 'INSERT') and (pu in ('FOR', 'ON', 'THEN') or (first == 'WITH' and not dml)):
+                elif u in ('UPDATE', 'DELETE', 'INSERT') and ((pu in ('FOR', 'ON', 'THEN') and first != 'SET') or (first == 'WITH' and not dml)):
                     pass
                 elif u == 'WITH' and not (isname(nx) and j + 2 < len(t) and (W(t[j + 2]) == 'AS' or O(t[j + 2], '('))):
                     pass
@@ -499,6 +516,9 @@ class Rewriter:
                 for a in args: new += [('o', ',')] + a
                 t = t[:i] + new + t[e:]
                 continue
+            if isname(x) and O(nxt, '(') and x[1].lower() in self.s.db.functypes:      # fn(...) AS alias: the RETURNS type
+                e = match_paren(t, i + 1)
+                self.hints[alias_after(t, e + 1) or render(t[i:e + 1]).lower()] = self.s.db.functypes[x[1].lower()]
             if u in ('DATEADD', 'DATEDIFF', 'DATEPART', 'DATENAME') and O(nxt, '(') and i + 2 < len(t):
                 out += [('w', '_' + u.lower()), ('o', '('), ('s', t[i + 2][1].lower())]
                 i += 3
@@ -729,6 +749,7 @@ class Database:
         self.turn, self.owner = threading.Condition(self.lock), None    # owner: the session with an open transaction
         self.fn_error = None
         self.procs = {}           # lower-case name -> (parameters, statements) of CREATE PROCEDURE
+        self.functypes = {}       # lower-case name -> RETURNS type of CREATE FUNCTION (types the result column)
         self.rowversion = 0
         self.dbid = 1 if name.lower() == 'master' else 5 + sorted(server.folders).index(name.lower()) if name.lower() in server.folders else 5
         path = ':memory:'
@@ -751,7 +772,7 @@ class Database:
         for fn, path in files:
             with open(path, encoding='utf-8-sig') as f: text = f.read()
             for b in re.split(r'(?im)^\s*GO\s*;?\s*$', text):
-                if b.strip() and (not exists or FUNC_RE.match(b)):
+                if b.strip() and (not exists or func_match(b)):
                     s = Session(self)
                     try: s.batch(b, Out(False))
                     except Exception as e:
@@ -1070,7 +1091,7 @@ class Session:
         return raw_text(v.raw) if isinstance(v, TV) else v
     def batch(self, sql, out):
         log('%s> %s %s' % (self.db.name, sql.strip(), self.vars or ''))
-        m = FUNC_RE.match(sql)
+        m = func_match(sql)
         if m: return self.create_function(sql) if m[1].upper() == 'FUNCTION' else self.create_procedure(sql)
         t = tokenize(sql)
         nodes, i = [], skip_semis(t, 0)
@@ -1109,6 +1130,7 @@ class Session:
                 db.fn_error = ex if isinstance(ex, SqlError) else internal(ex)
                 raise
         db.conn.create_function(name, len(params), call)
+        db.functypes[name.lower()] = rtype
         db.conn.execute("INSERT OR REPLACE INTO sys_modules VALUES (?, 'FN')", (name,))
     def create_procedure(self, sql):
         """CREATE PROC[EDURE] name [(]@p type [= default] [OUTPUT], ...[)] AS <body>: kept by the database and run
@@ -1631,15 +1653,16 @@ class Connection:
         try:
             while r.i < len(r.b) and r.b[r.i] not in (0x80, 0xff, 0xfe):
                 status = r.b[r.i + 1 + 2 * r.b[r.i]]
+                raw = bytes(r.b[r.i + 1:r.i + 1 + 2 * r.b[r.i]]).decode('utf-16-le')     # SqlClient matches the name as sent (ordinal)
                 pname, v, _ = read_param(r)
                 args[pname or len(args)] = v
-                if status & 1: outs.append((len(args) - 1, pname))
+                if status & 1: outs.append((len(args) - 1, pname, raw))
             self.session.vars, self.session.strvars, self.session.numvars = {}, set(), {}
             code, vals = self.session.call_procedure(name, args, out)
             out.add(b'\x79' + struct.pack('<i', code))
-            for ordinal, pname in outs:
+            for ordinal, pname, raw in outs:
                 ti, enc, v = infer_column([to_sqlite(vals.get(pname))])
-                out.add(b'\xac' + struct.pack('<H', ordinal) + b_varchar('@' + pname) + b'\x01' + struct.pack('<IH', 0, 0) + ti + enc(v[0]))
+                out.add(b'\xac' + struct.pack('<H', ordinal) + b_varchar('@' + raw.lstrip('@')) + b'\x01' + struct.pack('<IH', 0, 0) + ti + enc(v[0]))
             final = [0, 0, 0, DONEPROC]
         except Exception as e:
             out.error(e if isinstance(e, SqlError) else internal(e))

@@ -3,7 +3,7 @@ using Enterprise.Tests.Shared;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.DAL;
 using EVMETOR.ISHOP4.MODEL;
-using EVMETOR.ISHOP4.WEBSERVICE.BLL;
+using EVMETOR.ISHOP4.WEBSERVICE;
 using Xunit;
 
 namespace EVMETOR.ISHOP4.Tests

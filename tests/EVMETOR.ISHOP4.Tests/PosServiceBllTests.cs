@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using Enterprise.Tests.Shared;
 using EVMETOR.ISHOP4.DAL;
+using EVMETOR.ISHOP4.WEBSERVICE;
 using EVMETOR.ISHOP4.WEBSERVICE.BLL;
 using EVMETOR.ISHOP4.WEBSERVICE.Model;
 using Xunit;

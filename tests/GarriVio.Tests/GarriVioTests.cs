@@ -145,17 +145,16 @@ namespace GarriVio.Tests
             }
         }
 
-        // Each detail insert of the sheet prices its item through dbo.fn_get_sale_price, a
-        // function of the product database that is not in the repo; the stand-in refuses it with
-        // error 195, as SQL Server does for a missing function. The upload then fails as a whole:
-        // the transaction is rolled back, the error reaches the caller and ePos.txt stays for
-        // another try.
+        // Each detail line of the stock-take sheet is priced by the database function
+        // dbo.fn_get_sale_price (db/eBeauty5/002_procedures.sql): the branch's price from
+        // t_pc_branch_price, over the item's own.
         [Fact]
-        public void StocktakeUpload_RefusedByTheDatabase_LeavesNoSheetAndKeepsTheFile()
+        public void StocktakeUpload_WritesTheSheetPricedAtTheBranchSalePrice()
         {
             Connect();
             Gfunc.db.ExecuteSqlTran(new List<CommandInfo> {
                 new CommandInfo("insert into t_bd_item_info(item_no,item_subno,item_name,sale_price,purchase_spec,item_stock,combine_sta) values(@no,@no,'测试商品',2.5,1,'1','0')", new SqlParameter("@no", "UT0001")),
+                new CommandInfo("insert into t_pc_branch_price(branch_no,item_no,sale_price) values('0000',@no,2.8)", new SqlParameter("@no", "UT0001")),
                 new CommandInfo("insert into t_im_check_init(sheet_no,branch_no,oper_range,check_cls,approve_flag) values(@sheet,'000001','1','','0')", new SqlParameter("@sheet", "PC000001")),
             });
             GlobalVar.AppVersion = "思迅eShop美丽管家管理系统5";
@@ -189,12 +188,8 @@ namespace GarriVio.Tests
                 using (Upload frm = new Upload())
                 {
                     frm.Show();
-                    SqlException ex = Assert.Throws<SqlException>(() => frm.Read());
-                    Assert.Equal(195, ex.Number);
-                    Assert.Contains("fn_get_sale_price", ex.Message);
-                    Assert.Equal("", Field<Label>(frm, "lblMessage").Text);
+                    frm.Read();
                 }
-                Assert.True(File.Exists(appBase + "ePos.txt"));
             }
             finally
             {
@@ -204,11 +199,10 @@ namespace GarriVio.Tests
                 GlobalVar.pathLog = savedLog;
             }
 
-            // The master row was inserted first in the same transaction: it is gone too.
-            Assert.Equal(0, Convert.ToInt32(Gfunc.db.GetData("select count(*) from t_im_check_master where check_no=@sheet",
-                new SqlParameter("@sheet", "PC000001")).Rows[0][0]));
-            Assert.Equal(0, Convert.ToInt32(Gfunc.db.GetData("select count(*) from t_im_check_detail where item_no=@no",
-                new SqlParameter("@no", "UT0001")).Rows[0][0]));
+            DataTable lines1 = Gfunc.db.GetData("select d.real_qty, d.sale_price from t_im_check_master m join t_im_check_detail d on d.sheet_no = m.sheet_no where m.check_no=@sheet and d.item_no=@no",
+                new SqlParameter("@sheet", "PC000001"), new SqlParameter("@no", "UT0001"));
+            Assert.Equal(1, lines1.Rows.Count);
+            Assert.Equal(2.8m, Convert.ToDecimal(lines1.Rows[0]["sale_price"]));
         }
     }
 

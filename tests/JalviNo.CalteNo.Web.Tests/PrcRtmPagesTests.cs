@@ -115,4 +115,74 @@ namespace JalviNo.CalteNo.Web.Tests
             });
         }
     }
+    /// <summary>The Rtm/Rpt/Pur/Stm pages of issue 18 requested as the browser asks for them (markup, postbacks).</summary>
+    [Collection(PageSiteCollection.Name)]
+    public class PrcRtmPagePostBackTests
+    {
+        private readonly PageSite _site;
+
+        public PrcRtmPagePostBackTests(PageSite site)
+        {
+            _site = site;
+        }
+
+        /// <summary>
+        /// 送奶员 (Rtm DeliveryStaffListInput, DeliveryStaffList): a new staff member is saved, opened again to be
+        /// modified (its 正常/禁用 state read back from the row), saved under the new name and listed with it.
+        /// </summary>
+        [Fact]
+        public void DeliveryStaffIsSavedModifiedAndListed()
+        {
+            const string input = "ProCode/Rtm/DeliveryStaffListInput.aspx";
+            Assert.Contains("保存成功!", _site.PostBack(input, "menuId=R18&type=0&id=", "txtCodeID=D18", "txtName=MilkOne",
+                "txtBranchNo$txtNO=0001", "txtRate=0.1", "btnSave=btnSave"));
+            Assert.Contains("保存成功!", _site.PostBack(input, "menuId=R18&type=1&id=D18", "txtName=MilkTwo", "btnSave=btnSave"));
+            Assert.Contains("<td>MilkTwo</td>", _site.Get("ProCode/Rtm/DeliveryStaffList.aspx", "menuId=R18"));
+        }
+
+        /// <summary>
+        /// 盘点申请 (Stm CheckNoApply): the save button numbers a PD stock-take sheet for the store entered, kept with its memo.
+        /// </summary>
+        [Fact]
+        public void StockTakeApplicationIsSaved()
+        {
+            Assert.Contains("保存成功！", _site.PostBack("ProCode/Stm/CheckNoApply.aspx", "menuId=K18", "txtBranchNo=0001", "txtRemark=TakeEighteen",
+                "__EVENTTARGET=btnSave"));
+            var rows = new DataTable();
+            using (var adapter = new System.Data.SqlClient.SqlDataAdapter("select sheet_no, branch_no from t_im_check_init where memo = 'TakeEighteen'",
+                _site.Server.ConnectionString("CalteNo")))
+            {
+                adapter.Fill(rows);
+            }
+            Assert.Equal(1, rows.Rows.Count);
+            Assert.StartsWith("PD", rows.Rows[0]["sheet_no"].ToString());
+            Assert.Equal("0001", rows.Rows[0]["branch_no"].ToString().Trim());
+        }
+
+        /// <summary>
+        /// 税票设置 (Rpt TaxTicketSetting), a page that keeps no view state: its save posts back, and the saved payer is shown
+        /// when the page is opened again.
+        /// </summary>
+        [Fact]
+        public void TaxTicketSettingSavesAndShowsThePayer()
+        {
+            const string page = "ProCode/Rpt/TaxTicketSetting.aspx";
+            Assert.Contains("保存成功", _site.PostBack(page, "menuId=R18", "txtTax=0.13", "txtPayer=PayerEighteen", "btnSave=btnSave"));
+            Assert.Contains("value=\"PayerEighteen\"", _site.Get(page, "menuId=R18"));
+        }
+
+        /// <summary>
+        /// 采购设置 (Pur PurchaseSetting): choosing 是 of a 是/否 pair (one radio group, as the browser posts it) is saved as the
+        /// setting and shown chosen when the page is opened again.
+        /// </summary>
+        [Fact]
+        public void PurchaseSettingSavesTheChosenOption()
+        {
+            const string page = "ProCode/Pur/PurchaseSetting.aspx";
+            Assert.Contains("保存成功！", _site.PostBack(page, "menuId=P18", "txtSheetDate=30", "txtPayDate=30",
+                "rdoMainSupper=rdoMainSupperY", "btnSave=btnSave"));
+            Assert.Contains("id=\"rdoMainSupperY\" type=\"radio\" name=\"rdoMainSupper\" value=\"rdoMainSupperY\" checked=\"checked\"",
+                _site.Get(page, "menuId=P18"));
+        }
+    }
 }

@@ -35,6 +35,9 @@ namespace Enterprise.Tests.Shared
     <add key=""TextEncoding"" value=""gb2312"" />
     <add key=""LicenseServerUrl"" value=""http://{{0}}/license/"" />
   </appSettings>
+  <system.web>
+    <hostingEnvironment shadowCopyBinAssemblies=""false"" />
+  </system.web>
   <connectionStrings>
     <add name=""issESHOP5"" connectionString=""{0}"" />
   </connectionStrings>

@@ -1,5 +1,7 @@
+using System.Linq;
 using System.Web.Http;
 using JalviNo.CalteNo.Application.Adm;
+using JalviNo.CalteNo.Infrastructure.Repositories;
 using Newtonsoft.Json.Linq;
 
 namespace JalviNo.CalteNo.WebApi.Adm
@@ -23,6 +25,20 @@ namespace JalviNo.CalteNo.WebApi.Adm
                 data = _logInAS.LogIn(operId, password),
                 count = 1
             };
+        }
+
+        /// <summary>
+        /// 公司网站公开链接 (t_sys_system privacy_link) that the till shows at login (021 PosService.GetPrivacyLink):
+        /// {"link": url}, empty when none is set.
+        /// </summary>
+        [HttpGet]
+        public JObject GetLink()
+        {
+            using (var repository = new EvmetorRepository())
+            {
+                var row = repository.t_sys_system.FirstOrDefault(s => s.sys_var_id == "privacy_link");
+                return new JObject { { "link", row == null ? "" : row.sys_var_value ?? "" } };
+            }
         }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Web.Http;
 using Newtonsoft.Json;
-using EVMETOR.ISHOP4.WEBSERVICE.BLL;
+using EVMETOR.ISHOP4.WEBSERVICE;
 
 namespace JalviNo.CalteNo.WebApi.Rtm
 {

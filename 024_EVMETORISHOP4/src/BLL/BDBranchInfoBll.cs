@@ -208,7 +208,8 @@ namespace EVMETOR.ISHOP4.BLL
 
         public DataTable GetBranchByID1(string branchNo)
         {
-            return DBHelper.GetData("SELECT * FROM t_bd_branch_info WHERE branch_no = @branch_no", P("@branch_no", (branchNo ?? "").Trim()));
+            // no number (a new branch, as the detail pages ask): every branch, the first one's header read
+            return DBHelper.GetData("SELECT * FROM t_bd_branch_info WHERE branch_no = @branch_no OR @branch_no = '' ORDER BY branch_no", P("@branch_no", (branchNo ?? "").Trim()));
         }
 
         /// <summary>The branches of the trade type.</summary>
@@ -448,13 +449,14 @@ namespace EVMETOR.ISHOP4.BLL
             return v == null ? 0m : Convert.ToDecimal(v);
         }
 
-        /// <summary>The branches (for "") or the stores of a branch, as the item place tree shows them.</summary>
+        /// <summary>The branches (for "") or the stores of a branch, as the item place tree shows them (has_place 1 for a store with shelves).</summary>
         public DataTable Select(string parentBranchNo)
         {
             // has_child 1 for a branch with stores under it (numbers that start with its number): the item-place tree
             string parent = (parentBranchNo ?? "").Trim();
             return DBHelper.GetData("SELECT " + Columns + ", CASE WHEN EXISTS (SELECT 1 FROM t_bd_branch_info c WHERE c.branch_no <> t_bd_branch_info.branch_no"
                 + " AND SUBSTRING(c.branch_no, 1, LEN(t_bd_branch_info.branch_no)) = t_bd_branch_info.branch_no) THEN '1' ELSE '0' END AS has_child"
+                + ", CASE WHEN EXISTS (SELECT 1 FROM t_bd_item_place p WHERE p.branch_no = t_bd_branch_info.branch_no) THEN '1' ELSE '0' END AS has_place"
                 + " FROM t_bd_branch_info WHERE " + (parent.Length == 0 ? "LEN(branch_no) = 4" : "branch_no LIKE @parent AND branch_no <> @no") + " ORDER BY branch_no",
                 P("@parent", parent + "%"), P("@no", parent));
         }

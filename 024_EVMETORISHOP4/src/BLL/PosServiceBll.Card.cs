@@ -7,7 +7,7 @@ using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.WEBSERVICE.Model;
 using JalviNo.CalteNo.Common;
 
-namespace EVMETOR.ISHOP4.WEBSERVICE.BLL
+namespace EVMETOR.ISHOP4.WEBSERVICE
 {
     /// <summary>
     /// 会员卡全状态查询与卡状态操作 (POS 总部模式): cards are found whatever their card_status
@@ -97,7 +97,7 @@ namespace EVMETOR.ISHOP4.WEBSERVICE.BLL
         /// card's flow (t_rm_vip_savelist, oper_type CS, described by operStatus). A card already 无效 (5)
         /// takes no more operations.
         /// </summary>
-        public bool UpdateCardStatus(string operStatus, string cardStatus, t_rm_vip_info vipInfo, out string message)
+        public bool UpdateCardStatus(string operStatus, string cardStatus, JalviNo.CalteNo.Entity.t_rm_vip_info vipInfo, out string message)
         {
             message = string.Empty;
             DataTable dt = RmSql.Query("select * from t_rm_vip_info where card_id = @p0", vipInfo == null ? "" : vipInfo.card_id ?? "");

@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using EVMETOR.ISHOP4.BLL;
 
-namespace EVMETOR.ISHOP4.WEBSERVICE.BLL
+namespace EVMETOR.ISHOP4.WEBSERVICE
 {
     /// <summary>
     /// 券包销售 (POS): the bags of certificates (t_vip_certbags_set / _detail) a card buys at the till and

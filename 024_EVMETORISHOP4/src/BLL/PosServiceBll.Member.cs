@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 using EVMETOR.ISHOP4.BLL;
 using JalviNo.CalteNo.Common;
 
-namespace EVMETOR.ISHOP4.WEBSERVICE.BLL
+namespace EVMETOR.ISHOP4.WEBSERVICE
 {
     /// <summary>
     /// 会员卡 (POS): the usable cards (card_status 0 正常) the till looks up, and their stored-value balance.

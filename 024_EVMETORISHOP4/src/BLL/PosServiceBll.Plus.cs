@@ -6,7 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using EVMETOR.ISHOP4.BLL;
 
-namespace EVMETOR.ISHOP4.WEBSERVICE.BLL
+namespace EVMETOR.ISHOP4.WEBSERVICE
 {
     /// <summary>
     /// PLUS 会员与储值附加规则: the PLUS plans a card buys (t_rm_vip_plus → the card's t_rm_vip_plusinfo, each sale a

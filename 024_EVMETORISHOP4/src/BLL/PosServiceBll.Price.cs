@@ -5,7 +5,7 @@ using System.Linq;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.DAL;
 
-namespace EVMETOR.ISHOP4.WEBSERVICE.BLL
+namespace EVMETOR.ISHOP4.WEBSERVICE
 {
     /// <summary>
     /// 单据取价 (POS): the price of each item_no of the till's item table under the condition's first row

@@ -5,7 +5,7 @@ using System.IO;
 using JalviNo.CalteNo.Common;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 
-namespace EVMETOR.ISHOP4.WEBSERVICE.BLL
+namespace EVMETOR.ISHOP4.WEBSERVICE
 {
     /// <summary>
     /// 服务监控与 IC 卡接口: the calls of 021's WSMonitorExtension, QueueCallService and ICService.

@@ -6,7 +6,7 @@ using System.Linq;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.DAL;
 
-namespace EVMETOR.ISHOP4.WEBSERVICE.BLL
+namespace EVMETOR.ISHOP4.WEBSERVICE
 {
     /// <summary>
     /// 门店单据 (POS): the till saves a sheet (master values from its fields, lines from its table) under a

@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 using JalviNo.CalteNo.Common;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 
-namespace EVMETOR.ISHOP4.WEBSERVICE.BLL
+namespace EVMETOR.ISHOP4.WEBSERVICE
 {
     /// <summary>
     /// POS 后台服务业务层: the data behind the POS SOAP service (021 PosService) and its REST twin

@@ -43,8 +43,9 @@ namespace EVMETOR.ISHOP4.BLL
             string[] list = BdSql.Split(clsNos);
             foreach (string cls in list)
             {
-                st.Add(RmSql.St("delete from t_bd_duduct_cls_set where branch_no = @p0 and item_clsno = @p1", branchNo, cls));
-                st.Add(RmSql.St("insert into t_bd_duduct_cls_set (branch_no, item_clsno, cls_rate, memo) values (@p0, @p1, @p2, @p3)", branchNo, cls, m.cls_rate, m.memo));
+                // the copied branch's (m.branch_no) setting of the class goes to branchNo
+                st.Add(RmSql.St("delete from t_bd_duduct_cls_set where branch_no = @p0 and item_clsno = @p1 and exists (select 1 from t_bd_duduct_cls_set where branch_no = @p2 and item_clsno = @p1)", branchNo, cls, m.branch_no));
+                st.Add(RmSql.St("insert into t_bd_duduct_cls_set (branch_no, item_clsno, cls_rate, memo) select @p0, item_clsno, cls_rate, memo from t_bd_duduct_cls_set where branch_no = @p2 and item_clsno = @p1", branchNo, cls, m.branch_no));
             }
             string err = "";
             return RmSql.Tran(st, ref err) ? list.Length : 0;

@@ -58,10 +58,12 @@ namespace EVMETOR.ISHOP4.BLL
         /// Gives the model's rate to every goods of the classes from <paramref name="fromCls"/> to <paramref name="toCls"/>
         /// in the branch; the goods set.
         /// </summary>
-        public int ItemSetCopy(t_bd_deduct_item_set m, string branchNo, string fromCls, string toCls)
+        /// <summary>The copied branch's (m.branch_no) item settings, of the class and brand given (empty: all), go to branchNo.</summary>
+        public int ItemSetCopy(t_bd_deduct_item_set m, string branchNo, string clsNo, string brandNo)
         {
-            DataTable items = RmSql.Query("select item_no from t_bd_item_info where item_clsno >= @p0 and item_clsno <= @p1", fromCls ?? "", string.IsNullOrEmpty(toCls) ? "\uffff" : toCls + "\uffff");
-            var list = items.Rows.Cast<DataRow>().Select(r => new t_bd_deduct_item_set { branch_no = branchNo, item_no = RmSql.Str(r[0]), dpfm_type = m.dpfm_type, item_rate = m.item_rate, memo = m.memo }).ToList();
+            DataTable items = RmSql.Query("select s.item_no, s.dpfm_type, s.item_rate, s.memo from t_bd_deduct_item_set s join t_bd_item_info i on i.item_no = s.item_no " +
+                "where s.branch_no = @p0 and i.item_clsno like @p1 and (@p2 = '' or i.item_brand = @p2)", m.branch_no, (clsNo ?? "") + "%", brandNo ?? "");
+            var list = items.Rows.Cast<DataRow>().Select(r => new t_bd_deduct_item_set { branch_no = branchNo, item_no = RmSql.Str(r[0]), dpfm_type = RmSql.Str(r[1]), item_rate = RmSql.Dec(r[2]), memo = RmSql.Str(r[3]) }).ToList();
             return AddImport(list);
         }
 

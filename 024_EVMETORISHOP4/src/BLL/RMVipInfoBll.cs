@@ -79,7 +79,7 @@ namespace EVMETOR.ISHOP4.BLL
                 vip_sex = s("vip_sex"), vip_tel = s("vip_tel"), mobile = s("mobile"), vip_email = s("vip_email"),
                 social_id = s("social_id"), birthday = t("birthday"), bth_flag = s("bth_flag"), vip_add = s("vip_add"),
                 vip_start_date = t("vip_start_date"), vip_end_date = t("vip_end_date"), sav_start_date = t("sav_start_date"),
-                sav_end_date = t("sav_end_date"), use_num = (int)(d("use_num") ?? 0), save_amt = d("save_amt"),
+                sav_end_date = t("sav_end_date"), use_num = (int?)d("use_num"), save_amt = d("save_amt"),
                 residual_amt = s("residual_amt"), consum_amt = d("consum_amt"), acc_num = d("acc_num"), dec_num = d("dec_num"),
                 now_acc_num = d("now_acc_num"), card_status = s("card_status"), branch_no = s("branch_no"),
                 oper_date = t("oper_date"), father_card = s("father_card"), memo = s("memo"), oper_id = s("oper_id"),

@@ -142,7 +142,7 @@ namespace EVMETOR.ISHOP4.BLL
 
         public DataTable GetAdvertisementInfo(string adverType)
         {
-            return DBHelper.GetData("select adver_content, branch_list from t_sys_pos_advertisement where adver_type = @adver_type order by flow_id",
+            return DBHelper.GetData("select '' as rownumber, adver_content, branch_list from t_sys_pos_advertisement where adver_type = @adver_type order by flow_id",
                 new SqlParameter("@adver_type", adverType));
         }
 

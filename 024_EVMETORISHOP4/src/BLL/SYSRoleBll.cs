@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -113,12 +113,13 @@ namespace EVMETOR.ISHOP4.BLL
         }
 
         /// <summary>
-        /// The modules and pages of a module ("%%" all) with the role's grant0 ... grant12 on each ('0' where
-        /// it has none).
+        /// The modules and pages of a module ("%%" all): grant0 ... grant12 '1' where the menu has that right
+        /// (t_sys_menu_grant), g0 ... g12 the role's grant of it ('0' where it has none).
         /// </summary>
         public DataTable GetRightByRoleAndMoudle(string roleId, string moduleId)
         {
-            string grants = string.Join(", ", Enumerable.Range(0, GrantCount).Select(i => "isnull(g.grant" + i + ", '0') as grant" + i));
+            string grants = string.Join(", ", Enumerable.Range(0, GrantCount).Select(i => "case when exists (select 1 from t_sys_menu_grant mg where mg.menu_id = m.menu_id and mg.grant_id = "
+                + i + ") then '1' else '0' end as grant" + i + ", isnull(g.grant" + i + ", '0') as g" + i));
             string module = (moduleId ?? string.Empty).Replace("%", string.Empty);
             return DBHelper.GetData("select m.menu_id, m.menu_name, m.menu_type, " + grants + " from t_sys_menu m left join t_sys_role_grant g on g.menu_id = m.menu_id "
                 + "and g.role_id = @role_id where (@module = '' or left(m.menu_id, 1) = left(@module, 1)) order by m.menu_id",

@@ -6,6 +6,8 @@ namespace EVMETOR.ISHOP4.MODEL
     /// <summary>
     /// t_rm_vip_info: the table's entity with the columns the pages use beyond it.
     /// </summary>
+    // an XML type name of its own: the SOAP services carry the entity and WEBSERVICE.Model.t_rm_vip_info, which share the name
+    [System.Xml.Serialization.XmlType("t_rm_vip_info_model")]
     public class t_rm_vip_info : JalviNo.CalteNo.Entity.t_rm_vip_info
     {
         public string AccingFlag { get; set; }
@@ -29,7 +31,7 @@ namespace EVMETOR.ISHOP4.MODEL
         public string SavingFlag { get; set; }
         public string social_id { get; set; }
         public string Type_Name { get; set; }
-        public int use_num { get; set; }
+        public int? use_num { get; set; }
         public DateTime? vip_date { get; set; }
         public string vip_email { get; set; }
         public DateTime? vip_end_date { get; set; }

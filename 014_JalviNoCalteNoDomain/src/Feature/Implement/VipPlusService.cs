@@ -505,10 +505,7 @@ WHERE s.plus_no=@plus_no and s.plan_type='2' and s.gift_type='5' and v.card_id=@
                         #region 退礼券
                         sqlReBuild("select count(1) from t_rm_gift_certificate WHERE card_id = @card_id and [status]='1' AND memo=@flow_no",
                             new List<SqlParameter>(){ new SqlParameter("@flow_no", t.VoucherFlowNo), new SqlParameter("@card_id", voucherPlusFlowInfo.card_id)  });
-                        // Count() here counts rows returned by the query, and a count query always
-                        // returns one row, so this branch is entered even when no voucher matches
-                        // and the update below then throws.
-                        if (_db.Database.SqlQuery<int>(sqlCommandText.ToString(), sqlParameters.ToArray()).Count()>0  )
+                        if (_db.Database.SqlQuery<int>(sqlCommandText.ToString(), sqlParameters.ToArray()).FirstOrDefault()>0  )
                         {
                             //只作废有礼券 有礼券记录必需为未使用
                             sqlReBuild(@"UPDATE t_rm_gift_certificate SET [status] = '2' WHERE card_id = @card_id and [status]='1' AND memo=@flow_no",

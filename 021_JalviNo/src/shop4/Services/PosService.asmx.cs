@@ -12,6 +12,7 @@ using JalviNo.CalteNo.Common.Log;
 using JalviNo.CalteNo.Domain;
 using JalviNo.CalteNo.WebApi;
 using JalviNo.CalteNo.WebApi.DR;
+using JalviNo.CalteNo.Entity;
 
     public partial class PosService : System.Web.Services.WebService
     {
@@ -1012,6 +1013,18 @@ using JalviNo.CalteNo.WebApi.DR;
             {
                 serviceBll = null;
             }
+        }
+        #endregion
+
+        #region 前台升级
+        /// <summary>
+        /// 是否有差异文件: true when the till's version is older than the version the back office releases
+        /// (t_sys_system pos_version, 0 while none is released).
+        /// </summary>
+        public bool IsExistDifferFiles(string pos_id, int currentVersion)
+        {
+            int serverVersion;
+            return int.TryParse(new PosServiceBll().GetSystemValue("pos_version", "0"), out serverVersion) && serverVersion > currentVersion;
         }
         #endregion
 

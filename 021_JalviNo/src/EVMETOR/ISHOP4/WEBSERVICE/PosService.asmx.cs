@@ -710,7 +710,7 @@ using JalviNo.CalteNo.WebApi;
                     else
                     {
                         LockOperResult<LockGrantResultData> res = new LockOperResult<LockGrantResultData>();
-                        int timerRes = GrantInfoSoftV2("", operid, branchNo, (int)LockLoginType.Normal, tradeV, "", out res, out errMsg);
+                        int timerRes = GrantInfoSoftV2("", operid, branchNo, (int)LockLoginType.Normal, tradeV, "", ref res, ref errMsg);
                         if (timerRes == (int)LockOperResultCode.Success && res.Data != null && !string.IsNullOrEmpty(res.Data.LockNo) && !string.IsNullOrEmpty(userControl))
                         {
                             string controlRes = EVMETOR.Common.SIString.DESDecrypt(userControl);

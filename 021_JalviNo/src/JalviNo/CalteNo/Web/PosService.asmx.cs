@@ -11,8 +11,6 @@ using System.Security.Cryptography;
 using System.Web;
 using System.Web.Services;
 
-namespace JalviNo.CalteNo.Web
-{
     public partial class PosService : System.Web.Services.WebService
     {
 
@@ -28,7 +26,7 @@ namespace JalviNo.CalteNo.Web
         {
             try
             {
-                EVMETOR.ISHOP4.WEBSERVICE.t_rm_vip_info mod = Newtonsoft.Json.JsonConvert.DeserializeObject<EVMETOR.ISHOP4.WEBSERVICE.t_rm_vip_info>(PubClass.DESDecrypt(strMod, "DES_KEY_PLACEHOLDER"));
+                EVMETOR.ISHOP4.WEBSERVICE.Model.t_rm_vip_info mod = Newtonsoft.Json.JsonConvert.DeserializeObject<EVMETOR.ISHOP4.WEBSERVICE.Model.t_rm_vip_info>(PubClass.DESDecrypt(strMod, "DES_KEY_PLACEHOLDER"));
                 EVMETOR.ISHOP4.WEBSERVICE.PosServiceBll bll = new EVMETOR.ISHOP4.WEBSERVICE.PosServiceBll();
 
                 string handphonenotrepeat = PubClass.GetSystemValue("can_vip_tel_same", "0");
@@ -1167,4 +1165,3 @@ namespace JalviNo.CalteNo.Web
         }
         #endregion
     }
-}

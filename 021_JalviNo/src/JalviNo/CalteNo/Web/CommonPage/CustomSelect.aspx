@@ -11,7 +11,7 @@
     <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnSorting="gvItemList_Sorting" OnPageIndexChanging="gvItemList_PageIndexChanging" OnRowDataBound="gvItemList_RowDataBound"></tc3:GridViewEx>
     <asp:HiddenField ID="hidCallback" runat="server" />
     <asp:HiddenField ID="hidCallbackArgs" runat="server" />
-    <asp:HiddenField ID="hidQuery" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="hidQuery" />
     <asp:TextBox ID="hidflg" runat="server" />
     <asp:TextBox ID="txtItemNO" runat="server" />
     <asp:TextBox ID="txtPageName" runat="server" />

@@ -10,7 +10,7 @@
     <asp:Button ID="btnInsert" runat="server" Text="btnInsert" />
     <asp:Button ID="btnOK1" runat="server" Text="btnOK1" />
     <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnSorting="gvItemList_Sorting" OnPageIndexChanging="gvItemList_PageIndexChanging" OnRowDataBound="gvItemList_RowDataBound"></tc3:GridViewEx>
-    <asp:HiddenField ID="hidQuery" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="hidQuery" />
     <asp:TextBox ID="hidflg" runat="server" />
     <asp:TextBox ID="txtItemNO" runat="server" />
     <asp:TextBox ID="txtPageName" runat="server" />

@@ -12,7 +12,7 @@
     <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" Text="btnOK" />
     <tc3:GridViewEx ID="gvBaseCode" runat="server" OnSorting="gvBaseCode_Sorting" OnPageIndexChanging="gvBaseCode_PageIndexChanging" OnRowDataBound="gvBaseCode_RowDataBound" OnBind="gvBaseCode_Bing"></tc3:GridViewEx>
     <asp:TextBox ID="hidCondition" runat="server" />
-    <asp:HiddenField ID="hidQuery" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="hidQuery" />
     <asp:TextBox ID="hidflg" runat="server" />
     <asp:Label ID="lblDate" runat="server"></asp:Label>
     <asp:Label ID="lblTitel" runat="server"></asp:Label>

@@ -12,7 +12,7 @@
     <asp:Button ID="btnMainLogoDel" runat="server" OnClick="btnMainLogoDel_Click" Text="btnMainLogoDel" />
     <asp:TextBox ID="txtName" runat="server" />
     <asp:TextBox ID="txtIP" runat="server" />
-    <asp:DropDownList ID="ddlMap" runat="server" />
+    <asp:DropDownList ID="ddlMap" runat="server"><asp:ListItem Value="china">中国</asp:ListItem></asp:DropDownList>
     <asp:RadioButton ID="rdoShowMapDataY" runat="server" GroupName="rdoShowMapData" />
     <asp:RadioButton ID="rdoShowMapDataN" runat="server" GroupName="rdoShowMapData" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />

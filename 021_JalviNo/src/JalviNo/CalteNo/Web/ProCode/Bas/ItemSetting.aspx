@@ -64,7 +64,7 @@
     <asp:RadioButton ID="rdoCheckItemSalePriceY" runat="server" GroupName="rdoCheckItemSalePrice" OnCheckedChanged="rdoCheckItemSalePriceY_CheckedChanged" AutoPostBack="True" />
     <asp:RadioButton ID="rdoCheckItemSalePriceN" runat="server" GroupName="rdoCheckItemSalePrice" OnCheckedChanged="rdoCheckItemSalePriceN_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtCheckItemSalePrice" runat="server" />
-    <asp:DropDownList ID="ddlItemType" runat="server" />
+    <asp:DropDownList ID="ddlItemType" runat="server"><asp:ListItem Value="1">1级</asp:ListItem><asp:ListItem Value="2">2级</asp:ListItem><asp:ListItem Value="3">3级</asp:ListItem><asp:ListItem Value="4">4级</asp:ListItem><asp:ListItem Value="5">5级</asp:ListItem><asp:ListItem Value="6">6级</asp:ListItem></asp:DropDownList>
     <div id="div1" runat="server"></div>
     <asp:TextBox ID="txtType" runat="server" />
     <asp:RadioButton ID="rdoItemTypeEndY" runat="server" GroupName="rdoItemTypeEnd" />
@@ -77,8 +77,8 @@
     <asp:Panel ID="Panel1" runat="server"></asp:Panel>
     <asp:RadioButton ID="rdoPXMemoY" runat="server" GroupName="rdoPXMemo" />
     <asp:RadioButton ID="rdoPXMemoN" runat="server" GroupName="rdoPXMemo" />
-    <asp:DropDownList ID="ddlVipPriceNum" runat="server" />
-    <asp:DropDownList ID="ddlWsPriceNum" runat="server" />
+    <asp:DropDownList ID="ddlVipPriceNum" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlVipPriceNumSelected_Changed"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem></asp:DropDownList>
+    <asp:DropDownList ID="ddlWsPriceNum" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlWsPriceNumSelected_Changed"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem><asp:ListItem Value="6">6</asp:ListItem><asp:ListItem Value="7">7</asp:ListItem><asp:ListItem Value="8">8</asp:ListItem></asp:DropDownList>
     <table><tr id="TrPriceAlter" runat="server"><td></td></tr></table>
     <asp:RadioButton ID="RdPriceAlterY" runat="server" GroupName="RdPriceAlter" />
     <asp:RadioButton ID="RdPriceAlterN" runat="server" GroupName="RdPriceAlter" />

@@ -13,7 +13,7 @@
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
     <button type="button" id="btnReturn" runat="server">btnReturn</button>
     <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">btnQuery</button>
-    <asp:Button ID="ctl00_btnGoServer" runat="server" Text="ctl00_btnGoServer" />
+    <asp:Button ID="ctl00_btnGoServer" runat="server" OnClick="ctl00_btnGoServer_click" Text="ctl00_btnGoServer" />
     <asp:TextBox ID="hidReturnUrl" runat="server" />
     <asp:TextBox ID="hidNewUrl" runat="server" />
     <asp:TextBox ID="hidTransNO" runat="server" />
@@ -23,7 +23,7 @@
     <asp:TextBox ID="hidIsChange" runat="server" />
     <asp:TextBox ID="hidViewtState" runat="server" />
     <asp:TextBox ID="hidItems" runat="server" />
-    <asp:Button ID="btnSelectAll" runat="server" Text="btnSelectAll" />
+    <asp:Button ID="btnSelectAll" runat="server" OnClick="btnSelectAll_click" Text="btnSelectAll" />
     <asp:TextBox ID="ctl00_hidCurrSelectedRowId" runat="server" />
     <asp:TextBox ID="PromptApprove" runat="server" />
     <asp:Image ID="Image3" runat="server" />

@@ -12,7 +12,10 @@
     <asp:TextBox ID="OPState" runat="server" />
     <button type="button" id="btnIns" runat="server">btnIns</button>
     <button type="button" id="btnClose" runat="server">btnClose</button>
-    <asp:RadioButtonList ID="rdoUpgrade" runat="server" />
+    <asp:RadioButtonList ID="rdoUpgrade" runat="server" OnSelectedIndexChanged="rdoUpgrade_SelectedChanged" AutoPostBack="True">
+        <asp:ListItem Value="0" Text="累计积分" /><asp:ListItem Value="1" Text="消费额" /><asp:ListItem Value="2" Text="剩余积分" />
+        <asp:ListItem Value="3" Text="剩余金额" /><asp:ListItem Value="4" Text="单次充值金额" /><asp:ListItem Value="6" Text="累计充值金额" />
+    </asp:RadioButtonList>
     <asp:Label ID="lbShowTip" runat="server"></asp:Label>
     <asp:TextBox ID="txtType" runat="server" />
     <asp:TextBox ID="txtTypeID" runat="server" />

@@ -1,0 +1,26 @@
+-- 短信流水: the messages the SMS pages (ProCode/Sms SendOne, SendGroup) sent or left for the automatic sender
+-- (region '0'), as 001's and 023's message services read and write them.
+CREATE TABLE t_ms_mess_flow (
+    flow_id    numeric(18,0) IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    cust_no    varchar(30)   NULL,
+    group_no   varchar(30)   NULL,
+    mobile     varchar(20)   NULL,
+    oper_id    varchar(20)   NULL,
+    oper_date  datetime      NULL,
+    send_date  datetime      NULL,
+    mess       varchar(1000) NULL,
+    region     varchar(1)    NULL,
+    mess_id    varchar(30)   NULL,
+    memo       varchar(200)  NULL,
+    cust_name  varchar(40)   NULL,
+    card_id    varchar(30)   NULL,
+    wx_flag    varchar(1)    NULL
+);
+
+-- 微商城订单: the WeChat mall's orders, as 014's SO sheet check reads them (ver '2' = the mall; IsDownload '1' taken
+-- into a sheet, '2' cancelled). The mall writes them.
+CREATE TABLE t_order_bill_weixin (
+    sheet_no    varchar(30)   NOT NULL PRIMARY KEY,
+    ver         varchar(2)    NULL,
+    IsDownload  varchar(1)    NULL
+);
