@@ -35,6 +35,8 @@ done
 
 # its own temp folder: Mono's ASP.NET keeps compiled pages under $TMPDIR, which another server of the same site would share
 mkdir -p "$RUN/tmp"
+# the export folder, which the site makes itself with an IIS ACL that Mono cannot set
+mkdir -p "$SITE/ExportFiles"
 TMPDIR="$RUN/tmp" fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT /loglevels=Standard /logfile="$RUN/fastcgi.log" > "$RUN/fastcgi.out" 2>&1 &
 PIDS="$PIDS $!"
 

@@ -437,6 +437,8 @@ namespace EVMETOR.AutoMess
 
             ErrorLog.WriteOtherLog("main_run", string.Format("启动短信|微信业务处理流程，每【{0}】分钟执行一次 时间：{1}" + Environment.NewLine, iMinute, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));
 
+            // A settings save runs this again: the handlers of the last start come off first, so each job runs once a tick.
+            _myTimer.Elapsed -= SendSmsToCustomer;
             _myTimer.Elapsed += new System.Timers.ElapsedEventHandler(SendSmsToCustomer);
             _myTimer.Interval = 60000 * iMinute;
             _myTimer.Enabled = true;
@@ -447,6 +449,14 @@ namespace EVMETOR.AutoMess
             var tempProductFlag = GlobalVar.AppCode.ToLower();
             if (tempProductFlag.Equals("eshopfs")) tempProductFlag = "ishopfs";
 
+            _myJugleTimer.Elapsed -= SendMessageToDecisionMakerForIshopFs;
+            _myJugleTimer.Elapsed -= SendMessageToDecisionMakerForEshop4;
+            _myJugleTimer.Elapsed -= SendMessageToDecisionMakerForEbeauty;
+            _myJugleTimer.Elapsed -= SendMessageToDecisionMakerForEshop5;
+            _myJugleTimer.Elapsed -= SendMessageTODecisionMakeForEweight5;
+            _myJugleTimer.Elapsed -= SendMessageToDecisionMakerForEshopFS5;
+            _myJugleTimer.Elapsed -= SendMessageToDecisionMakerForEshopYYT6;
+            _myJugleTimer.Elapsed -= SendMessageToDecisionMakerForEbeauty5_5;
             if (tempProductFlag == "ishopfs")
             {
                 _myJugleTimer.Elapsed += new System.Timers.ElapsedEventHandler(SendMessageToDecisionMakerForIshopFs);
@@ -495,6 +505,7 @@ namespace EVMETOR.AutoMess
                     bllDataOfSqlServer.SetSystemValue("is_first", "0");
                 }
 
+                _myCompanyTimer.Elapsed -= SendMessageToCompany;
                 _myCompanyTimer.Elapsed += new System.Timers.ElapsedEventHandler(SendMessageToCompany);
                 _myCompanyTimer.Interval = 1000 * 60 * 120;
                 _myCompanyTimer.Enabled = true;
@@ -507,6 +518,7 @@ namespace EVMETOR.AutoMess
                 int lsMarkInterval = 15;
                 ErrorLog.WriteOtherLog("ls_mark_run", string.Format("准备设置券使用营销方案业务处理流程，每【{0}】分钟执行一次 时间：{1}" + Environment.NewLine, lsMarkInterval, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff")));
 
+                _lsMarkTimer.Elapsed -= SendMessageToLsMark;
                 _lsMarkTimer.Elapsed += new System.Timers.ElapsedEventHandler(SendMessageToLsMark);
                 _lsMarkTimer.Interval = 60000 * lsMarkInterval;
 

@@ -621,13 +621,15 @@ namespace EVMETOR.Common
         PASSED,
         录入,
         初始,
-        ADD,
         BROWSE,
-        MODIFY,
         Revoke,
         Cancel,
-        Draft,
-        Unknown,
+        // the rebate sheet's names for a saved, unapproved sheet and a new one: the sheet master's Saving and Default
+        Draft = Saving,
+        Unknown = Default,
+        // the item licence pages open their editor with ADD / MODIFY, which reads them as Insert / 1 (load the record)
+        ADD = Insert,
+        MODIFY = Save,
     }
 
     /// <summary>

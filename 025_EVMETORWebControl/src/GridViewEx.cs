@@ -42,6 +42,8 @@ namespace EVMETOR.WebControl
 
         private bool _inCreateChildControls;
         private bool _editStopped;
+        // DtSource set since the grid last bound (a page's query, sort or paging handler that sets it outside DataTableBing)
+        private bool _sourcePending;
 
         public GridViewEx()
         {
@@ -51,7 +53,11 @@ namespace EVMETOR.WebControl
         public DataTable DtSource
         {
             get { return ViewState["DtSource"] as DataTable; }
-            set { ViewState["DtSource"] = value; }
+            set
+            {
+                ViewState["DtSource"] = value;
+                _sourcePending = true;
+            }
         }
 
         public int CurrentPageIndex
@@ -241,6 +247,7 @@ namespace EVMETOR.WebControl
             }
             DataSource = rows;
             base.DataBind();
+            _sourcePending = false;
         }
 
         private void SumColumns(DataView view)
@@ -486,6 +493,8 @@ namespace EVMETOR.WebControl
 
         protected override void OnPreRender(EventArgs e)
         {
+            if (_sourcePending)
+                BindSource(false);
             base.OnPreRender(e);
             if (Page != null && DtSource != null && Paged)
                 Page.ClientScript.GetPostBackEventReference(this, string.Empty);

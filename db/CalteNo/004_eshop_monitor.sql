@@ -1,6 +1,6 @@
 -- 004_EVMETOReShopMonitor (EVMETOR.eShop.Monitor, the monitor service AutoCheckService): the tables
 -- its timed jobs read and write. Columns from the SQL in AutoCheckService and the entity classes of
--- 016. The stored procedures and dbo.fn_get_residual_amt it calls are not in the repo.
+-- 016. The stored procedures and dbo.fn_get_residual_amt it calls are in 004_procedures.sql.
 
 -- Branches (BranchPirceMoify, VipRoyaltyComput).
 CREATE TABLE t_bd_branch_info (

@@ -39,8 +39,9 @@ ALTER TABLE t_sys_operator ADD mobile_grant varchar(200) NULL;
 ALTER TABLE t_sys_operator ADD openid varchar(300) NULL;
 ALTER TABLE t_sys_operator ADD oper_wxid varchar(300) NULL;
 
--- The first operator 1001 (created by 004) logs in with the password 1001.
-UPDATE t_sys_operator SET oper_pw = '30.-', data_grant = '1', price_grant = '111111' WHERE oper_id = '1001';
+-- The first operator 1001 (created by 004) logs in with the password 1001; its cashier discount limits are 0, as the
+-- operator page saves them when left empty (the page shows them back as numbers).
+UPDATE t_sys_operator SET oper_pw = '30.-', data_grant = '1', price_grant = '111111', cashier_dct_one = 0, cashier_dct_all = 0 WHERE oper_id = '1001';
 
 -- System jobs (entity t_sys_job): published by the domain services, consumed by SysJobAppService,
 -- which the site starts.

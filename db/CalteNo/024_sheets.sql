@@ -299,7 +299,8 @@ CREATE TABLE t_fm_recpay_fl_master (
     work_date      datetime       NULL,
     modified_date  datetime       NULL,
     modified_id    varchar(20)    NULL,
-    memo           varchar(200)   NULL
+    memo           varchar(200)   NULL,
+    print_num      int            NULL DEFAULT 0
 );
 
 CREATE TABLE t_fm_recpay_fl_detail (

@@ -3,8 +3,8 @@
 -- Every table is created elsewhere (024_bd, 024_rm, 024_sheets, 004, 012).
 
 -- 串码商品 (base_sn_flag = 1) and a combined item with its component (组合拆分)
-INSERT INTO t_bd_item_info (item_no, item_subno, item_name, item_clsno, item_brand, unit_no, price, base_price, sale_price, vip_price, combine_sta, measure_flag, status, item_stock, main_supcust, base_sn_flag, package_ratio, build_date) VALUES ('690000000004', '4', '手机', '02', '02', '台', 800, 900, 1000, 980, '0', '0', '1', '1', '0001', '1', 1, '2026-12-01');
-INSERT INTO t_bd_item_info (item_no, item_subno, item_name, item_clsno, item_brand, unit_no, price, base_price, sale_price, vip_price, combine_sta, measure_flag, status, item_stock, main_supcust, base_sn_flag, package_ratio, build_date) VALUES ('690000000005', '5', '矿泉水礼盒', '0101', '01', '盒', 6, 8, 12, 11, '1', '0', '1', '1', '0001', '0', 1, '2026-12-01');
+INSERT INTO t_bd_item_info (item_no, item_subno, item_name, item_clsno, item_brand, unit_no, price, base_price, sale_price, vip_price, combine_sta, measure_flag, status, item_stock, main_supcust, base_sn_flag, package_ratio, purchase_spec, build_date) VALUES ('690000000004', '4', '手机', '02', '02', '台', 800, 900, 1000, 980, '0', '0', '1', '1', '0001', '1', 1, 1, '2026-12-01');
+INSERT INTO t_bd_item_info (item_no, item_subno, item_name, item_clsno, item_brand, unit_no, price, base_price, sale_price, vip_price, combine_sta, measure_flag, status, item_stock, main_supcust, base_sn_flag, package_ratio, purchase_spec, build_date) VALUES ('690000000005', '5', '矿泉水礼盒', '0101', '01', '盒', 6, 8, 12, 11, '1', '0', '1', '1', '0001', '0', 1, 1, '2026-12-01');
 INSERT INTO t_bd_item_combsplit (comb_item_no, item_no, item_qty, memo) VALUES ('690000000005', '690000000001', 6, '');
 
 -- 采购订单 (PO), 收货 (PI, voucher_no = the order), 退货 (RO) and a supplier payment
@@ -20,7 +20,7 @@ INSERT INTO t_fm_recpay_master (sheet_no, trans_no, supcust_no, branch_no, sheet
 
 -- 营业员, 会员, 销售流水 (a member's receipt, a walk-in receipt, a serial-numbered phone) and payments
 INSERT INTO t_rm_saleman (sale_id, sale_name, branch_no, sale_status, return_rate, memo) VALUES ('001', '张三', '0001', '0', 2, '');
-INSERT INTO t_rm_vip_info (card_id, card_no, card_type, vip_name, mobile, card_status, branch_no, residual_amt, consum_amt, sale_id, oper_date) VALUES ('V0001', 'V0001', '01', '李四', '13800000000', '0', '0001', 150, 1032, '001', '2026-12-01 08:00:00');
+INSERT INTO t_rm_vip_info (card_id, card_no, card_type, vip_name, mobile, card_status, branch_no, residual_amt, save_amt, consum_amt, sale_id, oper_date) VALUES ('V0001', 'V0001', '01', '李四', '13800000000', '0', '0001', 150, 200, 1032, '001', '2026-12-01 08:00:00');
 INSERT INTO t_rm_saleflow (com_no, flow_no, flow_id, branch_no, item_no, sale_qnty, source_price, sale_price, sale_money, sell_way, oper_id, sale_man, oper_date, cost_price, card_id, item_sn) VALUES (1, '2612020001', 1, '0001', '690000000001', 10, 2, 2, 20, 'A', '1001', '001', '2026-12-02 10:00:00', 1, 'V0001', '');
 INSERT INTO t_rm_saleflow (com_no, flow_no, flow_id, branch_no, item_no, sale_qnty, source_price, sale_price, sale_money, sell_way, oper_id, sale_man, oper_date, cost_price, card_id, item_sn) VALUES (1, '2612020001', 2, '0001', '690000000002', 2, 6, 6, 12, 'A', '1001', '001', '2026-12-02 10:00:00', 3, 'V0001', '');
 INSERT INTO t_rm_saleflow (com_no, flow_no, flow_id, branch_no, item_no, sale_qnty, source_price, sale_price, sale_money, sell_way, oper_id, sale_man, oper_date, cost_price, card_id, item_sn) VALUES (1, '2612020002', 1, '0001', '690000000001', 5, 2, 2, 10, 'A', '1001', '', '2026-12-02 11:00:00', 1, '', '');

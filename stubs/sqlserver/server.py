@@ -35,7 +35,9 @@ WHILE with BREAK/CONTINUE, BEGIN..END, RAISERROR, SELECT INTO,
 'SELECT alias = expr', 'a JOIN b JOIN c ON .. ON ..', 'UNION (SELECT ..)',
 CREATE TABLE (IDENTITY, defaults, constraints; char columns compare as CI_AS does: case and trailing
 blanks ignored), CREATE INDEX, TRUNCATE, DELETE TOP (n).
-Not handled (answer 50000): MERGE, TRY/CATCH, table variables, EXEC of a string, FOR XML,
+Table variables (DECLARE @t TABLE (...), kept as temporary tables for the batch) and INSERT ... OUTPUT
+inserted.col [INTO @t] (EF6's insert of a non-int identity key).
+Not handled (answer 50000): MERGE, TRY/CATCH, EXEC of a string, FOR XML,
 APPLY, PIVOT; a function not created in db/ answers 195. CREATE FUNCTION makes a scalar function
 (parameters, RETURNS, a body of DECLARE/SET/SELECT @v/IF/WHILE/BEGIN..END/RETURN expr), run in a session
 of its own at each call; its result takes the RETURNS type. Values are stored as SQLite stores them (datetimes as ISO text:
@@ -1012,6 +1014,7 @@ class Session:
     def __init__(self, db):
         self.db = db
         self.vars, self.strvars, self.numvars = {}, set(), {}     # numvars: numeric variables' declared types
+        self.tablevars = set()     # table variables of the batch (temporary tables "#@name")
         self.trans = []            # open transaction descriptors (savepoint names), innermost last
     def close(self):
         while self.trans: self.tran('rollback', None, Out(False))
@@ -1091,6 +1094,7 @@ class Session:
         return raw_text(v.raw) if isinstance(v, TV) else v
     def batch(self, sql, out):
         log('%s> %s %s' % (self.db.name, sql.strip(), self.vars or ''))
+        self.tablevars = set()
         m = func_match(sql)
         if m: return self.create_function(sql) if m[1].upper() == 'FUNCTION' else self.create_procedure(sql)
         t = tokenize(sql)
@@ -1224,6 +1228,7 @@ class Session:
             out.done(0)
         else: self.statement(node[1], node[2], out)
     def statement(self, first, t, out):
+        if self.tablevars: t = [('w', '#' + x[1].lower()) if x[0] == 'v' and x[1].lower() in self.tablevars else x for x in t]
         w1 = W(t[1]) if len(t) > 1 else None
         if first == 'SET':
             if len(t) > 2 and t[1][0] == 'v' and O(t[2], '='): self.vars[t[1][1].lower()[1:]] = self.typed(t[1][1].lower()[1:], self.scalar(t[3:]))
@@ -1232,7 +1237,11 @@ class Session:
             for item in split_commas(t[1:]):
                 if not item or item[0][0] != 'v': raise SqlError(102, "Incorrect syntax near 'DECLARE'.")
                 name = item[0][1].lower()[1:]
-                if len(item) > 1 and W(item[1]) == 'TABLE': raise unsupported('table variables')
+                if len(item) > 1 and W(item[1]) == 'TABLE':       # a table variable: a temporary table "#@name"
+                    self.sqlite('DROP TABLE IF EXISTS temp."#%s"' % item[0][1].lower())
+                    self.create_table([('w', 'CREATE'), ('w', 'TABLE'), ('w', '#' + item[0][1].lower())] + item[2:], out)
+                    self.tablevars.add(item[0][1].lower())
+                    continue
                 eq = next((q for q, y in enumerate(item) if O(y, '=')), None)
                 ty = ' '.join(y[1] for y in item[1:eq])
                 self.declare(name, ty or 'int')
@@ -1273,6 +1282,9 @@ class Session:
                 self.db.refresh()
                 return
             raise unsupported('ALTER ' + (w1 or ''))
+        if first == 'INSERT':
+            k = next((q for q, y in enumerate(t) if W(y) == 'OUTPUT'), None)
+            if k is not None: return self.insert_output(t, k, rw, out)
         if first == 'TRUNCATE': t = [('w', 'DELETE'), ('w', 'FROM')] + t[2:]
         if first == 'DROP' and w1 == 'INDEX':
             on = next((q for q, y in enumerate(t) if W(y) == 'ON'), None)
@@ -1321,6 +1333,31 @@ class Session:
             out.done(0x10, 0xc1, len(rows))
         elif first in CURCMD: out.done(0x10, CURCMD[first], max(cur.rowcount, 0))
         if first in ('CREATE', 'DROP'): self.db.refresh()
+    def insert_output(self, t, k, rw, out):
+        """INSERT ... OUTPUT inserted.col, ... [INTO target [(cols)]] VALUES/SELECT ... (EF6's insert of a non-int
+        identity key): the insert, then the new rows' columns into the target, or as a result set."""
+        e = k + 1
+        while e < len(t) and W(t[e]) not in ('INTO', 'VALUES', 'SELECT', 'DEFAULT'): e += 1
+        cols = [it[-1][1] for it in split_commas(t[k + 1:e])]
+        target, tcols, j = None, '', e
+        if e < len(t) and W(t[e]) == 'INTO':
+            target, j = t[e + 1], e + 2
+            if j < len(t) and O(t[j], '('):
+                q = match_paren(t, j)
+                tcols, j = '(%s)' % render(t[j + 1:q]), q + 1
+        ins = t[:k] + t[j:]
+        tab = (ins[2] if W(ins[1]) == 'INTO' else ins[1])[1]
+        before = self.sqlite('SELECT ifnull(max(rowid), 0) FROM "%s"' % tab).fetchone()[0]
+        n = max(self.sqlite(rw.rewrite(ins)).rowcount, 0)
+        sel = 'SELECT %s FROM "%s" WHERE rowid > %d ORDER BY rowid' % (', '.join('"%s"' % c for c in cols), tab, before)
+        if target is not None:
+            self.sqlite('INSERT INTO %s %s %s' % (render([target]), tcols, sel))
+            out.done(0x10, 0xc3, n)
+        else:
+            cur = self.sqlite(sel)
+            rows = cur.fetchall()
+            out.add(result_set([d[0] for d in cur.description], rows, {}, self.db))
+            out.done(0x10, 0xc1, len(rows))
     def column_def(self, item, rw):
         """T-SQL column definition -> (SQLite column definition, is identity, is primary key)."""
         name, j = item[0][1], 1

@@ -163,5 +163,182 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("已存在此编码,请重新输入！",
                 _site.PostBack(page, "menuId=B1", "txtCodeID=T7", "txtCodeName=TestCodeOther", "btnSave=btnSave"));
         }
+
+        /// <summary>
+        /// 角色管理 (Role): choosing the administrators' role in the tree shows each page's rights that the page has, ticked
+        /// as the role holds them, and no box for a right the page lacks.
+        /// </summary>
+        [Fact]
+        public void RoleShowsTheRightsOfTheChosenRole()
+        {
+            const string page = "ProCode/Adm/Role.aspx";
+            string node = Regex.Match(_site.Get(page, "menuId=A1"), @"__doPostBack\(&#39;TVRoles&#39;,&#39;([^&]*)&#39;\)[^>]*>\[001\]").Groups[1].Value;
+            string shown = _site.PostBack(page, "menuId=A1", "__EVENTTARGET=TVRoles", "__EVENTARGUMENT=" + node);
+            Assert.Matches("rid=\"A101_grant2\"[^>]*checked", shown);
+            Assert.DoesNotContain("A101_grant3", shown);
+        }
+
+        /// <summary>
+        /// 角色管理 (Role): a new role of the kind 自营店 is saved and shown in the role tree under that kind; its code a
+        /// second time is refused with the page's message.
+        /// </summary>
+        [Fact]
+        public void RoleSavesANewRoleUnderItsKind()
+        {
+            const string page = "ProCode/Adm/Role.aspx";
+            Assert.Contains("角色新增成功", _site.PostBack(page, "menuId=A1", "txtRoleNO=R6", "txtRoleName=RoleSix", "radioBranch=3", "btnSave=btnSave"));
+            Assert.Matches(@"&#39;\)[^>]*>自营店<(?s:.*)\[R6\]RoleSix", _site.Get(page, "menuId=A1"));
+            Assert.Contains("存在相同编码的角色，请重新输入！",
+                _site.PostBack(page, "menuId=A1", "txtRoleNO=R6", "txtRoleName=RoleOther", "radioBranch=3", "btnSave=btnSave"));
+        }
+
+        /// <summary>
+        /// 机构 (StoreDetail, StoreInfo): a new store is saved; a warehouse added under it is saved and a second one with
+        /// its number is refused with the page's message; StoreInfo's query lists the warehouse.
+        /// </summary>
+        [Fact]
+        public void StoreDetailSavesAStoreAndItsWarehouse()
+        {
+            const string page = "ProCode/Bas/StoreDetail.aspx";
+            Assert.Contains("保存成功！", _site.PostBack(page, "menuId=B1&type=", "txtbranch_no=0016", "txtbranch_name=StoreSixteen", "btnInsert=btnInsert"));
+            Assert.Contains("保存成功！", _site.PostBack(page, "menuId=B1&type=0016", "txtbranch_no=02", "txtbranch_name=WarehouseSixteen", "btnInsert=btnInsert"));
+            Assert.Contains("已存在此分店编码，请重新输入！",
+                _site.PostBack(page, "menuId=B1&type=0016", "txtbranch_no=02", "txtbranch_name=WarehouseOther", "btnInsert=btnInsert"));
+            Assert.Contains("WarehouseSixteen", _site.PostBack("ProCode/Bas/StoreInfo.aspx", "menuId=B1", "btnQuery=btnQuery"));
+        }
+
+        /// <summary>
+        /// 机构 (StoreInfo): a store with two warehouses is refused with the page's message; once one warehouse is deleted,
+        /// the store is deleted with the other.
+        /// </summary>
+        [Fact]
+        public void StoreInfoDeletesAStoreWithItsWarehouse()
+        {
+            const string detail = "ProCode/Bas/StoreDetail.aspx", page = "ProCode/Bas/StoreInfo.aspx";
+            Assert.Contains("保存成功！", _site.PostBack(detail, "menuId=B1&type=", "txtbranch_no=0017", "txtbranch_name=StoreSeventeen", "btnInsert=btnInsert"));
+            Assert.Contains("保存成功！", _site.PostBack(detail, "menuId=B1&type=0017", "txtbranch_no=02", "txtbranch_name=WarehouseTwo", "btnInsert=btnInsert"));
+            Assert.Contains("机构[0017]下存在多个仓库，不能删除！", _site.PostBack(page, "menuId=B1", "hidClsNo=0017", "__EVENTTARGET=btnDelete"));
+            Assert.Contains("删除成功！", _site.PostBack(page, "menuId=B1", "hidClsNo=001702", "__EVENTTARGET=btnDelete"));
+            Assert.Contains("删除成功！", _site.PostBack(page, "menuId=B1", "hidClsNo=0017", "__EVENTTARGET=btnDelete"));
+            Assert.DoesNotContain("StoreSeventeen", _site.PostBack(page, "menuId=B1", "btnQuery=btnQuery"));
+        }
+
+        /// <summary>
+        /// 货架货位 (ItemPlaceDetail): a shelf of a warehouse is saved and a second one with its number refused with the
+        /// page's message; a level under the shelf is saved, and each is shown when opened to edit.
+        /// </summary>
+        [Fact]
+        public void ItemPlaceDetailSavesAShelfAndALevel()
+        {
+            const string page = "ProCode/Bas/ItemPlaceDetail.aspx";
+            Assert.Contains("保存成功！", _site.PostBack(page, "menuId=B1&type=000101", "txtplace_no=S6", "txtplace_name=ShelfSix", "btnInsert=btnInsert"));
+            Assert.Contains("已存在此编码，请重新输入！",
+                _site.PostBack(page, "menuId=B1&type=000101", "txtplace_no=S6", "txtplace_name=ShelfOther", "btnInsert=btnInsert"));
+            Assert.Contains("保存成功！", _site.PostBack(page, "menuId=B1&type=000101S6", "txtplace_no=01", "txtplace_name=LevelSix", "btnInsert=btnInsert"));
+            Assert.Contains("value=\"ShelfSix\"", _site.Get(page, "menuId=B1&place_no=000101S6"));
+            Assert.Contains("value=\"LevelSix\"", _site.Get(page, "menuId=B1&place_no=000101S601"));
+        }
+
+        /// <summary>
+        /// 证照类型 (ItemLicenceType): the editor opened by the list's 新增 saves a new kind and refuses its number a second
+        /// time with the page's message; the list shows the kind.
+        /// </summary>
+        [Fact]
+        public void ItemLicenceTypeSavesANewKind()
+        {
+            string editor = Regex.Match(_site.PostBack("ProCode/Bas/ItemLicenceType.aspx", "menuId=B1", "__EVENTTARGET=btnInsert"),
+                @"ItemLicenceTypeInput\.aspx\?(menuId=B1&type=\d+)").Groups[1].Value;
+            const string page = "ProCode/Bas/ItemLicenceTypeInput.aspx";
+            Assert.Contains("保存成功!", _site.PostBack(page, editor, "txtTypeNo=L6", "txtTypeName=LicenceSix", "btnSave=btnSave"));
+            Assert.Contains("类型编号已存在，请重新输入！", _site.PostBack(page, editor, "txtTypeNo=L6", "txtTypeName=LicenceSix", "btnSave=btnSave"));
+            Assert.Contains("LicenceSix", _site.PostBack("ProCode/Bas/ItemLicenceType.aspx", "menuId=B1", "btnQuery=btnQuery"));
+        }
+
+        /// <summary>
+        /// 货号修改 (ItemNoUpdate): an item with sheets keeps its number, with the page's message; a new item's number is
+        /// changed.
+        /// </summary>
+        [Fact]
+        public void ItemNoUpdateRenumbersANewItem()
+        {
+            const string page = "ProCode/Bas/ItemNoUpdate.aspx";
+            Assert.Contains("有业务发生，不允许修改！", _site.PostBack(page, "menuId=B1", "txtItemNo=690000000001", "txtItemNew=T6002", "btnModify=btnModify"));
+            _site.Sql("INSERT INTO t_bd_item_info (item_no, item_name, item_subno, item_clsno, main_supcust) VALUES ('T6001', 'ItemSix', 'S6001', '0101', '0001')");
+            Assert.Contains("更新为[T6002]成功", _site.PostBack(page, "menuId=B1", "txtItemNo=T6001", "txtItemNew=T6002", "btnModify=btnModify"));
+            Assert.Contains("原货号[T6001] 不存在！", _site.PostBack(page, "menuId=B1", "txtItemNo=T6001", "txtItemNew=T6003", "btnModify=btnModify"));
+        }
+
+        /// <summary>
+        /// 系统消息 (SystemMsgInput, PublicNotice): a notice to a store that does not exist is refused with the page's
+        /// message; one to store 0001 is published and listed by the notice page's query.
+        /// </summary>
+        [Fact]
+        public void SystemMsgInputPublishesANotice()
+        {
+            const string page = "ProCode/Adm/SystemMsgInput.aspx";
+            Assert.Contains("收件门店编号输入错误！",
+                _site.PostBack(page, "menuId=A1", "txtTo$txtNO=0077", "msg_subject=NoticeSix", "msg_detail=Hello", "btnSave=btnSave"));
+            Assert.Contains("发布成功！", _site.PostBack(page, "menuId=A1", "txtTo$txtNO=0001", "msg_subject=NoticeSix", "msg_detail=Hello", "btnSave=btnSave"));
+            Assert.Contains("NoticeSix", _site.PostBack("ProCode/Adm/PublicNotice.aspx", "menuId=A1", "btnQuery=btnQuery"));
+        }
+
+        /// <summary>
+        /// 操作员 (Operator): an operator is deleted once, a second delete answers the page's failure, and the system
+        /// administrator is refused with the page's message.
+        /// </summary>
+        [Fact]
+        public void OperatorDeletesAnOperatorButNotTheAdministrator()
+        {
+            const string page = "ProCode/Adm/Operator.aspx";
+            _site.Sql("INSERT INTO t_sys_operator (oper_id, oper_name, oper_pw, oper_status, branch_no) VALUES ('8026', 'TesterSix', 'x', '1', '0000')");
+            Assert.Contains("删除成功!", _site.PostBack(page, "menuId=A101", "hidOperatorID=8026", "btnDelect=btnDelect"));
+            Assert.Contains("删除失败!", _site.PostBack(page, "menuId=A101", "hidOperatorID=8026", "btnDelect=btnDelect"));
+            Assert.Contains("系统管理员不能删除!", _site.PostBack(page, "menuId=A101", "hidOperatorID=1001", "btnDelect=btnDelect"));
+        }
+
+        /// <summary>
+        /// 商品设置 (ItemSetting): the settings are saved and the page opens again without its display failure (the item
+        /// class level saved is one of its list's).
+        /// </summary>
+        [Fact]
+        public void ItemSettingSavesAndOpensAgain()
+        {
+            const string page = "ProCode/Bas/ItemSetting.aspx";
+            Assert.Contains("保存成功!", _site.PostBack(page, "menuId=B1", "btnSave=btnSave"));
+            string opened = _site.Get(page, "menuId=B1");
+            Assert.DoesNotContain("数据展示失败", opened);
+            Assert.Matches("<option selected=\"selected\" value=\"\\d\">\\d级</option>", opened);
+        }
+
+        /// <summary>
+        /// 多规格商品 (WshopMultiUnitInput): the page opened for a 规格 code shows the items of that multi-unit group, and
+        /// saving keeps them.
+        /// </summary>
+        [Fact]
+        public void WshopMultiUnitInputShowsAndSavesTheGroup()
+        {
+            _site.Sql("INSERT INTO t_bd_base_code (type_no, code_id, code_name, memo) VALUES ('GG', 'G6', 'BoxOfSix', '')");
+            _site.Sql("INSERT INTO t_bd_item_multi_unit (item_no, item_unit, unit_id, unit_name, memo) VALUES ('690000000002', 'BoxOfSix', 'G6', 'BoxOfSix', '')");
+            const string page = "ProCode/Bas/WshopMultiUnitInput.aspx", query = "menuId=B1&item_no=G6";
+            Assert.Contains("牙刷", _site.Get(page, query));
+            Assert.Contains("保存成功！", _site.PostBack(page, query, "__EVENTTARGET=btnSave"));
+            Assert.Contains("牙刷", _site.Get(page, query));
+        }
+
+        /// <summary>操作日志 (OperatorLog): a log line is deleted once; deleting it again answers the page's failure.</summary>
+        [Fact]
+        public void OperatorLogDeletesALine()
+        {
+            _site.Sql("INSERT INTO t_sys_operator_log (oper_date, oper_id, trans_no, description) VALUES ('2026-12-01', '1001', 'TestLogSix', 'x')");
+            var rows = new DataTable();
+            using (var adapter = new System.Data.SqlClient.SqlDataAdapter("select flow_id from t_sys_operator_log where trans_no = 'TestLogSix'",
+                _site.Server.ConnectionString("CalteNo")))
+            {
+                adapter.Fill(rows);
+            }
+            string flow = "hidFlowId=" + rows.Rows[0][0];
+            Assert.Contains("删除成功！", _site.PostBack("ProCode/Adm/OperatorLog.aspx", "menuId=A1", "__EVENTTARGET=btnDelect", flow));
+            Assert.Contains("删除失败！", _site.PostBack("ProCode/Adm/OperatorLog.aspx", "menuId=A1", "__EVENTTARGET=btnDelect", flow));
+        }
     }
 }

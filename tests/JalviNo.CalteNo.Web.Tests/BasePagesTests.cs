@@ -31,7 +31,7 @@ namespace JalviNo.CalteNo.Web.Tests
             {
                 string rel = file.Substring(root.Length + 1);
                 string ext = Path.GetExtension(file).ToLowerInvariant();
-                if (rel.StartsWith("bin") || rel.StartsWith("obj") || !(ext == ".aspx" || ext == ".ascx" || ext == ".master" || ext == ".xml"))
+                if (rel.StartsWith("bin") || rel.StartsWith("obj") || !(ext == ".aspx" || ext == ".ascx" || ext == ".master" || ext == ".xml" || ext == ".rdlc"))
                 {
                     continue;
                 }
@@ -64,7 +64,12 @@ namespace JalviNo.CalteNo.Web.Tests
         /// </summary>
         public string PostBack(string page, string query, params string[] fields)
         {
-            string first = Get(page, query);
+            return PostBackFrom(Get(page, query), page, query, fields);
+        }
+
+        /// <summary>Posts back the form of a page already answered (first), as PostBack does.</summary>
+        public string PostBackFrom(string first, string page, string query, params string[] fields)
+        {
             var form = new System.Collections.Specialized.NameValueCollection();
             foreach (Match input in Regex.Matches(first, "<input[^>]*>"))
             {
@@ -130,6 +135,9 @@ namespace JalviNo.CalteNo.Web.Tests
 
         public sealed class PageRunner : MarshalByRefObject
         {
+            // the session cookie the site gave (pages hand data to the next page through the session)
+            internal static string SessionCookie;
+
             public string Process(string page, string query, string form)
             {
                 var output = new StringWriter();
@@ -216,7 +224,8 @@ namespace JalviNo.CalteNo.Web.Tests
                 {
                     case HeaderCookie:
                         return "TimeOut=" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
-                            + "; SessionVar=OperId=1001&OperName=admin&LoginBranchNo=0000&LoginBranchName=HQ&TradeType=0&RightDiscountRate=1";
+                            + "; SessionVar=OperId=1001&OperName=admin&LoginBranchNo=0000&LoginBranchName=HQ&TradeType=0&RightDiscountRate=1"
+                            + (PageRunner.SessionCookie == null ? "" : "; " + PageRunner.SessionCookie);
                     case HeaderReferer:
                         return "http://localhost/MainPage/MainFrame.aspx";
                     case HeaderContentType:
@@ -225,6 +234,24 @@ namespace JalviNo.CalteNo.Web.Tests
                         return _body == null ? null : _body.Length.ToString();
                 }
                 return base.GetKnownRequestHeader(index);
+            }
+
+            public override void SendUnknownResponseHeader(string name, string value)
+            {
+                if (name.Equals("Set-Cookie", StringComparison.OrdinalIgnoreCase) && value.StartsWith("ASP.NET_SessionId="))
+                {
+                    PageRunner.SessionCookie = value.Split(';')[0];
+                }
+                base.SendUnknownResponseHeader(name, value);
+            }
+
+            public override void SendKnownResponseHeader(int index, string value)
+            {
+                if (index == HeaderSetCookie && value.StartsWith("ASP.NET_SessionId="))
+                {
+                    PageRunner.SessionCookie = value.Split(';')[0];
+                }
+                base.SendKnownResponseHeader(index, value);
             }
 
             public override byte[] GetPreloadedEntityBody()
@@ -315,6 +342,23 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// The date range control (Controls/UCOperDate, here on the rebate sheet FLSheet): choosing a preset (上月) posts back
+        /// and fills the range with the first and last day of last month.
+        /// </summary>
+        [Fact]
+        public void UCOperDate_preset_fills_the_range()
+        {
+            DateTime first = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(-1);
+
+            string page = _site.PostBack("ProCode/Fim/FLSheet.aspx", "menuId=F1&SHEET_NO=&general=", "ctl00$CPHSheetMaster$txtBeginWithEnd$dpTotalDate=上月",
+                "__EVENTTARGET=ctl00$CPHSheetMaster$txtBeginWithEnd$dpTotalDate$5");
+
+            Func<string, string> box = name => Regex.Match(page, "name=\"ctl00\\$CPHSheetMaster\\$txtBeginWithEnd\\$" + name + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
+            Assert.Equal(first.ToString("yyyy-MM-dd"), box("txtBeginDate"));
+            Assert.Equal(first.AddMonths(1).AddDays(-1).ToString("yyyy-MM-dd"), box("txtEndDate"));
+        }
+
+        /// <summary>
         /// The sheet query master (ProCode/SheetQueryPage.master) lists the sheets of the content page's sheet type
         /// whose memo matches its memo box, when its query button is clicked.
         /// </summary>
@@ -395,6 +439,68 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.True(columns.StartsWith("200") && !columns.Contains("ErrorPage.aspx"), columns);
             Assert.Contains("branch_name", columns);
             Assert.Contains("设置成功!", _site.PostBack("CommonPage/ColumnSet.aspx", "t=1&frm_id=T901&table_id=1&oper_id=1001", "btnSave=btnSave"));
+        }
+
+        /// <summary>
+        /// The sheet master (ProCode/SheetDetailPage.master, here under the rebate sheet FLSheet): its save answers a
+        /// store that is no franchise with its message; a sheet with a line is saved under a sheet number, and opened
+        /// again it is approved once, a second approve being refused, and printed.
+        /// </summary>
+        [Fact]
+        public void SheetDetailPage_saves_approves_and_prints_a_sheet()
+        {
+            const string page = "ProCode/Fim/FLSheet.aspx";
+            const string query = "menuId=F1&SHEET_NO=&general=";
+            const string prefix = "ctl00$CPHSheetMaster$";
+            Func<string, string[]> save = store => new[] { prefix + "txtBranchNo$txtNO=" + store, prefix + "txtBeginWithEnd$txtBeginDate=2031-03-01",
+                prefix + "txtBeginWithEnd$txtEndDate=2031-03-10", prefix + "txtMemo=ProbeSheetFL", "__EVENTTARGET=ctl00_btnSet", "__EVENTARGUMENT=SaveSheet" };
+            Assert.Contains("分店[0000]不是加盟店!", _site.PostBack(page, query, save("0000")));
+
+            // the line is entered under the page's temporary sheet number, where the grid keeps the lines being edited
+            string opened = _site.Get(page, query);
+            _site.Sql("INSERT INTO t_fm_recpay_fl_detail (sheet_no, branch_no, total_amt, return_amt) VALUES (@no, '0001', 1000, 50)",
+                new SqlParameter("@no", Regex.Match(opened, "value=\"([^\"]+)\" name=\"ctl00\\$hidTempSheetNo\"").Groups[1].Value));
+            Assert.Contains("保存成功!", _site.PostBackFrom(opened, page, query, save("0001")));
+            string sheetNo;
+            using (var cn = new SqlConnection(_site.Server.ConnectionString("CalteNo")))
+            using (var cmd = new SqlCommand("SELECT sheet_no FROM t_fm_recpay_fl_master WHERE memo = 'ProbeSheetFL'", cn))
+            {
+                cn.Open();
+                sheetNo = (string)cmd.ExecuteScalar();
+            }
+
+            string approve = "menuId=F1&SHEET_NO=" + sheetNo + "&general=";
+            Assert.Contains("审核成功!", _site.PostBack(page, approve, "__EVENTTARGET=ctl00_btnSet", "__EVENTARGUMENT=ApproveSheet"));
+            Assert.Contains("单据必须为保存状态才可审核！", _site.PostBack(page, approve, "__EVENTTARGET=ctl00_btnSet", "__EVENTARGUMENT=ApproveSheet"));
+
+            // its print hands the sheet and its lines to the report page (RdlcDoc/ReportShow)
+            Assert.Contains("RdlcDoc/ReportShow.aspx?sheetflg=1&tableId=2&ReportName=FLSheet&menuId=F1",
+                _site.PostBack(page, approve, "__EVENTTARGET=ctl00_btnSet", "__EVENTARGUMENT=Print"));
+            Assert.Contains("<td>" + sheetNo + "</td><td>0001</td><td>1000.0000</td><td>50.0000</td>",
+                _site.Get("RdlcDoc/ReportShow.aspx", "sheetflg=1&tableId=2&ReportName=FLSheet&menuId=F1"));
+        }
+
+        /// <summary>
+        /// A report's print (ProCode/RptPage.master's print button, here under the member report RptVipInfoQuery) hands
+        /// the queried rows to the report page (RdlcDoc/ReportShow, on the report templates of RdlcDoc), which shows them
+        /// with the report's title.
+        /// </summary>
+        [Fact]
+        public void RptPage_print_shows_the_queried_rows_on_the_report_page()
+        {
+            _site.Sql("INSERT INTO t_rm_vip_info (card_id, card_no, vip_name, card_type, card_status, branch_no, oper_date) VALUES ('V7702', 'V7702', 'ProbeVipPrint', '01', '0', '0001', @date)",
+                new SqlParameter("@date", DateTime.Now));
+            const string page = "ProCode/Vip/RptVipInfoQuery.aspx";
+            string queried = _site.PostBack(page, "menuId=T903", "__EVENTTARGET=ctl00$btnQuery");
+            Assert.Contains("ProbeVipPrint", queried);
+
+            string printed = _site.PostBackFrom(queried, page, "menuId=T903", "ctl00$btnPrint=btnPrint");
+            Assert.Contains("RdlcDoc/ReportShow.aspx?tableId=1&ReportName=Rpt&menuId=T903", printed);
+
+            string report = _site.Get("RdlcDoc/ReportShow.aspx", "tableId=1&ReportName=Rpt&menuId=T903");
+            Assert.True(report.StartsWith("200") && !report.Contains("ErrorPage.aspx"), report);
+            Assert.Contains("<td>ProbeVipPrint</td>", report);
+            Assert.Contains("print_title", report);
         }
 
         /// <summary>

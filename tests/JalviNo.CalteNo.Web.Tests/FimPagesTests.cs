@@ -1,3 +1,4 @@
+using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -29,6 +30,36 @@ namespace JalviNo.CalteNo.Web.Tests
             string opened = _site.Get("ProCode/Fim/FLSheet.aspx", "menuId=F1&SHEET_NO=FL2699010001&general=");
             Assert.True(opened.StartsWith("200"), Regex.Match(opened, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
             Assert.DoesNotContain("ErrorPage.aspx", opened);
+        }
+
+        /// <summary>
+        /// 返利生成 (FlSheetCreat): a store's approved rebate plan, whose tier its deliveries reached, lists the tier's rebate;
+        /// saving books it once as the store's payable (负的应付), and saving again books nothing more.
+        /// </summary>
+        [Fact]
+        public void RebateIsBookedOnceForTheTierReached()
+        {
+            _site.Sql("INSERT INTO t_fm_recpay_fl_master (sheet_no, trans_no, branch_no, customer_no, approve_flag, order_status, oper_id, oper_date, work_date, begin_date, end_date) " +
+                      "VALUES ('FL2698010001', 'FL', '0000', '000101', '1', '1', '1001', '2026-11-01', '2026-11-01', '2026-11-01', '2026-11-30')");
+            _site.Sql("INSERT INTO t_fm_recpay_fl_detail (sheet_no, branch_no, total_amt, return_amt) VALUES ('FL2698010001', '000101', 100, 5), ('FL2698010001', '000101', 1000, 80)");
+            _site.Sql("INSERT INTO t_im_sheet_master (sheet_no, trans_no, branch_no, d_branch_no, approve_flag, sheet_amt, oper_date) " +
+                      "VALUES ('DO2698010001', 'DO', '0000', '000101', '1', 150, '2026-11-05')");
+            const string page = "ProCode/Fim/FlSheetCreat.aspx";
+            string listed = _site.PostBack(page, "menuId=F1", "txtBranchNo$txtNO=000101", "btnCreate=btnCreate");
+            Assert.Contains("<td>5.00</td>", listed);
+            string saved = _site.PostBackFrom(listed, page, "menuId=F1", "btnSave=btnSave");
+            Assert.Contains("保存成功！", _site.PostBackFrom(saved, page, "menuId=F1", "btnSave=btnSave"));
+            using (var cn = new SqlConnection(_site.Server.ConnectionString("CalteNo")))
+            using (var cmd = new SqlCommand("SELECT COUNT(*), SUM(should_amt) FROM t_fm_internal_flow WHERE trans_no = 'FL' AND other1 = 'FL2698010001'", cn))
+            {
+                cn.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    reader.Read();
+                    Assert.Equal(1, System.Convert.ToInt32(reader[0]));
+                    Assert.Equal(-5m, System.Convert.ToDecimal(reader[1]));
+                }
+            }
         }
     }
 }

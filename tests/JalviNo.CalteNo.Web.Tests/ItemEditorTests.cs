@@ -52,5 +52,35 @@ namespace JalviNo.CalteNo.Web.Tests
             string listed = _site.PostBack("ProCode/Bas/UpdateItemList.aspx", "menuId=B1", "txtItemNo=TestItemSixteen", "btnQuery=btnQuery");
             Assert.Contains("T160001", listed);
         }
+
+        /// <summary>
+        /// 商品批量修改 (ItemAllUpdate): without the day's special password nothing is changed and the page asks for it;
+        /// with it, the member price of the items of the class chosen becomes half their retail price, another class's stays.
+        /// </summary>
+        [Fact]
+        public void ItemAllUpdateSetsThePriceOfAClass()
+        {
+            const string page = "ProCode/Bas/ItemAllUpdate.aspx";
+            _site.Sql("INSERT INTO t_bd_item_info (item_no, item_name, item_clsno, price, sale_price, vip_price) VALUES ('T6101', 'ItemSixOne', 'T6', 1, 4, 3)");
+            _site.Sql("INSERT INTO t_bd_item_info (item_no, item_name, item_clsno, price, sale_price, vip_price) VALUES ('T6201', 'ItemSixTwo', 'T7', 1, 4, 3)");
+            string[] fields = { "rdChangePrice=on", "txtDiscount=0.5", "ddlPrice=vip_price", "ddlPriceMulVal=sale_price", "ddlSSWR=2",
+                "txtItemCls$txtNO=T6", "txtBranchList=0000", "BtnOk=BtnOk" };
+            Assert.Contains("请输入特殊密码！", _site.PostBack(page, "menuId=B1", fields.Concat(new[] { "txtPwd=1" }).ToArray()));
+            Assert.Equal(3m, VipPrice("T6101"));
+
+            Assert.Contains("批量修改完成!", _site.PostBack(page, "menuId=B1", fields.Concat(new[] { "txtPwd=" + System.DateTime.Now.ToString("yyyyMMdd") }).ToArray()));
+            Assert.Equal(2m, VipPrice("T6101"));
+            Assert.Equal(3m, VipPrice("T6201"));
+        }
+
+        private decimal VipPrice(string itemNo)
+        {
+            using (var cn = new System.Data.SqlClient.SqlConnection(_site.Server.ConnectionString("CalteNo")))
+            using (var cmd = new System.Data.SqlClient.SqlCommand("select vip_price from t_bd_item_info where item_no = '" + itemNo + "'", cn))
+            {
+                cn.Open();
+                return System.Convert.ToDecimal(cmd.ExecuteScalar());
+            }
+        }
     }
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>The CL and SMS pages (issue 17) requested as the browser asks for them (markup, postbacks).</summary>
+    /// <summary>The CL and SMS pages (issue 17) and the common pickers (issue 15) requested as the browser asks for them (markup, postbacks).</summary>
     [Collection(PageSiteCollection.Name)]
     public class LeftoverPagesTests
     {
@@ -47,6 +47,64 @@ namespace JalviNo.CalteNo.Web.Tests
 
             Assert.Contains("删除成功！", _site.PostBack("ProCode/CL/BeauticianInfo.aspx", "menuId=CL02", "hfSelectedNo=B72", "btnDelete=btnDelete"));
             Assert.DoesNotContain("<td>B72</td>", _site.PostBack("ProCode/CL/BeauticianInfo.aspx", "menuId=CL02", "txtQuery=LeftoverWang", "btnQuery=btnQuery"));
+        }
+
+        /// <summary>
+        /// The code pickers (CommonPage/*Select, here the item class picker ItemClsSelect, opened as its user controls open
+        /// it): its query button (clicked by Enter in the query box) lists only the classes whose number or name holds the
+        /// box's text, and a text that none holds empties the list.
+        /// </summary>
+        [Fact]
+        public void ItemClsSelectQueryListsOnlyTheMatchingClasses()
+        {
+            _site.Sql("insert into t_bd_item_cls (item_clsno, item_clsname, item_flag, display_flag) values ('T7', 'ProbeClsSeven', '0', '1')");
+            const string page = "CommonPage/ItemClsSelect.aspx";
+            const string query = "UCBaseType=ItemCls&PageName=NULL&HidButtonID=&txtShow=ts&txtNO=tn&txtName=tnm";
+            string opened = _site.Get(page, query);
+            Assert.Contains("<td>食品</td>", opened);
+
+            string found = _site.PostBackFrom(opened, page, query, "txtQuery=ProbeCls", "hidQuery=hidQuery");
+            Assert.Contains("<td>ProbeClsSeven</td>", found);
+            Assert.DoesNotContain("<td>食品</td>", found);
+            Assert.DoesNotContain("<td>ProbeClsSeven</td>", _site.PostBackFrom(found, page, query, "txtQuery=NoSuchClass", "hidQuery=hidQuery"));
+        }
+
+        /// <summary>
+        /// The store picker of many choices (CommonPage/BaseMoreSelectAreaEx, type Branch) lists the warehouses, each under
+        /// its row number with its number and name, and with 按区域 (cbArea) the stores with their areas.
+        /// </summary>
+        [Fact]
+        public void BaseMoreSelectAreaExListsTheBranches()
+        {
+            const string page = "CommonPage/BaseMoreSelectAreaEx.aspx";
+            string opened = _site.Get(page, "type_no=Branch");
+            Assert.Contains("</td><td>000101</td><td>一号店仓库</td>", opened);
+
+            Assert.Contains("</td><td>0001</td><td>一号店</td>", _site.PostBackFrom(opened, page, "type_no=Branch", "cbArea=on", "hidQuery=hidQuery"));
+        }
+
+        /// <summary>
+        /// 部分终止 (CommonPage/ParStopWindow, a promotion plan's goods): lists the plan's goods with their stop state, and its
+        /// save stops the checked one only.
+        /// </summary>
+        [Fact]
+        public void ParStopWindowStopsTheCheckedGoods()
+        {
+            _site.Sql("insert into t_rm_plan_detail (plan_no, row_id, rule_para, rule_val, stop_flag) values ('PS15', 1, 'ITEM', '690000000001', '0')");
+            _site.Sql("insert into t_rm_plan_detail (plan_no, row_id, rule_para, rule_val, stop_flag) values ('PS15', 2, 'ITEM', '690000000002', '0')");
+            const string page = "CommonPage/ParStopWindow.aspx";
+            string opened = _site.Get(page, "plan_no=PS15&protype=I");
+            Assert.Contains("<td>690000000001</td><td>1</td><td>矿泉水</td><td>否</td>", opened);
+
+            _site.PostBackFrom(opened, page, "plan_no=PS15&protype=I", "gvItemList$ctl02$cbitem=on", "btnSave=btnSave");
+
+            var rows = new System.Data.DataTable();
+            using (var adapter = new SqlDataAdapter("select rule_val, stop_flag from t_rm_plan_detail where plan_no = 'PS15' order by rule_val", _site.Server.ConnectionString("CalteNo")))
+            {
+                adapter.Fill(rows);
+            }
+            Assert.Equal("1", rows.Rows[0]["stop_flag"].ToString());
+            Assert.Equal("0", rows.Rows[1]["stop_flag"].ToString());
         }
 
         /// <summary>

@@ -184,5 +184,116 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("id=\"rdoMainSupperY\" type=\"radio\" name=\"rdoMainSupper\" value=\"rdoMainSupperY\" checked=\"checked\"",
                 _site.Get(page, "menuId=P18"));
         }
+
+        private DataTable Rows(string sql)
+        {
+            var rows = new DataTable();
+            using (var adapter = new System.Data.SqlClient.SqlDataAdapter(sql, _site.Server.ConnectionString("CalteNo")))
+            {
+                adapter.Fill(rows);
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// 品牌提成 (Rtm DuductBrandInput, DuductBrandCopy): a branch's brand commission, copied to another branch, is
+        /// kept there with the copied branch's rate and memo.
+        /// </summary>
+        [Fact]
+        public void BrandCommissionIsCopiedWithItsRate()
+        {
+            Assert.Contains("保存成功!", _site.PostBack("ProCode/Rtm/DuductBrandInput.aspx", "menuId=R18&type=0", "ucWarehouse$txtNO=0001",
+                "txtItemBrand$txtNO=02", "txtDiscount=0.05", "txtMomo=CopyEighteen", "btnSave=btnSave"));
+            Assert.Contains("复制成功!", _site.PostBack("ProCode/Rtm/DuductBrandCopy.aspx", "menuId=R18&type=2&branch_no=0001", "ucWarehouse=000001",
+                "txtItemBrand$txtNO=02", "btnSave=btnSave"));
+            DataTable rows = Rows("select brand_rate, memo from t_bd_duduct_brand_set where branch_no = '000001' and item_brand = '02'");
+            Assert.Equal(0.05m, System.Convert.ToDecimal(rows.Rows[0]["brand_rate"]));
+            Assert.Equal("CopyEighteen", rows.Rows[0]["memo"].ToString());
+        }
+
+        /// <summary>双屏广告 (Rtm DoubleScreenSetting): an advertisement added to the list is saved for the tills.</summary>
+        [Fact]
+        public void DoubleScreenAdvertisementIsAddedAndSaved()
+        {
+            const string page = "ProCode/Rtm/DoubleScreenSetting.aspx";
+            string added = _site.PostBack(page, "menuId=R18", "txtGGContent=AdEighteen", "txtTo$txtNO=ALL,", "btnOK=btnOK");
+            Assert.Contains("AdEighteen", added);
+            Assert.Contains("保存成功", _site.PostBackFrom(added, page, "menuId=R18", "btnSave=btnSave"));
+            Assert.Equal(1, Rows("select 1 from t_sys_pos_advertisement where adver_type = '2' and adver_content = 'AdEighteen'").Rows.Count);
+        }
+
+        /// <summary>门店销售排名 (Rpt RptBranchSaleRank): the month's ranking is made, and the query lists the store with its sales.</summary>
+        [Fact]
+        public void BranchSaleRankIsMadeAndListed()
+        {
+            const string page = "ProCode/Rpt/RptBranchSaleRank.aspx";
+            Assert.Contains("生成成功！", _site.PostBack(page, "menuId=R18", "ctl00$rptQuery$txtDate=2026-12", "ctl00$rptQuery$btnCreate=btnCreate"));
+            string listed = _site.PostBack(page, "menuId=R18", "ctl00$rptQuery$txtDate=2026-12", "__EVENTTARGET=ctl00$btnQuery");
+            Assert.Contains("<td>一号店</td>", listed);
+        }
+
+        /// <summary>供应商资料 (Pur SupplierInput): a new supplier is saved, and opened again to be modified it shows its name.</summary>
+        [Fact]
+        public void SupplierIsSavedAndOpenedAgain()
+        {
+            const string page = "ProCode/Pur/SupplierInput.aspx";
+            Assert.Contains("保存成功!", _site.PostBack(page, "menuId=P18&ComPage=1&item_no=&supFlag=S&type=1&Refreshid=", "txtSupcustNo=S18",
+                "txtSupName=SupEighteen", "txtCheckOutDay=30", "btnSave=btnSave"));
+            Assert.Contains("value=\"SupEighteen\"", _site.Get(page, "menuId=P18&ComPage=1&supFlag=S&type=3&Refreshid=&item_no=S18"));
+        }
+
+        /// <summary>采购向导 (Pur PurchaseGuide): by the stock targets, the guide proposes the items below target and orders them.</summary>
+        [Fact]
+        public void PurchaseGuideOrdersWhatIsBelowTarget()
+        {
+            const string page = "ProCode/Pur/PurchaseGuide.aspx";
+            string proposed = _site.PostBack(page, "menuId=P18", "rdoCheck=按库存存量指标采购", "btnNext=btnNext");
+            Assert.Contains("<td>690000000001</td>", proposed);
+            Assert.Contains("自动生成订单1张", _site.PostBackFrom(proposed, page, "menuId=P18", "rdoCheck=按库存存量指标采购", "btnNextEnd=btnNextEnd"));
+        }
+
+        /// <summary>要货向导 (Dcm DYGuide): by a store's sales, the guide proposes what it sold and makes its request sheet (DY).</summary>
+        [Fact]
+        public void RequestGuideMakesTheStoresSheet()
+        {
+            const string page = "ProCode/Dcm/DYGuide.aspx";
+            string proposed = _site.PostBack(page, "menuId=D18", "rdoCheck=按销量要货", "txtBranchNO$txtNO=0001",
+                "txtSaleDate$txtBeginDate=2026-12-01", "txtSaleDate$txtEndDate=2026-12-31", "btnNext=btnNext");
+            Assert.Contains("<td>690000000002</td>", proposed);
+            Assert.Contains("自动生成分店要货申请单", _site.PostBackFrom(proposed, page, "menuId=D18", "rdoCheck=按销量要货", "btnNextEnd=btnNextEnd"));
+            Assert.Equal(1, Rows("select 1 from t_im_sheet_master where trans_no = 'DY' and branch_no = '0001'").Rows.Count);
+        }
+
+        /// <summary>
+        /// 礼券设置 (Prc GiftCertificateSetDetail): a code of other than four digits is refused with the page's message; a
+        /// certificate valid between two dates (the 有效期 radio group as the browser posts it) is saved with that validity.
+        /// </summary>
+        [Fact]
+        public void GiftCertificateTypeIsSavedWithItsValidity()
+        {
+            const string page = "ProCode/Prc/GiftCertificateSetDetail.aspx";
+            const string query = "menuId=P18&action=add&CertCls=01&parCertCode=";
+            string today = System.DateTime.Today.ToString("yyyy-MM-dd");
+            string[] fields = { "txtCertCode=18", "txtDescrible=GiftEighteen", "ddlCertType=0", "txtCertVal=20", "rdoValidity=radDate", "txtBeginAndEnd$txtBeginDate=" + today,
+                "txtBeginAndEnd$txtEndDate=" + System.DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"), "chkMonday=on", "rdoCodeWay=rdoHand", "__EVENTTARGET=btnSave" };
+            Assert.Contains("编码需为四位编码！", _site.PostBack(page, query, fields));
+            fields[0] = "txtCertCode=0018";
+            Assert.Contains("保存成功！", _site.PostBack(page, query, fields));
+            Assert.Equal("1", Rows("select validity_type from t_rm_giftcert_baseinfo where cert_code = '0018'").Rows[0][0].ToString());
+        }
+
+        /// <summary>促销商品分析 (Prc RptPromotionItem): switched to 方案按类别, the query sums a plan's promoted sales by class.</summary>
+        [Fact]
+        public void PromotionSalesAreSummedByClass()
+        {
+            _site.Sql("insert into t_rm_plan_master (plan_no, rule_no, range_flag, approve_flag, begin_date, end_date, plan_name) " +
+                "values ('PS2612180002', 'PS', 'I', '1', '2026-12-01', '2026-12-31', 'PlanEighteen')");
+            _site.Sql("insert into t_rm_saleflow (com_no, flow_no, flow_id, branch_no, item_no, sale_qnty, source_price, sale_price, sale_money, sell_way, oper_id, oper_date, plan_no) " +
+                "values (1, '2618000001', 1, '0001', '690000000003', 2, 10, 8, 16, 'A', '1001', GETDATE(), 'PS2612180002')");
+            const string page = "ProCode/Prc/RptPromotionItem.aspx";
+            string byClass = _site.PostBack(page, "menuId=P18", "ctl00$rptQuery$rdbType=2", "__EVENTTARGET=ctl00$rptQuery$rdbType$1");
+            string listed = _site.PostBackFrom(byClass, page, "menuId=P18", "ctl00$rptQuery$rdbType=2", "__EVENTTARGET=ctl00$btnQuery");
+            Assert.Contains("<td>PlanEighteen</td><td>PS</td><td>01</td>", listed);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Reflection;
 using System.Web.UI.WebControls;
 using Enterprise.Tests.Shared;
@@ -122,6 +123,35 @@ namespace JalviNo.CalteNo.Web.Tests
                 Assert.Equal("S1", EVMETOR.ISHOP4.DAL.DBHelper.GetSingle("select sale_id from t_rm_vip_info where card_id = 'AL01'").ToString().Trim());
                 Assert.Equal("009", EVMETOR.ISHOP4.DAL.DBHelper.GetSingle("select sale_id from t_rm_vip_info where card_id = 'AL02'").ToString().Trim());
             });
+        }
+    }
+
+    /// <summary>The member pages (issue 17) requested as the browser asks for them (markup, view state, postbacks).</summary>
+    [Collection(PageSiteCollection.Name)]
+    public class VipPagePostbackTests
+    {
+        private readonly PageSite _site;
+
+        public VipPagePostbackTests(PageSite site)
+        {
+            _site = site;
+        }
+
+        /// <summary>
+        /// 营销赠券 (VipMarkPlanCertInfo, the marketing plan's voucher list, kept in view state): a count of 0 is refused
+        /// with the page's message; a voucher type that is being given out is added with its kind and amount.
+        /// </summary>
+        [Fact]
+        public void MarketingVoucherIsAddedToThePlansList()
+        {
+            _site.Sql("INSERT INTO t_rm_giftcert_baseinfo (cert_code, send_status, cert_type, cert_amt, pre_nums, validity_type) VALUES (@code, '0', '0', 5, 0, '2')",
+                new SqlParameter("@code", "T31"));
+            _site.Sql("INSERT INTO t_rm_giftcert_genset (cert_code, gen_type, random_num, step) VALUES (@code, '1', 6, 1)", new SqlParameter("@code", "T31"));
+            const string page = "ProCode/Vip/VipMarkPlanCertInfo.aspx";
+
+            Assert.Contains("赠券数量不能小于或等于零！", _site.PostBack(page, "menuId=V31", "ddlCertCode$txtNO=T31", "txtSendNum=0", "btnAdd=btnAdd"));
+            string added = _site.PostBack(page, "menuId=V31", "ddlCertCode$txtNO=T31", "txtSendNum=2", "btnAdd=btnAdd");
+            Assert.Contains("<td>T31</td><td>代金券</td><td>5</td><td><input type=\"text\" value=\"2\"", added);
         }
     }
 }

@@ -132,19 +132,21 @@ namespace EVMETOR.ISHOP4.BLL
             return SelectBranch(text, tradeTypes);
         }
 
-        /// <summary>Stores (6-character numbers) of the branches of the types.</summary>
+        /// <summary>Stores (6-character numbers) of the branches of the types, with their area's name.</summary>
         public DataTable SelectBranch4(string text, string tradeTypes)
         {
             var ps = new List<SqlParameter> { P("@text", "%" + (text ?? "").Trim() + "%") };
-            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_branch_info WHERE LEN(branch_no) = 6 AND (branch_no LIKE @text OR branch_name LIKE @text)"
+            return DBHelper.GetData("SELECT " + Columns + ", (SELECT a.branch_clsname FROM t_bd_branch_area a WHERE a.branch_clsno = t_bd_branch_info.branch_clsno) AS branch_clsname"
+                + " FROM t_bd_branch_info WHERE LEN(branch_no) = 6 AND (branch_no LIKE @text OR branch_name LIKE @text)"
                 + " AND trade_type IN (" + In("t", Split(tradeTypes), ps) + ") ORDER BY branch_no", ps.ToArray());
         }
 
-        /// <summary>Branches of the types that are not closed.</summary>
+        /// <summary>Branches of the types that are not closed, with their area's name.</summary>
         public DataTable SelectBranch5(string text, string tradeTypes)
         {
             var ps = new List<SqlParameter> { P("@text", "%" + (text ?? "").Trim() + "%") };
-            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_branch_info WHERE LEN(branch_no) = 4 AND (branch_no LIKE @text OR branch_name LIKE @text) AND ISNULL(IsClose, '0') <> '1'"
+            return DBHelper.GetData("SELECT " + Columns + ", (SELECT a.branch_clsname FROM t_bd_branch_area a WHERE a.branch_clsno = t_bd_branch_info.branch_clsno) AS branch_clsname"
+                + " FROM t_bd_branch_info WHERE LEN(branch_no) = 4 AND (branch_no LIKE @text OR branch_name LIKE @text) AND ISNULL(IsClose, '0') <> '1'"
                 + " AND trade_type IN (" + In("t", Split(tradeTypes), ps) + ") ORDER BY branch_no", ps.ToArray());
         }
 
@@ -184,10 +186,10 @@ namespace EVMETOR.ISHOP4.BLL
                 P("@no", (branchNo ?? "").Trim() + (string.IsNullOrEmpty(store) ? "%" : store)));
         }
 
-        /// <summary>Branches without stores of their own, for the item place page.</summary>
+        /// <summary>The stores and warehouses (not the four-character branches), whose shelves the item place page keeps.</summary>
         public DataTable SelectNotBranch()
         {
-            return DBHelper.GetData("SELECT branch_no, branch_name FROM t_bd_branch_info WHERE LEN(branch_no) = 4 ORDER BY branch_no");
+            return DBHelper.GetData("SELECT branch_no, branch_name FROM t_bd_branch_info WHERE LEN(branch_no) > 4 ORDER BY branch_no");
         }
 
         /// <summary>The branch (one row: branch_no, branch_name, trade_type, branch_clsno, vip flags ...).</summary>
@@ -212,10 +214,10 @@ namespace EVMETOR.ISHOP4.BLL
             return DBHelper.GetData("SELECT * FROM t_bd_branch_info WHERE branch_no = @branch_no OR @branch_no = '' ORDER BY branch_no", P("@branch_no", (branchNo ?? "").Trim()));
         }
 
-        /// <summary>The branches of the trade type.</summary>
-        public DataTable GetBranchByID2(string tradeType)
+        /// <summary>The branch of the number and those under it (its warehouses), the branch first: the store detail pages' parent.</summary>
+        public DataTable GetBranchByID2(string branchNo)
         {
-            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_branch_info WHERE trade_type = @trade_type AND LEN(branch_no) = 4 ORDER BY branch_no", P("@trade_type", tradeType));
+            return DBHelper.GetData("SELECT * FROM t_bd_branch_info WHERE branch_no LIKE @branch_no ORDER BY branch_no", P("@branch_no", (branchNo ?? "").Trim() + "%"));
         }
 
         public DataTable GetBranchInfoByID(string branchNo)

@@ -13,6 +13,7 @@ namespace EVMETOR.ISHOP4.BLL
     public class BDItemBrandBll
     {
         private const string Columns = "item_brand, item_brandname, item_flag, brand_parent, display_flag, return_rate, comp_rate, licence_type";
+        private const string HasChild = ", CASE WHEN EXISTS (SELECT 1 FROM t_bd_item_brand c WHERE c.brand_parent = t_bd_item_brand.item_brand) THEN '1' ELSE '0' END AS has_child";
 
         public bool Exists(string brandNo)
         {
@@ -30,11 +31,11 @@ namespace EVMETOR.ISHOP4.BLL
             return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_item_brand WHERE item_brand = @item_brand", P("@item_brand", (brandNo ?? "").Trim()));
         }
 
-        /// <summary>The brands of the operator's grant under a parent ("" for the top brands).</summary>
+        /// <summary>The brands of the operator's grant under a parent ("" for the top brands); has_child 1 for a brand with brands under it (the brand trees expand it).</summary>
         public DataTable SelectBrandList(string grant, string parentNo)
         {
             var ps = new List<SqlParameter> { P("@parent", (parentNo ?? "").Trim()) };
-            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_item_brand WHERE ISNULL(brand_parent, '') = @parent AND " + Grant("item_brand", grant, "g", ps)
+            return DBHelper.GetData("SELECT " + Columns + HasChild + " FROM t_bd_item_brand WHERE ISNULL(brand_parent, '') = @parent AND " + Grant("item_brand", grant, "g", ps)
                 + " ORDER BY item_brand", ps.ToArray());
         }
 
@@ -61,7 +62,7 @@ namespace EVMETOR.ISHOP4.BLL
         {
             string grant = new SYSOperatorBll().GetItemBrandDataGrant(operId);
             var ps = new List<SqlParameter>();
-            string sql = "SELECT " + Columns + " FROM t_bd_item_brand WHERE " + Grant("item_brand", grant, "g", ps);
+            string sql = "SELECT " + Columns + HasChild + " FROM t_bd_item_brand WHERE " + Grant("item_brand", grant, "g", ps);
             if (!string.IsNullOrEmpty(parentNo))
             {
                 sql += " AND brand_parent = @parent";

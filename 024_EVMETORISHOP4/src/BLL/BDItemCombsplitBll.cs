@@ -106,10 +106,11 @@ namespace EVMETOR.ISHOP4.BLL
                 P("@item_no", (itemNo ?? "").Trim()))) > 0;
         }
 
-        /// <summary>The components of a combined item with their names and prices.</summary>
+        /// <summary>The components of a combined item with their names and prices, and the prices times the quantity (priceQty, sale_priceQty).</summary>
         public DataTable SelectOrderMessage(string combItemNo)
         {
-            return DBHelper.GetData("SELECT c.comb_item_no, c.item_no, i.item_subno, i.item_name, i.unit_no, i.item_size, c.item_qty, i.price, i.sale_price, c.memo, c.relation_px"
+            return DBHelper.GetData("SELECT c.comb_item_no, c.item_no, i.item_subno, i.item_name, i.unit_no, i.item_size, c.item_qty, i.price, i.sale_price, c.memo, c.relation_px,"
+                + " CAST(ISNULL(i.price, 0) * ISNULL(c.item_qty, 0) AS numeric(16, 4)) AS priceQty, CAST(ISNULL(i.sale_price, 0) * ISNULL(c.item_qty, 0) AS numeric(16, 4)) AS sale_priceQty"
                 + " FROM t_bd_item_combsplit c LEFT JOIN t_bd_item_info i ON i.item_no = c.item_no WHERE c.comb_item_no = @no ORDER BY c.relation_px, c.item_no",
                 P("@no", (combItemNo ?? "").Trim()));
         }

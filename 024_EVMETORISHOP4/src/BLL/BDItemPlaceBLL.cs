@@ -16,6 +16,8 @@ namespace EVMETOR.ISHOP4.BLL
     public class BDItemPlaceBLL
     {
         private const string Columns = "place_no, place_name, parent_place, status, place_desc, branch_no";
+        // has_child 1 for a place with places under it (the item place tree expands it)
+        private const string HasChild = ", CASE WHEN EXISTS (SELECT 1 FROM t_bd_item_place c WHERE c.parent_place = t_bd_item_place.place_no) THEN '1' ELSE '0' END AS has_child";
 
         public bool Exists(string placeNo)
         {
@@ -30,13 +32,13 @@ namespace EVMETOR.ISHOP4.BLL
         /// <summary>The branch's top places (no parent).</summary>
         public DataTable SelectByBranchNo(string branchNo)
         {
-            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_item_place WHERE branch_no = @branch_no AND ISNULL(parent_place, '') = '' ORDER BY place_no",
+            return DBHelper.GetData("SELECT " + Columns + HasChild + " FROM t_bd_item_place WHERE branch_no = @branch_no AND ISNULL(parent_place, '') = '' ORDER BY place_no",
                 P("@branch_no", (branchNo ?? "").Trim()));
         }
 
         public DataTable SelectByParentPlace(string parentPlace)
         {
-            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_item_place WHERE parent_place = @parent ORDER BY place_no", P("@parent", (parentPlace ?? "").Trim()));
+            return DBHelper.GetData("SELECT " + Columns + HasChild + " FROM t_bd_item_place WHERE parent_place = @parent ORDER BY place_no", P("@parent", (parentPlace ?? "").Trim()));
         }
 
         /// <summary>The places under a place, at any depth (a place with any is not deleted).</summary>

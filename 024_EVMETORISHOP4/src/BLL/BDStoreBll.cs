@@ -26,11 +26,11 @@ namespace EVMETOR.ISHOP4.BLL
                 P("@no", (branchNo ?? "").Trim()))) > 0;
         }
 
-        /// <summary>The branch and its stores (one row: the branch has no store).</summary>
+        /// <summary>The branch's warehouses (StoreInfo deletes a branch with its one warehouse, and refuses one with several).</summary>
         public DataTable ExistsBranch(string branchNo)
         {
             string no = (branchNo ?? "").Trim();
-            return DBHelper.GetData("SELECT branch_no, branch_name FROM t_bd_branch_info WHERE branch_no LIKE @branch ORDER BY branch_no",
+            return DBHelper.GetData("SELECT branch_no, branch_name FROM t_bd_branch_info WHERE branch_no LIKE @branch AND LEN(branch_no) > 4 ORDER BY branch_no",
                 P("@branch", (no.Length > 4 ? no.Substring(0, 4) : no) + "%"));
         }
 

@@ -25,17 +25,23 @@ namespace EVMETOR.ISHOP4.BLL
         public DataTable SelectCustomerPoointPriceList(string supcustNo)
         {
             return DBHelper.GetData("SELECT s.supcust_no, s.item_no, i.item_subno, i.item_name, i.unit_no, i.item_size, i.price, i.sale_price, s.appointed_price, s.top_price,"
-                + " s.bottom_price, s.last_price, s.sale_way, s.contract_date, s.memo, s.direct_flag, s.default_flag"
+                + " s.bottom_price, s.last_price, s.sale_way, s.contract_date, s.memo, s.direct_flag, s.default_flag, i.item_clsno,"
+                + " CASE WHEN ISNULL(s.appointed_price, 0) = 0 THEN 0 ELSE (s.appointed_price - i.price) / s.appointed_price END AS profit_per"
                 + " FROM t_bd_supcust_item s LEFT JOIN t_bd_item_info i ON i.item_no = s.item_no WHERE s.supcust_no = @no ORDER BY s.item_no",
                 P("@no", (supcustNo ?? "").Trim()));
         }
 
-        /// <summary>An item as a new supplier/customer line takes it (its prices as the agreed price).</summary>
-        public DataTable SelectOrderMessage(string supcustFlag, string itemNo)
+        /// <summary>
+        /// The supplier's (S) or customer's (C) record as the input page shows it: its columns, the branch (other1) as
+        /// branch_no, the salesman's name, and check_out_flag1 / sale_way1 / sup_man_hidden / sup_tel_hidden for the
+        /// settlement flag, sale way, contact and telephone.
+        /// </summary>
+        public DataTable SelectOrderMessage(string supcustFlag, string supcustNo)
         {
-            return DBHelper.GetData("SELECT item_no, item_subno, item_name, unit_no, item_size, price, sale_price, base_price,"
-                + " CASE WHEN @flag = 'C' THEN base_price ELSE price END AS appointed_price FROM t_bd_item_info WHERE item_no = @item_no",
-                P("@flag", supcustFlag ?? "S"), P("@item_no", (itemNo ?? "").Trim()));
+            return DBHelper.GetData("SELECT s.*, s.other1 AS branch_no, s.check_out_flag AS check_out_flag1, s.sale_way AS sale_way1, s.sup_man AS sup_man_hidden,"
+                + " s.sup_tel AS sup_tel_hidden, o.oper_name FROM t_bd_supcust_info s LEFT JOIN t_sys_operator o ON o.oper_id = s.oper_id"
+                + " WHERE s.supcust_no = @no AND s.supcust_flag = @flag",
+                P("@flag", supcustFlag ?? "S"), P("@no", (supcustNo ?? "").Trim()));
         }
 
         /// <summary>"sale_way#discount" of the supplier (经营方式 and 扣率); "" when it is not on file.</summary>

@@ -138,28 +138,32 @@ namespace EVMETOR.ISHOP4.BLL
         }
 
         /// <summary>
-        /// The plan's goods, classes or brands for the partial stop (code, name, stop_flag), by code or name text;
-        /// selectType "1" only those stopped, "0" only those running.
+        /// The plan's goods, classes or brands (rule_para prefix) for the partial-stop window, under the columns it binds:
+        /// row_number, the code and name columns given, and bfIsStop (是 once stopped); text filters code or name, selectType
+        /// '0'/'1' the stop flag.
         /// </summary>
-        private DataTable Parts(string planNo, string prefix, string nameSql, string text, string selectType)
+        private DataTable Parts(string planNo, string prefix, string nameSql, string text, string selectType, string codeColumn, string nameColumn, string otherColumns)
         {
-            return RmSql.Query("select d.rule_val as code, " + nameSql + " as name, isnull(d.stop_flag, '0') as stop_flag from t_rm_plan_detail d where d.plan_no = @p0 and d.rule_para like @p1 and (@p2 = '' or d.rule_val like @p2 or " + nameSql + " like @p2) and (@p3 not in ('0', '1') or isnull(d.stop_flag, '0') = @p3) order by d.rule_val",
+            return RmSql.Query("select row_number() over (order by d.rule_val) as [row_number], d.rule_val as " + codeColumn + ", " + nameSql + " as " + nameColumn + otherColumns
+                + ", case when isnull(d.stop_flag, '0') = '1' then '是' else '否' end as bfIsStop from t_rm_plan_detail d where d.plan_no = @p0 and d.rule_para like @p1"
+                + " and (@p2 = '' or d.rule_val like @p2 or " + nameSql + " like @p2) and (@p3 not in ('0', '1') or isnull(d.stop_flag, '0') = @p3) order by d.rule_val",
                 planNo, prefix + "%", string.IsNullOrEmpty(text) ? "" : "%" + text + "%", selectType ?? "");
         }
 
         public DataTable GetPromotionItemAndNo(string planNo, string text, string selectType)
         {
-            return Parts(planNo, "ITEM", "(select item_name from t_bd_item_info where item_no = d.rule_val)", text, selectType);
+            return Parts(planNo, "ITEM", "(select item_name from t_bd_item_info where item_no = d.rule_val)", text, selectType, "item_no", "item_name",
+                ", (select item_subno from t_bd_item_info where item_no = d.rule_val) as item_subno");
         }
 
         public DataTable GetPromotionClsAndNo(string planNo, string text, string selectType)
         {
-            return Parts(planNo, "CLS", "(select item_clsname from t_bd_item_cls where item_clsno = d.rule_val)", text, selectType);
+            return Parts(planNo, "CLS", "(select item_clsname from t_bd_item_cls where item_clsno = d.rule_val)", text, selectType, "item_clsno", "item_clsname", "");
         }
 
         public DataTable GetPromotionBrandAndNo(string planNo, string text, string selectType)
         {
-            return Parts(planNo, "BRAND", "(select item_brandname from t_bd_item_brand where item_brand = d.rule_val)", text, selectType);
+            return Parts(planNo, "BRAND", "(select item_brandname from t_bd_item_brand where item_brand = d.rule_val)", text, selectType, "brand_no", "item_brandname", "");
         }
 
         /// <summary>Stops (partial stop) the plan's goods, classes or brands (type ITEM/CLS/BRAND) of the codes.</summary>

@@ -13,7 +13,7 @@ namespace EVMETOR.ISHOP4.BLL
     /// </summary>
     public class RMVipVisitBll
     {
-        private const string VisitSql = "select v.flow_no, v.card_id, a.card_no, a.vip_name, a.mobile, v.visit_typeno, v.visit_type, v.visit_subjectno, v.visit_subject, v.visit_date, v.visit_content, v.visit_way, v.visit_status, v.satisfaction_degree, v.visit_oper_id, v.branch_no, v.com_flag, v.review_acc, v.review_gift from t_rm_vip_visit v left join t_rm_vip_info a on a.card_id = v.card_id";
+        private const string VisitSql = "select v.flow_no, v.flow_no as visit_id, v.card_id, a.card_no, a.vip_name, a.mobile, v.visit_typeno, v.visit_type, v.visit_subjectno, v.visit_subject, v.visit_date, v.visit_content, v.visit_way, v.visit_status, v.satisfaction_degree, v.visit_oper_id, v.branch_no, v.com_flag, v.review_acc, v.review_gift from t_rm_vip_visit v left join t_rm_vip_info a on a.card_id = v.card_id";
 
         private static string Val(Dictionary<string, string> dic, string key)
         {
@@ -43,9 +43,12 @@ namespace EVMETOR.ISHOP4.BLL
             return pb;
         }
 
+        /// <summary>The visits of <see cref="GetVisitInfo"/> with their satisfaction marks as satisfaction_degree_1..7.</summary>
         public PagingBase GetAllVisitInfoss(PagingBase pb, Dictionary<string, string> dic)
         {
-            return GetVisitInfo(pb, dic);
+            GetVisitInfo(pb, dic);
+            if (pb.ResultDt != null) SplitMarks(pb.ResultDt);
+            return pb;
         }
 
         public DataTable GetAllVisitInfo(Dictionary<string, string> dic)
@@ -61,6 +64,11 @@ namespace EVMETOR.ISHOP4.BLL
         public DataTable GetVisitInfos(decimal flowNo)
         {
             DataTable dt = RmSql.Query("select x.*, a.vip_sex, a.birthday, a.consum_amt, a.vip_date, a.memo, isnull(a.acc_num, 0) - isnull(a.dec_num, 0) as acc_num, s.sale_name, x.review_gift as gif_no from (" + VisitSql + ") x left join t_rm_vip_info a on a.card_id = x.card_id left join t_rm_saleman s on s.sale_id = a.sale_id where x.flow_no = @p0", flowNo);
+            return SplitMarks(dt);
+        }
+
+        private static DataTable SplitMarks(DataTable dt)
+        {
             for (int i = 1; i <= 7; i++) dt.Columns.Add("satisfaction_degree_" + i);
             foreach (DataRow r in dt.Rows)
             {
@@ -70,10 +78,10 @@ namespace EVMETOR.ISHOP4.BLL
             return dt;
         }
 
-        /// <summary>The details of a subject.</summary>
+        /// <summary>The details (questions) of a subject, the question text first: the pages read column 0 as the question.</summary>
         public DataTable GetAllDetail(string subjectNo)
         {
-            return RmSql.Query("select visit_detailno, visit_detail, visit_stdt from t_rm_vip_visit_detail where visit_subjectno = @p0 order by visit_detailno", subjectNo);
+            return RmSql.Query("select visit_detail, visit_detailno, visit_stdt from t_rm_vip_visit_detail where visit_subjectno = @p0 order by visit_detailno", subjectNo);
         }
 
         public DataTable GetAllDetails(string subjectNo)
@@ -99,10 +107,33 @@ namespace EVMETOR.ISHOP4.BLL
             return where;
         }
 
+        /// <summary>
+        /// One row per question of the subject (card.detail1..7, in satisfaction_degree) with count_1..count_4: how many of
+        /// the visits gave that question the mark 1..4.
+        /// </summary>
         public DataTable GetAllVisit(VisitCard card, string branchPower)
         {
             var ps = new List<SqlParameter>();
-            return DAL.DBHelper.GetData("select v.satisfaction_degree, count(1) as visit_count from t_rm_vip_visit v" + CardWhere(card, branchPower, ps) + " group by v.satisfaction_degree", ps.ToArray());
+            DataTable visits = DAL.DBHelper.GetData("select v.satisfaction_degree from t_rm_vip_visit v" + CardWhere(card, branchPower, ps), ps.ToArray());
+            var dt = new DataTable();
+            dt.Columns.Add("satisfaction_degree");
+            for (int k = 1; k <= 4; k++) dt.Columns.Add("count_" + k, typeof(int));
+            string[] names = { card.detail1, card.detail2, card.detail3, card.detail4, card.detail5, card.detail6, card.detail7 };
+            for (int q = 0; q < names.Length; q++)
+            {
+                if (string.IsNullOrEmpty(names[q])) continue;
+                DataRow row = dt.NewRow();
+                row["satisfaction_degree"] = names[q];
+                for (int k = 1; k <= 4; k++) row["count_" + k] = 0;
+                foreach (DataRow v in visits.Rows)
+                {
+                    string marks = RmSql.Str(v["satisfaction_degree"]);
+                    int mark = marks.Length > q && char.IsDigit(marks[q]) ? marks[q] - '0' : 0;
+                    if (mark >= 1 && mark <= 4) row["count_" + mark] = (int)row["count_" + mark] + 1;
+                }
+                dt.Rows.Add(row);
+            }
+            return dt;
         }
 
         public PagingBase GetAllVisitToPage(PagingBase pb, VisitCard card, string branchPower, Dictionary<string, string> dic)

@@ -109,7 +109,7 @@ namespace EVMETOR.ISHOP4.BLL
         /// <summary>The members of the page's conditions (level, sex, branch, card) within the login's scope, plus <paramref name="extra"/>.</summary>
         private static PagingBase Members(PagingBase pb, Dictionary<string, string> dic, string extra, List<SqlParameter> ps, string order = "card_id")
         {
-            var sb = new StringBuilder("select a.card_id, a.card_no, a.vip_name, a.vip_sex, a.mobile, a.card_type, t.type_name, a.branch_no, a.birthday, a.oper_date, a.vip_date, a.consum_amt, isnull(a.acc_num, 0) - isnull(a.dec_num, 0) as now_acc_num from t_rm_vip_info a left join t_rm_vip_type t on t.type_id = a.card_type where isnull(a.card_status, '0') = '0'");
+            var sb = new StringBuilder("select a.card_id, a.card_no, a.vip_name, a.vip_sex, a.vip_tel, a.mobile, a.card_type, t.type_name, a.branch_no, a.birthday, a.oper_date, a.vip_date, a.consum_amt, isnull(a.acc_num, 0) - isnull(a.dec_num, 0) as now_acc_num from t_rm_vip_info a left join t_rm_vip_type t on t.type_id = a.card_type where isnull(a.card_status, '0') = '0'");
             Action<string, string, object> add = (c, n, v) => { sb.Append(c); ps.Add(new SqlParameter(n, v)); };
             if (Val(dic, "card_type") != "" && Val(dic, "card_type") != "ALL") add(" and a.card_type = @type", "@type", Val(dic, "card_type"));
             if (Val(dic, "vip_sex") != "" && Val(dic, "vip_sex") != "ALL") add(" and a.vip_sex = @sex", "@sex", Val(dic, "vip_sex"));

@@ -63,10 +63,26 @@ namespace EVMETOR.ISHOP4.BLL
             return RmSql.Query("select sheet_no, var_code, var_value, send_flag from " + _detail + " where sheet_no = @p0 order by var_code", sheetNo ?? "");
         }
 
-        /// <summary>The sheet's rows with the goods (item_no, item_name, prices), class (cls_no, cls_name) or brand they name.</summary>
+        /// <summary>
+        /// The sheet's rows with the goods (range I: item_no, item_name, prices), class (C: cls_no, cls_name) or brand
+        /// (B: brand_no, brand_name) they name; only the range's own columns, which the sheet pages test for.
+        /// </summary>
         public DataTable GetDetail(string sheetNo, string rangeFlag)
         {
-            return Named(sheetNo, null);
+            DataTable dt = Named(sheetNo, null);
+            string[] own;
+            switch ((rangeFlag ?? "").Trim().ToUpper())
+            {
+                case "I": own = new[] { "item_no", "item_name", "sale_price", "in_price" }; break;
+                case "C": own = new[] { "cls_no", "cls_name" }; break;
+                case "B": own = new[] { "brand_no", "brand_name" }; break;
+                default: own = new string[0]; break;
+            }
+            foreach (string c in new[] { "item_no", "item_name", "sale_price", "in_price", "cls_no", "cls_name", "brand_no", "brand_name" })
+            {
+                if (Array.IndexOf(own, c) < 0) dt.Columns.Remove(c);
+            }
+            return dt;
         }
 
         protected DataTable Named(string sheetNo, string sendFlag)

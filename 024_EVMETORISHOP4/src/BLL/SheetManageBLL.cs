@@ -401,13 +401,17 @@ namespace EVMETOR.ISHOP4.BLL
             string no = (sheetNo ?? string.Empty).Split('|')[0];
             string table = DetailTable(transNo);
             var columns = Columns(table);
+            // rownum: the line's number, which the sheet pages show and export (as row_number)
             if (!columns.Contains("item_no"))
             {
-                PagingHelper.Fill(page, "select d.* from " + table + " d where d.sheet_no = @sheet_no", columns.Contains("row_id") ? "row_id" : "sheet_no", new SqlParameter("@sheet_no", no));
+                string lineOrder = columns.Contains("row_id") ? "row_id" : "sheet_no";
+                PagingHelper.Fill(page, "select row_number() over (order by d." + lineOrder + ") as rownum, d.* from " + table + " d where d.sheet_no = @sheet_no", lineOrder,
+                    new SqlParameter("@sheet_no", no));
                 return;
             }
-            PagingHelper.Fill(page, "select d.*, i.item_name, i.item_subno, i.unit_no, i.item_size, i.item_clsno, i.item_brand from " + table
-                + " d left join t_bd_item_info i on i.item_no = d.item_no where d.sheet_no = @sheet_no", columns.Contains("row_id") ? "row_id, item_no" : "item_no",
+            string itemOrder = columns.Contains("row_id") ? "row_id, item_no" : "item_no";
+            PagingHelper.Fill(page, "select row_number() over (order by d." + itemOrder.Replace(", ", ", d.") + ") as rownum, d.*, i.item_name, i.item_subno, i.unit_no, i.item_size, "
+                + "i.item_clsno, i.item_brand from " + table + " d left join t_bd_item_info i on i.item_no = d.item_no where d.sheet_no = @sheet_no", itemOrder,
                 new SqlParameter("@sheet_no", no));
         }
 

@@ -6,7 +6,7 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:Button ID="btnSelectAll" runat="server" Text="btnSelectAll" />
+    <asp:Button ID="btnSelectAll" runat="server" OnClick="btnSelectAllEvent" Text="btnSelectAll" />
     <asp:CheckBox ID="chSelectF" runat="server" />
     <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound" AutoGenerateColumns="False">
         <Columns>

@@ -9,7 +9,7 @@
     <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
     <asp:Button ID="btnInsert" runat="server" Text="btnInsert" />
     <asp:Button ID="btnOK1" runat="server" Text="btnOK1" />
-    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnSorting="gvItemList_Sorting" OnPageIndexChanging="gvItemList_PageIndexChanging" OnRowDataBound="gvItemList_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnSorting="gvItemList_Sorting" OnPageIndexChanging="gvItemList_PageIndexChanging" OnRowDataBound="gvItemList_RowDataBound" AutoGenerateColumns="False"><Columns><tc3:TemplateFieldEx ColName="rownum" ColFlag="1" HeaderText="序号" /><tc3:BoundFieldEx ColName="item_clsno" DataField="item_clsno" HeaderText="编码" /><tc3:BoundFieldEx ColName="item_clsname" DataField="item_clsname" HeaderText="名称" /></Columns></tc3:GridViewEx>
     <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="hidQuery" />
     <asp:TextBox ID="hidflg" runat="server" />
     <asp:TextBox ID="txtItemNO" runat="server" />

@@ -35,7 +35,7 @@
     <asp:HiddenField ID="hidCallbackArgs" runat="server" />
     <asp:HiddenField ID="hidRowCount" runat="server" />
     <asp:TextBox ID="hidPreItem" runat="server" />
-    <asp:Button ID="btnSelectAll" runat="server" Text="btnSelectAll" />
+    <asp:Button ID="btnSelectAll" runat="server" OnClick="btnSelectAllEvent" Text="btnSelectAll" />
 </form>
 </body>
 </html>

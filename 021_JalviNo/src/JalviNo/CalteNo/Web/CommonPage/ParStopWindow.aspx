@@ -10,7 +10,7 @@
     <asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="hidQuery" />
     <asp:RadioButtonList ID="RadioParState" runat="server" OnSelectedIndexChanged="RadioParState_SelectedIndexChanged" AutoPostBack="True" />
-    <tc3:GridViewEx ID="gvItemList" runat="server"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" AutoGenerateColumns="False"><Columns><tc3:TemplateFieldEx ColName="cbitem" HeaderText="选择"><ItemTemplate><input type="checkbox" id="cbitem" runat="server" /></ItemTemplate></tc3:TemplateFieldEx></Columns></tc3:GridViewEx>
     <input type="hidden" id="hidplanno" runat="server" />
     <input type="hidden" id="hidtotype" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />

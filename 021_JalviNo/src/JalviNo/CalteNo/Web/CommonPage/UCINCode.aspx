@@ -7,7 +7,7 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnRowDataBound="gvItemList_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnRowDataBound="gvItemList_RowDataBound" AutoGenerateColumns="False"><Columns><tc3:TemplateFieldEx ColName="rownum" ColFlag="1" HeaderText="序号" /><tc3:BoundFieldEx ColName="pay_way" DataField="pay_way" HeaderText="编码" /><tc3:BoundFieldEx ColName="pay_name" DataField="pay_name" HeaderText="名称" /></Columns></tc3:GridViewEx>
     <asp:HiddenField ID="hidCallback" runat="server" />
     <asp:HiddenField ID="hidCallbackArgs" runat="server" />
     <asp:TextBox ID="hidPreItem" runat="server" />

@@ -10,7 +10,7 @@
     <asp:Label ID="lblQuery" runat="server"></asp:Label>
     <asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
-    <tc3:GridViewEx ID="gvItemNo" runat="server" OnBind="gvItemNo_Bind" OnRowDataBound="gvItemNo_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemNo" runat="server" OnBind="gvItemNo_Bind" OnRowDataBound="gvItemNo_RowDataBound" AutoGenerateColumns="False"><Columns><tc3:TemplateFieldEx ColName="rownum" ColFlag="1" HeaderText="序号" /><tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" /><tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" /></Columns></tc3:GridViewEx>
 </form>
 </body>
 </html>

@@ -7,6 +7,7 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:FileUpload ID="FileUpload1" runat="server" />
     <asp:TextBox ID="hidUpType" runat="server" />
+    <input type="button" id="btnUpload" runat="server" OnServerClick="btnUpload_ServerClick" />
 </form>
 </body>
 </html>

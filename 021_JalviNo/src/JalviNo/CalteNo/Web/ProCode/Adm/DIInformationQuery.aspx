@@ -2,7 +2,7 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <asp:DropDownList ID="ddlStatus" runat="server" />
+    <asp:DropDownList ID="ddlStatus" runat="server"><asp:ListItem Value="-1">全部</asp:ListItem></asp:DropDownList>
     <uc:UCBaseCode ID="txtBranchOut" runat="server" />
     <asp:TextBox ID="txtSheetNo" runat="server" />
 </asp:Content>

@@ -9,7 +9,7 @@
     <asp:TextBox ID="txtICId" runat="server" />
     <asp:TextBox ID="txtICUser" runat="server" />
     <asp:TextBox ID="txtICPwd" runat="server" />
-    <asp:DropDownList ID="txtICStatus" runat="server" />
+    <asp:DropDownList ID="txtICStatus" runat="server"><asp:ListItem Value="1">启用</asp:ListItem><asp:ListItem Value="0">停用</asp:ListItem></asp:DropDownList>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />

@@ -8,7 +8,7 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:DropDownList ID="ddlTreeSelect" runat="server" OnSelectedIndexChanged="ddlTreeSelect_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:DropDownList ID="ddlTreeSelect" runat="server" OnSelectedIndexChanged="ddlTreeSelect_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">角色</asp:ListItem><asp:ListItem Value="1">区域</asp:ListItem><asp:ListItem Value="2">分店</asp:ListItem></asp:DropDownList>
     <asp:TreeView ID="TVOpertor" runat="server" OnSelectedNodeChanged="TVOpertor_SelectedNodeChanged" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
     <asp:Button ID="btnModify" runat="server" OnClick="btnModify_Click" Text="btnModify" />
@@ -30,7 +30,7 @@
     <asp:TextBox ID="hidOperatorsID" runat="server" />
     <asp:TextBox ID="hidPar" runat="server" />
     <asp:TextBox ID="txtOperorId" runat="server" />
-    <asp:DropDownList ID="ddlBranchType" runat="server" />
+    <asp:DropDownList ID="ddlBranchType" runat="server"><asp:ListItem Value="-1">全部</asp:ListItem><asp:ListItem Value="0">自营</asp:ListItem><asp:ListItem Value="1">加盟</asp:ListItem><asp:ListItem Value="2">代理</asp:ListItem></asp:DropDownList>
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
     <tc3:GridViewEx ID="gvOperorList" runat="server" OnBind="gvOperorList_Bind" OnRowDataBound="gvOperorList_RowDataBound"></tc3:GridViewEx>
     <asp:Panel ID="pnlCopy" runat="server"></asp:Panel>
@@ -44,7 +44,7 @@
     <tc3:GridViewEx ID="gvOperaters" runat="server"></tc3:GridViewEx>
     <asp:Button ID="btnCopySave" runat="server" OnClick="btnCopySave_Click" Text="btnCopySave" />
     <asp:Button ID="btnCopyClose" runat="server" OnClick="btnCopyClose_Click" Text="btnCopyClose" />
-    <asp:Button ID="lkOperatorId" runat="server" OnClick="lkOperatorId_Click" Text="lkOperatorId" />
+    <asp:LinkButton ID="lkOperatorId" runat="server" OnClick="lkOperatorId_Click" Text="lkOperatorId" />
     <asp:Button ID="btnDelect" runat="server" OnClick="btnDelect_Click" Text="btnDelect" />
 </form>
 </body>

@@ -109,9 +109,9 @@
     <asp:CheckBox ID="ckbAlterMemberSalesperson" runat="server" />
     <asp:CheckBox ID="ckbDecFlag" runat="server" />
     <asp:CheckBox ID="ckbHomeDr" runat="server" />
-    <asp:DropDownList ID="ddlDataGrantType" runat="server" OnSelectedIndexChanged="ddlDataGrantType_SelectedIndexChanged" AutoPostBack="True" />
-    <asp:DropDownList ID="ddlOperStatus" runat="server" />
-    <tc3:GridViewEx ID="gvDataGrantType" runat="server" OnRowDataBound="gvDataGrantType_OnRowDataBound"></tc3:GridViewEx>
+    <asp:DropDownList ID="ddlDataGrantType" runat="server" OnSelectedIndexChanged="ddlDataGrantType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">商品类别</asp:ListItem><asp:ListItem Value="1">厂家</asp:ListItem></asp:DropDownList>
+    <asp:DropDownList ID="ddlOperStatus" runat="server"><asp:ListItem Value="正常">正常</asp:ListItem><asp:ListItem Value="停用">停用</asp:ListItem></asp:DropDownList>
+    <tc3:GridViewEx ID="gvDataGrantType" runat="server" OnRowDataBound="gvDataGrantType_OnRowDataBound"><Columns><asp:TemplateField><ItemTemplate> <input type="checkbox" id="chkDataGrant" runat="server" value='<%# ((System.Data.DataRowView)Container.DataItem).Row[0] %>' /></ItemTemplate></asp:TemplateField></Columns></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvMacGrant" runat="server" OnRowDataBound="gvMacGrant_OnRowDataBound"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvServiceGrantType" runat="server" OnRowDataBound="gvServiceGrantType_OnRowDataBound"></tc3:GridViewEx>
     <asp:HiddenField ID="hidRefreshid" runat="server" />

@@ -31,7 +31,7 @@
     <asp:Label ID="lblRolesTitle" runat="server"></asp:Label>
     <asp:TextBox ID="txtRoleNO" runat="server" />
     <asp:TextBox ID="txtRoleName" runat="server" />
-    <asp:RadioButtonList ID="radioBranch" runat="server" />
+    <asp:RadioButtonList ID="radioBranch" runat="server"><asp:ListItem Value="1">总部</asp:ListItem><asp:ListItem Value="2">区域</asp:ListItem><asp:ListItem Value="3">自营店</asp:ListItem><asp:ListItem Value="4">加盟店(强加盟)</asp:ListItem><asp:ListItem Value="5">商场专柜</asp:ListItem><asp:ListItem Value="6">配送中心</asp:ListItem><asp:ListItem Value="7">加盟总部/加盟商(弱加盟)</asp:ListItem></asp:RadioButtonList>
     <asp:TextBox ID="txtMemo" runat="server" />
     <asp:CheckBox ID="chkInsert" runat="server" />
     <asp:Label ID="lbInfo" runat="server"></asp:Label>

@@ -60,8 +60,8 @@
     <asp:RadioButton ID="rdoIsFocusY" runat="server" GroupName="rdoIsFocus" />
     <asp:RadioButton ID="rdoIsFocusN" runat="server" GroupName="rdoIsFocus" />
     <asp:CheckBox ID="rdChangePrice" runat="server" />
-    <asp:DropDownList ID="ddlPrice" runat="server" />
-    <asp:DropDownList ID="ddlPriceMulVal" runat="server" />
+    <asp:DropDownList ID="ddlPrice" runat="server"><asp:ListItem Value="price">进价</asp:ListItem><asp:ListItem Value="sale_price">零售价</asp:ListItem><asp:ListItem Value="vip_price">会员价</asp:ListItem><asp:ListItem Value="vip_price2">会员价2</asp:ListItem><asp:ListItem Value="vip_price3">会员价3</asp:ListItem><asp:ListItem Value="vip_price4">会员价4</asp:ListItem><asp:ListItem Value="vip_price5">会员价5</asp:ListItem><asp:ListItem Value="base_price">批发价</asp:ListItem><asp:ListItem Value="base_price1">批发价1</asp:ListItem><asp:ListItem Value="base_price2">批发价2</asp:ListItem><asp:ListItem Value="base_price3">批发价3</asp:ListItem><asp:ListItem Value="base_price4">批发价4</asp:ListItem><asp:ListItem Value="base_price5">批发价5</asp:ListItem><asp:ListItem Value="base_price6">批发价6</asp:ListItem><asp:ListItem Value="base_price7">批发价7</asp:ListItem><asp:ListItem Value="base_price8">批发价8</asp:ListItem><asp:ListItem Value="scheme_price">方案价</asp:ListItem><asp:ListItem Value="sale_min_price">最低售价</asp:ListItem></asp:DropDownList>
+    <asp:DropDownList ID="ddlPriceMulVal" runat="server"><asp:ListItem Value="price">进价</asp:ListItem><asp:ListItem Value="sale_price">零售价</asp:ListItem><asp:ListItem Value="vip_price">会员价</asp:ListItem><asp:ListItem Value="vip_price2">会员价2</asp:ListItem><asp:ListItem Value="vip_price3">会员价3</asp:ListItem><asp:ListItem Value="vip_price4">会员价4</asp:ListItem><asp:ListItem Value="vip_price5">会员价5</asp:ListItem><asp:ListItem Value="base_price">批发价</asp:ListItem><asp:ListItem Value="base_price1">批发价1</asp:ListItem><asp:ListItem Value="base_price2">批发价2</asp:ListItem><asp:ListItem Value="base_price3">批发价3</asp:ListItem><asp:ListItem Value="base_price4">批发价4</asp:ListItem><asp:ListItem Value="base_price5">批发价5</asp:ListItem><asp:ListItem Value="base_price6">批发价6</asp:ListItem><asp:ListItem Value="base_price7">批发价7</asp:ListItem><asp:ListItem Value="base_price8">批发价8</asp:ListItem><asp:ListItem Value="scheme_price">方案价</asp:ListItem><asp:ListItem Value="sale_min_price">最低售价</asp:ListItem></asp:DropDownList>
     <asp:TextBox ID="txtDiscount" runat="server" />
     <asp:DropDownList ID="ddlPricePoint" runat="server" />
     <table><tr id="trVipAccNum" runat="server"><td></td></tr></table>
@@ -74,7 +74,7 @@
     <asp:TextBox ID="txtSecond_remind" runat="server" />
     <asp:TextBox ID="txtThird_remind" runat="server" />
     <asp:CheckBox ID="rdRateType" runat="server" />
-    <asp:DropDownList ID="ddlListDpfmType" runat="server" />
+    <asp:DropDownList ID="ddlListDpfmType" runat="server"><asp:ListItem Value="0">按比例</asp:ListItem><asp:ListItem Value="1">按金额</asp:ListItem></asp:DropDownList>
     <asp:TextBox ID="txtRate" runat="server" />
     <asp:CheckBox ID="rd14" runat="server" />
     <asp:TextBox ID="txtSupCombRate" runat="server" />
@@ -83,7 +83,7 @@
     <asp:CheckBox ID="rd15" runat="server" />
     <asp:TextBox ID="txtPurchaseSpec" runat="server" />
     <asp:CheckBox ID="chkJJ" runat="server" />
-    <asp:DropDownList ID="ddlMeasureFlag" runat="server" />
+    <asp:DropDownList ID="ddlMeasureFlag" runat="server"><asp:ListItem Value="0">普通</asp:ListItem><asp:ListItem Value="1">称重</asp:ListItem></asp:DropDownList>
     <asp:PlaceHolder ID="phMoreUpdate" runat="server" />
     <table><tr id="trProCode7" runat="server"><td></td></tr></table>
     <asp:CheckBox ID="chkProCode7" runat="server" />

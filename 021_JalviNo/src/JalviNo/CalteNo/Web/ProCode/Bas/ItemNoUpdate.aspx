@@ -8,7 +8,7 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:Button ID="btnNO" runat="server" Text="btnNO" />
     <asp:Image ID="imgBtnItem" runat="server" />
-    <asp:RadioButtonList ID="rblUpdType" runat="server" OnSelectedIndexChanged="rblUpdType_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:RadioButtonList ID="rblUpdType" runat="server" OnSelectedIndexChanged="rblUpdType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="1" Selected="True">货号</asp:ListItem><asp:ListItem Value="2">供应商编码</asp:ListItem></asp:RadioButtonList>
     <asp:TextBox ID="txtItemName" runat="server" />
     <asp:TextBox ID="txtItemNew" runat="server" />
     <asp:TextBox ID="txtItemNo" runat="server" OnTextChanged="txtItemNo_TextChanged" AutoPostBack="True" />

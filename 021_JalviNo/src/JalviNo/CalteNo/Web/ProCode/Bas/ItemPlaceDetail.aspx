@@ -8,7 +8,7 @@
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:TextBox ID="txtplace_no" runat="server" />
     <asp:TextBox ID="txtplace_name" runat="server" />
-    <asp:DropDownList ID="ddlStatus" runat="server" />
+    <asp:DropDownList ID="ddlStatus" runat="server"><asp:ListItem Value="0">启用</asp:ListItem><asp:ListItem Value="1">停用</asp:ListItem></asp:DropDownList>
     <asp:DropDownList ID="ddlBranchNo" runat="server" />
     <asp:TextBox ID="txtParentPlace" runat="server" />
     <asp:TextBox ID="txtPlaceDesc" runat="server" />

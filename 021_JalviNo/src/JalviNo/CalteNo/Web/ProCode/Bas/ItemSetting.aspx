@@ -9,7 +9,7 @@
     <asp:RadioButton ID="rdoAutoItemNON" runat="server" GroupName="rdoAutoItemNO" OnCheckedChanged="rdoAutoItemNON_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtItemNoNum" runat="server" />
     <asp:TextBox ID="txtNoNum" runat="server" />
-    <asp:DropDownList ID="ddlItemNoPreType" runat="server" OnSelectedIndexChanged="ddlItemNoPreType_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:DropDownList ID="ddlItemNoPreType" runat="server" OnSelectedIndexChanged="ddlItemNoPreType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">固定前缀</asp:ListItem><asp:ListItem Value="1">类别</asp:ListItem></asp:DropDownList>
     <div id="divbm1" runat="server"></div>
     <asp:TextBox ID="txtPreNums1" runat="server" />
     <div id="divbm2" runat="server"></div>
@@ -19,7 +19,7 @@
     <asp:RadioButton ID="rdoSubNoN" runat="server" GroupName="rdoSubNo" OnCheckedChanged="rdoSubNoN_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtSubNo" runat="server" />
     <asp:TextBox ID="txtSubNum" runat="server" />
-    <asp:DropDownList ID="ddlPris" runat="server" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:DropDownList ID="ddlPris" runat="server" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">固定前缀</asp:ListItem><asp:ListItem Value="1">类别</asp:ListItem><asp:ListItem Value="2">供应商</asp:ListItem><asp:ListItem Value="3">货号</asp:ListItem></asp:DropDownList>
     <div id="divSub1" runat="server"></div>
     <asp:TextBox ID="txtPreNum1" runat="server" />
     <div id="divSub2" runat="server"></div>

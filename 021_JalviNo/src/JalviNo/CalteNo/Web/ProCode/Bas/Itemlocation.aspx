@@ -6,7 +6,7 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
-    <asp:RadioButtonList ID="rblLocation" runat="server" />
+    <asp:RadioButtonList ID="rblLocation" runat="server"><asp:ListItem Value="0">按销售定位</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">按进货定位</asp:ListItem><asp:ListItem Value="4">选择商品</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem></asp:RadioButtonList>
     <asp:HiddenField ID="txtBegin_DATE" runat="server" />
     <asp:TextBox ID="txtDay" runat="server" />
     <asp:HiddenField ID="txtEnd_DATE" runat="server" />

@@ -8,15 +8,15 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:Button ID="btnSave" runat="server" Text="btnSave" />
     <asp:DropDownList ID="ddlItemType" runat="server" OnSelectedIndexChanged="ddlItemType_SelectedIndexChanged" AutoPostBack="True" />
-    <asp:DropDownList ID="ddlListDpfmType" runat="server" />
-    <asp:RadioButtonList ID="rdoBranchPrice" runat="server" />
-    <asp:RadioButtonList ID="rdoChangePrice" runat="server" />
-    <asp:RadioButtonList ID="rdoDiscount" runat="server" />
-    <asp:RadioButtonList ID="rdoPoint" runat="server" />
-    <asp:RadioButtonList ID="rdoPosgive" runat="server" />
-    <asp:RadioButtonList ID="rdoPromotionFlag" runat="server" />
-    <asp:RadioButtonList ID="rdoPurchase" runat="server" />
-    <asp:RadioButtonList ID="rdoStock" runat="server" />
+    <asp:DropDownList ID="ddlListDpfmType" runat="server"><asp:ListItem Value="0">按比例</asp:ListItem><asp:ListItem Value="1">按金额</asp:ListItem></asp:DropDownList>
+    <asp:RadioButtonList ID="rdoBranchPrice" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
+    <asp:RadioButtonList ID="rdoChangePrice" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
+    <asp:RadioButtonList ID="rdoDiscount" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
+    <asp:RadioButtonList ID="rdoPoint" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
+    <asp:RadioButtonList ID="rdoPosgive" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
+    <asp:RadioButtonList ID="rdoPromotionFlag" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
+    <asp:RadioButtonList ID="rdoPurchase" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
+    <asp:RadioButtonList ID="rdoStock" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
     <asp:TextBox ID="txtBasePrice" runat="server" />
     <uc:UCBaseCode ID="txtBranch" runat="server" />
     <asp:TextBox ID="txtHelpCode" runat="server" />

@@ -27,7 +27,10 @@
     <asp:TextBox ID="txtBrandList" runat="server" />
     <asp:ImageButton ID="ImageButton1" runat="server" />
     <uc:UCBaseCode ID="txtSupNo" runat="server" />
-    <asp:RadioButtonList ID="rdoCheck" runat="server" />
+    <asp:RadioButtonList ID="rdoCheck" runat="server">
+        <asp:ListItem Selected="True">按库存存量指标要货</asp:ListItem>
+        <asp:ListItem>按销量要货</asp:ListItem>
+    </asp:RadioButtonList>
     <div id="DivSetup1" runat="server"></div>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <tc3:GridViewEx ID="gvDetail" runat="server" OnCellEdit="gvDetail_CellEdit" OnBind="gvDetail_Bind"></tc3:GridViewEx>

@@ -33,12 +33,12 @@
     <asp:CheckBox ID="chkFastInMD" runat="server" />
     <asp:RadioButton ID="rdoStockageBoundIN_Y" runat="server" GroupName="rdoStockageBoundIN_" />
     <asp:RadioButton ID="rdoStockageBoundIN_N" runat="server" GroupName="rdoStockageBoundIN_" />
-    <asp:RadioButton ID="rdoStockageBoundIN_Y1" runat="server" />
-    <asp:RadioButton ID="rdoStockageBoundIN_Y2" runat="server" />
+    <asp:RadioButton ID="rdoStockageBoundIN_Y1" runat="server" GroupName="rdoStockageBoundIN_Y" />
+    <asp:RadioButton ID="rdoStockageBoundIN_Y2" runat="server" GroupName="rdoStockageBoundIN_Y" />
     <asp:RadioButton ID="rdoStockageBoundOut_Y" runat="server" GroupName="rdoStockageBoundOut_" />
     <asp:RadioButton ID="rdoStockageBoundOut_N" runat="server" GroupName="rdoStockageBoundOut_" />
-    <asp:RadioButton ID="rdoStockageBoundOut_Y1" runat="server" />
-    <asp:RadioButton ID="rdoStockageBoundOut_Y2" runat="server" />
+    <asp:RadioButton ID="rdoStockageBoundOut_Y1" runat="server" GroupName="rdoStockageBoundOut_Y" />
+    <asp:RadioButton ID="rdoStockageBoundOut_Y2" runat="server" GroupName="rdoStockageBoundOut_Y" />
     <asp:RadioButton ID="rdoDySheetOneY" runat="server" GroupName="rdoDySheetOne" />
     <asp:RadioButton ID="rdoDySheetOneN" runat="server" GroupName="rdoDySheetOne" />
     <asp:RadioButton ID="rdoChangeDySheetPriceY" runat="server" GroupName="rdoChangeDySheetPrice" />
@@ -84,11 +84,11 @@
     <asp:RadioButton ID="rdoDOOnlyHeadN" runat="server" GroupName="rdoDOOnlyHead" />
     <asp:RadioButton ID="rddySheetBoundIn_Y" runat="server" GroupName="rddySheetBoundIn_" />
     <asp:RadioButton ID="rddySheetBoundIn_N" runat="server" GroupName="rddySheetBoundIn_" />
-    <asp:RadioButton ID="rddySheetBoundIn_Y1" runat="server" />
-    <asp:RadioButton ID="rddySheetBoundIn_Y2" runat="server" />
+    <asp:RadioButton ID="rddySheetBoundIn_Y1" runat="server" GroupName="rddySheetBoundIn_Y" />
+    <asp:RadioButton ID="rddySheetBoundIn_Y2" runat="server" GroupName="rddySheetBoundIn_Y" />
     <asp:RadioButton ID="rdoDcmBranchModeY" runat="server" GroupName="rdoDcmBranchMode" />
     <asp:RadioButton ID="rdoDcmBranchModeN" runat="server" GroupName="rdoDcmBranchMode" />
-    <asp:RadioButton ID="rdoDcmBranchModeWareHouse" runat="server" />
+    <asp:RadioButton ID="rdoDcmBranchModeWareHouse" runat="server" GroupName="rdoDcmBranchMode" />
     <asp:RadioButton ID="rdoPriceOutCostPirceY" runat="server" GroupName="rdoPriceOutCostPirce" />
     <asp:RadioButton ID="rdoPriceOutCostPirceN" runat="server" GroupName="rdoPriceOutCostPirce" />
     <asp:TextBox ID="txtPriceOutCount" runat="server" />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_DCM_PosPrintSet" MasterPageFile="~/ProCode/SettingPage.master" %>
 <asp:Content ContentPlaceHolderID="CPHSettingDetail" runat="server">
-    <asp:RadioButton ID="radWindowsPrinter" runat="server" />
-    <asp:RadioButton ID="radComPrinter" runat="server" />
+    <asp:RadioButton ID="radWindowsPrinter" runat="server" GroupName="radPrinter" />
+    <asp:RadioButton ID="radComPrinter" runat="server" GroupName="radPrinter" />
     <asp:DropDownList ID="ddlCom" runat="server" />
     <asp:TextBox ID="txtCutOrder" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />

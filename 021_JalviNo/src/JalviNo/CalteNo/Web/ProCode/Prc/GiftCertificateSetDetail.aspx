@@ -46,9 +46,9 @@
     <asp:TextBox ID="txtCertVal" runat="server" />
     <asp:TextBox ID="txtDisAmt" runat="server" />
     <asp:TextBox ID="txtPreNums" runat="server" />
-    <input type="radio" id="radDate" runat="server" />
+    <input type="radio" id="radDate" runat="server" name="rdoValidity" />
     <uc:UCCalendar ID="txtBeginAndEnd" runat="server" />
-    <input type="radio" id="radDay" runat="server" />
+    <input type="radio" id="radDay" runat="server" name="rdoValidity" />
     <asp:TextBox ID="txtStartDay" runat="server" />
     <asp:TextBox ID="txtValidity" runat="server" />
     <asp:CheckBox ID="chkMonday" runat="server" />
@@ -97,15 +97,15 @@
     <asp:Button ID="btnServiceAdd" runat="server" OnClick="btnServiceAdd_Click" Text="btnServiceAdd" />
     <asp:Button ID="btnServiceDel" runat="server" OnClick="btnServiceDel_Click" Text="btnServiceDel" />
     <tc3:GridViewEx ID="gvServiceList" runat="server" OnBind="gvServiceList_Bind" OnCellEdit="gvServiceList_CellEdit"></tc3:GridViewEx>
-    <input type="radio" id="rdoHand" runat="server" />
-    <input type="radio" id="rdoRandm" runat="server" />
+    <input type="radio" id="rdoHand" runat="server" name="rdoCodeWay" />
+    <input type="radio" id="rdoRandm" runat="server" name="rdoCodeWay" />
     <asp:TextBox ID="txtRandm" runat="server" />
-    <input type="radio" id="rdoBranchRandm" runat="server" />
+    <input type="radio" id="rdoBranchRandm" runat="server" name="rdoCodeWay" />
     <asp:TextBox ID="txtBranchRandm" runat="server" />
-    <input type="radio" id="rdoTransaction" runat="server" />
+    <input type="radio" id="rdoTransaction" runat="server" name="rdoCodeWay" />
     <asp:TextBox ID="txtPrefix" runat="server" />
-    <input type="radio" id="R2" runat="server" />
-    <input type="radio" id="R1" runat="server" />
+    <input type="radio" id="R2" runat="server" name="rdoNoWay" />
+    <input type="radio" id="R1" runat="server" name="rdoNoWay" />
     <asp:TextBox ID="txtStartNo" runat="server" />
     <asp:TextBox ID="txtStep" runat="server" />
     <asp:TextBox ID="txtSuffiex" runat="server" />

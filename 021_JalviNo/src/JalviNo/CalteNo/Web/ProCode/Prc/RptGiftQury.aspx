@@ -9,5 +9,15 @@
     <asp:DropDownList ID="rblStatus" runat="server" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
-    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind">
+    <Columns>
+        <tc3:BoundFieldEx ColName="gift_type" DataField="gift_type" HeaderText="礼券类型" />
+        <tc3:BoundFieldEx ColName="status" DataField="status" HeaderText="状态" />
+        <tc3:BoundFieldEx ColName="oper_id" DataField="oper_id" HeaderText="操作员" />
+        <tc3:BoundFieldEx ColName="gift_count" DataField="gift_count" HeaderText="张数" IsSum="true" />
+        <tc3:BoundFieldEx ColName="gift_money" DataField="gift_money" HeaderText="金额" IsSum="true" />
+        <tc3:BoundFieldEx ColName="giftcert_no_from" DataField="giftcert_no_from" HeaderText="起始券号" />
+        <tc3:BoundFieldEx ColName="giftcert_no_to" DataField="giftcert_no_to" HeaderText="终止券号" />
+    </Columns>
+    </tc3:GridViewEx>
 </asp:Content>

@@ -4,7 +4,13 @@
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
     <uc:UCOperDate ID="txtOperDate" runat="server" />
-    <asp:RadioButtonList ID="rdbType" runat="server" OnSelectedIndexChanged="rdbType_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:RadioButtonList ID="rdbType" runat="server" OnSelectedIndexChanged="rdbType_SelectedIndexChanged" AutoPostBack="True">
+        <asp:ListItem Value="1" Selected="True">方案按商品</asp:ListItem>
+        <asp:ListItem Value="2">方案按类别</asp:ListItem>
+        <asp:ListItem Value="3">方案按品牌</asp:ListItem>
+        <asp:ListItem Value="4">方案全部</asp:ListItem>
+        <asp:ListItem Value="5">方案按商品类别/品牌</asp:ListItem>
+    </asp:RadioButtonList>
     <asp:TextBox ID="txtSheetNo" runat="server" />
     <uc:UCBaseCode ID="txtBranch" runat="server" />
     <asp:TextBox ID="txtItemNo" runat="server" />
@@ -13,9 +19,9 @@
     <asp:ImageButton ID="imgBtnItem" runat="server" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
-    <tc3:GridViewEx ID="gvRpt1" runat="server"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvRpt2" runat="server"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvRpt3" runat="server"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvRpt4" runat="server"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvRpt5" runat="server"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt1" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt2" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt3" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt4" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt5" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
 </asp:Content>

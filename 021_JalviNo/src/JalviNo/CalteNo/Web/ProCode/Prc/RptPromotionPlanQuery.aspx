@@ -13,5 +13,22 @@
     <asp:CheckBox ID="chkStop" runat="server" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
-    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind" OnRowDataBound="gvRpt_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind" OnRowDataBound="gvRpt_RowDataBound">
+    <Columns>
+        <tc3:HyperLinkFieldEx ColName="plan_no" DataTextField="plan_no" HeaderText="方案编号" />
+        <tc3:BoundFieldEx ColName="plan_name" DataField="plan_name" HeaderText="方案名称" />
+        <tc3:BoundFieldEx ColName="rule_describe" DataField="rule_describe" HeaderText="促销规则" />
+        <tc3:BoundFieldEx ColName="range_flag" DataField="range_flag" HeaderText="范围" />
+        <tc3:BoundFieldEx ColName="begin_date" DataField="begin_date" HeaderText="开始日期" />
+        <tc3:BoundFieldEx ColName="end_date" DataField="end_date" HeaderText="结束日期" />
+        <tc3:BoundFieldEx ColName="vip_type" DataField="vip_type" HeaderText="会员类型" />
+        <tc3:BoundFieldEx ColName="approve_flag" DataField="approve_flag" HeaderText="审核状态" />
+        <tc3:BoundFieldEx ColName="row_IDNO" DataField="row_IDNO" HeaderText="行号" />
+        <tc3:BoundFieldEx ColName="rule_para" DataField="rule_para" HeaderText="促销对象" />
+        <tc3:BoundFieldEx ColName="rule_val" DataField="rule_val" HeaderText="促销值" />
+        <tc3:BoundFieldEx ColName="stop_flag" DataField="stop_flag" HeaderText="终止" />
+        <tc3:BoundFieldEx ColName="oper_man" DataField="oper_man" HeaderText="制单人" />
+        <tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="制单日期" />
+    </Columns>
+    </tc3:GridViewEx>
 </asp:Content>

@@ -12,7 +12,14 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <uc:UCOperDate ID="txtBranchDate" runat="server" />
     <uc:UCCalendar ID="txtSaleDate" runat="server" />
-    <asp:RadioButtonList ID="rdoCheck" runat="server" OnSelectedIndexChanged="rdoCheck_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:RadioButtonList ID="rdoCheck" runat="server" OnSelectedIndexChanged="rdoCheck_SelectedIndexChanged" AutoPostBack="True">
+        <asp:ListItem Selected="True">按库存存量指标采购</asp:ListItem>
+        <asp:ListItem>按分店要货量采购</asp:ListItem>
+        <asp:ListItem>按销量采购</asp:ListItem>
+        <asp:ListItem>按批发订单采购</asp:ListItem>
+        <asp:ListItem>按补货分析采购</asp:ListItem>
+        <asp:ListItem>手工输入</asp:ListItem>
+    </asp:RadioButtonList>
     <asp:TextBox ID="hidSHEET_NO" runat="server" />
     <tc3:GridViewEx ID="gvOrderList" runat="server" OnBind="gvOrderList_Bind" OnRowDataBound="gvOrderList_RowDataBound"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvDetail" runat="server" OnBind="gvDetail_Bind" OnCellEdit="gvDetail_CellEdit"></tc3:GridViewEx>

@@ -30,9 +30,9 @@
     <asp:Label ID="Label4" runat="server"></asp:Label>
     <uc:UCBaseCode ID="txtOperator" runat="server" />
     <asp:Label ID="Label5" runat="server"></asp:Label>
-    <asp:RadioButton ID="radYear" runat="server" OnCheckedChanged="radYear_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="radMonth" runat="server" />
-    <asp:RadioButton ID="radAuto" runat="server" />
+    <asp:RadioButton ID="radYear" runat="server" GroupName="radTime" OnCheckedChanged="radYear_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="radMonth" runat="server" GroupName="radTime" />
+    <asp:RadioButton ID="radAuto" runat="server" GroupName="radTime" />
     <table><tr id="trName" runat="server"><td></td></tr></table>
     <asp:Label ID="lblName" runat="server"></asp:Label>
     <asp:TextBox ID="txtName" runat="server" />

@@ -30,8 +30,8 @@
     <asp:Label ID="Label4" runat="server"></asp:Label>
     <uc:UCBaseCode ID="txtOperator" runat="server" />
     <asp:Label ID="Label5" runat="server"></asp:Label>
-    <asp:RadioButton ID="radYear" runat="server" OnCheckedChanged="radYear_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="radMonth" runat="server" />
+    <asp:RadioButton ID="radYear" runat="server" GroupName="radTime" OnCheckedChanged="radYear_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="radMonth" runat="server" GroupName="radTime" />
     <asp:Label ID="lblYearMonth" runat="server"></asp:Label>
     <asp:HiddenField ID="hidYearMonth" runat="server" />
     <asp:TextBox ID="txtYearMonth" runat="server" />

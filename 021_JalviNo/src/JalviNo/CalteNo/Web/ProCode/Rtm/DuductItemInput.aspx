@@ -11,8 +11,8 @@
     <uc:UCBaseCode ID="txtItemNo" runat="server" />
     <asp:TextBox ID="txtDiscount" runat="server" />
     <asp:TextBox ID="txtMomo" runat="server" />
-    <asp:RadioButton ID="rdoDpfmTypeB" runat="server" />
-    <asp:RadioButton ID="rdoDpfmTypeJ" runat="server" />
+    <asp:RadioButton ID="rdoDpfmTypeB" runat="server" GroupName="rdoDpfmType" />
+    <asp:RadioButton ID="rdoDpfmTypeJ" runat="server" GroupName="rdoDpfmType" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />

@@ -10,14 +10,14 @@
     <asp:TextBox ID="hidBFNO" runat="server" />
     <asp:TextBox ID="hidBFFileName" runat="server" />
     <asp:TextBox ID="hidBFExistNames" runat="server" />
-    <asp:RadioButton ID="RadioButton1" runat="server" />
-    <asp:RadioButton ID="RadioButton2" runat="server" />
-    <asp:RadioButton ID="RadioButton3" runat="server" />
-    <asp:RadioButton ID="RadioButton4" runat="server" OnCheckedChanged="RadioButton4_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="RadioButton5" runat="server" />
-    <asp:RadioButton ID="RadioButton6" runat="server" />
-    <asp:RadioButton ID="rdoCalType1" runat="server" OnCheckedChanged="rdoCalType1_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoCalType2" runat="server" OnCheckedChanged="rdoCalType2_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="RadioButton1" runat="server" GroupName="rdoDeductType" />
+    <asp:RadioButton ID="RadioButton2" runat="server" GroupName="rdoDeductType" />
+    <asp:RadioButton ID="RadioButton3" runat="server" GroupName="rdoDeductType" />
+    <asp:RadioButton ID="RadioButton4" runat="server" GroupName="rdoDeductType" OnCheckedChanged="RadioButton4_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="RadioButton5" runat="server" GroupName="rdoDeductPriority" />
+    <asp:RadioButton ID="RadioButton6" runat="server" GroupName="rdoDeductPriority" />
+    <asp:RadioButton ID="rdoCalType1" runat="server" GroupName="rdoCalType" OnCheckedChanged="rdoCalType1_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoCalType2" runat="server" GroupName="rdoCalType" OnCheckedChanged="rdoCalType2_CheckedChanged" AutoPostBack="True" />
     <asp:CheckBox ID="chkSpecNotT" runat="server" OnCheckedChanged="chkSpecNotT_CheckedChanged" AutoPostBack="True" />
     <asp:CheckBox ID="chkVipPriceP" runat="server" />
     <asp:CheckBox ID="chkCompon" runat="server" />
@@ -25,8 +25,8 @@
     <asp:CheckBox ID="chkSpeSave" runat="server" />
     <asp:CheckBox ID="chkVipJf" runat="server" />
     <asp:TextBox ID="txtSaleRate" runat="server" />
-    <asp:RadioButton ID="rdoCoverByProject" runat="server" />
-    <asp:RadioButton ID="rodCoverByDetail" runat="server" />
+    <asp:RadioButton ID="rdoCoverByProject" runat="server" GroupName="rdoCover" />
+    <asp:RadioButton ID="rodCoverByDetail" runat="server" GroupName="rdoCover" />
     <asp:RadioButton ID="rdoAutoCalcY" runat="server" GroupName="rdoAutoCalc" />
     <asp:RadioButton ID="rdoAutoCalcN" runat="server" GroupName="rdoAutoCalc" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />

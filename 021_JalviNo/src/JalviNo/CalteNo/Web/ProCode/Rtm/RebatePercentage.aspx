@@ -12,8 +12,8 @@
     <asp:TextBox ID="hidBFNO" runat="server" />
     <asp:TextBox ID="hidBFFileName" runat="server" />
     <asp:TextBox ID="hidBFExistNames" runat="server" />
-    <asp:RadioButton ID="RadioButton5" runat="server" />
-    <asp:RadioButton ID="RadioButton6" runat="server" />
+    <asp:RadioButton ID="RadioButton5" runat="server" GroupName="rdoDeductPriority" />
+    <asp:RadioButton ID="RadioButton6" runat="server" GroupName="rdoDeductPriority" />
     <uc:UCOperDate ID="ucOperDateStart" runat="server" />
     <uc:UCBranchNo ID="ucWarehouse" runat="server" />
     <asp:TextBox ID="txtRunDay" runat="server" />

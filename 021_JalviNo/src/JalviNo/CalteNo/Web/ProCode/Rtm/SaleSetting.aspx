@@ -40,8 +40,8 @@
     <asp:RadioButton ID="radYCTJN" runat="server" GroupName="radYCTJ" />
     <asp:RadioButton ID="radSelectMoreCXY" runat="server" GroupName="radSelectMoreCX" />
     <asp:RadioButton ID="radSelectMoreCXN" runat="server" GroupName="radSelectMoreCX" />
-    <asp:RadioButton ID="radPromotionOddOnSaleOn" runat="server" />
-    <asp:RadioButton ID="radPromotionOddOnSaleOff" runat="server" />
+    <asp:RadioButton ID="radPromotionOddOnSaleOn" runat="server" GroupName="radPromotionOddOnSale" />
+    <asp:RadioButton ID="radPromotionOddOnSaleOff" runat="server" GroupName="radPromotionOddOnSale" />
     <asp:RadioButton ID="radSendGWQeffectY" runat="server" GroupName="radSendGWQeffect" />
     <asp:RadioButton ID="radSendGWQeffectN" runat="server" GroupName="radSendGWQeffect" />
     <asp:RadioButton ID="rdoCheckPlusLimitY" runat="server" GroupName="rdoCheckPlusLimit" />
@@ -274,9 +274,9 @@
     <asp:RadioButton ID="rdoQHCheckMode_Y" runat="server" GroupName="rdoQHCheckMode_" />
     <asp:RadioButton ID="rdoQHCheckMode_N" runat="server" GroupName="rdoQHCheckMode_" />
     <asp:TextBox ID="txtQHCodeValidTime" runat="server" />
-    <asp:RadioButton ID="rdoQHCodeModel1" runat="server" />
-    <asp:RadioButton ID="rdoQHCodeModel2" runat="server" />
-    <asp:RadioButton ID="rdoQHCodeModel3" runat="server" />
+    <asp:RadioButton ID="rdoQHCodeModel1" runat="server" GroupName="rdoQHCodeModel" />
+    <asp:RadioButton ID="rdoQHCodeModel2" runat="server" GroupName="rdoQHCodeModel" />
+    <asp:RadioButton ID="rdoQHCodeModel3" runat="server" GroupName="rdoQHCodeModel" />
     <table><tr id="trQHCheckModifyMobile" runat="server"><td></td></tr></table>
     <asp:RadioButton ID="rdoQHCheckModifyMobile_Y" runat="server" GroupName="rdoQHCheckModifyMobile_" />
     <asp:RadioButton ID="rdoQHCheckModifyMobile_N" runat="server" GroupName="rdoQHCheckModifyMobile_" />
@@ -336,8 +336,8 @@
     <asp:RadioButton ID="rdPosKZVipOffline_N" runat="server" GroupName="rdPosKZVipOffline_" />
     <asp:RadioButton ID="rdPosKZVipStHid_Y" runat="server" GroupName="rdPosKZVipStHid_" />
     <asp:RadioButton ID="rdPosKZVipStHid_N" runat="server" GroupName="rdPosKZVipStHid_" />
-    <asp:RadioButton ID="rdPosKZPlatform_Pro" runat="server" OnCheckedChanged="rdPosKZPlatform_Pro_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdPosKZPlatform_Plat" runat="server" OnCheckedChanged="rdPosKZPlatform_Plat_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdPosKZPlatform_Pro" runat="server" GroupName="rdPosKZPlatform" OnCheckedChanged="rdPosKZPlatform_Pro_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdPosKZPlatform_Plat" runat="server" GroupName="rdPosKZPlatform" OnCheckedChanged="rdPosKZPlatform_Plat_CheckedChanged" AutoPostBack="True" />
     <asp:CheckBox ID="cbEnableSIXUNVIP" runat="server" />
     <asp:CheckBox ID="cbEnableKZYTH" runat="server" />
     <table><tr id="trAutomaticGetbill" runat="server"><td></td></tr></table>
@@ -346,17 +346,17 @@
     <asp:TextBox ID="txtJKAmtDown" runat="server" />
     <asp:RadioButton ID="rdoJKAmtDownN" runat="server" GroupName="rdoJKAmtDown" />
     <asp:RadioButton ID="rdoJKAmtDownY" runat="server" GroupName="rdoJKAmtDown" />
-    <asp:RadioButton ID="rdoJKAmtDownY1" runat="server" />
+    <asp:RadioButton ID="rdoJKAmtDownY1" runat="server" GroupName="rdoJKAmtDown" />
     <asp:TextBox ID="txtJKAmtUp" runat="server" />
     <asp:RadioButton ID="rdoJKAmtUpN" runat="server" GroupName="rdoJKAmtUp" />
     <asp:RadioButton ID="rdoJKAmtUpY" runat="server" GroupName="rdoJKAmtUp" />
-    <asp:RadioButton ID="rdoJKAmtUpY1" runat="server" />
+    <asp:RadioButton ID="rdoJKAmtUpY1" runat="server" GroupName="rdoJKAmtUp" />
     <asp:RadioButton ID="rdoJKAmtFsY" runat="server" GroupName="rdoJKAmtFs" />
     <asp:RadioButton ID="rdoJKAmtFsN" runat="server" GroupName="rdoJKAmtFs" />
-    <input type="radio" id="ChangSalePriceY" runat="server" />
-    <input type="radio" id="ChangSalePriceN" runat="server" />
-    <input type="radio" id="TakeGoodsY" runat="server" />
-    <input type="radio" id="TakeGoodsN" runat="server" />
+    <input type="radio" id="ChangSalePriceY" runat="server" name="ChangSalePrice" />
+    <input type="radio" id="ChangSalePriceN" runat="server" name="ChangSalePrice" />
+    <input type="radio" id="TakeGoodsY" runat="server" name="TakeGoods" />
+    <input type="radio" id="TakeGoodsN" runat="server" name="TakeGoods" />
     <input type="text" id="txtServerName" runat="server" />
     <input type="text" id="txtServerPort" runat="server" />
     <input type="text" id="txtServerLoginName" runat="server" />

@@ -11,8 +11,8 @@
     <asp:RadioButton ID="rdoYPLinkageN" runat="server" GroupName="rdoYPLinkage" />
     <asp:RadioButton ID="rdoStoreY" runat="server" GroupName="rdoStore" OnCheckedChanged="rdoStoreY_CheckedChanged" AutoPostBack="True" />
     <asp:RadioButton ID="rdoStoreN" runat="server" GroupName="rdoStore" OnCheckedChanged="rdoStoreN_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoTips1" runat="server" OnCheckedChanged="rdoTips1_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoTips2" runat="server" OnCheckedChanged="rdoTips2_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoTips1" runat="server" GroupName="rdoTips" OnCheckedChanged="rdoTips1_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoTips2" runat="server" GroupName="rdoTips" OnCheckedChanged="rdoTips2_CheckedChanged" AutoPostBack="True" />
     <asp:CheckBox ID="cbxTips" runat="server" />
     <asp:RadioButton ID="rdoStockQueryY" runat="server" GroupName="rdoStockQuery" />
     <asp:RadioButton ID="rdoStockQueryN" runat="server" GroupName="rdoStockQuery" />

@@ -19,7 +19,7 @@
     <tc3:GridViewEx ID="gvVipInfoList" runat="server" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound"></tc3:GridViewEx>
     <asp:RadioButton ID="rdoLowScoreA" runat="server" />
     <asp:RadioButton ID="rdoLowScoreN" runat="server" />
-    <asp:DropDownList ID="conversionType" runat="server" OnTextChanged="conversionType_TextChanged" AutoPostBack="True" />
+    <asp:DropDownList ID="conversionType" runat="server" OnTextChanged="conversionType_TextChanged" AutoPostBack="True"><asp:ListItem Value="按积分" Text="按积分" /><asp:ListItem Value="按百分比" Text="按百分比" /></asp:DropDownList>
     <asp:TextBox ID="txtUseNum" runat="server" />
     <div id="proportion" runat="server"></div>
     <asp:Button ID="btnConvert" runat="server" OnClick="btnConvert_Click" Text="btnConvert" />

@@ -12,7 +12,7 @@
     <asp:TextBox ID="hidNotCheckMod" runat="server" />
     <asp:Image ID="Image8" runat="server" />
     <div id="sp_basic" runat="server"></div>
-    <asp:DropDownList ID="ddlCondition" runat="server" />
+    <asp:DropDownList ID="ddlCondition" runat="server"><asp:ListItem Value="0" Text="卡ID" /><asp:ListItem Value="1" Text="卡号" /><asp:ListItem Value="2" Text="手机号" /><asp:ListItem Value="3" Text="姓名" /></asp:DropDownList>
     <uc:UCBaseCode ID="txtVipInfoNO" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
     <asp:Button ID="btnOperateGS" runat="server" Text="btnOperateGS" />

@@ -14,7 +14,7 @@
     <asp:TextBox ID="sav_start_date" runat="server" />
     <asp:TextBox ID="vip_creditamt" runat="server" />
     <asp:TextBox ID="vip_end_date" runat="server" />
-    <asp:DropDownList ID="vip_sex" runat="server" />
+    <asp:DropDownList ID="vip_sex" runat="server"><asp:ListItem Value="男" Text="男" /><asp:ListItem Value="女" Text="女" /></asp:DropDownList>
     <asp:TextBox ID="vip_start_date" runat="server" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
 </form>

@@ -92,8 +92,8 @@
     <asp:Button ID="btnAdd3" runat="server" Text="btnAdd3" />
     <asp:Button ID="btnDel3" runat="server" Text="btnDel3" />
     <tc3:GridViewEx ID="gv3" runat="server"></tc3:GridViewEx>
-    <asp:RadioButton ID="radScoreY" runat="server" GroupName="radScore" />
-    <asp:RadioButton ID="radScoreN" runat="server" GroupName="radScore" />
+    <asp:RadioButton ID="radScoreY" runat="server" GroupName="radScore" OnCheckedChanged="radScore_OnCheckedChaged" AutoPostBack="True" />
+    <asp:RadioButton ID="radScoreN" runat="server" GroupName="radScore" OnCheckedChanged="radScore_OnCheckedChaged" AutoPostBack="True" />
     <asp:TextBox ID="txtScoreVal" runat="server" />
     <asp:RadioButton ID="radJcAccY" runat="server" GroupName="radJcAcc" />
     <asp:RadioButton ID="radJcAccN" runat="server" GroupName="radJcAcc" />

@@ -7,11 +7,11 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:RadioButton ID="radVipDayY" runat="server" GroupName="radVipDay" />
-    <asp:RadioButton ID="radVipDayN" runat="server" GroupName="radVipDay" />
-    <asp:RadioButton ID="radDiscount1" runat="server" />
+    <asp:RadioButton ID="radVipDayY" runat="server" GroupName="radVipDay" OnCheckedChanged="radVipDay_OnCheckedChaged" AutoPostBack="True" />
+    <asp:RadioButton ID="radVipDayN" runat="server" GroupName="radVipDay" OnCheckedChanged="radVipDay_OnCheckedChaged" AutoPostBack="True" />
+    <asp:RadioButton ID="radDiscount1" runat="server" GroupName="radDiscount" OnCheckedChanged="radDiscount_OnCheckedChaged" AutoPostBack="True" />
     <asp:DropDownList ID="ddlDay" runat="server" />
-    <asp:RadioButton ID="radDiscount2" runat="server" />
+    <asp:RadioButton ID="radDiscount2" runat="server" GroupName="radDiscount" OnCheckedChanged="radDiscount_OnCheckedChaged" AutoPostBack="True" />
     <asp:TextBox ID="txtVipDayVal" runat="server" />
     <asp:Button ID="btnVipDayVal" runat="server" Text="btnVipDayVal" />
     <asp:TextBox ID="txtVipTypeList" runat="server" />

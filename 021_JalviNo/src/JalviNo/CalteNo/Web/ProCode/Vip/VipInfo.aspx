@@ -7,7 +7,7 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TreeView ID="TVVipType" runat="server" />
+    <asp:TreeView ID="TVVipType" runat="server" OnSelectedNodeChanged="TVVip_Type_SelectedNodeChanged" />
     <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click">btnInsert</button>
     <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_Click">btnModify</button>
     <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">btnDelete</button>

@@ -13,7 +13,17 @@
     <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="btnDel" />
     <asp:TextBox ID="txtCertAmt" runat="server" />
     <asp:TextBox ID="txtSendNum" runat="server" />
-    <tc3:GridViewEx ID="gvList" runat="server" OnBind="gvList_Bind" OnCellEdit="gvList_CellEdit"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvList" runat="server" OnBind="gvList_Bind" OnCellEdit="gvList_CellEdit" AutoGenerateColumns="False">
+    <Columns>
+        <tc3:TemplateFieldEx ColName="ckBox">
+            <ItemTemplate><asp:CheckBox ID="ckBox" runat="server" /></ItemTemplate>
+        </tc3:TemplateFieldEx>
+        <tc3:BoundFieldEx ColName="cert_code" DataField="cert_code" HeaderText="券类型" />
+        <tc3:BoundFieldEx ColName="cert_type" DataField="cert_type" HeaderText="券名称" />
+        <tc3:BoundFieldEx ColName="cert_amt" DataField="cert_amt" HeaderText="面额" />
+        <tc3:EditCellField ColName="send_num" DataField="send_num" HeaderText="赠送张数" />
+    </Columns>
+    </tc3:GridViewEx>
     <asp:Button ID="hidGetCertCode" runat="server" OnClick="hidGetCertCode_Click" Text="hidGetCertCode" />
     <asp:HiddenField ID="hidParentHidId" runat="server" />
     <asp:HiddenField ID="hidGiftCertList" runat="server" />

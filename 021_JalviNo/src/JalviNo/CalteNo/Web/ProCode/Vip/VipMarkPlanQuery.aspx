@@ -12,7 +12,7 @@
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
     <asp:TextBox ID="ctl00_hidSheet_No" runat="server" />
     <tc3:GridViewEx ID="gvSheetQuery" runat="server" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound"></tc3:GridViewEx>
-    <asp:RadioButtonList ID="rblApproveFlag" runat="server" />
+    <asp:RadioButtonList ID="rblApproveFlag" runat="server"><asp:ListItem Value="" Text="全部" Selected="True" /><asp:ListItem Value="0" Text="未审核" /><asp:ListItem Value="1" Text="已审核" /><asp:ListItem Value="2" Text="已终止" /></asp:RadioButtonList>
     <uc:UCOperDate ID="txtOperDate" runat="server" />
     <uc:UCBaseCode ID="txtOperID" runat="server" />
     <asp:TextBox ID="txtPlanName" runat="server" />
@@ -20,6 +20,7 @@
     <asp:Button ID="btnCopy" runat="server" OnClick="btnCopy_Click" Text="btnCopy" />
     <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="btnDelete" />
     <asp:Button ID="btnApprove" runat="server" OnClick="btnApprove_Click" Text="btnApprove" />
+    <button type="button" id="btnStop" runat="server" onserverclick="btnStop_ServerClick">btnStop</button>
     <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="btnSet" />
     <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="btnPrint" />
 </form>

@@ -12,7 +12,19 @@
     <asp:Button ID="btnSelect" runat="server" Text="btnSelect" />
     <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="btnAdd" />
     <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="btnDelete" />
-    <tc3:GridViewEx ID="gvList" runat="server" OnBind="gvList_Bind" OnCellEdit="gvList_CellEdit"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvList" runat="server" OnBind="gvList_Bind" OnCellEdit="gvList_CellEdit" AutoGenerateColumns="False">
+    <Columns>
+        <tc3:TemplateFieldEx ColName="ckBox">
+            <ItemTemplate><asp:CheckBox ID="ckBox" runat="server" /></ItemTemplate>
+        </tc3:TemplateFieldEx>
+        <tc3:BoundFieldEx ColName="server_no" DataField="server_no" HeaderText="计次项目" />
+        <tc3:BoundFieldEx ColName="server_name" DataField="server_name" HeaderText="项目名称" />
+        <tc3:BoundFieldEx ColName="stored_flag" DataField="stored_flag" HeaderText="类型" />
+        <tc3:BoundFieldEx ColName="consume_count" DataField="consume_count" HeaderText="次数" />
+        <tc3:BoundFieldEx ColName="consume_amt" DataField="consume_amt" HeaderText="金额" />
+        <tc3:BoundFieldEx ColName="valid_days" DataField="valid_days" HeaderText="有效天数" />
+    </Columns>
+    </tc3:GridViewEx>
     <asp:HiddenField ID="hidGiftStoredList" runat="server" />
     <asp:Button ID="hidGetCertCode" runat="server" OnClick="hidGetCertCode_Click" Text="hidGetCertCode" />
     <asp:Button ID="linkCerts" runat="server" OnClick="linkCerts_Click" Text="linkCerts" />

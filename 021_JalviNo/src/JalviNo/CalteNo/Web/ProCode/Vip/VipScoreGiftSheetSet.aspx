@@ -33,7 +33,7 @@
     <asp:ImageButton ID="ImgGridMore" runat="server" />
     <asp:Button ID="ImgGridInsert" runat="server" Text="ImgGridInsert" />
     <asp:Button ID="ImgGridDelete" runat="server" Text="ImgGridDelete" />
-    <tc3:GridViewEx ID="gvList" runat="server" OnCellEdit="gvList_CellEdit" OnRowDataBound="gvList_RowDataBound" OnBind="gvList_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvList" runat="server" OnCellEdit="gvList_CellEdit" OnRowDataBound="gvList_RowDataBound" OnBind="gvList_Bind" AutoGenerateColumns="False"></tc3:GridViewEx>
     <asp:Label ID="lbInfo" runat="server"></asp:Label>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnSelectRow" runat="server" Text="btnSelectRow" />

@@ -20,7 +20,7 @@
     <asp:TextBox ID="txtVipTypeId" runat="server" />
     <asp:TextBox ID="txtTypeName" runat="server" />
     <asp:DropDownList ID="ddlSaleWay" runat="server" OnSelectedIndexChanged="ddlSaleWay_SelectedIndexChanged" AutoPostBack="True" />
-    <asp:DropDownList ID="ddlVipType" runat="server" />
+    <asp:DropDownList ID="ddlVipType" runat="server"><asp:ListItem Value="0" Text="请选择" /><asp:ListItem Value="1" Text="会员价1" /><asp:ListItem Value="2" Text="会员价2" /><asp:ListItem Value="3" Text="会员价3" /><asp:ListItem Value="4" Text="会员价4" /><asp:ListItem Value="5" Text="会员价5" /></asp:DropDownList>
     <asp:TextBox ID="txtDiscount" runat="server" />
     <input type="button" id="btnClsDiscount" runat="server" />
     <asp:CheckBox ID="cbxAccFlag" runat="server" />
@@ -29,7 +29,7 @@
     <asp:TextBox ID="txtAccAmt" runat="server" />
     <asp:CheckBox ID="chkMultiAccAmt" runat="server" />
     <input type="button" id="btnMultiAccAmt" runat="server" />
-    <asp:DropDownList ID="ddlQuotaType" runat="server" />
+    <asp:DropDownList ID="ddlQuotaType" runat="server"><asp:ListItem Value="LJ" Text="累计" /></asp:DropDownList>
     <asp:DropDownList ID="ddlBranchClsNo" runat="server" OnSelectedIndexChanged="ddlBranchClsNo_SelectedIndexChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtSaleAmt" runat="server" />
     <asp:TextBox ID="txtOperID" runat="server" />

@@ -14,10 +14,23 @@
     <asp:Button ID="btnPreVip" runat="server" Text="btnPreVip" />
     <uc:UCBaseCode ID="txtBranch" runat="server" />
     <asp:DropDownList ID="ddlVipType" runat="server" />
-    <asp:DropDownList ID="ddlSex" runat="server" />
+    <asp:DropDownList ID="ddlSex" runat="server"><asp:ListItem Value="全部" Text="全部" /><asp:ListItem Value="男" Text="男" /><asp:ListItem Value="女" Text="女" /></asp:DropDownList>
     <asp:TextBox ID="txtVipNo" runat="server" />
     <asp:Button ID="btnSelectVip" runat="server" OnClick="btnSelectVip_Click" Text="btnSelectVip" />
-    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind" AutoGenerateColumns="False">
+    <Columns>
+        <tc3:TemplateFieldEx ColName="chk">
+            <HeaderTemplate><asp:CheckBox ID="chkColorAll" runat="server" /></HeaderTemplate>
+            <ItemTemplate><asp:CheckBox ID="chkColor" runat="server" /></ItemTemplate>
+        </tc3:TemplateFieldEx>
+        <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="卡ID" />
+        <tc3:BoundFieldEx ColName="card_no" DataField="card_no" HeaderText="卡号" />
+        <tc3:BoundFieldEx ColName="vip_name" DataField="vip_name" HeaderText="姓名" />
+        <tc3:BoundFieldEx ColName="vip_sex" DataField="vip_sex" HeaderText="性别" />
+        <tc3:BoundFieldEx ColName="vip_tel" DataField="vip_tel" HeaderText="电话" />
+        <tc3:BoundFieldEx ColName="mobile" DataField="mobile" HeaderText="手机" />
+    </Columns>
+    </tc3:GridViewEx>
     <uc:UCBaseCode ID="txtBranch2" runat="server" />
     <asp:DropDownList ID="ddlVip2" runat="server" />
     <uc:UCBaseCode ID="txtItemCls" runat="server" />
@@ -28,9 +41,22 @@
     <asp:ImageButton ID="imgBtnItem" runat="server" />
     <asp:TextBox ID="txtItemName" runat="server" />
     <uc:UCCalendar ID="txtSaleDate" runat="server" />
-    <asp:DropDownList ID="ddlSex2" runat="server" />
+    <asp:DropDownList ID="ddlSex2" runat="server"><asp:ListItem Value="全部" Text="全部" /><asp:ListItem Value="男" Text="男" /><asp:ListItem Value="女" Text="女" /></asp:DropDownList>
     <asp:Button ID="btnSelectVip2" runat="server" OnClick="btnSelectVip2_Click" Text="btnSelectVip2" />
-    <tc3:GridViewEx ID="gvVipInfo2" runat="server" OnBind="gvVipInfo2_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvVipInfo2" runat="server" OnBind="gvVipInfo2_Bind" AutoGenerateColumns="False">
+    <Columns>
+        <tc3:TemplateFieldEx ColName="chk">
+            <HeaderTemplate><asp:CheckBox ID="chkColorAll" runat="server" /></HeaderTemplate>
+            <ItemTemplate><asp:CheckBox ID="chkColor" runat="server" /></ItemTemplate>
+        </tc3:TemplateFieldEx>
+        <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="卡ID" />
+        <tc3:BoundFieldEx ColName="card_no" DataField="card_no" HeaderText="卡号" />
+        <tc3:BoundFieldEx ColName="vip_name" DataField="vip_name" HeaderText="姓名" />
+        <tc3:BoundFieldEx ColName="vip_sex" DataField="vip_sex" HeaderText="性别" />
+        <tc3:BoundFieldEx ColName="vip_tel" DataField="vip_tel" HeaderText="电话" />
+        <tc3:BoundFieldEx ColName="mobile" DataField="mobile" HeaderText="手机" />
+    </Columns>
+    </tc3:GridViewEx>
     <uc:UCBaseCode ID="txtBranch3" runat="server" />
     <asp:RadioButton ID="rdoVipBirth" runat="server" OnCheckedChanged="rdoVipBirth_CheckedChanged" AutoPostBack="True" />
     <asp:Label ID="lblVipBirth" runat="server"></asp:Label>
@@ -45,13 +71,26 @@
     <asp:RadioButton ID="rdoVipScore" runat="server" OnCheckedChanged="rdoVipScore_CheckedChanged" AutoPostBack="True" />
     <asp:Label ID="lblVipScore" runat="server"></asp:Label>
     <asp:TextBox ID="txtVipScore" runat="server" />
-    <asp:DropDownList ID="ddlSex3" runat="server" />
+    <asp:DropDownList ID="ddlSex3" runat="server"><asp:ListItem Value="全部" Text="全部" /><asp:ListItem Value="男" Text="男" /><asp:ListItem Value="女" Text="女" /></asp:DropDownList>
     <asp:RadioButton ID="rdoVipNew" runat="server" />
     <asp:Label ID="lblVipNew" runat="server"></asp:Label>
     <asp:TextBox ID="txtVipNew" runat="server" />
     <asp:TextBox ID="txtVipLast" runat="server" />
     <asp:Button ID="btnVipPre" runat="server" OnClick="btnVipPre_Click" Text="btnVipPre" />
-    <tc3:GridViewEx ID="gvVipInfo3" runat="server" OnBind="gvVipInfo3_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvVipInfo3" runat="server" OnBind="gvVipInfo3_Bind" AutoGenerateColumns="False">
+    <Columns>
+        <tc3:TemplateFieldEx ColName="chk">
+            <HeaderTemplate><asp:CheckBox ID="chkColorAll" runat="server" /></HeaderTemplate>
+            <ItemTemplate><asp:CheckBox ID="chkColor" runat="server" /></ItemTemplate>
+        </tc3:TemplateFieldEx>
+        <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="卡ID" />
+        <tc3:BoundFieldEx ColName="card_no" DataField="card_no" HeaderText="卡号" />
+        <tc3:BoundFieldEx ColName="vip_name" DataField="vip_name" HeaderText="姓名" />
+        <tc3:BoundFieldEx ColName="vip_sex" DataField="vip_sex" HeaderText="性别" />
+        <tc3:BoundFieldEx ColName="vip_tel" DataField="vip_tel" HeaderText="电话" />
+        <tc3:BoundFieldEx ColName="mobile" DataField="mobile" HeaderText="手机" />
+    </Columns>
+    </tc3:GridViewEx>
     <asp:TextBox ID="hidBtnState" runat="server" />
     <asp:TextBox ID="hidCardID" runat="server" />
     <asp:TextBox ID="hidOPSTATE" runat="server" />

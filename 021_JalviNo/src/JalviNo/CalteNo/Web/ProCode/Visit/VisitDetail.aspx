@@ -25,28 +25,28 @@
     <div id="Span8" runat="server"></div>
     <div id="Span9" runat="server"></div>
     <div id="Span10" runat="server"></div>
-    <asp:RadioButtonList ID="rdoStatus" runat="server" />
+    <asp:RadioButtonList ID="rdoStatus" runat="server"><asp:ListItem Value="1" Text="已回访" Selected="True" /><asp:ListItem Value="2" Text="未接通" /><asp:ListItem Value="3" Text="拒绝回访" /></asp:RadioButtonList>
     <table><tr><td id="tddetail1" runat="server"></td></tr></table>
     <asp:Label ID="lblDeatil1" runat="server"></asp:Label>
-    <asp:RadioButtonList ID="rdoAdvice1" runat="server" />
+    <asp:RadioButtonList ID="rdoAdvice1" runat="server"><asp:ListItem Value="1" Text="很满意" Selected="True" /><asp:ListItem Value="2" Text="一般" /><asp:ListItem Value="3" Text="还需改进" /><asp:ListItem Value="4" Text="不满" /></asp:RadioButtonList>
     <table><tr><td id="tddetail2" runat="server"></td></tr></table>
     <asp:Label ID="lblDeatil2" runat="server"></asp:Label>
-    <asp:RadioButtonList ID="rdoAdvice2" runat="server" />
+    <asp:RadioButtonList ID="rdoAdvice2" runat="server"><asp:ListItem Value="1" Text="很满意" Selected="True" /><asp:ListItem Value="2" Text="一般" /><asp:ListItem Value="3" Text="还需改进" /><asp:ListItem Value="4" Text="不满" /></asp:RadioButtonList>
     <table><tr><td id="tddetail3" runat="server"></td></tr></table>
     <asp:Label ID="lblDeatil3" runat="server"></asp:Label>
-    <asp:RadioButtonList ID="rdoAdvice3" runat="server" />
+    <asp:RadioButtonList ID="rdoAdvice3" runat="server"><asp:ListItem Value="1" Text="很满意" Selected="True" /><asp:ListItem Value="2" Text="一般" /><asp:ListItem Value="3" Text="还需改进" /><asp:ListItem Value="4" Text="不满" /></asp:RadioButtonList>
     <table><tr><td id="tddetail4" runat="server"></td></tr></table>
     <asp:Label ID="lblDeatil4" runat="server"></asp:Label>
-    <asp:RadioButtonList ID="rdoAdvice4" runat="server" />
+    <asp:RadioButtonList ID="rdoAdvice4" runat="server"><asp:ListItem Value="1" Text="很满意" Selected="True" /><asp:ListItem Value="2" Text="一般" /><asp:ListItem Value="3" Text="还需改进" /><asp:ListItem Value="4" Text="不满" /></asp:RadioButtonList>
     <table><tr><td id="tddetail5" runat="server"></td></tr></table>
     <asp:Label ID="lblDeatil5" runat="server"></asp:Label>
-    <asp:RadioButtonList ID="rdoAdvice5" runat="server" />
+    <asp:RadioButtonList ID="rdoAdvice5" runat="server"><asp:ListItem Value="1" Text="很满意" Selected="True" /><asp:ListItem Value="2" Text="一般" /><asp:ListItem Value="3" Text="还需改进" /><asp:ListItem Value="4" Text="不满" /></asp:RadioButtonList>
     <table><tr><td id="tddetail6" runat="server"></td></tr></table>
     <asp:Label ID="lblDeatil6" runat="server"></asp:Label>
-    <asp:RadioButtonList ID="rdoAdvice6" runat="server" />
+    <asp:RadioButtonList ID="rdoAdvice6" runat="server"><asp:ListItem Value="1" Text="很满意" Selected="True" /><asp:ListItem Value="2" Text="一般" /><asp:ListItem Value="3" Text="还需改进" /><asp:ListItem Value="4" Text="不满" /></asp:RadioButtonList>
     <table><tr><td id="tddetail7" runat="server"></td></tr></table>
     <asp:Label ID="lblDeatil7" runat="server"></asp:Label>
-    <asp:RadioButtonList ID="rdoAdvice7" runat="server" />
+    <asp:RadioButtonList ID="rdoAdvice7" runat="server"><asp:ListItem Value="1" Text="很满意" Selected="True" /><asp:ListItem Value="2" Text="一般" /><asp:ListItem Value="3" Text="还需改进" /><asp:ListItem Value="4" Text="不满" /></asp:RadioButtonList>
     <asp:TextBox ID="txtConent" runat="server" />
     <div id="divBlock2" runat="server"></div>
     <tc3:GridViewEx ID="gvVisitSale" runat="server" OnBind="gvVisitSale_Bind"></tc3:GridViewEx>

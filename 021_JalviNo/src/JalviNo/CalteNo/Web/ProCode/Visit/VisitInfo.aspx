@@ -22,9 +22,21 @@
     <uc:UCOperDate ID="txtOperDate" runat="server" />
     <asp:TextBox ID="txtVipID" runat="server" />
     <uc:UCBaseCode ID="ucVisitSubject" runat="server" />
-    <asp:RadioButtonList ID="rdoApproveFlag" runat="server" />
+    <asp:RadioButtonList ID="rdoApproveFlag" runat="server"><asp:ListItem Value="" Text="全部" Selected="True" /><asp:ListItem Value="0" Text="未回访" /><asp:ListItem Value="1" Text="已回访" /></asp:RadioButtonList>
     <asp:Image ID="Image4" runat="server" />
-    <tc3:GridViewEx ID="gvSheetQuery" runat="server" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvSheetQuery" runat="server" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound" AutoGenerateColumns="False">
+    <Columns>
+        <tc3:HyperLinkFieldEx ColName="card_id" DataTextField="card_id" HeaderText="卡ID" />
+        <tc3:BoundFieldEx ColName="card_no" DataField="card_no" HeaderText="卡号" />
+        <tc3:BoundFieldEx ColName="vip_name" DataField="vip_name" HeaderText="姓名" />
+        <tc3:BoundFieldEx ColName="mobile" DataField="mobile" HeaderText="手机" />
+        <tc3:BoundFieldEx ColName="visit_type" DataField="visit_type" HeaderText="回访类型" />
+        <tc3:BoundFieldEx ColName="visit_subject" DataField="visit_subject" HeaderText="回访主题" />
+        <tc3:BoundFieldEx ColName="visit_date" DataField="visit_date" HeaderText="回访日期" DataFormatString="{0:yyyy-MM-dd}" />
+        <tc3:BoundFieldEx ColName="visit_status" DataField="visit_status" HeaderText="回访状态" />
+        <tc3:BoundFieldEx ColName="visit_content" DataField="visit_content" HeaderText="回访内容" />
+    </Columns>
+    </tc3:GridViewEx>
     <asp:Panel ID="pnlInsert" runat="server"></asp:Panel>
     <asp:Label ID="lblClsTitle" runat="server"></asp:Label>
     <uc:UCCalendar ID="txtVisitDate" runat="server" />

@@ -7,8 +7,25 @@
     <uc:UCOperDate ID="ucOperDateStart" runat="server" />
     <uc:UCBranchNo ID="txtBranch" runat="server" />
     <uc:UCBaseCode ID="ucVisitSubject" runat="server" />
-    <asp:RadioButtonList ID="rdoApproveFlag" runat="server" />
+    <asp:RadioButtonList ID="rdoApproveFlag" runat="server"><asp:ListItem Value="" Text="全部" Selected="True" /><asp:ListItem Value="0" Text="未回访" /><asp:ListItem Value="1" Text="已回访" /></asp:RadioButtonList>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
-    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind" AutoGenerateColumns="False">
+    <Columns>
+        <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="卡ID" />
+        <tc3:BoundFieldEx ColName="vip_name" DataField="vip_name" HeaderText="姓名" />
+        <tc3:BoundFieldEx ColName="mobile" DataField="mobile" HeaderText="手机" />
+        <tc3:BoundFieldEx ColName="visit_subject" DataField="visit_subject" HeaderText="回访主题" />
+        <tc3:BoundFieldEx ColName="visit_date" DataField="visit_date" HeaderText="回访日期" DataFormatString="{0:yyyy-MM-dd}" />
+        <tc3:BoundFieldEx ColName="visit_status" DataField="visit_status" HeaderText="回访状态" />
+        <tc3:BoundFieldEx ColName="visit_content" DataField="visit_content" HeaderText="回访内容" />
+        <tc3:BoundFieldEx ColName="satisfaction_degree_1" DataField="satisfaction_degree_1" HeaderText="满意度1" />
+        <tc3:BoundFieldEx ColName="satisfaction_degree_2" DataField="satisfaction_degree_2" HeaderText="满意度2" />
+        <tc3:BoundFieldEx ColName="satisfaction_degree_3" DataField="satisfaction_degree_3" HeaderText="满意度3" />
+        <tc3:BoundFieldEx ColName="satisfaction_degree_4" DataField="satisfaction_degree_4" HeaderText="满意度4" />
+        <tc3:BoundFieldEx ColName="satisfaction_degree_5" DataField="satisfaction_degree_5" HeaderText="满意度5" />
+        <tc3:BoundFieldEx ColName="satisfaction_degree_6" DataField="satisfaction_degree_6" HeaderText="满意度6" />
+        <tc3:BoundFieldEx ColName="satisfaction_degree_7" DataField="satisfaction_degree_7" HeaderText="满意度7" />
+    </Columns>
+    </tc3:GridViewEx>
 </asp:Content>

@@ -7,7 +7,7 @@
     <uc:UCOperDate ID="ucOperDateStart" runat="server" />
     <uc:UCBranchNo ID="txtBranch" runat="server" />
     <uc:UCBaseCode ID="ucVisitSubject" runat="server" />
-    <asp:RadioButtonList ID="rdoApproveFlag" runat="server" />
+    <asp:RadioButtonList ID="rdoApproveFlag" runat="server"><asp:ListItem Value="" Text="全部" Selected="True" /><asp:ListItem Value="0" Text="未回访" /><asp:ListItem Value="1" Text="已回访" /></asp:RadioButtonList>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Chart ID="Chart1" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>
     <asp:Chart ID="Chart8" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>

@@ -36,9 +36,9 @@
     <asp:RadioButton ID="rdozidongSupN" runat="server" GroupName="rdozidongSup" />
     <asp:RadioButton ID="rdopresellqtyY" runat="server" GroupName="rdopresellqty" />
     <asp:RadioButton ID="rdopresellqtyN" runat="server" GroupName="rdopresellqty" />
-    <asp:RadioButton ID="rdoAdmCustomer1" runat="server" />
-    <asp:RadioButton ID="rdoAdmCustomer2" runat="server" />
-    <asp:RadioButton ID="rdoAdmCustomer3" runat="server" />
+    <asp:RadioButton ID="rdoAdmCustomer1" runat="server" GroupName="rdoAdmCustomer" />
+    <asp:RadioButton ID="rdoAdmCustomer2" runat="server" GroupName="rdoAdmCustomer" />
+    <asp:RadioButton ID="rdoAdmCustomer3" runat="server" GroupName="rdoAdmCustomer" />
     <asp:CheckBox ID="cbxJMD" runat="server" />
     <asp:RadioButton ID="rdoHeadquartersY" runat="server" GroupName="rdoHeadquarters" />
     <asp:RadioButton ID="rdoHeadquartersN" runat="server" GroupName="rdoHeadquarters" />

@@ -1,0 +1,117 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>The member pages of issue 17 (ProCode/Vip) requested as the browser asks for them (markup, postbacks).</summary>
+    [Collection(PageSiteCollection.Name)]
+    public class VipPostbackTests
+    {
+        private readonly PageSite _site;
+
+        public VipPostbackTests(PageSite site)
+        {
+            _site = site;
+        }
+
+        /// <summary>
+        /// 储值卡充值 (ValueCardRecharge): a stored value card with no use limit (use_num empty) takes a recharge and shows the
+        /// new balance; a card whose use limit is spent is refused with the page's message.
+        /// </summary>
+        [Fact]
+        public void RechargeOfACardWithoutUseLimitIsTakenAndOfASpentOneRefused()
+        {
+            const string page = "ProCode/Vip/ValueCardRecharge.aspx";
+            _site.Sql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, branch_no, use_num) values ('PB171', 'PB171', '01', 'Free', '0', '0001', null)");
+            _site.Sql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, branch_no, use_num) values ('PB172', 'PB172', '01', 'Spent', '0', '0001', 0)");
+
+            string taken = _site.PostBack(page, "menuId=V17", "cardid=PB171", "card_id=PB171", "recharge_amt=40", "pay_amt=40", "btnAdd=btnAdd");
+            Assert.Contains("充值成功！", taken);
+            Assert.Matches("value=\"40.00\"[^>]*id=\"residual_amt\"|id=\"residual_amt\"[^>]*value=\"40.00\"", taken);
+
+            Assert.Contains("会员卡限用次数小于或等于零，不允许充值！",
+                _site.PostBack(page, "menuId=V17", "cardid=PB172", "card_id=PB172", "recharge_amt=40", "pay_amt=40", "btnAdd=btnAdd"));
+        }
+
+        /// <summary>
+        /// 会员升级 (VipUpgrade): with 按消费额 chosen, a member type's spending threshold is saved and listed by the page.
+        /// </summary>
+        [Fact]
+        public void UpgradeThresholdBySpendingIsSavedAndListed()
+        {
+            const string page = "ProCode/Vip/VipUpgrade.aspx";
+            Assert.Contains("保存成功", _site.PostBack(page, "menuId=V17", "rdoUpgrade=1", "txtTypeID=02", "txtxiaofei=4321", "btnOK=btnOK"));
+            Assert.Contains("4321", _site.Get(page, "menuId=V17"));
+        }
+
+        /// <summary>
+        /// 积分规则 (ScoreRule): the rule "每次消费满X元积N分" (rd2, one radio group with the other rules) is saved with its amounts
+        /// and shown chosen when the page is opened again.
+        /// </summary>
+        [Fact]
+        public void ScoreRuleSavesTheChosenRuleAndItsAmounts()
+        {
+            const string page = "ProCode/Vip/ScoreRule.aspx";
+            Assert.Contains("保存成功!", _site.PostBack(page, "menuId=V17", "hidRDSel=2", "rdRule=rd2", "tb6=50", "tb7=3", "rdoItem=1", "btnSave=btnSave"));
+            string shown = _site.Get(page, "menuId=V17");
+            Assert.Matches("<input value=\"rd2\"[^>]*checked=\"checked\"", shown);
+            Assert.Matches("<input[^>]*value=\"50\"[^>]*id=\"tb6\"", shown);
+        }
+
+        /// <summary>
+        /// 会员资料 (VipInfo): choosing a member type in the tree lists the members of that type only.
+        /// </summary>
+        [Fact]
+        public void MemberTypeTreeListsTheMembersOfTheChosenType()
+        {
+            _site.Sql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, branch_no) values ('PB173', 'PB173', '02', 'Gold', '0', '0001')");
+            string tree = _site.Get("ProCode/Vip/VipInfo.aspx", "menuId=V17");
+            string node = Regex.Match(tree, "__doPostBack\\(&#39;TVVipType&#39;,&#39;([^&]*)&#39;\\)\">\\[02\\]").Groups[1].Value;
+            Assert.NotEqual("", node);
+
+            string listed = _site.PostBack("ProCode/Vip/VipInfo.aspx", "menuId=V17", "__EVENTTARGET=TVVipType", "__EVENTARGUMENT=" + node);
+            Assert.Contains("PB173", listed);
+            Assert.DoesNotContain("V0001", listed);
+        }
+        /// <summary>
+        /// 会员回访 (Visit VisitInfo, VisitDetail, VistChart): a planned visit is listed with its link to the registration, the
+        /// registration saves the member's marks, and the subject's chart counts the mark given (3, 还需改进) for its question.
+        /// </summary>
+        [Fact]
+        public void VisitIsListedRegisteredAndCountedInTheChart()
+        {
+            _site.Sql("insert into t_rm_vip_visit_master (visit_subjectno, visit_subject, visit_typeno, visit_cycle, visit_state, visit_std) values ('0817', 'SubjPB', '08', 3, 1, 'call')");
+            _site.Sql("insert into t_rm_vip_visit_detail (visit_subjectno, visit_detailno, visit_detail) values ('0817', '01', 'ServicePB')");
+            _site.Sql("insert into t_rm_vip_visit (card_id, visit_subjectno, visit_subject, visit_date, visit_status, branch_no) values ('V0001', '0817', 'SubjPB', @d, '0', '0001')",
+                new SqlParameter("@d", DateTime.Today));
+            var rows = new DataTable();
+            using (var adapter = new SqlDataAdapter("select flow_no from t_rm_vip_visit where visit_subjectno = '0817'", _site.Server.ConnectionString("CalteNo")))
+            {
+                adapter.Fill(rows);
+            }
+            string visit = Convert.ToInt64(rows.Rows[0]["flow_no"]).ToString();
+
+            Assert.Contains("VisitDetail.aspx?menuId=V17&amp;visitId=" + visit + "&amp;", _site.PostBack("ProCode/Visit/VisitInfo.aspx", "menuId=V17", "btnRefresh=btnRefresh"));
+            Assert.Contains("保存成功！", _site.PostBack("ProCode/Visit/VisitDetail.aspx", "menuId=V17&visitId=" + visit + "&cardId=V0001&sub_no=0817&Refreshid=btnRefresh",
+                "txtConent=CalledPB", "rdoStatus=1", "rdoAdvice1=3", "btnSave=btnSave"));
+            string chart = _site.PostBack("ProCode/Visit/VistChart.aspx", "menuId=V17", "ctl00$rptQuery$ucVisitSubject$txtNO=0817", "__EVENTTARGET=ctl00$btnQuery");
+            Assert.Contains("ServicePB", chart);
+            Assert.Contains("还需改进", chart);
+        }
+        /// <summary>
+        /// 会员等级 (VipTypeInput, VipType): a type sold at member price with no price level chosen is refused with the page's
+        /// message; with 会员价2 it is saved and listed.
+        /// </summary>
+        [Fact]
+        public void MemberTypeAtMemberPriceNeedsItsPriceLevel()
+        {
+            const string page = "ProCode/Vip/VipTypeInput.aspx";
+            Assert.Contains("请选择会员价，请输入!", _site.PostBack(page, "menuId=V17&type=0", "txtVipTypeId=17", "txtTypeName=TypePB", "ddlSaleWay=1", "ddlVipType=0", "btnSave=btnSave"));
+            Assert.Contains("保存成功！", _site.PostBack(page, "menuId=V17&type=0", "txtVipTypeId=17", "txtTypeName=TypePB", "ddlSaleWay=1", "ddlVipType=2", "btnSave=btnSave"));
+            Assert.Contains("TypePB", _site.PostBack("ProCode/Vip/VipType.aspx", "menuId=V17", "btnRefresh=btnRefresh"));
+        }
+    }
+}
