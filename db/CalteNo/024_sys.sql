@@ -73,7 +73,8 @@ CREATE TABLE t_sys_menu (
     menu_order   int          NULL,
     trade_type   varchar(20)  NULL,
     expl_flag    varchar(1)   NULL,
-    branch_flag  varchar(1)   NULL
+    branch_flag  varchar(1)   NULL,
+    open_parameter varchar(200) NULL   -- the page's query (TransNo=..), read by CommonPage/ColumnSet for sheets
 );
 
 CREATE TABLE t_sys_menu_sub (

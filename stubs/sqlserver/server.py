@@ -741,7 +741,9 @@ def register_converter(name):
         REGISTERED.add(name)
         sqlite3.register_converter(name, lambda b, k=name: TV(k, b))
 
-for _n in list(INTS) + list(STRS) + list(DECS) + list(DATES) + list(BINS) + ['bit', 'uniqueidentifier']:
+# Text columns get no converter: sqlite3 gives None instead of calling one for a zero-length value, which would read
+# '' back as NULL; result_set types them from the column's declared type instead.
+for _n in list(INTS) + list(DECS) + list(DATES) + list(BINS) + ['bit', 'uniqueidentifier']:
     register_converter(_n)
 
 class Database:
@@ -964,6 +966,9 @@ def result_set(names, rows, hints, db):
                 k = '%s_%s_%s' % (b, n or 18, s or 0) if b in ('decimal', 'numeric') else b
                 col = convert_column(k, name, [None if v is None else raw_text(v) if kind_of(b) == 'str' else v for v in vals], db)
         except Exception: col = None
+        if col is None and name.lower() in db.strcols and any(isinstance(v, str) for v in vals) \
+                and all(v is None or isinstance(v, str) for v in vals):
+            col = convert_column('nvarchar', name, vals, db)      # a text column (they have no converter)
         types = db.coltypes.get(name.lower(), ()) if col is None and all(v is None for v in vals) else ()
         if len(types) == 1 and kind_of(next(iter(types))): col = convert_column(next(iter(types)), name, vals, db)
         if col is None: col = infer_column([raw_text(v.raw) if isinstance(v, TV) else v for v in vals])

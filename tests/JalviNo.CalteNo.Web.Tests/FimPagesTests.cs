@@ -33,6 +33,28 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// 返利单 (FLSheet): its export gives each line's tier (行号, 超过金额, 返利金额), and its column settings open the
+        /// settings page on those columns.
+        /// </summary>
+        [Fact]
+        public void RebateSheetExportsItsTiersAndSetsItsColumns()
+        {
+            _site.Sql("INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, open_parameter) VALUES ('F901', 'RebatePB', '~/ProCode/Fim/FLSheet.aspx', 'MENU', 'TransNo=FL')");
+            _site.Sql("INSERT INTO t_fm_recpay_fl_master (sheet_no, trans_no, branch_no, customer_no, approve_flag, order_status, oper_id, oper_date, work_date, begin_date, end_date) " +
+                      "VALUES ('FL2697010001', 'FL', '0000', '0001', '0', '0', '1001', GETDATE(), GETDATE(), '2032-01-01', '2032-01-31')");
+            _site.Sql("INSERT INTO t_fm_recpay_fl_detail (sheet_no, branch_no, total_amt, return_amt) VALUES ('FL2697010001', '0001', 2000, 90)");
+            const string page = "ProCode/Fim/FLSheet.aspx";
+            const string query = "menuId=F901&SHEET_NO=FL2697010001&general=";
+            Assert.Contains("1\t2000.0000\t90.0000\t", _site.PostBack(page, query, "__EVENTTARGET=ctl00_btnSet", "__EVENTARGUMENT=ExportDetail"));
+
+            string set = Regex.Match(_site.PostBack(page, query, "__EVENTTARGET=ctl00_btnSet", "__EVENTARGUMENT=SheetSetting"), "ColumnSet\\.aspx\\?([^']*)").Groups[1].Value;
+            Assert.Contains("sheetflg=1", set);
+            string columns = _site.Get("CommonPage/ColumnSet.aspx", set);
+            Assert.Contains("超过金额", columns);
+            Assert.Contains("返利金额", columns);
+        }
+
+        /// <summary>
         /// 返利生成 (FlSheetCreat): a store's approved rebate plan, whose tier its deliveries reached, lists the tier's rebate;
         /// saving books it once as the store's payable (负的应付), and saving again books nothing more.
         /// </summary>

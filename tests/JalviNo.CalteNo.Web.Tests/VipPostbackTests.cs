@@ -102,6 +102,42 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("还需改进", chart);
         }
         /// <summary>
+        /// 储值卡反充值 (ValueCardRefund): a refund of part of a recharge is taken (its PLUS refund job queued) and comes off the
+        /// card's recharge total, which keeps the recharge before it.
+        /// </summary>
+        [Fact]
+        public void RefundIsTakenAndComesOffTheRechargeTotal()
+        {
+            _site.Sql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, branch_no, use_num) values ('PB174', 'PB174', '01', 'Refund', '0', '0001', null)");
+            Assert.Contains("充值成功！", _site.PostBack("ProCode/Vip/ValueCardRecharge.aspx", "menuId=V17", "cardid=PB174", "card_id=PB174", "recharge_amt=100", "pay_amt=100", "btnAdd=btnAdd"));
+
+            Assert.Contains("反充值成功！", _site.PostBack("ProCode/Vip/ValueCardRefund.aspx", "menuId=V17", "cardid=PB174", "card_id=PB174", "recharge_amt=30", "pay_amt=30", "btnAdd=btnAdd"));
+            using (var cn = new SqlConnection(_site.Server.ConnectionString("CalteNo")))
+            using (var cmd = new SqlCommand("select save_amt from t_rm_vip_info where card_id = 'PB174'", cn))
+            {
+                cn.Open();
+                Assert.Equal(70m, Convert.ToDecimal(cmd.ExecuteScalar()));
+                cmd.CommandText = "select count(*) from t_sys_job where job_type = 'VipPlusRefundCommand' and arg like '%PT%'";
+                Assert.NotEqual(0, Convert.ToInt32(cmd.ExecuteScalar()));
+            }
+        }
+
+        /// <summary>
+        /// 会员设置 (VipSetting): the birthday price (会员价3, 会员价折扣, 90) is saved with the other settings.
+        /// </summary>
+        [Fact]
+        public void BirthdayPriceIsSavedWithTheSettings()
+        {
+            Assert.Contains("保存成功!", _site.PostBack("ProCode/Vip/VipSetting.aspx", "menuId=V17", "ddlVipPrice=3", "ddlVipType=2", "txtVipZK=90", "btnSave=btnSave"));
+            using (var cn = new SqlConnection(_site.Server.ConnectionString("CalteNo")))
+            using (var cmd = new SqlCommand("select sys_var_value from t_sys_system where upper(sys_var_id) = 'VIP_BIRTHDAY_PRICE'", cn))
+            {
+                cn.Open();
+                Assert.Equal("3/2/90", (string)cmd.ExecuteScalar());
+            }
+        }
+
+        /// <summary>
         /// 会员等级 (VipTypeInput, VipType): a type sold at member price with no price level chosen is refused with the page's
         /// message; with 会员价2 it is saved and listed.
         /// </summary>

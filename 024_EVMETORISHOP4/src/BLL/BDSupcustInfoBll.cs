@@ -71,9 +71,11 @@ namespace EVMETOR.ISHOP4.BLL
                 + " WHERE supcust_flag = 'S' AND (supcust_no LIKE @text OR sup_name LIKE @text) AND " + grant + " ORDER BY supcust_no", ps.ToArray());
         }
 
+        /// <summary>The supplier/customer of the number; for "" every supplier (the trees of ItemPrintSettings).</summary>
         public DataTable SelectSup(string supcustNo)
         {
-            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_supcust_info WHERE supcust_no = @no", P("@no", (supcustNo ?? "").Trim()));
+            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_supcust_info WHERE supcust_no = @no OR (@no = '' AND supcust_flag = 'S') ORDER BY supcust_no",
+                P("@no", (supcustNo ?? "").Trim()));
         }
 
         public DataTable SelectCust(string supcustNo)

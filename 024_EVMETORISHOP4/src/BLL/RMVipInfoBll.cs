@@ -506,8 +506,8 @@ namespace EVMETOR.ISHOP4.BLL
 
         #region 储值
         /// <summary>
-        /// 储值充值: the card's balance and totals as the page set them on request.model, the recharge (addAmt or the
-        /// recharge in save_amt) and the gift amount as stored-value flows under request.flow_no.
+        /// 储值充值: the card's balance and totals as the page set them on request.model (save_amt, this recharge, goes onto
+        /// the card's recharge total), the recharge (addAmt or the recharge in save_amt) and the gift amount as stored-value flows under request.flow_no.
         /// </summary>
         public bool UpdateResidualAmt(VipRechargeSaveRequest request, string operGuid)
         {
@@ -515,7 +515,7 @@ namespace EVMETOR.ISHOP4.BLL
             decimal balance = AmtDeEncrypt.Decrypt(vip.residual_amt ?? "");
             var statements = new List<KeyValuePair<string, SqlParameter[]>>
             {
-                RmSql.St("update t_rm_vip_info set residual_amt = @p1, save_amt = @p2, consum_amt = @p3, branch_no = @p4, oper_id = @p5, vip_date = @p6, sale_id = @p7 where card_id = @p0",
+                RmSql.St("update t_rm_vip_info set residual_amt = @p1, save_amt = isnull(save_amt, 0) + @p2, consum_amt = @p3, branch_no = @p4, oper_id = @p5, vip_date = @p6, sale_id = @p7 where card_id = @p0",
                     vip.card_id, vip.residual_amt, vip.save_amt, vip.consum_amt, vip.branch_no, vip.oper_id, vip.vip_date ?? DateTime.Now, vip.sale_id),
                 SaveFlow(vip, request.flow_no, request.addAmt != 0 ? request.addAmt : (vip.consum_amt ?? 0), balance, "CZ", "储值充值")
             };
@@ -550,8 +550,8 @@ namespace EVMETOR.ISHOP4.BLL
         }
 
         /// <summary>
-        /// 储值退款 (充值冲销): the card's new balance (vip.residual_amt) and totals, and the refund (vip.save_amt was lowered
-        /// by it) as a negative stored-value flow; a specific-balance part comes off its entry.
+        /// 储值退款 (充值冲销): the card's new balance (vip.residual_amt) and totals, and the refund (vip.save_amt, minus the
+        /// refund, goes onto the card's recharge total) as a negative stored-value flow; a specific-balance part comes off its entry.
         /// </summary>
         public bool SavCardInverseAmt(t_rm_vip_info vip, string flowNo, int kind, string payWay, bool hasSpecific, decimal specificAmt, string specificNo, string operGuid, string specificName, ref string err)
         {
@@ -559,7 +559,7 @@ namespace EVMETOR.ISHOP4.BLL
             decimal after = AmtDeEncrypt.Decrypt(vip.residual_amt ?? "");
             var statements = new List<KeyValuePair<string, SqlParameter[]>>
             {
-                RmSql.St("update t_rm_vip_info set residual_amt = @p1, save_amt = @p2 where card_id = @p0", vip.card_id, vip.residual_amt, vip.save_amt),
+                RmSql.St("update t_rm_vip_info set residual_amt = @p1, save_amt = isnull(save_amt, 0) + @p2 where card_id = @p0", vip.card_id, vip.residual_amt, vip.save_amt),
                 SaveFlow(vip, flowNo, after - before, after, "TK", "储值退款 " + payWay)
             };
             if (hasSpecific && specificAmt != 0)

@@ -41,8 +41,8 @@
     <asp:TextBox ID="txtTSDays" runat="server" />
     <asp:RadioButton ID="rdoPosNoticeGiftY" runat="server" GroupName="rdoPosNoticeGift" />
     <asp:RadioButton ID="rdoPosNoticeGiftN" runat="server" GroupName="rdoPosNoticeGift" />
-    <asp:DropDownList ID="ddlVipPrice" runat="server" />
-    <asp:DropDownList ID="ddlVipType" runat="server" />
+    <asp:DropDownList ID="ddlVipPrice" runat="server"><asp:ListItem Value="1" Text="会员价1" /><asp:ListItem Value="2" Text="会员价2" /><asp:ListItem Value="3" Text="会员价3" /><asp:ListItem Value="4" Text="会员价4" /><asp:ListItem Value="5" Text="会员价5" /></asp:DropDownList>
+    <asp:DropDownList ID="ddlVipType" runat="server"><asp:ListItem Value="0" Text="零售价折扣" /><asp:ListItem Value="1" Text="会员价" /><asp:ListItem Value="2" Text="会员价折扣" /></asp:DropDownList>
     <asp:TextBox ID="txtVipZK" runat="server" />
     <asp:RadioButton ID="rdoVipPayY" runat="server" GroupName="rdoVipPay" />
     <asp:RadioButton ID="rdoVipPayN" runat="server" GroupName="rdoVipPay" />

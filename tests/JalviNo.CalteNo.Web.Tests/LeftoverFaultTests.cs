@@ -1,0 +1,26 @@
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>Faults left over from the page helpers, checked as the browser asks for the pages.</summary>
+    [Collection(PageSiteCollection.Name)]
+    public class LeftoverFaultTests
+    {
+        private readonly PageSite _site;
+
+        public LeftoverFaultTests(PageSite site)
+        {
+            _site = site;
+        }
+
+        /// <summary>
+        /// 商品打印设置 (ItemPrintSettings): choosing 供应商 for the tree lists every supplier (no supplier asked for: all).
+        /// </summary>
+        [Fact]
+        public void SupplierTreeListsTheSuppliers()
+        {
+            string tree = _site.PostBack("ProCode/Bas/ItemPrintSettings.aspx", "menuId=B1", "__EVENTTARGET=ddlTreeSelect", "ddlTreeSelect=2");
+            Assert.Contains("[0001]默认供应商", tree);
+        }
+    }
+}
