@@ -504,6 +504,7 @@ CREATE TABLE t_rm_vip_saveset (
 
 CREATE TABLE t_rm_vip_saveset_spec (
     flow_id          int            NOT NULL,
+    ref_id           numeric(18, 0) NULL,          -- the rule's flow_id, as 016's entity and 014's rebate read it
     row_id           int            NOT NULL,
     check_flag       varchar(1)     NULL,
     check_item_no    varchar(255)   NULL,

@@ -37,7 +37,7 @@ CREATE TABLE (IDENTITY, defaults, constraints; char columns compare as CI_AS doe
 blanks ignored), CREATE INDEX, TRUNCATE, DELETE TOP (n).
 Table variables (DECLARE @t TABLE (...), kept as temporary tables for the batch) and INSERT ... OUTPUT
 inserted.col [INTO @t] (EF6's insert of a non-int identity key).
-Not handled (answer 50000): MERGE, TRY/CATCH, EXEC of a string, FOR XML,
+Not handled (answer 50000): MERGE, TRY/CATCH, EXEC of a string, FOR XML other than a PATH('') list,
 APPLY, PIVOT; a function not created in db/ answers 195. CREATE FUNCTION makes a scalar function
 (parameters, RETURNS, a body of DECLARE/SET/SELECT @v/IF/WHILE/BEGIN..END/RETURN expr), run in a session
 of its own at each call; its result takes the RETURNS type. Values are stored as SQLite stores them (datetimes as ISO text:
@@ -565,6 +565,26 @@ class Rewriter:
                 new += it + [('o', ',')]
             t = t[:j] + new[:-1] + t[e:]
         return t
+    def for_xml(self, t):
+        """'(SELECT expr FROM ... FOR XML PATH(''))' (the values of expr run together) -> '(SELECT group_concat(expr, '') FROM ...)'."""
+        i = 0
+        while i + 5 < len(t):
+            if not (W(t[i]) == 'FOR' and W(t[i + 1]) == 'XML' and W(t[i + 2]) == 'PATH' and O(t[i + 3], '(')
+                    and t[i + 4] == ('s', '') and O(t[i + 5], ')')):
+                i += 1
+                continue
+            k, depth = i - 1, 0
+            while k >= 0 and not (O(t[k], '(') and depth == 0):
+                depth += O(t[k], ')') - O(t[k], '(')
+                k -= 1
+            if k < 0 or W(t[k + 1]) != 'SELECT': return t
+            f, depth = k + 2, 0
+            while f < i and not (W(t[f]) == 'FROM' and depth == 0):
+                depth += O(t[f], '(') - O(t[f], ')')
+                f += 1
+            t = t[:k + 2] + [('w', 'group_concat'), ('o', '(')] + t[k + 2:f] + [('o', ','), ('s', ''), ('o', ')')] + t[f:i] + t[i + 6:]
+            i = k
+        return t
     def nested_joins(self, t):
         """'a JOIN b JOIN c ON b-c ON a-b' (SQL Server) -> 'a JOIN (b JOIN c ON b-c) ON a-b'."""
         ins, stacks, depth = {}, {}, 0
@@ -723,7 +743,7 @@ class Rewriter:
                              ('o', ','), ('s', 'real'), ('o', ')'), ('w', 'THEN'), ('n', t[i][1].strip()), ('w', 'ELSE'), t[i], ('w', 'END')] + t[i + 1:]
         return t
     def rewrite(self, t):
-        return render(self.numlits(self.concat(self.main(self.nested_joins(self.prepass(self.select_aliases(self.names(t))))))))
+        return render(self.numlits(self.concat(self.main(self.for_xml(self.nested_joins(self.prepass(self.select_aliases(self.names(t)))))))))
 
 # -------------------------------------------------------------------------------------- database
 

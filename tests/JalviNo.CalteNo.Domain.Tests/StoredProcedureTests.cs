@@ -100,6 +100,29 @@ namespace JalviNo.CalteNo.Domain.Tests
         }
 
         [Fact]
+        public void RechargeSendRebateJoinsThePlansSpecificRowsIntoTheCardsSpecificBalance()
+        {
+            _site.Run(() =>
+            {
+                using (var rep = new EvmetorRepository())
+                {
+                    Exec(rep, "insert into t_rm_vip_savelist (flow_no, card_id, branch_no, oper_id) values ('RSS1', 'RSK1', '0001', '1001')");
+                    Exec(rep, "insert into t_rm_vip_saveset (flow_id, branch_no, spec_name, send_cnt, send_amt, send_cnt_spec, send_amt_spec, Send_cert_perqty, Send_cert_cnt, send_certbag_perqty, send_certbag_cnt, sendg_daynum) values (9101, '0001', 'spec', 1, 10, 1, 5, 0, 0, 0, 0, 0)");
+                    Exec(rep, "insert into t_rm_vip_saveset_spec (flow_id, ref_id, row_id, check_flag, check_item_no, pay_rate) values (9101, 9101, 1, '1', 'A1', 0.5)");
+                    Exec(rep, "insert into t_rm_vip_saveset_spec (flow_id, ref_id, row_id, check_flag, check_item_no, pay_rate) values (9101, 9101, 2, '2', 'B2', 1)");
+                }
+                var result = new JalviNo.CalteNo.Domain.Vip.Implement.VipRechargeSendService().SendRebate(
+                    new JalviNo.CalteNo.Domain.Vip.Command.VipCardRechargeSendRebateCommand { CardId = "RSK1", FlowNo = "RSS1", SendPlanFlowId = 9101 });
+                Assert.True(result.Success, result.Message);
+                using (var rep = new EvmetorRepository())
+                {
+                    var items = rep.Database.SqlQuery<string>("select check_items from t_rm_vip_specsav where savelist_flowno = 'RSS1' and card_id = 'RSK1'").Single();
+                    Assert.Equal("A1,B2,;", items);
+                }
+            });
+        }
+
+        [Fact]
         public void RechargeRebateWritesTheMonthlyInstalmentsAndCoupons()
         {
             _site.Run(() =>

@@ -93,7 +93,7 @@ namespace EVMETOR.ISHOP4.BLL
             {
                 if (r.RowState == DataRowState.Deleted) continue;
                 Func<string, string> s = c => spec.Columns.Contains(c) ? RmSql.Str(r[c]) : "";
-                yield return RmSql.St("insert into t_rm_vip_saveset_spec (flow_id, row_id, check_flag, check_item_no, check_item_name, pay_rate, spec_name, item_no, server_no, send_qty, type) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)",
+                yield return RmSql.St("insert into t_rm_vip_saveset_spec (flow_id, ref_id, row_id, check_flag, check_item_no, check_item_name, pay_rate, spec_name, item_no, server_no, send_qty, type) values (@p0, @p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)",
                     flowId, ++row, s("check_flag"), s("check_item_no"), s("check_item_name"), RmSql.Dec(s("pay_rate")), s("spec_name"), s("item_no"), s("server_no"), RmSql.Dec(s("send_qty")), s("type"));
             }
         }
