@@ -295,5 +295,24 @@ namespace JalviNo.CalteNo.Web.Tests
             string listed = _site.PostBackFrom(byClass, page, "menuId=P18", "ctl00$rptQuery$rdbType=2", "__EVENTTARGET=ctl00$btnQuery");
             Assert.Contains("<td>PlanEighteen</td><td>PS</td><td>01</td>", listed);
         }
+
+        /// <summary>
+        /// 促销方案 (Prc PromotionGuide): a new 商品 (I) discount plan with one item line at 0.8 is saved through the page
+        /// and found again in the plan list (PromotionProject).
+        /// </summary>
+        [Fact]
+        public void PromotionWithOneItemLineIsSavedAndListed()
+        {
+            const string page = "ProCode/Prc/PromotionGuide.aspx";
+            const string query = "menuId=P18&operType=1";
+            string item = _site.PostBack(page, query, "Range=rdoITEM", "Promote=rdoDD", "hidbtnResetDetail=hidbtnResetDetail");
+            string line = _site.PostBackFrom(item, page, query, "Range=rdoITEM", "Promote=rdoDD", "hidtxtSelects=690000000001",
+                "hidSelectItemOrSend=0", "hidCurrentPage=2", "hidbtnSelects=hidbtnSelects");
+            string saved = _site.PostBackFrom(line, page, query, "Range=rdoITEM", "Promote=rdoDD", "gvList$ctl02$txtCol1=690000000001",
+                "gvList$ctl02$txtCol7=0.8", "txtPlanName=PromoEighteen", "txtArea=0000", "hidArea=0000", "cblWeek$0=1", "btnSave=btnSave");
+            Assert.Contains("value=\"1\" name=\"hidIsSave\"", saved);
+            string listed = _site.PostBack("ProCode/Prc/PromotionProject.aspx", "menuId=P18", "__EVENTTARGET=btnQuery");
+            Assert.Contains("<td>PromoEighteen</td>", listed);
+        }
     }
 }

@@ -102,73 +102,73 @@
     <asp:RadioButton ID="rdoP" runat="server" />
     <asp:RadioButton ID="rdoF" runat="server" />
     <asp:CheckBox ID="chkM" runat="server" />
-    <asp:RadioButton ID="rdoALL" runat="server" />
-    <asp:RadioButton ID="rdoCLS" runat="server" />
-    <asp:RadioButton ID="rdoBRAND" runat="server" />
-    <asp:RadioButton ID="rdoITEM" runat="server" />
+    <asp:RadioButton ID="rdoALL" runat="server" GroupName="Range" ToolTip="A" />
+    <asp:RadioButton ID="rdoCLS" runat="server" GroupName="Range" ToolTip="C" />
+    <asp:RadioButton ID="rdoBRAND" runat="server" GroupName="Range" ToolTip="B" />
+    <asp:RadioButton ID="rdoITEM" runat="server" GroupName="Range" ToolTip="I" />
     <asp:RadioButton ID="rdoAnd" runat="server" />
     <asp:RadioButton ID="rdoOr" runat="server" />
-    <asp:RadioButton ID="rdoDD" runat="server" />
+    <asp:RadioButton ID="rdoDD" runat="server" GroupName="Promote" ToolTip="DD" />
     <asp:CheckBox ID="chkDD" runat="server" />
-    <asp:RadioButton ID="rdoDA" runat="server" />
-    <asp:RadioButton ID="rdoDQ" runat="server" />
+    <asp:RadioButton ID="rdoDA" runat="server" GroupName="Promote" ToolTip="DA" />
+    <asp:RadioButton ID="rdoDQ" runat="server" GroupName="Promote" ToolTip="DQ" />
     <asp:CheckBox ID="chkDQ" runat="server" />
-    <asp:RadioButton ID="rdoDM" runat="server" />
+    <asp:RadioButton ID="rdoDM" runat="server" GroupName="Promote" ToolTip="DM" />
     <asp:CheckBox ID="chkDM" runat="server" />
-    <asp:RadioButton ID="rdoMD" runat="server" />
+    <asp:RadioButton ID="rdoMD" runat="server" GroupName="Promote" ToolTip="MD" />
     <asp:CheckBox ID="chkMD" runat="server" />
-    <asp:RadioButton ID="rdoMA" runat="server" />
-    <asp:RadioButton ID="rdoMQ" runat="server" />
+    <asp:RadioButton ID="rdoMA" runat="server" GroupName="Promote" ToolTip="MA" />
+    <asp:RadioButton ID="rdoMQ" runat="server" GroupName="Promote" ToolTip="MQ" />
     <asp:CheckBox ID="chkMQ" runat="server" />
-    <asp:RadioButton ID="rdoDE" runat="server" />
+    <asp:RadioButton ID="rdoDE" runat="server" GroupName="Promote" ToolTip="DE" />
     <asp:CheckBox ID="chkDE" runat="server" />
-    <asp:RadioButton ID="rdoDF" runat="server" />
+    <asp:RadioButton ID="rdoDF" runat="server" GroupName="Promote" ToolTip="DF" />
     <asp:CheckBox ID="chkDF" runat="server" />
-    <asp:RadioButton ID="rdoPS" runat="server" />
+    <asp:RadioButton ID="rdoPS" runat="server" GroupName="Promote" ToolTip="PS" />
     <asp:CheckBox ID="chkPS" runat="server" />
     <div id="vipPS" runat="server"></div>
     <asp:CheckBox ID="chkVipPS" runat="server" />
-    <asp:RadioButton ID="rdoPQ" runat="server" />
+    <asp:RadioButton ID="rdoPQ" runat="server" GroupName="Promote" ToolTip="PQ" />
     <asp:CheckBox ID="chkPQ" runat="server" />
-    <asp:RadioButton ID="rdoPE" runat="server" />
-    <asp:RadioButton ID="rdoPG" runat="server" />
+    <asp:RadioButton ID="rdoPE" runat="server" GroupName="Promote" ToolTip="PE" />
+    <asp:RadioButton ID="rdoPG" runat="server" GroupName="Promote" ToolTip="PG" />
     <asp:CheckBox ID="rdoPGT" runat="server" />
-    <asp:RadioButton ID="rdoMS" runat="server" />
-    <asp:RadioButton ID="rdoMSWO" runat="server" />
-    <asp:RadioButton ID="rdoMTWO" runat="server" />
-    <asp:RadioButton ID="rdoPV" runat="server" />
+    <asp:RadioButton ID="rdoMS" runat="server" GroupName="Promote" ToolTip="MS" />
+    <asp:RadioButton ID="rdoMSWO" runat="server" GroupName="Promote" ToolTip="MS" />
+    <asp:RadioButton ID="rdoMTWO" runat="server" GroupName="Promote" ToolTip="MT" />
+    <asp:RadioButton ID="rdoPV" runat="server" GroupName="Promote" ToolTip="PV" />
     <asp:Label ID="PVText" runat="server"></asp:Label>
-    <asp:RadioButton ID="rdoFS" runat="server" />
-    <asp:RadioButton ID="rdoFR" runat="server" />
-    <asp:RadioButton ID="rdoFI" runat="server" />
-    <asp:RadioButton ID="rdoFN" runat="server" />
-    <asp:RadioButton ID="rdoFP" runat="server" />
-    <asp:RadioButton ID="rdoFG" runat="server" />
+    <asp:RadioButton ID="rdoFS" runat="server" GroupName="Promote" ToolTip="FS" />
+    <asp:RadioButton ID="rdoFR" runat="server" GroupName="Promote" ToolTip="FR" />
+    <asp:RadioButton ID="rdoFI" runat="server" GroupName="Promote" ToolTip="FI" />
+    <asp:RadioButton ID="rdoFN" runat="server" GroupName="Promote" ToolTip="FN" />
+    <asp:RadioButton ID="rdoFP" runat="server" GroupName="Promote" ToolTip="FP" />
+    <asp:RadioButton ID="rdoFG" runat="server" GroupName="Promote" ToolTip="FG" />
     <asp:CheckBox ID="cbxDouble" runat="server" />
     <asp:Label ID="lblMms" runat="server"></asp:Label>
-    <asp:RadioButton ID="rdoMP" runat="server" />
-    <asp:RadioButton ID="rdoFT" runat="server" />
-    <asp:RadioButton ID="rdoFH" runat="server" />
-    <asp:RadioButton ID="rdoFA" runat="server" />
-    <asp:RadioButton ID="rdoFC" runat="server" />
-    <asp:RadioButton ID="rdoFU" runat="server" />
-    <asp:RadioButton ID="rdoFK" runat="server" />
-    <asp:RadioButton ID="rdoFSWO" runat="server" />
-    <asp:RadioButton ID="rdoFRWO" runat="server" />
-    <asp:RadioButton ID="rdoFIWO" runat="server" />
-    <asp:RadioButton ID="rdoFGWO" runat="server" />
+    <asp:RadioButton ID="rdoMP" runat="server" GroupName="Promote" ToolTip="MP" />
+    <asp:RadioButton ID="rdoFT" runat="server" GroupName="Promote" ToolTip="FT" />
+    <asp:RadioButton ID="rdoFH" runat="server" GroupName="Promote" ToolTip="FH" />
+    <asp:RadioButton ID="rdoFA" runat="server" GroupName="Promote" ToolTip="FA" />
+    <asp:RadioButton ID="rdoFC" runat="server" GroupName="Promote" ToolTip="FC" />
+    <asp:RadioButton ID="rdoFU" runat="server" GroupName="Promote" ToolTip="FU" />
+    <asp:RadioButton ID="rdoFK" runat="server" GroupName="Promote" ToolTip="FK" />
+    <asp:RadioButton ID="rdoFSWO" runat="server" GroupName="Promote" ToolTip="FS" />
+    <asp:RadioButton ID="rdoFRWO" runat="server" GroupName="Promote" ToolTip="FR" />
+    <asp:RadioButton ID="rdoFIWO" runat="server" GroupName="Promote" ToolTip="FI" />
+    <asp:RadioButton ID="rdoFGWO" runat="server" GroupName="Promote" ToolTip="FG" />
     <asp:CheckBox ID="cbxDoubleWO" runat="server" />
     <asp:Label ID="lblMmsWO" runat="server"></asp:Label>
-    <asp:RadioButton ID="rdoMPWO" runat="server" />
-    <asp:RadioButton ID="rdoFTWO" runat="server" />
-    <asp:RadioButton ID="rdoFHWO" runat="server" />
-    <asp:RadioButton ID="rdoFB" runat="server" />
-    <asp:RadioButton ID="rdoFF" runat="server" />
+    <asp:RadioButton ID="rdoMPWO" runat="server" GroupName="Promote" ToolTip="MP" />
+    <asp:RadioButton ID="rdoFTWO" runat="server" GroupName="Promote" ToolTip="FT" />
+    <asp:RadioButton ID="rdoFHWO" runat="server" GroupName="Promote" ToolTip="FH" />
+    <asp:RadioButton ID="rdoFB" runat="server" GroupName="Promote" ToolTip="FB" />
+    <asp:RadioButton ID="rdoFF" runat="server" GroupName="Promote" ToolTip="FF" />
     <asp:CheckBox ID="cbxDoubleFF" runat="server" />
     <asp:Label ID="lblMmsFF" runat="server"></asp:Label>
-    <asp:RadioButton ID="rdoFO" runat="server" />
-    <asp:RadioButton ID="rdoFD" runat="server" />
-    <asp:RadioButton ID="rdoFM" runat="server" />
+    <asp:RadioButton ID="rdoFO" runat="server" GroupName="Promote" ToolTip="FO" />
+    <asp:RadioButton ID="rdoFD" runat="server" GroupName="Promote" ToolTip="FD" />
+    <asp:RadioButton ID="rdoFM" runat="server" GroupName="Promote" ToolTip="FM" />
     <table><tr id="trCls" runat="server"><td></td></tr></table>
     <asp:Image ID="Image6" runat="server" />
     <asp:ImageButton ID="ImageButton2" runat="server" />
