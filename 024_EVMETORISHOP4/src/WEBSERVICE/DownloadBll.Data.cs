@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using static EVMETOR.ISHOP4.BLL.BdSql;
 
 namespace EVMETOR.ISHOP4.WEBSERVICE
 {

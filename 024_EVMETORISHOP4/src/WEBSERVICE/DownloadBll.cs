@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using static EVMETOR.ISHOP4.BLL.BdSql;
 using System.Data.SqlClient;
 using System.Data.SQLite;
 using System.IO;
@@ -24,11 +25,6 @@ namespace EVMETOR.ISHOP4.WEBSERVICE
     public partial class DownloadBll
     {
         #region 公共
-        private static SqlParameter P(string name, object value)
-        {
-            return new SqlParameter(name, value ?? DBNull.Value);
-        }
-
         private static long ToLong(string value)
         {
             long v;
