@@ -134,6 +134,22 @@ namespace EVMETOR.ISHOP4.BLL
                 && !RmSql.Any("select 1 from t_rm_payflow where pay_card = @p0", cardId);
         }
 
+        private static readonly string[] InputCols = { "card_no", "card_type", "vip_name", "vip_sex", "mobile", "vip_tel", "birthday", "vip_email", "vip_add",
+            "vip_start_date", "vip_end_date", "memo", "modify_date" };
+
+        /// <summary>A new card (会员资料录入): the entered columns with the issuing branch, operator and the opening balance, points and status.</summary>
+        public int Insert(t_rm_vip_info vip)
+        {
+            return RmSql.Run(RmSql.InsertOf("t_rm_vip_info", vip, InputCols.Concat(new[] { "card_id", "card_status", "branch_no", "oper_id", "oper_date", "sale_id",
+                "sav_start_date", "sav_end_date", "use_num", "residual_amt", "save_amt", "consum_amt", "acc_num", "dec_num" }).ToArray()));
+        }
+
+        /// <summary>Saves the entered columns of a card; its balance, points and status stay.</summary>
+        public int Update(t_rm_vip_info vip)
+        {
+            return RmSql.Run(RmSql.UpdateOf("t_rm_vip_info", vip, new[] { "card_id" }, InputCols));
+        }
+
         public int Delete(string cardId)
         {
             return RmSql.Exec("delete from t_rm_vip_info where card_id = @p0", cardId);
