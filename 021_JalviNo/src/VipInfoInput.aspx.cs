@@ -166,8 +166,10 @@ public partial class ProCode_Vip_VipInfoInput : BasePage
             vip.sale_id = GVar.Sale_id;
             vip.sav_start_date = vip.vip_start_date;
             vip.sav_end_date = vip.vip_end_date;
+            //限用次数: the level's limit_times; a level without a limit (0) leaves the card unlimited (null)
             DataTable type = _objVipTypeBll.GetVipTypeById(vip.card_type);
-            vip.use_num = type.Rows.Count > 0 ? SIString.TryInt(type.Rows[0]["limit_times"]) : 0;
+            int limitTimes = type.Rows.Count > 0 ? SIString.TryInt(type.Rows[0]["limit_times"]) : 0;
+            vip.use_num = limitTimes > 0 ? limitTimes : (int?)null;
             vip.residual_amt = _objVipInfoBll.Encrypt("0");
             vip.save_amt = vip.consum_amt = vip.acc_num = vip.dec_num = 0;
             _objVipInfoBll.Insert(vip);
