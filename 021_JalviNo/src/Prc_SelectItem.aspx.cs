@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Web;
+using System.Web.UI.WebControls;
+using EVMETOR.ISHOP4.BLL;
+using EVMETOR.ISHOP4.MODEL;
+
+/// <summary>
+/// 促销商品选择 (SelectItem.aspx, and PromotionSelectItem.aspx for the guide's new selection): the items (or, with
+/// range=B, the brands) ticked are written into the opener's box txtNO, items joined with ',' and brands with '|' as
+/// PromotionGuide's hidbtnSelects / hidbtnSelectsNew split them, and the opener's hidden button HidButtonID is run.
+/// </summary>
+public partial class ProCode_Prc_SelectItem : BasePage
+{
+    protected TextBox txtQuery;
+    protected Button btnQuery;
+    protected Button btnOK;
+    protected GridView gvItemList;
+
+    private bool IsBrand
+    {
+        get { return Request.QueryString["range"] == "B"; }
+    }
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            BindList();
+        }
+    }
+
+    private void BindList()
+    {
+        DataTable dt;
+        if (IsBrand)
+        {
+            dt = new BDItemBrandBll().SelectBrand(GVar.ItemBrandDataGrant, "%" + txtQuery.Text.Trim() + "%");
+            dt.Columns["item_brand"].ColumnName = "item_no";
+            dt.Columns["item_brandname"].ColumnName = "item_name";
+        }
+        else
+        {
+            PagingBase page = new PagingBase { PageSize = 100 };
+            new BDItemInfoBll().SelectItemInfoByClsNo("", "", txtQuery.Text.Trim(), GVar.LoginBranchNo, "", CurDataGrant, page);
+            dt = page.ResultDt;
+        }
+        gvItemList.DataSource = dt;
+        gvItemList.DataBind();
+    }
+
+    protected void btnQuery_Click(object sender, EventArgs e)
+    {
+        BindList();
+    }
+
+    protected void btnOK_Click(object sender, EventArgs e)
+    {
+        List<string> selects = new List<string>();
+        foreach (GridViewRow row in gvItemList.Rows)
+        {
+            if (((CheckBox)row.FindControl("chkItem")).Checked)
+            {
+                selects.Add(gvItemList.DataKeys[row.RowIndex].Value.ToString().Trim());
+            }
+        }
+        if (selects.Count == 0)
+        {
+            Alert("请选择商品！", this.Page);
+            return;
+        }
+        string script = "var doc=Doc.parentModalDialog().document;doc.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtNO"]) + "').value='"
+            + HttpUtility.JavaScriptStringEncode(string.Join(IsBrand ? "|" : ",", selects)) + "';"
+            + "parent.close(function(){doc.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click()});";
+        RegisterJs(script, this.Page);
+    }
+}
