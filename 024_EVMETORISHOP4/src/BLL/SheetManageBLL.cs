@@ -385,6 +385,17 @@ namespace EVMETOR.ISHOP4.BLL
             DBHelper.ExecuteSqlTran(CopyLines(transNo, sheetNo, tempSheetNo));
         }
 
+        /// <summary>
+        /// 临时单据: the operator's sheets of the type left unsaved, i.e. the temporary numbers (CommonBLL.GetTempSheetNo:
+        /// type, operator, 15 digits of time) that still have lines, newest first, with their count of lines.
+        /// </summary>
+        public DataTable GetTempSheetList(string transNo, string operId)
+        {
+            string prefix = (transNo ?? string.Empty) + (operId ?? string.Empty);
+            return DBHelper.GetData("select sheet_no, count(1) as item_count from " + DetailTable(transNo) + " where sheet_no like @prefix and len(sheet_no) = @len"
+                + " group by sheet_no order by sheet_no desc", new SqlParameter("@prefix", prefix + "%"), new SqlParameter("@len", prefix.Length + 15));
+        }
+
         /// <summary>Drops the lines being edited.</summary>
         public void DeleteTempSheet(string transNo, string tempSheetNo)
         {
