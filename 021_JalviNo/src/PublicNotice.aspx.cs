@@ -85,7 +85,7 @@ public partial class ProCode_Amd_PublicNotice : BasePage
     protected void btnInsert_Click(object sender, EventArgs e)
     {
         string strJS = "var iWidth=640;var iHeight=410;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
-        ScriptManager.RegisterStartupScript(Page, GetType(), "SHOW", "<script> " + strJS + "window.showModalDialog('PublicNoticeInput.aspx?type_id=&type=1&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=系统公告 - 新增; center=yes; scroll=no; resizable=no; status=no');</script>", false);
+        ScriptManager.RegisterStartupScript(Page, GetType(), "SHOW", "<script> " + strJS + "window.showModalDialog('SystemMsgInput.aspx?type_id=&type=1&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=系统公告 - 新增; center=yes; scroll=no; resizable=no; status=no');</script>", false);
 
     }
 
@@ -99,7 +99,7 @@ public partial class ProCode_Amd_PublicNotice : BasePage
         string strJS = "var iWidth=640;var iHeight=400;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
         // The id is URL-encoded first and then JavaScript-encoded, because it is placed in a query
         // string inside a single-quoted script literal.
-        ScriptManager.RegisterStartupScript(Page, GetType(), "SHOW", "<script> " + strJS + "window.showModalDialog('PublicNoticeInput.aspx?type_id=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(HFlowID.Value)) + "&type=3&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px;title=系统公告 - 查看; center=yes; scroll=no; resizable=no; status=no');</script>", false);
+        ScriptManager.RegisterStartupScript(Page, GetType(), "SHOW", "<script> " + strJS + "window.showModalDialog('SystemMsgInput.aspx?type_id=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(HFlowID.Value)) + "&type=3&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px;title=系统公告 - 查看; center=yes; scroll=no; resizable=no; status=no');</script>", false);
         hidTypeId.Text = "";
         SetData();
     }
