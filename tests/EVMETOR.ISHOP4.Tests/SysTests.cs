@@ -11,7 +11,7 @@ namespace EVMETOR.ISHOP4.Tests
 {
     /// <summary>
     /// The system family (operators, roles and rights, settings, sheet numbers, paging) on the stand-in with
-    /// db/CalteNo's start rows: operator 1001 in role 001, which opens the menus A101 to A104.
+    /// db/CalteNo's start rows: operator 1001 in role 001, which opens every menu.
     /// </summary>
     public class SysTests : IClassFixture<CalteNoSite>
     {

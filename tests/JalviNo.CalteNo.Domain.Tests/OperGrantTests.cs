@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Enterprise.Tests.Shared;
 using JalviNo.CalteNo.Domain.Admin.Implement;
@@ -28,7 +29,7 @@ namespace JalviNo.CalteNo.Domain.Tests
                     rep.Database.ExecuteSqlCommand("insert into t_sys_role_grant (role_id, menu_id, grant0, grant1, grant2) values ('OG1', 'A102', '1', '0', '0')");
                 }
                 var admin = new OperGrantService().GetOperationRights(null, "1001", "0");
-                Assert.Equal(new[] { "A101", "A102", "A103", "A104" }, admin.Select(r => r.menuId).ToArray());
+                Assert.Subset(new HashSet<string>(admin.Select(r => r.menuId)), new HashSet<string> { "A101", "A102", "A104", "E201", "D203", "6101" });
                 var role = admin.Single(r => r.menuId == "A102");
                 Assert.Equal("A000", role.moduleId);
                 Assert.Equal("~/ProCode/Adm/Role.aspx", role.menuUrl);

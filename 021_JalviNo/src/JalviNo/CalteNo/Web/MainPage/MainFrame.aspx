@@ -4,13 +4,17 @@
 <head><meta charset="utf-8" />
   <title><%= productName %></title>
   <link rel="stylesheet" href="<%= appTheme %>" />
+  <script type="text/javascript" src="../Scripts/mainFrame/menu.js"></script>
 </head>
 <body>
   <form id="form1" runat="server">
-    <img id="SiteFavicon" runat="server" alt="" />
-    <img id="PageLogo" runat="server" alt="" />
-    <span id="evmetorProduceName" runat="server"></span>
-    <img id="EvmetorLogo" runat="server" alt="" />
+    <div id="header">
+      <img id="SiteFavicon" runat="server" alt="" />
+      <img id="PageLogo" runat="server" alt="" />
+      <span id="evmetorProduceName" runat="server"></span>
+      <img id="EvmetorLogo" runat="server" alt="" />
+    </div>
+    <iframe id="mainMenu" name="mainMenu" src="MainIndex.aspx"></iframe>
     <iframe id="mainContent" name="mainContent" src="Home.aspx"></iframe>
   </form>
 </body>

@@ -1,7 +1,9 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="MainPage_MainIndex.aspx.cs" Inherits="JalviNo.CalteNo.Web.MainPage_MainIndex" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><meta charset="utf-8" /><title>主页</title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>主页</title>
+  <script type="text/javascript" src="../Scripts/mainFrame/menu.js"></script>
+</head>
 <body>
   <form id="form1" runat="server">
     <img id="mainLogo" runat="server" alt="" />
@@ -12,18 +14,18 @@
     <asp:Repeater ID="ModuMenu" runat="server" OnItemDataBound="ModuMenu_ItemDataBound">
       <ItemTemplate>
         <div>
-          <a id="lnkNavigation" runat="server"><%# Eval("menu_name") %></a>
+          <a id="lnkNavigation" runat="server" href="javascript:void(0)"><%# Eval("menu_name") %></a>
           <asp:Repeater ID="SubMenu" runat="server" OnItemDataBound="SubMenu_ItemDataBound">
             <ItemTemplate>
               <div><%# Eval("sub_name") %>
                 <asp:Repeater ID="PageMenu" runat="server">
-                  <ItemTemplate><a href="<%# Eval("menu_code") %>"><%# Eval("menu_name") %></a></ItemTemplate>
+                  <ItemTemplate><div><a href="javascript:void(0)" onclick="AddMenu('<%# Eval("menu_id") %>', '<%# Eval("menu_name") %>', '<%# Eval("menu_code") + (Eval("menu_code").ToString().Contains("?") ? "&" : "?") + "menuId=" + Eval("menu_id") %>', 'BROW')"><%# Eval("menu_name") %></a></div></ItemTemplate>
                 </asp:Repeater>
               </div>
             </ItemTemplate>
           </asp:Repeater>
           <asp:Repeater ID="rpEXPLMenus" runat="server">
-            <ItemTemplate><a href="<%# Eval("menu_code") %>"><%# Eval("menu_name") %></a></ItemTemplate>
+            <ItemTemplate><div><a href="javascript:void(0)" onclick="AddMenu('<%# Eval("menu_id") %>', '<%# Eval("menu_name") %>', '<%# Eval("menu_code") + (Eval("menu_code").ToString().Contains("?") ? "&" : "?") + "menuId=" + Eval("menu_id") %>', 'BROW')"><%# Eval("menu_name") %></a></div></ItemTemplate>
           </asp:Repeater>
         </div>
       </ItemTemplate>
