@@ -51,7 +51,8 @@ namespace AjaxPro
         {
         }
 
-        /// <summary>Finds "Namespace.Type,Assembly" (or a full name alone) among the application's assemblies.</summary>
+        /// <summary>Finds "Namespace.Type,Assembly" (or a full name alone) among the application's assemblies; a type
+        /// without [AjaxMethod] methods (BasePage, which every page registers) gets an empty proxy.</summary>
         public static Type ResolveType(string name)
         {
             Type type = Type.GetType(name, false);
@@ -65,7 +66,7 @@ namespace AjaxPro
                     .Select(a => a.GetType(typeName, false))
                     .FirstOrDefault(t => t != null);
             }
-            return type != null && AjaxMethods(type).Any() ? type : null;
+            return type;
         }
 
         public static MethodInfo[] AjaxMethods(Type type)

@@ -1,0 +1,318 @@
+/* The site's client functions: the code-behinds register calls to them and attach them to controls.
+   Included once by every master page and by each page without one (see the masters). */
+
+/* An element by its id, or by the id a server control renders for it (ctl00_..._id). */
+function _el(id) {
+    if (!id) return null;
+    if (typeof id !== 'string') return id;
+    return document.getElementById(id) || document.querySelector('[id$="_' + id + '"]');
+}
+
+function trim(s) { return s == null ? '' : String(s).replace(/^\s+|\s+$/g, ''); }
+
+/* ---- Dialogs: a page opened in an iframe layer over this page; in it, parent is the opener. ---- */
+var _dlgs = [];
+
+function _openLayer(url, features, onClose, args) {
+    var f = {};
+    String(features || '').split(';').forEach(function (p) {
+        var i = p.search(/[=:]/);
+        if (i > 0) f[trim(p.substring(0, i)).toLowerCase()] = trim(p.substring(i + 1));
+    });
+    var w = parseInt(f.dialogwidth, 10) || 800, h = parseInt(f.dialogheight, 10) || 500;
+    var mask = document.createElement('div');
+    mask.className = 'dlg-mask';
+    var box = document.createElement('div');
+    box.className = 'dlg-box';
+    var bar = document.createElement('div');
+    bar.className = 'dlg-title';
+    bar.appendChild(document.createTextNode(f.title || document.title || ''));
+    var x = document.createElement('span');
+    x.className = 'dlg-close';
+    x.innerHTML = '&times;';
+    x.onclick = function () { window.close(); };
+    bar.appendChild(x);
+    var frame = document.createElement('iframe');
+    frame.style.width = w + 'px';
+    frame.style.height = h + 'px';
+    box.appendChild(bar);
+    box.appendChild(frame);
+    mask.appendChild(box);
+    document.body.appendChild(mask);
+    _dlgs.push({ mask: mask, frame: frame, onClose: onClose, args: args });
+    frame.src = url;
+}
+
+/* The page in a layer: its dialogArguments are those its opener gave. */
+if (window.frameElement && parent !== window) {
+    try {
+        (parent._dlgs || []).forEach(function (d) { if (d.frame === window.frameElement) window.dialogArguments = d.args; });
+    } catch (e) { }
+}
+
+var _nativeClose = window.close;
+/* close(callback): closes this page's top layer (running the opener's onClose, then callback); a page that is
+   itself in a layer asks its opener to close it; otherwise the window closes. */
+window.close = function (callback) {
+    var d = _dlgs.pop();
+    if (d) {
+        try { if (d.onClose) d.onClose(d.frame.contentWindow); } catch (e) { }
+        if (typeof callback === 'function') callback();
+        d.mask.parentNode.removeChild(d.mask);
+        return;
+    }
+    if (window.frameElement && parent !== window && parent._dlgs && parent._dlgs.length) {
+        parent.close(callback);
+        return;
+    }
+    _nativeClose.call(window);
+};
+
+/* Opens url (features: 'dialogHeight=..px;dialogWidth=..px;title=..'); when it closes, its returnValue (or
+   the text of its hidPreItem box) goes into the box targetId, whose change event then fires. */
+function PopWindow(url, features, targetId) {
+    _openLayer(url, features, function (w) {
+        var t = _el(targetId);
+        if (!t) return;
+        var v = w.returnValue;
+        if (v == null) {
+            var h = w.document.getElementById('hidPreItem');
+            v = h ? h.value : null;
+        }
+        if (v == null || v === '') return;
+        t.value = v;
+        t.dispatchEvent(new Event('change'));
+    });
+}
+
+/* window.showModalDialog is gone from browsers: the page opens in a layer with dialogArguments set; its
+   return value is not given back. */
+window.showModalDialog = function (url, args, features) {
+    _openLayer(url, features, null, args);
+};
+
+function _openTitled(title, url, w, h) {
+    _openLayer(url, 'dialogWidth=' + (w || 600) + 'px;dialogHeight=' + (h || 450) + 'px;title=' + (title || ''));
+}
+function OpenQueryWindow(title, url) { _openTitled(title, url, 600, 450); }
+function OpenQueryWindow2(title, url) { _openTitled(title, url, 600, 450); }
+function OpenQueryWindow3(title, url) { _openTitled(title, url, 600, 450); }
+function OpenInsertWindow2(url, w, h) { _openTitled('', url, w, h); }
+function OpenInsertWindow3(title, url, w, h) { _openTitled(title, url, w, h); }
+
+var Doc = {
+    /* The window that opened this page. */
+    parentModalDialog: function () { return window.frameElement ? parent : (window.opener || window); }
+};
+
+/* Picker side: gives str back to the opener and closes. */
+function retToParent(str) {
+    window.returnValue = str;
+    window.close();
+}
+function retToParentBatch(str) {
+    window.returnValue = str;
+    window.close();
+}
+function SelAllReturnToParent(items) {
+    document.getElementById('hidPreItem').value = items;
+    window.returnValue = items;
+    window.close();
+}
+
+/* The opener refreshes after a layer's save: its query button is clicked. */
+function ExecFun() {
+    var b = _el('btnQuery') || _el('hidQuery');
+    if (b) b.click();
+}
+
+/* A code box's Enter: the box's picker button opens with the typed text. */
+function BranchHidQuery(txtId, nameId, btnOpenId) {
+    var b = _el(btnOpenId);
+    if (b) b.click();
+}
+function BaseCodeHidQuery(txtId, nameId, btnOpenId) {
+    var b = _el(btnOpenId);
+    if (b) b.click();
+}
+
+/* The item is not looked up here: false lets the caller open the item picker. */
+function GetItemInfo(itemNo, txtNoId, txtNameId) { return false; }
+
+/* ---- Panels and tabs ---- */
+function _show(id, on) {
+    var e = _el(id);
+    if (e) e.style.display = on ? '' : 'none';
+    return e;
+}
+function openDiv(id) { var e = _show(id, true); if (e) e.classList.add('dlg-panel'); }
+function closeDiv(id) { _show(id, false); }
+function CloseDiv(id) { _show(id, false); }
+function OpenFrom() { openDiv('divFrom'); }
+function CloseFrom() { closeDiv('divFrom'); }
+function UCShowDiv(id) { _show(id, true); }
+function showhidden_name(hideId, showId) { _show(hideId, false); _show(showId, true); }
+
+/* Marks the tab button btnId as the current one among the buttons beside it. */
+function TabChange(btnId) {
+    var b = _el(btnId);
+    if (!b || !b.parentNode) return;
+    Array.prototype.forEach.call(b.parentNode.children, function (c) { c.classList.remove('tab-on'); });
+    b.classList.add('tab-on');
+}
+
+/* Shows divId and hides the other blocks of its series (divBlock1, divBlock2, ...; or its siblings). */
+function TabShowDiv(divId, btnId) {
+    var d = _el(divId);
+    if (d && d.parentNode) {
+        var prefix = d.id.replace(/\d+$/, '');
+        Array.prototype.forEach.call(d.parentNode.children, function (c) {
+            if (c.tagName === 'DIV' && (prefix !== d.id ? c.id.indexOf(prefix) === 0 : c.id)) c.style.display = 'none';
+        });
+        d.style.display = '';
+    }
+    TabChange(btnId);
+}
+
+/* A tab button's click: shows block n; posts back (true) only when the page has no such block, so the
+   server's handler shows it. */
+function ShowIsDiv(n, btnId) {
+    var d = _el('divBlock' + n);
+    TabShowDiv('divBlock' + n, btnId);
+    var last = _el('HLastID'), name = _el('HLastName');
+    if (last) last.value = n;
+    if (name) name.value = btnId;
+    return !d;
+}
+function ShowIsDivBySupply(n, btnId) { return ShowIsDiv(n, btnId); }
+function TabShowDivBySupply(divId, btnId) { TabShowDiv(divId, btnId); }
+/* btnBaseInfo shows divBaseInfo. */
+function ShowMainDivByRadio(btnId) { TabShowDiv('div' + btnId.replace(/^btn/, ''), btnId); }
+function BtnTabClick(divId) { TabShowDiv(divId, 'btn' + divId.replace(/^div/, '')); }
+
+/* ---- Sizes: the list fills the window below its top; the grid's header row stays in view. ---- */
+function SetDivHegith(mode, unused, divId, offset) {
+    var e = _el(divId);
+    if (!e) return;
+    e.style.overflow = 'auto';
+    e.style.height = Math.max(150, window.innerHeight - e.getBoundingClientRect().top - (offset || 10)) + 'px';
+}
+function SetDivTreeHeightIn5() { SetDivHegith(0, '', 'divTree'); }
+function SetHeader(headerDivId, gridId, divId) {
+    var g = _el(gridId);
+    if (!g || !g.rows || !g.rows.length) return;
+    Array.prototype.forEach.call(g.rows[0].cells, function (c) { c.style.position = 'sticky'; c.style.top = '0'; });
+}
+
+/* ---- Checks before a server action ---- */
+function _valueOf(idOrValue) {
+    var e = _el(idOrValue);
+    return trim(e ? e.value : idOrValue);
+}
+/* A row must be chosen (its key is in the given box, or is the given value). */
+function RunCheck(idOrValue) {
+    if (_valueOf(idOrValue) === '') { alert('请先选择一条记录！'); return false; }
+    return true;
+}
+function ModifyCheck(idOrValue) { return RunCheck(idOrValue); }
+function _deleteCheck(idOrValue) { return RunCheck(idOrValue) && confirm('确定要删除吗？'); }
+function RunCheckDel(id) { return _deleteCheck(id); }
+function RunCheckDelect(id) { return id === undefined ? confirm('确定要删除吗？') : _deleteCheck(id); }
+function RunCheckDelectLog(id) { return _deleteCheck(id); }
+function DeleteCheck(id) { return _deleteCheck(id); }
+
+/* An input's number check on leaving it: 27 an integer, 6 a percentage (0-100), others any number. */
+function checkObject(obj, type) {
+    var v = trim(obj.value);
+    if (v === '') return true;
+    var ok = type === 27 ? /^-?\d+$/.test(v) : !isNaN(Number(v));
+    if (ok && type === 6) ok = Number(v) >= 0 && Number(v) <= 100;
+    if (!ok) {
+        alert('请输入正确的数值！');
+        obj.value = '';
+        obj.focus();
+    }
+    return ok;
+}
+
+/* A radio's click enables or disables the inputs whose ids follow. */
+function setEnable(radio, enabled) {
+    for (var i = 2; i < arguments.length; i++) {
+        var e = _el(arguments[i]);
+        if (e) {
+            e.disabled = !enabled;
+            if (!enabled) e.value = '';
+        }
+    }
+}
+
+/* ---- Grids ---- */
+/* A row's click marks it selected (cssClass) and keeps its id in hidCurrSelectedRowId. */
+function yy_SetRowSelectedAttribute(gridId, cssClass, rowId) {
+    var g = _el(gridId);
+    if (g) Array.prototype.forEach.call(g.rows, function (r) { r.classList.remove(cssClass || 'row-on'); });
+    var h = _el('hidCurrSelectedRowId');
+    if (h) h.value = rowId;
+}
+function yy_ChangeRowClassName(rowId, cssClass, on) {
+    var r = document.getElementById(rowId);
+    if (r) r.classList.toggle(cssClass || 'row-on', on);
+}
+
+/* The ticked rows of a grid reach a hidden box: a GridViewEx with data-selbox="hidItem_No" (and
+   data-selcol, the key column's index, default 1) writes the keys of its ticked rows into that box,
+   comma-separated. */
+function _gridSelection(g) {
+    var col = parseInt(g.getAttribute('data-selcol') || '1', 10), keys = [];
+    Array.prototype.forEach.call(g.rows, function (r) {
+        var c = r.cells[0] && r.cells[0].querySelector('input[type=checkbox]');
+        if (c && c.checked && r.cells[col] && r.parentNode.tagName !== 'THEAD' && r.cells[0].tagName === 'TD')
+            keys.push(trim(r.cells[col].textContent || (r.cells[col].querySelector('input') || {}).value));
+    });
+    var box = _el(g.getAttribute('data-selbox'));
+    if (box) box.value = keys.join(',');
+}
+document.addEventListener('change', function (ev) {
+    var t = ev.target;
+    if (t.type !== 'checkbox') return;
+    var g = t.closest('table[data-selbox]');
+    if (!g) return;
+    if (t.id && /chkAll$/.test(t.id))
+        g.querySelectorAll('td:first-child input[type=checkbox]').forEach(function (c) { c.checked = t.checked; });
+    _gridSelection(g);
+});
+
+/* ---- Inputs ---- */
+function selectText() {
+    document.querySelectorAll('input[type=text]').forEach(function (e) {
+        e.addEventListener('focus', function () { e.select(); });
+    });
+}
+function TextFocus(id) { var e = _el(id); if (e) e.focus(); }
+var _lastFocus = null;
+document.addEventListener('focusin', function (ev) { if (ev.target.tagName === 'INPUT') _lastFocus = ev.target; });
+/* After an alert the cursor goes back to the input it was in. */
+function focusBack() { if (_lastFocus) _lastFocus.focus(); }
+
+/* The date picker (new WdatePicker(input, format)): the browser's own date, month or date-time picker on
+   the input, whose value is yyyy-MM-dd, yyyy-MM or yyyy-MM-ddTHH:mm(:ss), as the server parses it. */
+function WdatePicker(input, format) {
+    if (!input || input._wdate) return;
+    format = format || '%Y-%M-%D';
+    if (format === '%Y') return;
+    var type = format === '%Y-%M' ? 'month' : format.indexOf('%h') > 0 ? 'datetime-local' : 'date';
+    var seconds = format.indexOf('%s') > 0;
+    input._wdate = true;
+    var v = trim(input.value);
+    input.type = type;
+    if (type === 'datetime-local') {
+        input.step = seconds ? 1 : 60;
+        input.value = v.replace(' ', 'T');
+    } else {
+        input.value = v;
+    }
+    try { input.showPicker(); } catch (e) { }
+}
+
+/* Prints the page. */
+function Print() { window.print(); }
