@@ -597,9 +597,7 @@ namespace EVMETOR.Common
         Approving,
         Agreed1,
         Default,
-        Insert,
         Change,
-        Modify,
         Stoped,
         制单,
         查看,
@@ -616,7 +614,6 @@ namespace EVMETOR.Common
         新建,
         复核_已通过,
         复核_批准,
-        Update,
         NEW,
         PASSED,
         录入,
@@ -624,6 +621,10 @@ namespace EVMETOR.Common
         BROWSE,
         Revoke,
         Cancel,
+        // the pages' add and edit: an opener passes Insert / Modify, its editor compares 0 / 1 or reads Update
+        Insert = New,
+        Modify = Save,
+        Update = Save,
         // the rebate sheet's names for a saved, unapproved sheet and a new one: the sheet master's Saving and Default
         Draft = Saving,
         Unknown = Default,

@@ -63,7 +63,7 @@ CREATE TABLE t_pc_branch_price (
 CREATE TABLE t_sys_operator (
     oper_id      varchar(6)   NOT NULL PRIMARY KEY,
     oper_name    varchar(30)  NULL,
-    oper_status  varchar(1)   NULL,
+    oper_status  varchar(2)   NULL,
     oper_type    varchar(1)   NULL,
     branch_no    varchar(6)   NULL
 );
@@ -213,4 +213,4 @@ CREATE TABLE t_rm_yunvip_operrecord (
 );
 
 INSERT INTO t_bd_branch_info (branch_no, branch_name, trade_type) VALUES ('0000', '总部', '0');
-INSERT INTO t_sys_operator (oper_id, oper_name, oper_status, oper_type, branch_no) VALUES ('1001', '系统管理员', '1', '0', '0000');
+INSERT INTO t_sys_operator (oper_id, oper_name, oper_status, oper_type, branch_no) VALUES ('1001', '系统管理员', '正常', '0', '0000');

@@ -56,14 +56,17 @@ namespace EVMETOR.ISHOP4.BLL
             return branch == null ? string.Empty : branch.ToString().Trim();
         }
 
+        /// <summary>The kind of store of each role of a list "002,003".</summary>
         public DataTable SelectBranchByRoleId1(string roleId)
         {
-            return DBHelper.GetData("select role_id, branch from t_sys_role where role_id = @role_id", new SqlParameter("@role_id", roleId ?? string.Empty));
+            var ps = new List<SqlParameter>();
+            return DBHelper.GetData("select role_id, branch from t_sys_role where role_id in (" + BdSql.In("r", BdSql.Split(roleId), ps) + ") order by role_id", ps.ToArray());
         }
 
         public bool Exists(string roleId)
         {
-            return Convert.ToInt32(DBHelper.GetSingle("select count(1) from t_sys_role where role_id = @role_id", new SqlParameter("@role_id", roleId ?? string.Empty))) > 0;
+            // an operator's roles come as one list, "002,003": each must exist
+            return (roleId ?? string.Empty).Split(',').All(id => Convert.ToInt32(DBHelper.GetSingle("select count(1) from t_sys_role where role_id = @role_id", new SqlParameter("@role_id", id.Trim()))) > 0);
         }
 
         public bool ExistsRoleByRoleId(string roleId)
