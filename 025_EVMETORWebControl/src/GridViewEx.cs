@@ -367,6 +367,8 @@ namespace EVMETOR.WebControl
                 return false;
             }
             IsChange = true;
+            // the handler may fill other cells of the row (an item's name for its number): shown at PreRender
+            _sourcePending = true;
             return true;
         }
 

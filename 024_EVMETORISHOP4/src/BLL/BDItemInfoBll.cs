@@ -87,14 +87,14 @@ namespace EVMETOR.ISHOP4.BLL
             return DBHelper.GetData("SELECT item_no, item_name FROM t_bd_item_info WHERE item_no IN (" + In("n", itemNos ?? new string[0], ps) + ")", ps.ToArray());
         }
 
-        /// <summary>Items found by item number, self code or barcode (columns item_no, key_no).</summary>
+        /// <summary>Items found by item number, self code or barcode, with what the purchase guide's import shows of them.</summary>
         public DataTable GetItemNosByKeys(string[] keys)
         {
             var ps = new List<SqlParameter>();
             string list = In("k", keys ?? new string[0], ps);
-            return DBHelper.GetData("SELECT item_no, item_no AS key_no FROM t_bd_item_info WHERE item_no IN (" + list + ")"
-                + " UNION SELECT item_no, item_subno FROM t_bd_item_info WHERE item_subno IN (" + list + ")"
-                + " UNION SELECT item_no, item_barcode FROM t_bd_item_barcode WHERE item_barcode IN (" + list + ")", ps.ToArray());
+            return DBHelper.GetData("SELECT i.item_no, i.item_subno, b.item_barcode, i.item_name, i.sale_price, i.purchase_tax, i.purchase_spec, i.item_size, i.unit_no, i.price"
+                + " FROM t_bd_item_info i LEFT JOIN t_bd_item_barcode b ON b.item_no = i.item_no AND b.item_barcode IN (" + list + ")"
+                + " WHERE i.item_no IN (" + list + ") OR i.item_subno IN (" + list + ") OR b.item_barcode IN (" + list + ")", ps.ToArray());
         }
 
         /// <summary>The names of the items "a/b/c", joined with commas, for the operation log.</summary>

@@ -22,7 +22,29 @@
     </asp:RadioButtonList>
     <asp:TextBox ID="hidSHEET_NO" runat="server" />
     <tc3:GridViewEx ID="gvOrderList" runat="server" OnBind="gvOrderList_Bind" OnRowDataBound="gvOrderList_RowDataBound"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvDetail" runat="server" OnBind="gvDetail_Bind" OnCellEdit="gvDetail_CellEdit"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvDetail" runat="server" AutoGenerateColumns="false" OnBind="gvDetail_Bind" OnCellEdit="gvDetail_CellEdit"><Columns>
+        <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="机构编号" />
+        <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="机构名称" />
+        <tc3:EditCellField ColName="item_no" DataField="item_no" HeaderText="货号" />
+        <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+        <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+        <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+        <tc3:EditCellField ColName="main_supcusts" DataField="main_supcusts" HeaderText="主供编号" />
+        <tc3:BoundFieldEx ColName="main_supcust" DataField="main_supcust" HeaderText="主供名称" />
+        <tc3:BoundFieldEx ColName="purchase_spec" DataField="purchase_spec" HeaderText="采购规格" />
+        <tc3:BoundFieldEx ColName="tax" DataField="tax" HeaderText="税率" />
+        <tc3:BoundFieldEx ColName="pur_type" DataField="pur_type" HeaderText="采购方式" />
+        <tc3:BoundFieldEx ColName="valid_price" DataField="valid_price" HeaderText="进价" />
+        <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" />
+        <tc3:BoundFieldEx ColName="price" DataField="price" HeaderText="参考成本价" />
+        <tc3:BoundFieldEx ColName="real_qty" DataField="real_qty" HeaderText="现有库存" />
+        <tc3:BoundFieldEx ColName="sale_qnty" DataField="sale_qnty" HeaderText="销售日均" />
+        <tc3:EditCellField ColName="qty" DataField="qty" HeaderText="采购数量" />
+        <tc3:EditCellField ColName="large_qty" DataField="large_qty" HeaderText="大箱" />
+        <tc3:BoundFieldEx ColName="allstock_qty" DataField="allstock_qty" HeaderText="合计库存" />
+        <tc3:BoundFieldEx ColName="stock_qty" DataField="stock_qty" HeaderText="订货机构库存" />
+        <tc3:BoundFieldEx ColName="sub_amt" DataField="sub_amt" HeaderText="金额" />
+    </Columns></tc3:GridViewEx>
     <asp:CheckBox ID="cbxJC" runat="server" />
     <tc3:GridViewEx ID="gvRptAnalysis" runat="server" OnBind="gvRptAnalysis_Bind" OnRowDataBound="gvRptAnalysis_RowDataBound" OnCellEdit="gvRptAnalysis_CellEdit"></tc3:GridViewEx>
     <uc:UCBranchNo ID="txtBranchNo" runat="server" />
