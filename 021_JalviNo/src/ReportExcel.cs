@@ -438,7 +438,7 @@ public partial class ReportExcel
                     {
                         if (dataMaster.ContainsKey(rowMaster.GetCell(j).ToString()))
                         {
-                            rowMaster.GetCell(j).SetCellValue(dataMaster[rowMaster.GetCell(j).ToString()].ToString());
+                            rowMaster.GetCell(j).SetCellValue(dataMaster[rowMaster.GetCell(j).ToString()]);
                         }
                     }
                 }
