@@ -101,8 +101,54 @@ CREATE TABLE t_cm_scale_trans_log (
 );
 
 -- Sheet details whose temporary ("TM") numbers TempSheetMoify purges after seven days.
-CREATE TABLE t_pm_sheet_detail (sheet_no varchar(20) NOT NULL, item_no varchar(20) NULL, real_qty numeric(16, 4) NULL);
-CREATE TABLE t_wm_sheet_detail (sheet_no varchar(20) NOT NULL, item_no varchar(20) NULL, real_qty numeric(16, 4) NULL);
+-- The purchase and wholesale lines carry 016's columns (t_pm_sheet_detail, t_wm_sheet_detail); flow_id is their key.
+CREATE TABLE t_pm_sheet_detail (
+    flow_id        numeric(16, 0) IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    row_id         numeric(16, 4) NULL,
+    sheet_no       varchar(20)    NOT NULL,
+    item_no        varchar(20)    NULL,
+    real_qty       numeric(16, 4) NULL,
+    sub_amt        numeric(16, 4) NULL,
+    order_qty      numeric(16, 4) NULL,
+    large_qty      numeric(16, 4) NULL,
+    send_qty       numeric(16, 4) NULL,
+    orgi_price     numeric(16, 4) NULL,
+    valid_price    numeric(16, 4) NULL,
+    tax            numeric(16, 4) NULL,
+    sale_price     numeric(16, 4) NULL,
+    come_num       numeric(16, 4) NULL,
+    memo           varchar(200)   NULL,
+    other1         varchar(40)    NULL,
+    produce_date   datetime       NULL,
+    valid_date     datetime       NULL,
+    licence        varchar(40)    NULL,
+    item_barcode   varchar(40)    NULL,
+    order_send_qty numeric(16, 4) NULL
+);
+CREATE TABLE t_wm_sheet_detail (
+    flow_id        numeric(16, 0) IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    row_id         numeric(16, 4) NULL,
+    sheet_no       varchar(20)    NOT NULL,
+    item_no        varchar(20)    NULL,
+    real_qty       numeric(16, 4) NULL,
+    sub_amt        numeric(16, 4) NULL,
+    orgi_price     numeric(16, 4) NULL,
+    valid_price    numeric(16, 4) NULL,
+    order_qty      numeric(16, 4) NULL,
+    large_qty      numeric(16, 4) NULL,
+    tax            numeric(16, 4) NULL,
+    cost_price     numeric(16, 4) NULL,
+    send_qty       numeric(16, 4) NULL,
+    sale_price     numeric(16, 4) NULL,
+    memo           varchar(200)   NULL,
+    num1           numeric(16, 4) NULL,
+    come_num       numeric(16, 4) NULL,
+    memo1          varchar(200)   NULL,
+    memo2          varchar(200)   NULL,
+    item_barcode   varchar(40)    NULL,
+    produce_date   datetime       NULL,
+    valid_date     datetime       NULL
+);
 CREATE TABLE t_im_sheet_detail (sheet_no varchar(20) NOT NULL, item_no varchar(20) NULL, real_qty numeric(16, 4) NULL);
 CREATE TABLE t_im_check_detail (sheet_no varchar(20) NOT NULL, item_no varchar(20) NULL, real_qty numeric(16, 4) NULL);
 CREATE TABLE t_pc_price_flow_detail (sheet_no varchar(20) NOT NULL, item_no varchar(20) NULL, new_price numeric(16, 4) NULL);

@@ -41,17 +41,6 @@ CREATE TABLE t_pm_sheet_master (
     time_stamp     timestamp   NULL
 );
 
-ALTER TABLE t_pm_sheet_detail ADD row_id numeric(16, 4) NULL;
-ALTER TABLE t_pm_sheet_detail ADD order_qty numeric(16, 4) NULL;
-ALTER TABLE t_pm_sheet_detail ADD large_qty numeric(16, 4) NULL;
-ALTER TABLE t_pm_sheet_detail ADD orgi_price numeric(16, 4) NULL;
-ALTER TABLE t_pm_sheet_detail ADD valid_price numeric(16, 4) NULL;
-ALTER TABLE t_pm_sheet_detail ADD sub_amt numeric(16, 4) NULL;
-ALTER TABLE t_pm_sheet_detail ADD tax numeric(16, 4) NULL;
-ALTER TABLE t_pm_sheet_detail ADD sale_price numeric(16, 4) NULL;
-ALTER TABLE t_pm_sheet_detail ADD other1 varchar(40) NULL;
-ALTER TABLE t_pm_sheet_detail ADD memo varchar(200) NULL;
-
 -- 库存单据 (DO 配送出库, DI 配送收货, DY 分店要货申请 ...)
 CREATE TABLE t_im_sheet_master (
     sheet_no        varchar(20)    NOT NULL PRIMARY KEY,
@@ -137,14 +126,6 @@ CREATE TABLE t_wm_sheet_master (
     print_num      int            NULL DEFAULT 0,
     time_stamp     timestamp   NULL
 );
-
-ALTER TABLE t_wm_sheet_detail ADD row_id numeric(16, 4) NULL;
-ALTER TABLE t_wm_sheet_detail ADD large_qty numeric(16, 4) NULL;
-ALTER TABLE t_wm_sheet_detail ADD orgi_price numeric(16, 4) NULL;
-ALTER TABLE t_wm_sheet_detail ADD valid_price numeric(16, 4) NULL;
-ALTER TABLE t_wm_sheet_detail ADD sale_price numeric(16, 4) NULL;
-ALTER TABLE t_wm_sheet_detail ADD sub_amt numeric(16, 4) NULL;
-ALTER TABLE t_wm_sheet_detail ADD memo varchar(200) NULL;
 
 -- 组合拆零单
 CREATE TABLE t_im_comb_split_master (
