@@ -81,7 +81,7 @@ namespace JalviNo.CalteNo.Application.Vip
             MemberFilters(f, grants, branchNo, "ope_date", "l");
             f.Equal("l.oper_type", "@operType", "operType", "oper_type");
             return "select l.flow_no, l.ope_date, l.branch_no, l.card_id, l.card_no, v.vip_name, l.oper_type, l.oper_des,"
-                + " isnull(l.consum_amt, 0) consum_amt, isnull(l.real_amt, 0) real_amt, l.remain_amt, isnull(v.residual_amt, 0) residual_amt"
+                + " isnull(l.consum_amt, 0) consum_amt, isnull(l.real_amt, 0) real_amt, l.remain_amt, dbo.fn_get_residual_amt(v.residual_amt) residual_amt"
                 + " from t_rm_vip_savelist l join t_rm_vip_info v on v.card_id = l.card_id where 1 = 1" + f.Where;
         }
     }
