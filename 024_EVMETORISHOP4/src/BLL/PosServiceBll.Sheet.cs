@@ -137,13 +137,18 @@ namespace EVMETOR.ISHOP4.WEBSERVICE
         }
 
         /// <summary>
-        /// 报损单审核: as SheetManageBLL.Approve, on t_im_sheet_master (the sheet-type table map has no JO).
+        /// 报损单审核: as SheetManageBLL.Approve (with the stock the loss takes off), on t_im_sheet_master (the
+        /// sheet-type table map has no JO).
         /// </summary>
         public bool ApproveJoSheet(string sheetNo, string operId, string branchNo, string memo, out string message)
         {
             int rows = DBHelper.ExecuteSql("update t_im_sheet_master set approve_flag = '1', confirm_man = @confirm_man, work_date = @work_date, memo = coalesce(nullif(@memo, ''), memo) where sheet_no = @sheet_no and trans_no = 'JO' and (approve_flag is null or approve_flag <> '1')",
                 new SqlParameter("@confirm_man", operId), new SqlParameter("@work_date", DateTime.Now), new SqlParameter("@memo", memo ?? ""), new SqlParameter("@sheet_no", sheetNo ?? ""));
             message = rows > 0 ? "审核成功!" : (DBHelper.GetSingle("select sheet_no from t_im_sheet_master where sheet_no = @sheet_no and trans_no = 'JO'", new SqlParameter("@sheet_no", sheetNo ?? "")) == null ? "单据不存在!" : "单据已审核!");
+            if (rows > 0)
+            {
+                DBHelper.ExecuteSqlTran(JalviNo.CalteNo.Domain.Common.Implement.SheetStockService.Statements("JO", sheetNo));
+            }
             return rows > 0;
         }
 

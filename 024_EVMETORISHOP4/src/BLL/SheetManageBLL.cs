@@ -61,14 +61,18 @@ namespace EVMETOR.ISHOP4.BLL
         }
 
         /// <summary>
-        /// Approves a saved sheet: approve_flag 1, the approving operator and the time. A sheet that is
-        /// missing or already approved is refused.
+        /// Approves a saved sheet: approve_flag 1, the approving operator and the time, and the stock its lines
+        /// move (SheetStockService). A sheet that is missing or already approved is refused.
         /// </summary>
         public bool Approve(SheetBase sheet, string operId)
         {
             int rows = DBHelper.ExecuteSql("update " + MasterTable(sheet.TransNO) + " set approve_flag = '1', confirm_man = @confirm_man, work_date = @work_date where "
                 + KeyColumn(sheet.TransNO) + " = @sheet_no and (approve_flag is null or approve_flag <> '1')",
                 new SqlParameter("@confirm_man", operId), new SqlParameter("@work_date", DateTime.Now), new SqlParameter("@sheet_no", sheet.SheetNo ?? string.Empty));
+            if (rows > 0)
+            {
+                DBHelper.ExecuteSqlTran(SheetStockService.Statements(sheet.TransNO, sheet.SheetNo));
+            }
             AlterMessage = rows > 0 ? "审核成功!" : (Master(sheet.TransNO, sheet.SheetNo) == null ? "单据不存在!" : "单据已审核!");
             return rows > 0;
         }

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
 using JalviNo.CalteNo.Domain.Admin.Implement;
+using JalviNo.CalteNo.Domain.Common.Implement;
 using JalviNo.CalteNo.Domain.Core;
 using JalviNo.CalteNo.Entity;
 
@@ -161,7 +162,7 @@ namespace JalviNo.CalteNo.Application.Core
 
         /// <summary>
         /// 审核: checks the stored sheet against the validator of its type, then marks it approved
-        /// by operId now. Returns the master as stored, or null with the reason in message (and
+        /// by operId now and moves the stock of its lines (SheetStockService). Returns the master as stored, or null with the reason in message (and
         /// the failing lines in errors, the field to focus in focus).
         /// </summary>
         public virtual TMasterDTO ApproveSheet(TMasterDTO master, List<TDetailDTO> details, string operId, string operName,
@@ -203,6 +204,10 @@ namespace JalviNo.CalteNo.Application.Core
                 SetValue(entity, "confirm_man", operId);
                 SetValue(entity, "work_date", DateTime.Now);
                 repository.SaveChanges();
+                foreach (var statement in SheetStockService.Statements(Convert.ToString(GetValue(entity, "trans_no")), sheetNo))
+                {
+                    repository.Database.ExecuteSqlCommand(statement.Key, statement.Value);
+                }
                 return Map<TMasterDTO>(entity);
             }
         }
