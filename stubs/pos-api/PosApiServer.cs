@@ -7,14 +7,19 @@
 // upgrade), PosTempUpdate.zip an optional temporary patch, settings.txt the head-office settings
 // GetDBSystemValue reads ("systemId=value" lines; a setting not there answers the caller's default).
 // Each upload is kept as UpLoad/<action>/<n>.json (its body, or its query when it has none) and
-// answered true once kept; an upload with nothing readable is refused (false). The other queries
-// (branch name, SQL version ...) answer empty.
+// answered true once kept; an upload with nothing readable is refused (false). The other queries of
+// 020 are answered from upload.txt ("name=value" lines, as settings.txt): UploadMaxDays,
+// GetSqlVersion and GetUpdateVersionNum by their name, GetBranchName by "GetBranchName.<branchNo>",
+// GetSubShopid (the head-office shop id of each posted openid) by "GetSubShopid.<openid>"; a query
+// not there answers empty (0, no shop ids).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
@@ -31,10 +36,8 @@ namespace PosApiStandIn
         {
             { "/api/Pos/TestConnection", true },
             { "/api/UpLoad/UploadMaxDays", "0" },
-            { "/api/UpLoad/GetBranchName", string.Empty },
             { "/api/UpLoad/GetSqlVersion", string.Empty },
             { "/api/UpLoad/GetUpdateVersionNum", 0 },
-            { "/api/UpLoad/GetSubShopid", string.Empty },
         };
 
         /// <summary>
@@ -132,10 +135,33 @@ namespace PosApiStandIn
             }
             else if (path.Equals("/api/Pos/GetDBSystemValue", StringComparison.OrdinalIgnoreCase))
             {
-                string settings = Path.Combine(_root, "settings.txt");
-                string prefix = context.Request.QueryString["systemId"] + "=";
-                string line = File.Exists(settings) ? File.ReadAllLines(settings).FirstOrDefault(l => l.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)) : null;
-                Json(context.Response, line != null ? line.Substring(prefix.Length) : context.Request.QueryString["strSystemValue"] ?? string.Empty);
+                Json(context.Response, Lookup("settings.txt", context.Request.QueryString["systemId"]) ?? context.Request.QueryString["strSystemValue"] ?? string.Empty);
+                return;
+            }
+            else if (path.Equals("/api/UpLoad/GetBranchName", StringComparison.OrdinalIgnoreCase))
+            {
+                Json(context.Response, Lookup("upload.txt", "GetBranchName." + context.Request.QueryString["branchNo"]) ?? string.Empty);
+                return;
+            }
+            else if (path.Equals("/api/UpLoad/GetSubShopid", StringComparison.OrdinalIgnoreCase))
+            {
+                // a DataTable (shopid, openid) goes back as ApiService sends one: Base64 of its binary form
+                var shops = new DataTable("shops");
+                shops.Columns.Add("shopid");
+                shops.Columns.Add("openid");
+                foreach (string openId in JsonConvert.DeserializeObject<List<string>>(body) ?? new List<string>())
+                {
+                    string shopId = Lookup("upload.txt", "GetSubShopid." + openId);
+                    if (shopId != null)
+                    {
+                        shops.Rows.Add(shopId, openId);
+                    }
+                }
+                using (var stream = new MemoryStream())
+                {
+                    new BinaryFormatter().Serialize(stream, shops);
+                    Json(context.Response, Convert.ToBase64String(stream.ToArray()));
+                }
                 return;
             }
             else if (Uploads.Contains(path))
@@ -147,7 +173,8 @@ namespace PosApiStandIn
             }
             else if (Replies.ContainsKey(path))
             {
-                Json(context.Response, Replies[path]);
+                string value = Lookup("upload.txt", Path.GetFileName(path));
+                Json(context.Response, value == null ? Replies[path] : Replies[path] is int ? int.Parse(value) : (object)value);
                 return;
             }
             context.Response.StatusCode = 404;
@@ -178,6 +205,15 @@ namespace PosApiStandIn
                 File.WriteAllText(file, data);
                 return file;
             }
+        }
+
+        /// <summary>The value of the "key=value" line of a file of the root folder; null when there is none.</summary>
+        private string Lookup(string file, string key)
+        {
+            string path = Path.Combine(_root, file);
+            string prefix = key + "=";
+            string line = File.Exists(path) ? File.ReadAllLines(path).FirstOrDefault(l => l.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)) : null;
+            return line == null ? null : line.Substring(prefix.Length);
         }
 
         private string ServerVersion()

@@ -1,7 +1,8 @@
 // Stand-in for the head-office server's till Web API (see PosApiServer.cs):
 //   mono PosApiStandIn.exe --port PORT [--root DIR]
 // (DIR, default the current folder: the POS update files 018 fetches, the settings.txt that
-// GetDBSystemValue reads, and UpLoad/, where the uploads of 020 are kept)
+// GetDBSystemValue reads, the upload.txt of 020's other queries, and UpLoad/, where the uploads of
+// 020 are kept)
 // prints "READY <port>" once listening on 127.0.0.1 and serves until stopped.
 using System;
 using System.Threading;
