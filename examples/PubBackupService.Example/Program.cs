@@ -59,21 +59,31 @@ namespace PubBackupService.Example
                 body = reader.ReadToEnd();
             }
             CommonResponse response;
-            switch (action)
+            try
             {
-                case "VipSavCard":
-                    response = service.VipSavCard(JsonConvert.DeserializeObject<VipSavCardRequest>(body));
-                    break;
-                case "VipSavCardSpec":
-                    response = service.VipSavCardSpec(JsonConvert.DeserializeObject<VipSavCardSpecRequest>(body));
-                    break;
-                case "TendLuggage":
-                    response = service.TendLuggage(JsonConvert.DeserializeObject<TendLuggageRequest>(body));
-                    break;
-                default:
-                    response = new CommonResponse { success = false, message = "unknown action " + action };
-                    context.Response.StatusCode = 404;
-                    break;
+                switch (action)
+                {
+                    case "VipSavCard":
+                        response = service.VipSavCard(JsonConvert.DeserializeObject<VipSavCardRequest>(body));
+                        break;
+                    case "VipSavCardSpec":
+                        response = service.VipSavCardSpec(JsonConvert.DeserializeObject<VipSavCardSpecRequest>(body));
+                        break;
+                    case "TendLuggage":
+                        response = service.TendLuggage(JsonConvert.DeserializeObject<TendLuggageRequest>(body));
+                        break;
+                    default:
+                        response = new CommonResponse { success = false, message = "unknown action " + action };
+                        context.Response.StatusCode = 404;
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                // a request the service fails on is answered as a service host answers it (500 and the error), and
+                // the next one is served
+                response = new CommonResponse { success = false, message = ex.Message };
+                context.Response.StatusCode = 500;
             }
             string json = JsonConvert.SerializeObject(response);
             byte[] bytes = Encoding.UTF8.GetBytes(json);
