@@ -18,9 +18,26 @@ CREATE TABLE t_ms_mess_flow (
 );
 
 -- 微商城订单: the WeChat mall's orders, as 014's SO sheet check reads them (ver '2' = the mall; IsDownload '1' taken
--- into a sheet, '2' cancelled). The mall writes them.
+-- into a sheet, '2' cancelled) and the order detail page (ProCode/Weixin/WOrderBillDetail) shows them. The mall writes them.
 CREATE TABLE t_order_bill_weixin (
-    sheet_no    varchar(30)   NOT NULL PRIMARY KEY,
-    ver         varchar(2)    NULL,
-    IsDownload  varchar(1)    NULL
+    sheet_no      varchar(30)   NOT NULL PRIMARY KEY,
+    ver           varchar(2)    NULL,
+    IsDownload    varchar(1)    NULL,
+    oper_date     datetime      NULL,
+    branch_no     varchar(6)    NULL,
+    status        varchar(20)   NULL,
+    orderman      varchar(40)   NULL,
+    ordertel      varchar(40)   NULL,
+    pay_type      varchar(20)   NULL,
+    send_address  varchar(200)  NULL,
+    modify_oper   varchar(40)   NULL,
+    memo          varchar(200)  NULL
+);
+
+-- The lines of a WeChat mall order.
+CREATE TABLE t_order_bill_weixin_detail (
+    sheet_no  varchar(30)     NOT NULL,
+    item_no   varchar(20)     NOT NULL,
+    real_qty  numeric(16, 4)  NULL,
+    PRIMARY KEY (sheet_no, item_no)
 );

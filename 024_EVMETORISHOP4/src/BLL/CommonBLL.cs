@@ -115,6 +115,19 @@ namespace EVMETOR.ISHOP4.BLL
                 new SqlParameter("@oper_id", gvar.OperId), new SqlParameter("@oper_date", DateTime.Now));
         }
 
+        /// <summary>服务费商品: the item the stores sell service fees under.</summary>
+        public const string ServiceFeeItemNo = "FWF";
+
+        /// <summary>
+        /// 创建服务费商品 (服务费管理功能 turned on): the service fee item, a service without stock at price 0, once.
+        /// </summary>
+        public static void initServiceFeeItem()
+        {
+            DBHelper.ExecuteSql("insert into t_bd_item_info (item_no, item_subno, item_name, unit_no, price, base_price, sale_price, vip_price, combine_sta, measure_flag, status, display_flag, item_stock, build_date) "
+                + "select @no, @no, @name, @unit, 0, 0, 0, 0, '0', '0', '1', '1', '0', @date where not exists (select 1 from t_bd_item_info where item_no = @no)",
+                new SqlParameter("@no", ServiceFeeItemNo), new SqlParameter("@name", "服务费"), new SqlParameter("@unit", "次"), new SqlParameter("@date", DateTime.Now));
+        }
+
         #endregion
 
         #region 名称与存在

@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Text;
 using EVMETOR.ISHOP4.MODEL;
 
 namespace EVMETOR.ISHOP4.BLL
@@ -80,6 +84,75 @@ namespace EVMETOR.ISHOP4.BLL
             return RmSql.Exec("insert into t_ms_mess_flow (cust_no, group_no, mobile, oper_id, oper_date, send_date, mess, region, mess_id, memo, cust_name, card_id, wx_flag) " +
                 "values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12)",
                 m.cust_no, m.group_no, m.mobile, m.oper_id, m.oper_date, m.send_date, m.mess, m.region, m.mess_id, m.memo, m.cust_name, m.card_id, m.wx_flag);
+        }
+
+        /// <summary>
+        /// The messages of the query pages: sent between the dates (oper_date), to a mobile holding the text, with
+        /// the state (region "1" sent, "0" waiting), by an operator of the branch, within the login's scope
+        /// (isVipOnly: its own branch; member management by area for an area login: its area's branches).
+        /// </summary>
+        private static string Where(string beginDate, string endDate, string phoneNum, string isAccept, string branchNo, Dictionary<string, string> dic, List<SqlParameter> ps)
+        {
+            var sb = new StringBuilder(" where 1 = 1");
+            Action<string, string, object> add = (c, n, v) => { sb.Append(c); ps.Add(new SqlParameter(n, v)); };
+            Func<string, string> val = k => dic != null && dic.ContainsKey(k) ? (dic[k] ?? "").Trim() : "";
+            Func<string, bool> yes = v => v == "1" || string.Equals(v, "true", StringComparison.OrdinalIgnoreCase);
+            DateTime d;
+            if (DateTime.TryParse(beginDate, out d)) add(" and f.oper_date >= @begin", "@begin", d.Date);
+            if (DateTime.TryParse(endDate, out d)) add(" and f.oper_date < @end", "@end", d.Date.AddDays(1));
+            if (!string.IsNullOrWhiteSpace(phoneNum)) add(" and f.mobile like @mobile", "@mobile", "%" + phoneNum.Trim() + "%");
+            if (!string.IsNullOrWhiteSpace(isAccept) && isAccept != "ALL") add(" and isnull(f.region, '0') = @region", "@region", isAccept.Trim());
+            if (!string.IsNullOrWhiteSpace(branchNo)) add(" and o.branch_no = @branch", "@branch", branchNo.Trim());
+            if (yes(val("isVipOnly"))) add(" and o.branch_no = @login", "@login", val("loginBranchNo"));
+            else if (yes(val("vipManageByArea")) && yes(val("isAreaLogin"))) add(" and o.branch_no in (select branch_no from t_bd_branch_info where branch_clsno = @area)", "@area", val("areaNo"));
+            return sb.ToString();
+        }
+
+        private const string FlowColumns = "f.flow_id, f.mobile, f.cust_name, case when f.region = '1' then '是' else '否' end as send_flag, " +
+            "case when f.region = '1' then '是' else '否' end as accept_flag, f.oper_date, f.mess, f.oper_id, o.oper_name, o.branch_no, f.send_date, f.memo";
+
+        private const string FlowFrom = " from t_ms_mess_flow f left join t_sys_operator o on o.oper_id = f.oper_id";
+
+        /// <summary>短信流水 (明细): one row per message.</summary>
+        public PagingBase GetAllMess(string beginDate, string endDate, string phoneNum, string isAccept, string branchNo, PagingBase pb, Dictionary<string, string> dic)
+        {
+            var ps = new List<SqlParameter>();
+            DAL.PagingHelper.Fill(pb, "select " + FlowColumns + FlowFrom + Where(beginDate, endDate, phoneNum, isAccept, branchNo, dic, ps), "flow_id desc", ps.ToArray());
+            return pb;
+        }
+
+        /// <summary>短信流水 of the new page: the same rows, with the member (card_id) and the way each went (wx_flag "1" 微信, else 短信).</summary>
+        public PagingBase GetAllMessNew(string beginDate, string endDate, string phoneNum, string isAccept, string branchNo, PagingBase pb, Dictionary<string, string> dic)
+        {
+            var ps = new List<SqlParameter>();
+            DAL.PagingHelper.Fill(pb, "select " + FlowColumns + ", f.card_id, case when f.wx_flag = '1' then '微信' else '短信' end as send_way" + FlowFrom
+                + Where(beginDate, endDate, phoneNum, isAccept, branchNo, dic, ps), "flow_id desc", ps.ToArray());
+            return pb;
+        }
+
+        /// <summary>短信汇总 (rdbType 2): per day, the messages, those sent and those waiting.</summary>
+        public PagingBase GetAllMess1(string beginDate, string endDate, string phoneNum, string isAccept, string branchNo, PagingBase pb, Dictionary<string, string> dic)
+        {
+            var ps = new List<SqlParameter>();
+            DAL.PagingHelper.Fill(pb, "select convert(varchar(10), f.oper_date, 120) as oper_day, count(1) as mess_count, " +
+                "sum(case when f.region = '1' then 1 else 0 end) as send_count, sum(case when f.region = '1' then 0 else 1 end) as wait_count" + FlowFrom
+                + Where(beginDate, endDate, phoneNum, isAccept, branchNo, dic, ps) + " group by convert(varchar(10), f.oper_date, 120)", "oper_day desc", ps.ToArray());
+            return pb;
+        }
+
+        /// <summary>Deletes the messages of the flow ids (each quoted, as the page collects them; empty entries skipped).</summary>
+        public bool DeleteMess(string[] flowIds)
+        {
+            string[] ids = BdSql.Split(string.Join(",", flowIds ?? new string[0]));
+            if (ids.Length == 0) return false;
+            var ps = new List<SqlParameter>();
+            return DAL.DBHelper.ExecuteSql("delete from t_ms_mess_flow where flow_id in (" + RmSql.In("id", ids, ps) + ")", ps.ToArray()) > 0;
+        }
+
+        /// <summary>Marks a message sent (region "1") now.</summary>
+        public bool UpdateSendStatus(string flowId)
+        {
+            return RmSql.Exec("update t_ms_mess_flow set region = '1', send_date = @p1 where flow_id = @p0", (flowId ?? "").Trim(), DateTime.Now) > 0;
         }
     }
 }

@@ -277,5 +277,31 @@ namespace EVMETOR.ISHOP4.BLL.Vip
             return RmSql.Query("select * from t_vip_baby_section_set where section_id = @p0", sectionId);
         }
         #endregion
+
+        #region 业态
+        /// <summary>
+        /// The reminders (mess_t_sys_system, read by 001's and 023's jobs) each business type has of its own: 母婴 ("0")
+        /// the babies' birthdays, 美业 ("2") the technicians' appointments (技师预约) confirmed and cancelled.
+        /// </summary>
+        private static readonly Dictionary<string, string[,]> TypeReminders = new Dictionary<string, string[,]>
+        {
+            { "0", new[,] { { "vipbabybirthday", "宝宝生日" } } },
+            { "2", new[,] { { "vipapp_confirm", "预约确认" }, { "vipapp_cancel", "取消预约" } } }
+        };
+
+        /// <summary>
+        /// 处理默认(模板、方案) of the business type (setting business_type): its own reminders are there, once, not yet set
+        /// up ('') as the other reminders start.
+        /// </summary>
+        public void HandleBussinessType(string businessType)
+        {
+            string[,] reminders;
+            if (!TypeReminders.TryGetValue((businessType ?? "").Trim(), out reminders)) return;
+            for (int i = 0; i < reminders.GetLength(0); i++)
+            {
+                RmSql.Exec("insert into mess_t_sys_system (sys_var_id, sys_var_name, sys_var_value) select @p0, @p1, '' where not exists (select 1 from mess_t_sys_system where sys_var_id = @p0)", reminders[i, 0], reminders[i, 1]);
+            }
+        }
+        #endregion
     }
 }

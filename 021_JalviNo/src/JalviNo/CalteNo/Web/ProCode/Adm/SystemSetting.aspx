@@ -3,9 +3,16 @@
 <html>
 <head runat="server"><meta charset="utf-8" /><title></title></head>
 <body>
+<link rel="stylesheet" href="<%= ResolveUrl("~/CSS/InComCSS.css") %>" />
+<script src="<%= ResolveUrl("~/JS/jquery.min.js") %>"></script>
+<script src="<%= ResolveUrl("~/JS/Common.js") %>"></script>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:DropDownList ID="ddlbussnise_type" runat="server" />
+    <asp:DropDownList ID="ddlbussnise_type" runat="server">
+        <asp:ListItem Value="0" Text="母婴" />
+        <asp:ListItem Value="1" Text="商超" />
+        <asp:ListItem Value="2" Text="美业" />
+    </asp:DropDownList>
     <asp:RadioButton ID="rdoEvmetorOnlineY" runat="server" GroupName="rdoEvmetorOnline" />
     <asp:RadioButton ID="rdoEvmetorOnlineN" runat="server" GroupName="rdoEvmetorOnline" />
     <asp:RadioButton ID="rdoAdmNoMsgY" runat="server" GroupName="rdoAdmNoMsg" />
