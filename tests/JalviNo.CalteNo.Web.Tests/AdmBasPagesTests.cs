@@ -165,8 +165,8 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// 角色管理 (Role): choosing the administrators' role in the tree shows each page's rights that the page has, ticked
-        /// as the role holds them, and no box for a right the page lacks.
+        /// 角色管理 (Role): choosing the administrators' role in the tree shows each page of the first module with the rights
+        /// that the page has, ticked as the role holds them, and no box for a right the page lacks.
         /// </summary>
         [Fact]
         public void RoleShowsTheRightsOfTheChosenRole()
@@ -174,8 +174,8 @@ namespace JalviNo.CalteNo.Web.Tests
             const string page = "ProCode/Adm/Role.aspx";
             string node = Regex.Match(_site.Get(page, "menuId=A1"), @"__doPostBack\(&#39;TVRoles&#39;,&#39;([^&]*)&#39;\)[^>]*>\[001\]").Groups[1].Value;
             string shown = _site.PostBack(page, "menuId=A1", "__EVENTTARGET=TVRoles", "__EVENTARGUMENT=" + node);
-            Assert.Matches("rid=\"A101_grant2\"[^>]*checked", shown);
-            Assert.DoesNotContain("A101_grant3", shown);
+            Assert.Matches("rid=\"1101_grant2\"[^>]*checked", shown);
+            Assert.DoesNotContain("1101_grant3", shown);
         }
 
         /// <summary>
