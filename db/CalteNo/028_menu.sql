@@ -43,6 +43,7 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1108', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1108', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1108', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1108', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('1109', '商品位置', '~/ProCode/Bas/Itemlocation.aspx', 'MENU', '11', 9, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1109', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1109', 1, '保存', '', '');
@@ -64,6 +65,7 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1205', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1205', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1205', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1205', 5, '打印', '', '');
 INSERT INTO t_sys_menu_sub (sub_id, sub_name, sub_order) VALUES ('13', '商品设置', 3);
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('1110', '商品设置', '~/ProCode/Bas/ItemSetting.aspx', 'MENU', '13', 1, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1110', 0, '打开', '', '');
@@ -83,12 +85,14 @@ INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1311', 2, '删除', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('1312', '商品更新清单', '~/ProCode/Bas/UpdateItemList.aspx', 'MENU', '13', 5, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1312', 0, '打开', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1312', 2, '删除', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1312', 5, '打印', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1312', 6, '导出', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('1313', '商品不打折', '~/ProCode/Bas/ItemOutDis.aspx', 'MENU', '13', 6, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1313', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1313', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1313', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1313', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('1314', '商品打印设置', '~/ProCode/Bas/ItemPrintSettings.aspx', 'MENU', '13', 7, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1314', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('1314', 1, '保存', '', '');
@@ -130,11 +134,13 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3103', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3103', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3103', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3103', 5, '打印', '', '');
 INSERT INTO t_sys_menu_sub (sub_id, sub_name, sub_order) VALUES ('32', '礼券', 2);
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('3201', '礼券设置', '~/ProCode/Prc/GiftCertificateSet.aspx', 'MENU', '32', 1, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3201', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3201', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3201', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3201', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('3202', '礼券批量生成', '~/ProCode/Prc/GiftCertificateBatch.aspx', 'MENU', '32', 2, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3202', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3202', 1, '保存', '', '');
@@ -227,10 +233,12 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('4206', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('4206', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('4206', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('4206', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('4207', '例外商品扣率', '~/ProCode/Rtm/DuductExceptItemSet.aspx', 'MENU', '42', 7, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('4207', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('4207', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('4207', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('4207', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('4208', '送货员', '~/ProCode/Rtm/DeliveryStaffList.aspx', 'MENU', '42', 8, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('4208', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('4208', 1, '保存', '', '');
@@ -255,6 +263,7 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('5103', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('5103', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('5103', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('5103', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('5104', '小票打印设置', '~/ProCode/Dcm/PosPrintSet.aspx', 'MENU', '51', 4, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('5104', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('5104', 1, '保存', '', '');
@@ -344,6 +353,8 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6204', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6204', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6204', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6204', 3, '审核', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6204', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('6205', '储值卡提醒', '~/ProCode/Vip/ValueTendCardMind.aspx', 'MENU', '62', 5, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6205', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6205', 1, '保存', '', '');
@@ -368,6 +379,7 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6210', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6210', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6210', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6210', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('6211', '批量积分调整', '~/ProCode/Vip/VipBatchScoreEncourageVal.aspx', 'MENU', '62', 11, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6211', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6211', 1, '保存', '', '');
@@ -411,6 +423,8 @@ INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES
 INSERT INTO t_sys_menu_sub (sub_id, sub_name, sub_order) VALUES ('63', '会员营销', 3);
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('6301', '营销方案查询', '~/ProCode/Vip/VipMarkPlanQuery.aspx', 'MENU', '63', 1, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6301', 0, '打开', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6301', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6301', 3, '审核', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6301', 5, '打印', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6301', 6, '导出', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('6302', '会员商品', '~/ProCode/Vip/VipGoods.aspx', 'MENU', '63', 2, '', '0');
@@ -429,6 +443,7 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6305', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6305', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6305', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6305', 5, '打印', '', '');
 INSERT INTO t_sys_menu_sub (sub_id, sub_name, sub_order) VALUES ('65', '会员报表', 4);
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('6501', '会员查询', '~/ProCode/Vip/RptVipInfoQuery.aspx', 'MENU', '65', 1, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6501', 0, '打开', '', '');
@@ -523,6 +538,8 @@ INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A109', 2, '删除', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A110', '数据清理', '~/ProCode/Adm/CleanData.aspx', 'MENU', 'A1', 6, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A110', 0, '打开', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A110', 1, '保存', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A110', 2, '删除', '', '');
 INSERT INTO t_sys_menu_sub (sub_id, sub_name, sub_order) VALUES ('A2', '系统设置', 2);
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('E220', '支付设置', '~/ProCode/Adm/MobilePaySetting.aspx', 'MENU', 'A2', 1, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('E220', 0, '打开', '', '');
@@ -555,6 +572,7 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A302', 0, '打开', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A303', '运营中心', '~/ProCode/Adm/OperationCenter.aspx', 'MENU', 'A3', 3, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A303', 0, '打开', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A303', 1, '保存', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A304', '资源下载', '~/ProCode/Adm/ResourceDownload.aspx', 'MENU', 'A3', 4, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A304', 0, '打开', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A305', '工具下载', '~/ProCode/Adm/ToolsDownload.aspx', 'MENU', 'A3', 5, '', '0');
@@ -649,14 +667,17 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F101', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F101', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F101', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F101', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('F102', '美容师类型', '~/ProCode/CL/BeauticianType.aspx', 'MENU', 'F1', 2, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F102', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F102', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F102', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F102', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('F103', '服务类型', '~/ProCode/CL/ServiceType.aspx', 'MENU', 'F1', 3, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F103', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F103', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F103', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('F103', 5, '打印', '', '');
 
 -- 微信 (Weixin)
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('G000', '微信', '', 'MODU', '', 140, '', '0');
@@ -669,6 +690,8 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G102', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G102', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G102', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G102', 3, '审核', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G102', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('G103', '微信订单', '~/ProCode/Weixin/WOrderBillDetail.aspx', 'MENU', 'G1', 3, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G103', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G103', 5, '打印', '', '');
@@ -686,6 +709,7 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G201', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G201', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G201', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G201', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('G202', '有赞商品(新)', '~/ProCode/Weixin/YZItemInfoNew.aspx', 'MENU', 'G2', 2, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G202', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G202', 1, '保存', '', '');
@@ -714,6 +738,7 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('H102', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('H102', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('H102', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('H102', 5, '打印', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('H103', '回访类型', '~/ProCode/Visit/VisitType.aspx', 'MENU', 'H1', 3, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('H103', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('H103', 1, '保存', '', '');
