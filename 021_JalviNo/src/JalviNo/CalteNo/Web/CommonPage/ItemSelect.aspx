@@ -13,7 +13,7 @@
     <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
     <asp:Button ID="btnInsert" runat="server" Text="btnInsert" />
     <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
-    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound" AutoGenerateColumns="False">
+    <tc3:GridViewEx ID="gvItemList" runat="server" data-selbox="hidPreItem" data-selcol="2" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound" AutoGenerateColumns="False">
         <Columns>
             <tc3:CheckBoxFieldEx ColName="chkItem" HeaderText="选择" />
             <tc3:TemplateFieldEx ColName="rownum" HeaderText="序号" />
@@ -36,6 +36,7 @@
     <asp:HiddenField ID="hidRowCount" runat="server" />
     <asp:TextBox ID="hidPreItem" runat="server" />
     <asp:Button ID="btnSelectAll" runat="server" OnClick="btnSelectAllEvent" Text="btnSelectAll" />
+    <input type="button" id="btnOK" value="确定" onclick="parent.close()" />
 </form>
 </body>
 </html>

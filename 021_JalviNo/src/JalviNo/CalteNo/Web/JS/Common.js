@@ -69,7 +69,8 @@ window.close = function (callback) {
 };
 
 /* Opens url (features: 'dialogHeight=..px;dialogWidth=..px;title=..'); when it closes, its returnValue (or
-   the text of its hidPreItem box) goes into the box targetId, whose change event then fires. */
+   the text of its hidPreItem box) goes into the box targetId, whose change event then fires, and the button
+   the url names as HidButtonID is clicked. */
 function PopWindow(url, features, targetId) {
     _openLayer(url, features, function (w) {
         var t = _el(targetId);
@@ -82,6 +83,8 @@ function PopWindow(url, features, targetId) {
         if (v == null || v === '') return;
         t.value = v;
         t.dispatchEvent(new Event('change'));
+        var b = /[?&]HidButtonID=([^&]+)/.exec(url);
+        if (b && _el(decodeURIComponent(b[1]))) _el(decodeURIComponent(b[1])).click();
     });
 }
 
@@ -266,11 +269,20 @@ function _gridSelection(g) {
     var col = parseInt(g.getAttribute('data-selcol') || '1', 10), keys = [];
     Array.prototype.forEach.call(g.rows, function (r) {
         var c = r.cells[0] && r.cells[0].querySelector('input[type=checkbox]');
-        if (c && c.checked && r.cells[col] && r.parentNode.tagName !== 'THEAD' && r.cells[0].tagName === 'TD')
+        if (c && c.checked && r.cells[col] && r.cells[col].tagName === 'TD')
             keys.push(trim(r.cells[col].textContent || (r.cells[col].querySelector('input') || {}).value));
     });
     var box = _el(g.getAttribute('data-selbox'));
     if (box) box.value = keys.join(',');
+}
+/* A picker row's click (not on its box) ticks or clears the row's box. */
+function onRowClicked(key, rowIndex) {
+    var ev = window.event, r = ev && ev.currentTarget;
+    if (!r || ev.target.type === 'checkbox') return;
+    var c = r.querySelector('input[type=checkbox]');
+    if (!c) return;
+    c.checked = !c.checked;
+    c.dispatchEvent(new Event('change', { bubbles: true }));
 }
 document.addEventListener('change', function (ev) {
     var t = ev.target;
@@ -283,6 +295,12 @@ document.addEventListener('change', function (ev) {
 });
 
 /* ---- Inputs ---- */
+/* A box with its own Enter handler (onkeydown="if(event.keyCode==13){...click();}") does the job itself: the
+   browser does not also submit the form with its first button. */
+document.addEventListener('keydown', function (ev) {
+    var t = ev.target;
+    if (ev.keyCode === 13 && t.tagName === 'INPUT' && t.hasAttribute('onkeydown')) ev.preventDefault();
+});
 function selectText() {
     document.querySelectorAll('input[type=text]').forEach(function (e) {
         e.addEventListener('focus', function () { e.select(); });
@@ -313,6 +331,9 @@ function WdatePicker(input, format) {
     }
     try { input.showPicker(); } catch (e) { }
 }
+
+/* The batch change's save button: the change goes ahead once confirmed. */
+function checkItemsave() { return confirm('确定要批量修改所选商品吗？'); }
 
 /* Prints the page. */
 function Print() { window.print(); }

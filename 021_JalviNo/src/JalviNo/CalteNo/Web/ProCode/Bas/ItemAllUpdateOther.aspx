@@ -105,6 +105,7 @@
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
     <asp:TextBox ID="hidItem_No" runat="server" />
+    <input type="button" id="btnSelectItems" value="选择商品" onclick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidItem_No')" />
 </form>
 </body>
 </html>
