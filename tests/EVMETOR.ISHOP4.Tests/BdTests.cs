@@ -49,7 +49,7 @@ namespace EVMETOR.ISHOP4.Tests
                 Assert.True(items.GetItemStatusByBranch("690000000002", "0001"));
                 Assert.False(items.GetItemStatusByBranch("690000000002", "0000"));
                 Assert.Equal("1", items.GetItemStatus("690000000002", "0001").Rows[0]["sale_flag"].ToString());
-                Assert.False(items.GetItemStatusN("690000000003"));
+                Assert.True(items.GetItemStatusN("690000000003"));
                 Assert.True(items.IsOrNotOutItem("0000", "690000000003"));
             });
         }
@@ -141,7 +141,7 @@ namespace EVMETOR.ISHOP4.Tests
                 // class 08 holds 980000000001 only; stopping it at branch 0001 leaves the archive's state alone
                 Assert.Equal(1, update.UpdateItemSaleFlag(new Itemupdate { item_clsno = "08", branch_no = "0001", sale_flag = 1 }));
                 Assert.False(items.IsSaleflag("980000000001", "0001"));
-                Assert.True(items.GetItemStatusN("980000000001"));
+                Assert.False(items.GetItemStatusN("980000000001"));
 
                 update.UpdateItemSaleFlag(new Itemupdate { item_clsno = "08", branch_no = "ALL", sale_flag = 2 });
                 Assert.True(items.IsOrNotOutItem("0001", "980000000001"));

@@ -172,10 +172,10 @@ namespace EVMETOR.ISHOP4.BLL
             return !IsSaleflag(itemNo, branchNo);
         }
 
-        /// <summary>True when the item is on file and neither retired nor stopped.</summary>
+        /// <summary>True when the item is retired (淘汰) or stopped (停售) in the archive; the pages skip such items.</summary>
         public bool GetItemStatusN(string itemNo)
         {
-            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_info WHERE item_no = @item_no AND ISNULL(sale_flag, '0') NOT IN ('1', '2')",
+            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_info WHERE item_no = @item_no AND ISNULL(sale_flag, '0') IN ('1', '2')",
                 P("@item_no", (itemNo ?? "").Trim()))) > 0;
         }
 

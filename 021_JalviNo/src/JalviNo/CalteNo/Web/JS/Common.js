@@ -306,6 +306,15 @@ function selectText() {
         e.addEventListener('focus', function () { e.select(); });
     });
 }
+/* A page's start-up hooks (registered after its tab script): its text boxes select their text on focus. */
+function initFileds() { selectText(); }
+function initControls() { selectText(); }
+function PreRender() { selectText(); }
+/* The promotion's rule radio (a master-page client id such as ctl00_MPContent_rdoDD) is the checked one. */
+function ShowModeByRule(radioId, rangeFlag) {
+    var r = _el(radioId) || _el(radioId.replace(/^.*_/, ''));
+    if (r) r.checked = true;
+}
 function TextFocus(id) { var e = _el(id); if (e) e.focus(); }
 var _lastFocus = null;
 document.addEventListener('focusin', function (ev) { if (ev.target.tagName === 'INPUT') _lastFocus = ev.target; });

@@ -230,7 +230,7 @@
     <tc3:GridViewEx ID="Gridbatch" runat="server" OnRowDataBound="Gridbatch_RowDataBound" OnBind="Gridbatch_Bind"></tc3:GridViewEx>
     <asp:Image ID="Image9" runat="server" />
     <asp:ImageButton ID="ImageItem" runat="server" />
-    <asp:Button ID="btnAddItem" runat="server" Text="btnAddItem" />
+    <asp:Button ID="btnAddItem" runat="server" Text="btnAddItem" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='0';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidtxtSelects');return false;" />
     <asp:Button ID="btrDelItem" runat="server" Text="btrDelItem" />
     <tc3:GridViewEx ID="GridMItemList" runat="server" OnBind="GridMItemList_Bind" OnCellEdit="GridMItemList_CellEdit"></tc3:GridViewEx>
     <asp:Image ID="Image11" runat="server" />
