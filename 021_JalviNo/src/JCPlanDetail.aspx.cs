@@ -1005,7 +1005,7 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
 
     protected void btnExit_Click(object sender, EventArgs e)
     {
-        Response.Redirect("BranchWarehouse.aspx");
+        Response.Redirect("JCPlan.aspx?menuId=" + System.Web.HttpUtility.UrlEncode(Request.QueryString["menuId"]));
     }
     /// <summary>
     /// 关闭计次管理界面

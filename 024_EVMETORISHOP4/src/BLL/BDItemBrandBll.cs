@@ -71,6 +71,29 @@ namespace EVMETOR.ISHOP4.BLL
             return DBHelper.GetData(sql + " ORDER BY item_brand", ps.ToArray());
         }
 
+        /// <summary>Adds the brand under its parent ("" a top brand), or renames it when it exists.</summary>
+        public bool Save(string brandNo, string brandName, string parentNo)
+        {
+            var ps = new[] { P("@item_brand", (brandNo ?? "").Trim()), P("@item_brandname", (brandName ?? "").Trim()), P("@brand_parent", (parentNo ?? "").Trim()) };
+            if (DBHelper.ExecuteSql("UPDATE t_bd_item_brand SET item_brandname = @item_brandname WHERE item_brand = @item_brand", ps) > 0)
+            {
+                return true;
+            }
+            return DBHelper.ExecuteSql("INSERT INTO t_bd_item_brand (item_brand, item_brandname, item_flag, brand_parent, display_flag, comp_rate) "
+                + "VALUES (@item_brand, @item_brandname, '0', @brand_parent, '1', 0)", PagingHelper.Copy(ps)) > 0;
+        }
+
+        /// <summary>Deletes the brand; false (nothing deleted) while items or sub-brands use it.</summary>
+        public bool Delete(string brandNo)
+        {
+            var no = P("@item_brand", (brandNo ?? "").Trim());
+            if (Convert.ToInt32(DBHelper.GetSingle("SELECT (SELECT COUNT(1) FROM t_bd_item_info WHERE item_brand = @item_brand) + (SELECT COUNT(1) FROM t_bd_item_brand WHERE brand_parent = @item_brand)", no)) > 0)
+            {
+                return false;
+            }
+            return DBHelper.ExecuteSql("DELETE FROM t_bd_item_brand WHERE item_brand = @item_brand", P("@item_brand", (brandNo ?? "").Trim())) > 0;
+        }
+
         /// <summary>The top brands (厂家) for the operator's grant page.</summary>
         public DataTable SelectOneItemBrand()
         {

@@ -57,6 +57,29 @@ namespace EVMETOR.ISHOP4.BLL
             return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_item_cls WHERE " + Grant("item_clsno", grant, "g", ps) + " ORDER BY item_clsno", ps.ToArray());
         }
 
+        /// <summary>Adds the class under its parent ("" a top class), or renames it when it exists.</summary>
+        public bool Save(string clsNo, string clsName, string parentNo)
+        {
+            var ps = new[] { P("@item_clsno", (clsNo ?? "").Trim()), P("@item_clsname", (clsName ?? "").Trim()), P("@cls_parent", (parentNo ?? "").Trim()) };
+            if (DBHelper.ExecuteSql("UPDATE t_bd_item_cls SET item_clsname = @item_clsname WHERE item_clsno = @item_clsno", ps) > 0)
+            {
+                return true;
+            }
+            return DBHelper.ExecuteSql("INSERT INTO t_bd_item_cls (item_clsno, item_clsname, item_flag, cls_parent, display_flag, comp_rate) "
+                + "VALUES (@item_clsno, @item_clsname, '0', @cls_parent, '1', 0)", PagingHelper.Copy(ps)) > 0;
+        }
+
+        /// <summary>Deletes the class; false (nothing deleted) while items or sub-classes use it.</summary>
+        public bool Delete(string clsNo)
+        {
+            var no = P("@item_clsno", (clsNo ?? "").Trim());
+            if (Convert.ToInt32(DBHelper.GetSingle("SELECT (SELECT COUNT(1) FROM t_bd_item_info WHERE item_clsno = @item_clsno) + (SELECT COUNT(1) FROM t_bd_item_cls WHERE cls_parent = @item_clsno)", no)) > 0)
+            {
+                return false;
+            }
+            return DBHelper.ExecuteSql("DELETE FROM t_bd_item_cls WHERE item_clsno = @item_clsno", P("@item_clsno", (clsNo ?? "").Trim())) > 0;
+        }
+
         /// <summary>The top classes (大类).</summary>
         public DataTable SelectOneItemCls()
         {
