@@ -405,6 +405,7 @@ public class CommonPage_UCItemPlaceSelect : BasePage
         switch (typeModel)
         {
             case UCType.ITEMPLACE_CLS:
+            case UCType.BasicCode_ItemPlace:
                 UCItemPlaceBLL.GetItemPlace(typeModel, PlaceCls.Physical, branchNo, txtItemNO.Text, hidflg.Text, txtQuery.Text.Trim(), operID, pageModel, areaBranchNo, selParentCls, selTradeType, branchClsType);
                 break;
         }

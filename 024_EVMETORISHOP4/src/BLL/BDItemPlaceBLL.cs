@@ -130,10 +130,10 @@ namespace EVMETOR.ISHOP4.BLL
             return page;
         }
 
-        /// <summary>The places under a place (all places for ""), one page.</summary>
+        /// <summary>The places under a place (all places for ""), one page, with their branch's area and has_child 1 for a place with places under it (the place picker's tree).</summary>
         public PagingBase GetPlaceByQuery(string parentPlace, string text, PagingBase page)
         {
-            PagingHelper.Fill(page, PageSelect + " AND (@parent = '' OR p.parent_place = @parent OR p.place_no = @parent)", "place_no", P("@parent", (parentPlace ?? "").Trim()));
+            PagingHelper.Fill(page, PageSelect.Replace(" FROM", ", b.branch_clsno, CASE WHEN EXISTS (SELECT 1 FROM t_bd_item_place c WHERE c.parent_place = p.place_no) THEN '1' ELSE '0' END AS has_child FROM") + " AND (@parent = '' OR p.parent_place = @parent OR p.place_no = @parent)", "place_no", P("@parent", (parentPlace ?? "").Trim()));
             return page;
         }
     }
