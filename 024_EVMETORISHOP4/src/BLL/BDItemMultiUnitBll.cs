@@ -29,6 +29,13 @@ namespace EVMETOR.ISHOP4.BLL
                 P("@unit_id", (itemNo ?? "").Trim()), P("@branch_no", (branchNo ?? "").Trim()));
         }
 
+        /// <summary>The multi-unit groups (unit_id, unit_name, memo, their item count) whose code or name holds the text, one page.</summary>
+        public void SelectGroups(string text, PagingBase page)
+        {
+            PagingHelper.Fill(page, "SELECT unit_id, MAX(unit_name) AS unit_name, MAX(memo) AS memo, COUNT(1) AS item_count FROM t_bd_item_multi_unit"
+                + " WHERE unit_id LIKE @text OR unit_name LIKE @text GROUP BY unit_id", "unit_id", P("@text", "%" + (text ?? "").Trim() + "%"));
+        }
+
         /// <summary>Saves the units; each group's old items are replaced by these.</summary>
         public bool Insert(List<t_bd_item_multi_unit> units)
         {

@@ -90,6 +90,14 @@ namespace EVMETOR.ISHOP4.BLL
             }, ref err) ? 1 : 0;
         }
 
+        /// <summary>Keeps the branch's goods out of commission in another branch too (goods of the class and brand, "" any); the count set.</summary>
+        public int ExceptSetCopy(string fromBranch, string toBranch, string clsNo, string brandNo)
+        {
+            DataTable items = RmSql.Query("select e.item_no, e.memo from t_pc_branch_price_extend e join t_bd_item_info i on i.item_no = e.item_no " +
+                "where e.branch_no = @p0 and e.IsNotCalcCommission = '1' and i.item_clsno like @p1 and (@p2 = '' or i.item_brand = @p2)", fromBranch, (clsNo ?? "") + "%", brandNo ?? "");
+            return items.Rows.Cast<DataRow>().Sum(r => AddExceptSet(new t_pc_branch_price_extend { branch_no = toBranch, item_no = RmSql.Str(r[0]), memo = RmSql.Str(r[1]) }));
+        }
+
         public int DelExceptSet(string branchNo, string itemNo)
         {
             return RmSql.Exec("update t_pc_branch_price_extend set IsNotCalcCommission = '0' where branch_no = @p0 and item_no = @p1", branchNo, itemNo);
