@@ -212,6 +212,34 @@ namespace EVMETOR.ISHOP4.BLL
         /// 会员资料查询. Members are limited to the login's branch unless it is head office; with member management by area
         /// ("1") an area operator sees the members of the branches of its area.
         /// </summary>
+        /// <summary>会员积分收支 (6521): each member's points earned (db_flag other than -1) and spent (-1) in the period, and what is left.</summary>
+        public void GetVipScoreInOut(PagingBase page, Dictionary<string, string> c)
+        {
+            var ps = new List<SqlParameter>();
+            string sql = "SELECT v.card_id, v.card_no, v.vip_name, t.type_name AS card_type_name, v.branch_no, b.branch_name, "
+                + "SUM(CASE WHEN a.db_flag = -1 THEN 0 ELSE a.acc_num END) AS in_acc, SUM(CASE WHEN a.db_flag = -1 THEN a.acc_num ELSE 0 END) AS out_acc, "
+                + "ISNULL(v.acc_num, 0) - ISNULL(v.dec_num, 0) AS remain_acc FROM t_rm_vip_acclist a JOIN t_rm_vip_info v ON v.card_id = a.card_id "
+                + "LEFT JOIN t_rm_vip_type t ON t.type_id = v.card_type LEFT JOIN t_bd_branch_info b ON b.branch_no = v.branch_no WHERE 1 = 1"
+                + Cond(c, "branch_no", "v.branch_no", "LIKE", ps, "{0}%") + Cond(c, "beginDate", "a.ope_date", ">=", ps) + EndCond(c, "endDate", "a.ope_date", ps)
+                + Cond(c, "card_id", "v.card_id", "LIKE", ps, "%{0}%") + Cond(c, "card_type", "v.card_type", "=", ps)
+                + " GROUP BY v.card_id, v.card_no, v.vip_name, t.type_name, v.branch_no, b.branch_name, v.acc_num, v.dec_num";
+            PagingHelper.Fill(page, sql, "card_id", ps.ToArray());
+        }
+
+        /// <summary>会员忠诚度分析 (6518): each member's visits (till sales), amount (returns less) and first and last visit in the period.</summary>
+        public void GetVipLoyaltyAnalysis(PagingBase page, Dictionary<string, string> c)
+        {
+            var ps = new List<SqlParameter>();
+            string sql = "SELECT v.card_id, v.card_no, v.vip_name, t.type_name AS card_type_name, v.branch_no, b.branch_name, "
+                + "COUNT(DISTINCT s.flow_no) AS consum_count, SUM(CASE WHEN s.sell_way = 'B' THEN -s.sale_money ELSE s.sale_money END) AS consum_amt, "
+                + "MIN(s.oper_date) AS first_date, MAX(s.oper_date) AS last_date FROM t_rm_saleflow s JOIN t_rm_vip_info v ON v.card_id = s.card_id "
+                + "LEFT JOIN t_rm_vip_type t ON t.type_id = v.card_type LEFT JOIN t_bd_branch_info b ON b.branch_no = v.branch_no WHERE 1 = 1"
+                + Cond(c, "branch_no", "s.branch_no", "LIKE", ps, "{0}%") + Cond(c, "beginDate", "s.oper_date", ">=", ps) + EndCond(c, "endDate", "s.oper_date", ps)
+                + Cond(c, "card_id", "v.card_id", "LIKE", ps, "%{0}%") + Cond(c, "card_type", "v.card_type", "=", ps)
+                + " GROUP BY v.card_id, v.card_no, v.vip_name, t.type_name, v.branch_no, b.branch_name";
+            PagingHelper.Fill(page, sql, "consum_count DESC", ps.ToArray());
+        }
+
         public void GetVipInfoQuery(PagingBase page, Dictionary<string, string> c, string loginBranchNo, string vipManageByArea, bool isAreaOper, string branchAreaNo)
         {
             var ps = new List<SqlParameter>();
