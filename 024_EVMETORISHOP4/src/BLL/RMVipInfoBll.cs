@@ -282,10 +282,11 @@ namespace EVMETOR.ISHOP4.BLL
         #endregion
 
         #region 卡操作
-        private static KeyValuePair<string, SqlParameter[]> SaveFlow(t_rm_vip_info vip, string flowNo, decimal amount, decimal remain, string operType, string operDes)
+        /// <summary>A stored-value flow of the amount (consum_amt); real_amt is what was paid for it (paid), by default the amount.</summary>
+        private static KeyValuePair<string, SqlParameter[]> SaveFlow(t_rm_vip_info vip, string flowNo, decimal amount, decimal remain, string operType, string operDes, decimal? paid = null)
         {
-            return RmSql.St("insert into t_rm_vip_savelist (card_id, card_no, card_type, branch_no, flow_no, db_flag, consum_amt, real_amt, remain_amt, oper_des, oper_type, oper_id, ope_date, memo) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p6, @p7, @p8, @p9, @p10, @p11, @p12)",
-                vip.card_id, vip.card_no, vip.card_type, vip.branch_no, flowNo, amount < 0 ? "-" : "+", Math.Abs(amount), remain, operDes, operType, vip.oper_id, DateTime.Now, vip.memo);
+            return RmSql.St("insert into t_rm_vip_savelist (card_id, card_no, card_type, branch_no, flow_no, db_flag, consum_amt, real_amt, remain_amt, oper_des, oper_type, oper_id, ope_date, memo) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p13, @p7, @p8, @p9, @p10, @p11, @p12)",
+                vip.card_id, vip.card_no, vip.card_type, vip.branch_no, flowNo, amount < 0 ? "-" : "+", Math.Abs(amount), remain, operDes, operType, vip.oper_id, DateTime.Now, vip.memo, paid ?? Math.Abs(amount));
         }
 
         private static bool SetStatus(t_rm_vip_info vip, string status, string sheetNo, string operDes, ref string err)
@@ -507,7 +508,8 @@ namespace EVMETOR.ISHOP4.BLL
         #region 储值
         /// <summary>
         /// 储值充值: the card's balance and totals as the page set them on request.model (save_amt, this recharge, goes onto
-        /// the card's recharge total), the recharge (addAmt or the recharge in save_amt) and the gift amount as stored-value flows under request.flow_no.
+        /// the card's recharge total; consum_amt is what was paid for it, which leaves the card's consumption total alone), the recharge
+        /// (addAmt or the recharge in save_amt, less a gift it holds) paid with consum_amt and the gift amount as stored-value flows under request.flow_no.
         /// </summary>
         public bool UpdateResidualAmt(VipRechargeSaveRequest request, string operGuid)
         {
@@ -515,9 +517,9 @@ namespace EVMETOR.ISHOP4.BLL
             decimal balance = AmtDeEncrypt.Decrypt(vip.residual_amt ?? "");
             var statements = new List<KeyValuePair<string, SqlParameter[]>>
             {
-                RmSql.St("update t_rm_vip_info set residual_amt = @p1, save_amt = isnull(save_amt, 0) + @p2, consum_amt = @p3, branch_no = @p4, oper_id = @p5, vip_date = @p6, sale_id = @p7 where card_id = @p0",
-                    vip.card_id, vip.residual_amt, vip.save_amt, vip.consum_amt, vip.branch_no, vip.oper_id, vip.vip_date ?? DateTime.Now, vip.sale_id),
-                SaveFlow(vip, request.flow_no, request.addAmt != 0 ? request.addAmt : (vip.consum_amt ?? 0), balance, "CZ", "储值充值")
+                RmSql.St("update t_rm_vip_info set residual_amt = @p1, save_amt = isnull(save_amt, 0) + @p2, branch_no = @p3, oper_id = @p4, vip_date = @p5, sale_id = @p6 where card_id = @p0",
+                    vip.card_id, vip.residual_amt, vip.save_amt, vip.branch_no, vip.oper_id, vip.vip_date ?? DateTime.Now, vip.sale_id),
+                SaveFlow(vip, request.flow_no, request.addAmt != 0 ? request.addAmt : (vip.save_amt ?? 0) - ("1".Equals(request.sendCnt) ? request.sendAmt : 0), balance, "CZ", "储值充值", vip.consum_amt ?? 0)
             };
             if (request.sendAmt != 0)
             {
@@ -569,10 +571,14 @@ namespace EVMETOR.ISHOP4.BLL
             return RmSql.Tran(statements, ref err);
         }
 
-        /// <summary>Stored-value recharges of the card that may still be reversed (no reversal under the same flow).</summary>
+        /// <summary>
+        /// Stored-value recharges of the card that may still be reversed: a refund (its own flow number) reverses the latest
+        /// recharges first, so a recharge is listed while the refunds since it are less than the recharges since it.
+        /// </summary>
         public PagingBase GetReversibleSavList(PagingBase pb, string cardId)
         {
-            return RmSql.Page(pb, "select s.* from t_rm_vip_savelist s where s.card_id = @p0 and s.oper_type = 'CZ' and not exists (select 1 from t_rm_vip_savelist r where r.card_id = s.card_id and r.flow_no = s.flow_no and r.oper_type = 'TK')", "ope_date desc", cardId);
+            return RmSql.Page(pb, "select s.* from t_rm_vip_savelist s where s.card_id = @p0 and s.oper_type = 'CZ' and (select sum(c.consum_amt) from t_rm_vip_savelist c where c.card_id = s.card_id and c.oper_type = 'CZ' and c.ope_date >= s.ope_date)"
+                + " > (select isnull(sum(r.consum_amt), 0) from t_rm_vip_savelist r where r.card_id = s.card_id and r.oper_type = 'TK' and r.ope_date >= s.ope_date)", "ope_date desc", cardId);
         }
 
         /// <summary>The branch's recharges between the dates (sav_amt).</summary>
