@@ -38,11 +38,11 @@
     <asp:HiddenField ID="HisSave" runat="server" />
     <asp:HiddenField ID="hidCertCls" runat="server" />
     <asp:TextBox ID="txtCertCode" runat="server" />
-    <asp:DropDownList ID="ddlSendStatus" runat="server" />
+    <asp:DropDownList ID="ddlSendStatus" runat="server"><asp:ListItem Value="1">允许发放</asp:ListItem><asp:ListItem Value="0">停止发放</asp:ListItem></asp:DropDownList>
     <asp:TextBox ID="txtDescrible" runat="server" />
     <asp:DropDownList ID="ddlCertClass" runat="server" />
     <asp:RadioButtonList ID="rdoUsedScene" runat="server" />
-    <asp:DropDownList ID="ddlCertType" runat="server" />
+    <asp:DropDownList ID="ddlCertType" runat="server"><asp:ListItem Value="0">代金券</asp:ListItem><asp:ListItem Value="1">领用券</asp:ListItem><asp:ListItem Value="2">折扣券</asp:ListItem></asp:DropDownList>
     <asp:TextBox ID="txtCertVal" runat="server" />
     <asp:TextBox ID="txtDisAmt" runat="server" />
     <asp:TextBox ID="txtPreNums" runat="server" />

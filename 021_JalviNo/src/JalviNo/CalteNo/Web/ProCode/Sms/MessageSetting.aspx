@@ -5,7 +5,7 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:DropDownList ID="DpSupcustName" runat="server" OnSelectedIndexChanged="DpSupcustName_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:DropDownList ID="DpSupcustName" runat="server" OnSelectedIndexChanged="DpSupcustName_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem>吉信通</asp:ListItem><asp:ListItem>久宁短信</asp:ListItem><asp:ListItem>三三得玖</asp:ListItem><asp:ListItem>快易通</asp:ListItem><asp:ListItem>NONE</asp:ListItem></asp:DropDownList>
     <asp:TextBox ID="txtUrl" runat="server" />
     <asp:TextBox ID="txtLonger" runat="server" />
     <asp:TextBox ID="txtPwd" runat="server" />
