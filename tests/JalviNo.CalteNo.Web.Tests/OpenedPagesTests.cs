@@ -44,20 +44,19 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// 促销商品选择 (SelectItem as PromotionGuide opens it): the two items ticked go into the guide's hidtxtSelects
-        /// joined with ',' and its hidbtnSelects is run.
+        /// 促销商品选择 (PromotionSelectItem, as PromotionGuide's 买满商品 button opens it): the two items ticked go into
+        /// the guide's hidtxtSelects joined with ',' and its hidbtnSelectsNew is run.
         /// </summary>
         [Fact]
         public void TwoTickedItemsGoBackToThePromotionGuide()
         {
-            const string page = "ProCode/Prc/SelectItem.aspx";
-            const string query = "HidButtonID=hidbtnSelects&txtNO=hidtxtSelects";
-            string list = _site.Get(page, query);
+            const string page = "ProCode/Prc/PromotionSelectItem.aspx";
+            string list = _site.Get(page, "");
             string[] items = Regex.Matches(list, "<td>(69\\d+)</td>").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
             string[] boxes = Regex.Matches(list, "name=\"([^\"]*chkItem)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
-            string back = _site.PostBackFrom(list, page, query, boxes[1] + "=on", boxes[2] + "=on", "btnOK=btnOK");
+            string back = _site.PostBackFrom(list, page, "", boxes[1] + "=on", boxes[2] + "=on", "btnOK=btnOK");
             Assert.Contains("getElementById('hidtxtSelects').value='" + items[1] + "," + items[2] + "'", back);
-            Assert.Contains("getElementById('hidbtnSelects').click()", back);
+            Assert.Contains("getElementById('hidbtnSelectsNew').click()", back);
         }
 
         /// <summary>

@@ -177,14 +177,14 @@
     <tc3:GridViewEx ID="gvPubCLS" runat="server"></tc3:GridViewEx>
     <table><tr id="trBrand" runat="server"><td></td></tr></table>
     <asp:Image ID="Image3" runat="server" />
-    <asp:ImageButton ID="ImageButton1" runat="server" />
+    <asp:ImageButton ID="ImageButton1" runat="server" OnClientClick="PopWindow('PromotionSelectItem.aspx?range=B','dialogWidth=600px;dialogHeight=450px;title=品牌选择');return false;" />
     <asp:Button ID="Button1" runat="server" Text="Button1" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
     <tc3:GridViewEx ID="gvPubBrand" runat="server"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvPubBrandOther" runat="server"></tc3:GridViewEx>
     <table><tr id="trItem" runat="server"><td></td></tr></table>
     <asp:Image ID="Image10" runat="server" />
-    <asp:ImageButton ID="ImageButton4" runat="server" />
+    <asp:ImageButton ID="ImageButton4" runat="server" OnClientClick="PopWindow('PromotionSelectItem.aspx','dialogWidth=600px;dialogHeight=450px;title=商品选择');return false;" />
     <asp:Button ID="Button8" runat="server" Text="Button8" />
     <asp:Button ID="Button11" runat="server" Text="Button11" />
     <tc3:GridViewEx ID="gvItem" runat="server" OnCellEdit="gvItem_CellEdit" OnBind="gvItem_Bind"></tc3:GridViewEx>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Prc_SelectItem" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Prc_PromotionSelectItem" %>
 <!DOCTYPE html>
 <html>
 <head runat="server"><meta charset="utf-8" /><title>商品选择</title></head>

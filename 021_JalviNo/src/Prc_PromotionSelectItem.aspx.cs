@@ -7,11 +7,11 @@ using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 
 /// <summary>
-/// 促销商品选择 (SelectItem.aspx, and PromotionSelectItem.aspx for the guide's new selection): the items (or, with
-/// range=B, the brands) ticked are written into the opener's box txtNO, items joined with ',' and brands with '|' as
-/// PromotionGuide's hidbtnSelects / hidbtnSelectsNew split them, and the opener's hidden button HidButtonID is run.
+/// 促销商品选择, opened by PromotionGuide's ImageButton4 (its 买满商品 list gvItem) and ImageButton1 (range=B, its brand
+/// list gvPubBrand): the items (or brands) ticked go into the guide's hidtxtSelects, items joined with ',' and brands
+/// with '|' as its hidbtnSelectsNew splits them, and hidbtnSelectsNew is run.
 /// </summary>
-public partial class ProCode_Prc_SelectItem : BasePage
+public partial class ProCode_Prc_PromotionSelectItem : BasePage
 {
     protected TextBox txtQuery;
     protected Button btnQuery;
@@ -70,9 +70,9 @@ public partial class ProCode_Prc_SelectItem : BasePage
             Alert("请选择商品！", this.Page);
             return;
         }
-        string script = "var doc=Doc.parentModalDialog().document;doc.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtNO"]) + "').value='"
+        string script = "var doc=Doc.parentModalDialog().document;doc.getElementById('hidtxtSelects').value='"
             + HttpUtility.JavaScriptStringEncode(string.Join(IsBrand ? "|" : ",", selects)) + "';"
-            + "parent.close(function(){doc.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click()});";
+            + "parent.close(function(){doc.getElementById('hidbtnSelectsNew').click()});";
         RegisterJs(script, this.Page);
     }
 }
