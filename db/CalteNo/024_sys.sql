@@ -180,7 +180,7 @@ INSERT INTO t_sys_menu_sub (sub_id, sub_name, sub_order) VALUES ('A1', '系统�
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A000', '系统', '', 'MODU', '', 10, '', '0');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A101', '操作员管理', '~/ProCode/Adm/Operator.aspx', 'MENU', 'A1', 1, '', '1');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A102', '角色管理', '~/ProCode/Adm/Role.aspx', 'MENU', 'A1', 2, '', '0');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('E201', '系统参数', '~/ProCode/Adm/SystemSetting.aspx', 'MENU', 'A2', 0, '', '0');
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('E201', '系统参数', '~/ProCode/Adm/SystemSetting.aspx', 'MENU', 'E2', 0, '', '0');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A104', '修改密码', '~/ProCode/Adm/ModifyPwd.aspx', 'MENU', 'A1', 4, '', '1');
 
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A101', 0, '打开', '', '');

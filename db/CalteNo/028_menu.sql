@@ -6,7 +6,7 @@
 -- sale settings, 9101 StockSetting, B101 FimSetting, D203 MainChart, G103/G203 the WeChat orders, 6518/6521 the
 -- member reports, ...); the others follow the same pattern. Each menu's buttons (t_sys_menu_grant: 0 open, 1 save,
 -- 2 delete, 3 approve, 5 print, 6 export, 12 stop) and role 001 (operator 1001) granted every menu.
--- 024_sys.sql holds the system group A1 with A101-A104.
+-- 024_sys.sql holds the system group A1 with A101, A102, A104 and E201 of the group E2.
 
 
 -- 商品 (Bas)
@@ -540,28 +540,24 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A110', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A110', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A110', 2, '删除', '', '');
-INSERT INTO t_sys_menu_sub (sub_id, sub_name, sub_order) VALUES ('A2', '系统设置', 2);
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('E220', '支付设置', '~/ProCode/Adm/MobilePaySetting.aspx', 'MENU', 'A2', 1, '', '0');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('E220', 0, '打开', '', '');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('E220', 1, '保存', '', '');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('E220', 2, '删除', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A202', '门店支付设置', '~/ProCode/Adm/BranchPaySetting.aspx', 'MENU', 'A2', 2, '', '0');
+INSERT INTO t_sys_menu_sub (sub_id, sub_name, sub_order) VALUES ('A2', '门店与支付', 2);
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A202', '门店支付设置', '~/ProCode/Adm/BranchPaySetting.aspx', 'MENU', 'A2', 1, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A202', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A202', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A202', 2, '删除', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A203', '门店支付宝设置', '~/ProCode/Adm/BranchZfb.aspx', 'MENU', 'A2', 3, '', '0');
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A203', '门店支付宝设置', '~/ProCode/Adm/BranchZfb.aspx', 'MENU', 'A2', 2, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A203', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A203', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A203', 2, '删除', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A204', '自动POS设置', '~/ProCode/Adm/AutoPosSetting.aspx', 'MENU', 'A2', 4, '', '0');
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A204', '自动POS设置', '~/ProCode/Adm/AutoPosSetting.aspx', 'MENU', 'A2', 3, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A204', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A204', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A204', 2, '删除', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A205', '初始设置', '~/ProCode/Adm/InitialSetting.aspx', 'MENU', 'A2', 5, '', '0');
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A205', '初始设置', '~/ProCode/Adm/InitialSetting.aspx', 'MENU', 'A2', 4, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A205', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A205', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A205', 2, '删除', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A206', '支付申请', '~/ProCode/Adm/JalviNoPayApply.aspx', 'MENU', 'A2', 6, '', '0');
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('A206', '支付申请', '~/ProCode/Adm/JalviNoPayApply.aspx', 'MENU', 'A2', 5, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A206', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A206', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A206', 2, '删除', '', '');
@@ -591,6 +587,14 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A309', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A309', 5, '打印', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A309', 6, '导出', '', '');
+
+-- 设置 (Adm)
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('E000', '设置', '', 'MODU', '', 105, '', '0');
+INSERT INTO t_sys_menu_sub (sub_id, sub_name, sub_order) VALUES ('E2', '系统设置', 1);
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('E220', '支付设置', '~/ProCode/Adm/MobilePaySetting.aspx', 'MENU', 'E2', 1, '', '0');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('E220', 0, '打开', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('E220', 1, '保存', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('E220', 2, '删除', '', '');
 
 -- 财务 (Fim)
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('B000', '财务', '', 'MODU', '', 110, '', '0');
@@ -751,6 +755,15 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('H105', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('H105', 5, '打印', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('H105', 6, '导出', '', '');
+
+-- The buttons of 024_sys.sql's menus other than A101.
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A102', 0, '打开', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A102', 1, '保存', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A102', 2, '删除', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A104', 0, '打开', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('A104', 1, '保存', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('E201', 0, '打开', '', '');
+INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('E201', 1, '保存', '', '');
 
 -- DYGuide opens its sheets (DYSheet.aspx) in the folder of menu A201, which it reads; the sheet page is opened from
 -- DYGuide only, so its menu is in no group and the frame does not list it.

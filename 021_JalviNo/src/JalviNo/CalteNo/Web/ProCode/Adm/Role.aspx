@@ -23,8 +23,8 @@
     <asp:TextBox ID="hidIsSave" runat="server" />
     <asp:DropDownList ID="ddlMoudle" runat="server" OnSelectedIndexChanged="ddlMoudle_SelectedIndexChanged" AutoPostBack="True" />
     <asp:CheckBox ID="cbAll" runat="server" />
-    <div id="divHead" runat="server"></div>
-    <div id="divRight" runat="server"></div>
+    <div id="divHead" runat="server" enableviewstate="false"></div>
+    <div id="divRight" runat="server" enableviewstate="false"></div>
     <asp:TextBox ID="IDS" runat="server" />
     <asp:TextBox ID="IDSNO" runat="server" />
     <asp:Panel ID="pnlInsert" runat="server"></asp:Panel>
