@@ -100,6 +100,9 @@ function _openTitled(title, url, w, h) {
 function OpenQueryWindow(title, url) { _openTitled(title, url, 600, 450); }
 function OpenQueryWindow2(title, url) { _openTitled(title, url, 600, 450); }
 function OpenQueryWindow3(title, url) { _openTitled(title, url, 600, 450); }
+function OpenQueryWindow4(title, url) { _openTitled(title, url, 600, 450); }
+function OpenQueryWindow5(title, url) { _openTitled(title, url, 600, 450); }
+function OpenInsertWindow(url) { if (url) _openTitled('', url, 740, 550); }
 function OpenInsertWindow2(url, w, h) { _openTitled('', url, w, h); }
 function OpenInsertWindow3(title, url, w, h) { _openTitled(title, url, w, h); }
 
@@ -115,6 +118,11 @@ function retToParent(str) {
 }
 function retToParentBatch(str) {
     window.returnValue = str;
+    window.close();
+}
+/* A code picker's row: its code (and name) go back to the opener. */
+function ReturnToParent(code, name) {
+    window.returnValue = code;
     window.close();
 }
 function SelAllReturnToParent(items) {
@@ -201,6 +209,8 @@ function SetDivHegith(mode, unused, divId, offset) {
     e.style.height = Math.max(150, window.innerHeight - e.getBoundingClientRect().top - (offset || 10)) + 'px';
 }
 function SetDivTreeHeightIn5() { SetDivHegith(0, '', 'divTree'); }
+function SetDivTreeHeight() { SetDivHegith(0, '', 'divTree'); }
+function SetDivHegithByCompose(mode, queryDivId, divId) { SetDivHegith(mode, '', divId); }
 function SetHeader(headerDivId, gridId, divId) {
     var g = _el(gridId);
     if (!g || !g.rows || !g.rows.length) return;
@@ -339,6 +349,36 @@ function WdatePicker(input, format) {
         input.value = v;
     }
     try { input.showPicker(); } catch (e) { }
+}
+
+/* A sheet after its save: the message, then the sheet list (hidReturnUrl), a new sheet (hidNewUrl), or its
+   approval (btnApprove; asked first after a plain save). */
+function GoToSheetQurey(msg) {
+    if (msg) alert(msg);
+    location.href = _el('hidReturnUrl').value;
+}
+function GoToNewSheet(msg) {
+    if (msg) alert(msg);
+    location.href = _el('hidNewUrl').value;
+}
+function GoToApproveSheet(msg) {
+    if (msg) alert(msg);
+    _el('btnApprove').click();
+}
+function AlertApprove(msg) {
+    if (confirm((msg ? msg + '\n' : '') + '是否审核该单据？')) _el('btnApprove').click();
+}
+
+/* Enter in a text box moves to the next box (after an alert the box left keeps the cursor). */
+function bindTxtKeyDown() {
+    var boxes = Array.prototype.slice.call(document.querySelectorAll('input[type=text]:not([onkeydown])'));
+    boxes.forEach(function (b, i) {
+        b.addEventListener('keydown', function (ev) {
+            if (ev.keyCode !== 13) return;
+            ev.preventDefault();
+            if (boxes[i + 1]) boxes[i + 1].focus();
+        });
+    });
 }
 
 /* The batch change's save button: the change goes ahead once confirmed. */
