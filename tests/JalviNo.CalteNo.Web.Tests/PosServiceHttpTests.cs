@@ -85,7 +85,7 @@ namespace JalviNo.CalteNo.Web.Tests
             }
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -94,7 +94,7 @@ namespace JalviNo.CalteNo.Web.Tests
             return port;
         }
 
-        private static void Copy(string from, string to)
+        internal static void Copy(string from, string to)
         {
             Directory.CreateDirectory(to);
             foreach (string file in Directory.GetFiles(from))

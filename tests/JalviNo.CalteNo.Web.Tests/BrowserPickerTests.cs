@@ -1,0 +1,144 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Chrome;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>
+    /// The site's client script (JS/Common.js) in chromium, on the site as 021_JalviNo/run-site.sh starts it.
+    /// </summary>
+    public class BrowserPickerTests
+    {
+        /// <summary>
+        /// 商品批量修改 (ItemAllUpdateOther): the items ticked in the item picker reach hidItem_No, and the batch change of
+        /// the purchase tax changes those two items and not a third; no page logs a script error.
+        /// </summary>
+        [Fact]
+        public void ItemsTickedInThePickerAreTheOnesTheBatchChangeChanges()
+        {
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "Enterprise.sln")))
+            {
+                repo = Path.GetDirectoryName(repo.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            string site = Path.Combine(Path.GetTempPath(), "browser-site-" + Guid.NewGuid().ToString("N"));
+            PosServiceHttpTests.Copy(Path.Combine(repo, "021_JalviNo", "src", "JalviNo", "CalteNo", "Web"), site);
+            int dbPort = PosServiceHttpTests.FreePort(), sitePort = PosServiceHttpTests.FreePort(), fcgiPort = PosServiceHttpTests.FreePort();
+            string config = File.ReadAllText(Path.Combine(site, "web.config"));
+            string connection = Convert.ToBase64String(Encoding.ASCII.GetBytes("Data Source=127.0.0.1," + dbPort + ";Initial Catalog=CalteNo;User ID=sa;Password=x"));
+            File.WriteAllText(Path.Combine(site, "web.config"), Regex.Replace(config, "(name=\"issESHOP5\" connectionString=\")[^\"]*", "${1}" + connection));
+
+            var start = new ProcessStartInfo("sh", Path.Combine(repo, "021_JalviNo", "run-site.sh")) { UseShellExecute = false };
+            start.EnvironmentVariables["SITE"] = site;
+            start.EnvironmentVariables["DB_PORT"] = dbPort.ToString();
+            start.EnvironmentVariables["SITE_PORT"] = sitePort.ToString();
+            start.EnvironmentVariables["FCGI_PORT"] = fcgiPort.ToString();
+            Process run = Process.Start(start);
+            string root = "http://127.0.0.1:" + sitePort + "/";
+            var options = new ChromeOptions();
+            options.AddArguments("--headless=new", "--no-sandbox", "--disable-gpu", "--disable-background-networking", "--no-first-run");
+            options.SetLoggingPreference(LogType.Browser, LogLevel.All);
+            ChromeDriver browser = null;
+            try
+            {
+                for (DateTime until = DateTime.Now.AddMinutes(3); DateTime.Now < until && !run.HasExited; System.Threading.Thread.Sleep(1000))
+                {
+                    try
+                    {
+                        using (var client = new WebClient())
+                        {
+                            client.DownloadString(root + "Login.aspx");
+                            break;
+                        }
+                    }
+                    catch (WebException)
+                    {
+                    }
+                }
+                browser = new ChromeDriver(ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver"), options);
+                browser.Navigate().GoToUrl(root + "Login.aspx");
+                browser.FindElement(By.Id("Loginid")).SendKeys("1001");
+                browser.FindElement(By.Id("PassWord")).SendKeys("1001");
+                browser.FindElement(By.TagName("button")).Click();
+                Wait(() => browser.Url.Contains("MainFrame"));
+
+                // A page opened from the site (BasePage sends one without a referrer to the login).
+                Open(browser, root + "ProCode/Bas/ItemAllUpdateOther.aspx?menuId=B1");
+                browser.FindElement(By.Id("btnSelectItems")).Click();
+                browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).FirstOrDefault()));
+                var rows = Wait(() => browser.FindElements(By.CssSelector("#gvItemList tr")).Count > 2 ? browser.FindElements(By.CssSelector("#gvItemList tr")) : null);
+                rows[1].FindElement(By.CssSelector("input[type=checkbox]")).Click();
+                rows[2].FindElement(By.CssSelector("input[type=checkbox]")).Click();
+                browser.FindElement(By.Id("btnOK")).Click();
+                browser.SwitchTo().DefaultContent();
+                Assert.Equal("690000000001,690000000003", browser.FindElement(By.Id("hidItem_No")).GetAttribute("value"));
+
+                browser.FindElement(By.Id("rd12")).Click();
+                browser.FindElement(By.Id("txtPurchaseTax")).SendKeys("13");
+                browser.FindElement(By.Id("btnSave")).Click();
+                browser.SwitchTo().Alert().Accept();
+                Assert.Equal("批量修改完成!", Wait(() => Alert(browser)));
+
+                foreach (string item in new[] { "690000000001", "690000000003", "690000000005" })
+                {
+                    Open(browser, root + "ProCode/Bas/BasItemImput.aspx?menuId=1301&type=2&item_no=" + item);
+                    Assert.Equal(item == "690000000005" ? "0.0000" : "13.0000", browser.FindElement(By.Id("txtPurchaseTax")).GetAttribute("value"));
+                }
+                Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
+            }
+            finally
+            {
+                if (browser != null)
+                {
+                    browser.Quit();
+                }
+                if (!run.HasExited)
+                {
+                    Process.Start("kill", "-TERM " + run.Id).WaitForExit();
+                    run.WaitForExit(30000);
+                }
+                Directory.Delete(site, true);
+            }
+        }
+
+        private static void Open(ChromeDriver browser, string url)
+        {
+            browser.ExecuteScript("location.href = arguments[0];", url);
+            Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
+        }
+
+        private static string Alert(ChromeDriver browser)
+        {
+            try
+            {
+                IAlert alert = browser.SwitchTo().Alert();
+                string text = alert.Text;
+                alert.Accept();
+                return text;
+            }
+            catch (NoAlertPresentException)
+            {
+                return null;
+            }
+        }
+
+        private static T Wait<T>(Func<T> found)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(30); ; System.Threading.Thread.Sleep(200))
+            {
+                T value = found();
+                if (value != null && !(value is bool && !(bool)(object)value) || DateTime.Now > until)
+                {
+                    return value;
+                }
+            }
+        }
+    }
+}
