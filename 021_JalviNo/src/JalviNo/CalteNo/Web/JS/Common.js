@@ -196,6 +196,11 @@ function ShowIsDiv(n, btnId) {
     return !d;
 }
 function ShowIsDivBySupply(n, btnId) { return ShowIsDiv(n, btnId); }
+/* After a postback the tab last chosen (kept by ShowIsDiv in HLastID / HLastName) is shown again. */
+function activeThisTab() {
+    var last = _el('HLastID'), name = _el('HLastName');
+    if (last && last.value) TabShowDiv('divBlock' + last.value, name ? name.value : '');
+}
 function TabShowDivBySupply(divId, btnId) { TabShowDiv(divId, btnId); }
 /* btnBaseInfo shows divBaseInfo. */
 function ShowMainDivByRadio(btnId) { TabShowDiv('div' + btnId.replace(/^btn/, ''), btnId); }
@@ -210,6 +215,7 @@ function SetDivHegith(mode, unused, divId, offset) {
 }
 function SetDivTreeHeightIn5() { SetDivHegith(0, '', 'divTree'); }
 function SetDivTreeHeight() { SetDivHegith(0, '', 'divTree'); }
+function resizeAllGoodsHeight() { SetDivHegith(0, '', 'SheetDetailDiv'); }
 function SetDivHegithByCompose(mode, queryDivId, divId) { SetDivHegith(mode, '', divId); }
 function SetHeader(headerDivId, gridId, divId) {
     var g = _el(gridId);
@@ -258,6 +264,18 @@ function setEnable(radio, enabled) {
         }
     }
 }
+
+/* 礼品/礼券: the item radio (rdoItem) enables the gift box (txtVg), the certificate radio (rdoCert) the certificate
+   box (txtGiftCert). */
+function clsChange() {
+    var item = _el('rdoItem'), cert = _el('rdoCert');
+    if (!item || !cert || (!item.checked && !cert.checked)) return;
+    document.querySelectorAll('[id^="txtVg_"]').forEach(function (e) { e.disabled = !item.checked; });
+    document.querySelectorAll('[id^="txtGiftCert_"]').forEach(function (e) { e.disabled = !cert.checked; });
+}
+
+/* The inputs' look after a postback: it is in the style sheet (InComCSS.css), which needs no script. */
+function InputCSS() { }
 
 /* ---- Grids ---- */
 /* A row's click marks it selected (cssClass) and keeps its id in hidCurrSelectedRowId. */
