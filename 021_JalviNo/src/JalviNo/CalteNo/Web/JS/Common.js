@@ -100,6 +100,9 @@ function _openTitled(title, url, w, h) {
 function OpenQueryWindow(title, url) { _openTitled(title, url, 600, 450); }
 function OpenQueryWindow2(title, url) { _openTitled(title, url, 600, 450); }
 function OpenQueryWindow3(title, url) { _openTitled(title, url, 600, 450); }
+function OpenQueryWindow4(title, url) { _openTitled(title, url, 600, 450); }
+function OpenQueryWindow5(title, url) { _openTitled(title, url, 600, 450); }
+function OpenInsertWindow(url) { if (url) _openTitled('', url, 740, 550); }
 function OpenInsertWindow2(url, w, h) { _openTitled('', url, w, h); }
 function OpenInsertWindow3(title, url, w, h) { _openTitled(title, url, w, h); }
 
@@ -115,6 +118,11 @@ function retToParent(str) {
 }
 function retToParentBatch(str) {
     window.returnValue = str;
+    window.close();
+}
+/* A code picker's row: its code (and name) go back to the opener. */
+function ReturnToParent(code, name) {
+    window.returnValue = code;
     window.close();
 }
 function SelAllReturnToParent(items) {
@@ -188,6 +196,11 @@ function ShowIsDiv(n, btnId) {
     return !d;
 }
 function ShowIsDivBySupply(n, btnId) { return ShowIsDiv(n, btnId); }
+/* After a postback the tab last chosen (kept by ShowIsDiv in HLastID / HLastName) is shown again. */
+function activeThisTab() {
+    var last = _el('HLastID'), name = _el('HLastName');
+    if (last && last.value) TabShowDiv('divBlock' + last.value, name ? name.value : '');
+}
 function TabShowDivBySupply(divId, btnId) { TabShowDiv(divId, btnId); }
 /* btnBaseInfo shows divBaseInfo. */
 function ShowMainDivByRadio(btnId) { TabShowDiv('div' + btnId.replace(/^btn/, ''), btnId); }
@@ -201,6 +214,9 @@ function SetDivHegith(mode, unused, divId, offset) {
     e.style.height = Math.max(150, window.innerHeight - e.getBoundingClientRect().top - (offset || 10)) + 'px';
 }
 function SetDivTreeHeightIn5() { SetDivHegith(0, '', 'divTree'); }
+function SetDivTreeHeight() { SetDivHegith(0, '', 'divTree'); }
+function resizeAllGoodsHeight() { SetDivHegith(0, '', 'SheetDetailDiv'); }
+function SetDivHegithByCompose(mode, queryDivId, divId) { SetDivHegith(mode, '', divId); }
 function SetHeader(headerDivId, gridId, divId) {
     var g = _el(gridId);
     if (!g || !g.rows || !g.rows.length) return;
@@ -248,6 +264,18 @@ function setEnable(radio, enabled) {
         }
     }
 }
+
+/* 礼品/礼券: the item radio (rdoItem) enables the gift box (txtVg), the certificate radio (rdoCert) the certificate
+   box (txtGiftCert). */
+function clsChange() {
+    var item = _el('rdoItem'), cert = _el('rdoCert');
+    if (!item || !cert || (!item.checked && !cert.checked)) return;
+    document.querySelectorAll('[id^="txtVg_"]').forEach(function (e) { e.disabled = !item.checked; });
+    document.querySelectorAll('[id^="txtGiftCert_"]').forEach(function (e) { e.disabled = !cert.checked; });
+}
+
+/* The inputs' look after a postback: it is in the style sheet (InComCSS.css), which needs no script. */
+function InputCSS() { }
 
 /* ---- Grids ---- */
 /* A row's click marks it selected (cssClass) and keeps its id in hidCurrSelectedRowId. */
@@ -339,6 +367,36 @@ function WdatePicker(input, format) {
         input.value = v;
     }
     try { input.showPicker(); } catch (e) { }
+}
+
+/* A sheet after its save: the message, then the sheet list (hidReturnUrl), a new sheet (hidNewUrl), or its
+   approval (btnApprove; asked first after a plain save). */
+function GoToSheetQurey(msg) {
+    if (msg) alert(msg);
+    location.href = _el('hidReturnUrl').value;
+}
+function GoToNewSheet(msg) {
+    if (msg) alert(msg);
+    location.href = _el('hidNewUrl').value;
+}
+function GoToApproveSheet(msg) {
+    if (msg) alert(msg);
+    _el('btnApprove').click();
+}
+function AlertApprove(msg) {
+    if (confirm((msg ? msg + '\n' : '') + '是否审核该单据？')) _el('btnApprove').click();
+}
+
+/* Enter in a text box moves to the next box (after an alert the box left keeps the cursor). */
+function bindTxtKeyDown() {
+    var boxes = Array.prototype.slice.call(document.querySelectorAll('input[type=text]:not([onkeydown])'));
+    boxes.forEach(function (b, i) {
+        b.addEventListener('keydown', function (ev) {
+            if (ev.keyCode !== 13) return;
+            ev.preventDefault();
+            if (boxes[i + 1]) boxes[i + 1].focus();
+        });
+    });
 }
 
 /* The batch change's save button: the change goes ahead once confirmed. */
