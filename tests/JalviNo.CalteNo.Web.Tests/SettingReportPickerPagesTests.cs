@@ -9,11 +9,11 @@ namespace JalviNo.CalteNo.Web.Tests
     /// store 0000's operator 1001, on the CalteNo start rows.
     /// </summary>
     [Collection(PageSiteCollection.Name)]
-    public class OpenedPagesTests
+    public class SettingReportPickerPagesTests
     {
         private readonly PageSite _site;
 
-        public OpenedPagesTests(PageSite site)
+        public SettingReportPickerPagesTests(PageSite site)
         {
             _site = site;
         }
