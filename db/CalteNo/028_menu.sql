@@ -105,7 +105,7 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3104', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3104', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3104', 2, '删除', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('2101', '特色设置', '~/ProCode/Spe/SpecialitySetting.aspx', 'MENU', '21', 2, '', '0');
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('2101', '特价设置', '~/ProCode/Spe/SpecialitySetting.aspx', 'MENU', '21', 2, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('2101', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('2101', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('2101', 2, '删除', '', '');
@@ -493,15 +493,11 @@ INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES
 -- 库存 (Stm)
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('9000', '库存', '', 'MODU', '', 90, '', '0');
 INSERT INTO t_sys_menu_sub (sub_id, sub_name, sub_order) VALUES ('91', '库存设置', 1);
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('9101', '库存设置', '~/ProCode/Stm/StockSetting.aspx', 'MENU', '91', 1, '', '0');
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('9101', '在库设置', '~/ProCode/Stm/StockSetting.aspx', 'MENU', '91', 1, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('9101', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('9101', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('9101', 2, '删除', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('9102', '仓库设置', '~/ProCode/Stm/WareHouseSetting.aspx', 'MENU', '91', 2, '', '0');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('9102', 0, '打开', '', '');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('9102', 1, '保存', '', '');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('9102', 2, '删除', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('9103', '盘点申请', '~/ProCode/Stm/CheckNoApply.aspx', 'MENU', '91', 3, '', '0');
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('9103', '盘点申请', '~/ProCode/Stm/CheckNoApply.aspx', 'MENU', '91', 2, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('9103', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('9103', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('9103', 2, '删除', '', '');
