@@ -58,7 +58,8 @@ window.close = function (callback) {
     if (d) {
         try { if (d.onClose) d.onClose(d.frame.contentWindow); } catch (e) { }
         if (typeof callback === 'function') callback();
-        d.mask.parentNode.removeChild(d.mask);
+        /* removed once the closing page's script has run on: "parent.close(); parent.document...click()" */
+        setTimeout(function () { d.mask.parentNode.removeChild(d.mask); }, 0);
         return;
     }
     if (window.frameElement && parent !== window && parent._dlgs && parent._dlgs.length) {
