@@ -1,10 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Text.RegularExpressions;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Chrome;
 using Xunit;
@@ -23,45 +21,14 @@ namespace JalviNo.CalteNo.Web.Tests
         [Fact]
         public void ItemsTickedInThePickerAreTheOnesTheBatchChangeChanges()
         {
-            string repo = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(repo, "Enterprise.sln")))
-            {
-                repo = Path.GetDirectoryName(repo.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string site = Path.Combine(Path.GetTempPath(), "browser-site-" + Guid.NewGuid().ToString("N"));
-            PosServiceHttpTests.Copy(Path.Combine(repo, "021_JalviNo", "src", "JalviNo", "CalteNo", "Web"), site);
-            int dbPort = PosServiceHttpTests.FreePort(), sitePort = PosServiceHttpTests.FreePort(), fcgiPort = PosServiceHttpTests.FreePort();
-            string config = File.ReadAllText(Path.Combine(site, "web.config"));
-            string connection = Convert.ToBase64String(Encoding.ASCII.GetBytes("Data Source=127.0.0.1," + dbPort + ";Initial Catalog=CalteNo;User ID=sa;Password=x"));
-            File.WriteAllText(Path.Combine(site, "web.config"), Regex.Replace(config, "(name=\"issESHOP5\" connectionString=\")[^\"]*", "${1}" + connection));
-
-            var start = new ProcessStartInfo("sh", Path.Combine(repo, "021_JalviNo", "run-site.sh")) { UseShellExecute = false };
-            start.EnvironmentVariables["SITE"] = site;
-            start.EnvironmentVariables["DB_PORT"] = dbPort.ToString();
-            start.EnvironmentVariables["SITE_PORT"] = sitePort.ToString();
-            start.EnvironmentVariables["FCGI_PORT"] = fcgiPort.ToString();
-            Process run = Process.Start(start);
-            string root = "http://127.0.0.1:" + sitePort + "/";
+            var site = new RunningSite();
+            string root = site.Url;
             var options = new ChromeOptions();
             options.AddArguments("--headless=new", "--no-sandbox", "--disable-gpu", "--disable-background-networking", "--no-first-run");
             options.SetLoggingPreference(LogType.Browser, LogLevel.All);
             ChromeDriver browser = null;
             try
             {
-                for (DateTime until = DateTime.Now.AddMinutes(3); DateTime.Now < until && !run.HasExited; System.Threading.Thread.Sleep(1000))
-                {
-                    try
-                    {
-                        using (var client = new WebClient())
-                        {
-                            client.DownloadString(root + "Login.aspx");
-                            break;
-                        }
-                    }
-                    catch (WebException)
-                    {
-                    }
-                }
                 browser = new ChromeDriver(ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver"), options);
                 browser.Navigate().GoToUrl(root + "Login.aspx");
                 browser.FindElement(By.Id("Loginid")).SendKeys("1001");
@@ -99,12 +66,7 @@ namespace JalviNo.CalteNo.Web.Tests
                 {
                     browser.Quit();
                 }
-                if (!run.HasExited)
-                {
-                    Process.Start("kill", "-TERM " + run.Id).WaitForExit();
-                    run.WaitForExit(30000);
-                }
-                Directory.Delete(site, true);
+                site.Dispose();
             }
         }
 

@@ -1,11 +1,8 @@
 using System;
 using System.Data.SqlClient;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
@@ -19,42 +16,9 @@ namespace JalviNo.CalteNo.Web.Tests
         [Fact]
         public void TheFramesMenuLinksTheGrantedPagesWithTheirMenuId()
         {
-            string repo = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(repo, "Enterprise.sln")))
+            using (var site = new RunningSite())
             {
-                repo = Path.GetDirectoryName(repo.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string site = Path.Combine(Path.GetTempPath(), "mainmenu-site-" + Guid.NewGuid().ToString("N"));
-            Copy(Path.Combine(repo, "021_JalviNo", "src", "JalviNo", "CalteNo", "Web"), site);
-            int dbPort = FreePort(), sitePort = FreePort(), fcgiPort = FreePort();
-            string database = "Data Source=127.0.0.1," + dbPort + ";Initial Catalog=CalteNo;User ID=sa;Password=x";
-            string config = File.ReadAllText(Path.Combine(site, "web.config"));
-            File.WriteAllText(Path.Combine(site, "web.config"), Regex.Replace(config, "(name=\"issESHOP5\" connectionString=\")[^\"]*",
-                "${1}" + Convert.ToBase64String(Encoding.ASCII.GetBytes(database))));
-
-            var start = new ProcessStartInfo("sh", Path.Combine(repo, "021_JalviNo", "run-site.sh")) { UseShellExecute = false, RedirectStandardError = true };
-            start.EnvironmentVariables["SITE"] = site;
-            start.EnvironmentVariables["DB_PORT"] = dbPort.ToString();
-            start.EnvironmentVariables["SITE_PORT"] = sitePort.ToString();
-            start.EnvironmentVariables["FCGI_PORT"] = fcgiPort.ToString();
-            Process run = Process.Start(start);
-            try
-            {
-                string url = "http://127.0.0.1:" + sitePort + "/";
-                string login = null;
-                for (DateTime until = DateTime.Now.AddMinutes(3); login == null && DateTime.Now < until && !run.HasExited; )
-                {
-                    try
-                    {
-                        login = Get(new CookieContainer(), url + "Login.aspx", null);
-                    }
-                    catch (WebException)
-                    {
-                        System.Threading.Thread.Sleep(1000);
-                    }
-                }
-                Assert.True(login != null, "the site did not answer: " + (run.HasExited ? run.StandardError.ReadToEnd() : ""));
-
+                string url = site.Url, database = site.Database;
                 // an operator whose only role opens the role page
                 using (var db = new SqlConnection(database))
                 {
@@ -83,15 +47,6 @@ namespace JalviNo.CalteNo.Web.Tests
                 Assert.DoesNotContain("/ProCode/Adm/Operator.aspx?menuId=A101", viewer);
                 Assert.DoesNotContain("menuId=6101", viewer);
                 Assert.DoesNotContain("会员", viewer);
-            }
-            finally
-            {
-                if (!run.HasExited)
-                {
-                    Process.Start("kill", "-TERM " + run.Id).WaitForExit();
-                    run.WaitForExit(30000);
-                }
-                Directory.Delete(site, true);
             }
         }
 
@@ -124,31 +79,6 @@ namespace JalviNo.CalteNo.Web.Tests
             using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
             {
                 return reader.ReadToEnd();
-            }
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string file in Directory.GetFiles(from))
-            {
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-            }
-            foreach (string dir in Directory.GetDirectories(from))
-            {
-                if (Path.GetFileName(dir) != "obj")
-                {
-                    Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
-                }
             }
         }
     }
