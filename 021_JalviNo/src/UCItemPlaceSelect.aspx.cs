@@ -406,6 +406,7 @@ public class CommonPage_UCItemPlaceSelect : BasePage
         {
             case UCType.ITEMPLACE_CLS:
             case UCType.BasicCode_ItemPlace:
+            case UCType.BranchArea:
                 UCItemPlaceBLL.GetItemPlace(typeModel, PlaceCls.Physical, branchNo, txtItemNO.Text, hidflg.Text, txtQuery.Text.Trim(), operID, pageModel, areaBranchNo, selParentCls, selTradeType, branchClsType);
                 break;
         }

@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Web.UI;
 using System.Web.UI.WebControls;
 
 namespace EVMETOR.WebControl
@@ -17,6 +19,18 @@ namespace EVMETOR.WebControl
         public int ColFlag { get { return DataFieldState.Get(ViewState, "ColFlag", 0); } set { ViewState["ColFlag"] = value; } }
         public bool IsSum { get { return DataFieldState.Get(ViewState, "IsSum", false); } set { ViewState["IsSum"] = value; } }
         public decimal SumDec { get { return DataFieldState.Get(ViewState, "SumDec", 0m); } set { ViewState["SumDec"] = value; } }
+
+        /// <summary>
+        /// Mono's HyperLinkField keeps the column descriptors of the first data-bound row for the field's life, so a
+        /// grid bound again with another table fails (column does not belong to table); they are let go at each
+        /// binding, as .NET's field does.
+        /// </summary>
+        public override bool Initialize(bool sortingEnabled, Control control)
+        {
+            foreach (string name in new[] { "textProperty", "urlProperties" })
+                typeof(HyperLinkField).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)?.SetValue(this, null);
+            return base.Initialize(sortingEnabled, control);
+        }
 
         protected override string FormatDataTextValue(object dataTextValue)
         {

@@ -20,7 +20,14 @@
     <asp:CheckBox ID="ckbNoItem" runat="server" OnCheckedChanged="ckbNoItem_CheckedChanged" AutoPostBack="True" />
     <asp:Button ID="btnClose" runat="server" Text="btnClose" />
     <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
-    <tc3:GridViewEx ID="gvBaseCode" runat="server" OnRowDataBound="gvBaseCode_RowDataBound" OnSorting="gvBaseCode_Sorting" OnPageIndexChanging="gvBaseCode_PageIndexChanging" OnBind="gvBaseCode_Bing"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvBaseCode" runat="server" OnRowDataBound="gvBaseCode_RowDataBound" OnSorting="gvBaseCode_Sorting" OnPageIndexChanging="gvBaseCode_PageIndexChanging" AutoGenerateColumns="False" OnBind="gvBaseCode_Bing">
+        <Columns>
+            <tc3:TemplateFieldEx ColName="rownum" ColFlag="1" HeaderText="序号" />
+            <tc3:BoundFieldEx ColName="place_no" DataField="place_no" HeaderText="编码" />
+            <tc3:BoundFieldEx ColName="place_name" DataField="place_name" HeaderText="名称" />
+            <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="机构" />
+        </Columns>
+    </tc3:GridViewEx>
 </form>
 </body>
 </html>

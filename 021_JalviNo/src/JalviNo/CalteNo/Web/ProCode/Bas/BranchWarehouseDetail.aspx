@@ -46,7 +46,7 @@
     <asp:TextBox ID="txtUpBranch" runat="server" />
     <asp:TextBox ID="hidIsChanged" runat="server" />
     <asp:CheckBox ID="cbxAdd" runat="server" />
-    <asp:Button ID="btnSave" runat="server" Text="btnSave" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnInsert_Click" Text="btnSave" />
     <asp:TextBox ID="hidBranchNo" runat="server" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
     <asp:Button ID="btnExit" runat="server" OnClick="btnExit_Click" Text="btnExit" />

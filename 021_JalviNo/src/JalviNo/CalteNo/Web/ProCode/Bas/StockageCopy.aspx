@@ -7,8 +7,8 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <uc:UCItemPlace ID="txtBaseItemPlace" runat="server" />
-    <uc:UCItemPlace ID="txtTargetItemPlace" runat="server" />
+    <uc:UCItemPlace ID="txtBaseItemPlace" runat="server" UCBaseType="BranchArea" />
+    <uc:UCItemPlace ID="txtTargetItemPlace" runat="server" UCBaseType="BranchArea" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
 </form>
 </body>

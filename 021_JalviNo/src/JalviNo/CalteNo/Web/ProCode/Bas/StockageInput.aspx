@@ -37,7 +37,7 @@
     <input type="hidden" id="hidSysParams" runat="server" />
     <asp:Image ID="Image3" runat="server" />
     <uc:UCBranchNo ID="txtBranchNo" runat="server" />
-    <uc:UCItemPlace ID="txtItemPlace" runat="server" />
+    <uc:UCItemPlace ID="txtItemPlace" runat="server" UCBaseType="BranchArea" />
     <asp:Button ID="btnHid" runat="server" OnClick="btnSetBranchData_Click" Text="btnHid" />
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <tc3:GridViewEx ID="gvStandard" runat="server" AutoGenerateColumns="false" OnBind="gvStandard_Bind" OnCellEdit="gvStandard_CellEdit" OnRowDataBound="gvStandard_RowDataBound">

@@ -33,7 +33,18 @@
     <asp:Image ID="Image4" runat="server" />
     <asp:Button ID="btnLeft" runat="server" OnClick="btnLeft_Click" Text="btnLeft" />
     <asp:Button ID="ImgDeleteRow" runat="server" Text="ImgDeleteRow" />
-    <tc3:GridViewEx ID="gvStandard" runat="server" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" OnRowDataBound="gvStandard_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvStandard" runat="server" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" OnRowDataBound="gvStandard_RowDataBound" AutoGenerateColumns="false">
+        <Columns>
+            <tc3:EditClickCellField ColName="item_no" DataField="item_no" HeaderText="货号" GlobalFormat="MasterDataItem" BtnURL="../../CommonPage/ItemSelect.aspx?mutilFlag=0" />
+            <tc3:BoundFieldEx ColName="item_subno" DataField="item_subno" HeaderText="自编码" />
+            <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="商品名称" />
+            <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+            <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+            <tc3:EditCellField ColName="item_unit" DataField="item_unit" HeaderText="多规格商品名称" />
+            <tc3:BoundFieldEx ColName="price" DataField="price" HeaderText="进价" />
+            <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="售价" />
+        </Columns>
+    </tc3:GridViewEx>
     <asp:HiddenField ID="HSelectID" runat="server" />
     <asp:Button ID="btnDeleteRow" runat="server" OnClick="btnDeleteRow_Click" Text="btnDeleteRow" />
 </form>
