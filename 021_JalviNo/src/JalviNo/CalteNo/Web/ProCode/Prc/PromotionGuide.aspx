@@ -187,7 +187,7 @@
     <asp:ImageButton ID="ImageButton4" runat="server" OnClientClick="PopWindow('PromotionSelectItem.aspx','dialogWidth=600px;dialogHeight=450px;title=商品选择');return false;" />
     <asp:Button ID="Button8" runat="server" Text="Button8" />
     <asp:Button ID="Button11" runat="server" Text="Button11" />
-    <tc3:GridViewEx ID="gvItem" runat="server" OnCellEdit="gvItem_CellEdit" OnBind="gvItem_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItem" runat="server" AllowPaging="False" OnCellEdit="gvItem_CellEdit" OnBind="gvItem_Bind"></tc3:GridViewEx>
     <asp:Image ID="Image4" runat="server" />
     <input type="file" id="fileUploadItemNo" runat="server" />
     <asp:ImageButton ID="ImgItemFilter" runat="server" OnClick="ImgItemFilter_Click" />
