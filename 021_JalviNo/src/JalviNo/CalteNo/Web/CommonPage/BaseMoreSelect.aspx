@@ -10,9 +10,11 @@
     <asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
     <asp:TextBox ID="hidTypeNo" runat="server" />
-    <tc3:GridViewEx ID="gvList" runat="server" OnBind="gvList_Bind" AutoGenerateColumns="False"><Columns><tc3:TemplateFieldEx ColName="chk" HeaderText="选择"><ItemTemplate><asp:CheckBox ID="CheckBox1" runat="server" /></ItemTemplate></tc3:TemplateFieldEx><tc3:TemplateFieldEx ColName="rownum" ColFlag="1" HeaderText="序号" /><tc3:BoundFieldEx ColName="code_id" DataField="code_id" HeaderText="编码" /><tc3:BoundFieldEx ColName="code_name" DataField="code_name" HeaderText="名称" /></Columns></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvList" runat="server" data-selbox="hidPreItem" data-selcol="2" data-selsep="|" OnBind="gvList_Bind" AutoGenerateColumns="False"><Columns><tc3:TemplateFieldEx ColName="chk" HeaderText="选择"><ItemTemplate><asp:CheckBox ID="CheckBox1" runat="server" /></ItemTemplate></tc3:TemplateFieldEx><tc3:TemplateFieldEx ColName="rownum" ColFlag="1" HeaderText="序号" /><tc3:BoundFieldEx ColName="code_id" DataField="code_id" HeaderText="编码" /><tc3:BoundFieldEx ColName="code_name" DataField="code_name" HeaderText="名称" /></Columns></tc3:GridViewEx>
     <asp:HiddenField ID="hidMutilSelectFlag" runat="server" />
     <asp:HiddenField ID="hidShowColorCol" runat="server" />
+    <input type="hidden" id="hidPreItem" />
+    <input type="button" id="btnOK" value="确定" onclick="parent.close()" />
 </form>
 </body>
 </html>

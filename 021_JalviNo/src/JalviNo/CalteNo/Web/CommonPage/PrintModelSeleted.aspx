@@ -3,6 +3,9 @@
 <html>
 <head runat="server"><meta charset="utf-8" /><title></title></head>
 <body>
+<link rel="stylesheet" href="<%= ResolveUrl("~/CSS/InComCSS.css") %>" />
+<script src="<%= ResolveUrl("~/JS/jquery.min.js") %>"></script>
+<script src="<%= ResolveUrl("~/JS/Common.js") %>"></script>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Literal ID="ltlTitle" runat="server" />

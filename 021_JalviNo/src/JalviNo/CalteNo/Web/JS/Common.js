@@ -292,7 +292,7 @@ function yy_ChangeRowClassName(rowId, cssClass, on) {
 }
 
 /* The ticked rows of a grid reach a hidden box: a GridViewEx with data-selbox="hidItem_No" (and
-   data-selcol, the key column's index, default 1) writes the keys of its ticked rows into that box,
+   data-selcol, the key column's index, default 1; data-selsep, the separator, default ',') writes the keys of its ticked rows into that box,
    comma-separated. */
 function _gridSelection(g) {
     var col = parseInt(g.getAttribute('data-selcol') || '1', 10), keys = [];
@@ -302,7 +302,7 @@ function _gridSelection(g) {
             keys.push(trim(r.cells[col].textContent || (r.cells[col].querySelector('input') || {}).value));
     });
     var box = _el(g.getAttribute('data-selbox'));
-    if (box) box.value = keys.join(',');
+    if (box) box.value = keys.join(g.getAttribute('data-selsep') || ',');
 }
 /* A picker row's click (not on its box) ticks or clears the row's box. */
 function onRowClicked(key, rowIndex) {
@@ -405,3 +405,156 @@ function checkItemsave() { return confirm('确定要批量修改所选商品吗�
 
 /* Prints the page. */
 function Print() { window.print(); }
+
+/* ---- Branch and area pickers (PromotionGuide, VipGoodsInput) ---- */
+/* The branches ticked in the branch picker go into txtBranchList, '|'-separated. */
+function SelectBranchWindows2() {
+    PopWindow('../../CommonPage/BaseMoreSelect.aspx?type_no=Branch', 'dialogWidth=600px;dialogHeight=450px;title=分店选择', 'txtBranchList');
+}
+/* The areas ticked in the area picker go into hidArea and txtArea, '|'-separated; btnLoadbrand then loads
+   their branches into txtBranchList. */
+function SelectAreaWindows() {
+    _openLayer('../../CommonPage/AreaWindow.aspx?type_no=Area', 'dialogWidth=600px;dialogHeight=450px;title=区域选择', function (w) {
+        var v = w.document.getElementById('hidPreItem').value;
+        if (v === '') return;
+        _el('hidArea').value = _el('txtArea').value = v;
+        _el('btnLoadbrand').click();
+    });
+}
+
+/* ---- Page start-up hooks the code-behinds register ---- */
+/* Each text box checks the length limits the server sets on it (maxLength/minLength) when it is left. */
+function bindInputValidEvent() {
+    document.querySelectorAll('input[type=text]').forEach(function (e) {
+        e.addEventListener('change', function () { e.reportValidity(); });
+    });
+}
+
+/* The role's rights: the ticked right boxes (attribute rid, e.g. 1101_grant0) go into IDS, the unticked ones
+   into IDSNO, both comma-separated, as the save reads them; kept current on each tick. */
+function getSel() {
+    var on = [], off = [];
+    document.querySelectorAll('input[rid]').forEach(function (c) {
+        if (!c.disabled) (c.checked ? on : off).push(c.getAttribute('rid'));
+    });
+    _el('IDS').value = on.join(',');
+    _el('IDSNO').value = off.join(',');
+    if (!window._getSelBound) {
+        window._getSelBound = true;
+        document.addEventListener('change', function (ev) { if (ev.target.hasAttribute('rid')) getSel(); });
+    }
+}
+
+/* The certificate's type: a discount certificate (2) has its value in 折, the others in 元 (the box yy). */
+function TypeChangEven() {
+    var t = _el('ddlCertType') || _el('ddlCertTypeAll'), u = _el('yy');
+    if (!t) return;
+    t.onchange = TypeChangEven;
+    if (u) u.textContent = t.value === '2' ? '折' : '元';
+}
+
+/* The serial number's prefix: typed into txtPrefix (R2), or the branch number (R1), which leaves txtPrefix shut. */
+function PrefixClick() {
+    var own = _el('R2'), other = _el('R1'), p = _el('txtPrefix');
+    if (!own || !p) return;
+    own.onclick = PrefixClick;
+    if (other) other.onclick = PrefixClick;
+    p.disabled = !own.checked;
+}
+
+/* The score rule type (1-9, the rd1..rd9 radios): kept in hidRDSel for the save, and its list shown (mydiv1 for 4,
+   mydiv2 for 5-8, mydiv3 for 9). */
+function ChangeUI(type) {
+    _el('hidRDSel').value = type;
+    var r = _el('rd' + type);
+    if (r) r.checked = true;
+    var block = type === '4' ? 1 : type === '9' ? 3 : type >= '5' && type <= '8' ? 2 : 0;
+    for (var i = 1; i <= 3; i++) _show('mydiv' + i, i === block);
+}
+
+/* The week days (week1..week7) count only with the weekly rule (Radio9); the ticked days go into hidweek,
+   comma-separated, as the save reads them. */
+function SetWeekDisabled() {
+    var on = _el('Radio9'), days = [];
+    for (var i = 1; i <= 7; i++) {
+        var d = _el('week' + i);
+        if (!d) continue;
+        d.disabled = !(on && on.checked);
+        d.onclick = SetWeekDisabled;
+        if (d.checked) days.push(i);
+    }
+    if (on) on.addEventListener('click', SetWeekDisabled);
+    if (_el('Radio9_2')) _el('Radio9_2').addEventListener('click', SetWeekDisabled);
+    if (_el('hidweek')) _el('hidweek').value = days.join(',');
+}
+
+/* The grids' footer rows (their sums are put in by the server) are labelled 合计. */
+function SetFooterSum() {
+    document.querySelectorAll('table').forEach(function (g) {
+        var rows = g.rows;
+        if (rows.length < 3 || rows[0].cells[0].tagName !== 'TH') return;
+        var f = rows[rows.length - 1];
+        if (f.cells.length > 1 && trim(f.cells[0].textContent) === '' && !f.querySelector('input'))
+            f.cells[0].textContent = '合计';
+    });
+}
+
+/* The returned QR page (iframe returnShow) fills the window below its top. */
+function resizeHeight() { SetDivHegith(0, '', 'returnShow'); }
+
+/* The system colour: a colour box in sysCol whose value goes into colorHide, as the save reads it. */
+function initSysColorSet() {
+    var div = _el('sysCol'), hide = _el('colorHide');
+    if (!div || !hide || div.querySelector('input')) return;
+    var c = document.createElement('input');
+    c.type = 'color';
+    c.value = /^#[0-9a-fA-F]{6}$/.test(hide.value) ? hide.value : '#ffa200';
+    c.onchange = function () { hide.value = c.value; };
+    div.appendChild(c);
+}
+
+/* The plan's members (gvVipInfo): rows whose card (the 卡号 column) is in pageSelectVip are ticked; each tick
+   rewrites pageSelectVip (comma-separated card numbers), and the header box sets pageCheckAllVip. */
+function func_CheckedByVip() {
+    var g = _el('gvVipInfo'), sel = _el('pageSelectVip'), all = _el('pageCheckAllVip');
+    if (!g || !sel || !g.rows.length) return;
+    var col = 1;
+    Array.prototype.forEach.call(g.rows[0].cells, function (c, i) { if (/卡号/.test(c.textContent)) col = i; });
+    function box(r) { return r.cells[0] && r.cells[0].querySelector('input[type=checkbox]'); }
+    var cards = sel.value.split(',');
+    Array.prototype.forEach.call(g.rows, function (r, i) {
+        if (i > 0 && box(r) && r.cells[col]) box(r).checked = cards.indexOf(trim(r.cells[col].textContent)) >= 0;
+    });
+    g.addEventListener('change', function (ev) {
+        if (ev.target.type !== 'checkbox') return;
+        var head = box(g.rows[0]);
+        if (ev.target === head) {
+            if (all) all.value = head.checked;
+            Array.prototype.forEach.call(g.rows, function (r, i) { if (i > 0 && box(r)) box(r).checked = head.checked; });
+        }
+        var keys = [];
+        Array.prototype.forEach.call(g.rows, function (r, i) {
+            if (i > 0 && box(r) && box(r).checked && r.cells[col]) keys.push(trim(r.cells[col].textContent));
+        });
+        sel.value = keys.join(',');
+    });
+}
+
+/* ---- The print model choice (CommonPage/PrintModelSeleted, in a layer over the sheet) ---- */
+/* The print designer for the chosen model (a new one for 缺省模版, value 0) opens over the sheet. */
+function GoSettingClick() {
+    var m = _el('ddlModel_option'), o = m.options[m.selectedIndex], id = o && o.value !== '0' ? o.value : '';
+    var url = 'Default12.aspx?transNo=' + encodeURIComponent(_el('hidTransNo').value) + '&frmId=' + encodeURIComponent(_el('hidFrmId').value)
+        + '&modelName=' + encodeURIComponent(id ? o.text : '') + '&tableId=' + encodeURIComponent(id);
+    var sheet = Doc.parentModalDialog();
+    url = new URL(url, location.href).href;
+    window.close(function () { sheet._openTitled('打印设置', url, 900, 600); });
+    return false;
+}
+/* Preview and print: the layer closes and the sheet prints (the browser's print dialog shows its preview). */
+function GoPreviewClick() {
+    var sheet = Doc.parentModalDialog();
+    window.close(function () { sheet.Print(); });
+    return false;
+}
+function GoPrintClick() { return GoPreviewClick(); }
