@@ -6,7 +6,7 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <uc:UCBaseCode ID="txtBranchNo" runat="server" />
+    <uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" />
     <asp:Button ID="Button1" runat="server" Text="Button1" />
     <asp:TextBox ID="txtShopno" runat="server" />
     <asp:CheckBox ID="ckSpayFaceFirst" runat="server" OnCheckedChanged="ckSpayFaceFirst_CheckedChanged" AutoPostBack="True" />

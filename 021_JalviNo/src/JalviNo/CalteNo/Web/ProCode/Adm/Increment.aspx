@@ -8,7 +8,7 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:DropDownList ID="ddlItem" runat="server" />
     <table><tr id="trSpecial" runat="server"><td></td></tr></table>
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtSpecialRegInfo" runat="server" />
     <asp:TextBox ID="txtValidateCode" runat="server" />
     <asp:Button ID="btnValidate" runat="server" OnClick="btnValidate_Click" Text="btnValidate" />

@@ -37,7 +37,7 @@
     <asp:TextBox ID="hidCheckedOper" runat="server" />
     <asp:TextBox ID="hidCopyType" runat="server" />
     <asp:Label ID="lblPnlTitle" runat="server"></asp:Label>
-    <uc:UCBaseCode ID="txtRole" runat="server" />
+    <uc:UCBaseCode ID="txtRole" runat="server" UCBaseType="Role" />
     <asp:TextBox ID="hidbranchtype" runat="server" />
     <asp:TextBox ID="keyWord" runat="server" />
     <asp:Button ID="select" runat="server" OnClick="select_OnClick" Text="select" />

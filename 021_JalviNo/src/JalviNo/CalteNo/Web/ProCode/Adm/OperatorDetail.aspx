@@ -126,8 +126,8 @@
     <asp:CheckBox ID="r5" runat="server" />
     <asp:CheckBox ID="r6" runat="server" />
     <uc:UCBaseCode ID="srcOperId" runat="server" />
-    <uc:UCBaseCode ID="txtBranchArea" runat="server" />
-    <uc:UCBaseCode ID="txtBranchNo" runat="server" />
+    <uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" />
+    <uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtCashierDctAll" runat="server" />
     <asp:TextBox ID="txtCashierDctOne" runat="server" />
     <asp:TextBox ID="txtConfirmPwd" runat="server" />
@@ -138,7 +138,7 @@
     <asp:TextBox ID="txtOperatorMobile" runat="server" />
     <asp:TextBox ID="txtOperatorName" runat="server" />
     <asp:TextBox ID="txtOperatorPwd" runat="server" />
-    <uc:UCBaseCode ID="txtRole" runat="server" />
+    <uc:UCBaseCode ID="txtRole" runat="server" UCBaseType="Role" />
     <asp:TextBox ID="txtSaveDiscount" runat="server" />
     <uc:UCBaseCode ID="ucSaleman" runat="server" />
     <uc:UCBaseCode ID="ucTch" runat="server" />

@@ -18,7 +18,7 @@
     <asp:Image ID="Image3" runat="server" />
     <uc:UCOperDate ID="ucDate" runat="server" />
     <uc:UCBaseCode ID="txtOperId" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtTranNo" runat="server" />
     <asp:TextBox ID="txtDescription" runat="server" />
     <asp:Image ID="Image4" runat="server" />

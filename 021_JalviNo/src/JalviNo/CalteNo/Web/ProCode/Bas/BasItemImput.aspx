@@ -86,11 +86,11 @@
     <asp:TextBox ID="txtItemName" runat="server" />
     <asp:TextBox ID="txtSubNo" runat="server" />
     <asp:TextBox ID="txtHelpCode" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtSubName" runat="server" />
-    <uc:UCBaseCode ID="txtItemCls" runat="server" />
+    <uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
     <asp:TextBox ID="txtItemSize" runat="server" />
-    <uc:UCBaseCode ID="txtSupNo" runat="server" />
+    <uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
     <asp:TextBox ID="txtUnitNo" runat="server" />
     <asp:TextBox ID="txtSupFlag" runat="server" />
     <asp:Label ID="lblCombRate" runat="server"></asp:Label>

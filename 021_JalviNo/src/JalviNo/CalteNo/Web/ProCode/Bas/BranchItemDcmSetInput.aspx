@@ -6,7 +6,7 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <uc:UCBaseCode ID="txtItemNo" runat="server" />
+    <uc:UCBaseCode ID="txtItemNo" runat="server" UCBaseType="ItemNo" />
     <asp:TextBox ID="txtMaxQty" runat="server" />
     <asp:TextBox ID="txtMinQty" runat="server" />
     <asp:TextBox ID="txtMomo" runat="server" />

@@ -9,7 +9,7 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <uc:UCBranchNo ID="ucWarehouse" runat="server" />
-    <uc:UCBaseCode ID="txtItemNo" runat="server" />
+    <uc:UCBaseCode ID="txtItemNo" runat="server" UCBaseType="ItemNo" />
     <asp:TextBox ID="txtMaxPrice" runat="server" />
     <asp:TextBox ID="txtMinPrice" runat="server" />
     <asp:TextBox ID="txtMomo" runat="server" />

@@ -9,19 +9,19 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:TextBox ID="txtBranchList" runat="server" />
     <img id="txtBranchImg" runat="server" alt="" />
-    <uc:UCBaseCode ID="txtItemCls" runat="server" />
-    <uc:UCBaseCode ID="txtSupNo" runat="server" />
-    <uc:UCBaseCode ID="txtBrand" runat="server" />
+    <uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
+    <uc:UCBaseCode ID="txtBrand" runat="server" UCBaseType="TrandMark" />
     <asp:PlaceHolder ID="phMoreCondition" runat="server" />
     <asp:Label ID="note" runat="server"></asp:Label>
     <asp:CheckBox ID="rd0" runat="server" />
-    <uc:UCBaseCode ID="txtNewBrand" runat="server" />
+    <uc:UCBaseCode ID="txtNewBrand" runat="server" UCBaseType="TrandMark" />
     <asp:CheckBox ID="rd1" runat="server" />
     <asp:DropDownList ID="ddlItemStatusFlag" runat="server" />
     <asp:CheckBox ID="rd8" runat="server" />
-    <uc:UCBaseCode ID="txtNewCls" runat="server" />
+    <uc:UCBaseCode ID="txtNewCls" runat="server" UCBaseType="ItemCls" />
     <asp:CheckBox ID="rd10" runat="server" />
-    <uc:UCBaseCode ID="txtNewSup" runat="server" />
+    <uc:UCBaseCode ID="txtNewSup" runat="server" UCBaseType="Supplier" />
     <asp:CheckBox ID="rd12" runat="server" />
     <asp:TextBox ID="txtPurchaseTax" runat="server" />
     <asp:CheckBox ID="rd13" runat="server" />

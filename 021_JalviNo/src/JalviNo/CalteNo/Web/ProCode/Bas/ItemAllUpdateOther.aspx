@@ -8,17 +8,17 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <uc:UCBaseCode ID="txtBranchNO" runat="server" />
     <table><tr id="trBrand" runat="server"><td></td></tr></table>
-    <uc:UCBaseCode ID="txtBrand" runat="server" />
+    <uc:UCBaseCode ID="txtBrand" runat="server" UCBaseType="TrandMark" />
     <table><tr id="trCls" runat="server"><td></td></tr></table>
-    <uc:UCBaseCode ID="txtCls" runat="server" />
+    <uc:UCBaseCode ID="txtCls" runat="server" UCBaseType="ItemCls" />
     <asp:CheckBox ID="rd0" runat="server" />
-    <uc:UCBaseCode ID="txtNewBrand" runat="server" />
+    <uc:UCBaseCode ID="txtNewBrand" runat="server" UCBaseType="TrandMark" />
     <asp:CheckBox ID="rd1" runat="server" />
     <asp:DropDownList ID="ddlItemStatusFlag" runat="server" />
     <asp:CheckBox ID="rd8" runat="server" />
-    <uc:UCBaseCode ID="txtNewCls" runat="server" />
+    <uc:UCBaseCode ID="txtNewCls" runat="server" UCBaseType="ItemCls" />
     <asp:CheckBox ID="rd10" runat="server" />
-    <uc:UCBaseCode ID="txtNewSup" runat="server" />
+    <uc:UCBaseCode ID="txtNewSup" runat="server" UCBaseType="Supplier" />
     <asp:CheckBox ID="rd12" runat="server" />
     <asp:TextBox ID="txtPurchaseTax" runat="server" />
     <asp:CheckBox ID="rd13" runat="server" />

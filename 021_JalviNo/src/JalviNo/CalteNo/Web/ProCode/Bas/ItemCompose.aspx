@@ -17,7 +17,7 @@
     <asp:TextBox ID="hidApprove_Flag" runat="server" />
     <asp:TextBox ID="hidOrder_Status" runat="server" />
     <asp:Image ID="Image3" runat="server" />
-    <uc:UCBaseCode ID="txtItemNo" runat="server" />
+    <uc:UCBaseCode ID="txtItemNo" runat="server" UCBaseType="ItemNo" />
     <uc:UCBaseCode ID="txtComItemNo" runat="server" />
     <asp:DropDownList ID="ddlItemType" runat="server" />
     <asp:Image ID="Image4" runat="server" />

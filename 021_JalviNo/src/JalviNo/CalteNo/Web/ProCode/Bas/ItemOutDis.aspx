@@ -20,11 +20,11 @@
     <asp:RadioButtonList ID="rdoItemState" runat="server" OnSelectedIndexChanged="rdoItemState_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="1" Selected="True">正常商品</asp:ListItem><asp:ListItem Value="0">淘汰商品</asp:ListItem></asp:RadioButtonList>
     <table><tr id="trYearSeason" runat="server"><td></td></tr></table>
     <asp:TextBox ID="txtBuildDate" runat="server" />
-    <uc:UCBaseCode ID="txtItemNo" runat="server" />
+    <uc:UCBaseCode ID="txtItemNo" runat="server" UCBaseType="ItemNo" />
     <asp:TextBox ID="txtMonth" runat="server" />
-    <uc:UCBaseCode ID="txtSupNo" runat="server" />
-    <uc:UCBaseCode ID="ucBrand" runat="server" />
-    <uc:UCBaseCode ID="ucCls" runat="server" />
+    <uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
+    <uc:UCBaseCode ID="ucBrand" runat="server" UCBaseType="TrandMark" />
+    <uc:UCBaseCode ID="ucCls" runat="server" UCBaseType="ItemCls" />
     <uc:UCBaseCode ID="ucSeason" runat="server" />
     <uc:UCBaseCode ID="ucYear" runat="server" />
     <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="btnPrint" />

@@ -18,9 +18,9 @@
     <asp:RadioButtonList ID="rdoPurchase" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
     <asp:RadioButtonList ID="rdoStock" runat="server"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
     <asp:TextBox ID="txtBasePrice" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtHelpCode" runat="server" />
-    <uc:UCBaseCode ID="txtItemCls" runat="server" />
+    <uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
     <asp:TextBox ID="txtItemSize" runat="server" />
     <asp:TextBox ID="txtPoCycle" runat="server" />
     <asp:TextBox ID="txtPrice" runat="server" />
@@ -31,7 +31,7 @@
     <asp:TextBox ID="txtSaleTax" runat="server" />
     <asp:TextBox ID="txtSchemePrice" runat="server" />
     <asp:TextBox ID="txtSubName" runat="server" />
-    <uc:UCBaseCode ID="txtSupNo" runat="server" />
+    <uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
     <asp:TextBox ID="txtUnitNo" runat="server" />
     <asp:TextBox ID="txtVipPrice" runat="server" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />

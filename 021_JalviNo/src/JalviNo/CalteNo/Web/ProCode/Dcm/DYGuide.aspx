@@ -26,7 +26,7 @@
     <asp:ImageButton ID="ImgGridMore" runat="server" />
     <asp:TextBox ID="txtBrandList" runat="server" />
     <asp:ImageButton ID="ImageButton1" runat="server" />
-    <uc:UCBaseCode ID="txtSupNo" runat="server" />
+    <uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
     <asp:RadioButtonList ID="rdoCheck" runat="server">
         <asp:ListItem Selected="True">按库存存量指标要货</asp:ListItem>
         <asp:ListItem>按销量要货</asp:ListItem>

@@ -109,7 +109,7 @@
     <asp:TextBox ID="txtStartNo" runat="server" />
     <asp:TextBox ID="txtStep" runat="server" />
     <asp:TextBox ID="txtSuffiex" runat="server" />
-    <uc:UCBaseCode ID="txtSupNo" runat="server" />
+    <uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
     <asp:TextBox ID="hidSupNo" runat="server" />
     <asp:TextBox ID="ShareRate" runat="server" />
     <asp:DropDownList ID="ddlShareType" runat="server" />

@@ -79,7 +79,7 @@
     <uc:UCTime ID="txtTime" runat="server" />
     <asp:CheckBoxList ID="cblWeek" runat="server"><asp:ListItem Value="1">星期一</asp:ListItem><asp:ListItem Value="2">星期二</asp:ListItem><asp:ListItem Value="3">星期三</asp:ListItem><asp:ListItem Value="4">星期四</asp:ListItem><asp:ListItem Value="5">星期五</asp:ListItem><asp:ListItem Value="6">星期六</asp:ListItem><asp:ListItem Value="7">星期日</asp:ListItem></asp:CheckBoxList>
     <asp:TextBox ID="txtStopName" runat="server" />
-    <uc:UCBaseCode ID="txtVipType" runat="server" />
+    <uc:UCBaseCode ID="txtVipType" runat="server" UCBaseType="VipType" />
     <asp:TextBox ID="txtStopDate" runat="server" />
     <asp:TextBox ID="txtArea" runat="server" />
     <img id="txtAreaImg" runat="server" alt="" />
@@ -93,7 +93,7 @@
     <asp:Button ID="Button5" runat="server" Text="Button5" />
     <asp:RadioButton ID="rdoSup" runat="server" />
     <asp:RadioButton ID="rdoSip" runat="server" />
-    <uc:UCBaseCode ID="txtSupNo" runat="server" />
+    <uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
     <asp:RadioButton ID="rdoRate" runat="server" />
     <asp:RadioButton ID="rdoFixed" runat="server" />
     <asp:RadioButton ID="rdoNoSet" runat="server" />

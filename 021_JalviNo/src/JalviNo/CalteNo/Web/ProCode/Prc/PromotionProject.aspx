@@ -27,7 +27,7 @@
     <asp:CheckBox ID="chkEndDate" runat="server" />
     <asp:CheckBox ID="IsValidPeriod" runat="server" />
     <uc:UCBranchNo ID="txtBranch" runat="server" />
-    <uc:UCBaseCode ID="txtVipType" runat="server" />
+    <uc:UCBaseCode ID="txtVipType" runat="server" UCBaseType="VipType" />
     <asp:RadioButtonList ID="rblApproveFlag" runat="server" />
     <uc:UCPromotionProject ID="txtSheetNo" runat="server" />
     <uc:UCBaseCode ID="txtOperID" runat="server" />

@@ -12,10 +12,10 @@
         <asp:ListItem Value="5">方案按商品类别/品牌</asp:ListItem>
     </asp:RadioButtonList>
     <asp:TextBox ID="txtSheetNo" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtItemNo" runat="server" />
-    <uc:UCBaseCode ID="ucClsNo" runat="server" />
-    <uc:UCBaseCode ID="ucBrand" runat="server" />
+    <uc:UCBaseCode ID="ucClsNo" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="ucBrand" runat="server" UCBaseType="TrandMark" />
     <asp:ImageButton ID="imgBtnItem" runat="server" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">

@@ -6,8 +6,8 @@
     <uc:UCOperDate ID="txtOperDate" runat="server" />
     <asp:TextBox ID="txtSheetNo" runat="server" />
     <asp:TextBox ID="txtItemNo" runat="server" />
-    <uc:UCBaseCode ID="ucClsNo" runat="server" />
-    <uc:UCBaseCode ID="ucBrand" runat="server" />
+    <uc:UCBaseCode ID="ucClsNo" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="ucBrand" runat="server" UCBaseType="TrandMark" />
     <uc:UCBaseCode ID="ucPlanRule" runat="server" />
     <uc:UCBaseCode ID="ucPlanRange" runat="server" />
     <asp:CheckBox ID="chkStop" runat="server" />

@@ -7,10 +7,10 @@
     <uc:UCOperDate ID="txtOperDate" runat="server" />
     <asp:TextBox ID="txtSheetNo" runat="server" />
     <uc:UCBranchNo ID="txtBranch" runat="server" />
-    <uc:UCBaseCode ID="ucSupplier" runat="server" />
+    <uc:UCBaseCode ID="ucSupplier" runat="server" UCBaseType="Supplier" />
     <asp:TextBox ID="txtItemNo" runat="server" />
-    <uc:UCBaseCode ID="ucClsNo" runat="server" />
-    <uc:UCBaseCode ID="ucBrand" runat="server" />
+    <uc:UCBaseCode ID="ucClsNo" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="ucBrand" runat="server" UCBaseType="TrandMark" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
     <tc3:GridViewEx ID="gvRpt" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind" OnRowDataBound="gvRpt_RowDataBound">

@@ -62,7 +62,7 @@
     <asp:TextBox ID="txtClassList" runat="server" />
     <asp:TextBox ID="txtBrandList" runat="server" />
     <asp:TextBox ID="txtBranchList" runat="server" />
-    <uc:UCBaseCode ID="txtSupNo" runat="server" />
+    <uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
     <img id="txtBranchImg" runat="server" alt="" />
     <asp:Button ID="btnNext" runat="server" OnClick="btnNext_Click" Text="btnNext" />
     <asp:Button ID="btnPre" runat="server" OnClick="btnPre_Click" Text="btnPre" />

@@ -19,10 +19,10 @@
     <uc:UCBranchNo ID="txtBranchNO" runat="server" />
     <table><tr id="trCls" runat="server"><td></td></tr></table>
     <asp:Label ID="Label1" runat="server"></asp:Label>
-    <uc:UCBaseCode ID="txtCls" runat="server" />
+    <uc:UCBaseCode ID="txtCls" runat="server" UCBaseType="ItemCls" />
     <table><tr id="trBrand" runat="server"><td></td></tr></table>
     <asp:Label ID="Label2" runat="server"></asp:Label>
-    <uc:UCBaseCode ID="txtBrand" runat="server" />
+    <uc:UCBaseCode ID="txtBrand" runat="server" UCBaseType="TrandMark" />
     <table><tr id="trSaleMan" runat="server"><td></td></tr></table>
     <asp:Label ID="Label3" runat="server"></asp:Label>
     <uc:UCBaseCode ID="txtSaleMan" runat="server" />

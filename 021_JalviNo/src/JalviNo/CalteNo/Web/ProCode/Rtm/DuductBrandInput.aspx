@@ -8,7 +8,7 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <uc:UCBranchNo ID="ucWarehouse" runat="server" />
-    <uc:UCBaseCode ID="txtItemBrand" runat="server" />
+    <uc:UCBaseCode ID="txtItemBrand" runat="server" UCBaseType="TrandMark" />
     <asp:TextBox ID="txtDiscount" runat="server" />
     <asp:TextBox ID="txtMomo" runat="server" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />

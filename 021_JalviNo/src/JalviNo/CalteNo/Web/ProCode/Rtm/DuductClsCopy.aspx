@@ -7,7 +7,7 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:TextBox ID="ucWarehouse" runat="server" />
-    <uc:UCBaseCode ID="txtItemCls" runat="server" />
+    <uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
 </form>

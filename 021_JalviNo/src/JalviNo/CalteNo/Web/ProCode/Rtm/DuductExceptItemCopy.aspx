@@ -8,8 +8,8 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <uc:UCBranchNo ID="ucWarehouse" runat="server" />
-    <uc:UCBaseCode ID="txtItemCls" runat="server" />
-    <uc:UCBaseCode ID="txtItemBrand" runat="server" />
+    <uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="txtItemBrand" runat="server" UCBaseType="TrandMark" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
 </form>

@@ -8,7 +8,7 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <uc:UCBranchNo ID="ucWarehouse" runat="server" />
-    <uc:UCBaseCode ID="txtItemNo" runat="server" />
+    <uc:UCBaseCode ID="txtItemNo" runat="server" UCBaseType="ItemNo" />
     <asp:TextBox ID="txtMomo" runat="server" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />

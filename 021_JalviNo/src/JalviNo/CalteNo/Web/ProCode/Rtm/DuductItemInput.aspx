@@ -8,7 +8,7 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <uc:UCBranchNo ID="ucWarehouse" runat="server" />
-    <uc:UCBaseCode ID="txtItemNo" runat="server" />
+    <uc:UCBaseCode ID="txtItemNo" runat="server" UCBaseType="ItemNo" />
     <asp:TextBox ID="txtDiscount" runat="server" />
     <asp:TextBox ID="txtMomo" runat="server" />
     <asp:RadioButton ID="rdoDpfmTypeB" runat="server" GroupName="rdoDpfmType" />

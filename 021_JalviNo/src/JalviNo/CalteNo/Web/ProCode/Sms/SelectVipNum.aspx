@@ -9,7 +9,7 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <uc:UCBaseCode ID="txtItemCls" runat="server" />
+    <uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
     <uc:UCBaseCode ID="txtTranMark" runat="server" />
     <asp:TextBox ID="tbxMin" runat="server" />
     <asp:TextBox ID="tbxMax" runat="server" />

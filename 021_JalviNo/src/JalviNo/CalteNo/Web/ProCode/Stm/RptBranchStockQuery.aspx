@@ -13,9 +13,9 @@
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Image ID="Image3" runat="server" />
     <uc:UCBranchNo ID="ucWarehouse" runat="server" />
-    <uc:UCBaseCode ID="ucItemCls" runat="server" />
-    <uc:UCBaseCode ID="ucTrandMark" runat="server" />
-    <uc:UCBaseCode ID="txtBranchArea" runat="server" />
+    <uc:UCBaseCode ID="ucItemCls" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="ucTrandMark" runat="server" UCBaseType="TrandMark" />
+    <uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" />
     <asp:TextBox ID="txtShowItem" runat="server" />
     <asp:Button ID="btnNO" runat="server" Text="btnNO" />
     <asp:TextBox ID="txtItemNo" runat="server" />
@@ -26,7 +26,7 @@
     <asp:TextBox ID="txtItemSubno" runat="server" />
     <asp:ImageButton ID="ImageButton1" runat="server" />
     <asp:TextBox ID="txtItemSubName" runat="server" />
-    <uc:UCBaseCode ID="ucSupplier" runat="server" />
+    <uc:UCBaseCode ID="ucSupplier" runat="server" UCBaseType="Supplier" />
 </form>
 </body>
 </html>

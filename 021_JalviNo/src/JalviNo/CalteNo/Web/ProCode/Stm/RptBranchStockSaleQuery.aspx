@@ -14,7 +14,7 @@
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Image ID="Image3" runat="server" />
     <uc:UCBranchNo ID="ucWarehouse" runat="server" />
-    <uc:UCBaseCode ID="ucTrandMark" runat="server" />
+    <uc:UCBaseCode ID="ucTrandMark" runat="server" UCBaseType="TrandMark" />
     <asp:TextBox ID="txtShowItem" runat="server" />
     <asp:Button ID="btnNO" runat="server" Text="btnNO" />
     <asp:TextBox ID="txtItemNo" runat="server" />

@@ -11,8 +11,8 @@
     <asp:DropDownList ID="ddlVipType" runat="server" />
     <asp:RadioButton ID="rdoCls" runat="server" OnCheckedChanged="rdoCls_CheckedChanged" AutoPostBack="True" />
     <asp:RadioButton ID="rdoBrand" runat="server" />
-    <uc:UCBaseCode ID="ucItemCls" runat="server" />
-    <uc:UCBaseCode ID="ucItemBrand" runat="server" />
+    <uc:UCBaseCode ID="ucItemCls" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="ucItemBrand" runat="server" UCBaseType="TrandMark" />
     <asp:TextBox ID="txtPayRate" runat="server" />
     <asp:Button ID="btnAdd1" runat="server" Text="btnAdd1" />
     <asp:Button ID="btnDel1" runat="server" Text="btnDel1" />

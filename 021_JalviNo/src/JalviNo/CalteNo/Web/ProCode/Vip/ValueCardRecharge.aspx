@@ -58,15 +58,15 @@
     <asp:TextBox ID="recharge_amt" runat="server" OnTextChanged="recharge_amt_TextChanged" AutoPostBack="True" />
     <asp:TextBox ID="residual_amt" runat="server" />
     <asp:HiddenField ID="txtAccFlag" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     <uc:UCBaseCode ID="txtBranchSend" runat="server" />
-    <uc:UCBaseCode ID="txtBrand" runat="server" />
+    <uc:UCBaseCode ID="txtBrand" runat="server" UCBaseType="TrandMark" />
     <uc:UCBaseCode ID="txtBrandSend" runat="server" />
     <uc:UCBaseCode ID="txtClass" runat="server" />
     <uc:UCBaseCode ID="txtClassSend" runat="server" />
     <asp:HiddenField ID="txtIgnoreCertBagValidate" runat="server" />
     <asp:HiddenField ID="txtIgnoreCertValidate" runat="server" />
-    <uc:UCBaseCode ID="txtItem" runat="server" />
+    <uc:UCBaseCode ID="txtItem" runat="server" UCBaseType="ItemNo" />
     <uc:UCBaseCode ID="txtItemSend" runat="server" />
     <uc:UCBaseCode ID="txtJici" runat="server" />
     <uc:UCBaseCode ID="txtJiciSend" runat="server" />

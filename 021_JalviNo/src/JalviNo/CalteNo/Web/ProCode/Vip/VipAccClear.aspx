@@ -6,9 +6,9 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <uc:UCBaseCode ID="txtBranchNo" runat="server" />
+    <uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtPassword" runat="server" />
-    <uc:UCBaseCode ID="txtVipType" runat="server" />
+    <uc:UCBaseCode ID="txtVipType" runat="server" UCBaseType="VipType" />
     <asp:TextBox ID="vip_end_date" runat="server" />
     <asp:Button ID="btnSign" runat="server" OnClick="btnSign_Click" Text="btnSign" />
 </form>

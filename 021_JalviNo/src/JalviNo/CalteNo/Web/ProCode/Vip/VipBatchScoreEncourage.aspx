@@ -16,7 +16,7 @@
     <asp:TextBox ID="hidNum" runat="server" />
     <asp:TextBox ID="hidVipSheet_No" runat="server" />
     <asp:HiddenField ID="hideFileName" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtCardId" runat="server" />
     <uc:UCBaseCode ID="txtCardType" runat="server" />
     <asp:TextBox ID="txtSYJF" runat="server" />

@@ -16,7 +16,7 @@
     <tc3:GridViewEx ID="gvVipRecharge" runat="server" OnBind="gvVipRecharge_Bind"></tc3:GridViewEx>
     <asp:Button ID="btnGetData" runat="server" OnClick="btnGetData_Click" Text="btnGetData" />
     <asp:HiddenField ID="HFlowID" runat="server" />
-    <uc:UCBaseCode ID="txtBranchList" runat="server" />
+    <uc:UCBaseCode ID="txtBranchList" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtEndAmt" runat="server" />
     <asp:TextBox ID="txtBeginDate" runat="server" />
     <asp:TextBox ID="txtEndDate" runat="server" />

@@ -11,8 +11,8 @@
     <asp:TextBox ID="txtPItemNo" runat="server" />
     <asp:TextBox ID="txtPSubno" runat="server" />
     <asp:Button ID="btnPQuery" runat="server" OnClick="btnPQuery_Click" Text="btnPQuery" />
-    <uc:UCBaseCode ID="ucPCls" runat="server" />
-    <uc:UCBaseCode ID="ucPBrand" runat="server" />
+    <uc:UCBaseCode ID="ucPCls" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="ucPBrand" runat="server" UCBaseType="TrandMark" />
     <tc3:GridViewEx ID="gvItemCls" runat="server" OnBind="gvItemCls_Bind"></tc3:GridViewEx>
     <asp:TextBox ID="txtPStartDate" runat="server" />
     <asp:TextBox ID="txtPEndDate" runat="server" />

@@ -18,7 +18,7 @@
     <asp:RadioButton ID="rd33" runat="server" />
     <asp:TextBox ID="txtAmountGreater" runat="server" />
     <asp:TextBox ID="txtAmountLess" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtGuaZhang" runat="server" />
     <asp:TextBox ID="txtIntegralValidity" runat="server" />
     <asp:TextBox ID="txtMobile" runat="server" />
@@ -27,7 +27,7 @@
     <uc:UCBaseCode ID="txtSaleman" runat="server" />
     <asp:TextBox ID="txtStoredValidityDate" runat="server" />
     <asp:TextBox ID="txtVipCardId" runat="server" />
-    <uc:UCBaseCode ID="txtVipType" runat="server" />
+    <uc:UCBaseCode ID="txtVipType" runat="server" UCBaseType="VipType" />
     <asp:Button ID="btn_Integral_twoYear" runat="server" OnClick="btn_Integral_twoYear_Click" Text="btn_Integral_twoYear" />
     <asp:Button ID="btn_Integral_threeYear" runat="server" OnClick="btn_Integral_threeYear_Click" Text="btn_Integral_threeYear" />
     <asp:Button ID="btn_Stored_twoYear" runat="server" OnClick="btn_Stored_twoYear_Click" Text="btn_Stored_twoYear" />

@@ -105,7 +105,7 @@
     <asp:HiddenField ID="tabsIndex" runat="server" />
     <asp:TextBox ID="txtBabyGreaterThan" runat="server" OnTextChanged="txtBabyGreaterThan_TextChanged" AutoPostBack="True" />
     <uc:UCOperDate ID="txtBeginAndEnd" runat="server" />
-    <uc:UCBaseCode ID="txtBranchNo" runat="server" />
+    <uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" />
     <uc:UCBaseCode ID="txtCardId" runat="server" />
     <asp:DropDownList ID="txtCardStatus" runat="server" />
     <uc:UCBaseCode ID="txtCardTag" runat="server" />
@@ -144,26 +144,26 @@
     <uc:UCOperDate ID="ucBeginAndEnd_LastSaleDay" runat="server" />
     <uc:UCOperDate ID="ucBeginAndEnd_NotSaleDay" runat="server" />
     <uc:UCOperDate ID="ucBeginAndEnd_RegisterDay" runat="server" />
-    <uc:UCBaseCode ID="ucBrand" runat="server" />
+    <uc:UCBaseCode ID="ucBrand" runat="server" UCBaseType="TrandMark" />
     <uc:UCBaseCode ID="ucBrand_a" runat="server" />
     <uc:UCBaseCode ID="ucBrand_b" runat="server" />
     <uc:UCBaseCode ID="ucBrand_c" runat="server" />
     <uc:UCBaseCode ID="ucBrand_d" runat="server" />
     <uc:UCBaseCode ID="ucGiftBrand" runat="server" />
     <uc:UCBaseCode ID="ucGiftItemCls" runat="server" />
-    <uc:UCBaseCode ID="ucGiftItemNo" runat="server" />
-    <uc:UCBaseCode ID="ucItemCls" runat="server" />
-    <uc:UCBaseCode ID="ucItemCls_a" runat="server" />
-    <uc:UCBaseCode ID="ucItemCls_b" runat="server" />
-    <uc:UCBaseCode ID="ucItemCls_c" runat="server" />
-    <uc:UCBaseCode ID="ucItemCls_d" runat="server" />
-    <uc:UCBaseCode ID="ucItemInfo" runat="server" />
-    <uc:UCBaseCode ID="ucItemInfo_a" runat="server" />
-    <uc:UCBaseCode ID="ucItemInfo_b" runat="server" />
-    <uc:UCBaseCode ID="ucItemInfo_c" runat="server" />
-    <uc:UCBaseCode ID="ucItemInfo_d" runat="server" />
-    <uc:UCBaseCode ID="ucbranchNo_FirstSaleDay" runat="server" />
-    <uc:UCBaseCode ID="ucbranchNo_LastSaleDay" runat="server" />
+    <uc:UCBaseCode ID="ucGiftItemNo" runat="server" UCBaseType="ItemNo" />
+    <uc:UCBaseCode ID="ucItemCls" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="ucItemCls_a" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="ucItemCls_b" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="ucItemCls_c" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="ucItemCls_d" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="ucItemInfo" runat="server" UCBaseType="ItemNo" />
+    <uc:UCBaseCode ID="ucItemInfo_a" runat="server" UCBaseType="ItemNo" />
+    <uc:UCBaseCode ID="ucItemInfo_b" runat="server" UCBaseType="ItemNo" />
+    <uc:UCBaseCode ID="ucItemInfo_c" runat="server" UCBaseType="ItemNo" />
+    <uc:UCBaseCode ID="ucItemInfo_d" runat="server" UCBaseType="ItemNo" />
+    <uc:UCBaseCode ID="ucbranchNo_FirstSaleDay" runat="server" UCBaseType="Branch" />
+    <uc:UCBaseCode ID="ucbranchNo_LastSaleDay" runat="server" UCBaseType="Branch" />
     <asp:UpdatePanel ID="upBaseInfo" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:UpdatePanel ID="upGift" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:UpdatePanel ID="upMarkType" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -30,8 +30,8 @@
     <asp:Button ID="btnVipType" runat="server" Text="btnVipType" />
     <asp:TextBox ID="txtBeginDate" runat="server" />
     <asp:TextBox ID="txtEndDate" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
-    <uc:UCBaseCode ID="txtBranchList" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
+    <uc:UCBaseCode ID="txtBranchList" runat="server" UCBaseType="Branch" />
     <asp:Button ID="btnSendMoney" runat="server" Text="btnSendMoney" />
     <asp:Button ID="btnSendAcc" runat="server" Text="btnSendAcc" />
     <asp:Button ID="btnSendCert" runat="server" Text="btnSendCert" />

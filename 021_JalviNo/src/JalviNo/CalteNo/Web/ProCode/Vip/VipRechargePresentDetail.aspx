@@ -36,10 +36,10 @@
     <input type="text" id="txtSendCntSpec" runat="server" />
     <asp:DropDownList ID="ddlSaleItems" runat="server" OnSelectedIndexChanged="ddlSaleItems_SelectedIndexChanged" AutoPostBack="True" />
     <uc:UCBaseCode ID="txtClass" runat="server" />
-    <uc:UCBaseCode ID="txtBrand" runat="server" />
-    <uc:UCBaseCode ID="txtItem" runat="server" />
+    <uc:UCBaseCode ID="txtBrand" runat="server" UCBaseType="TrandMark" />
+    <uc:UCBaseCode ID="txtItem" runat="server" UCBaseType="ItemNo" />
     <uc:UCBaseCode ID="txtJici" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtPayRate" runat="server" />
     <asp:Button ID="btnSelectSpec" runat="server" OnClick="btnSelectSpec_Click" Text="btnSelectSpec" />
     <asp:TextBox ID="txtSpecName" runat="server" />

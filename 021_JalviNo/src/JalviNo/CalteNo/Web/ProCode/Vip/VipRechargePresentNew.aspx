@@ -25,7 +25,7 @@
     <input type="text" id="txtSendAcc" runat="server" />
     <div id="flCnt" runat="server"></div>
     <input type="text" id="txtSendCnt" runat="server" />
-    <uc:UCBaseCode ID="txtBranchList" runat="server" />
+    <uc:UCBaseCode ID="txtBranchList" runat="server" UCBaseType="Branch" />
     <uc:UCBaseCode ID="txtGiftCert" runat="server" />
     <input type="text" id="txtCertAmt" runat="server" />
     <input type="text" id="txtSendGift" runat="server" />

@@ -13,10 +13,10 @@
     <asp:TextBox ID="txtBranchList" runat="server" />
     <asp:DropDownList ID="ddlSaleItems" runat="server" OnSelectedIndexChanged="ddlSaleItems_SelectedIndexChanged" AutoPostBack="True" />
     <uc:UCBaseCode ID="txtClass" runat="server" />
-    <uc:UCBaseCode ID="txtBrand" runat="server" />
-    <uc:UCBaseCode ID="txtItem" runat="server" />
+    <uc:UCBaseCode ID="txtBrand" runat="server" UCBaseType="TrandMark" />
+    <uc:UCBaseCode ID="txtItem" runat="server" UCBaseType="ItemNo" />
     <uc:UCBaseCode ID="txtJici" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtPayRate" runat="server" />
     <asp:Button ID="btnAddSpec" runat="server" OnClick="btnAddSpec_Click" Text="btnAddSpec" />
     <asp:Button ID="btnDelSpec" runat="server" OnClick="btnDelSpec_Click" Text="btnDelSpec" />

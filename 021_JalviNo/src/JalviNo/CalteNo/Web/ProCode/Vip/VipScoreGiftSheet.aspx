@@ -21,7 +21,7 @@
     <asp:TextBox ID="ctl00_hidSheet_No" runat="server" />
     <asp:Image ID="Image3" runat="server" />
     <uc:UCOperDate ID="txtOperDate" runat="server" />
-    <uc:UCBaseCode ID="txtVipType" runat="server" />
+    <uc:UCBaseCode ID="txtVipType" runat="server" UCBaseType="VipType" />
     <uc:UCBaseCode ID="txtOperID" runat="server" />
     <asp:TextBox ID="txtSheetNo" runat="server" />
     <asp:RadioButtonList ID="rblApproveFlag" runat="server" />

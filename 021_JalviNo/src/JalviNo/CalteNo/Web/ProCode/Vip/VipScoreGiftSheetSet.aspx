@@ -24,7 +24,7 @@
     <asp:TextBox ID="txtConfirmDate" runat="server" />
     <uc:UCCalendar ID="txtBeginAndEnd" runat="server" />
     <asp:TextBox ID="txtStopName" runat="server" />
-    <uc:UCBaseCode ID="txtVipType" runat="server" />
+    <uc:UCBaseCode ID="txtVipType" runat="server" UCBaseType="VipType" />
     <asp:TextBox ID="txtStopDate" runat="server" />
     <asp:TextBox ID="txtMemo" runat="server" />
     <asp:TextBox ID="txtBranchList" runat="server" />

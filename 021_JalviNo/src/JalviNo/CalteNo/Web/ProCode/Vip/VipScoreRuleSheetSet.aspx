@@ -19,7 +19,7 @@
     <asp:TextBox ID="txtConfirmName" runat="server" />
     <uc:UCCalendar ID="txtBeginAndEnd" runat="server" />
     <asp:TextBox ID="txtConfirmDate" runat="server" />
-    <uc:UCBaseCode ID="txtVipType" runat="server" />
+    <uc:UCBaseCode ID="txtVipType" runat="server" UCBaseType="VipType" />
     <asp:TextBox ID="txtStopName" runat="server" />
     <asp:TextBox ID="txtMemo" runat="server" />
     <asp:TextBox ID="txtStopDate" runat="server" />

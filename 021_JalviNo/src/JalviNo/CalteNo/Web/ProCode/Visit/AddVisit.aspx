@@ -12,7 +12,7 @@
     <asp:Button ID="btnAllVip" runat="server" Text="btnAllVip" />
     <asp:Button ID="btnSaleVip" runat="server" Text="btnSaleVip" />
     <asp:Button ID="btnPreVip" runat="server" Text="btnPreVip" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" />
+    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:DropDownList ID="ddlVipType" runat="server" />
     <asp:DropDownList ID="ddlSex" runat="server"><asp:ListItem Value="全部" Text="全部" /><asp:ListItem Value="男" Text="男" /><asp:ListItem Value="女" Text="女" /></asp:DropDownList>
     <asp:TextBox ID="txtVipNo" runat="server" />
@@ -33,8 +33,8 @@
     </tc3:GridViewEx>
     <uc:UCBaseCode ID="txtBranch2" runat="server" />
     <asp:DropDownList ID="ddlVip2" runat="server" />
-    <uc:UCBaseCode ID="txtItemCls" runat="server" />
-    <uc:UCBaseCode ID="txtBrand" runat="server" />
+    <uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
+    <uc:UCBaseCode ID="txtBrand" runat="server" UCBaseType="TrandMark" />
     <asp:TextBox ID="txtShowItem" runat="server" />
     <asp:Button ID="btnNO" runat="server" Text="btnNO" />
     <asp:TextBox ID="txtItemNo" runat="server" OnTextChanged="txtItemNo_TextChanged" AutoPostBack="True" />

@@ -30,7 +30,7 @@
     <asp:Panel ID="pnlInsert" runat="server"></asp:Panel>
     <asp:Label ID="lblClsTitle" runat="server"></asp:Label>
     <asp:RadioButtonList ID="rdbMode" runat="server" />
-    <uc:UCBaseCode ID="txtItemCls" runat="server" />
+    <uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
     <asp:TextBox ID="txtClsNO" runat="server" />
     <asp:TextBox ID="txtClsName" runat="server" />
     <asp:CheckBox ID="chkInsert" runat="server" />

@@ -8,7 +8,7 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:TextBox ID="txtAppID" runat="server" />
     <asp:TextBox ID="txtAppSecert" runat="server" />
-    <uc:UCBaseCode ID="txtBranchNo" runat="server" />
+    <uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
 </form>
