@@ -8,6 +8,7 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <div id="divQuery"></div>
     <asp:TextBox ID="hidRDSel" runat="server" />
     <asp:Button ID="btnBind" runat="server" OnClick="btnBind_Click" Text="btnBind" />
     <asp:DropDownList ID="ddlviptype" runat="server" OnSelectedIndexChanged="ddlviptype_SelectedIndexChanged" AutoPostBack="True" />
