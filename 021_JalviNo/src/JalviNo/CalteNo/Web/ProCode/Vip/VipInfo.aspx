@@ -23,7 +23,16 @@
     <asp:CheckBox ID="chkCardType" runat="server" />
     <asp:CheckBox ID="chkPreciseMatch" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
-    <tc3:GridViewEx ID="gvVipInfoList" runat="server" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvVipInfoList" runat="server" AutoGenerateColumns="False" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound">
+        <Columns>
+            <tc3:HyperLinkFieldEx ColName="card_id" DataTextField="card_id" HeaderText="会员ID" />
+            <tc3:HyperLinkFieldEx ColName="card_no" DataTextField="card_no" HeaderText="会员卡号" />
+            <tc3:BoundFieldEx ColName="vip_name" DataField="vip_name" HeaderText="姓名" />
+            <tc3:BoundFieldEx ColName="Type_Name" DataField="Type_Name" HeaderText="会员等级" />
+            <tc3:BoundFieldEx ColName="mobile" DataField="mobile" HeaderText="手机" />
+            <tc3:BoundFieldEx ColName="vip_tel" DataField="vip_tel" HeaderText="电话" />
+        </Columns>
+    </tc3:GridViewEx>
     <asp:Button ID="hidbtnNext" runat="server" OnClick="hidbtnNext_Click" Text="hidbtnNext" />
     <asp:Button ID="hidbtnOn" runat="server" OnClick="hidbtnOn_Click" Text="hidbtnOn" />
 </form>
