@@ -21,3 +21,7 @@ INSERT INTO t_order_bill_weixin_detail (sheet_no, item_no, real_qty) VALUES ('WO
 -- The order detail page's lines grid (G103, table 2) for operator 1001.
 INSERT INTO t_sys_columns (frm_id, frm_name, table_id, oper_id, oper_date, col_id, col_name, col_defname, col_visible, col_defvisible, prt_visible, col_width, col_defwidth, col_order, col_flag, col_format, page_size, def_page_size)
 VALUES ('G103', '微订单明细', 2, '1001', '2026-01-01', 'item_no&item_name&real_qty&', '货号&品名&数量&', '货号&品名&数量&', '1&1&1&', '1&1&1&', '1&1&1&', '120&200&80&', '120&200&80&', '1&2&3&', '0&0&0&', '&&&', 20, 20);
+
+-- Two messages of today (one sent, one waiting) for the message queries' detail and summary views (RptMessageQuery, RptMessageQueryNew).
+INSERT INTO t_ms_mess_flow (mobile, oper_id, oper_date, send_date, mess, region, cust_name, card_id, wx_flag) VALUES ('13800000000', '1001', GETDATE(), GETDATE(), '您的储值已到账', '1', '李四', 'V0001', '0');
+INSERT INTO t_ms_mess_flow (mobile, oper_id, oper_date, mess, region, cust_name, card_id, wx_flag) VALUES ('13900000001', '1001', GETDATE(), '欢迎注册会员', '0', '微信会员一', 'WX0001', '1');
