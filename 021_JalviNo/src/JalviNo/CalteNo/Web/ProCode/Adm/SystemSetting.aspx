@@ -1,13 +1,5 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_SystemSetting" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<link rel="stylesheet" href="<%= ResolveUrl("~/CSS/InComCSS.css") %>" />
-<script src="<%= ResolveUrl("~/JS/jquery.min.js") %>"></script>
-<script src="<%= ResolveUrl("~/JS/Common.js") %>"></script>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Adm_SystemSetting" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:DropDownList ID="ddlbussnise_type" runat="server">
         <asp:ListItem Value="0" Text="母婴" />
         <asp:ListItem Value="1" Text="商超" />
@@ -102,6 +94,4 @@
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
-</form>
-</body>
-</html>
+</asp:Content>
