@@ -220,7 +220,16 @@
     <asp:Button ID="ImgSendDelete" runat="server" Text="ImgSendDelete" />
     <tc3:GridViewEx ID="gvGiftCert" runat="server" OnBind="gvGiftCert_Bind" OnCellEdit="gvGiftCert_CellEdit"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvGiftCertOther" runat="server"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvSend" runat="server" OnBind="gvSend_Bind" OnCellEdit="gvSend_CellEdit" OnRowDataBound="gvSend_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvSend" runat="server" AutoGenerateColumns="False" OnBind="gvSend_Bind" OnCellEdit="gvSend_CellEdit" OnRowDataBound="gvSend_RowDataBound">
+        <Columns>
+            <tc3:BoundFieldEx ColName="row_id" DataField="row_id" HeaderText="row_id" />
+            <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+            <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+            <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+            <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" />
+            <tc3:EditCellField ColName="qty" DataField="qty" HeaderText="赠送数量" />
+        </Columns>
+    </tc3:GridViewEx>
     <tc3:GridViewEx ID="gvSendOther" runat="server"></tc3:GridViewEx>
     <table><tr id="import0Remark" runat="server"><td></td></tr></table>
     <asp:Image ID="Image8" runat="server" />
