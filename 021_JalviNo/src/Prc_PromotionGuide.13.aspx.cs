@@ -26,9 +26,12 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
             {
                 dtNew.Columns.Add("item_no");
                 dtNew.Columns.Add("item_name");
-                data = _detailBll.GetDetail(planNo, ruleNo, rangeFlag);
+                // every goods row (ITEM1, ITEM2... under each rule row), each item once
+                data = _detailBll.GetWOGvListInfo(planNo);
                 foreach (DataRow dr in data.Rows)
                 {
+                    if (!dr["rule_para"].ToString().Trim().ToUpper().StartsWith("ITEM") || dtNew.Select("item_no = '" + dr["item_no"].ToString().Replace("'", "''") + "'").Length > 0)
+                        continue;
                     DataRow newRow = dtNew.NewRow();
                     newRow["item_no"] = dr["item_no"].ToString();
                     newRow["item_name"] = dr["item_name"].ToString();

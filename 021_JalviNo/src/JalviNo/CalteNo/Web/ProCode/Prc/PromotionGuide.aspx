@@ -185,16 +185,16 @@
     <table><tr id="trItem" runat="server"><td></td></tr></table>
     <asp:Image ID="Image10" runat="server" />
     <asp:ImageButton ID="ImageButton4" runat="server" OnClientClick="PopWindow('PromotionSelectItem.aspx','dialogWidth=600px;dialogHeight=450px;title=商品选择');return false;" />
-    <asp:Button ID="Button8" runat="server" Text="Button8" />
-    <asp:Button ID="Button11" runat="server" Text="Button11" />
+    <asp:Button ID="Button8" runat="server" CommandName="gvItem" OnClick="btnRowAdd_Click" Text="Button8" />
+    <asp:Button ID="Button11" runat="server" CommandName="gvItem" OnClick="btnRowDelete_Click" Text="Button11" />
     <tc3:GridViewEx ID="gvItem" runat="server" AllowPaging="False" OnCellEdit="gvItem_CellEdit" OnBind="gvItem_Bind"></tc3:GridViewEx>
     <asp:Image ID="Image4" runat="server" />
     <input type="file" id="fileUploadItemNo" runat="server" />
     <asp:ImageButton ID="ImgItemFilter" runat="server" OnClick="ImgItemFilter_Click" />
     <asp:ImageButton ID="ImgGridMore" runat="server" />
     <asp:Button ID="btnUploadItemNo" runat="server" OnClick="btnUploadItemNo_Click" Text="btnUploadItemNo" />
-    <asp:Button ID="ImgGridInsert" runat="server" Text="ImgGridInsert" />
-    <asp:Button ID="ImgGridDelete" runat="server" Text="ImgGridDelete" />
+    <asp:Button ID="ImgGridInsert" runat="server" CommandName="gvList" OnClick="btnRowAdd_Click" Text="ImgGridInsert" />
+    <asp:Button ID="ImgGridDelete" runat="server" CommandName="gvList" OnClick="btnRowDelete_Click" Text="ImgGridDelete" />
     <asp:UpdatePanel ID="UpdatePanel5" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <tc3:GridViewEx ID="gvList" runat="server" AutoGenerateColumns="False" AllowPaging="False" OnRowDataBound="gvList_RowDataBound" OnCellEdit="gvList_CellEdit" OnSelectedIndexChanging="gvList_SelectedIndexChanged" AutoPostBack="True" OnRowCommand="gvList_RowCommand" OnBind="gvList_Bind"></tc3:GridViewEx>
     <table><tr><td id="importRemark" runat="server"></td></tr></table>
@@ -215,9 +215,9 @@
     <asp:Image ID="Image1" runat="server" />
     <input type="file" id="fileUploadSendItemNo" runat="server" />
     <asp:Button ID="btnUploadSendItemNo" runat="server" OnClick="btnUploadSendItemNo_Click" Text="btnUploadSendItemNo" />
-    <asp:ImageButton ID="ImgSendMore" runat="server" />
-    <asp:Button ID="ImgSendInsert" runat="server" Text="ImgSendInsert" />
-    <asp:Button ID="ImgSendDelete" runat="server" Text="ImgSendDelete" />
+    <asp:ImageButton ID="ImgSendMore" runat="server" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='1';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=赠品选择','hidtxtSelects');return false;" />
+    <asp:Button ID="ImgSendInsert" runat="server" CommandName="gvSend" OnClick="btnRowAdd_Click" Text="ImgSendInsert" />
+    <asp:Button ID="ImgSendDelete" runat="server" CommandName="gvSend" OnClick="btnRowDelete_Click" Text="ImgSendDelete" />
     <tc3:GridViewEx ID="gvGiftCert" runat="server" OnBind="gvGiftCert_Bind" OnCellEdit="gvGiftCert_CellEdit"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvGiftCertOther" runat="server"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvSend" runat="server" AutoGenerateColumns="False" OnBind="gvSend_Bind" OnCellEdit="gvSend_CellEdit" OnRowDataBound="gvSend_RowDataBound">
