@@ -692,7 +692,9 @@ INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G102', 2, '删除', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G102', 3, '审核', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G102', 5, '打印', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('G103', '微信订单', '~/ProCode/Weixin/WOrderBillDetail.aspx', 'MENU', 'G1', 3, '', '0');
+-- G103, the order detail page, opens with the sheet_no of an order (its list page is not in the repo): no group, so the
+-- menu does not list it; its rights and column settings stay.
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('G103', '微信订单', '~/ProCode/Weixin/WOrderBillDetail.aspx', 'MENU', '', 3, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G103', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G103', 5, '打印', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('G103', 6, '导出', '', '');

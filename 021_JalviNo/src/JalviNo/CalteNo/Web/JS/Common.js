@@ -558,3 +558,30 @@ function GoPreviewClick() {
     return false;
 }
 function GoPrintClick() { return GoPreviewClick(); }
+
+/* ---- The plan and sheet lists' 新增 (PromotionProject, VipScoreRuleSheet, VipScoreGiftSheet, VipCumalativeFullGift,
+   VipMarkPlanQuery) ---- */
+/* The list's own editor (the one its rows open with operType 2 and 3), for a new one: operType 1, with the list's menuId;
+   the list's query runs again when it closes. */
+var _newSheetEditors = { PromotionProject: 'PromotionGuide', VipMarkPlanQuery: 'VipMarkPlanInfo' };
+function OpenPromotionGuide(menuId) {
+    var list = location.pathname.replace(/^.*\//, '').replace(/\.aspx$/i, '');
+    var editor = _newSheetEditors[list] || list + 'Set';
+    _openLayer(editor + '.aspx?operType=1&menuId=' + encodeURIComponent(menuId) + '&filter=' + new Date().getTime(),
+        'dialogWidth=950px;dialogHeight=540px', function () { var q = _el('btnQuery'); if (q) q.click(); });
+}
+
+/* ---- The guides' detail grid (PromotionGuide and the member plan editors) ---- */
+/* The row clicked in gvList is the line the range and gift buttons work on: hidtxtSelectsGvlistRowID, 1 for the first. */
+document.addEventListener('click', function (e) {
+    var box = _el('hidtxtSelectsGvlistRowID'), row = e.target.closest ? e.target.closest('#gvList tr') : null;
+    if (box && row && row.rowIndex > 0) box.value = row.rowIndex;
+});
+/* bindScroll: after a cell's edit has posted back, the cursor is in that cell again. */
+document.addEventListener('focusin', function (e) {
+    try { if (e.target.id) sessionStorage.setItem('lastFocus', location.pathname + '|' + e.target.id); } catch (x) { }
+});
+function bindScroll() {
+    var v = (sessionStorage.getItem('lastFocus') || '').split('|'), e = v[0] === location.pathname ? _el(v[1]) : null;
+    if (e) { e.scrollIntoView({ block: 'nearest' }); e.focus(); }
+}
