@@ -1,10 +1,5 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_AppearanceSetting" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Adm_AppearanceSetting" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:RadioButton ID="rdoSysColorY" runat="server" GroupName="rdoSysColor" />
     <asp:RadioButton ID="rdoSysColorN" runat="server" GroupName="rdoSysColor" />
@@ -18,6 +13,4 @@
     <input type="text" id="txtSheetRowSelectedStyle" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
-</form>
-</body>
-</html>
+</asp:Content>

@@ -1,10 +1,5 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_MediaSetting" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Adm_MediaSetting" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:TextBox ID="txtSheetScanSuccessFile" runat="server" />
     <asp:Label ID="lbSheetScanSuccessFile" runat="server"></asp:Label>
@@ -18,6 +13,4 @@
     <asp:Button ID="btnSheetScanErrorReset" runat="server" Text="btnSheetScanErrorReset" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnExit" runat="server" Text="btnExit" />
-</form>
-</body>
-</html>
+</asp:Content>

@@ -1,10 +1,5 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_PrintSetting" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Adm_PrintSetting" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:RadioButton ID="rdoPrintAutoWidthY" runat="server" GroupName="rdoPrintAutoWidth" />
     <asp:RadioButton ID="rdoPrintAutoWidthN" runat="server" GroupName="rdoPrintAutoWidth" />
@@ -20,6 +15,4 @@
     <asp:TextBox ID="txtPrintLimit" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnExit" runat="server" Text="btnExit" />
-</form>
-</body>
-</html>
+</asp:Content>

@@ -1,10 +1,5 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Bas_ItemSetting" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Bas_ItemSetting" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:RadioButton ID="rdoAutoItemNOY" runat="server" GroupName="rdoAutoItemNO" OnCheckedChanged="rdoAutoItemNOY_CheckedChanged" AutoPostBack="True" />
     <asp:RadioButton ID="rdoAutoItemNON" runat="server" GroupName="rdoAutoItemNO" OnCheckedChanged="rdoAutoItemNON_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtItemNoNum" runat="server" />
@@ -132,6 +127,4 @@
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
-</form>
-</body>
-</html>
+</asp:Content>

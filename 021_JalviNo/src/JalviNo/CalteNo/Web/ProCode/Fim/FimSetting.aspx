@@ -1,10 +1,5 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Fim_FimSetting" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Fim_FimSetting" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:RadioButton ID="rdoAutoBalacneY" runat="server" GroupName="rdoAutoBalacne" />
     <asp:RadioButton ID="rdoAutoBalacneN" runat="server" GroupName="rdoAutoBalacne" />
     <asp:RadioButton ID="rdoPayAtonceY" runat="server" GroupName="rdoPayAtonce" />
@@ -14,6 +9,4 @@
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
-</form>
-</body>
-</html>
+</asp:Content>

@@ -1,10 +1,5 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Rtm_SaleSetting" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Rtm_SaleSetting" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:RadioButton ID="rdoSpePriceSingleY" runat="server" GroupName="rdoSpePriceSingle" />
     <asp:RadioButton ID="rdoSpePriceSingleN" runat="server" GroupName="rdoSpePriceSingle" />
     <asp:RadioButton ID="rdoSpePriceAllY" runat="server" GroupName="rdoSpePriceAll" />
@@ -374,6 +369,4 @@
     <asp:RadioButton ID="rdoAndroidModifyQtyWhenSendN" runat="server" GroupName="rdoAndroidModifyQtyWhenSend" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
-</form>
-</body>
-</html>
+</asp:Content>

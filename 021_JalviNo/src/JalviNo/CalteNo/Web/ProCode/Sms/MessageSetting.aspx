@@ -1,10 +1,5 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Sms_MessageSetting" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Sms_MessageSetting" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:DropDownList ID="DpSupcustName" runat="server" OnSelectedIndexChanged="DpSupcustName_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem>吉信通</asp:ListItem><asp:ListItem>久宁短信</asp:ListItem><asp:ListItem>三三得玖</asp:ListItem><asp:ListItem>快易通</asp:ListItem><asp:ListItem>NONE</asp:ListItem></asp:DropDownList>
     <asp:TextBox ID="txtUrl" runat="server" />
     <asp:TextBox ID="txtLonger" runat="server" />
@@ -14,6 +9,4 @@
     <asp:TextBox ID="txtID" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
     <asp:Button ID="Button2" runat="server" Text="Button2" />
-</form>
-</body>
-</html>
+</asp:Content>

@@ -1,11 +1,6 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_NewVipDefault" %>
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Vip_NewVipDefault" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:Button ID="btnSave" runat="server" Text="btnSave" />
     <uc:UCBaseCode ID="card_type" runat="server" />
     <asp:TextBox ID="pass" runat="server" />
@@ -17,6 +12,4 @@
     <asp:DropDownList ID="vip_sex" runat="server"><asp:ListItem Value="男" Text="男" /><asp:ListItem Value="女" Text="女" /></asp:DropDownList>
     <asp:TextBox ID="vip_start_date" runat="server" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
-</form>
-</body>
-</html>
+</asp:Content>

@@ -1,11 +1,6 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_SaveCardSetting" %>
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Vip_SaveCardSetting" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:TextBox ID="hidNO1" runat="server" />
     <asp:RadioButton ID="rdo1" runat="server" />
     <asp:RadioButton ID="rdo1_2" runat="server" />
@@ -55,6 +50,4 @@
     <asp:Button ID="Button2" runat="server" Text="Button2" />
     <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="btnAdd" />
     <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="btnDel" />
-</form>
-</body>
-</html>
+</asp:Content>
