@@ -94,11 +94,11 @@ namespace JalviNo.CalteNo.Web.Tests
         public void SheetSettingSavesTheScalePrefix()
         {
             const string page = "ProCode/Adm/SheetSetting.aspx";
-            Assert.Contains("电子秤条码标识长度必须为2位!", _site.PostBack(page, "menuId=A1", "txtFreshNo=2", "btnSave=btnSave"));
-            Assert.DoesNotContain("value=\"2\" name=\"txtFreshNo\"", _site.Get(page, "menuId=A1"));
+            Assert.Contains("电子秤条码标识长度必须为2位!", _site.PostBack(page, "menuId=A1", "ctl00$CPHSettingDetail$txtFreshNo=2", "ctl00$CPHSettingDetail$btnSave=btnSave"));
+            Assert.DoesNotContain("value=\"2\" name=\"ctl00$CPHSettingDetail$txtFreshNo\"", _site.Get(page, "menuId=A1"));
 
-            Assert.Contains("保存成功!", _site.PostBack(page, "menuId=A1", "txtFreshNo=27", "btnSave=btnSave"));
-            Assert.Contains("value=\"27\" name=\"txtFreshNo\"", _site.Get(page, "menuId=A1"));
+            Assert.Contains("保存成功!", _site.PostBack(page, "menuId=A1", "ctl00$CPHSettingDetail$txtFreshNo=27", "ctl00$CPHSettingDetail$btnSave=btnSave"));
+            Assert.Contains("value=\"27\" name=\"ctl00$CPHSettingDetail$txtFreshNo\"", _site.Get(page, "menuId=A1"));
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace JalviNo.CalteNo.Web.Tests
         public void ItemSettingSavesAndOpensAgain()
         {
             const string page = "ProCode/Bas/ItemSetting.aspx";
-            Assert.Contains("保存成功!", _site.PostBack(page, "menuId=B1", "btnSave=btnSave"));
+            Assert.Contains("保存成功!", _site.PostBack(page, "menuId=B1", "ctl00$CPHSettingDetail$btnSave=btnSave"));
             string opened = _site.Get(page, "menuId=B1");
             Assert.DoesNotContain("数据展示失败", opened);
             Assert.Matches("<option selected=\"selected\" value=\"\\d\">\\d级</option>", opened);

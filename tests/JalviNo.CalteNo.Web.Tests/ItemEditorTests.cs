@@ -63,12 +63,12 @@ namespace JalviNo.CalteNo.Web.Tests
             const string page = "ProCode/Bas/ItemAllUpdate.aspx";
             _site.Sql("INSERT INTO t_bd_item_info (item_no, item_name, item_clsno, price, sale_price, vip_price) VALUES ('T6101', 'ItemSixOne', 'T6', 1, 4, 3)");
             _site.Sql("INSERT INTO t_bd_item_info (item_no, item_name, item_clsno, price, sale_price, vip_price) VALUES ('T6201', 'ItemSixTwo', 'T7', 1, 4, 3)");
-            string[] fields = { "rdChangePrice=on", "txtDiscount=0.5", "ddlPrice=vip_price", "ddlPriceMulVal=sale_price", "ddlSSWR=2",
-                "txtItemCls$txtNO=T6", "txtBranchList=0000", "BtnOk=BtnOk" };
-            Assert.Contains("请输入特殊密码！", _site.PostBack(page, "menuId=B1", fields.Concat(new[] { "txtPwd=1" }).ToArray()));
+            string[] fields = { "ctl00$CPHSettingDetail$rdChangePrice=on", "ctl00$CPHSettingDetail$txtDiscount=0.5", "ctl00$CPHSettingDetail$ddlPrice=vip_price", "ctl00$CPHSettingDetail$ddlPriceMulVal=sale_price", "ctl00$CPHSettingDetail$ddlSSWR=2",
+                "ctl00$CPHSettingDetail$txtItemCls$txtNO=T6", "ctl00$CPHSettingDetail$txtBranchList=0000", "ctl00$CPHSettingDetail$BtnOk=BtnOk" };
+            Assert.Contains("请输入特殊密码！", _site.PostBack(page, "menuId=B1", fields.Concat(new[] { "ctl00$CPHSettingDetail$txtPwd=1" }).ToArray()));
             Assert.Equal(3m, VipPrice("T6101"));
 
-            Assert.Contains("批量修改完成!", _site.PostBack(page, "menuId=B1", fields.Concat(new[] { "txtPwd=" + System.DateTime.Now.ToString("yyyyMMdd") }).ToArray()));
+            Assert.Contains("批量修改完成!", _site.PostBack(page, "menuId=B1", fields.Concat(new[] { "ctl00$CPHSettingDetail$txtPwd=" + System.DateTime.Now.ToString("yyyyMMdd") }).ToArray()));
             Assert.Equal(2m, VipPrice("T6101"));
             Assert.Equal(3m, VipPrice("T6201"));
         }

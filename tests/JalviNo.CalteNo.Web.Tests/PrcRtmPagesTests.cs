@@ -179,9 +179,9 @@ namespace JalviNo.CalteNo.Web.Tests
         public void PurchaseSettingSavesTheChosenOption()
         {
             const string page = "ProCode/Pur/PurchaseSetting.aspx";
-            Assert.Contains("保存成功！", _site.PostBack(page, "menuId=P18", "txtSheetDate=30", "txtPayDate=30",
-                "rdoMainSupper=rdoMainSupperY", "btnSave=btnSave"));
-            Assert.Contains("id=\"rdoMainSupperY\" type=\"radio\" name=\"rdoMainSupper\" value=\"rdoMainSupperY\" checked=\"checked\"",
+            Assert.Contains("保存成功！", _site.PostBack(page, "menuId=P18", "ctl00$CPHSettingDetail$txtSheetDate=30", "ctl00$CPHSettingDetail$txtPayDate=30",
+                "ctl00$CPHSettingDetail$rdoMainSupper=rdoMainSupperY", "ctl00$CPHSettingDetail$btnSave=btnSave"));
+            Assert.Contains("id=\"ctl00_CPHSettingDetail_rdoMainSupperY\" type=\"radio\" name=\"ctl00$CPHSettingDetail$rdoMainSupper\" value=\"rdoMainSupperY\" checked=\"checked\"",
                 _site.Get(page, "menuId=P18"));
         }
 

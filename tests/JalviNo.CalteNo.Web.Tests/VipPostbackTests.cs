@@ -128,7 +128,7 @@ namespace JalviNo.CalteNo.Web.Tests
         [Fact]
         public void BirthdayPriceIsSavedWithTheSettings()
         {
-            Assert.Contains("保存成功!", _site.PostBack("ProCode/Vip/VipSetting.aspx", "menuId=V17", "ddlVipPrice=3", "ddlVipType=2", "txtVipZK=90", "btnSave=btnSave"));
+            Assert.Contains("保存成功!", _site.PostBack("ProCode/Vip/VipSetting.aspx", "menuId=V17", "ctl00$CPHSettingDetail$ddlVipPrice=3", "ctl00$CPHSettingDetail$ddlVipType=2", "ctl00$CPHSettingDetail$txtVipZK=90", "ctl00$CPHSettingDetail$btnSave=btnSave"));
             using (var cn = new SqlConnection(_site.Server.ConnectionString("CalteNo")))
             using (var cmd = new SqlCommand("select sys_var_value from t_sys_system where upper(sys_var_id) = 'VIP_BIRTHDAY_PRICE'", cn))
             {
