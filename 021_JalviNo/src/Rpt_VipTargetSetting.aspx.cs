@@ -102,7 +102,7 @@ public partial class ProCode_Rpt_VipTargetSetting : BasePage
         string url = "VipAddTarget.aspx?t="+DateTime.Now.Ticks+"&frm_id="+Request["menuId"].Trim()+"&oper_id="+GVar.OperId+"&action=0&Type="+Hplantype.Value+"&yearmonth="+Hyearmonth.Value+"&codeid="+Hcodeid.Value+"&timetype="+Htimetype.Value+"&plantype="+Hplantype.Value + "&targettype=" + Htargettype.Value;
         ScriptManager.RegisterStartupScript(Page, Page.GetType(), "add", @"var iWidth=350;var iHeight=260;var iTop = (window.screen.availHeight-30-iHeight)/2;
               var iLeft = (window.screen.availWidth-10-iWidth)/2; 
-              var val=window.showModalDialog('" + HttpUtility.JavaScriptStringEncode(url) + @"', window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=新增会员目标 - 新增; center=yes; scroll=no; resizable=no; status=no'); var OpenTargetCallback = function(val){if(val){  alert('添加成功'); document.getElementById('" + btnSearch.ClientID + "').click();} }", true);
+              var val=window.showModalDialog('" + HttpUtility.JavaScriptStringEncode(url) + @"', window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=新增会员目标 - 新增; center=yes; scroll=no; resizable=no; status=no'); var OpenTargetCallback = function(val){if(val){  alert('添加成功'); document.getElementById('" + btnSearch.ClientID + "').click();} };", true);
 
         // The selection is cleared after opening, so the next modify or delete needs a new row
         // pick.
@@ -129,7 +129,7 @@ public partial class ProCode_Rpt_VipTargetSetting : BasePage
         string url = "VipAddTarget.aspx?t=" + DateTime.Now.Ticks + "&frm_id=" + Request["menuId"].Trim() + "&oper_id=" + GVar.OperId + "&action=1&Type=" + Hplantype.Value + "&yearmonth=" + Hyearmonth.Value + "&codeid=" + Hcodeid.Value + "&timetype=" + Htimetype.Value + "&plantype=" + Hplantype.Value + "&targettype=" + Hplantype.Value;
         ScriptManager.RegisterStartupScript(Page, Page.GetType(), "add", @"var iWidth=350;var iHeight=260;var iTop = (window.screen.availHeight-30-iHeight)/2;
               var iLeft = (window.screen.availWidth-10-iWidth)/2; 
-              var val=window.showModalDialog('" + HttpUtility.JavaScriptStringEncode(url) + @"', window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=新增会员目标 - 修改; center=yes; scroll=no; resizable=no; status=no'); var OpenTargetCallback = function(val){if(val){  alert('保存成功');$('#Hbranchno').val('');$('#Hyearmonth').val(''); document.getElementById('" + btnSearch.ClientID + "').click();} }", true);
+              var val=window.showModalDialog('" + HttpUtility.JavaScriptStringEncode(url) + @"', window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=新增会员目标 - 修改; center=yes; scroll=no; resizable=no; status=no'); var OpenTargetCallback = function(val){if(val){  alert('保存成功');$('#Hbranchno').val('');$('#Hyearmonth').val(''); document.getElementById('" + btnSearch.ClientID + "').click();} };", true);
 
         Hyearmonth.Value = "";
         Hcodeid.Value = "";

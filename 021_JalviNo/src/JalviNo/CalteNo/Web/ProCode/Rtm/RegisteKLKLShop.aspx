@@ -34,6 +34,7 @@
     <asp:Panel ID="panelHeader" runat="server"></asp:Panel>
     <asp:Label ID="lblClsTitle" runat="server"></asp:Label>
     <uc:UCBranchNo ID="txtBranchNo" runat="server" />
+    <input type="hidden" id="hidImgClick" />
     <asp:TextBox ID="txtShopID" runat="server" />
     <asp:TextBox ID="txtMemo" runat="server" />
     <asp:CheckBox ID="chkInsert" runat="server" />

@@ -48,6 +48,7 @@
     <asp:Panel ID="panelHeader" runat="server"></asp:Panel>
     <asp:Label ID="lblClsTitle" runat="server"></asp:Label>
     <uc:UCBranchNo ID="txtBranchNo" runat="server" />
+    <input type="hidden" id="hidImgClick" />
     <asp:TextBox ID="txtPosID" runat="server" />
     <asp:TextBox ID="txtPosName" runat="server" />
     <asp:DropDownList ID="ddlStore" runat="server" />

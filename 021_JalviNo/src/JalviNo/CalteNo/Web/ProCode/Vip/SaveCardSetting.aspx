@@ -5,6 +5,7 @@
 <head runat="server"><meta charset="utf-8" /><title></title></head>
 <body>
 <form id="form1" runat="server">
+<div id="divQuery">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:TextBox ID="hidNO1" runat="server" />
     <asp:RadioButton ID="rdo1" runat="server" />
@@ -18,7 +19,7 @@
     <asp:Button ID="btnAdd1" runat="server" Text="btnAdd1" />
     <asp:Button ID="btnDel1" runat="server" Text="btnDel1" />
     <div id="mydiv1" runat="server"></div>
-    <tc3:GridViewEx ID="gv1" runat="server"></tc3:GridViewEx>
+    <div id="divGv1"><tc3:GridViewEx ID="gv1" runat="server"></tc3:GridViewEx></div>
     <asp:TextBox ID="txtSavLimitAmt" runat="server" />
     <asp:TextBox ID="txtSavingGrantAmt" runat="server" />
     <asp:TextBox ID="txtVipSaveTopLimit" runat="server" />
@@ -55,6 +56,7 @@
     <asp:Button ID="Button2" runat="server" Text="Button2" />
     <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="btnAdd" />
     <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="btnDel" />
+</div>
 </form>
 </body>
 </html>

@@ -6,6 +6,7 @@
 <head runat="server"><meta charset="utf-8" /><title></title></head>
 <body>
 <form id="form1" runat="server">
+<div id="divQuery">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:TextBox ID="hidRDSel" runat="server" />
@@ -101,6 +102,7 @@
     <asp:Button ID="Button2" runat="server" Text="Button2" />
     <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="btnAdd" />
     <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="btnDel" />
+</div>
 </form>
 </body>
 </html>

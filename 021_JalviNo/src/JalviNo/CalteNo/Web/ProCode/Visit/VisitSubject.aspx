@@ -20,7 +20,7 @@
     <asp:TextBox ID="txtSubjs" runat="server" />
     <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="btnSearch" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
-    <tc3:GridViewEx ID="gvItemFabric" runat="server" OnRowDataBound="gvItemFabric_RowDataBound" OnBind="gvItemFabric_Bind" OnCellEdit="gvItemFabric_CellEdit"></tc3:GridViewEx>
+    <div id="div3"><tc3:GridViewEx ID="gvItemFabric" runat="server" OnRowDataBound="gvItemFabric_RowDataBound" OnBind="gvItemFabric_Bind" OnCellEdit="gvItemFabric_CellEdit"></tc3:GridViewEx></div>
     <asp:Image ID="Image4" runat="server" />
     <asp:Label ID="lblReview" runat="server"></asp:Label>
     <asp:Button ID="ImgPageInsert" runat="server" OnClick="ImgPageInsert_Click" Text="ImgPageInsert" />
