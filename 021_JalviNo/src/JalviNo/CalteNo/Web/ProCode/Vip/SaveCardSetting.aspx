@@ -1,6 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Vip_SaveCardSetting" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
+<div id="divQuery">
     <asp:TextBox ID="hidNO1" runat="server" />
     <asp:RadioButton ID="rdo1" runat="server" />
     <asp:RadioButton ID="rdo1_2" runat="server" />
@@ -13,7 +14,7 @@
     <asp:Button ID="btnAdd1" runat="server" Text="btnAdd1" />
     <asp:Button ID="btnDel1" runat="server" Text="btnDel1" />
     <div id="mydiv1" runat="server"></div>
-    <tc3:GridViewEx ID="gv1" runat="server"></tc3:GridViewEx>
+    <div id="divGv1"><tc3:GridViewEx ID="gv1" runat="server"></tc3:GridViewEx></div>
     <asp:TextBox ID="txtSavLimitAmt" runat="server" />
     <asp:TextBox ID="txtSavingGrantAmt" runat="server" />
     <asp:TextBox ID="txtVipSaveTopLimit" runat="server" />
@@ -50,4 +51,5 @@
     <asp:Button ID="Button2" runat="server" Text="Button2" />
     <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="btnAdd" />
     <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="btnDel" />
+</div>
 </asp:Content>
