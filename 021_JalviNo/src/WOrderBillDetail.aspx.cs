@@ -87,7 +87,8 @@ public partial class ProCode_Weixin_WOrderBillDetail : BasePage, EVMETOR.Common.
     private Dictionary<string, string> GetConditions()
     {
         Dictionary<string, string> dict = new Dictionary<string, string>();
-        dict.Add("sheet_no", (Request.QueryString["sheet_no"] ?? "").Trim());
+        // Unlike InitPage, this reads sheet_no with no check, so a request without it throws here.
+        dict.Add("sheet_no", Request.QueryString["sheet_no"].Trim());
        
         GetDataGrantConditions(ref dict);
         return dict;

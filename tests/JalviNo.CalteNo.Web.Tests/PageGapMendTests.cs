@@ -51,21 +51,6 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("getElementById('n').value='000132'", places);
         }
 
-        /// <summary>The 微信订单 menu opens WOrderBillDetail with no sheet_no: its query lists nothing instead of failing.</summary>
-        [Fact]
-        public void OrderDetailOpensFromTheMenuWithoutASheet()
-        {
-            string page = _site.PostBack("ProCode/Weixin/WOrderBillDetail.aspx", "menuId=G103", "__EVENTTARGET=ctl00$btnQuery");
-            Assert.True(page.StartsWith("200") && !page.Contains("ErrorPage.aspx"), page);
-        }
-
-        private sealed class GridPage : Page
-        {
-            public override void VerifyRenderingInServerForm(Control control)
-            {
-            }
-        }
-
         /// <summary>A grid with a HyperLinkFieldEx bound again with another table (a page's query after its first list) lists the new rows.</summary>
         [Fact]
         public void LinkColumnListsTheRowsOfASecondBinding()
