@@ -51,6 +51,13 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("getElementById('n').value='000132'", places);
         }
 
+        private sealed class GridPage : Page
+        {
+            public override void VerifyRenderingInServerForm(Control control)
+            {
+            }
+        }
+
         /// <summary>A grid with a HyperLinkFieldEx bound again with another table (a page's query after its first list) lists the new rows.</summary>
         [Fact]
         public void LinkColumnListsTheRowsOfASecondBinding()
