@@ -107,29 +107,12 @@ public class ProCode_Bas_ItemBrand : BasePage
     {
         string parentNo = ParentNo;
         TreeBindData();
-        SelectNode(TVItemBrand.Nodes[0], parentNo);
+        ProCode_Bas_ItemClass.SelectNode(TVItemBrand.Nodes[0], parentNo);
         gvItemBrand.DataTableBing();
         Alert(message, this.Page);
         if (SIString.TryStr(Request.QueryString["ComPage"]).Trim() == "1")
         {
             RegisterJs("try{Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(SIString.TryStr(Request.QueryString["Refreshid"])) + "').click();}catch(e){}", this.Page);
-        }
-    }
-
-    private static void SelectNode(TreeNode node, string value)
-    {
-        node.Expanded = true;
-        if (node.Value == value)
-        {
-            node.Select();
-            return;
-        }
-        foreach (TreeNode child in node.ChildNodes)
-        {
-            if (value.StartsWith(child.Value))
-            {
-                SelectNode(child, value);
-            }
         }
     }
 }

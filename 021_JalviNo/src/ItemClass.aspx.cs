@@ -116,7 +116,8 @@ public class ProCode_Bas_ItemClass : BasePage
         }
     }
 
-    private static void SelectNode(TreeNode node, string value)
+    /// <summary>Expands the tree down to the node of value and selects it (the brand list, ItemBrand, uses it too).</summary>
+    internal static void SelectNode(TreeNode node, string value)
     {
         node.Expanded = true;
         if (node.Value == value)

@@ -208,10 +208,6 @@ namespace EVMETOR.ISHOP4.BLL
 
         #region 会员、库存
 
-        /// <summary>
-        /// 会员资料查询. Members are limited to the login's branch unless it is head office; with member management by area
-        /// ("1") an area operator sees the members of the branches of its area.
-        /// </summary>
         /// <summary>会员积分收支 (6521): each member's points earned (db_flag other than -1) and spent (-1) in the period, and what is left.</summary>
         public void GetVipScoreInOut(PagingBase page, Dictionary<string, string> c)
         {
@@ -240,6 +236,10 @@ namespace EVMETOR.ISHOP4.BLL
             PagingHelper.Fill(page, sql, "consum_count DESC", ps.ToArray());
         }
 
+        /// <summary>
+        /// 会员资料查询. Members are limited to the login's branch unless it is head office; with member management by area
+        /// ("1") an area operator sees the members of the branches of its area.
+        /// </summary>
         public void GetVipInfoQuery(PagingBase page, Dictionary<string, string> c, string loginBranchNo, string vipManageByArea, bool isAreaOper, string branchAreaNo)
         {
             var ps = new List<SqlParameter>();
