@@ -71,7 +71,7 @@ public partial class ProCode_Fim_FimSetting : BasePage
         {
             PubClass.SetSystemValue("Fim_can_balance", "0");
             PubClass.SetSystemValue("Fim_pay_atonce", "1");
-            PubClass.SetSystemValue("bi_sup_repeat_set", "10");
+            PubClass.SetSystemValue("Fim_external_acc", "10");
             Show();
             Alert("还原默认成功！", Page); 
         }
@@ -102,7 +102,7 @@ public partial class ProCode_Fim_FimSetting : BasePage
             }
             string FimExternalAcc = this.txtBalDayNum.Text.Trim();
 
-            PubClass.SetSystemValue("bi_sup_repeat_set", FimExternalAcc);
+            PubClass.SetSystemValue("Fim_external_acc", FimExternalAcc);
             
             Alert("保存成功！", Page);
         }

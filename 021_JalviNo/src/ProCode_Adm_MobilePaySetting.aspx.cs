@@ -38,8 +38,8 @@ public partial class ProCode_Adm_MobilePaySetting : BasePage
         {
             this.txtPartnerID.Text = PubClass.GetSystemValue("zfb_partner", "");
             this.txtMD5KEY.Text = PubClass.GetSystemValue("zfb_md5key", "");
-            this.rdoZfb1.Checked = false;
-            this.rdoZfb2.Checked = true;
+            this.rdoZfb1.Checked = PubClass.GetSystemValue("alipay_version", "1.0") == "1.0";
+            this.rdoZfb2.Checked = !this.rdoZfb1.Checked;
             this.UseAliPayAuthorization.Checked = PubClass.GetSystemValue("alipay_UseAuthoriza", "0") == "1";
             this.txtPrivateKey.Enabled = !this.UseAliPayAuthorization.Checked;
             this.txtPublicKey.Enabled = !this.UseAliPayAuthorization.Checked;

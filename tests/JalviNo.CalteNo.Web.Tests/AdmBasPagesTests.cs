@@ -40,17 +40,17 @@ namespace JalviNo.CalteNo.Web.Tests
                 var page = new ProCode_Adm_Role();
                 Assert.Equal("1", page.IsHaveRole("001"));
                 Assert.Equal("0", page.IsHaveRole("T16"));
-                Assert.Equal("{success:false,msg:'角色为空!'}", page.SaveRights(" ", "A102_1", ""));
+                Assert.Equal("{success:false,msg:'角色为空!'}", page.SaveRights(" ", "A102_grant1", ""));
 
                 EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_sys_role (role_id, role_name, branch, memo) values ('T16', '店长', '0000', '')");
                 Assert.Equal("1", page.IsHaveRole("T16"));
-                Assert.Equal("{success:true}", page.SaveRights("T16", "A102_1,A102_3", "A102_2"));
+                Assert.Equal("{success:true}", page.SaveRights("T16", "A102_grant1,A102_grant3", "A102_grant2"));
                 DataRow grant = Grant("T16", "A102");
                 Assert.Equal("1", grant["grant1"].ToString());
                 Assert.Equal("0", grant["grant2"].ToString());
                 Assert.Equal("1", grant["grant3"].ToString());
 
-                Assert.Equal("{success:true}", page.SaveRights("T16", "A102_2", "A102_1"));
+                Assert.Equal("{success:true}", page.SaveRights("T16", "A102_grant2", "A102_grant1"));
                 grant = Grant("T16", "A102");
                 Assert.Equal("0", grant["grant1"].ToString());
                 Assert.Equal("1", grant["grant2"].ToString());

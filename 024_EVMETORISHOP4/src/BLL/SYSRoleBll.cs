@@ -130,8 +130,8 @@ namespace EVMETOR.ISHOP4.BLL
         }
 
         /// <summary>
-        /// Sets the role's rights: each key is a menu, its value the grant numbers joined with ',', a number
-        /// with '-' taking that right away. Returns the rows written.
+        /// Sets the role's rights: each key is a menu, its value the page's right names (grant0 ... grant12) joined
+        /// with ',', a name with '-' taking that right away. Returns the rows written.
         /// </summary>
         public int SetRight(Hashtable rights, string roleId)
         {
@@ -145,7 +145,7 @@ namespace EVMETOR.ISHOP4.BLL
                 foreach (string grant in Convert.ToString(entry.Value).Split(',').Select(g => g.Trim()).Where(g => g.Length > 0))
                 {
                     int number;
-                    if (!int.TryParse(grant.TrimStart('-'), out number) || number < 0 || number >= GrantCount)
+                    if (!int.TryParse(grant.TrimStart('-').Replace("grant", string.Empty), out number) || number < 0 || number >= GrantCount)
                     {
                         continue;
                     }

@@ -11,8 +11,8 @@
     <asp:TextBox ID="txtShopno" runat="server" />
     <asp:CheckBox ID="ckSpayFaceFirst" runat="server" OnCheckedChanged="ckSpayFaceFirst_CheckedChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtPayName" runat="server" />
-    <asp:RadioButton ID="rdoZfb1" runat="server" />
-    <asp:RadioButton ID="rdoZfb2" runat="server" />
+    <asp:RadioButton ID="rdoZfb1" runat="server" GroupName="rdoZfb" />
+    <asp:RadioButton ID="rdoZfb2" runat="server" GroupName="rdoZfb" />
     <asp:CheckBox ID="UseAliPayAuthorization" runat="server" />
     <asp:TextBox ID="txtPartnerID" runat="server" />
     <asp:TextBox ID="txtMD5KEY" runat="server" />

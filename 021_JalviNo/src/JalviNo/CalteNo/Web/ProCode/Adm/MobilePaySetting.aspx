@@ -1,8 +1,8 @@
 <%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Adm_MobilePaySetting" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:RadioButton ID="rdoZfb1" runat="server" />
-    <asp:RadioButton ID="rdoZfb2" runat="server" />
+    <asp:RadioButton ID="rdoZfb1" runat="server" GroupName="rdoZfb" />
+    <asp:RadioButton ID="rdoZfb2" runat="server" GroupName="rdoZfb" />
     <asp:CheckBox ID="UseAliPayAuthorization" runat="server" />
     <asp:TextBox ID="txtPartnerID" runat="server" />
     <asp:TextBox ID="txtMD5KEY" runat="server" />

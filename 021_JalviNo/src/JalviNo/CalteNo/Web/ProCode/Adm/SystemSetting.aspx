@@ -68,8 +68,8 @@
     <asp:RadioButton ID="rdoDXMode3" runat="server" />
     <asp:RadioButton ID="rdoDateUploadY" runat="server" GroupName="rdoDateUpload" />
     <asp:RadioButton ID="rdoDateUploadN" runat="server" GroupName="rdoDateUpload" />
-    <asp:RadioButton ID="rdoZfb1" runat="server" OnCheckedChanged="rdoZfb1_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoZfb2" runat="server" />
+    <asp:RadioButton ID="rdoZfb1" runat="server" GroupName="rdoZfb" OnCheckedChanged="rdoZfb1_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoZfb2" runat="server" GroupName="rdoZfb" />
     <asp:CheckBox ID="UseAliPayAuthorization" runat="server" />
     <asp:TextBox ID="txtPartnerID" runat="server" />
     <asp:TextBox ID="txtMD5KEY" runat="server" />

@@ -2,28 +2,28 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <asp:RadioButton ID="rdoAutoItemNOY" runat="server" GroupName="rdoAutoItemNO" OnCheckedChanged="rdoAutoItemNOY_CheckedChanged" AutoPostBack="True" />
     <asp:RadioButton ID="rdoAutoItemNON" runat="server" GroupName="rdoAutoItemNO" OnCheckedChanged="rdoAutoItemNON_CheckedChanged" AutoPostBack="True" />
-    <asp:TextBox ID="txtItemNoNum" runat="server" />
-    <asp:TextBox ID="txtNoNum" runat="server" />
-    <asp:DropDownList ID="ddlItemNoPreType" runat="server" OnSelectedIndexChanged="ddlItemNoPreType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">固定前缀</asp:ListItem><asp:ListItem Value="1">类别</asp:ListItem></asp:DropDownList>
+    <asp:TextBox ID="txtItemNoNum" runat="server" Enabled="false" />
+    <asp:TextBox ID="txtNoNum" runat="server" Enabled="false" />
+    <asp:DropDownList ID="ddlItemNoPreType" runat="server" Enabled="false" OnSelectedIndexChanged="ddlItemNoPreType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">固定前缀</asp:ListItem><asp:ListItem Value="1">类别</asp:ListItem></asp:DropDownList>
     <div id="divbm1" runat="server"></div>
-    <asp:TextBox ID="txtPreNums1" runat="server" />
+    <asp:TextBox ID="txtPreNums1" runat="server" Enabled="false" />
     <div id="divbm2" runat="server"></div>
-    <asp:TextBox ID="txtPreNums2" runat="server" />
-    <asp:TextBox ID="txtVenderNo" runat="server" />
+    <asp:TextBox ID="txtPreNums2" runat="server" Enabled="false" />
+    <asp:TextBox ID="txtVenderNo" runat="server" Enabled="false" />
     <asp:RadioButton ID="rdoSubNoY" runat="server" GroupName="rdoSubNo" OnCheckedChanged="rdoSubNoY_CheckedChanged" AutoPostBack="True" />
     <asp:RadioButton ID="rdoSubNoN" runat="server" GroupName="rdoSubNo" OnCheckedChanged="rdoSubNoN_CheckedChanged" AutoPostBack="True" />
-    <asp:TextBox ID="txtSubNo" runat="server" />
-    <asp:TextBox ID="txtSubNum" runat="server" />
-    <asp:DropDownList ID="ddlPris" runat="server" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">固定前缀</asp:ListItem><asp:ListItem Value="1">类别</asp:ListItem><asp:ListItem Value="2">供应商</asp:ListItem><asp:ListItem Value="3">货号</asp:ListItem></asp:DropDownList>
+    <asp:TextBox ID="txtSubNo" runat="server" Enabled="false" />
+    <asp:TextBox ID="txtSubNum" runat="server" Enabled="false" />
+    <asp:DropDownList ID="ddlPris" runat="server" Enabled="false" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">固定前缀</asp:ListItem><asp:ListItem Value="1">类别</asp:ListItem><asp:ListItem Value="2">供应商</asp:ListItem><asp:ListItem Value="3">货号</asp:ListItem></asp:DropDownList>
     <div id="divSub1" runat="server"></div>
-    <asp:TextBox ID="txtPreNum1" runat="server" />
+    <asp:TextBox ID="txtPreNum1" runat="server" Enabled="false" />
     <div id="divSub2" runat="server"></div>
-    <asp:TextBox ID="txtPreNum2" runat="server" />
+    <asp:TextBox ID="txtPreNum2" runat="server" Enabled="false" />
     <div id="divSub3" runat="server"></div>
-    <asp:TextBox ID="txtPreNum3" runat="server" />
+    <asp:TextBox ID="txtPreNum3" runat="server" Enabled="false" />
     <div id="divSub4" runat="server"></div>
-    <asp:TextBox ID="txtPreNum4" runat="server" />
-    <asp:CheckBox ID="ckGetItemNo" runat="server" OnCheckedChanged="ckGetItemNo_CheckedChanged" AutoPostBack="True" />
+    <asp:TextBox ID="txtPreNum4" runat="server" Enabled="false" />
+    <asp:CheckBox ID="ckGetItemNo" runat="server" Enabled="false" OnCheckedChanged="ckGetItemNo_CheckedChanged" AutoPostBack="True" />
     <asp:RadioButton ID="rdoSupplierNameY" runat="server" GroupName="rdoSupplierName" />
     <asp:RadioButton ID="rdoSupplierNameN" runat="server" GroupName="rdoSupplierName" />
     <asp:RadioButton ID="rdoStockSupplierY" runat="server" GroupName="rdoStockSupplier" />

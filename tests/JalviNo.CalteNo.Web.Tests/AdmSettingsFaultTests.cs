@@ -1,0 +1,97 @@
+using System.Data;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Enterprise.Tests.Shared;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>Issue 38, item 1: the rights the Role page saves, as its script calls it, reach the role and its operators' menu.</summary>
+    [Collection(SiteCollection.Name)]
+    public class AdmRoleRightsFaultTests
+    {
+        private readonly CalteNoSite _site;
+
+        public AdmRoleRightsFaultTests(CalteNoSite site)
+        {
+            _site = site;
+        }
+
+        /// <summary>
+        /// Role 002 given 操作员管理 (A101: 打开, 新增) and 修改密码 (A104: 打开) under the page's right ids keeps them when
+        /// re-read, and an operator of role 002 is given those two pages of the 系统管理 group and no other.
+        /// </summary>
+        [Fact]
+        public void RoleRightsReachTheRoleAndItsOperatorsMenu()
+        {
+            _site.Run(() =>
+            {
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_sys_role (role_id, role_name, branch, memo) values ('002', '收银员', '0000', '')");
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_sys_oper_roles (oper_id, role_id) values ('8038', '002')");
+                var page = new ProCode_Adm_Role();
+                Assert.Equal("{success:true}", page.SaveRights("002", "A101_grant0,A101_grant1,A104_grant0", "A101_grant2"));
+
+                DataTable rights = new EVMETOR.ISHOP4.BLL.SYSRoleBll().GetRightByRoleAndMoudle("002", "A");
+                DataRow a101 = rights.Select("menu_id = 'A101'")[0], a104 = rights.Select("menu_id = 'A104'")[0];
+                Assert.Equal(new[] { "1", "1", "0" }, new[] { a101["g0"], a101["g1"], a101["g2"] }.Select(v => v.ToString().Trim()));
+                Assert.Equal("1", a104["g0"].ToString().Trim());
+
+                var menu = new EVMETOR.ISHOP4.BLL.SYSMenuBll().GetModuMenu("8038", "", "A1");
+                Assert.Equal(new[] { "A101", "A104" }, menu.Select(m => m.menu_id.Trim()).OrderBy(m => m));
+            });
+        }
+    }
+
+    /// <summary>Issue 38, item 3: settings that answered 保存成功 and opened again unchanged.</summary>
+    [Collection(PageSiteCollection.Name)]
+    public class AdmSettingsFaultTests
+    {
+        private const string P = "ctl00$CPHSettingDetail$";
+        private readonly PageSite _site;
+
+        public AdmSettingsFaultTests(PageSite site)
+        {
+            _site = site;
+        }
+
+        /// <summary>财务设置: the balance days are kept under the name the page reads, and 商品设置's supplier-name setting stays off.</summary>
+        [Fact]
+        public void FimSettingKeepsTheBalanceDays()
+        {
+            const string page = "ProCode/Fim/FimSetting.aspx";
+            _site.Sql("DELETE FROM t_sys_system WHERE upper(sys_var_id) IN ('BI_SUP_REPEAT_SET', 'FIM_EXTERNAL_ACC')");
+            _site.Sql("INSERT INTO t_sys_system (sys_var_id, sys_var_value) VALUES ('bi_sup_repeat_set', '0')");
+            Assert.Contains("保存成功！", _site.PostBack(page, "menuId=E2", P + "txtBalDayNum=15", P + "btnSave=btnSave"));
+            Assert.Contains("value=\"15\" name=\"" + P + "txtBalDayNum\"", _site.Get(page, "menuId=E2"));
+            Assert.Contains("value=\"rdoSupplierNameN\" checked=\"checked\"", _site.Get("ProCode/Bas/ItemSetting.aspx", "menuId=B1"));
+        }
+
+        /// <summary>
+        /// 商品设置: the item-number length is taken only with 自动生成货号 on, so the page opens with it closed while the
+        /// rule is off; turned on, the length typed is kept and the page opens with it again.
+        /// </summary>
+        [Fact]
+        public void ItemSettingKeepsTheItemNumberLength()
+        {
+            const string page = "ProCode/Bas/ItemSetting.aspx";
+            Assert.Matches("name=\"" + Regex.Escape(P) + "txtItemNoNum\"[^>]*disabled", _site.Get(page, "menuId=B1"));
+            Assert.Contains("保存成功!", _site.PostBack(page, "menuId=B1", P + "rdoAutoItemNO=rdoAutoItemNOY", P + "txtItemNoNum=20",
+                P + "txtNoNum=1", P + "txtPreNums2=AB", P + "btnSave=btnSave"));
+            Assert.Matches("value=\"20\" name=\"" + Regex.Escape(P) + "txtItemNoNum\" id=\"[^\"]+\" onblur", _site.Get(page, "menuId=B1"));
+        }
+
+        /// <summary>
+        /// 支付设置: the page opens on the 支付宝 version saved, so a partner id saved under 1.0 is kept with 1.0 on the
+        /// next save instead of the page falling back to 2.0, which does not save it.
+        /// </summary>
+        [Fact]
+        public void MobilePaySettingKeepsThePartnerId()
+        {
+            const string page = "ProCode/Adm/MobilePaySetting.aspx";
+            Assert.Contains("保存成功！", _site.PostBack(page, "menuId=E220", P + "rdoZfb=rdoZfb1", P + "txtPartnerID=2088001", P + "btnSave=btnSave"));
+            string opened = _site.Get(page, "menuId=E220");
+            Assert.Contains("value=\"2088001\" name=\"" + P + "txtPartnerID\"", opened);
+            Assert.Contains("value=\"rdoZfb1\" checked=\"checked\"", opened);
+        }
+    }
+}
