@@ -65,15 +65,15 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             const string page = "ProCode/Pur/PurchaseGuide.aspx";
             const string query = "menuId=P11";
-            string manual = _site.PostBack(page, query, "rdoCheck=手工输入", "__EVENTTARGET=rdoCheck");
-            string next = _site.PostBackFrom(manual, page, query, "rdoCheck=手工输入", "txtBranchNo$txtNO=0000", "btnNext=btnNext");
-            string row = _site.PostBackFrom(next, page, query, "rdoCheck=手工输入", "__EVENTTARGET=btnInsert");
-            Assert.Contains("name=\"gvDetail$ctl02$txtCol2\"", row);
+            string manual = _site.PostBack(page, query, "ctl00$MPContent$rdoCheck=手工输入", "__EVENTTARGET=ctl00$MPContent$rdoCheck");
+            string next = _site.PostBackFrom(manual, page, query, "ctl00$MPContent$rdoCheck=手工输入", "ctl00$MPContent$txtBranchNo$txtNO=0000", "ctl00$MPContent$btnNext=btnNext");
+            string row = _site.PostBackFrom(next, page, query, "ctl00$MPContent$rdoCheck=手工输入", "__EVENTTARGET=ctl00$MPContent$btnInsert");
+            Assert.Contains("name=\"ctl00$MPContent$gvDetail$ctl02$txtCol2\"", row);
 
-            string typed = _site.PostBackFrom(row, page, query, "rdoCheck=手工输入", "gvDetail$ctl02$txtCol2=690000000002");
+            string typed = _site.PostBackFrom(row, page, query, "ctl00$MPContent$rdoCheck=手工输入", "ctl00$MPContent$gvDetail$ctl02$txtCol2=690000000002");
             Assert.Contains("<td>牙刷</td>", typed);
-            string qty = _site.PostBackFrom(typed, page, query, "rdoCheck=手工输入", "gvDetail$ctl02$txtCol16=5");
-            Assert.Contains("自动生成订单1张", _site.PostBackFrom(qty, page, query, "rdoCheck=手工输入", "btnNextEnd=btnNextEnd"));
+            string qty = _site.PostBackFrom(typed, page, query, "ctl00$MPContent$rdoCheck=手工输入", "ctl00$MPContent$gvDetail$ctl02$txtCol16=5");
+            Assert.Contains("自动生成订单1张", _site.PostBackFrom(qty, page, query, "ctl00$MPContent$rdoCheck=手工输入", "ctl00$MPContent$btnNextEnd=btnNextEnd"));
         }
 
         /// <summary>

@@ -247,9 +247,9 @@ namespace JalviNo.CalteNo.Web.Tests
         public void PurchaseGuideOrdersWhatIsBelowTarget()
         {
             const string page = "ProCode/Pur/PurchaseGuide.aspx";
-            string proposed = _site.PostBack(page, "menuId=P18", "rdoCheck=按库存存量指标采购", "btnNext=btnNext");
+            string proposed = _site.PostBack(page, "menuId=P18", "ctl00$MPContent$rdoCheck=按库存存量指标采购", "ctl00$MPContent$btnNext=btnNext");
             Assert.Contains("<td>690000000001</td>", proposed);
-            Assert.Contains("自动生成订单1张", _site.PostBackFrom(proposed, page, "menuId=P18", "rdoCheck=按库存存量指标采购", "btnNextEnd=btnNextEnd"));
+            Assert.Contains("自动生成订单1张", _site.PostBackFrom(proposed, page, "menuId=P18", "ctl00$MPContent$rdoCheck=按库存存量指标采购", "ctl00$MPContent$btnNextEnd=btnNextEnd"));
         }
 
         /// <summary>要货向导 (Dcm DYGuide): by a store's sales, the guide proposes what it sold and makes its request sheet (DY).</summary>

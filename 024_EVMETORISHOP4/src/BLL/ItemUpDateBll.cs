@@ -30,7 +30,8 @@ namespace EVMETOR.ISHOP4.BLL
             string a = string.IsNullOrEmpty(alias) ? "" : alias + ".";
             string where = "1 = 1";
             string[] nos = Split(m.item_no);
-            if (nos.Length > 0) where += " AND " + a + "item_no IN (" + In("w", nos, ps) + ")";
+            // A list given with no item in it ('' when nothing is ticked) selects no item (IN (NULL)), not every item.
+            if (nos.Length > 0 || !string.IsNullOrWhiteSpace(m.item_no)) where += " AND " + a + "item_no IN (" + In("w", nos, ps) + ")";
             if (!string.IsNullOrEmpty(m.item_clsno))
             {
                 where += " AND " + a + "item_clsno LIKE @w_cls";
