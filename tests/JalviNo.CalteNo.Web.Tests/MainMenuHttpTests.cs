@@ -40,7 +40,7 @@ namespace JalviNo.CalteNo.Web.Tests
                 Assert.Contains("AddMenu('E201', '系统参数', '/ProCode/Adm/SystemSetting.aspx?menuId=E201', 'BROW')", menu);
                 Assert.Contains("AddMenu('9999', '主导航', 'MainChart.aspx?menuId=D203', 'BROW')", menu);
                 // a link opens its page when the frame sends it
-                Assert.Contains("id=\"btnQuery\"", Get(admin, url + "ProCode/Vip/VipInfo.aspx?menuId=6101", url + "MainPage/MainFrame.aspx"));
+                Assert.Contains("id=\"ctl00_MPContent_btnQuery\"", Get(admin, url + "ProCode/Vip/VipInfo.aspx?menuId=6101", url + "MainPage/MainFrame.aspx"));
 
                 string viewer = Get(LogIn(url, "8028"), url + "MainPage/MainIndex.aspx", url + "MainPage/MainFrame.aspx");
                 Assert.Contains("/ProCode/Adm/Role.aspx?menuId=A102", viewer);

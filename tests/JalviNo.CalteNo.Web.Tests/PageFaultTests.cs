@@ -36,7 +36,7 @@ namespace JalviNo.CalteNo.Web.Tests
         [Fact]
         public void NewMemberTypeOpenedAsVipTypeOpensItIsInserted()
         {
-            string opener = _site.PostBack("ProCode/Vip/VipType.aspx", "menuId=V17", "__EVENTTARGET=btnInsert");
+            string opener = _site.PostBack("ProCode/Vip/VipType.aspx", "menuId=V17", "__EVENTTARGET=ctl00$MPContent$btnInsert");
             string query = Regex.Match(opener, "VipTypeInput\\.aspx\\?(menuId=[^&]*&type_id=&type=\\d+)").Groups[1].Value;
             Assert.NotEqual("", query);
 

@@ -69,10 +69,10 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             _site.Sql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, branch_no) values ('PB173', 'PB173', '02', 'Gold', '0', '0001')");
             string tree = _site.Get("ProCode/Vip/VipInfo.aspx", "menuId=V17");
-            string node = Regex.Match(tree, "__doPostBack\\(&#39;TVVipType&#39;,&#39;([^&]*)&#39;\\)\">\\[02\\]").Groups[1].Value;
+            string node = Regex.Match(tree, "__doPostBack\\(&#39;ctl00\\$MPContent\\$TVVipType&#39;,&#39;([^&]*)&#39;\\)\">\\[02\\]").Groups[1].Value;
             Assert.NotEqual("", node);
 
-            string listed = _site.PostBack("ProCode/Vip/VipInfo.aspx", "menuId=V17", "__EVENTTARGET=TVVipType", "__EVENTARGUMENT=" + node);
+            string listed = _site.PostBack("ProCode/Vip/VipInfo.aspx", "menuId=V17", "__EVENTTARGET=ctl00$MPContent$TVVipType", "__EVENTARGUMENT=" + node);
             Assert.Contains("PB173", listed);
             Assert.DoesNotContain("V0001", listed);
         }
@@ -147,7 +147,7 @@ namespace JalviNo.CalteNo.Web.Tests
             const string page = "ProCode/Vip/VipTypeInput.aspx";
             Assert.Contains("请选择会员价，请输入!", _site.PostBack(page, "menuId=V17&type=0", "txtVipTypeId=17", "txtTypeName=TypePB", "ddlSaleWay=1", "ddlVipType=0", "btnSave=btnSave"));
             Assert.Contains("保存成功！", _site.PostBack(page, "menuId=V17&type=0", "txtVipTypeId=17", "txtTypeName=TypePB", "ddlSaleWay=1", "ddlVipType=2", "btnSave=btnSave"));
-            Assert.Contains("TypePB", _site.PostBack("ProCode/Vip/VipType.aspx", "menuId=V17", "btnRefresh=btnRefresh"));
+            Assert.Contains("TypePB", _site.PostBack("ProCode/Vip/VipType.aspx", "menuId=V17", "ctl00$MPContent$btnRefresh=btnRefresh"));
         }
     }
 }
