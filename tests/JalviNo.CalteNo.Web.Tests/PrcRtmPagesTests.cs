@@ -274,10 +274,11 @@ namespace JalviNo.CalteNo.Web.Tests
             const string page = "ProCode/Prc/GiftCertificateSetDetail.aspx";
             const string query = "menuId=P18&action=add&CertCls=01&parCertCode=";
             string today = System.DateTime.Today.ToString("yyyy-MM-dd");
-            string[] fields = { "txtCertCode=18", "txtDescrible=GiftEighteen", "ddlCertType=0", "txtCertVal=20", "rdoValidity=radDate", "txtBeginAndEnd$txtBeginDate=" + today,
-                "txtBeginAndEnd$txtEndDate=" + System.DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"), "chkMonday=on", "rdoCodeWay=rdoHand", "__EVENTTARGET=btnSave" };
+            const string m = "ctl00$MPContent$";
+            string[] fields = { m + "txtCertCode=18", m + "txtDescrible=GiftEighteen", m + "ddlCertType=0", m + "txtCertVal=20", m + "rdoValidity=radDate", m + "txtBeginAndEnd$txtBeginDate=" + today,
+                m + "txtBeginAndEnd$txtEndDate=" + System.DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"), m + "chkMonday=on", m + "rdoCodeWay=rdoHand", "__EVENTTARGET=" + m + "btnSave" };
             Assert.Contains("编码需为四位编码！", _site.PostBack(page, query, fields));
-            fields[0] = "txtCertCode=0018";
+            fields[0] = m + "txtCertCode=0018";
             Assert.Contains("保存成功！", _site.PostBack(page, query, fields));
             Assert.Equal("1", Rows("select validity_type from t_rm_giftcert_baseinfo where cert_code = '0018'").Rows[0][0].ToString());
         }

@@ -185,7 +185,7 @@ namespace EVMETOR.ISHOP4.BLL
 
         public DataTable GetLimitUseBranchList(Dictionary<string, string> dic)
         {
-            return RmSql.Query("select u.branch_no, b.branch_name, b.IsClose as isclose, u.share_value from t_rm_giftcert_usebranch u left join t_bd_branch_info b on b.branch_no = u.branch_no where u.cert_code = @p0 order by u.branch_no", Val(dic, "cert_code"));
+            return RmSql.Query("select u.branch_no, b.branch_name, b.IsClose as isclose, u.share_value, u.share_value as share_rate from t_rm_giftcert_usebranch u left join t_bd_branch_info b on b.branch_no = u.branch_no where u.cert_code = @p0 order by u.branch_no", Val(dic, "cert_code"));
         }
 
         /// <summary>The kind's limited goods (Limit_GoodsType I item, C class, B brand) as code_id/code_name.</summary>

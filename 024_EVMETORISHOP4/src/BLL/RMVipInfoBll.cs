@@ -205,18 +205,22 @@ namespace EVMETOR.ISHOP4.BLL
             return PageVip(pb, where, dic, ps);
         }
 
-        /// <summary>The selection of the "select members" page: level, sex, card id, card range, points range, branch, mobile.</summary>
+        /// <summary>
+        /// The selection of the "select members" page: level ("%" all), sex, card id, card range, points range, branch,
+        /// mobile. The page passes 0 for an empty range box, so a bound of 0 is no bound.
+        /// </summary>
         private string NumWhere(Dictionary<string, string> dic, List<SqlParameter> ps)
         {
             var sb = new StringBuilder();
             Action<string, string, object> add = (cond, name, value) => { sb.Append(cond); ps.Add(new SqlParameter(name, value)); };
-            if (Val(dic, "cardType") != "" && Val(dic, "cardType") != "ALL") add(" and a.card_type = @n_type", "@n_type", Val(dic, "cardType"));
+            Func<string, bool> bound = key => Val(dic, key) != "" && RmSql.Dec(Val(dic, key)) != 0;
+            if (Val(dic, "cardType") != "" && Val(dic, "cardType") != "ALL" && Val(dic, "cardType") != "%") add(" and a.card_type = @n_type", "@n_type", Val(dic, "cardType"));
             if (Val(dic, "vipSex") != "" && Val(dic, "vipSex") != "ALL") add(" and a.vip_sex = @n_sex", "@n_sex", Val(dic, "vipSex"));
             if (Val(dic, "cardID") != "") add(" and a.card_id like @n_card", "@n_card", "%" + Val(dic, "cardID") + "%");
-            if (Val(dic, "minCard") != "") add(" and a.card_id >= @n_min", "@n_min", Val(dic, "minCard"));
-            if (Val(dic, "maxCard") != "") add(" and a.card_id <= @n_max", "@n_max", Val(dic, "maxCard"));
-            if (Val(dic, "accMin") != "") add(" and isnull(a.acc_num, 0) - isnull(a.dec_num, 0) >= @n_accmin", "@n_accmin", RmSql.Dec(Val(dic, "accMin")));
-            if (Val(dic, "accMax") != "") add(" and isnull(a.acc_num, 0) - isnull(a.dec_num, 0) <= @n_accmax", "@n_accmax", RmSql.Dec(Val(dic, "accMax")));
+            if (bound("minCard")) add(" and a.card_id >= @n_min", "@n_min", Val(dic, "minCard"));
+            if (bound("maxCard")) add(" and a.card_id <= @n_max", "@n_max", Val(dic, "maxCard"));
+            if (bound("accMin")) add(" and isnull(a.acc_num, 0) - isnull(a.dec_num, 0) >= @n_accmin", "@n_accmin", RmSql.Dec(Val(dic, "accMin")));
+            if (bound("accMax")) add(" and isnull(a.acc_num, 0) - isnull(a.dec_num, 0) <= @n_accmax", "@n_accmax", RmSql.Dec(Val(dic, "accMax")));
             if (Val(dic, "branchNo") != "" && Val(dic, "branchNo") != "ALL") add(" and a.branch_no = @n_branch", "@n_branch", Val(dic, "branchNo"));
             if (Val(dic, "vipTel") != "") add(" and a.mobile like @n_tel", "@n_tel", "%" + Val(dic, "vipTel") + "%");
             return sb.ToString() + Scope(dic, ps);
@@ -282,12 +286,12 @@ namespace EVMETOR.ISHOP4.BLL
             return DAL.DBHelper.GetData("select a.card_id, a.card_no, a.card_type, a.acc_num, a.dec_num, isnull(a.acc_num, 0) - isnull(a.dec_num, 0) as now_acc_num from t_rm_vip_info a where 1 = 1" + condition + Scope(dic, ps) + " order by a.card_id", ps.ToArray());
         }
 
-        /// <summary>Name and mobile of the cards, for a batch message.</summary>
-        public DataTable GetVipInfoInBatchSendSMS(List<string> cardIds)
+        /// <summary>The members of the mobile numbers, for a batch message: name, mobelNmu (mobile) and cardId, as SendGroup lists them.</summary>
+        public DataTable GetVipInfoInBatchSendSMS(List<string> mobiles)
         {
             var ps = new List<SqlParameter>();
-            string list = RmSql.In("c", cardIds ?? new List<string>(), ps);
-            return DAL.DBHelper.GetData("select card_id, card_no, vip_name as name, mobile from t_rm_vip_info where card_id in (" + list + ")", ps.ToArray());
+            string list = RmSql.In("c", mobiles ?? new List<string>(), ps);
+            return DAL.DBHelper.GetData("select vip_name as name, mobile as mobelNmu, card_id as cardId from t_rm_vip_info where mobile in (" + list + ")", ps.ToArray());
         }
 
         /// <summary>Member attribute kinds (t_rm_vip_pro: type_no, type_name, use_flag).</summary>
