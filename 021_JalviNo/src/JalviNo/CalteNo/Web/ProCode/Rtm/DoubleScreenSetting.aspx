@@ -3,35 +3,52 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>双屏设置</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>双屏设置</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TextBox ID="hidGGNO" runat="server" />
-    <asp:TextBox ID="hidBFNO" runat="server" />
-    <asp:TextBox ID="hidBFFileName" runat="server" />
-    <asp:TextBox ID="hidBFBranchList" runat="server" />
-    <input type="button" id="hidBFAdd" runat="server" OnServerClick="hidBFAdd_Click" />
-    <asp:TextBox ID="hidBFExistNames" runat="server" />
-    <asp:RadioButton ID="rdoUnifySetY" runat="server" GroupName="rdoUnifySet" />
-    <asp:RadioButton ID="rdoUnifySetN" runat="server" GroupName="rdoUnifySet" />
-    <asp:Button ID="btnAddfBF" runat="server" Text="btnAddfBF" />
-    <asp:Button ID="btnModifyPlay" runat="server" Text="btnModifyPlay" />
-    <asp:Button ID="btnDelBF" runat="server" Text="btnDelBF" />
-    <tc3:GridViewEx ID="gvBF" runat="server"></tc3:GridViewEx>
-    <asp:Button ID="btnAddfGG" runat="server" Text="btnAddfGG" />
-    <asp:Button ID="btnModifyGG" runat="server" Text="btnModifyGG" />
-    <asp:Button ID="btnDelGG" runat="server" Text="btnDelGG" />
-    <tc3:GridViewEx ID="gvGG" runat="server"></tc3:GridViewEx>
+    <asp:TextBox ID="hidGGNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidBFNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidBFFileName" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidBFBranchList" runat="server" Style="display: none" />
+    <input type="button" id="hidBFAdd" runat="server" OnServerClick="hidBFAdd_Click" style="display: none" />
+    <asp:TextBox ID="hidBFExistNames" runat="server" Style="display: none" />
+    <div id="divQuery">
+    统一管理双屏播放及广告列表：<asp:RadioButton ID="rdoUnifySetY" runat="server" GroupName="rdoUnifySet" Text="是" />
+    <asp:RadioButton ID="rdoUnifySetN" runat="server" GroupName="rdoUnifySet" Text="否" />
+    <h4>播放文件</h4>
+    <asp:Button ID="btnAddfBF" runat="server" Text="新增" />
+    <asp:Button ID="btnModifyPlay" runat="server" OnClick="btnModifyPlay_ServerClick" Text="修改" />
+    <asp:Button ID="btnDelBF" runat="server" OnClick="btnDelBF_ServerClick" Text="删除" />
+    <tc3:GridViewEx ID="gvBF" runat="server" AutoGenerateColumns="False">
+    <Columns>
+        <tc3:BoundFieldEx ColName="rownumber" DataField="rownumber" HeaderText="行号" />
+        <tc3:BoundFieldEx ColName="adver_content" DataField="adver_content" HeaderText="播放文件" />
+        <tc3:BoundFieldEx ColName="branch_list" DataField="branch_list" HeaderText="适用分店" />
+    </Columns>
+    </tc3:GridViewEx>
+    <h4>广告内容</h4>
+    <asp:Button ID="btnAddfGG" runat="server" OnClick="btnAddfGG_ServerClick" Text="新增" />
+    <asp:Button ID="btnModifyGG" runat="server" OnClick="btnModifyGG_ServerClick" Text="修改" />
+    <asp:Button ID="btnDelGG" runat="server" OnClick="btnDelGG_ServerClick" Text="删除" />
+    <tc3:GridViewEx ID="gvGG" runat="server" AutoGenerateColumns="False">
+    <Columns>
+        <tc3:BoundFieldEx ColName="rownumber" DataField="rownumber" HeaderText="行号" />
+        <tc3:BoundFieldEx ColName="adver_content" DataField="adver_content" HeaderText="广告内容" />
+        <tc3:BoundFieldEx ColName="branch_list" DataField="branch_list" HeaderText="适用分店" />
+    </Columns>
+    </tc3:GridViewEx>
+    </div>
     <asp:Panel ID="pnlNew" runat="server"></asp:Panel>
     <asp:Label ID="lblGGTitle" runat="server"></asp:Label>
-    <uc:UCBaseCode ID="txtTo" runat="server" />
-    <asp:TextBox ID="txtGGContent" runat="server" />
-    <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" Text="btnOK" />
-    <asp:Button ID="btnBack" runat="server" Text="btnBack" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="Button2" runat="server" Text="Button2" />
+    适用分店：<uc:UCBaseCode ID="txtTo" runat="server" UCBaseType="BranchList" />
+    广告内容：<asp:TextBox ID="txtGGContent" runat="server" />
+    <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" Text="确定" />
+    <asp:Button ID="btnBack" runat="server" Text="返回" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="Button2" runat="server" Text="Button2" Style="display: none" />
 </form>
 </body>
 </html>

@@ -1,25 +1,26 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Rtm_RegisteKLKLShop" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.master" AutoEventWireup="true" Inherits="ProCode_Rtm_RegisteKLKLShop" Title="店铺注册" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
+    <h3>店铺注册</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click">btnInsert</button>
-    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_Click">btnModify</button>
-    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">btnDelete</button>
-    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">btnPrint</button>
-    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
-    <button type="button" id="btnReturn" runat="server">btnReturn</button>
-    <asp:TextBox ID="hidOpenUrl" runat="server" />
-    <asp:TextBox ID="hidSheet_No" runat="server" />
-    <asp:TextBox ID="hidApprove_Flag" runat="server" />
-    <asp:TextBox ID="hidOrder_Status" runat="server" />
-    <asp:TextBox ID="txtKeyword" runat="server" />
-    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
+    <div id="div_RootHeader">
+    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click">新增</button>
+    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_Click">修改</button>
+    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
+    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
+    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
+    <button type="button" id="btnReturn" runat="server">返回</button>
+    </div>
+    <asp:TextBox ID="hidOpenUrl" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSheet_No" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidApprove_Flag" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidOrder_Status" runat="server" Style="display: none" />
+    <div id="divQuery">
+    关键字：<asp:TextBox ID="txtKeyword" runat="server" />
+    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
+    </div>
+    <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvKLKLList" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvKLKLList_RowDataBound" OnBind="gvKLKLList_Bind">
     <Columns>
         <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
@@ -30,22 +31,23 @@
         <tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="登记日期" />
     </Columns>
     </tc3:GridViewEx>
-    <asp:Panel ID="modalPanel" runat="server"></asp:Panel>
-    <asp:Panel ID="panelHeader" runat="server"></asp:Panel>
-    <asp:Label ID="lblClsTitle" runat="server"></asp:Label>
-    <uc:UCBranchNo ID="txtBranchNo" runat="server" />
+    </div>
+    <asp:Panel ID="modalPanel" runat="server">
+    <asp:Panel ID="panelHeader" runat="server">
+    <asp:Label ID="lblClsTitle" runat="server">店铺</asp:Label>
+    </asp:Panel>
+    分店：<uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" />
     <input type="hidden" id="hidImgClick" />
-    <asp:TextBox ID="txtShopID" runat="server" />
-    <asp:TextBox ID="txtMemo" runat="server" />
-    <asp:CheckBox ID="chkInsert" runat="server" />
+    门店shopid：<asp:TextBox ID="txtShopID" runat="server" />
+    备注：<asp:TextBox ID="txtMemo" runat="server" />
+    <asp:CheckBox ID="chkInsert" runat="server" Text="连续新增" />
     <asp:Label ID="lbInfo" runat="server"></asp:Label>
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnClose" runat="server" Text="btnClose" />
-    <ajaxToolkit:ModalPopupExtender ID="ModalPopupExtender" runat="server" />
-    <asp:TextBox ID="hidIsNew" runat="server" />
-    <asp:TextBox ID="hidBranchNo" runat="server" />
-    <asp:TextBox ID="hidShopId" runat="server" />
-    <asp:TextBox ID="hidGvColIndex" runat="server" />
-</form>
-</body>
-</html>
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    </asp:Panel>
+    <ajaxToolkit:ModalPopupExtender ID="ModalPopupExtender" runat="server" TargetControlID="btnInsert" PopupControlID="modalPanel" />
+    <asp:TextBox ID="hidIsNew" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidBranchNo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidShopId" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidGvColIndex" runat="server" Style="display: none" />
+</asp:Content>

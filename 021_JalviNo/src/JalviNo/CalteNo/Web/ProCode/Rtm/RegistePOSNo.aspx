@@ -1,29 +1,30 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Rtm_RegistePOSNo" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.master" AutoEventWireup="true" Inherits="ProCode_Rtm_RegistePOSNo" Title="POS注册" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
+    <h3>POS注册</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click">btnInsert</button>
-    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_Click">btnModify</button>
-    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">btnDelete</button>
-    <button type="button" id="btnUnLock" runat="server" OnServerClick="btnUnLock_Click">btnUnLock</button>
-    <button type="button" id="btnApprove" runat="server" OnServerClick="btnApprove_Click">btnApprove</button>
-    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">btnPrint</button>
-    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
-    <button type="button" id="btnReturn" runat="server">btnReturn</button>
-    <asp:TextBox ID="hidOpenUrl" runat="server" />
-    <asp:TextBox ID="hidSheet_No" runat="server" />
-    <asp:TextBox ID="hidApprove_Flag" runat="server" />
-    <asp:TextBox ID="hidOrder_Status" runat="server" />
-    <asp:TextBox ID="txtKeyword" runat="server" />
-    <asp:TextBox ID="txtBranch" runat="server" />
-    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
-    <asp:Label ID="lblMicroTip" runat="server"></asp:Label>
+    <div id="div_RootHeader">
+    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click">新增</button>
+    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_Click">修改</button>
+    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
+    <button type="button" id="btnUnLock" runat="server" OnServerClick="btnUnLock_Click">解绑</button>
+    <button type="button" id="btnApprove" runat="server" OnServerClick="btnApprove_Click">审核</button>
+    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
+    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
+    <button type="button" id="btnReturn" runat="server">返回</button>
+    </div>
+    <asp:TextBox ID="hidOpenUrl" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSheet_No" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidApprove_Flag" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidOrder_Status" runat="server" Style="display: none" />
+    <div id="divQuery">
+    关键字：<asp:TextBox ID="txtKeyword" runat="server" />
+    门店：<asp:TextBox ID="txtBranch" runat="server" />
+    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
+    </div>
+    <asp:Label ID="lblMicroTip" runat="server" Visible="false"></asp:Label>
+    <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvPOSList" runat="server" AutoGenerateColumns="False" OnBind="gvPOSList_Bind" OnRowDataBound="gvPOSList_RowDataBound">
     <Columns>
         <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
@@ -44,29 +45,30 @@
         <tc3:BoundFieldEx ColName="other" DataField="other" HeaderText="备注" />
     </Columns>
     </tc3:GridViewEx>
-    <asp:Panel ID="modalPanel" runat="server"></asp:Panel>
-    <asp:Panel ID="panelHeader" runat="server"></asp:Panel>
-    <asp:Label ID="lblClsTitle" runat="server"></asp:Label>
-    <uc:UCBranchNo ID="txtBranchNo" runat="server" />
+    </div>
+    <asp:Panel ID="modalPanel" runat="server">
+    <asp:Panel ID="panelHeader" runat="server">
+    <asp:Label ID="lblClsTitle" runat="server">POS机</asp:Label>
+    </asp:Panel>
+    分店：<uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" />
     <input type="hidden" id="hidImgClick" />
-    <asp:TextBox ID="txtPosID" runat="server" />
-    <asp:TextBox ID="txtPosName" runat="server" />
-    <asp:DropDownList ID="ddlStore" runat="server" />
-    <asp:DropDownList ID="ddlPos" runat="server" />
-    <asp:TextBox ID="txtMemo" runat="server" />
-    <table><tr><td id="tdMicroPos" runat="server"></td></tr></table>
-    <asp:DropDownList ID="ddlMicroPos" runat="server" />
-    <asp:CheckBox ID="chkInsert" runat="server" />
+    POS机号：<asp:TextBox ID="txtPosID" runat="server" />
+    POS机名称：<asp:TextBox ID="txtPosName" runat="server" />
+    仓库：<asp:DropDownList ID="ddlStore" runat="server" />
+    状态：<asp:DropDownList ID="ddlPos" runat="server" />
+    备注：<asp:TextBox ID="txtMemo" runat="server" />
+    <table><tr><td id="tdMicroPos" runat="server" visible="false">增值POS：</td></tr></table>
+    <asp:DropDownList ID="ddlMicroPos" runat="server" Visible="false" />
+    <asp:CheckBox ID="chkInsert" runat="server" Text="连续新增" />
     <asp:Label ID="lbInfo" runat="server"></asp:Label>
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnClose" runat="server" Text="btnClose" />
-    <ajaxToolkit:ModalPopupExtender ID="ModalPopupExtender" runat="server" />
-    <asp:Button ID="hidStoreChange" runat="server" OnClick="hidStoreChange_Click" Text="hidStoreChange" />
-    <asp:TextBox ID="hidIsNew" runat="server" />
-    <asp:TextBox ID="hidBranchNo" runat="server" />
-    <asp:TextBox ID="hidPosId" runat="server" />
-    <asp:TextBox ID="hidPosStatus" runat="server" />
-    <asp:TextBox ID="hidGvColIndex" runat="server" />
-</form>
-</body>
-</html>
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    </asp:Panel>
+    <ajaxToolkit:ModalPopupExtender ID="ModalPopupExtender" runat="server" TargetControlID="btnInsert" PopupControlID="modalPanel" />
+    <asp:Button ID="hidStoreChange" runat="server" OnClick="hidStoreChange_Click" Text="hidStoreChange" Style="display: none" />
+    <asp:TextBox ID="hidIsNew" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidBranchNo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidPosId" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidPosStatus" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidGvColIndex" runat="server" Style="display: none" />
+</asp:Content>
