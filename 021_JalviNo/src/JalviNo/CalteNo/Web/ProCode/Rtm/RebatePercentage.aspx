@@ -3,21 +3,24 @@
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>返利提成</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>返利提成</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TextBox ID="hidGGNO" runat="server" />
-    <asp:TextBox ID="hidBFNO" runat="server" />
-    <asp:TextBox ID="hidBFFileName" runat="server" />
-    <asp:TextBox ID="hidBFExistNames" runat="server" />
-    <asp:RadioButton ID="RadioButton5" runat="server" GroupName="rdoDeductPriority" />
-    <asp:RadioButton ID="RadioButton6" runat="server" GroupName="rdoDeductPriority" />
-    <uc:UCOperDate ID="ucOperDateStart" runat="server" />
-    <uc:UCBranchNo ID="ucWarehouse" runat="server" />
-    <asp:TextBox ID="txtRunDay" runat="server" />
-    <asp:Button ID="btnSave" runat="server" Text="btnSave" />
+    <asp:TextBox ID="hidGGNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidBFNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidBFFileName" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidBFExistNames" runat="server" Style="display: none" />
+    <div id="divQuery">
+    <asp:RadioButton ID="RadioButton5" runat="server" GroupName="rdoDeductPriority" Text="品牌优先" />
+    <asp:RadioButton ID="RadioButton6" runat="server" GroupName="rdoDeductPriority" Text="系列优先" />
+    <br />日期：<uc:UCOperDate ID="ucOperDateStart" runat="server" />
+    分店：<uc:UCBranchNo ID="ucWarehouse" runat="server" UCBaseType="Branch" />
+    计算日期：<asp:TextBox ID="txtRunDay" runat="server" />
+    <asp:Button ID="btnSave" runat="server" Text="保存" />
+    </div>
 </form>
 </body>
 </html>
