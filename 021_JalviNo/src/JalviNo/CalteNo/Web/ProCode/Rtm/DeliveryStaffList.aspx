@@ -1,27 +1,28 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Rtm_DeliveryStaffList" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.master" AutoEventWireup="true" Inherits="ProCode_Rtm_DeliveryStaffList" Title="送货员" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
+    <h3>送货员</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_onClick">btnInsert</button>
-    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_onClick">btnModify</button>
-    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_onClick">btnDelete</button>
-    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">btnPrint</button>
-    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
-    <button type="button" id="btnReturn" runat="server">btnReturn</button>
-    <asp:TextBox ID="hidOpenUrl" runat="server" />
-    <asp:TextBox ID="hidSheet_No" runat="server" />
-    <asp:TextBox ID="hidApprove_Flag" runat="server" />
-    <asp:TextBox ID="hidOrder_Status" runat="server" />
-    <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="btnRefresh" />
-    <asp:TextBox ID="txtKeyword" runat="server" />
-    <uc:UCBranchNo ID="txtBranch" runat="server" />
-    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_onClick" Text="btnQuery" />
+    <div id="div_RootHeader">
+    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_onClick">新增</button>
+    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_onClick">修改</button>
+    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_onClick">删除</button>
+    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
+    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
+    <button type="button" id="btnReturn" runat="server">返回</button>
+    </div>
+    <asp:TextBox ID="hidOpenUrl" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSheet_No" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidApprove_Flag" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidOrder_Status" runat="server" Style="display: none" />
+    <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
+    <div id="divQuery">
+    关键字：<asp:TextBox ID="txtKeyword" runat="server" />
+    门店：<uc:UCBranchNo ID="txtBranch" runat="server" UCBaseType="Branch" />
+    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_onClick" Text="查询" />
+    </div>
+    <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvSalesList" runat="server" AutoGenerateColumns="False" OnBind="gvSalesList_Bind" OnRowDataBound="gvSalesList_RowDataBound">
     <Columns>
         <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
@@ -37,8 +38,7 @@
         <tc3:BoundFieldEx ColName="supcust_clsname" DataField="supcust_clsname" HeaderText="配送区域" />
     </Columns>
     </tc3:GridViewEx>
-    <asp:TextBox ID="hidGvColIndex" runat="server" />
+    </div>
+    <asp:TextBox ID="hidGvColIndex" runat="server" Style="display: none" />
     <asp:HiddenField ID="hidSaleID" runat="server" />
-</form>
-</body>
-</html>
+</asp:Content>

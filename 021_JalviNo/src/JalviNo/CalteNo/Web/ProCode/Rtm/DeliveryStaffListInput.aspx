@@ -2,22 +2,25 @@
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>送货员</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>送货员</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <uc:UCBranchNo ID="txtBranchNo" runat="server" />
-    <asp:TextBox ID="txtCodeID" runat="server" />
-    <asp:TextBox ID="txtName" runat="server" />
-    <asp:TextBox ID="txtRate" runat="server" />
-    <asp:DropDownList ID="ddlStatus" runat="server" />
-    <asp:TextBox ID="txtBranchList" runat="server" OnTextChanged="txtBranchList_TextChanged" AutoPostBack="True" />
-    <asp:TextBox ID="txtMemo" runat="server" />
-    <asp:CheckBox ID="chkInsert" runat="server" />
+    <div id="divFrom">
+    分店：<uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" />
+    编号：<asp:TextBox ID="txtCodeID" runat="server" />
+    名称：<asp:TextBox ID="txtName" runat="server" />
+    提成比例：<asp:TextBox ID="txtRate" runat="server" />
+    状态：<asp:DropDownList ID="ddlStatus" runat="server" />
+    配送区域：<asp:TextBox ID="txtBranchList" runat="server" OnTextChanged="txtBranchList_TextChanged" AutoPostBack="True" />
+    备注：<asp:TextBox ID="txtMemo" runat="server" />
+    <asp:CheckBox ID="chkInsert" runat="server" Text="连续新增" />
     <asp:Label ID="lbInfo" runat="server"></asp:Label>
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnClose" runat="server" Text="btnClose" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    </div>
 </form>
 </body>
 </html>

@@ -2,16 +2,17 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>播放文件</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>播放文件</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <uc:UCBaseCode ID="txtTo" runat="server" />
-    <asp:FileUpload ID="FileUploadBF" runat="server" />
-    <asp:TextBox ID="hidBFExistNames" runat="server" />
-    <asp:TextBox ID="hidIsModify" runat="server" />
-    <input type="button" id="btnUpload" runat="server" OnServerClick="btnUpload_ServerClick" />
-    <asp:Button ID="btnBFClose" runat="server" Text="btnBFClose" />
+    适用分店：<uc:UCBaseCode ID="txtTo" runat="server" UCBaseType="BranchList" />
+    播放文件：<asp:FileUpload ID="FileUploadBF" runat="server" />
+    <asp:TextBox ID="hidBFExistNames" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidIsModify" runat="server" Style="display: none" />
+    <input type="button" id="btnUpload" runat="server" OnServerClick="btnUpload_ServerClick" value="上传" />
+    <asp:Button ID="btnBFClose" runat="server" Text="关闭" />
 </form>
 </body>
 </html>

@@ -3,17 +3,18 @@
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>品牌扣率</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>品牌扣率</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <uc:UCBranchNo ID="ucWarehouse" runat="server" />
-    <uc:UCBaseCode ID="txtItemBrand" runat="server" UCBaseType="TrandMark" />
-    <asp:TextBox ID="txtDiscount" runat="server" />
-    <asp:TextBox ID="txtMomo" runat="server" />
-    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
+    机构：<uc:UCBranchNo ID="ucWarehouse" runat="server" UCBaseType="Branch" />
+    品牌：<uc:UCBaseCode ID="txtItemBrand" runat="server" UCBaseType="TrandMark" />
+    扣率：<asp:TextBox ID="txtDiscount" runat="server" />
+    备注：<asp:TextBox ID="txtMomo" runat="server" />
+    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />
 </form>
 </body>
 </html>

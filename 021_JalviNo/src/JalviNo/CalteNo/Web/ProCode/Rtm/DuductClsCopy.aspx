@@ -2,14 +2,15 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>类别扣率复制</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>类别扣率复制</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:TextBox ID="ucWarehouse" runat="server" />
-    <uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
+    机构：<asp:TextBox ID="ucWarehouse" runat="server" />
+    类别：<uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="复制" />
+    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />
 </form>
 </body>
 </html>
