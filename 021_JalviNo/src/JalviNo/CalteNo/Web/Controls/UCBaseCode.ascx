@@ -1,11 +1,11 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="Controls_UCBaseCode" %>
 <asp:TextBox ID="txtShow" runat="server" />
-<asp:Button ID="btnNO" runat="server" Text="btnNO" />
-<asp:Button ID="btnProClean" runat="server" Text="btnProClean" />
-<asp:Button ID="btnView" runat="server" Text="btnView" />
-<asp:TextBox ID="txtNO" runat="server" />
+<asp:Button ID="btnNO" runat="server" Text="选择" />
+<asp:Button ID="btnProClean" runat="server" Text="清空" Visible="false" />
+<asp:Button ID="btnView" runat="server" Text="查看方案" Visible="false" />
+<asp:TextBox ID="txtNO" runat="server" Style="display: none" />
 <img id="imgNO" runat="server" alt="" />
-<asp:TextBox ID="txtName" runat="server" />
-<asp:Button ID="btnOpen" runat="server" Text="btnOpen" />
-<asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
-<asp:TextBox ID="HidBranchType" runat="server" />
+<asp:TextBox ID="txtName" runat="server" Style="display: none" />
+<asp:Button ID="btnOpen" runat="server" Text="btnOpen" Style="display: none" />
+<asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" Style="display: none" />
+<asp:TextBox ID="HidBranchType" runat="server" Style="display: none" />

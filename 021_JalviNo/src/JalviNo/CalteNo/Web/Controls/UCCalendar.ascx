@@ -1,4 +1,8 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="Controls_UCCalendar" %>
+<table><tr><td>
 <input type="text" id="txtBeginDate" runat="server" />
-<table><tr><td id="tdEnd" runat="server"></td></tr></table>
+</td>
+<td id="tdEnd" runat="server">
+至
 <input type="text" id="txtEndDate" runat="server" />
+</td></tr></table>
