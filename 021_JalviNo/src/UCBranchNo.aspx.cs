@@ -425,7 +425,33 @@ public class CommonPage_UCBranchNo : BasePage
                 }
                 break;
             default:
+                // Any other type, among them User (a box that sets none), lists by the box's kind: a
+                // warehouse type lists warehouses, a store type stores, else the box's BranchCls.
+                UCBranchNoBLL.GetBranchNo(pageUCType, txtPageName.Text.Trim(), BranchClsOf(pageUCType, branchCls), branchNo, txtItemNO.Text,
+                                    hidflg.Text, txtQuery.Text.Trim(), operID, tradeType, pageModel, pBranchArea);
                 break;
+        }
+    }
+
+    /// <summary>What a box of this type lists: warehouses, stores, or (for any other type) its BranchCls.</summary>
+    private static BranchCls BranchClsOf(UCType type, BranchCls boxCls)
+    {
+        switch (type.ToString())
+        {
+            case "StoreHouse":
+            case "当前仓库":
+            case "BranchStm":
+                return BranchCls.AllStoreHouse;
+            case "Branch":
+            case "BranchInfo":
+            case "BranchBase":
+            case "BRANCHNO":
+            case "BranchList":
+            case "当前经办人":
+            case "当前收单员":
+                return boxCls == BranchCls.All || boxCls == BranchCls.AllBranchOrAll ? BranchCls.Branch : boxCls;
+            default:
+                return boxCls;
         }
     }
     protected void gvBaseCode_Sorting(object sender, GridViewSortEventArgs e)

@@ -2,21 +2,30 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>仓库/机构选择</title></head>
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <h3>仓库/机构选择</h3>
     <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
-    <asp:CheckBox ID="ckbNoStockHouse" runat="server" OnCheckedChanged="ckbNoStockHouse_CheckedChanged" AutoPostBack="True" />
-    <tc3:GridViewEx ID="gvBaseCode" runat="server" OnRowDataBound="gvBaseCode_RowDataBound" OnSorting="gvBaseCode_Sorting" OnPageIndexChanging="gvBaseCode_PageIndexChanging" OnBind="gvBaseCode_Bing"></tc3:GridViewEx>
-    <asp:TextBox ID="hidParentCls" runat="server" />
-    <asp:TextBox ID="hidflg" runat="server" />
-    <asp:TextBox ID="txtBranchCls" runat="server" />
-    <asp:TextBox ID="txtItemNO" runat="server" />
-    <asp:TextBox ID="txtPageName" runat="server" />
-    <asp:TextBox ID="txtQuery" runat="server" />
-    <asp:TextBox ID="txtUCType" runat="server" />
-    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="hidQuery" />
+    <asp:CheckBox ID="ckbNoStockHouse" runat="server" OnCheckedChanged="ckbNoStockHouse_CheckedChanged" AutoPostBack="True" Text="不含仓库" Visible="false" />
+    <tc3:GridViewEx ID="gvBaseCode" runat="server" OnRowDataBound="gvBaseCode_RowDataBound" OnSorting="gvBaseCode_Sorting" OnPageIndexChanging="gvBaseCode_PageIndexChanging" OnBind="gvBaseCode_Bing" AutoGenerateColumns="False">
+        <Columns>
+            <tc3:TemplateFieldEx ColName="rownum" ColFlag="1" HeaderText="序号" />
+            <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="机构编码" />
+            <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="机构名称" />
+            <tc3:BoundFieldEx ColName="trade_type" DataField="trade_type" HeaderText="经营方式" />
+            <tc3:BoundFieldEx ColName="branch_clsno" DataField="branch_clsno" HeaderText="区域" />
+        </Columns>
+    </tc3:GridViewEx>
+    <asp:TextBox ID="hidParentCls" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidflg" runat="server" Style="display: none" />
+    <asp:TextBox ID="txtBranchCls" runat="server" Style="display: none" />
+    <asp:TextBox ID="txtItemNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="txtPageName" runat="server" Style="display: none" />
+    编码/名称：<asp:TextBox ID="txtQuery" runat="server" />
+    <asp:TextBox ID="txtUCType" runat="server" Style="display: none" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="查询" />
 </form>
 </body>
 </html>
