@@ -2,37 +2,48 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>基础代码选择</title></head>
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <h3>基础代码选择</h3>
     <div id="divDetail" runat="server"></div>
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
-    <asp:TextBox ID="txtQuery" runat="server" />
-    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="hidQuery" />
-    <asp:Button ID="btnInsert" runat="server" Text="btnInsert" />
-    <asp:Button ID="btnOK" runat="server" Text="btnOK" />
-    <asp:TextBox ID="txtPageName" runat="server" />
-    <asp:TextBox ID="txtUCType" runat="server" />
-    <asp:TextBox ID="txtItemNO" runat="server" />
-    <asp:TextBox ID="hidflg" runat="server" />
+    编码/名称：<asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="查询" />
+    <asp:Button ID="btnInsert" runat="server" Text="新增" Visible="false" />
+    <asp:Button ID="btnOK" runat="server" Text="确定" />
+    <asp:TextBox ID="txtPageName" runat="server" Style="display: none" />
+    <asp:TextBox ID="txtUCType" runat="server" Style="display: none" />
+    <asp:TextBox ID="txtItemNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidflg" runat="server" Style="display: none" />
     <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
-    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnSorting="gvItemList_Sorting" OnPageIndexChanging="gvItemList_PageIndexChanging" OnRowDataBound="gvItemList_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnSorting="gvItemList_Sorting" OnPageIndexChanging="gvItemList_PageIndexChanging" OnRowDataBound="gvItemList_RowDataBound" AutoGenerateColumns="False">
+        <Columns>
+            <tc3:TemplateFieldEx ColName="rownum" ColFlag="1" HeaderText="序号" />
+            <tc3:BoundFieldEx ColName="code" DataField="code" HeaderText="编码" />
+            <tc3:BoundFieldEx ColName="name" DataField="name" HeaderText="名称" />
+            <tc3:BoundFieldEx ColName="memo" DataField="memo" HeaderText="代码类型" />
+        </Columns>
+    </tc3:GridViewEx>
     <asp:HiddenField ID="hidMutilSelectFlag" runat="server" />
     <asp:HiddenField ID="hidShowColorCol" runat="server" />
     <asp:HiddenField ID="hidReturnRowData" runat="server" />
     <asp:HiddenField ID="hidCallback" runat="server" />
     <asp:HiddenField ID="hidCallbackArgs" runat="server" />
-    <asp:TextBox ID="hidPreItem" runat="server" />
-    <asp:Label ID="lbItemCls" runat="server"></asp:Label>
-    <asp:TextBox ID="txtCodeID" runat="server" />
-    <asp:TextBox ID="txtCodeName" runat="server" />
-    <asp:TextBox ID="txtMemo" runat="server" />
-    <asp:TextBox ID="hidIsChanged" runat="server" />
-    <asp:CheckBox ID="chkInsert" runat="server" />
+    <asp:TextBox ID="hidPreItem" runat="server" Style="display: none" />
+    <div id="divFrom" style="display: none">
+    <h3>新增代码</h3>
+    代码类型：<asp:Label ID="lbItemCls" runat="server"></asp:Label>
+    代码编码：<asp:TextBox ID="txtCodeID" runat="server" />
+    代码名称：<asp:TextBox ID="txtCodeName" runat="server" />
+    备注：<asp:TextBox ID="txtMemo" runat="server" />
+    <asp:TextBox ID="hidIsChanged" runat="server" Style="display: none" />
+    <asp:CheckBox ID="chkInsert" runat="server" Text="连续新增" />
     <asp:Label ID="lbInfo" runat="server"></asp:Label>
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="btnBack" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="返回" />
+    </div>
 </form>
 </body>
 </html>
