@@ -2,18 +2,19 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>礼券选择</title></head>
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <h3>礼券选择</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TextBox ID="txtQuery" runat="server" />
-    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
+    关键字：<asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="查询" />
     <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
     <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnCellEdit="gvItemList_CellEdit" OnRowDataBound="gvItemList_OnRowDataBound" AutoGenerateColumns="False">
         <Columns>
             <tc3:CheckBoxFieldEx ColName="chkItem" HeaderText="选择" />
-            <tc3:TemplateFieldEx ColName="rownum" HeaderText="序号" />
+            <tc3:TemplateFieldEx ColName="rownum" ColFlag="1" HeaderText="序号" />
             <tc3:BoundFieldEx ColName="cert_code" DataField="cert_code" HeaderText="礼券编码" />
             <tc3:BoundFieldEx ColName="cert_type" DataField="cert_type" HeaderText="礼券类型" />
             <tc3:BoundFieldEx ColName="cert_clsname" DataField="cert_clsname" HeaderText="礼券类别" />
@@ -30,8 +31,8 @@
     <asp:HiddenField ID="hidCallback" runat="server" />
     <asp:HiddenField ID="hidCallbackArgs" runat="server" />
     <asp:HiddenField ID="hidRowCount" runat="server" />
-    <asp:TextBox ID="hidPreItem" runat="server" />
-    <asp:Button ID="btnSelectAll" runat="server" OnClick="btnSelectAllEvent" Text="btnSelectAll" />
+    <asp:TextBox ID="hidPreItem" runat="server" Style="display: none" />
+    <asp:Button ID="btnSelectAll" runat="server" OnClick="btnSelectAllEvent" Text="全选" />
 </form>
 </body>
 </html>
