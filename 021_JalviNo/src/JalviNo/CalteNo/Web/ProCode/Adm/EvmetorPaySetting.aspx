@@ -11,4 +11,12 @@
     <asp:TextBox ID="hidDescription" runat="server" />
     <asp:TextBox ID="hidModifyValue" runat="server" />
     <asp:TextBox ID="hidapply" runat="server" />
+<script type="text/javascript">
+    /* 获取商户号: the approved merchant's number and name, as the payment service gives them, fill their boxes. */
+    function SettingOutMerchantShow(outMerchantId, shopName) {
+        var no = _el('txtShopno'), name = _el('txtPayName');
+        if (no) no.value = outMerchantId;
+        if (name) name.value = shopName;
+    }
+</script>
 </asp:Content>

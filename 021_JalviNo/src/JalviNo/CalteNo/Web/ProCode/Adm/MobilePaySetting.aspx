@@ -3,7 +3,7 @@
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:RadioButton ID="rdoZfb1" runat="server" GroupName="rdoZfb" />
     <asp:RadioButton ID="rdoZfb2" runat="server" GroupName="rdoZfb" />
-    <asp:CheckBox ID="UseAliPayAuthorization" runat="server" />
+    <asp:CheckBox ID="UseAliPayAuthorization" runat="server" onclick="zfbCheckBox()" />
     <asp:TextBox ID="txtPartnerID" runat="server" />
     <asp:TextBox ID="txtMD5KEY" runat="server" />
     <asp:TextBox ID="txtAppID" runat="server" />
@@ -27,4 +27,15 @@
     <asp:Button ID="Button2" runat="server" Text="Button2" />
     <asp:TextBox ID="hidDescription" runat="server" />
     <asp:TextBox ID="hidModifyValue" runat="server" />
+<script type="text/javascript">
+    /* 使用支付宝授权: with the authorization the merchant's own keys are not used, so their boxes are closed (as the
+       page opens them: Show). */
+    function zfbCheckBox() {
+        var on = _el('UseAliPayAuthorization');
+        ['txtPrivateKey', 'txtPublicKey'].forEach(function (id) {
+            var t = _el(id);
+            if (t && on) t.disabled = on.checked;
+        });
+    }
+</script>
 </asp:Content>

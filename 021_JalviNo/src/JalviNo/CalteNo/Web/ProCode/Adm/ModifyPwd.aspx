@@ -1,18 +1,28 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_ModifyPwd" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>修改密码</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>修改密码</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:Image ID="Image8" runat="server" />
     <div id="divFlow" runat="server"></div>
-    <asp:TextBox ID="txtOperatorName" runat="server" />
-    <asp:TextBox ID="txtOperatorPwd" runat="server" />
-    <asp:TextBox ID="txtNewPwd" runat="server" />
-    <asp:TextBox ID="txtNewPwd2" runat="server" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <div>操作员：<asp:TextBox ID="txtOperatorName" runat="server" /></div>
+    <div>原密码：<asp:TextBox ID="txtOperatorPwd" runat="server" /></div>
+    <div>新密码：<asp:TextBox ID="txtNewPwd" runat="server" /></div>
+    <div>重复新密码：<asp:TextBox ID="txtNewPwd2" runat="server" /></div>
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Label ID="lblDemo" runat="server"></asp:Label>
+<script type="text/javascript">
+    /* The page's own tab closes: the main frame's content area goes back to its home page (a page opened on its
+       own closes its window). */
+    function CloseTabPage() {
+        var frame = window.top !== window ? window.top.document.getElementById('mainContent') : null;
+        if (frame) frame.src = '/MainPage/Home.aspx';
+        else window.close();
+    }
+</script>
 </form>
 </body>
 </html>

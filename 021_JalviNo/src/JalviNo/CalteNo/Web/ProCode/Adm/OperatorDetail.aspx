@@ -147,6 +147,21 @@
     <asp:Button ID="btnHid" runat="server" OnClick="btnHid_Click" Text="btnHid" />
     <asp:Button ID="hidGetArea" runat="server" OnClick="hidGetArea_Click" Text="hidGetArea" />
     <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
+<script type="text/javascript">
+    /* After a save with 连续新增 the form is cleared for the next operator: the POS rights (cb1 ... cb65) are
+       cleared too, unless the page asks to keep them ({keepStatusType:1}: the next one is a cashier as well). */
+    function SetCheckedStatus(opts) {
+        if (opts && opts.keepStatusType == 1) return;
+        Array.prototype.forEach.call(document.querySelectorAll('input[type=checkbox]'), function (c) {
+            if (/^cb\d+$/.test(c.id)) c.checked = false;
+        });
+    }
+    /* 解除微信绑定: the operator's WeChat id is taken out of its box; saving the operator then keeps none. */
+    function UnBindwxlogin() {
+        var t = document.getElementById('txtOpenId');
+        if (t) t.value = '';
+    }
+</script>
 </form>
 </body>
 </html>

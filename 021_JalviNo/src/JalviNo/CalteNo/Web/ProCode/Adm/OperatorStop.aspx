@@ -3,19 +3,26 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>操作员停用</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>操作员停用</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">btnQuery</button>
-    <button type="button" id="btnDelect" runat="server" OnServerClick="btnDelect_Click">btnDelect</button>
-    <asp:TextBox ID="hidFlowId" runat="server" />
+    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">查询</button>
+    <button type="button" id="btnDelect" runat="server" OnServerClick="btnDelect_Click">踢出</button>
+    <asp:TextBox ID="hidFlowId" runat="server" Style="display: none" />
     <asp:Image ID="Image3" runat="server" />
-    <uc:UCBaseCode ID="txtOperId" runat="server" />
-    <asp:TextBox ID="txtComputer" runat="server" />
+    <div>操作员：<uc:UCBaseCode ID="txtOperId" runat="server" UCBaseType="Oper" /></div>
+    <div>计算机：<asp:TextBox ID="txtComputer" runat="server" /></div>
     <asp:Image ID="Image4" runat="server" />
     <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+<script type="text/javascript">
+    /* A page of the online operators is being fetched: the pointer waits until the page comes back. */
+    function Wait() {
+        document.body.style.cursor = 'wait';
+    }
+</script>
 </form>
 </body>
 </html>

@@ -5,41 +5,53 @@
 <%@ Register Src="~/Controls/UCCalendar.ascx" TagName="UCCalendar" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>要货向导</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>要货向导</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TextBox ID="txtlevel" runat="server" />
-    <asp:TextBox ID="hidSHEET_NO" runat="server" />
-    <asp:TextBox ID="hidCurrSelectedRowId" runat="server" />
-    <asp:TextBox ID="hidSelectedRowId" runat="server" />
-    <asp:TextBox ID="hidItemBarcode" runat="server" />
-    <asp:TextBox ID="hidSelectItemNOStr" runat="server" />
-    <asp:TextBox ID="hidSelectIndexStr" runat="server" />
+    <asp:TextBox ID="txtlevel" runat="server" Text="1" Style="display: none" />
+    <asp:TextBox ID="hidSHEET_NO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidCurrSelectedRowId" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSelectedRowId" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidItemBarcode" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSelectItemNOStr" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSelectIndexStr" runat="server" Style="display: none" />
     <asp:Image ID="Image8" runat="server" />
-    <asp:Label ID="lblHead" runat="server"></asp:Label>
+    <asp:Label ID="lblHead" runat="server">配送向导</asp:Label>
     <div id="DivSetup" runat="server"></div>
-    <uc:UCCalendar ID="txtSaleDate" runat="server" />
-    <uc:UCBranchNo ID="txtBranchNO" runat="server" />
-    <asp:TextBox ID="txtClassList" runat="server" />
-    <asp:ImageButton ID="ImgGridMore" runat="server" />
-    <asp:TextBox ID="txtBrandList" runat="server" />
-    <asp:ImageButton ID="ImageButton1" runat="server" />
-    <uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
+    <div>日期：<uc:UCCalendar ID="txtSaleDate" runat="server" /></div>
+    <div>发货机构：<uc:UCBranchNo ID="txtBranchNO" runat="server" UCBaseType="Branch" /></div>
+    <div>商品类别：<asp:TextBox ID="txtClassList" runat="server" />
+    <asp:ImageButton ID="ImgGridMore" runat="server" /></div>
+    <div>品牌：<asp:TextBox ID="txtBrandList" runat="server" />
+    <asp:ImageButton ID="ImageButton1" runat="server" /></div>
+    <div>供应商：<uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" /></div>
     <asp:RadioButtonList ID="rdoCheck" runat="server">
         <asp:ListItem Selected="True">按库存存量指标要货</asp:ListItem>
         <asp:ListItem>按销量要货</asp:ListItem>
     </asp:RadioButtonList>
-    <div id="DivSetup1" runat="server"></div>
+    <div id="DivSetup1" runat="server" visible="false"></div>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <tc3:GridViewEx ID="gvDetail" runat="server" OnCellEdit="gvDetail_CellEdit" OnBind="gvDetail_Bind"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvOrderList" runat="server" OnRowDataBound="gvOrderList_RowDataBound" OnBind="gvOrderList_Bind"></tc3:GridViewEx>
-    <asp:Button ID="btnPre" runat="server" OnClick="btnPre_Click" Text="btnPre" />
-    <asp:Button ID="btnNext" runat="server" OnClick="btnNext_Click" Text="btnNext" />
-    <asp:Button ID="btnNextEnd" runat="server" OnClick="btnNextEnd_Click" Text="btnNextEnd" />
-    <asp:Button ID="btnDelect" runat="server" OnClick="btnDelect_Click" Text="btnDelect" />
-    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
+    <asp:Button ID="btnPre" runat="server" OnClick="btnPre_Click" Text="上一步" Visible="false" />
+    <asp:Button ID="btnNext" runat="server" OnClick="btnNext_Click" Text="下一步" />
+    <asp:Button ID="btnNextEnd" runat="server" OnClick="btnNextEnd_Click" Text="结束" Visible="false" />
+    <asp:Button ID="btnDelect" runat="server" OnClick="btnDelect_Click" Text="删除" Visible="false" />
+    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" Visible="false" />
+<script type="text/javascript">
+    /* 删除 of the item list: some rows must be chosen (their numbers are in hidSelectIndexStr), and the user confirms. */
+    function checkDetete() {
+        var sel = document.getElementById('hidSelectIndexStr');
+        if (!sel || sel.value === '') {
+            alert('请选择要删除的数据');
+            return false;
+        }
+        return confirm('确定要删除吗？');
+    }
+</script>
 </form>
 </body>
 </html>
