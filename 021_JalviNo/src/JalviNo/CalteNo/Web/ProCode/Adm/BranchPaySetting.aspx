@@ -2,45 +2,46 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>门店支付设置</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>门店支付设置</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" />
     <asp:Button ID="Button1" runat="server" Text="Button1" />
-    <asp:TextBox ID="txtShopno" runat="server" />
-    <asp:CheckBox ID="ckSpayFaceFirst" runat="server" OnCheckedChanged="ckSpayFaceFirst_CheckedChanged" AutoPostBack="True" />
-    <asp:TextBox ID="txtPayName" runat="server" />
-    <asp:RadioButton ID="rdoZfb1" runat="server" GroupName="rdoZfb" />
-    <asp:RadioButton ID="rdoZfb2" runat="server" GroupName="rdoZfb" />
-    <asp:CheckBox ID="UseAliPayAuthorization" runat="server" />
-    <asp:TextBox ID="txtPartnerID" runat="server" />
+    <div>云付Pay商户号：<asp:TextBox ID="txtShopno" runat="server" /></div>
+    <asp:CheckBox ID="ckSpayFaceFirst" runat="server" OnCheckedChanged="ckSpayFaceFirst_CheckedChanged" AutoPostBack="True" Text="是否优先启用云付pay刷脸" />
+    <div>云付Pay商户名称：<asp:TextBox ID="txtPayName" runat="server" /></div>
+    <div>支付宝版本：<asp:RadioButton ID="rdoZfb1" runat="server" GroupName="rdoZfb" Text="1.0" />
+    <asp:RadioButton ID="rdoZfb2" runat="server" GroupName="rdoZfb" Text="2.0" /></div>
+    <asp:CheckBox ID="UseAliPayAuthorization" runat="server" Text="是否使用支付宝授权" />
+    <div>支付宝合作者身份ID：<asp:TextBox ID="txtPartnerID" runat="server" /></div>
     <asp:TextBox ID="txtMD5KEY" runat="server" />
-    <asp:TextBox ID="txtAppID" runat="server" />
+    <div>开发者ID：<asp:TextBox ID="txtAppID" runat="server" /></div>
     <asp:TextBox ID="txtPrivateKey" runat="server" />
-    <asp:TextBox ID="txtPublicKey" runat="server" />
-    <asp:DropDownList ID="ddlDisMode" runat="server" />
-    <asp:TextBox ID="txtWGZH" runat="server" />
-    <asp:TextBox ID="txtWSHH" runat="server" />
-    <asp:TextBox ID="txtWZSHH" runat="server" />
-    <asp:TextBox ID="txtFaceAppId" runat="server" />
+    <div>支付宝公钥：<asp:TextBox ID="txtPublicKey" runat="server" /></div>
+    <div>优惠模式：<asp:DropDownList ID="ddlDisMode" runat="server" /></div>
+    <div>微信公众号：<asp:TextBox ID="txtWGZH" runat="server" /></div>
+    <div>商户号：<asp:TextBox ID="txtWSHH" runat="server" /></div>
+    <div>子商户号：<asp:TextBox ID="txtWZSHH" runat="server" /></div>
+    <div>子公众号/小程序Appid：<asp:TextBox ID="txtFaceAppId" runat="server" /></div>
     <asp:TextBox ID="txtWAPI" runat="server" />
-    <asp:TextBox ID="txtWAddr" runat="server" />
+    <div>服务器地址：<asp:TextBox ID="txtWAddr" runat="server" /></div>
     <div id="Div6" runat="server"></div>
     <div id="Div8" runat="server"></div>
-    <asp:TextBox ID="txtSYZappid" runat="server" />
+    <div>电信商户appid：<asp:TextBox ID="txtSYZappid" runat="server" /></div>
     <asp:TextBox ID="txtAppsecret" runat="server" />
-    <asp:TextBox ID="txtOpenid" runat="server" />
+    <div>电信商户openid：<asp:TextBox ID="txtOpenid" runat="server" /></div>
     <div id="Div9" runat="server"></div>
     <div id="Div10" runat="server"></div>
     <asp:TextBox ID="txtKEY" runat="server" />
     <asp:TextBox ID="txtMD5KEYNew" runat="server" />
-    <asp:TextBox ID="txtYZFSHH" runat="server" />
-    <asp:CheckBox ID="cbxISYZFPrint" runat="server" />
-    <asp:TextBox ID="txtYZFPrintNum" runat="server" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="Button2" runat="server" Text="Button2" />
-    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
+    <div>翼支付商户号：<asp:TextBox ID="txtYZFSHH" runat="server" /></div>
+    <asp:CheckBox ID="cbxISYZFPrint" runat="server" Text="翼支付打印" />
+    <div>翼支付打印次数：<asp:TextBox ID="txtYZFPrintNum" runat="server" /></div>
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
 </form>
 </body>
 </html>

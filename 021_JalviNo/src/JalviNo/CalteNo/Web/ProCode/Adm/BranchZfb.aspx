@@ -2,12 +2,13 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>门店支付宝设置</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>门店支付宝设置</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">btnSave</button>
+    <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">保存</button>
     <button type="button" id="btnExit" runat="server">btnExit</button>
     <asp:HiddenField ID="HSelectItems" runat="server" />
     <asp:HiddenField ID="HCardID" runat="server" />

@@ -1,6 +1,7 @@
-<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Adm_CompanyInfo" %>
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Title="公司信息" Inherits="ProCode_Adm_CompanyInfo" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <h3>公司信息</h3>
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:TextBox ID="txtAccountNO" runat="server" />
     <asp:TextBox ID="txtAcctName" runat="server" />
     <asp:TextBox ID="txtAddress" runat="server" />

@@ -1,13 +1,14 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_CompanyLogoUpFile" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>公司Logo上传</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>公司Logo上传</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:FileUpload ID="FileUpload1" runat="server" />
-    <asp:TextBox ID="hidUpType" runat="server" />
-    <input type="button" id="btnUpload" runat="server" OnServerClick="btnUpload_ServerClick" />
+    <asp:TextBox ID="hidUpType" runat="server" Style="display: none" />
+    <input type="button" id="btnUpload" runat="server" value="上一步" OnServerClick="btnUpload_ServerClick" />
 </form>
 </body>
 </html>

@@ -1,16 +1,17 @@
-<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Adm_EvmetorPaySetting" %>
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Title="思迅Pay" Inherits="ProCode_Adm_EvmetorPaySetting" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
+    <h3>思迅Pay</h3>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TextBox ID="txtShopno" runat="server" />
-    <asp:CheckBox ID="ckSpayFaceFirst" runat="server" OnCheckedChanged="ckSpayFaceFirst_CheckedChanged" AutoPostBack="True" />
+    <div>思迅Pay商户号：<asp:TextBox ID="txtShopno" runat="server" /></div>
+    <asp:CheckBox ID="ckSpayFaceFirst" runat="server" OnCheckedChanged="ckSpayFaceFirst_CheckedChanged" AutoPostBack="True" Text="是否优先启用思迅pay刷脸" />
     <asp:Button ID="btnGetShopno" runat="server" OnClick="btnGetShopno_Click" Text="btnGetShopno" />
-    <asp:TextBox ID="txtPayName" runat="server" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
-    <asp:Button ID="Button2" runat="server" Text="Button2" />
-    <asp:TextBox ID="hidDescription" runat="server" />
-    <asp:TextBox ID="hidModifyValue" runat="server" />
-    <asp:TextBox ID="hidapply" runat="server" />
+    <div>思迅Pay商户名称：<asp:TextBox ID="txtPayName" runat="server" /></div>
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />
+    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:TextBox ID="hidDescription" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidModifyValue" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidapply" runat="server" Style="display: none" />
 <script type="text/javascript">
     /* 获取商户号: the approved merchant's number and name, as the payment service gives them, fill their boxes. */
     function SettingOutMerchantShow(outMerchantId, shopName) {

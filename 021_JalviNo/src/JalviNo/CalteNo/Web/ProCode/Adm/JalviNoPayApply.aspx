@@ -1,9 +1,10 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_JalviNoPayApply" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>支付申请</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>支付申请</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:TextBox ID="txtno" runat="server" />
@@ -11,14 +12,14 @@
     <asp:TextBox ID="txtcustno" runat="server" />
     <asp:TextBox ID="txtshopname" runat="server" />
     <asp:TextBox ID="txttype" runat="server" />
-    <asp:TextBox ID="txtserialno" runat="server" />
+    <div>思迅pay申请流水号：<asp:TextBox ID="txtserialno" runat="server" /></div>
     <iframe id="returnShow" runat="server"></iframe>
-    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
-    <asp:Button ID="Button2" runat="server" Text="Button2" />
-    <asp:TextBox ID="hidDescription" runat="server" />
-    <asp:TextBox ID="hidModifyValue" runat="server" />
+    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />
+    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:TextBox ID="hidDescription" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidModifyValue" runat="server" Style="display: none" />
 </form>
 </body>
 </html>

@@ -1,32 +1,33 @@
-<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Adm_MobilePaySetting" %>
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Title="支付设置" Inherits="ProCode_Adm_MobilePaySetting" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
+    <h3>支付设置</h3>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:RadioButton ID="rdoZfb1" runat="server" GroupName="rdoZfb" />
-    <asp:RadioButton ID="rdoZfb2" runat="server" GroupName="rdoZfb" />
-    <asp:CheckBox ID="UseAliPayAuthorization" runat="server" onclick="zfbCheckBox()" />
-    <asp:TextBox ID="txtPartnerID" runat="server" />
+    <div>支付宝版本：<asp:RadioButton ID="rdoZfb1" runat="server" GroupName="rdoZfb" Text="1.0" />
+    <asp:RadioButton ID="rdoZfb2" runat="server" GroupName="rdoZfb" Text="2.0" /></div>
+    <asp:CheckBox ID="UseAliPayAuthorization" runat="server" onclick="zfbCheckBox()" Text="是否使用支付宝授权" />
+    <div>支付宝合作者身份ID：<asp:TextBox ID="txtPartnerID" runat="server" /></div>
     <asp:TextBox ID="txtMD5KEY" runat="server" />
-    <asp:TextBox ID="txtAppID" runat="server" />
+    <div>开发者ID：<asp:TextBox ID="txtAppID" runat="server" /></div>
     <asp:TextBox ID="txtPrivateKey" runat="server" />
-    <asp:TextBox ID="txtPublicKey" runat="server" />
-    <asp:DropDownList ID="ddlDisMode" runat="server" />
-    <input type="button" id="btnSetBranch" runat="server" />
-    <asp:TextBox ID="txtWGZH" runat="server" />
-    <asp:TextBox ID="txtWSHH" runat="server" />
-    <asp:TextBox ID="txtWZSHH" runat="server" />
-    <asp:TextBox ID="txtFaceAppId" runat="server" />
+    <div>支付宝公钥：<asp:TextBox ID="txtPublicKey" runat="server" /></div>
+    <div>优惠模式：<asp:DropDownList ID="ddlDisMode" runat="server" /></div>
+    <input type="button" id="btnSetBranch" runat="server" value="设置" />
+    <div>微信公众号：<asp:TextBox ID="txtWGZH" runat="server" /></div>
+    <div>商户号：<asp:TextBox ID="txtWSHH" runat="server" /></div>
+    <div>子商户号：<asp:TextBox ID="txtWZSHH" runat="server" /></div>
+    <div>子公众号/小程序Appid：<asp:TextBox ID="txtFaceAppId" runat="server" /></div>
     <asp:TextBox ID="txtWAPI" runat="server" />
-    <asp:TextBox ID="txtWAddr" runat="server" />
+    <div>服务器地址：<asp:TextBox ID="txtWAddr" runat="server" /></div>
     <div id="Div7" runat="server"></div>
     <div id="Div6" runat="server"></div>
-    <asp:TextBox ID="txtSYZappid" runat="server" />
+    <div>电信商户appid：<asp:TextBox ID="txtSYZappid" runat="server" /></div>
     <asp:TextBox ID="txtAppsecret" runat="server" />
-    <asp:TextBox ID="txtOpenid" runat="server" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
-    <asp:Button ID="Button2" runat="server" Text="Button2" />
-    <asp:TextBox ID="hidDescription" runat="server" />
-    <asp:TextBox ID="hidModifyValue" runat="server" />
+    <div>电信商户openid：<asp:TextBox ID="txtOpenid" runat="server" /></div>
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />
+    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:TextBox ID="hidDescription" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidModifyValue" runat="server" Style="display: none" />
 <script type="text/javascript">
     /* 使用支付宝授权: with the authorization the merchant's own keys are not used, so their boxes are closed (as the
        page opens them: Show). */

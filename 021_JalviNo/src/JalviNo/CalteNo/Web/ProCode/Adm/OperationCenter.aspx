@@ -1,24 +1,25 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_OperationCenter" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>运营中心</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>运营中心</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <input type="button" id="btnUpload1" runat="server" />
+    <input type="button" id="btnUpload1" runat="server" value="上一步" />
     <asp:Button ID="btnLoginLogoDel" runat="server" OnClick="btnLoginLogoDel_Click" Text="btnLoginLogoDel" />
-    <input type="button" id="btnUpload2" runat="server" />
+    <input type="button" id="btnUpload2" runat="server" value="上一步" />
     <asp:Button ID="btnMainLogoDel" runat="server" OnClick="btnMainLogoDel_Click" Text="btnMainLogoDel" />
-    <asp:TextBox ID="txtName" runat="server" />
-    <asp:TextBox ID="txtIP" runat="server" />
-    <asp:DropDownList ID="ddlMap" runat="server"><asp:ListItem Value="china">中国</asp:ListItem></asp:DropDownList>
-    <asp:RadioButton ID="rdoShowMapDataY" runat="server" GroupName="rdoShowMapData" />
-    <asp:RadioButton ID="rdoShowMapDataN" runat="server" GroupName="rdoShowMapData" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="Button2" runat="server" Text="Button2" />
-    <asp:TextBox ID="hidDescription" runat="server" />
-    <asp:TextBox ID="hidModifyValue" runat="server" />
+    <div>指挥中心名称：<asp:TextBox ID="txtName" runat="server" /></div>
+    <div>指挥中心访问地址：<asp:TextBox ID="txtIP" runat="server" /></div>
+    <div>地域显示区域：<asp:DropDownList ID="ddlMap" runat="server"><asp:ListItem Value="china">中国</asp:ListItem></asp:DropDownList></div>
+    <div>地图显示门店客单数与销售额：<asp:RadioButton ID="rdoShowMapDataY" runat="server" GroupName="rdoShowMapData" Text="启用" />
+    <asp:RadioButton ID="rdoShowMapDataN" runat="server" GroupName="rdoShowMapData" Text="不启用" /></div>
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:TextBox ID="hidDescription" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidModifyValue" runat="server" Style="display: none" />
 </form>
 </body>
 </html>

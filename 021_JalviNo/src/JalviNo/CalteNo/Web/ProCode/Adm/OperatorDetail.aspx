@@ -3,12 +3,13 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>操作员</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>操作员</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:HiddenField ID="HisSave" runat="server" />
-    <asp:TextBox ID="OPSTATE" runat="server" />
+    <asp:TextBox ID="OPSTATE" runat="server" Style="display: none" />
     <asp:Button ID="btnDataGrant" runat="server" OnClick="btnDataGrant_Click" Text="btnDataGrant" />
     <asp:Button ID="btnMacGrant" runat="server" OnClick="btnMacGrant_Click" Text="btnMacGrant" />
     <asp:Button ID="btnMarketingInfo" runat="server" OnClick="btnMarketingInfo_Click" Text="btnMarketingInfo" />
@@ -102,9 +103,9 @@
     <asp:CheckBox ID="chkUseDataGrant" runat="server" />
     <asp:CheckBox ID="chkUseServiceGrant" runat="server" />
     <asp:CheckBox ID="chkapplogin" runat="server" />
-    <asp:CheckBox ID="chkwxlogin" runat="server" />
+    <asp:CheckBox ID="chkwxlogin" runat="server" Text="微信登录 1开启 0关闭" />
     <asp:CheckBox ID="ckSaleman" runat="server" OnCheckedChanged="ckSaleman_CheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="ckSuperFlag" runat="server" OnCheckedChanged="ckSuperFlag_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="ckSuperFlag" runat="server" OnCheckedChanged="ckSuperFlag_CheckedChanged" AutoPostBack="True" Text="权限设置锁定标志" />
     <asp:CheckBox ID="ckTch" runat="server" OnCheckedChanged="ckTch_CheckedChanged" AutoPostBack="True" />
     <asp:CheckBox ID="ckbAlterMemberSalesperson" runat="server" />
     <asp:CheckBox ID="ckbDecFlag" runat="server" />
@@ -115,8 +116,8 @@
     <tc3:GridViewEx ID="gvMacGrant" runat="server" OnRowDataBound="gvMacGrant_OnRowDataBound"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvServiceGrantType" runat="server" OnRowDataBound="gvServiceGrantType_OnRowDataBound"></tc3:GridViewEx>
     <asp:HiddenField ID="hidRefreshid" runat="server" />
-    <asp:TextBox ID="hidbranchtype" runat="server" />
-    <asp:TextBox ID="hidoperId" runat="server" />
+    <asp:TextBox ID="hidbranchtype" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidoperId" runat="server" Style="display: none" />
     <asp:Label ID="lblConfirmPwd" runat="server"></asp:Label>
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
     <asp:CheckBox ID="r1" runat="server" />
@@ -125,28 +126,28 @@
     <asp:CheckBox ID="r4" runat="server" />
     <asp:CheckBox ID="r5" runat="server" />
     <asp:CheckBox ID="r6" runat="server" />
-    <uc:UCBaseCode ID="srcOperId" runat="server" />
+    <div>检测被复制项是否存在：<uc:UCBaseCode ID="srcOperId" runat="server" /></div>
     <uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" />
     <uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="txtCashierDctAll" runat="server" />
     <asp:TextBox ID="txtCashierDctOne" runat="server" />
-    <asp:TextBox ID="txtConfirmPwd" runat="server" />
+    <div>').val('：<asp:TextBox ID="txtConfirmPwd" runat="server" /></div>
     <asp:TextBox ID="txtDiscount" runat="server" />
     <asp:TextBox ID="txtLastTime" runat="server" />
     <asp:TextBox ID="txtOpenId" runat="server" />
-    <asp:TextBox ID="txtOperatorID" runat="server" />
+    <div>检验新增信息：<asp:TextBox ID="txtOperatorID" runat="server" /></div>
     <asp:TextBox ID="txtOperatorMobile" runat="server" />
     <asp:TextBox ID="txtOperatorName" runat="server" />
-    <asp:TextBox ID="txtOperatorPwd" runat="server" />
+    <div>').value='：<asp:TextBox ID="txtOperatorPwd" runat="server" /></div>
     <uc:UCBaseCode ID="txtRole" runat="server" UCBaseType="Role" />
-    <asp:TextBox ID="txtSaveDiscount" runat="server" />
+    <div>整单折扣率：<asp:TextBox ID="txtSaveDiscount" runat="server" /></div>
     <uc:UCBaseCode ID="ucSaleman" runat="server" />
     <uc:UCBaseCode ID="ucTch" runat="server" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnMobileGrant" runat="server" OnClick="btnMobileGrant_Click" Text="btnMobileGrant" />
-    <asp:Button ID="btnHid" runat="server" OnClick="btnHid_Click" Text="btnHid" />
-    <asp:Button ID="hidGetArea" runat="server" OnClick="hidGetArea_Click" Text="hidGetArea" />
-    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
+    <asp:Button ID="btnHid" runat="server" OnClick="btnHid_Click" Text="btnHid" Style="display: none" />
+    <asp:Button ID="hidGetArea" runat="server" OnClick="hidGetArea_Click" Text="hidGetArea" Style="display: none" />
+    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />
 <script type="text/javascript">
     /* After a save with 连续新增 the form is cleared for the next operator: the POS rights (cb1 ... cb65) are
        cleared too, unless the page asks to keep them ({keepStatusType:1}: the next one is a cashier as well). */

@@ -1,9 +1,10 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_ResourceDownload" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>资源下载</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>资源下载</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:Label ID="Label3" runat="server"></asp:Label>
     <asp:Label ID="lbSize2" runat="server"></asp:Label>

@@ -1,13 +1,14 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_ToolsDownload" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>工具下载</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>工具下载</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:Label ID="lbSizeTM" runat="server"></asp:Label>
     <asp:Label ID="lbTimeTM" runat="server"></asp:Label>
-    <asp:Button ID="Button2" runat="server" Text="Button2" />
+    <asp:Button ID="Button2" runat="server" Text="返回" />
     <asp:Label ID="Label1" runat="server"></asp:Label>
     <asp:Label ID="lbSize2" runat="server"></asp:Label>
     <asp:Label ID="lbTime2" runat="server"></asp:Label>

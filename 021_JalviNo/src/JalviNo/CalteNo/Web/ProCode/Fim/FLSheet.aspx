@@ -1,12 +1,13 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Fim_FLSheet" MasterPageFile="~/ProCode/SheetDetailPage.master" %>
+<%@ Page Language="C#" AutoEventWireup="true" Title="返利单" Inherits="ProCode_Fim_FLSheet" MasterPageFile="~/ProCode/SheetDetailPage.master" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="CPHSheetMaster" runat="server">
+    <h3>返利单</h3>
     <uc:UCBranchNo ID="txtBranchNo" runat="server" />
     <uc:UCOperDate ID="txtBeginWithEnd" runat="server" />
     <asp:TextBox ID="txtMemo" runat="server" />
-    <asp:TextBox ID="hidSheetFLDate" runat="server" />
+    <asp:TextBox ID="hidSheetFLDate" runat="server" Style="display: none" />
     <asp:Button ID="btnSupcust" runat="server" OnClick="btnSupcust_Click" Text="btnSupcust" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="CHPSheetDetail" runat="server">

@@ -2,9 +2,10 @@
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>返利计算</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>返利计算</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <uc:UCBranchNo ID="txtBranchNo" runat="server" />
     <asp:RadioButton ID="r0" runat="server" />

@@ -4,12 +4,13 @@
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>门店进销存查询</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>门店进销存查询</h3>
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">btnQuery</button>
-    <button type="button" id="btnReturn" runat="server">btnReturn</button>
+    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">查询</button>
+    <button type="button" id="btnReturn" runat="server">返回</button>
     <asp:TextBox ID="ctl00_hidSheet_No" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Image ID="Image3" runat="server" />

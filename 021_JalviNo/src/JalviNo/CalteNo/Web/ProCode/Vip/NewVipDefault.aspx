@@ -1,7 +1,8 @@
-<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Vip_NewVipDefault" %>
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Title="新会员默认值" Inherits="ProCode_Vip_NewVipDefault" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
-    <asp:Button ID="btnSave" runat="server" Text="btnSave" />
+    <h3>新会员默认值</h3>
+    <asp:Button ID="btnSave" runat="server" Text="保存" />
     <uc:UCBaseCode ID="card_type" runat="server" />
     <asp:TextBox ID="pass" runat="server" />
     <uc:UCBaseCode ID="sale_id" runat="server" />
@@ -11,5 +12,5 @@
     <asp:TextBox ID="vip_end_date" runat="server" />
     <asp:DropDownList ID="vip_sex" runat="server"><asp:ListItem Value="男" Text="男" /><asp:ListItem Value="女" Text="女" /></asp:DropDownList>
     <asp:TextBox ID="vip_start_date" runat="server" />
-    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
+    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
 </asp:Content>

@@ -1,55 +1,56 @@
-<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Vip_SaveCardSetting" %>
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Title="储值设置" Inherits="ProCode_Vip_SaveCardSetting" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
+    <h3>储值设置</h3>
 <div id="divQuery">
-    <asp:TextBox ID="hidNO1" runat="server" />
-    <asp:RadioButton ID="rdo1" runat="server" />
+    <asp:TextBox ID="hidNO1" runat="server" Style="display: none" />
+    <asp:RadioButton ID="rdo1" runat="server" Text="2.写入数据库" />
     <asp:RadioButton ID="rdo1_2" runat="server" />
-    <asp:RadioButton ID="rdoSaveAmtEqualY" runat="server" GroupName="rdoSaveAmtEqual" />
-    <asp:RadioButton ID="rdoSaveAmtEqualN" runat="server" GroupName="rdoSaveAmtEqual" />
-    <asp:RadioButton ID="rdoVip2SavAmtByAccMultipleOn" runat="server" />
-    <asp:RadioButton ID="rdoVip2SavAmtByAccMultipleOff" runat="server" />
-    <asp:TextBox ID="txtScore" runat="server" />
+    <div>储值赠送额每次储值计算是否按累计额：<asp:RadioButton ID="rdoSaveAmtEqualY" runat="server" GroupName="rdoSaveAmtEqual" Text="是" />
+    <asp:RadioButton ID="rdoSaveAmtEqualN" runat="server" GroupName="rdoSaveAmtEqual" Text="否" /></div>
+    <asp:RadioButton ID="rdoVip2SavAmtByAccMultipleOn" runat="server" Text="是" />
+    <asp:RadioButton ID="rdoVip2SavAmtByAccMultipleOff" runat="server" Text="否" />
+    <div>积分转储值，目标保存的值机智，统一格式，去掉积分的最后一个点.：<asp:TextBox ID="txtScore" runat="server" /></div>
     <asp:TextBox ID="txtSavValue" runat="server" />
-    <asp:Button ID="btnAdd1" runat="server" Text="btnAdd1" />
-    <asp:Button ID="btnDel1" runat="server" Text="btnDel1" />
+    <asp:Button ID="btnAdd1" runat="server" Text="新增" />
+    <asp:Button ID="btnDel1" runat="server" Text="删除" />
     <div id="mydiv1" runat="server"></div>
     <div id="divGv1"><tc3:GridViewEx ID="gv1" runat="server"></tc3:GridViewEx></div>
-    <asp:TextBox ID="txtSavLimitAmt" runat="server" />
-    <asp:TextBox ID="txtSavingGrantAmt" runat="server" />
-    <asp:TextBox ID="txtVipSaveTopLimit" runat="server" />
-    <asp:TextBox ID="txtVipSaveAmtTopLimit" runat="server" />
-    <asp:TextBox ID="txtVipLowerAmtLimit" runat="server" />
-    <asp:TextBox ID="txtVipRatioAmtTopLimit" runat="server" />
-    <asp:RadioButton ID="rdoCardTKZFY" runat="server" GroupName="rdoCardTKZF" />
-    <asp:RadioButton ID="rdoCardTKZFN" runat="server" GroupName="rdoCardTKZF" />
-    <asp:TextBox ID="txtDayLimit" runat="server" />
-    <asp:TextBox ID="txtMonthLimit" runat="server" />
-    <asp:TextBox ID="txtReBateNum" runat="server" />
-    <asp:RadioButton ID="rdoModifyPresentSpecY" runat="server" GroupName="rdoModifyPresentSpec" />
-    <asp:RadioButton ID="rdoModifyPresentSpecN" runat="server" GroupName="rdoModifyPresentSpec" />
-    <asp:RadioButton ID="rdoSpecPayY" runat="server" GroupName="rdoSpecPay" />
-    <asp:RadioButton ID="rdoSpecPayN" runat="server" GroupName="rdoSpecPay" />
+    <div>检查储值卡储值最高限制：<asp:TextBox ID="txtSavLimitAmt" runat="server" /></div>
+    <div>总部储值卡充值加盟店授权低于金额提醒：<asp:TextBox ID="txtSavingGrantAmt" runat="server" /></div>
+    <div>储值卡余额上限：<asp:TextBox ID="txtVipSaveTopLimit" runat="server" /></div>
+    <div>检查储值卡储值最高限制：<asp:TextBox ID="txtVipSaveAmtTopLimit" runat="server" /></div>
+    <div>检查储值卡最低消费金额：<asp:TextBox ID="txtVipLowerAmtLimit" runat="server" /></div>
+    <div>检查储值卡最高金额比例限制：<asp:TextBox ID="txtVipRatioAmtTopLimit" runat="server" /></div>
+    <div>储值卡退还现金直接在退货时执行：<asp:RadioButton ID="rdoCardTKZFY" runat="server" GroupName="rdoCardTKZF" Text="是" />
+    <asp:RadioButton ID="rdoCardTKZFN" runat="server" GroupName="rdoCardTKZF" Text="否" /></div>
+    <div>检查储值卡每日限额金额：<asp:TextBox ID="txtDayLimit" runat="server" /></div>
+    <div>检查储值卡每月限额金额：<asp:TextBox ID="txtMonthLimit" runat="server" /></div>
+    <div>储值返利每次操作信息累积到储值数据的份数：<asp:TextBox ID="txtReBateNum" runat="server" /></div>
+    <div>可以修改赠送的特价金额：<asp:RadioButton ID="rdoModifyPresentSpecY" runat="server" GroupName="rdoModifyPresentSpec" Text="是" />
+    <asp:RadioButton ID="rdoModifyPresentSpecN" runat="server" GroupName="rdoModifyPresentSpec" Text="否" /></div>
+    <div>储值卡特价支付 start：<asp:RadioButton ID="rdoSpecPayY" runat="server" GroupName="rdoSpecPay" Text="是" />
+    <asp:RadioButton ID="rdoSpecPayN" runat="server" GroupName="rdoSpecPay" Text="否" /></div>
     <table><tr id="Discount" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoDiscountY" runat="server" GroupName="rdoDiscount" OnCheckedChanged="rdoDiscountY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoDiscountN" runat="server" GroupName="rdoDiscount" OnCheckedChanged="rdoDiscountN_CheckedChanged" AutoPostBack="True" />
+    <div>积分折抵操作2015-02-06 0：优惠无提示，1：提示-积分折抵：<asp:RadioButton ID="rdoDiscountY" runat="server" GroupName="rdoDiscount" OnCheckedChanged="rdoDiscountY_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoDiscountN" runat="server" GroupName="rdoDiscount" OnCheckedChanged="rdoDiscountN_CheckedChanged" AutoPostBack="True" Text="否" /></div>
     <table><tr id="DiscountTips" runat="server"><td></td></tr></table>
     <asp:RadioButton ID="rdoDisTips1" runat="server" />
     <asp:RadioButton ID="rdoDisTips2" runat="server" />
-    <asp:RadioButton ID="rdoVipSavBranch" runat="server" />
+    <asp:RadioButton ID="rdoVipSavBranch" runat="server" Text="会员储值折扣控制" />
     <asp:RadioButton ID="rdoVipSavBranch_2" runat="server" />
-    <asp:RadioButton ID="rdo2" runat="server" />
+    <asp:RadioButton ID="rdo2" runat="server" Text="储值小票打印流水单号控制参数" />
     <asp:RadioButton ID="rdo2_2" runat="server" />
-    <asp:RadioButton ID="rdo3" runat="server" />
+    <asp:RadioButton ID="rdo3" runat="server" Text="储值小票打店面名称控制参数" />
     <asp:RadioButton ID="rdo3_2" runat="server" />
-    <asp:RadioButton ID="rdoPosSavPrnAmtY" runat="server" GroupName="rdoPosSavPrnAmt" />
-    <asp:RadioButton ID="rdoPosSavPrnAmtN" runat="server" GroupName="rdoPosSavPrnAmt" />
-    <asp:RadioButton ID="rdoPosSpecSavPrnAmtY" runat="server" GroupName="rdoPosSpecSavPrnAmt" />
-    <asp:RadioButton ID="rdoPosSpecSavPrnAmtN" runat="server" GroupName="rdoPosSpecSavPrnAmt" />
-    <asp:TextBox ID="txtSavPrintNum" runat="server" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="Button2" runat="server" Text="Button2" />
-    <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="btnAdd" />
-    <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="btnDel" />
+    <div>POS储值卡充值小票是否打印储值金额：<asp:RadioButton ID="rdoPosSavPrnAmtY" runat="server" GroupName="rdoPosSavPrnAmt" Text="是" />
+    <asp:RadioButton ID="rdoPosSavPrnAmtN" runat="server" GroupName="rdoPosSavPrnAmt" Text="否" /></div>
+    <asp:RadioButton ID="rdoPosSpecSavPrnAmtY" runat="server" GroupName="rdoPosSpecSavPrnAmt" Text="是" />
+    <asp:RadioButton ID="rdoPosSpecSavPrnAmtN" runat="server" GroupName="rdoPosSpecSavPrnAmt" Text="否" />
+    <div>前台储值卡充值打印小票份数：<asp:TextBox ID="txtSavPrintNum" runat="server" /></div>
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="新增" />
+    <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="删除" />
 </div>
 </asp:Content>

@@ -1,13 +1,14 @@
-<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Inherits="ProCode_Vip_VipSetting" %>
+<%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Title="会员设置" Inherits="ProCode_Vip_VipSetting" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
+    <h3>会员设置</h3>
     <asp:RadioButton ID="rdo3" runat="server" />
     <asp:RadioButton ID="rdo3_2" runat="server" />
     <asp:RadioButton ID="rdo5" runat="server" />
     <asp:RadioButton ID="rdo5_2" runat="server" />
-    <asp:RadioButton ID="rdoScorePwdY" runat="server" GroupName="rdoScorePwd" />
-    <asp:RadioButton ID="rdoScorePwdN" runat="server" GroupName="rdoScorePwd" />
-    <asp:RadioButton ID="rdoPayPwdY" runat="server" GroupName="rdoPayPwd" />
-    <asp:RadioButton ID="rdoPayPwdN" runat="server" GroupName="rdoPayPwd" />
+    <asp:RadioButton ID="rdoScorePwdY" runat="server" GroupName="rdoScorePwd" Text="是" />
+    <asp:RadioButton ID="rdoScorePwdN" runat="server" GroupName="rdoScorePwd" Text="否" />
+    <asp:RadioButton ID="rdoPayPwdY" runat="server" GroupName="rdoPayPwd" Text="是" />
+    <asp:RadioButton ID="rdoPayPwdN" runat="server" GroupName="rdoPayPwd" Text="否" />
     <asp:RadioButton ID="rdo7" runat="server" />
     <asp:RadioButton ID="rdo7_2" runat="server" />
     <asp:RadioButton ID="rdo8" runat="server" />
@@ -19,111 +20,111 @@
     <asp:TextBox ID="txtSaveValidDay" runat="server" />
     <asp:RadioButton ID="rdo9" runat="server" />
     <asp:RadioButton ID="rdo9_2" runat="server" />
-    <asp:RadioButton ID="rdoSocialY" runat="server" GroupName="rdoSocial" />
-    <asp:RadioButton ID="rdoSocialN" runat="server" GroupName="rdoSocial" />
-    <asp:RadioButton ID="rdo10Y" runat="server" GroupName="rdo10" />
-    <asp:RadioButton ID="rdo10N" runat="server" GroupName="rdo10" />
-    <asp:RadioButton ID="rdoOtherBranchQtyY" runat="server" GroupName="rdoOtherBranchQty" />
-    <asp:RadioButton ID="rdoOtherBranchQtyN" runat="server" GroupName="rdoOtherBranchQty" />
-    <asp:RadioButton ID="rdoSetCardBranchY" runat="server" GroupName="rdoSetCardBranch" />
-    <asp:RadioButton ID="rdoSetCardBranchN" runat="server" GroupName="rdoSetCardBranch" />
-    <asp:RadioButton ID="rdoModifyBranchToWXY" runat="server" GroupName="rdoModifyBranchToWX" />
-    <asp:RadioButton ID="rdoModifyBranchToWXN" runat="server" GroupName="rdoModifyBranchToWX" />
-    <asp:RadioButton ID="rdoSetCardOperY" runat="server" GroupName="rdoSetCardOper" />
-    <asp:RadioButton ID="rdoSetCardOperN" runat="server" GroupName="rdoSetCardOper" />
-    <asp:RadioButton ID="rdoSetReferrerIdY" runat="server" GroupName="rdoSetReferrerId" />
-    <asp:RadioButton ID="rdoSetReferrerIdN" runat="server" GroupName="rdoSetReferrerId" />
+    <asp:RadioButton ID="rdoSocialY" runat="server" GroupName="rdoSocial" Text="是" />
+    <asp:RadioButton ID="rdoSocialN" runat="server" GroupName="rdoSocial" Text="否" />
+    <asp:RadioButton ID="rdo10Y" runat="server" GroupName="rdo10" Text="是" />
+    <asp:RadioButton ID="rdo10N" runat="server" GroupName="rdo10" Text="否" />
+    <asp:RadioButton ID="rdoOtherBranchQtyY" runat="server" GroupName="rdoOtherBranchQty" Text="是" />
+    <asp:RadioButton ID="rdoOtherBranchQtyN" runat="server" GroupName="rdoOtherBranchQty" Text="否" />
+    <asp:RadioButton ID="rdoSetCardBranchY" runat="server" GroupName="rdoSetCardBranch" Text="是" />
+    <asp:RadioButton ID="rdoSetCardBranchN" runat="server" GroupName="rdoSetCardBranch" Text="否" />
+    <asp:RadioButton ID="rdoModifyBranchToWXY" runat="server" GroupName="rdoModifyBranchToWX" Text="是" />
+    <asp:RadioButton ID="rdoModifyBranchToWXN" runat="server" GroupName="rdoModifyBranchToWX" Text="否" />
+    <asp:RadioButton ID="rdoSetCardOperY" runat="server" GroupName="rdoSetCardOper" Text="是" />
+    <asp:RadioButton ID="rdoSetCardOperN" runat="server" GroupName="rdoSetCardOper" Text="否" />
+    <asp:RadioButton ID="rdoSetReferrerIdY" runat="server" GroupName="rdoSetReferrerId" Text="是" />
+    <asp:RadioButton ID="rdoSetReferrerIdN" runat="server" GroupName="rdoSetReferrerId" Text="否" />
     <asp:TextBox ID="txtTSDays" runat="server" />
-    <asp:RadioButton ID="rdoPosNoticeGiftY" runat="server" GroupName="rdoPosNoticeGift" />
-    <asp:RadioButton ID="rdoPosNoticeGiftN" runat="server" GroupName="rdoPosNoticeGift" />
-    <asp:DropDownList ID="ddlVipPrice" runat="server"><asp:ListItem Value="1" Text="会员价1" /><asp:ListItem Value="2" Text="会员价2" /><asp:ListItem Value="3" Text="会员价3" /><asp:ListItem Value="4" Text="会员价4" /><asp:ListItem Value="5" Text="会员价5" /></asp:DropDownList>
-    <asp:DropDownList ID="ddlVipType" runat="server"><asp:ListItem Value="0" Text="零售价折扣" /><asp:ListItem Value="1" Text="会员价" /><asp:ListItem Value="2" Text="会员价折扣" /></asp:DropDownList>
-    <asp:TextBox ID="txtVipZK" runat="server" />
-    <asp:RadioButton ID="rdoVipPayY" runat="server" GroupName="rdoVipPay" />
-    <asp:RadioButton ID="rdoVipPayN" runat="server" GroupName="rdoVipPay" />
-    <asp:TextBox ID="txtVipAcc" runat="server" />
-    <asp:TextBox ID="txtVipRMB" runat="server" />
-    <asp:TextBox ID="txtSavPay" runat="server" />
-    <asp:TextBox ID="txtSavRMB" runat="server" />
+    <asp:RadioButton ID="rdoPosNoticeGiftY" runat="server" GroupName="rdoPosNoticeGift" Text="是" />
+    <asp:RadioButton ID="rdoPosNoticeGiftN" runat="server" GroupName="rdoPosNoticeGift" Text="否" />
+    <div>会员生日：<asp:DropDownList ID="ddlVipPrice" runat="server"><asp:ListItem Value="1" Text="会员价1" /><asp:ListItem Value="2" Text="会员价2" /><asp:ListItem Value="3" Text="会员价3" /><asp:ListItem Value="4" Text="会员价4" /><asp:ListItem Value="5" Text="会员价5" /></asp:DropDownList></div>
+    <div>享受：<asp:DropDownList ID="ddlVipType" runat="server"><asp:ListItem Value="0" Text="零售价折扣" /><asp:ListItem Value="1" Text="会员价" /><asp:ListItem Value="2" Text="会员价折扣" /></asp:DropDownList></div>
+    <div>会员生日价：价格/等级/折扣：<asp:TextBox ID="txtVipZK" runat="server" /></div>
+    <asp:RadioButton ID="rdoVipPayY" runat="server" GroupName="rdoVipPay" Text="是" />
+    <asp:RadioButton ID="rdoVipPayN" runat="server" GroupName="rdoVipPay" Text="否" />
+    <div>积分：<asp:TextBox ID="txtVipAcc" runat="server" /></div>
+    <div>积分付款金额占整单金额最大比例：<asp:TextBox ID="txtVipRMB" runat="server" /></div>
+    <div>储值：<asp:TextBox ID="txtSavPay" runat="server" /></div>
+    <div>储值付款金额占整单金额最大比例：<asp:TextBox ID="txtSavRMB" runat="server" /></div>
     <table><tr id="IdeqTelShow" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoIdeqTelY" runat="server" GroupName="rdoIdeqTel" />
-    <asp:RadioButton ID="rdoIdeqTelN" runat="server" GroupName="rdoIdeqTel" />
+    <asp:RadioButton ID="rdoIdeqTelY" runat="server" GroupName="rdoIdeqTel" Text="是" />
+    <asp:RadioButton ID="rdoIdeqTelN" runat="server" GroupName="rdoIdeqTel" Text="否" />
     <table><tr id="trQuickMakeCard" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoQuickMakeCardY" runat="server" GroupName="rdoQuickMakeCard" />
-    <asp:RadioButton ID="rdoQuickMakeCardN" runat="server" GroupName="rdoQuickMakeCard" />
+    <asp:RadioButton ID="rdoQuickMakeCardY" runat="server" GroupName="rdoQuickMakeCard" Text="是" />
+    <asp:RadioButton ID="rdoQuickMakeCardN" runat="server" GroupName="rdoQuickMakeCard" Text="否" />
     <table><tr id="trAfterSuccessSavAlert" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoAftSuccessSavAlertY" runat="server" GroupName="rdoAftSuccessSavAlert" />
-    <asp:RadioButton ID="rdoAftSuccessSavAlertN" runat="server" GroupName="rdoAftSuccessSavAlert" />
+    <asp:RadioButton ID="rdoAftSuccessSavAlertY" runat="server" GroupName="rdoAftSuccessSavAlert" Text="是" />
+    <asp:RadioButton ID="rdoAftSuccessSavAlertN" runat="server" GroupName="rdoAftSuccessSavAlert" Text="否" />
     <table><tr id="SpePrice" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoSpePriceY" runat="server" GroupName="rdoSpePrice" />
-    <asp:RadioButton ID="rdoSpePriceN" runat="server" GroupName="rdoSpePrice" />
-    <asp:RadioButton ID="rdoAutoVipSaleJCY" runat="server" GroupName="rdoAutoVipSaleJC" />
-    <asp:RadioButton ID="rdoAutoVipSaleJCN" runat="server" GroupName="rdoAutoVipSaleJC" />
-    <asp:RadioButton ID="rdoVipJiCiPwdY" runat="server" GroupName="rdoVipJiCiPwd" />
-    <asp:RadioButton ID="rdoVipJiCiPwdN" runat="server" GroupName="rdoVipJiCiPwd" />
-    <asp:RadioButton ID="rdoVipJiCiConPwdY" runat="server" GroupName="rdoVipJiCiConPwd" />
-    <asp:RadioButton ID="rdoVipJiCiConPwdN" runat="server" GroupName="rdoVipJiCiConPwd" />
-    <asp:RadioButton ID="rdoStoredDiscountY" runat="server" GroupName="rdoStoredDiscount" />
-    <asp:RadioButton ID="rdoStoredDiscountN" runat="server" GroupName="rdoStoredDiscount" />
+    <asp:RadioButton ID="rdoSpePriceY" runat="server" GroupName="rdoSpePrice" Text="是" />
+    <asp:RadioButton ID="rdoSpePriceN" runat="server" GroupName="rdoSpePrice" Text="否" />
+    <asp:RadioButton ID="rdoAutoVipSaleJCY" runat="server" GroupName="rdoAutoVipSaleJC" Text="是" />
+    <asp:RadioButton ID="rdoAutoVipSaleJCN" runat="server" GroupName="rdoAutoVipSaleJC" Text="否" />
+    <asp:RadioButton ID="rdoVipJiCiPwdY" runat="server" GroupName="rdoVipJiCiPwd" Text="是" />
+    <asp:RadioButton ID="rdoVipJiCiPwdN" runat="server" GroupName="rdoVipJiCiPwd" Text="否" />
+    <asp:RadioButton ID="rdoVipJiCiConPwdY" runat="server" GroupName="rdoVipJiCiConPwd" Text="是" />
+    <asp:RadioButton ID="rdoVipJiCiConPwdN" runat="server" GroupName="rdoVipJiCiConPwd" Text="否" />
+    <asp:RadioButton ID="rdoStoredDiscountY" runat="server" GroupName="rdoStoredDiscount" Text="是" />
+    <asp:RadioButton ID="rdoStoredDiscountN" runat="server" GroupName="rdoStoredDiscount" Text="否" />
     <table><tr id="DegreeShow" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="yearDegreeY" runat="server" GroupName="yearDegree" OnCheckedChanged="yearDegreeY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="yearDegreeN" runat="server" GroupName="yearDegree" OnCheckedChanged="yearDegreeN_CheckedChanged" AutoPostBack="True" />
-    <asp:TextBox ID="yearDegreeNum" runat="server" />
-    <asp:RadioButton ID="rdoScoreDhPwdY" runat="server" GroupName="rdoScoreDhPwd" />
-    <asp:RadioButton ID="rdoScoreDhPwdN" runat="server" GroupName="rdoScoreDhPwd" />
-    <asp:RadioButton ID="rdoNeedYfInfoInVipInfoY" runat="server" GroupName="rdoNeedYfInfoInVipInfo" />
-    <asp:RadioButton ID="rdoNeedYfInfoInVipInfoN" runat="server" GroupName="rdoNeedYfInfoInVipInfo" />
-    <asp:RadioButton ID="rdoVipTelNotNull_Y" runat="server" GroupName="rdoVipTelNotNull_" />
-    <asp:RadioButton ID="rdoVipTelNotNull_N" runat="server" GroupName="rdoVipTelNotNull_" />
-    <asp:RadioButton ID="rdoShowWxVip_Y" runat="server" GroupName="rdoShowWxVip_" />
-    <asp:RadioButton ID="rdoShowWxVip_N" runat="server" GroupName="rdoShowWxVip_" />
-    <asp:RadioButton ID="rdoShowOtherAreaMsgY" runat="server" GroupName="rdoShowOtherAreaMsg" />
-    <asp:RadioButton ID="rdoShowOtherAreaMsgN" runat="server" GroupName="rdoShowOtherAreaMsg" />
+    <div>计次年卡每天使用【多少】次以上时提示：<asp:RadioButton ID="yearDegreeY" runat="server" GroupName="yearDegree" OnCheckedChanged="yearDegreeY_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="yearDegreeN" runat="server" GroupName="yearDegree" OnCheckedChanged="yearDegreeN_CheckedChanged" AutoPostBack="True" Text="否" /></div>
+    <div>1/：<asp:TextBox ID="yearDegreeNum" runat="server" /></div>
+    <asp:RadioButton ID="rdoScoreDhPwdY" runat="server" GroupName="rdoScoreDhPwd" Text="是" />
+    <asp:RadioButton ID="rdoScoreDhPwdN" runat="server" GroupName="rdoScoreDhPwd" Text="否" />
+    <asp:RadioButton ID="rdoNeedYfInfoInVipInfoY" runat="server" GroupName="rdoNeedYfInfoInVipInfo" Text="是" />
+    <asp:RadioButton ID="rdoNeedYfInfoInVipInfoN" runat="server" GroupName="rdoNeedYfInfoInVipInfo" Text="否" />
+    <asp:RadioButton ID="rdoVipTelNotNull_Y" runat="server" GroupName="rdoVipTelNotNull_" Text="是" />
+    <asp:RadioButton ID="rdoVipTelNotNull_N" runat="server" GroupName="rdoVipTelNotNull_" Text="否" />
+    <asp:RadioButton ID="rdoShowWxVip_Y" runat="server" GroupName="rdoShowWxVip_" Text="是" />
+    <asp:RadioButton ID="rdoShowWxVip_N" runat="server" GroupName="rdoShowWxVip_" Text="否" />
+    <asp:RadioButton ID="rdoShowOtherAreaMsgY" runat="server" GroupName="rdoShowOtherAreaMsg" Text="是" />
+    <asp:RadioButton ID="rdoShowOtherAreaMsgN" runat="server" GroupName="rdoShowOtherAreaMsg" Text="否" />
     <table><tr id="tr1" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoJSFY" runat="server" GroupName="rdoJSF" />
-    <asp:RadioButton ID="rdoJSFN" runat="server" GroupName="rdoJSF" />
-    <asp:RadioButton ID="radoVipSaleRebate_Y" runat="server" GroupName="radoVipSaleRebate_" />
-    <asp:RadioButton ID="radoVipSaleRebate_N" runat="server" GroupName="radoVipSaleRebate_" />
-    <asp:RadioButton ID="rdoValidateM1Y" runat="server" GroupName="rdoValidateM1" />
-    <asp:RadioButton ID="rdoValidateM1N" runat="server" GroupName="rdoValidateM1" />
-    <asp:RadioButton ID="rdoVipDefaultBranchY" runat="server" GroupName="rdoVipDefaultBranch" />
-    <asp:RadioButton ID="rdoVipDefaultBranchN" runat="server" GroupName="rdoVipDefaultBranch" />
-    <asp:RadioButton ID="rboModifyVIPCheck_Y" runat="server" GroupName="rboModifyVIPCheck_" />
-    <asp:RadioButton ID="rboModifyVIPCheck_N" runat="server" GroupName="rboModifyVIPCheck_" />
+    <asp:RadioButton ID="rdoJSFY" runat="server" GroupName="rdoJSF" Text="是" />
+    <asp:RadioButton ID="rdoJSFN" runat="server" GroupName="rdoJSF" Text="否" />
+    <div>会员消费返利：<asp:RadioButton ID="radoVipSaleRebate_Y" runat="server" GroupName="radoVipSaleRebate_" Text="是" />
+    <asp:RadioButton ID="radoVipSaleRebate_N" runat="server" GroupName="radoVipSaleRebate_" Text="否" /></div>
+    <asp:RadioButton ID="rdoValidateM1Y" runat="server" GroupName="rdoValidateM1" Text="是" />
+    <asp:RadioButton ID="rdoValidateM1N" runat="server" GroupName="rdoValidateM1" Text="否" />
+    <asp:RadioButton ID="rdoVipDefaultBranchY" runat="server" GroupName="rdoVipDefaultBranch" Text="是" />
+    <asp:RadioButton ID="rdoVipDefaultBranchN" runat="server" GroupName="rdoVipDefaultBranch" Text="否" />
+    <asp:RadioButton ID="rboModifyVIPCheck_Y" runat="server" GroupName="rboModifyVIPCheck_" Text="是" />
+    <asp:RadioButton ID="rboModifyVIPCheck_N" runat="server" GroupName="rboModifyVIPCheck_" Text="否" />
     <asp:CheckBox ID="chkVIP" runat="server" />
-    <asp:RadioButton ID="rdoRegisterUseRealBranch_Y" runat="server" GroupName="rdoRegisterUseRealBranch_" />
-    <asp:RadioButton ID="rdoRegisterUseRealBranch_N" runat="server" GroupName="rdoRegisterUseRealBranch_" />
-    <asp:RadioButton ID="rdoPlusAutoUpgrade_Y" runat="server" GroupName="rdoPlusAutoUpgrade_" OnCheckedChanged="rdoPlusAutoUpgrade_Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPlusAutoUpgrade_N" runat="server" GroupName="rdoPlusAutoUpgrade_" />
-    <asp:RadioButton ID="rdoPlusAutoDowngrade_Y" runat="server" GroupName="rdoPlusAutoDowngrade_" />
-    <asp:RadioButton ID="rdoPlusAutoDowngrade_N" runat="server" GroupName="rdoPlusAutoDowngrade_" />
-    <asp:RadioButton ID="rdoWxSetReferrer_Y" runat="server" GroupName="rdoWxSetReferrer_" />
-    <asp:RadioButton ID="rdoWxSetReferrer_N" runat="server" GroupName="rdoWxSetReferrer_" />
-    <asp:RadioButton ID="rdoVipWxdTips_Y" runat="server" GroupName="rdoVipWxdTips_" />
-    <asp:RadioButton ID="rdoVipWxdTips_N" runat="server" GroupName="rdoVipWxdTips_" />
-    <asp:RadioButton ID="rdoVipBirNotNull_Y" runat="server" GroupName="rdoVipBirNotNull_" />
-    <asp:RadioButton ID="rdoVipBirNotNull_N" runat="server" GroupName="rdoVipBirNotNull_" />
+    <asp:RadioButton ID="rdoRegisterUseRealBranch_Y" runat="server" GroupName="rdoRegisterUseRealBranch_" Text="是" />
+    <asp:RadioButton ID="rdoRegisterUseRealBranch_N" runat="server" GroupName="rdoRegisterUseRealBranch_" Text="否" />
+    <div>PLUS会员自动升降级：<asp:RadioButton ID="rdoPlusAutoUpgrade_Y" runat="server" GroupName="rdoPlusAutoUpgrade_" OnCheckedChanged="rdoPlusAutoUpgrade_Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPlusAutoUpgrade_N" runat="server" GroupName="rdoPlusAutoUpgrade_" Text="否" /></div>
+    <asp:RadioButton ID="rdoPlusAutoDowngrade_Y" runat="server" GroupName="rdoPlusAutoDowngrade_" Text="是" />
+    <asp:RadioButton ID="rdoPlusAutoDowngrade_N" runat="server" GroupName="rdoPlusAutoDowngrade_" Text="否" />
+    <asp:RadioButton ID="rdoWxSetReferrer_Y" runat="server" GroupName="rdoWxSetReferrer_" Text="是" />
+    <asp:RadioButton ID="rdoWxSetReferrer_N" runat="server" GroupName="rdoWxSetReferrer_" Text="否" />
+    <asp:RadioButton ID="rdoVipWxdTips_Y" runat="server" GroupName="rdoVipWxdTips_" Text="是" />
+    <asp:RadioButton ID="rdoVipWxdTips_N" runat="server" GroupName="rdoVipWxdTips_" Text="否" />
+    <asp:RadioButton ID="rdoVipBirNotNull_Y" runat="server" GroupName="rdoVipBirNotNull_" Text="是" />
+    <asp:RadioButton ID="rdoVipBirNotNull_N" runat="server" GroupName="rdoVipBirNotNull_" Text="否" />
     <table><tr id="trPlusDjFlag" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoPlusDjFlagY" runat="server" GroupName="rdoPlusDjFlag" />
-    <asp:RadioButton ID="rdoPlusDjFlagN" runat="server" GroupName="rdoPlusDjFlag" />
+    <div>参与PLUS返利时保存为0：<asp:RadioButton ID="rdoPlusDjFlagY" runat="server" GroupName="rdoPlusDjFlag" Text="否" />
+    <asp:RadioButton ID="rdoPlusDjFlagN" runat="server" GroupName="rdoPlusDjFlag" Text="是" /></div>
     <table><tr id="trPlusJfFlag" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoPlusJfFlagY" runat="server" GroupName="rdoPlusJfFlag" />
-    <asp:RadioButton ID="rdoPlusJfFlagN" runat="server" GroupName="rdoPlusJfFlag" />
-    <asp:RadioButton ID="rdoPlusStopHasRightY" runat="server" GroupName="rdoPlusStopHasRight" />
-    <asp:RadioButton ID="rdoPlusStopHasRightN" runat="server" GroupName="rdoPlusStopHasRight" />
+    <asp:RadioButton ID="rdoPlusJfFlagY" runat="server" GroupName="rdoPlusJfFlag" Text="否" />
+    <asp:RadioButton ID="rdoPlusJfFlagN" runat="server" GroupName="rdoPlusJfFlag" Text="是" />
+    <asp:RadioButton ID="rdoPlusStopHasRightY" runat="server" GroupName="rdoPlusStopHasRight" Text="是" />
+    <asp:RadioButton ID="rdoPlusStopHasRightN" runat="server" GroupName="rdoPlusStopHasRight" Text="否" />
     <table><tr id="trVipUseSpecSav" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoVipUseSpecSavY" runat="server" GroupName="rdoVipUseSpecSav" />
-    <asp:RadioButton ID="rdoVipUseSpecSavN" runat="server" GroupName="rdoVipUseSpecSav" />
-    <asp:RadioButton ID="rdoVipChooseSaleManY" runat="server" GroupName="rdoVipChooseSaleMan" />
-    <asp:RadioButton ID="rdoVipChooseSaleManN" runat="server" GroupName="rdoVipChooseSaleMan" />
-    <asp:RadioButton ID="rdoSetVipLevelAreaY" runat="server" GroupName="rdoSetVipLevelArea" OnCheckedChanged="rdoSetVipLevelAreaY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoSetVipLevelAreaN" runat="server" GroupName="rdoSetVipLevelArea" />
-    <asp:RadioButton ID="rdoSetVipBranchGroupY" runat="server" GroupName="rdoSetVipBranchGroup" OnCheckedChanged="rdoSetVipBranchGroupY_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoSetVipBranchGroupN" runat="server" GroupName="rdoSetVipBranchGroup" />
+    <asp:RadioButton ID="rdoVipUseSpecSavY" runat="server" GroupName="rdoVipUseSpecSav" Text="是" />
+    <asp:RadioButton ID="rdoVipUseSpecSavN" runat="server" GroupName="rdoVipUseSpecSav" Text="否" />
+    <asp:RadioButton ID="rdoVipChooseSaleManY" runat="server" GroupName="rdoVipChooseSaleMan" Text="是" />
+    <asp:RadioButton ID="rdoVipChooseSaleManN" runat="server" GroupName="rdoVipChooseSaleMan" Text="否" />
+    <asp:RadioButton ID="rdoSetVipLevelAreaY" runat="server" GroupName="rdoSetVipLevelArea" OnCheckedChanged="rdoSetVipLevelAreaY_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoSetVipLevelAreaN" runat="server" GroupName="rdoSetVipLevelArea" Text="否" />
+    <asp:RadioButton ID="rdoSetVipBranchGroupY" runat="server" GroupName="rdoSetVipBranchGroup" OnCheckedChanged="rdoSetVipBranchGroupY_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoSetVipBranchGroupN" runat="server" GroupName="rdoSetVipBranchGroup" Text="否" />
     <table><tr id="trBranchQuery" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoBranchQueryY" runat="server" GroupName="rdoBranchQuery" />
-    <asp:RadioButton ID="rdoBranchQueryN" runat="server" GroupName="rdoBranchQuery" />
-    <asp:RadioButton ID="rdoVipNo" runat="server" />
+    <asp:RadioButton ID="rdoBranchQueryY" runat="server" GroupName="rdoBranchQuery" Text="是" />
+    <asp:RadioButton ID="rdoBranchQueryN" runat="server" GroupName="rdoBranchQuery" Text="否" />
+    <asp:RadioButton ID="rdoVipNo" runat="server" Text="否" />
     <asp:RadioButton ID="rdoVipNo_2" runat="server" />
     <asp:RadioButton ID="rdoVipName" runat="server" />
     <asp:RadioButton ID="rdoVipName_2" runat="server" />
@@ -145,65 +146,65 @@
     <asp:RadioButton ID="rdoVipDetailAddress_2" runat="server" />
     <asp:RadioButton ID="rdoVipTel" runat="server" />
     <asp:RadioButton ID="rdoVipTel_2" runat="server" />
-    <asp:RadioButton ID="rdoPosDepositPrintMobileY" runat="server" GroupName="rdoPosDepositPrintMobile" />
-    <asp:RadioButton ID="rdoPosDepositPrintMobileN" runat="server" GroupName="rdoPosDepositPrintMobile" />
-    <asp:RadioButton ID="rdoPosPrintVipMemo_Y" runat="server" GroupName="rdoPosPrintVipMemo_" />
-    <asp:RadioButton ID="rdoPosPrintVipMemo_N" runat="server" GroupName="rdoPosPrintVipMemo_" />
-    <asp:RadioButton ID="rdoPosPrintVipJC_Y" runat="server" GroupName="rdoPosPrintVipJC_" />
-    <asp:RadioButton ID="rdoPosPrintVipJC_N" runat="server" GroupName="rdoPosPrintVipJC_" />
-    <asp:RadioButton ID="rdoPosPrintVipQH_Y" runat="server" GroupName="rdoPosPrintVipQH_" />
-    <asp:RadioButton ID="rdoPosPrintVipQH_N" runat="server" GroupName="rdoPosPrintVipQH_" />
-    <asp:RadioButton ID="rdoPosPrintPickSumY" runat="server" GroupName="rdoPosPrintPickSum" />
-    <asp:RadioButton ID="rdoPosPrintPickSumN" runat="server" GroupName="rdoPosPrintPickSum" />
-    <asp:RadioButton ID="rdoPosPrintItemNoPickSumY" runat="server" GroupName="rdoPosPrintItemNoPickSum" />
-    <asp:RadioButton ID="rdoPosPrintItemNoPickSumN" runat="server" GroupName="rdoPosPrintItemNoPickSum" />
-    <asp:RadioButton ID="rdoPosPrintPlusPrice_Y" runat="server" GroupName="rdoPosPrintPlusPrice_" />
-    <asp:RadioButton ID="rdoPosPrintPlusPrice_N" runat="server" GroupName="rdoPosPrintPlusPrice_" />
-    <asp:RadioButton ID="rdoPosPrintPlusQRCode_Y" runat="server" GroupName="rdoPosPrintPlusQRCode_" OnCheckedChanged="rdoPosPrintPlusQRCode_Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPosPrintPlusQRCode_N" runat="server" GroupName="rdoPosPrintPlusQRCode_" />
+    <asp:RadioButton ID="rdoPosDepositPrintMobileY" runat="server" GroupName="rdoPosDepositPrintMobile" Text="是" />
+    <asp:RadioButton ID="rdoPosDepositPrintMobileN" runat="server" GroupName="rdoPosDepositPrintMobile" Text="否" />
+    <asp:RadioButton ID="rdoPosPrintVipMemo_Y" runat="server" GroupName="rdoPosPrintVipMemo_" Text="是" />
+    <asp:RadioButton ID="rdoPosPrintVipMemo_N" runat="server" GroupName="rdoPosPrintVipMemo_" Text="否" />
+    <asp:RadioButton ID="rdoPosPrintVipJC_Y" runat="server" GroupName="rdoPosPrintVipJC_" Text="是" />
+    <asp:RadioButton ID="rdoPosPrintVipJC_N" runat="server" GroupName="rdoPosPrintVipJC_" Text="否" />
+    <asp:RadioButton ID="rdoPosPrintVipQH_Y" runat="server" GroupName="rdoPosPrintVipQH_" Text="是" />
+    <asp:RadioButton ID="rdoPosPrintVipQH_N" runat="server" GroupName="rdoPosPrintVipQH_" Text="否" />
+    <asp:RadioButton ID="rdoPosPrintPickSumY" runat="server" GroupName="rdoPosPrintPickSum" Text="是" />
+    <asp:RadioButton ID="rdoPosPrintPickSumN" runat="server" GroupName="rdoPosPrintPickSum" Text="否" />
+    <asp:RadioButton ID="rdoPosPrintItemNoPickSumY" runat="server" GroupName="rdoPosPrintItemNoPickSum" Text="是" />
+    <asp:RadioButton ID="rdoPosPrintItemNoPickSumN" runat="server" GroupName="rdoPosPrintItemNoPickSum" Text="否" />
+    <asp:RadioButton ID="rdoPosPrintPlusPrice_Y" runat="server" GroupName="rdoPosPrintPlusPrice_" Text="是" />
+    <asp:RadioButton ID="rdoPosPrintPlusPrice_N" runat="server" GroupName="rdoPosPrintPlusPrice_" Text="否" />
+    <asp:RadioButton ID="rdoPosPrintPlusQRCode_Y" runat="server" GroupName="rdoPosPrintPlusQRCode_" OnCheckedChanged="rdoPosPrintPlusQRCode_Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPosPrintPlusQRCode_N" runat="server" GroupName="rdoPosPrintPlusQRCode_" Text="否" />
     <asp:CheckBox ID="ckbPrintPlus" runat="server" />
-    <asp:RadioButton ID="rdoPosPrintPresalePrice_Y" runat="server" GroupName="rdoPosPrintPresalePrice_" />
-    <asp:RadioButton ID="rdoPosPrintPresalePrice_N" runat="server" GroupName="rdoPosPrintPresalePrice_" />
-    <asp:RadioButton ID="rdoPro1Y" runat="server" GroupName="rdoPro1" OnCheckedChanged="rdoPro1Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro1N" runat="server" GroupName="rdoPro1" OnCheckedChanged="rdoPro1N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPosPrintPresalePrice_Y" runat="server" GroupName="rdoPosPrintPresalePrice_" Text="是" />
+    <asp:RadioButton ID="rdoPosPrintPresalePrice_N" runat="server" GroupName="rdoPosPrintPresalePrice_" Text="否" />
+    <asp:RadioButton ID="rdoPro1Y" runat="server" GroupName="rdoPro1" OnCheckedChanged="rdoPro1Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPro1N" runat="server" GroupName="rdoPro1" OnCheckedChanged="rdoPro1N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtTypeName1" runat="server" />
-    <asp:RadioButton ID="rdoPro2Y" runat="server" GroupName="rdoPro2" OnCheckedChanged="rdoPro2Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro2N" runat="server" GroupName="rdoPro2" OnCheckedChanged="rdoPro2N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro2Y" runat="server" GroupName="rdoPro2" OnCheckedChanged="rdoPro2Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPro2N" runat="server" GroupName="rdoPro2" OnCheckedChanged="rdoPro2N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtTypeName2" runat="server" />
-    <asp:RadioButton ID="rdoPro3Y" runat="server" GroupName="rdoPro3" OnCheckedChanged="rdoPro3Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro3N" runat="server" GroupName="rdoPro3" OnCheckedChanged="rdoPro3N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro3Y" runat="server" GroupName="rdoPro3" OnCheckedChanged="rdoPro3Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPro3N" runat="server" GroupName="rdoPro3" OnCheckedChanged="rdoPro3N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtTypeName3" runat="server" />
-    <asp:RadioButton ID="rdoPro4Y" runat="server" GroupName="rdoPro4" OnCheckedChanged="rdoPro4Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro4N" runat="server" GroupName="rdoPro4" OnCheckedChanged="rdoPro4N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro4Y" runat="server" GroupName="rdoPro4" OnCheckedChanged="rdoPro4Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPro4N" runat="server" GroupName="rdoPro4" OnCheckedChanged="rdoPro4N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtTypeName4" runat="server" />
-    <asp:RadioButton ID="rdoPro5Y" runat="server" GroupName="rdoPro5" OnCheckedChanged="rdoPro5Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro5N" runat="server" GroupName="rdoPro5" OnCheckedChanged="rdoPro5N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro5Y" runat="server" GroupName="rdoPro5" OnCheckedChanged="rdoPro5Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPro5N" runat="server" GroupName="rdoPro5" OnCheckedChanged="rdoPro5N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtTypeName5" runat="server" />
-    <asp:RadioButton ID="rdoPro6Y" runat="server" GroupName="rdoPro6" OnCheckedChanged="rdoPro6Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro6N" runat="server" GroupName="rdoPro6" OnCheckedChanged="rdoPro6N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro6Y" runat="server" GroupName="rdoPro6" OnCheckedChanged="rdoPro6Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPro6N" runat="server" GroupName="rdoPro6" OnCheckedChanged="rdoPro6N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtTypeName6" runat="server" />
-    <asp:RadioButton ID="rdoPro7Y" runat="server" GroupName="rdoPro7" OnCheckedChanged="rdoPro7Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro7N" runat="server" GroupName="rdoPro7" OnCheckedChanged="rdoPro7N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro7Y" runat="server" GroupName="rdoPro7" OnCheckedChanged="rdoPro7Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPro7N" runat="server" GroupName="rdoPro7" OnCheckedChanged="rdoPro7N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtTypeName7" runat="server" />
-    <asp:RadioButton ID="rdoPro8Y" runat="server" GroupName="rdoPro8" OnCheckedChanged="rdoPro8Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro8N" runat="server" GroupName="rdoPro8" OnCheckedChanged="rdoPro8N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro8Y" runat="server" GroupName="rdoPro8" OnCheckedChanged="rdoPro8Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPro8N" runat="server" GroupName="rdoPro8" OnCheckedChanged="rdoPro8N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtTypeName8" runat="server" />
-    <asp:RadioButton ID="rdoPro9Y" runat="server" GroupName="rdoPro9" OnCheckedChanged="rdoPro9Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro9N" runat="server" GroupName="rdoPro9" OnCheckedChanged="rdoPro9N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro9Y" runat="server" GroupName="rdoPro9" OnCheckedChanged="rdoPro9Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPro9N" runat="server" GroupName="rdoPro9" OnCheckedChanged="rdoPro9N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtTypeName9" runat="server" />
-    <asp:RadioButton ID="rdoPro10Y" runat="server" GroupName="rdoPro10" OnCheckedChanged="rdoPro10Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoPro10N" runat="server" GroupName="rdoPro10" OnCheckedChanged="rdoPro10N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoPro10Y" runat="server" GroupName="rdoPro10" OnCheckedChanged="rdoPro10Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoPro10N" runat="server" GroupName="rdoPro10" OnCheckedChanged="rdoPro10N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtTypeName10" runat="server" />
-    <asp:RadioButton ID="rdoDate1Y" runat="server" GroupName="rdoDate1" OnCheckedChanged="rdoDate1Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoDate1N" runat="server" GroupName="rdoDate1" OnCheckedChanged="rdoDate1N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoDate1Y" runat="server" GroupName="rdoDate1" OnCheckedChanged="rdoDate1Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoDate1N" runat="server" GroupName="rdoDate1" OnCheckedChanged="rdoDate1N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtDateName1" runat="server" />
-    <asp:RadioButton ID="rdoDate2Y" runat="server" GroupName="rdoDate2" OnCheckedChanged="rdoDate2Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoDate2N" runat="server" GroupName="rdoDate2" OnCheckedChanged="rdoDate2N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoDate2Y" runat="server" GroupName="rdoDate2" OnCheckedChanged="rdoDate2Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoDate2N" runat="server" GroupName="rdoDate2" OnCheckedChanged="rdoDate2N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtDateName2" runat="server" />
-    <asp:RadioButton ID="rdoDate3Y" runat="server" GroupName="rdoDate3" OnCheckedChanged="rdoDate3Y_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoDate3N" runat="server" GroupName="rdoDate3" OnCheckedChanged="rdoDate3N_CheckedChanged" AutoPostBack="True" />
+    <asp:RadioButton ID="rdoDate3Y" runat="server" GroupName="rdoDate3" OnCheckedChanged="rdoDate3Y_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoDate3N" runat="server" GroupName="rdoDate3" OnCheckedChanged="rdoDate3N_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtDateName3" runat="server" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="btnDefault" />
-    <asp:Button ID="btnClose" runat="server" Text="btnClose" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" />
 </asp:Content>
