@@ -377,7 +377,9 @@ public partial class ProCode_Bas_ItemPlaceDetail : BasePage
 
     protected void btnClose_Click(object sender, EventArgs e)
     {
-
+        // Closes the editor's layer and refreshes the opener's list (its Refreshid button), as the other editors' 关闭 do.
+        ScriptManager.RegisterStartupScript(this.Page, GetType(), "SHOW", "<script>parent.close();" +
+            "try{parent.document.getElementById('" + HttpUtility.JavaScriptStringEncode(Refreshid) + "').click();}catch(e){parent.location.href = parent.location.href  + '?filter='+Math.random();}</script>", false);
     }
     protected void ddlStatus_SelectChanged(object sender, EventArgs e)
     {

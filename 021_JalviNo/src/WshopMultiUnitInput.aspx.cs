@@ -28,10 +28,8 @@ public partial class ProCode_Bas_WshopMultiUnitInput : BasePage
         {
             btnSet.Attributes.Add("onclick", "if(!ColumnSetting()) return false;");
             itemNo = SIString.TryStr(Request.QueryString["item_no"]).Trim();
-            if (!string.IsNullOrEmpty(itemNo))
-            {
-                setOrderMessage(itemNo);
-            }
+            // A new group (no item_no) gets its empty list too: adding, choosing items and saving work on it.
+            setOrderMessage(itemNo);
 
             hidReturnUrl.Text = "WshopMultiUnit.aspx?menuId=" + Request.QueryString["menuId"].Trim();
         }

@@ -39,5 +39,37 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal(9m, System.Convert.ToDecimal(Scalar("select purchase_tax from t_bd_item_info where item_no = 'T3801'")));
             Assert.Equal(17m, System.Convert.ToDecimal(Scalar("select purchase_tax from t_bd_item_info where item_no = 'T3802'")));
         }
+
+        /// <summary>货架货位 (ItemPlaceDetail): its 保存 saves the place, and the place list (ItemPlace) lists it.</summary>
+        [Fact]
+        public void ItemPlaceDetailSaveSavesAPlaceTheListShows()
+        {
+            Assert.Contains("保存成功！", _site.PostBack("ProCode/Bas/ItemPlaceDetail.aspx", "menuId=1108&type=000101", "txtplace_no=S7",
+                "txtplace_name=ShelfSeven", "btnSave=btnSave"));
+            Assert.Contains("ShelfSeven", _site.PostBack("ProCode/Bas/ItemPlace.aspx", "menuId=1108", "ctl00$MPContent$txtQuery=ShelfSeven",
+                "ctl00$MPContent$btnQuery=btnQuery"));
+        }
+
+        /// <summary>多规格商品 (WshopMultiUnitInput): a new group MU2 given an item through the item picker's return is saved with it.</summary>
+        [Fact]
+        public void NewMultiUnitGroupWithAnItemIsSaved()
+        {
+            const string page = "ProCode/Bas/WshopMultiUnitInput.aspx", query = "menuId=1108";
+            string picked = _site.PostBack(page, query, "txtCode_id=MU2", "txtCode_Name=多单位组2", "hidItems=690000000002", "btnSelectAll=btnSelectAll");
+            Assert.True(picked.StartsWith("200"), Regex.Match(picked, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
+            string saved = _site.PostBackFrom(picked, page, query, "txtCode_id=MU2", "txtCode_Name=多单位组2", "__EVENTTARGET=btnSave");
+            Assert.Contains("保存成功！", saved);
+            Assert.Equal("690000000002", System.Convert.ToString(Scalar("select item_no from t_bd_item_multi_unit where unit_id = 'MU2'")).Trim());
+        }
+
+        /// <summary>组合商品 (ItemCompose): the combined item 690000000005 (捆绑商品, type 1) is listed under 全部 and under 捆绑商品, not under 自动转货.</summary>
+        [Fact]
+        public void ItemComposeListsTheCombinedItemByItsType()
+        {
+            const string page = "ProCode/Bas/ItemCompose.aspx";
+            Assert.Contains("690000000005", _site.Get(page, "menuId=1103"));
+            Assert.Contains("690000000005", _site.PostBack(page, "menuId=1103", "ctl00$MPContent$ddlItemType=1", "__EVENTTARGET=ctl00$MPContent$btnQuery"));
+            Assert.DoesNotContain("690000000005", _site.PostBack(page, "menuId=1103", "ctl00$MPContent$ddlItemType=4", "__EVENTTARGET=ctl00$MPContent$btnQuery"));
+        }
     }
 }

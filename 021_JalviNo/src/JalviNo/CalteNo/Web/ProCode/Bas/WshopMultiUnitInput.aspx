@@ -2,37 +2,38 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>多规格商品</title></head>
 <body>
 <form id="fmSheetMaster" runat="server">
+    <h3>多规格商品</h3>
     <asp:ScriptManager ID="ScriptManager2" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">btnSave</button>
-    <button type="button" id="btnItems" runat="server">btnItems</button>
-    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">btnPrint</button>
-    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
-    <button type="button" id="btnReturn" runat="server">btnReturn</button>
-    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">btnQuery</button>
-    <asp:Button ID="ctl00_btnGoServer" runat="server" OnClick="ctl00_btnGoServer_click" Text="ctl00_btnGoServer" />
-    <asp:TextBox ID="hidReturnUrl" runat="server" />
-    <asp:TextBox ID="hidNewUrl" runat="server" />
-    <asp:TextBox ID="hidTransNO" runat="server" />
-    <asp:TextBox ID="hidSheetNo" runat="server" />
-    <asp:TextBox ID="hidTempSheetNo" runat="server" />
-    <asp:TextBox ID="hidSheetState" runat="server" />
-    <asp:TextBox ID="hidIsChange" runat="server" />
-    <asp:TextBox ID="hidViewtState" runat="server" />
-    <asp:TextBox ID="hidItems" runat="server" />
-    <asp:Button ID="btnSelectAll" runat="server" OnClick="btnSelectAll_click" Text="btnSelectAll" />
-    <asp:TextBox ID="ctl00_hidCurrSelectedRowId" runat="server" />
-    <asp:TextBox ID="PromptApprove" runat="server" />
+    <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">保存</button>
+    <button type="button" id="btnItems" runat="server" onclick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&amp;HidButtonID=btnSelectAll','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidItems')">选择商品</button>
+    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
+    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
+    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">查询</button>
+    <asp:Button ID="ctl00_btnGoServer" runat="server" OnClick="ctl00_btnGoServer_click" Text="ctl00_btnGoServer" Style="display: none" />
+    <asp:TextBox ID="hidReturnUrl" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidNewUrl" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidTransNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSheetNo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidTempSheetNo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSheetState" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidIsChange" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidViewtState" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidItems" runat="server" Style="display: none" />
+    <asp:Button ID="btnSelectAll" runat="server" OnClick="btnSelectAll_click" Text="btnSelectAll" Style="display: none" />
+    <asp:TextBox ID="ctl00_hidCurrSelectedRowId" runat="server" Style="display: none" />
+    <asp:TextBox ID="PromptApprove" runat="server" Style="display: none" />
     <asp:Image ID="Image3" runat="server" />
-    <asp:TextBox ID="txtCode_id" runat="server" />
-    <asp:TextBox ID="txtCode_Name" runat="server" />
-    <asp:TextBox ID="txtMemo" runat="server" />
+    规格编码：<asp:TextBox ID="txtCode_id" runat="server" />
+    规格名称：<asp:TextBox ID="txtCode_Name" runat="server" />
+    备注：<asp:TextBox ID="txtMemo" runat="server" />
     <asp:Image ID="Image4" runat="server" />
-    <asp:Button ID="btnLeft" runat="server" OnClick="btnLeft_Click" Text="btnLeft" />
-    <asp:Button ID="ImgDeleteRow" runat="server" Text="ImgDeleteRow" />
+    <asp:Button ID="btnLeft" runat="server" OnClick="btnLeft_Click" Text="添加" />
+    <asp:Button ID="ImgDeleteRow" runat="server" Text="ImgDeleteRow" Style="display: none" />
     <tc3:GridViewEx ID="gvStandard" runat="server" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" OnRowDataBound="gvStandard_RowDataBound" AutoGenerateColumns="false">
         <Columns>
             <tc3:EditClickCellField ColName="item_no" DataField="item_no" HeaderText="货号" GlobalFormat="MasterDataItem" BtnURL="../../CommonPage/ItemSelect.aspx?mutilFlag=0" />
@@ -46,7 +47,7 @@
         </Columns>
     </tc3:GridViewEx>
     <asp:HiddenField ID="HSelectID" runat="server" />
-    <asp:Button ID="btnDeleteRow" runat="server" OnClick="btnDeleteRow_Click" Text="btnDeleteRow" />
+    <asp:Button ID="btnDeleteRow" runat="server" OnClick="btnDeleteRow_Click" Text="删除" />
 </form>
 </body>
 </html>
