@@ -180,6 +180,31 @@
     <asp:Button ID="btAddCustomer" runat="server" OnClick="btAddCustomer_Click" Text="btAddCustomer" />
     <asp:Button ID="btDelCustomer" runat="server" OnClick="btDelCustomer_Click" Text="btDelCustomer" />
     <asp:Button ID="hidBranchPrice" runat="server" OnClick="hidBranchPrice_Click" Text="hidBranchPrice" />
+<script type="text/javascript">
+    /* 保存: the prices are compared as the save compares them (the minimum price may not exceed the retail price). */
+    function ComparisonValue() {
+        var sale = parseFloat(document.getElementById('txtSalePrice').value) || 0;
+        var min = parseFloat(document.getElementById('txtSaleMinPrice').value) || 0;
+        if (sale < min) {
+            alert('最低售价不能大于零售价');
+            document.getElementById('txtSaleMinPrice').focus();
+            return false;
+        }
+        return true;
+    }
+    /* 库存控制方式 changed by the user: the save's postback checks the new way against the item (stockTypeAlter = 1). */
+    function checkListStockType() {
+        document.getElementById('stockTypeAlter').value = '1';
+    }
+    /* 上一条/下一条 at the end of the list's page: on yes, the item list (the opener) turns to the previous/next page. */
+    function gvNext(msg, btnId) {
+        if (!confirm(msg)) return;
+        var w = Doc.parentModalDialog();
+        var id = btnId == 'btnUp' ? 'hidbtnOn' : 'hidbtnNext';
+        var b = w.document.getElementById(id) || w.document.querySelector('[id$="_' + id + '"]');
+        if (b) b.click();
+    }
+</script>
 </form>
 </body>
 </html>

@@ -93,6 +93,22 @@
     <asp:HiddenField ID="HisSave" runat="server" />
     <asp:Button ID="btDelCustomerPrice" runat="server" OnClick="btDelCustomerPrice_Click" Text="btDelCustomerPrice" />
     <asp:Button ID="btnAdjust" runat="server" OnClick="btnAdjust_Click" Text="btnAdjust" />
+<script type="text/javascript">
+    /* 调价: asks for the class (empty: all), the ratio and the adjustment; btnRefreshItem then sets each item's
+       调整后售价 = 进价 * 比率 + 调价. */
+    function SelectAdjust() {
+        var cls = prompt('商品类别（为空时调整全部商品）：', '');
+        if (cls === null) return;
+        var ratio = prompt('比率（调整后售价=进价*比率+调价）：', '1');
+        if (ratio === null || isNaN(parseFloat(ratio))) return;
+        var price = prompt('调价（调整后售价=进价*比率+调价）：', '0');
+        if (price === null || isNaN(parseFloat(price))) return;
+        document.getElementById('classNo').value = trim(cls);
+        document.getElementById('ratio').value = parseFloat(ratio);
+        document.getElementById('price').value = parseFloat(price);
+        document.getElementById('btnRefreshItem').click();
+    }
+</script>
 </form>
 </body>
 </html>
