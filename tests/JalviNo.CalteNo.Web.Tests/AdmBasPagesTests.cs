@@ -110,9 +110,9 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             const string page = "ProCode/Bas/BranchArea.aspx";
             Assert.Contains("请输入两位的区域编码！",
-                _site.PostBack(page, "menuId=B2", "txtCodeID=1", "txtCodeName=AreaSeven", "btnSave=btnSave"));
+                _site.PostBack(page, "menuId=B2", "ctl00$MPContent$txtCodeID=1", "ctl00$MPContent$txtCodeName=AreaSeven", "ctl00$MPContent$btnSave=btnSave"));
 
-            string saved = _site.PostBack(page, "menuId=B2", "txtCodeID=Q7", "txtCodeName=AreaSeven", "btnSave=btnSave");
+            string saved = _site.PostBack(page, "menuId=B2", "ctl00$MPContent$txtCodeID=Q7", "ctl00$MPContent$txtCodeName=AreaSeven", "ctl00$MPContent$btnSave=btnSave");
             Assert.Contains("区域信息增加成功!", saved);
             Assert.Contains("[Q7]AreaSeven", saved);
 
@@ -146,9 +146,9 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.True(opened.StartsWith("200"), Regex.Match(opened, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
 
             Assert.Contains("以99开头的编码为系统编码,请重新输入编码！",
-                _site.PostBack(page, "menuId=B1", "txtCodeID=99", "txtCodeName=TestCodeNine", "btnSave=btnSave"));
+                _site.PostBack(page, "menuId=B1", "ctl00$MPContent$txtCodeID=99", "ctl00$MPContent$txtCodeName=TestCodeNine", "ctl00$MPContent$btnSave=btnSave"));
 
-            string saved = _site.PostBack(page, "menuId=B1", "txtCodeID=T7", "txtCodeName=TestCodeSeven", "btnSave=btnSave");
+            string saved = _site.PostBack(page, "menuId=B1", "ctl00$MPContent$txtCodeID=T7", "ctl00$MPContent$txtCodeName=TestCodeSeven", "ctl00$MPContent$btnSave=btnSave");
             Assert.Contains("增加成功!", saved);
             Assert.Contains("TestCodeSeven", saved);
             var rows = new DataTable();
@@ -161,7 +161,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.NotEqual("", rows.Rows[0]["type_no"].ToString().Trim());
 
             Assert.Contains("已存在此编码,请重新输入！",
-                _site.PostBack(page, "menuId=B1", "txtCodeID=T7", "txtCodeName=TestCodeOther", "btnSave=btnSave"));
+                _site.PostBack(page, "menuId=B1", "ctl00$MPContent$txtCodeID=T7", "ctl00$MPContent$txtCodeName=TestCodeOther", "ctl00$MPContent$btnSave=btnSave"));
         }
 
         /// <summary>
