@@ -204,7 +204,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("保存成功！", _site.PostBack(page, "menuId=B1&type=0016", "txtbranch_no=02", "txtbranch_name=WarehouseSixteen", "btnInsert=btnInsert"));
             Assert.Contains("已存在此分店编码，请重新输入！",
                 _site.PostBack(page, "menuId=B1&type=0016", "txtbranch_no=02", "txtbranch_name=WarehouseOther", "btnInsert=btnInsert"));
-            Assert.Contains("WarehouseSixteen", _site.PostBack("ProCode/Bas/StoreInfo.aspx", "menuId=B1", "btnQuery=btnQuery"));
+            Assert.Contains("WarehouseSixteen", _site.PostBack("ProCode/Bas/StoreInfo.aspx", "menuId=B1", "ctl00$MPContent$btnQuery=btnQuery"));
         }
 
         /// <summary>
@@ -217,10 +217,10 @@ namespace JalviNo.CalteNo.Web.Tests
             const string detail = "ProCode/Bas/StoreDetail.aspx", page = "ProCode/Bas/StoreInfo.aspx";
             Assert.Contains("保存成功！", _site.PostBack(detail, "menuId=B1&type=", "txtbranch_no=0017", "txtbranch_name=StoreSeventeen", "btnInsert=btnInsert"));
             Assert.Contains("保存成功！", _site.PostBack(detail, "menuId=B1&type=0017", "txtbranch_no=02", "txtbranch_name=WarehouseTwo", "btnInsert=btnInsert"));
-            Assert.Contains("机构[0017]下存在多个仓库，不能删除！", _site.PostBack(page, "menuId=B1", "hidClsNo=0017", "__EVENTTARGET=btnDelete"));
-            Assert.Contains("删除成功！", _site.PostBack(page, "menuId=B1", "hidClsNo=001702", "__EVENTTARGET=btnDelete"));
-            Assert.Contains("删除成功！", _site.PostBack(page, "menuId=B1", "hidClsNo=0017", "__EVENTTARGET=btnDelete"));
-            Assert.DoesNotContain("StoreSeventeen", _site.PostBack(page, "menuId=B1", "btnQuery=btnQuery"));
+            Assert.Contains("机构[0017]下存在多个仓库，不能删除！", _site.PostBack(page, "menuId=B1", "ctl00$MPContent$hidClsNo=0017", "__EVENTTARGET=ctl00$MPContent$btnDelete"));
+            Assert.Contains("删除成功！", _site.PostBack(page, "menuId=B1", "ctl00$MPContent$hidClsNo=001702", "__EVENTTARGET=ctl00$MPContent$btnDelete"));
+            Assert.Contains("删除成功！", _site.PostBack(page, "menuId=B1", "ctl00$MPContent$hidClsNo=0017", "__EVENTTARGET=ctl00$MPContent$btnDelete"));
+            Assert.DoesNotContain("StoreSeventeen", _site.PostBack(page, "menuId=B1", "ctl00$MPContent$btnQuery=btnQuery"));
         }
 
         /// <summary>
@@ -246,12 +246,12 @@ namespace JalviNo.CalteNo.Web.Tests
         [Fact]
         public void ItemLicenceTypeSavesANewKind()
         {
-            string editor = Regex.Match(_site.PostBack("ProCode/Bas/ItemLicenceType.aspx", "menuId=B1", "__EVENTTARGET=btnInsert"),
+            string editor = Regex.Match(_site.PostBack("ProCode/Bas/ItemLicenceType.aspx", "menuId=B1", "__EVENTTARGET=ctl00$MPContent$btnInsert"),
                 @"ItemLicenceTypeInput\.aspx\?(menuId=B1&type=\d+)").Groups[1].Value;
             const string page = "ProCode/Bas/ItemLicenceTypeInput.aspx";
             Assert.Contains("保存成功!", _site.PostBack(page, editor, "txtTypeNo=L6", "txtTypeName=LicenceSix", "btnSave=btnSave"));
             Assert.Contains("类型编号已存在，请重新输入！", _site.PostBack(page, editor, "txtTypeNo=L6", "txtTypeName=LicenceSix", "btnSave=btnSave"));
-            Assert.Contains("LicenceSix", _site.PostBack("ProCode/Bas/ItemLicenceType.aspx", "menuId=B1", "btnQuery=btnQuery"));
+            Assert.Contains("LicenceSix", _site.PostBack("ProCode/Bas/ItemLicenceType.aspx", "menuId=B1", "ctl00$MPContent$btnQuery=btnQuery"));
         }
 
         /// <summary>
@@ -262,10 +262,10 @@ namespace JalviNo.CalteNo.Web.Tests
         public void ItemNoUpdateRenumbersANewItem()
         {
             const string page = "ProCode/Bas/ItemNoUpdate.aspx";
-            Assert.Contains("有业务发生，不允许修改！", _site.PostBack(page, "menuId=B1", "txtItemNo=690000000001", "txtItemNew=T6002", "btnModify=btnModify"));
+            Assert.Contains("有业务发生，不允许修改！", _site.PostBack(page, "menuId=B1", "ctl00$MPContent$txtItemNo=690000000001", "ctl00$MPContent$txtItemNew=T6002", "ctl00$MPContent$btnModify=btnModify"));
             _site.Sql("INSERT INTO t_bd_item_info (item_no, item_name, item_subno, item_clsno, main_supcust) VALUES ('T6001', 'ItemSix', 'S6001', '0101', '0001')");
-            Assert.Contains("更新为[T6002]成功", _site.PostBack(page, "menuId=B1", "txtItemNo=T6001", "txtItemNew=T6002", "btnModify=btnModify"));
-            Assert.Contains("原货号[T6001] 不存在！", _site.PostBack(page, "menuId=B1", "txtItemNo=T6001", "txtItemNew=T6003", "btnModify=btnModify"));
+            Assert.Contains("更新为[T6002]成功", _site.PostBack(page, "menuId=B1", "ctl00$MPContent$txtItemNo=T6001", "ctl00$MPContent$txtItemNew=T6002", "ctl00$MPContent$btnModify=btnModify"));
+            Assert.Contains("原货号[T6001] 不存在！", _site.PostBack(page, "menuId=B1", "ctl00$MPContent$txtItemNo=T6001", "ctl00$MPContent$txtItemNew=T6003", "ctl00$MPContent$btnModify=btnModify"));
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.True(saved.StartsWith("200"), Regex.Match(saved, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
             Assert.Contains("alert('保存成功!')", saved);
 
-            string listed = _site.PostBack("ProCode/Bas/UpdateItemList.aspx", "menuId=B1", "txtItemNo=TestItemSixteen", "btnQuery=btnQuery");
+            string listed = _site.PostBack("ProCode/Bas/UpdateItemList.aspx", "menuId=B1", "ctl00$MPContent$txtItemNo=TestItemSixteen", "ctl00$MPContent$btnQuery=btnQuery");
             Assert.Contains("T160001", listed);
         }
 

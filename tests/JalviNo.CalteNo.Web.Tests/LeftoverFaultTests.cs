@@ -19,7 +19,7 @@ namespace JalviNo.CalteNo.Web.Tests
         [Fact]
         public void SupplierTreeListsTheSuppliers()
         {
-            string tree = _site.PostBack("ProCode/Bas/ItemPrintSettings.aspx", "menuId=B1", "__EVENTTARGET=ddlTreeSelect", "ddlTreeSelect=2");
+            string tree = _site.PostBack("ProCode/Bas/ItemPrintSettings.aspx", "menuId=B1", "__EVENTTARGET=ctl00$MPContent$ddlTreeSelect", "ctl00$MPContent$ddlTreeSelect=2");
             Assert.Contains("[0001]默认供应商", tree);
         }
     }
