@@ -5,9 +5,10 @@
 <head runat="server"><meta charset="utf-8" /><title>分店(仓库)</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>分店(仓库)</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
-    <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" />
+    <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
     <asp:TreeView ID="TVBranch" runat="server" OnSelectedNodeChanged="TVBranch_SelectedNodeChanged" />
     <tc3:GridViewEx ID="gvBranch" runat="server" AutoGenerateColumns="False" OnBind="gvBranch_Bind" OnRowDataBound="gvBranch_RowDataBound">
         <Columns>
