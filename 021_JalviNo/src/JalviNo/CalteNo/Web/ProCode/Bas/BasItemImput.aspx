@@ -4,50 +4,51 @@
 <%@ Register Src="~/Controls/UCPictureUpload.ascx" TagName="UCPictureUpload" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>新增商品</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>新增商品</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:Button ID="hidBtnDelItem" runat="server" OnClick="hidBtnDelItem_Click" Text="hidBtnDelItem" />
+    <asp:Button ID="hidBtnDelItem" runat="server" OnClick="hidBtnDelItem_Click" Text="hidBtnDelItem" Style="display: none" />
     <asp:HiddenField ID="HLastID" runat="server" />
     <asp:HiddenField ID="HLastName" runat="server" />
     <asp:HiddenField ID="HisSave" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:Button ID="btn1AddSup" runat="server" Text="btn1AddSup" />
-    <asp:Button ID="btn1Attribute" runat="server" Text="btn1Attribute" />
-    <asp:Button ID="btn1AuxiliaryAttributes" runat="server" Text="btn1AuxiliaryAttributes" />
-    <asp:Button ID="btn1BranchPrice" runat="server" Text="btn1BranchPrice" />
-    <asp:Button ID="btn1DelBarcode" runat="server" Text="btn1DelBarcode" />
-    <asp:Button ID="btn1DelSup" runat="server" Text="btn1DelSup" />
-    <asp:Button ID="btn1ItemInfo" runat="server" Text="btn1ItemInfo" />
-    <asp:Button ID="btn1Picture" runat="server" Text="btn1Picture" />
-    <asp:Button ID="btn1PriceAttribute" runat="server" Text="btn1PriceAttribute" />
-    <asp:Button ID="btn1Supcust" runat="server" Text="btn1Supcust" />
-    <asp:Button ID="btn1ZdyAttribute" runat="server" Text="btn1ZdyAttribute" />
-    <asp:Button ID="btnAddBarcode" runat="server" Text="btnAddBarcode" />
-    <asp:Button ID="btnCopy" runat="server" OnClick="btnCopy_Click" Text="btnCopy" />
-    <asp:Button ID="btnCustomer" runat="server" Text="btnCustomer" />
-    <asp:Button ID="btnDown" runat="server" Text="btnDown" />
-    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnUp" runat="server" Text="btnUp" />
-    <asp:CheckBox ID="cbxAdd" runat="server" OnCheckedChanged="cbxAdd_CheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="cbxAdd2" runat="server" OnCheckedChanged="cbxAdd2_CheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="cbxCheckItem" runat="server" OnCheckedChanged="cbxCheckItem_CheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="cbxPrice" runat="server" OnCheckedChanged="cbxPrice_CheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="cbxuploadwxshop" runat="server" OnCheckedChanged="cbxuploadwxshop_CheckedChanged" AutoPostBack="True" />
+    <asp:Button ID="btn1AddSup" runat="server" Text="新增供应商" />
+    <asp:Button ID="btn1Attribute" runat="server" Text="属性" />
+    <asp:Button ID="btn1AuxiliaryAttributes" runat="server" Text="辅助属性" />
+    <asp:Button ID="btn1BranchPrice" runat="server" Text="门店价格" />
+    <asp:Button ID="btn1DelBarcode" runat="server" Text="删除条码" />
+    <asp:Button ID="btn1DelSup" runat="server" Text="删除供应商" />
+    <asp:Button ID="btn1ItemInfo" runat="server" Text="基本信息" />
+    <asp:Button ID="btn1Picture" runat="server" Text="图片" />
+    <asp:Button ID="btn1PriceAttribute" runat="server" Text="价格" />
+    <asp:Button ID="btn1Supcust" runat="server" Text="供应商" />
+    <asp:Button ID="btn1ZdyAttribute" runat="server" Text="自定义属性" />
+    <asp:Button ID="btnAddBarcode" runat="server" Text="新增条码" />
+    <asp:Button ID="btnCopy" runat="server" OnClick="btnCopy_Click" Text="复制" />
+    <asp:Button ID="btnCustomer" runat="server" Text="客户" />
+    <asp:Button ID="btnDown" runat="server" OnClick="btnUpDown_Click" Text="下一条" />
+    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnUp" runat="server" OnClick="btnUpDown_Click" Text="上一条" />
+    <asp:CheckBox ID="cbxAdd" runat="server" Text="连续新增" OnCheckedChanged="cbxAdd_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="cbxAdd2" runat="server" Text="复制新增" OnCheckedChanged="cbxAdd2_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="cbxCheckItem" runat="server" Text="检查商品" OnCheckedChanged="cbxCheckItem_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="cbxPrice" runat="server" Text="同步价格" OnCheckedChanged="cbxPrice_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="cbxuploadwxshop" runat="server" Text="上传微商城" OnCheckedChanged="cbxuploadwxshop_CheckedChanged" AutoPostBack="True" />
     <tc3:GridViewEx ID="gvCustomerList" runat="server" OnBind="gvCustomerList_Bind" OnCellEdit="gvCustomerList_CellEdit" OnRowDataBound="gvCustomerList_OnRowDataBound"></tc3:GridViewEx>
     <asp:HiddenField ID="hidBtnState" runat="server" />
-    <asp:TextBox ID="hidCustomerCode" runat="server" />
-    <asp:TextBox ID="hidCustomerIsDeleteRow" runat="server" />
-    <asp:TextBox ID="hidDelStock" runat="server" />
-    <asp:TextBox ID="hidIsDeleteRow" runat="server" />
+    <asp:TextBox ID="hidCustomerCode" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidCustomerIsDeleteRow" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidDelStock" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidIsDeleteRow" runat="server" Style="display: none" />
     <asp:HiddenField ID="hidItem" runat="server" />
-    <asp:TextBox ID="hidNOCode" runat="server" />
+    <asp:TextBox ID="hidNOCode" runat="server" Style="display: none" />
     <asp:HiddenField ID="hidRefreshid" runat="server" />
     <asp:HiddenField ID="hidSelectedItemType" runat="server" />
-    <asp:TextBox ID="hidSupCode" runat="server" />
-    <asp:TextBox ID="hidSupNo" runat="server" />
+    <asp:TextBox ID="hidSupCode" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSupNo" runat="server" Style="display: none" />
     <asp:Label ID="labRemark" runat="server"></asp:Label>
     <asp:Label ID="lbZdy1" runat="server"></asp:Label>
     <asp:Label ID="lbZdy2" runat="server"></asp:Label>
@@ -62,7 +63,7 @@
     <asp:Label ID="lblBranchPrice" runat="server"></asp:Label>
     <asp:Label ID="lblMsg" runat="server"></asp:Label>
     <asp:Label ID="lblSupAlert" runat="server"></asp:Label>
-    <asp:TextBox ID="pnlData" runat="server" />
+    <asp:TextBox ID="pnlData" runat="server" Style="display: none" />
     <asp:HiddenField ID="stockTypeAlter" runat="server" />
     <div id="table2" runat="server"></div>
     <table><tr><td id="tdNF1" runat="server"></td></tr></table>
@@ -76,83 +77,83 @@
     <table><tr id="trProCode7" runat="server"><td></td></tr></table>
     <table><tr id="trProCode8" runat="server"><td></td></tr></table>
     <table><tr id="trProCode9" runat="server"><td></td></tr></table>
-    <asp:TextBox ID="txtAddBarcode" runat="server" />
-    <asp:TextBox ID="txtMlRate" runat="server" />
-    <asp:TextBox ID="txtModiDate" runat="server" />
-    <asp:TextBox ID="txtModiOper" runat="server" />
+    条码：<asp:TextBox ID="txtAddBarcode" runat="server" />
+    毛利率：<asp:TextBox ID="txtMlRate" runat="server" />
+    修改日期：<asp:TextBox ID="txtModiDate" runat="server" />
+    修改人：<asp:TextBox ID="txtModiOper" runat="server" />
     <asp:HiddenField ID="txtSize" runat="server" />
     <asp:TextBox ID="zbm" runat="server" />
-    <asp:TextBox ID="txtItemNo" runat="server" />
-    <asp:TextBox ID="txtItemName" runat="server" />
-    <asp:TextBox ID="txtSubNo" runat="server" />
-    <asp:TextBox ID="txtHelpCode" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
-    <asp:TextBox ID="txtSubName" runat="server" />
-    <uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
-    <asp:TextBox ID="txtItemSize" runat="server" />
-    <uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
-    <asp:TextBox ID="txtUnitNo" runat="server" />
-    <asp:TextBox ID="txtSupFlag" runat="server" />
+    商品编号：<asp:TextBox ID="txtItemNo" runat="server" />
+    商品名称：<asp:TextBox ID="txtItemName" runat="server" />
+    编号补充码：<asp:TextBox ID="txtSubNo" runat="server" />
+    助记符：<asp:TextBox ID="txtHelpCode" runat="server" />
+    品牌：<uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="TrandMark" />
+    商品名称补充：<asp:TextBox ID="txtSubName" runat="server" />
+    商品类别：<uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
+    商品规格：<asp:TextBox ID="txtItemSize" runat="server" />
+    主供应商：<uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
+    单位：<asp:TextBox ID="txtUnitNo" runat="server" />
+    供应商类型：<asp:TextBox ID="txtSupFlag" runat="server" />
     <asp:Label ID="lblCombRate" runat="server"></asp:Label>
-    <asp:TextBox ID="txtCombRate" runat="server" />
-    <asp:TextBox ID="txtPurchaseSpec" runat="server" />
-    <asp:DropDownList ID="ddlItemType" runat="server" OnSelectedIndexChanged="ddlItemType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">普通商品</asp:ListItem><asp:ListItem Value="1">捆绑商品</asp:ListItem><asp:ListItem Value="2">制单拆分</asp:ListItem><asp:ListItem Value="3">制单组合</asp:ListItem></asp:DropDownList>
-    <asp:DropDownList ID="ddlMeasureFlag" runat="server"><asp:ListItem Value="0">普通</asp:ListItem><asp:ListItem Value="1">称重</asp:ListItem></asp:DropDownList>
-    <asp:TextBox ID="txtPrice" runat="server" />
-    <asp:TextBox ID="txtSalePrice" runat="server" />
-    <asp:TextBox ID="txtBasePrice" runat="server" />
-    <asp:TextBox ID="txtSaleMinPrice" runat="server" />
-    <asp:TextBox ID="txtSchemePrice" runat="server" />
-    <asp:TextBox ID="txtVipPrice" runat="server" />
-    <asp:DropDownList ID="ddMilkStage" runat="server" />
-    <asp:CheckBox ID="ckStock" runat="server" OnCheckedChanged="ckStock_CheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="ckDiscount" runat="server" />
-    <asp:CheckBox ID="ckChangePrice" runat="server" />
-    <asp:CheckBox ID="ckPresentPrice" runat="server" />
-    <asp:CheckBox ID="ckPoint" runat="server" />
-    <asp:CheckBox ID="ckBranchPrice" runat="server" />
-    <asp:CheckBox ID="ckTryflag" runat="server" OnCheckedChanged="ckTryflag_OnCheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="ckDayClear" runat="server" OnCheckedChanged="ckDayClear_OnCheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="ckVipMarkPercentageCompute" runat="server" />
-    <asp:CheckBox ID="ckFocus" runat="server" />
-    <asp:CheckBox ID="ckHigh" runat="server" />
-    <asp:CheckBox ID="ckIsMilk" runat="server" OnCheckedChanged="ckIsMilk_OnCheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="ckPromotionFlag" runat="server" />
-    <asp:TextBox ID="txtItemSupcust" runat="server" />
-    <asp:TextBox ID="txtProductArea" runat="server" />
-    <asp:TextBox ID="txtEnglishName" runat="server" />
-    <asp:TextBox ID="txtValidDays" runat="server" />
-    <asp:TextBox ID="txtPoCycle" runat="server" />
-    <asp:TextBox ID="txtPurchaseTax" runat="server" />
-    <asp:TextBox ID="txtSaleTax" runat="server" />
-    <asp:DropDownList ID="ddlSaleFlag" runat="server" OnSelectedIndexChanged="ddlSaleFlag_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">正常</asp:ListItem><asp:ListItem Value="1">停售</asp:ListItem><asp:ListItem Value="2">淘汰</asp:ListItem><asp:ListItem Value="3">停购</asp:ListItem></asp:DropDownList>
-    <asp:TextBox ID="txtItemRemark" runat="server" />
-    <asp:CheckBox ID="ckBaseSnFlag" runat="server" />
-    <asp:DropDownList ID="ddlListDpfmType" runat="server"><asp:ListItem Value="0">按比例</asp:ListItem><asp:ListItem Value="1">按金额</asp:ListItem></asp:DropDownList>
-    <asp:TextBox ID="txtRate" runat="server" />
-    <asp:DropDownList ID="ddlListStockType" runat="server" OnSelectedIndexChanged="ddlListStockType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="B">标准</asp:ListItem><asp:ListItem Value="P">批次</asp:ListItem></asp:DropDownList>
-    <asp:TextBox ID="txtVipAccNum" runat="server" />
-    <asp:TextBox ID="txtUseDays" runat="server" />
-    <asp:TextBox ID="txtPackageRatio" runat="server" />
-    <asp:TextBox ID="txtNotSaleDays" runat="server" />
-    <asp:TextBox ID="txtFirst_remind" runat="server" />
-    <asp:TextBox ID="txtSecond_remind" runat="server" />
-    <asp:TextBox ID="txtThird_remind" runat="server" />
-    <asp:TextBox ID="txtBuildMan" runat="server" />
-    <asp:TextBox ID="txtBuildNo" runat="server" />
-    <asp:TextBox ID="txtBuildDate" runat="server" />
-    <asp:TextBox ID="txtVipPrice2" runat="server" />
-    <asp:TextBox ID="txtVipPrice3" runat="server" />
-    <asp:TextBox ID="txtVipPrice4" runat="server" />
-    <asp:TextBox ID="txtVipPrice5" runat="server" />
-    <asp:TextBox ID="txtBasePrice1" runat="server" />
-    <asp:TextBox ID="txtBasePrice2" runat="server" />
-    <asp:TextBox ID="txtBasePrice3" runat="server" />
-    <asp:TextBox ID="txtBasePrice4" runat="server" />
-    <asp:TextBox ID="txtBasePrice5" runat="server" />
-    <asp:TextBox ID="txtBasePrice6" runat="server" />
-    <asp:TextBox ID="txtBasePrice7" runat="server" />
-    <asp:TextBox ID="txtBasePrice8" runat="server" />
+    联营扣率：<asp:TextBox ID="txtCombRate" runat="server" />
+    采购规格：<asp:TextBox ID="txtPurchaseSpec" runat="server" />
+    商品属性：<asp:DropDownList ID="ddlItemType" runat="server" OnSelectedIndexChanged="ddlItemType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">普通商品</asp:ListItem><asp:ListItem Value="1">捆绑商品</asp:ListItem><asp:ListItem Value="2">制单拆分</asp:ListItem><asp:ListItem Value="3">制单组合</asp:ListItem></asp:DropDownList>
+    计量方式：<asp:DropDownList ID="ddlMeasureFlag" runat="server"><asp:ListItem Value="0">普通</asp:ListItem><asp:ListItem Value="1">称重</asp:ListItem></asp:DropDownList>
+    进价：<asp:TextBox ID="txtPrice" runat="server" />
+    零售价：<asp:TextBox ID="txtSalePrice" runat="server" />
+    批发价：<asp:TextBox ID="txtBasePrice" runat="server" />
+    最低售价：<asp:TextBox ID="txtSaleMinPrice" runat="server" />
+    促销价：<asp:TextBox ID="txtSchemePrice" runat="server" />
+    会员价：<asp:TextBox ID="txtVipPrice" runat="server" />
+    奶粉阶段：<asp:DropDownList ID="ddMilkStage" runat="server" />
+    <asp:CheckBox ID="ckStock" runat="server" Text="库存管理" OnCheckedChanged="ckStock_CheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="ckDiscount" runat="server" Text="参加会员折扣" />
+    <asp:CheckBox ID="ckChangePrice" runat="server" Text="允许改价" />
+    <asp:CheckBox ID="ckPresentPrice" runat="server" Text="允许赠品" />
+    <asp:CheckBox ID="ckPoint" runat="server" Text="是否积分" />
+    <asp:CheckBox ID="ckBranchPrice" runat="server" Text="门店定价" />
+    <asp:CheckBox ID="ckTryflag" runat="server" Text="允许试吃品" OnCheckedChanged="ckTryflag_OnCheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="ckDayClear" runat="server" Text="单日清零" OnCheckedChanged="ckDayClear_OnCheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="ckVipMarkPercentageCompute" runat="server" Text="会员指定时按比例计算" />
+    <asp:CheckBox ID="ckFocus" runat="server" Text="会员关注度" />
+    <asp:CheckBox ID="ckHigh" runat="server" Text="高值耗材" />
+    <asp:CheckBox ID="ckIsMilk" runat="server" Text="奶粉" OnCheckedChanged="ckIsMilk_OnCheckedChanged" AutoPostBack="True" />
+    <asp:CheckBox ID="ckPromotionFlag" runat="server" Text="参加赠品活动" />
+    供方产品号：<asp:TextBox ID="txtItemSupcust" runat="server" />
+    产地：<asp:TextBox ID="txtProductArea" runat="server" />
+    英文名称：<asp:TextBox ID="txtEnglishName" runat="server" />
+    保质天数：<asp:TextBox ID="txtValidDays" runat="server" />
+    补货周期：<asp:TextBox ID="txtPoCycle" runat="server" />
+    进项税率：<asp:TextBox ID="txtPurchaseTax" runat="server" />
+    销项税率：<asp:TextBox ID="txtSaleTax" runat="server" />
+    商品状态：<asp:DropDownList ID="ddlSaleFlag" runat="server" OnSelectedIndexChanged="ddlSaleFlag_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">正常</asp:ListItem><asp:ListItem Value="1">停售</asp:ListItem><asp:ListItem Value="2">淘汰</asp:ListItem><asp:ListItem Value="3">停购</asp:ListItem></asp:DropDownList>
+    备注：<asp:TextBox ID="txtItemRemark" runat="server" />
+    <asp:CheckBox ID="ckBaseSnFlag" runat="server" Text="批发价管理" />
+    提成方式：<asp:DropDownList ID="ddlListDpfmType" runat="server"><asp:ListItem Value="0">按比例</asp:ListItem><asp:ListItem Value="1">按金额</asp:ListItem></asp:DropDownList>
+    提成：<asp:TextBox ID="txtRate" runat="server" />
+    库存控制方式：<asp:DropDownList ID="ddlListStockType" runat="server" OnSelectedIndexChanged="ddlListStockType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="B">标准</asp:ListItem><asp:ListItem Value="P">批次</asp:ListItem></asp:DropDownList>
+    会员积分比例：<asp:TextBox ID="txtVipAccNum" runat="server" />
+    使用天数：<asp:TextBox ID="txtUseDays" runat="server" />
+    包装系数：<asp:TextBox ID="txtPackageRatio" runat="server" />
+    滞销天数：<asp:TextBox ID="txtNotSaleDays" runat="server" />
+    临期1级时间：<asp:TextBox ID="txtFirst_remind" runat="server" />
+    临期2级时间：<asp:TextBox ID="txtSecond_remind" runat="server" />
+    临期3级时间：<asp:TextBox ID="txtThird_remind" runat="server" />
+    录入人：<asp:TextBox ID="txtBuildMan" runat="server" />
+    录入人编号：<asp:TextBox ID="txtBuildNo" runat="server" />
+    录入日期：<asp:TextBox ID="txtBuildDate" runat="server" />
+    会员价2：<asp:TextBox ID="txtVipPrice2" runat="server" />
+    会员价3：<asp:TextBox ID="txtVipPrice3" runat="server" />
+    会员价4：<asp:TextBox ID="txtVipPrice4" runat="server" />
+    会员价5：<asp:TextBox ID="txtVipPrice5" runat="server" />
+    批发价1：<asp:TextBox ID="txtBasePrice1" runat="server" />
+    批发价2：<asp:TextBox ID="txtBasePrice2" runat="server" />
+    批发价3：<asp:TextBox ID="txtBasePrice3" runat="server" />
+    批发价4：<asp:TextBox ID="txtBasePrice4" runat="server" />
+    批发价5：<asp:TextBox ID="txtBasePrice5" runat="server" />
+    批发价6：<asp:TextBox ID="txtBasePrice6" runat="server" />
+    批发价7：<asp:TextBox ID="txtBasePrice7" runat="server" />
+    批发价8：<asp:TextBox ID="txtBasePrice8" runat="server" />
     <tc3:GridViewEx ID="gvBarcodeList" runat="server" OnBind="gvBarcodeList_Bind" OnCellEdit="gvBarcodeList_CellEdit"></tc3:GridViewEx>
     <uc:UCBaseCode ID="txtProCode1" runat="server" />
     <uc:UCBaseCode ID="txtProCode2" runat="server" />
@@ -166,20 +167,20 @@
     <asp:TextBox ID="txtProCode8" runat="server" />
     <uc:UCBaseCode ID="ucProCode9" runat="server" />
     <asp:TextBox ID="txtProCode9" runat="server" />
-    <uc:UCPictureUpload ID="upLoadImg" runat="server" />
+    商品图片：<uc:UCPictureUpload ID="upLoadImg" runat="server" />
     <tc3:GridViewEx ID="gvSupList" runat="server" OnCellEdit="gvSupList_CellEdit" OnBind="gvSupList_Bind" OnRowDataBound="gvSupList_OnRowDataBound"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvBranchList" runat="server" OnBind="gvBranchList_Bind" OnRowDataBound="gvBranchList_OnRowDataBound"></tc3:GridViewEx>
-    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
-    <asp:Button ID="btnUpDown" runat="server" OnClick="btnUpDown_Click" Text="btnUpDown" />
-    <asp:Button ID="hidSupList" runat="server" OnClick="hidSupList_Click" Text="hidSupList" />
-    <asp:Button ID="btnHid" runat="server" OnClick="btnHid_Click" Text="btnHid" />
-    <asp:Button ID="btDelCode" runat="server" OnClick="btDelCode_Click" Text="btDelCode" />
-    <asp:Button ID="btAddCode" runat="server" OnClick="btAddCode_Click" Text="btAddCode" />
-    <asp:Button ID="btDelSup" runat="server" OnClick="btDelSup_Click" Text="btDelSup" />
-    <asp:Button ID="btAddSup" runat="server" OnClick="btAddSup_Click" Text="btAddSup" />
-    <asp:Button ID="btAddCustomer" runat="server" OnClick="btAddCustomer_Click" Text="btAddCustomer" />
-    <asp:Button ID="btDelCustomer" runat="server" OnClick="btDelCustomer_Click" Text="btDelCustomer" />
-    <asp:Button ID="hidBranchPrice" runat="server" OnClick="hidBranchPrice_Click" Text="hidBranchPrice" />
+    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />
+    <asp:Button ID="btnUpDown" runat="server" OnClick="btnUpDown_Click" Text="btnUpDown" Style="display: none" />
+    <asp:Button ID="hidSupList" runat="server" OnClick="hidSupList_Click" Text="hidSupList" Style="display: none" />
+    <asp:Button ID="btnHid" runat="server" OnClick="btnHid_Click" Text="btnHid" Style="display: none" />
+    <asp:Button ID="btDelCode" runat="server" OnClick="btDelCode_Click" Text="btDelCode" Style="display: none" />
+    <asp:Button ID="btAddCode" runat="server" OnClick="btAddCode_Click" Text="btAddCode" Style="display: none" />
+    <asp:Button ID="btDelSup" runat="server" OnClick="btDelSup_Click" Text="btDelSup" Style="display: none" />
+    <asp:Button ID="btAddSup" runat="server" OnClick="btAddSup_Click" Text="btAddSup" Style="display: none" />
+    <asp:Button ID="btAddCustomer" runat="server" OnClick="btAddCustomer_Click" Text="btAddCustomer" Style="display: none" />
+    <asp:Button ID="btDelCustomer" runat="server" OnClick="btDelCustomer_Click" Text="btDelCustomer" Style="display: none" />
+    <asp:Button ID="hidBranchPrice" runat="server" OnClick="hidBranchPrice_Click" Text="hidBranchPrice" Style="display: none" />
 <script type="text/javascript">
     /* 保存: the prices are compared as the save compares them (the minimum price may not exceed the retail price). */
     function ComparisonValue() {

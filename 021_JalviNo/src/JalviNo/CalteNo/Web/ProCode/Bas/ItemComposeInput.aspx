@@ -2,44 +2,45 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>组合商品</title></head>
 <body>
 <form id="fmSheetMaster" runat="server">
+    <h3>组合商品</h3>
     <asp:ScriptManager ID="ScriptManager2" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">btnSave</button>
-    <button type="button" id="btnItems" runat="server">btnItems</button>
-    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">btnPrint</button>
-    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
-    <button type="button" id="btnReturn" runat="server">btnReturn</button>
-    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">btnQuery</button>
-    <asp:Button ID="ctl00_btnGoServer" runat="server" OnClick="ctl00_btnGoServer_click" Text="ctl00_btnGoServer" />
-    <asp:TextBox ID="hidReturnUrl" runat="server" />
-    <asp:TextBox ID="hidNewUrl" runat="server" />
-    <asp:TextBox ID="hidTransNO" runat="server" />
-    <asp:TextBox ID="hidSheetNo" runat="server" />
-    <asp:TextBox ID="hidTempSheetNo" runat="server" />
-    <asp:TextBox ID="hidSheetState" runat="server" />
-    <asp:TextBox ID="hidIsChange" runat="server" />
-    <asp:TextBox ID="hidViewtState" runat="server" />
-    <asp:TextBox ID="hidItems" runat="server" />
-    <asp:Button ID="btnSelectAll" runat="server" OnClick="btnSelectAll_click" Text="btnSelectAll" />
-    <asp:TextBox ID="ctl00_hidCurrSelectedRowId" runat="server" />
-    <asp:TextBox ID="PromptApprove" runat="server" />
+    <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">保存</button>
+    <button type="button" id="btnItems" runat="server" onclick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&amp;HidButtonID=btnSelectAll','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidItems')">选择商品</button>
+    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
+    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
+    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">查询</button>
+    <asp:Button ID="ctl00_btnGoServer" runat="server" OnClick="ctl00_btnGoServer_click" Text="ctl00_btnGoServer" Style="display: none" />
+    <asp:TextBox ID="hidReturnUrl" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidNewUrl" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidTransNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSheetNo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidTempSheetNo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSheetState" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidIsChange" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidViewtState" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidItems" runat="server" Style="display: none" />
+    <asp:Button ID="btnSelectAll" runat="server" OnClick="btnSelectAll_click" Text="btnSelectAll" Style="display: none" />
+    <asp:TextBox ID="ctl00_hidCurrSelectedRowId" runat="server" Style="display: none" />
+    <asp:TextBox ID="PromptApprove" runat="server" Style="display: none" />
     <asp:Image ID="Image3" runat="server" />
-    <asp:TextBox ID="txtItemNo" runat="server" />
-    <asp:TextBox ID="txtItemName" runat="server" />
-    <asp:TextBox ID="txtPrice" runat="server" />
-    <asp:TextBox ID="txtItemSize" runat="server" />
-    <asp:TextBox ID="txtItemType" runat="server" />
-    <asp:TextBox ID="txtSalePrice" runat="server" />
-    <asp:TextBox ID="txtUnitNo" runat="server" />
+    货号：<asp:TextBox ID="txtItemNo" runat="server" />
+    品名：<asp:TextBox ID="txtItemName" runat="server" />
+    进价：<asp:TextBox ID="txtPrice" runat="server" />
+    规格：<asp:TextBox ID="txtItemSize" runat="server" />
+    商品类型：<asp:TextBox ID="txtItemType" runat="server" />
+    零售价：<asp:TextBox ID="txtSalePrice" runat="server" />
+    单位：<asp:TextBox ID="txtUnitNo" runat="server" />
     <asp:Image ID="Image4" runat="server" />
-    <asp:Button ID="btnLeft" runat="server" OnClick="btnLeft_Click" Text="btnLeft" />
-    <asp:Button ID="ImgDeleteRow" runat="server" Text="ImgDeleteRow" />
+    <asp:Button ID="btnLeft" runat="server" OnClick="btnLeft_Click" Text="添加" />
+    <asp:Button ID="ImgDeleteRow" runat="server" Text="ImgDeleteRow" Style="display: none" />
     <tc3:GridViewEx ID="gvStandard" runat="server" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" OnRowDataBound="gvStandard_RowDataBound"></tc3:GridViewEx>
     <asp:HiddenField ID="HSelectID" runat="server" />
-    <asp:Button ID="btnDeleteRow" runat="server" OnClick="btnDeleteRow_Click" Text="btnDeleteRow" />
+    <asp:Button ID="btnDeleteRow" runat="server" OnClick="btnDeleteRow_Click" Text="删除" />
 </form>
 </body>
 </html>

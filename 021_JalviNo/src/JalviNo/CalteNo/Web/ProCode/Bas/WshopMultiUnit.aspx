@@ -5,8 +5,9 @@
 <head runat="server"><meta charset="utf-8" /><title>多规格商品</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>多规格商品</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:TextBox ID="txtQuery" runat="server" />
+    关键字：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
     <tc3:GridViewEx ID="gvList" runat="server" AutoGenerateColumns="False" OnBind="gvList_Bind" OnRowDataBound="gvList_RowDataBound">
