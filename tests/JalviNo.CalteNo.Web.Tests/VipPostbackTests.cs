@@ -43,7 +43,7 @@ namespace JalviNo.CalteNo.Web.Tests
         public void UpgradeThresholdBySpendingIsSavedAndListed()
         {
             const string page = "ProCode/Vip/VipUpgrade.aspx";
-            Assert.Contains("保存成功", _site.PostBack(page, "menuId=V17", "rdoUpgrade=1", "txtTypeID=02", "txtxiaofei=4321", "btnOK=btnOK"));
+            Assert.Contains("保存成功", _site.PostBack(page, "menuId=V17", "ctl00$MPContent$rdoUpgrade=1", "ctl00$MPContent$txtTypeID=02", "ctl00$MPContent$txtxiaofei=4321", "ctl00$MPContent$btnOK=btnOK"));
             Assert.Contains("4321", _site.Get(page, "menuId=V17"));
         }
 
