@@ -1,22 +1,24 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_VipClsDiscountSetting" %>
+<%@ Page MasterPageFile="~/MasterPage.master" Title="会员类别折扣" Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_VipClsDiscountSetting" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
+    <h3>会员类别折扣</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="lbtnDelete" runat="server" OnServerClick="lbtnDelete_Click">lbtnDelete</button>
-    <button type="button" id="btnSave" runat="server">btnSave</button>
-    <button type="button" id="btnCls" runat="server">btnCls</button>
-    <button type="button" id="btnExit" runat="server">btnExit</button>
+    <button type="button" id="lbtnDelete" runat="server" OnServerClick="lbtnDelete_Click">删除</button>
+    <button type="button" id="btnSave" runat="server">保存</button>
+    <button type="button" id="btnCls" runat="server">选择类别</button>
+    <button type="button" id="btnExit" runat="server">关闭</button>
     <asp:HiddenField ID="HSelectCls" runat="server" />
     <asp:HiddenField ID="HClsDisInfo" runat="server" />
-    <asp:Button ID="btnItemSelect" runat="server" OnClick="btnItemSelect_Click" Text="btnItemSelect" />
-    <asp:Button ID="btnItemSave" runat="server" OnClick="btnItemSave_Click" Text="btnItemSave" />
-    <tc3:GridViewEx ID="gvClsDiscountList" runat="server" OnCellEdit="gvClsDiscountList_CellEdit"></tc3:GridViewEx>
+    <asp:Button ID="btnItemSelect" runat="server" OnClick="btnItemSelect_Click" Text="添加类别" Style="display: none" />
+    <asp:Button ID="btnItemSave" runat="server" OnClick="btnItemSave_Click" Text="刷新" Style="display: none" />
+    <div id="SheetDetailDiv">
+    <tc3:GridViewEx ID="gvClsDiscountList" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvClsDiscountList_CellEdit">
+        <Columns>
+            <tc3:EditCellField ColName="cls_no" DataField="cls_no" HeaderText="类别编码" />
+            <tc3:BoundFieldEx ColName="cls_name" DataField="cls_name" HeaderText="类别名称" />
+            <tc3:EditCellField ColName="discount" DataField="discount" HeaderText="折扣" />
+        </Columns>
+    </tc3:GridViewEx>
+    </div>
     <asp:HiddenField ID="HSelectedIndex" runat="server" />
-</form>
-</body>
-</html>
+</asp:Content>

@@ -1,20 +1,21 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_VipMultiAccAmtSetting" %>
+<%@ Page MasterPageFile="~/MasterPage.master" Title="多账户设置" Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_VipMultiAccAmtSetting" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
+    <h3>多账户设置</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="lbtnDelete" runat="server" OnServerClick="lbtnDelete_Click">lbtnDelete</button>
-    <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">btnSave</button>
-    <button type="button" id="btnItems" runat="server">btnItems</button>
+    <button type="button" id="lbtnDelete" runat="server" OnServerClick="lbtnDelete_Click">删除</button>
+    <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">保存</button>
+    <button type="button" id="btnItems" runat="server">选择</button>
     <asp:HiddenField ID="HSelectItems" runat="server" />
     <asp:HiddenField ID="HCardType" runat="server" />
-    <tc3:GridViewEx ID="gvTendItemList" runat="server" OnCellEdit="gvTendItemList_CellEdit" OnBind="gvTendItemList_Bind"></tc3:GridViewEx>
+    <div id="Div1">
+    <tc3:GridViewEx ID="gvTendItemList" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvTendItemList_CellEdit" OnBind="gvTendItemList_Bind">
+        <Columns>
+            <tc3:EditCellField ColName="acc_val" DataField="acc_val" HeaderText="积分值" />
+            <tc3:EditCellField ColName="amt_val" DataField="amt_val" HeaderText="对应金额" />
+        </Columns>
+    </tc3:GridViewEx>
+    </div>
     <asp:HiddenField ID="HItemRow" runat="server" />
-    <asp:Button ID="btnAddNew" runat="server" OnClick="btnAddNew_Click" Text="btnAddNew" />
-</form>
-</body>
-</html>
+    <asp:Button ID="btnAddNew" runat="server" OnClick="btnAddNew_Click" Text="新增" />
+</asp:Content>
