@@ -1,61 +1,57 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_ValueTendCardRecharge" %>
+<%@ Page MasterPageFile="~/MasterPage.master" Title="储值卡充值" Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_ValueTendCardRecharge" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
+    <h3>储值卡充值</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="btnAdd" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnOpen" runat="server" Text="btnOpen" />
-    <asp:Button ID="btnApprove" runat="server" OnClick="btnApprove_Click" Text="btnApprove" />
-    <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="btnDelete" />
-    <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="btnPrint" />
-    <asp:Button ID="btnExit" runat="server" Text="btnExit" />
-    <asp:Button ID="btnLoad" runat="server" OnClick="btnLoad_Click" Text="btnLoad" />
+    <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="新增" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnOpen" runat="server" Text="打开" />
+    <asp:Button ID="btnApprove" runat="server" OnClick="btnApprove_Click" Text="审核" />
+    <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="删除" />
+    <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="打印" />
+    <asp:Button ID="btnExit" runat="server" Text="关闭" />
+    <asp:Button ID="btnLoad" runat="server" OnClick="btnLoad_Click" Text="刷新" Style="display: none" />
     <asp:HiddenField ID="HIsChange" runat="server" />
     <asp:Image ID="Image3" runat="server" />
     <div id="spTitle" runat="server"></div>
-    <asp:TextBox ID="txtSheetNO" runat="server" />
-    <asp:Label ID="lblVipNO" runat="server"></asp:Label>
-    <uc:UCBaseCode ID="txtUcVipID" runat="server" />
+    <div>单号：<asp:TextBox ID="txtSheetNO" runat="server" /></div>
+    <div><asp:Label ID="lblVipNO" runat="server" Text="会员："></asp:Label><uc:UCBaseCode ID="txtUcVipID" runat="server" UCBaseType="MemberInfo" /></div>
     <asp:HiddenField ID="txtVipNO" runat="server" />
-    <asp:Button ID="btnLoadItem" runat="server" OnClick="btnLoadItem_Click" Text="btnLoadItem" />
-    <asp:Label ID="lblFillAmt" runat="server"></asp:Label>
-    <asp:TextBox ID="txtFillAmt" runat="server" />
-    <uc:UCBaseCode ID="ucSaleman" runat="server" />
-    <asp:DropDownList ID="ddlPayWay" runat="server" />
-    <asp:Button ID="hidPayBack" runat="server" OnClick="hidPayBack_Click" Text="hidPayBack" />
-    <asp:Label ID="lblComments" runat="server"></asp:Label>
-    <asp:TextBox ID="txtComments" runat="server" OnTextChanged="txtComments_TextChanged" AutoPostBack="True" />
-    <asp:Label ID="lblOper" runat="server"></asp:Label>
-    <asp:TextBox ID="txtOper" runat="server" />
-    <asp:Label ID="lblOperTime" runat="server"></asp:Label>
-    <asp:TextBox ID="txtOperTime" runat="server" />
-    <asp:Label ID="lblApporve" runat="server"></asp:Label>
-    <asp:TextBox ID="txtApporve" runat="server" />
+    <asp:Button ID="btnLoadItem" runat="server" OnClick="btnLoadItem_Click" Text="刷新" Style="display: none" />
+    <div><asp:Label ID="lblFillAmt" runat="server" Text="充值金额："></asp:Label><asp:TextBox ID="txtFillAmt" runat="server" /></div>
+    <div>营业员：<uc:UCBaseCode ID="ucSaleman" runat="server" UCBaseType="Sale" /></div>
+    <div>付款方式：<asp:DropDownList ID="ddlPayWay" runat="server" /></div>
+    <asp:Button ID="hidPayBack" runat="server" OnClick="hidPayBack_Click" Text="刷新" Style="display: none" />
+    <div><asp:Label ID="lblComments" runat="server" Text="备注："></asp:Label><asp:TextBox ID="txtComments" runat="server" OnTextChanged="txtComments_TextChanged" AutoPostBack="True" /></div>
+    <div><asp:Label ID="lblOper" runat="server" Text="操作员："></asp:Label><asp:TextBox ID="txtOper" runat="server" /></div>
+    <div><asp:Label ID="lblOperTime" runat="server" Text="操作时间："></asp:Label><asp:TextBox ID="txtOperTime" runat="server" /></div>
+    <div><asp:Label ID="lblApporve" runat="server" Text="审核人："></asp:Label><asp:TextBox ID="txtApporve" runat="server" /></div>
     <asp:HiddenField ID="HIsApporve" runat="server" />
-    <div id="ApproveDiv" runat="server"></div>
-    <asp:Label ID="lblchkStatus" runat="server"></asp:Label>
-    <asp:Label ID="lblApporveTime" runat="server"></asp:Label>
-    <asp:TextBox ID="txtApporveTime" runat="server" />
+    <div id="ApproveDiv" runat="server" visible="false">
+    <asp:Label ID="lblchkStatus" runat="server" Text="已审核"></asp:Label>
+    <div><asp:Label ID="lblApporveTime" runat="server" Text="审核时间："></asp:Label><asp:TextBox ID="txtApporveTime" runat="server" /></div>
+    </div>
     <asp:Image ID="Image4" runat="server" />
     <div id="Span1" runat="server"></div>
+    <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvTendItemList" runat="server" AutoGenerateColumns="False" OnBind="gvTendItemList_Bind" OnCellEdit="gvTendItemList_CellEdit">
         <Columns>
-            <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="item_no" />
-            <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="sale_price" />
-            <tc3:BoundFieldEx ColName="old_qty" DataField="old_qty" HeaderText="old_qty" />
-            <tc3:BoundFieldEx ColName="old_amt" DataField="old_amt" HeaderText="old_amt" />
-            <tc3:BoundFieldEx ColName="num1" DataField="num1" HeaderText="num1" />
-            <tc3:EditCellField ColName="num2" DataField="num2" HeaderText="num2" />
+            <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="项目编码" />
+            <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="单价" />
+            <tc3:BoundFieldEx ColName="old_qty" DataField="old_qty" HeaderText="剩余次数" />
+            <tc3:BoundFieldEx ColName="old_amt" DataField="old_amt" HeaderText="剩余金额" />
+            <tc3:BoundFieldEx ColName="num1" DataField="num1" HeaderText="充值金额" />
+            <tc3:EditCellField ColName="num2" DataField="num2" HeaderText="充值次数" />
         </Columns>
     </tc3:GridViewEx>
+    </div>
     <asp:HiddenField ID="HItemRow" runat="server" />
-    <asp:TextBox ID="hidSheetNo" runat="server" />
-</form>
-</body>
-</html>
+    <asp:TextBox ID="hidSheetNo" runat="server" Style="display: none" />
+<script type="text/javascript">
+    /* After a save of a sheet that may be approved: the user is asked, and 审核 runs on 确定. */
+    function IsApprove() {
+        if (confirm('是否审核该单据？')) document.getElementById('<%= btnApprove.ClientID %>').click();
+    }
+</script>
+</asp:Content>
