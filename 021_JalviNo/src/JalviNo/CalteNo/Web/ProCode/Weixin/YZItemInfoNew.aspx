@@ -1,35 +1,52 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Weixin_YZItemInfoNew" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.master" AutoEventWireup="true" Inherits="ProCode_Weixin_YZItemInfoNew" Title="有赞商品(新)" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
+    <h3>有赞商品(新)</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <table id="mainTB" runat="server"><tr><td></td></tr></table>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TreeView ID="TVItemType" runat="server" />
+    <div id="divTree"><asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItem_clsno_SelectedNodeChanged" OnTreeNodePopulate="TVItem_clsno_OnTreeNodePopulate" /></div>
     <asp:UpdatePanel ID="UpdatePanel3" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="btnClassDown" runat="server" OnServerClick="btnClassDown_Click">btnClassDown</button>
-    <button type="button" id="btnItems" runat="server">btnItems</button>
-    <button type="button" id="btnDeleteItem" runat="server" OnServerClick="btnDeleteItem_Click">btnDeleteItem</button>
-    <button type="button" id="btnItemUp" runat="server" OnServerClick="btnItemUp_Click">btnItemUp</button>
-    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">btnPrint</button>
-    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
-    <button type="button" id="btnReturn" runat="server">btnReturn</button>
-    <asp:TextBox ID="hidClsNo" runat="server" />
-    <asp:TextBox ID="hidParentCls" runat="server" />
-    <asp:TextBox ID="hidItemNO" runat="server" />
-    <asp:TextBox ID="hidItemDetail" runat="server" />
-    <asp:TextBox ID="txtQuery" runat="server" />
-    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
-    <tc3:GridViewEx ID="gvItemCls" runat="server" OnBind="gvItemCls_Bind" OnCellEdit="gvItemCls_CellEdit"></tc3:GridViewEx>
-    <asp:Button ID="hidbtnNext" runat="server" OnClick="hidbtnNext_Click" Text="hidbtnNext" />
-    <asp:Button ID="hidbtnOn" runat="server" OnClick="hidbtnOn_Click" Text="hidbtnOn" />
-    <asp:TextBox ID="hidSheet_No" runat="server" />
-    <asp:TextBox ID="hidItem" runat="server" />
-    <asp:Button ID="btnUpdate" runat="server" OnClick="btnUpdate_Click" Text="btnUpdate" />
-</form>
-</body>
-</html>
+    <div id="div_RootHeader">
+    <button type="button" id="btnClassDown" runat="server" OnServerClick="btnClassDown_Click">下载类别</button>
+    <button type="button" id="btnItems" runat="server">添加商品</button>
+    <button type="button" id="btnDeleteItem" runat="server" OnServerClick="btnDeleteItem_Click">删除商品</button>
+    <button type="button" id="btnItemUp" runat="server" OnServerClick="btnItemUp_Click">上传商品</button>
+    <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
+    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
+    <button type="button" id="btnReturn" runat="server">返回</button>
+    </div>
+    <asp:TextBox ID="hidClsNo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidParentCls" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidItemNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidItemDetail" runat="server" Style="display: none" />
+    <div id="divQuery">
+    关键字：<asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
+    </div>
+    <div id="SheetDetailDiv">
+    <tc3:GridViewEx ID="gvItemCls" runat="server" data-selbox="hidSheet_No" data-selcol="1" OnBind="gvItemCls_Bind" OnCellEdit="gvItemCls_CellEdit" AutoGenerateColumns="False">
+    <Columns>
+        <tc3:TemplateFieldEx ColName="chk" HeaderText="选择">
+            <ItemTemplate><input type="checkbox" /></ItemTemplate>
+        </tc3:TemplateFieldEx>
+        <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="商品编码" />
+        <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="商品名称" />
+        <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+        <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+        <tc3:EditCellField ColName="price" DataField="price" HeaderText="价格" />
+        <tc3:BoundFieldEx ColName="orgi_price" DataField="orgi_price" HeaderText="原价" />
+        <tc3:BoundFieldEx ColName="stock_qty" DataField="stock_qty" HeaderText="库存" />
+        <tc3:BoundFieldEx ColName="saleflag" DataField="saleflag" HeaderText="上架" />
+        <tc3:BoundFieldEx ColName="upflag" DataField="upflag" HeaderText="已上传" />
+        <tc3:BoundFieldEx ColName="num_iid" DataField="num_iid" HeaderText="有赞商品ID" />
+        <tc3:EditCellField ColName="memo" DataField="memo" HeaderText="备注" />
+    </Columns>
+    </tc3:GridViewEx>
+    </div>
+    <asp:Button ID="hidbtnNext" runat="server" OnClick="hidbtnNext_Click" Text="hidbtnNext" Style="display: none" />
+    <asp:Button ID="hidbtnOn" runat="server" OnClick="hidbtnOn_Click" Text="hidbtnOn" Style="display: none" />
+    <asp:TextBox ID="hidSheet_No" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidItem" runat="server" Style="display: none" />
+    <asp:Button ID="btnUpdate" runat="server" OnClick="btnUpdate_Click" Text="更新商品" />
+</asp:Content>
