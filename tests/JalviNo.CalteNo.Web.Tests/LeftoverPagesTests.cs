@@ -28,7 +28,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("类型编号[71]已存在！", _site.PostBack(page, "menuId=CL01", "txtTypeNO=71", "txtTypeName=Again", "btnSave=btnSave"));
 
             string found = _site.PostBack(page, "menuId=CL01", "txtQuery=LeftoverNails", "btnQuery=btnQuery");
-            Assert.Contains("<td>71</td><td>LeftoverNails</td>", found);
+            Assert.Contains(">71</a></td><td>LeftoverNails</td>", found);
         }
 
         /// <summary>
@@ -43,10 +43,10 @@ namespace JalviNo.CalteNo.Web.Tests
                 "txtBeauticianNo=B72", "txtBeauticianName=LeftoverWang", "ddlType=72", "chkStatus=on", "btnSave=btnSave"));
 
             string listed = _site.PostBack("ProCode/CL/BeauticianInfo.aspx", "menuId=CL02", "txtQuery=LeftoverWang", "btnQuery=btnQuery");
-            Assert.Contains("<td>B72</td><td>LeftoverWang</td><td>72</td><td>0000</td><td>启用</td>", listed);
+            Assert.Contains(">B72</a></td><td>LeftoverWang</td><td>72</td><td>0000</td><td>启用</td>", listed);
 
             Assert.Contains("删除成功！", _site.PostBack("ProCode/CL/BeauticianInfo.aspx", "menuId=CL02", "hfSelectedNo=B72", "btnDelete=btnDelete"));
-            Assert.DoesNotContain("<td>B72</td>", _site.PostBack("ProCode/CL/BeauticianInfo.aspx", "menuId=CL02", "txtQuery=LeftoverWang", "btnQuery=btnQuery"));
+            Assert.DoesNotContain(">B72</a></td>", _site.PostBack("ProCode/CL/BeauticianInfo.aspx", "menuId=CL02", "txtQuery=LeftoverWang", "btnQuery=btnQuery"));
         }
 
         /// <summary>

@@ -21,7 +21,6 @@
     关键字：<asp:TextBox ID="txtKeyword" runat="server" />
     门店：<uc:UCBranchNo ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_onClick" Text="查询" />
-    </div>
     <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvSalesList" runat="server" AutoGenerateColumns="False" OnBind="gvSalesList_Bind" OnRowDataBound="gvSalesList_RowDataBound">
     <Columns>
@@ -38,6 +37,7 @@
         <tc3:BoundFieldEx ColName="supcust_clsname" DataField="supcust_clsname" HeaderText="配送区域" />
     </Columns>
     </tc3:GridViewEx>
+    </div>
     </div>
     <asp:TextBox ID="hidGvColIndex" runat="server" Style="display: none" />
     <asp:HiddenField ID="hidSaleID" runat="server" />

@@ -19,7 +19,6 @@
     <div id="divQuery">
     关键字：<asp:TextBox ID="txtKeyword" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
-    </div>
     <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvKLKLList" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvKLKLList_RowDataBound" OnBind="gvKLKLList_Bind">
     <Columns>
@@ -31,6 +30,7 @@
         <tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="登记日期" />
     </Columns>
     </tc3:GridViewEx>
+    </div>
     </div>
     <asp:Panel ID="modalPanel" runat="server">
     <asp:Panel ID="panelHeader" runat="server">

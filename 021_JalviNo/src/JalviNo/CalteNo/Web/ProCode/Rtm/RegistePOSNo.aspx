@@ -22,7 +22,6 @@
     关键字：<asp:TextBox ID="txtKeyword" runat="server" />
     门店：<asp:TextBox ID="txtBranch" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
-    </div>
     <asp:Label ID="lblMicroTip" runat="server" Visible="false"></asp:Label>
     <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvPOSList" runat="server" AutoGenerateColumns="False" OnBind="gvPOSList_Bind" OnRowDataBound="gvPOSList_RowDataBound">
@@ -45,6 +44,7 @@
         <tc3:BoundFieldEx ColName="other" DataField="other" HeaderText="备注" />
     </Columns>
     </tc3:GridViewEx>
+    </div>
     </div>
     <asp:Panel ID="modalPanel" runat="server">
     <asp:Panel ID="panelHeader" runat="server">

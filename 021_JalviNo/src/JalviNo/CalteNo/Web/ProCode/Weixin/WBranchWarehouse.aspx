@@ -19,7 +19,6 @@
     <div id="divQuery">
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
-    </div>
     <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvItemFabric" runat="server" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound" AutoGenerateColumns="False">
     <Columns>
@@ -35,6 +34,7 @@
         <tc3:BoundFieldEx ColName="descinfo" DataField="descinfo" HeaderText="备注" />
     </Columns>
     </tc3:GridViewEx>
+    </div>
     </div>
     <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
 </asp:Content>

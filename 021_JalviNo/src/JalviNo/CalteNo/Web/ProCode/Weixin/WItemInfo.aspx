@@ -25,7 +25,6 @@
     <div id="divQuery">
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
-    </div>
     <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvItemCls" runat="server" data-selbox="hidSheet_No" data-selcol="1" OnBind="gvItemCls_Bind" OnCellEdit="gvItemCls_CellEdit" OnRowDataBound="gvItemCls_RowDataBound" AutoGenerateColumns="False">
     <Columns>
@@ -41,6 +40,7 @@
         <tc3:BoundFieldEx ColName="stopflag" DataField="stopflag" HeaderText="下架" />
     </Columns>
     </tc3:GridViewEx>
+    </div>
     </div>
     <asp:Panel ID="pnlInsert" runat="server" Style="display: none">
     <asp:Label ID="lblClsTitle" runat="server"></asp:Label>

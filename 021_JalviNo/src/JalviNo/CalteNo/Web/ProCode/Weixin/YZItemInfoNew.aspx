@@ -23,7 +23,6 @@
     <div id="divQuery">
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
-    </div>
     <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvItemCls" runat="server" data-selbox="hidSheet_No" data-selcol="1" OnBind="gvItemCls_Bind" OnCellEdit="gvItemCls_CellEdit" AutoGenerateColumns="False">
     <Columns>
@@ -43,6 +42,7 @@
         <tc3:EditCellField ColName="memo" DataField="memo" HeaderText="备注" />
     </Columns>
     </tc3:GridViewEx>
+    </div>
     </div>
     <asp:Button ID="hidbtnNext" runat="server" OnClick="hidbtnNext_Click" Text="hidbtnNext" Style="display: none" />
     <asp:Button ID="hidbtnOn" runat="server" OnClick="hidbtnOn_Click" Text="hidbtnOn" Style="display: none" />
