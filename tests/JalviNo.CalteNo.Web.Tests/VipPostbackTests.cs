@@ -94,7 +94,7 @@ namespace JalviNo.CalteNo.Web.Tests
             }
             string visit = Convert.ToInt64(rows.Rows[0]["flow_no"]).ToString();
 
-            Assert.Contains("VisitDetail.aspx?menuId=V17&amp;visitId=" + visit + "&amp;", _site.PostBack("ProCode/Visit/VisitInfo.aspx", "menuId=V17", "btnRefresh=btnRefresh"));
+            Assert.Contains("VisitDetail.aspx?menuId=V17&amp;visitId=" + visit + "&amp;", _site.PostBack("ProCode/Visit/VisitInfo.aspx", "menuId=V17", "ctl00$MPContent$btnRefresh=btnRefresh"));
             Assert.Contains("保存成功！", _site.PostBack("ProCode/Visit/VisitDetail.aspx", "menuId=V17&visitId=" + visit + "&cardId=V0001&sub_no=0817&Refreshid=btnRefresh",
                 "txtConent=CalledPB", "rdoStatus=1", "rdoAdvice1=3", "btnSave=btnSave"));
             string chart = _site.PostBack("ProCode/Visit/VistChart.aspx", "menuId=V17", "ctl00$rptQuery$ucVisitSubject$txtNO=0817", "__EVENTTARGET=ctl00$btnQuery");

@@ -3,18 +3,21 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>回访登记</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>回访登记</h3>
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
-    <asp:Button ID="btnVisitReg" runat="server" OnClick="btnVisitReg_Click" Text="btnVisitReg" />
-    <asp:Button ID="btnVipSale" runat="server" OnClick="btnVipSale_Click" Text="btnVipSale" />
-    <asp:TextBox ID="hidBtnState" runat="server" />
-    <asp:TextBox ID="hidSubNo" runat="server" />
-    <asp:TextBox ID="hidFlowNo" runat="server" />
-    <div id="divBlock1" runat="server"></div>
+    <div>
+    <asp:Button ID="btnVisitReg" runat="server" OnClick="btnVisitReg_Click" Text="回访登记" />
+    <asp:Button ID="btnVipSale" runat="server" OnClick="btnVipSale_Click" Text="消费记录" />
+    </div>
+    <asp:TextBox ID="hidBtnState" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSubNo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidFlowNo" runat="server" Style="display: none" />
+    <div id="divBlock1" runat="server">
     <div id="txtShow" runat="server"></div>
     <div id="Span2" runat="server"></div>
     <div id="Span3" runat="server"></div>
@@ -25,7 +28,7 @@
     <div id="Span8" runat="server"></div>
     <div id="Span9" runat="server"></div>
     <div id="Span10" runat="server"></div>
-    <asp:RadioButtonList ID="rdoStatus" runat="server"><asp:ListItem Value="1" Text="已回访" Selected="True" /><asp:ListItem Value="2" Text="未接通" /><asp:ListItem Value="3" Text="拒绝回访" /></asp:RadioButtonList>
+    回访状态：<asp:RadioButtonList ID="rdoStatus" runat="server"><asp:ListItem Value="1" Text="已回访" Selected="True" /><asp:ListItem Value="2" Text="未接通" /><asp:ListItem Value="3" Text="拒绝回访" /></asp:RadioButtonList>
     <table><tr><td id="tddetail1" runat="server"></td></tr></table>
     <asp:Label ID="lblDeatil1" runat="server"></asp:Label>
     <asp:RadioButtonList ID="rdoAdvice1" runat="server"><asp:ListItem Value="1" Text="很满意" Selected="True" /><asp:ListItem Value="2" Text="一般" /><asp:ListItem Value="3" Text="还需改进" /><asp:ListItem Value="4" Text="不满" /></asp:RadioButtonList>
@@ -47,10 +50,12 @@
     <table><tr><td id="tddetail7" runat="server"></td></tr></table>
     <asp:Label ID="lblDeatil7" runat="server"></asp:Label>
     <asp:RadioButtonList ID="rdoAdvice7" runat="server"><asp:ListItem Value="1" Text="很满意" Selected="True" /><asp:ListItem Value="2" Text="一般" /><asp:ListItem Value="3" Text="还需改进" /><asp:ListItem Value="4" Text="不满" /></asp:RadioButtonList>
-    <asp:TextBox ID="txtConent" runat="server" />
-    <div id="divBlock2" runat="server"></div>
+    回访内容：<asp:TextBox ID="txtConent" runat="server" />
+    </div>
+    <div id="divBlock2" runat="server">
     <tc3:GridViewEx ID="gvVisitSale" runat="server" OnBind="gvVisitSale_Bind"></tc3:GridViewEx>
-    <div id="divBlock3" runat="server"></div>
+    </div>
+    <div id="divBlock3" runat="server">
     <div id="Span1" runat="server"></div>
     <div id="SpName" runat="server"></div>
     <div id="Spcardid" runat="server"></div>
@@ -73,17 +78,18 @@
     <table><tr><td id="td4" runat="server"></td></tr></table>
     <asp:Label ID="Labeattitude" runat="server"></asp:Label>
     <asp:RadioButtonList ID="Radioattitude" runat="server" />
-    <asp:TextBox ID="txt_acc" runat="server" />
-    <uc:UCBaseCode ID="ucGift" runat="server" />
-    <asp:TextBox ID="txtvisit_content" runat="server" />
+    奖励积分：<asp:TextBox ID="txt_acc" runat="server" />
+    赠送礼品：<uc:UCBaseCode ID="ucGift" runat="server" />
+    回访内容：<asp:TextBox ID="txtvisit_content" runat="server" />
     <table><tr><td id="tdtitle" runat="server"></td></tr></table>
     <table><tr><td id="tdstate" runat="server"></td></tr></table>
     <asp:RadioButtonList ID="Radostate" runat="server" />
-    <asp:Button ID="btnSelectSale" runat="server" OnClick="btnSelectSale_Click" Text="btnSelectSale" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
+    </div>
+    <asp:Button ID="btnSelectSale" runat="server" OnClick="btnSelectSale_Click" Text="选择消费" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:HiddenField ID="hidRefreshid" runat="server" />
-    <asp:TextBox ID="hidSelectID" runat="server" />
-    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
+    <asp:TextBox ID="hidSelectID" runat="server" Style="display: none" />
+    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />
 </form>
 </body>
 </html>

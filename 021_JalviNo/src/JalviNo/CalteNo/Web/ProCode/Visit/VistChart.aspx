@@ -4,10 +4,10 @@
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <uc:UCOperDate ID="ucOperDateStart" runat="server" />
-    <uc:UCBranchNo ID="txtBranch" runat="server" />
-    <uc:UCBaseCode ID="ucVisitSubject" runat="server" />
-    <asp:RadioButtonList ID="rdoApproveFlag" runat="server"><asp:ListItem Value="" Text="全部" Selected="True" /><asp:ListItem Value="0" Text="未回访" /><asp:ListItem Value="1" Text="已回访" /></asp:RadioButtonList>
+    回访日期：<uc:UCOperDate ID="ucOperDateStart" runat="server" />
+    门店：<uc:UCBranchNo ID="txtBranch" runat="server" UCBaseType="Branch" />
+    回访主题：<uc:UCBaseCode ID="ucVisitSubject" runat="server" UCBaseType="VisitSubject" />
+    回访状态：<asp:RadioButtonList ID="rdoApproveFlag" runat="server"><asp:ListItem Value="" Text="全部" Selected="True" /><asp:ListItem Value="0" Text="未回访" /><asp:ListItem Value="1" Text="已回访" /></asp:RadioButtonList>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Chart ID="Chart1" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>
     <asp:Chart ID="Chart8" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>
