@@ -1,22 +1,32 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Rpt_MonthBalance" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>月结</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>月结</h3>
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Image ID="Image8" runat="server" />
     <div id="Span1" runat="server"></div>
-    <asp:DropDownList ID="ddrbranch_no" runat="server" />
-    <asp:TextBox ID="txtmonth" runat="server" />
+    机构：<asp:DropDownList ID="ddrbranch_no" runat="server" />
+    月结期间：<asp:TextBox ID="txtmonth" runat="server" />
     <asp:Label ID="lblError" runat="server"></asp:Label>
-    <asp:Button ID="btnmonthCount" runat="server" OnClick="btnmonthCount_Click" Text="btnmonthCount" />
-    <asp:DropDownList ID="ddrbegin" runat="server" />
-    <asp:DropDownList ID="ddrend" runat="server" />
-    <asp:Label ID="lblmonth" runat="server"></asp:Label>
-    <asp:Button ID="btnMonth" runat="server" OnClick="btnMonth_Click" Text="btnMonth" />
-    <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="btnSet" />
+    <asp:Button ID="btnmonthCount" runat="server" OnClick="btnmonthCount_Click" Text="btnmonthCount" Style="display: none" />
+    开始日期：<asp:DropDownList ID="ddrbegin" runat="server" />
+    截止日期：<asp:DropDownList ID="ddrend" runat="server" />
+    月结日：<asp:Label ID="lblmonth" runat="server"></asp:Label>
+    <asp:Button ID="btnMonth" runat="server" OnClick="btnMonth_Click" Text="月结" />
+    <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="设置" />
+    <div id="divview" style="display: none">正在处理，请稍候……</div>
+<script type="text/javascript">
+    // 月结期间 on leaving its box (MonthBalance.aspx.cs Page_Load): a period is the year and the month, e.g.
+    // 202610, whose month setBeginEndDate takes as 1 to 12.
+    function checkYearMonth(value) {
+        var m = /^(\d{4})(\d{1,2})$/.exec(trim(value));
+        return !!m && Number(m[2]) >= 1 && Number(m[2]) <= 12;
+    }
+</script>
 </form>
 </body>
 </html>

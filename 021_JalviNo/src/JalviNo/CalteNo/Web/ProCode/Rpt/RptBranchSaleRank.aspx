@@ -3,10 +3,10 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <asp:TextBox ID="txtDate" runat="server" />
-    <uc:UCBranchNo ID="ucbranchNo" runat="server" />
-    <uc:UCBaseCode ID="ucBrachArea" runat="server" />
-    <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" Text="btnCreate" />
+    月份：<asp:TextBox ID="txtDate" runat="server" />
+    门店：<uc:UCBranchNo ID="ucbranchNo" runat="server" UCBaseType="Branch" />
+    区域：<uc:UCBaseCode ID="ucBrachArea" runat="server" UCBaseType="BranchArea" />
+    <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" Text="生成排名" />
     <asp:Label ID="lblnewdate" runat="server"></asp:Label>
     <asp:HiddenField ID="hidRowClickFlag" runat="server" />
     <asp:HiddenField ID="hidNo" runat="server" />

@@ -2,20 +2,21 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>会员目标</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>会员目标</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <table id="mainTB" runat="server"><tr><td></td></tr></table>
-    <asp:TreeView ID="TVTargetType" runat="server" OnSelectedNodeChanged="TVTargetType_SelectedNodeChanged" />
-    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click">btnInsert</button>
-    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_Click">btnModify</button>
-    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">btnDelete</button>
-    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">btnSet</button>
-    <button type="button" id="btnExit" runat="server">btnExit</button>
-    <asp:TextBox ID="txtQuery" runat="server" />
-    <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="btnSearch" />
+    <div id="divTree"><asp:TreeView ID="TVTargetType" runat="server" OnSelectedNodeChanged="TVTargetType_SelectedNodeChanged" /></div>
+    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click">新增</button>
+    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_Click">修改</button>
+    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
+    <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
+    <button type="button" id="btnExit" runat="server">退出</button>
+    关键字：<asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="查询" />
     <asp:Image ID="Image4" runat="server" />
     <tc3:GridViewEx ID="gvMsg" runat="server" OnBind="gvMsg_Bind" OnRowDataBound="gvMsg_RowDataBound"></tc3:GridViewEx>
     <asp:HiddenField ID="Hyearmonth" runat="server" />
