@@ -2,20 +2,21 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>机构选择</title></head>
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <asp:DropDownList ID="ddlTreeSelect" runat="server">
+    <h3>机构选择</h3>
+    机构类型：<asp:DropDownList ID="ddlTreeSelect" runat="server">
         <asp:ListItem Value="ALL" Text="全部" />
         <asp:ListItem Value="0" Text="总部" />
         <asp:ListItem Value="3" Text="自营店" />
         <asp:ListItem Value="8" Text="加盟店" />
         <asp:ListItem Value="1" Text="加盟总部/加盟商" />
     </asp:DropDownList>
-    <asp:TextBox ID="txtQuery" runat="server" />
-    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
-    <asp:Button ID="btnAll" runat="server" OnClick="btnSelectAllEvent" Text="btnAll" />
+    关键字：<asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="查询" />
+    <asp:Button ID="btnAll" runat="server" OnClick="btnSelectAllEvent" Text="全选" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server">
         <ContentTemplate>
             <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
@@ -35,7 +36,7 @@
     <asp:HiddenField ID="hidCallback" runat="server" />
     <asp:HiddenField ID="hidCallbackArgs" runat="server" />
     <asp:HiddenField ID="hidRowCount" runat="server" />
-    <asp:TextBox ID="hidPreItem" runat="server" />
+    <asp:TextBox ID="hidPreItem" runat="server" Style="display: none" />
 </form>
 </body>
 </html>

@@ -2,11 +2,12 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>付款方式选择</title></head>
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
+    <h3>付款方式选择</h3>
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" Style="display: none" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server">
         <ContentTemplate>
             <tc3:GridViewEx ID="gvItemList" runat="server" AutoGenerateColumns="False" OnBind="gvItemList_Bind" OnRowDataBound="gvItemList_RowDataBound">
@@ -24,7 +25,7 @@
     <asp:HiddenField ID="hidReturnRowData" runat="server" />
     <asp:HiddenField ID="hidCallback" runat="server" />
     <asp:HiddenField ID="hidCallbackArgs" runat="server" />
-    <asp:TextBox ID="hidPreItem" runat="server" />
+    <asp:TextBox ID="hidPreItem" runat="server" Style="display: none" />
 </form>
 </body>
 </html>

@@ -2,16 +2,17 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>付款方式选择</title></head>
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <h3>付款方式选择</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <tc3:GridViewEx ID="gvItemList" runat="server" OnBind="gvItemList_Bind" OnRowDataBound="gvItemList_RowDataBound" AutoGenerateColumns="False"><Columns><tc3:TemplateFieldEx ColName="rownum" ColFlag="1" HeaderText="序号" /><tc3:BoundFieldEx ColName="pay_way" DataField="pay_way" HeaderText="编码" /><tc3:BoundFieldEx ColName="pay_name" DataField="pay_name" HeaderText="名称" /></Columns></tc3:GridViewEx>
     <asp:HiddenField ID="hidCallback" runat="server" />
     <asp:HiddenField ID="hidCallbackArgs" runat="server" />
-    <asp:TextBox ID="hidPreItem" runat="server" />
-    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" />
+    <asp:TextBox ID="hidPreItem" runat="server" Style="display: none" />
+    <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_OnClick" Text="hidQuery" Style="display: none" />
 </form>
 </body>
 </html>

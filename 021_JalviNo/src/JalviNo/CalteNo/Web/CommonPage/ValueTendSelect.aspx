@@ -2,13 +2,14 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>储值项目选择</title></head>
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+    <h3>储值项目选择</h3>
     <tc3:GridViewEx ID="gvVipTendInfo" runat="server" OnBind="gvVipTendInfo_Bind" OnRowDataBound="gvVipTendInfo_RowDataBound"></tc3:GridViewEx>
-    <asp:TextBox ID="txtQuery" runat="server" />
-    <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="btnSearch" />
+    关键字：<asp:TextBox ID="txtQuery" runat="server" />
+    <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="查询" />
 </form>
 </body>
 </html>

@@ -5,7 +5,8 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <asp:TextBox ID="txtQuery" runat="server" />
+    <h3>会员选择</h3>
+    会员卡号/姓名/手机：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="查询" />
     <asp:GridView ID="gvVipList" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvVipList_RowDataBound">
         <Columns>
