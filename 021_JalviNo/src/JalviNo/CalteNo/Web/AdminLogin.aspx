@@ -22,11 +22,12 @@
 </head>
 <body>
   <form id="form1" runat="server">
+    <h3><%= productName %></h3>
     <img id="PageLogo" runat="server" alt="" />
     <img id="evmetorMainTitlePic" runat="server" alt="" />
     <span id="spProductName" runat="server"></span>
-    <input id="Loginid" type="text" />
-    <input id="PassWord" type="password" />
+    操作员：<input id="Loginid" type="text" />
+    密码：<input id="PassWord" type="password" />
     <button type="button" onclick="return logIn();">登录</button>
     <span id="loginMessage"><%= Server.HtmlEncode(Request.QueryString["error"]) %></span>
     <img id="EvmetorLogo" runat="server" alt="" />

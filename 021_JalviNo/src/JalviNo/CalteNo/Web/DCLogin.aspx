@@ -22,8 +22,9 @@
 </head>
 <body>
   <form id="form1" runat="server">
-    <input id="Loginid" type="text" />
-    <input id="PassWord" type="password" />
+    <h3>登录</h3>
+    操作员：<input id="Loginid" type="text" />
+    密码：<input id="PassWord" type="password" />
     <button type="button" onclick="return logIn();">登录</button>
     <span id="loginMessage"><%= Server.HtmlEncode(Request.QueryString["error"]) %></span>
   </form>

@@ -4,6 +4,7 @@
 <head><meta charset="utf-8" /><title>首页</title></head>
 <body>
   <form id="form1" runat="server">
+    <h3>首页</h3>
   </form>
 </body>
 </html>
