@@ -70,3 +70,24 @@
 </div>
 <asp:Button ID="btnSizeAdd" runat="server" OnClick="btnSizeAdd_Click" Text="新增尺码" />
 </div>
+<script type="text/javascript">
+    /* Ticks (checked true) or clears every check box whose id holds idPart, e.g. the size list's rows ('_gvQuerySize_'). */
+    function ColorSizeCheck(checked, idPart) {
+        var boxes = document.getElementsByTagName('input');
+        for (var i = 0; i < boxes.length; i++) {
+            if (boxes[i].type == 'checkbox' && boxes[i].id.indexOf(idPart) >= 0) boxes[i].checked = checked;
+        }
+    }
+    /* Another size group drops the sizes already chosen (the grid gridId lists them; the server clears them): the user
+       confirms first, and a refusal puts the group list (the grid's ddlSize beside it) back to the group it had. */
+    function selSizeGroup(gridId) {
+        var grid = document.getElementById(gridId);
+        if (!grid || grid.getElementsByTagName('tr').length <= 1) return true;
+        if (confirm('更改尺码组将清空已选尺码，确定更改吗？')) return true;
+        var list = document.getElementById(gridId.replace(/gvSize$/, 'ddlSize'));
+        if (list) {
+            for (var i = 0; i < list.options.length; i++) list.options[i].selected = list.options[i].defaultSelected;
+        }
+        return false;
+    }
+</script>
