@@ -1,0 +1,170 @@
+using System;
+using System.Data.SqlClient;
+using System.Linq;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Chrome;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>
+    /// The store picker (CommonPage/UCBranchNo) as a store box opens it, logged in as store 0000's operator 1001, on the
+    /// CalteNo start rows (store 0001 with its warehouse 000101).
+    /// </summary>
+    [Collection(PageSiteCollection.Name)]
+    public class CommonPagesPickerFaultTests
+    {
+        private readonly PageSite _site;
+
+        public CommonPagesPickerFaultTests(PageSite site)
+        {
+            _site = site;
+        }
+
+        private string Picked(string type)
+        {
+            string page = System.Web.HttpUtility.HtmlDecode(_site.Get("CommonPage/UCBranchNo.aspx", "UCBaseType=" + type + "&BranchCls=All&PageName=NULL&HidButtonID=&txtShow=s&txtNO=n&txtName=m"));
+            Assert.True(page.StartsWith("200") && !page.Contains("ErrorPage.aspx"), page);
+            return page;
+        }
+
+        /// <summary>
+        /// A box that sets no type (User) lists stores and warehouses; a warehouse box only warehouses; a store box only
+        /// stores: each row writes its number into the box.
+        /// </summary>
+        [Fact]
+        public void StorePickerListsWhatTheBoxTypeHolds()
+        {
+            string any = Picked("User");
+            Assert.Contains("getElementById('n').value='0001'", any);
+            Assert.Contains("getElementById('n').value='000101'", any);
+
+            string warehouses = Picked("StoreHouse");
+            Assert.Contains("getElementById('n').value='000101'", warehouses);
+            Assert.DoesNotContain("getElementById('n').value='0001'", warehouses);
+
+            string stores = Picked("Branch");
+            Assert.Contains("getElementById('n').value='0001'", stores);
+            Assert.DoesNotContain("getElementById('n').value='000101'", stores);
+        }
+    }
+
+    /// <summary>
+    /// The code box, the partial-stop window and the chart page in chromium, on the site as 021_JalviNo/run-site.sh starts
+    /// it, logged in as operator 1001.
+    /// </summary>
+    public class CommonPagesControlsFaultTests : IClassFixture<BrowserScriptTests.LoggedInBrowser>
+    {
+        private readonly BrowserScriptTests.LoggedInBrowser logged;
+        private readonly ChromeDriver browser;
+        private readonly string root;
+
+        public CommonPagesControlsFaultTests(BrowserScriptTests.LoggedInBrowser logged)
+        {
+            this.logged = logged;
+            browser = logged.Browser;
+            root = logged.Site.Url;
+        }
+
+        /// <summary>会员查询's store box: 选择 opens the picker in a layer; a row fills the box ([0001]一号店) and closes it.</summary>
+        [Fact]
+        public void CodeBoxPickerFillsTheBox()
+        {
+            Open(root + "ProCode/Vip/RptVipInfoQuery.aspx?menuId=6501");
+            browser.FindElement(By.Id("ctl00_rptQuery_txtBranch_btnNO")).Click();
+            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).FirstOrDefault()));
+            Wait(() => browser.FindElements(By.CssSelector("tr")).FirstOrDefault(r => r.Text.Contains("0001"))).Click();
+            browser.SwitchTo().DefaultContent();
+            Assert.Equal("[0001]一号店", Wait(() => Value("ctl00_rptQuery_txtBranch_txtShow") == "" ? null : Value("ctl00_rptQuery_txtBranch_txtShow")));
+            Assert.Equal("0001", Value("ctl00_rptQuery_txtBranch_txtNO"));
+            Assert.Empty(browser.FindElements(By.CssSelector(".dlg-box iframe")).Where(f => f.Displayed));
+            AssertNoScriptError();
+        }
+
+        /// <summary>The code box's functions: limitLength keeps an IsWorder code short; SetItemName writes a picked item's name.</summary>
+        [Fact]
+        public void CodeBoxFunctionsKeepTheCodeShortAndNameTheItem()
+        {
+            Open(root + "ProCode/Vip/RptVipInfoQuery.aspx?menuId=6501");
+            Assert.Equal("ab", browser.ExecuteScript("var b = document.getElementById('ctl00_rptQuery_txtBranch_txtNO'); b.value = 'ab12'; limitLength(b, 2); return b.value;"));
+            browser.ExecuteScript("SetItemName('690000000001', 'ctl00_rptQuery_txtBranch_txtName');");
+            Assert.Equal("矿泉水", Value("ctl00_rptQuery_txtBranch_txtName"));
+            AssertNoScriptError();
+        }
+
+        /// <summary>部分终止: the ticked class is stopped and the window says so (SaveCallback), listing it as stopped.</summary>
+        [Fact]
+        public void PartialStopStopsTheTickedRowAndSaysSo()
+        {
+            Sql("INSERT INTO t_rm_plan_detail (plan_no, row_id, rule_para, rule_val, stop_flag) VALUES ('PS36', 1, 'CLS', '01', '0')");
+            Open(root + "CommonPage/ParStopWindow.aspx?protype=C&plan_no=PS36");
+            browser.FindElement(By.CssSelector("#gvItemList input[type=checkbox]")).Click();
+            browser.FindElement(By.Id("btnSave")).Click();
+            Assert.Equal("终止成功！", Wait(() => Alert()));
+            Assert.Equal("1", Sql("SELECT stop_flag FROM t_rm_plan_detail WHERE plan_no = 'PS36'"));
+            AssertNoScriptError();
+        }
+
+        /// <summary>经营概况: refreshing the branch sales redraws the chart (GetMainChart posts btnUpdate) without a script error.</summary>
+        [Fact]
+        public void ChartRefreshRedrawsTheChart()
+        {
+            Open(root + "MainPage/MainChart.aspx");
+            browser.FindElement(By.Id("ImgButtonSalesData")).Click();
+            Assert.Equal("2", Wait(() => browser.FindElements(By.Id("hidflag")).Select(e => e.GetAttribute("value")).FirstOrDefault(v => v == "2")));
+            AssertNoScriptError();
+        }
+
+        private string Sql(string sql)
+        {
+            using (var connection = new SqlConnection(logged.Site.Database))
+            {
+                connection.Open();
+                return Convert.ToString(new SqlCommand(sql, connection).ExecuteScalar());
+            }
+        }
+
+        private string Value(string id)
+        {
+            return browser.FindElement(By.Id(id)).GetAttribute("value");
+        }
+
+        private void AssertNoScriptError()
+        {
+            Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
+        }
+
+        private void Open(string url)
+        {
+            browser.ExecuteScript("location.href = arguments[0];", url);
+            Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
+        }
+
+        private string Alert()
+        {
+            try
+            {
+                IAlert alert = browser.SwitchTo().Alert();
+                string text = alert.Text;
+                alert.Accept();
+                return text;
+            }
+            catch (NoAlertPresentException)
+            {
+                return null;
+            }
+        }
+
+        private static T Wait<T>(Func<T> found)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(30); ; System.Threading.Thread.Sleep(200))
+            {
+                T value = found();
+                if (value != null && !(value is bool && !(bool)(object)value) || DateTime.Now > until)
+                {
+                    return value;
+                }
+            }
+        }
+    }
+}
