@@ -161,6 +161,16 @@ public class BasePage : System.Web.UI.Page
     }
 
     /// <summary>
+    /// A message as the text of a JavaScript string in single quotes: its line breaks (real ones, or the "\\r\\n" escapes
+    /// some callers write) show as line breaks, and quotes, backslashes and tags are escaped, so any message shows.
+    /// </summary>
+    private static string AlertText(string message)
+    {
+        string text = (message ?? "").Replace("\\r\\n", "\n").Replace("\r\n", "\n");
+        return HttpUtility.JavaScriptStringEncode(text);
+    }
+
+    /// <summary>
     /// 消息框提示
     /// </summary>
     /// <param name="str_Message"></param>
@@ -168,7 +178,7 @@ public class BasePage : System.Web.UI.Page
     {
         if (str_Message.Trim() != "")
         {
-            ScriptManager.RegisterStartupScript(page, page.GetType(), "ScriptMessKey" + new Random().NextDouble().ToString(), "<script>setTimeout(function(){alert('" + (str_Message.Replace("\r\n", "")) + "')},200);</script>", false);
+            ScriptManager.RegisterStartupScript(page, page.GetType(), "ScriptMessKey" + new Random().NextDouble().ToString(), "<script>setTimeout(function(){alert('" + AlertText(str_Message) + "')},200);</script>", false);
         }
     }
 
@@ -176,19 +186,19 @@ public class BasePage : System.Web.UI.Page
     /// <param name="href"></param>
     public static void Alert(string str_Message, string href, System.Web.UI.Page page)
     {
-        ScriptManager.RegisterStartupScript(page, page.GetType(), "ScriptHrefKey" + new Random().NextDouble().ToString(), "<script>alert('" + str_Message + "');window.location.href='" + href + "'</script>", false);
+        ScriptManager.RegisterStartupScript(page, page.GetType(), "ScriptHrefKey" + new Random().NextDouble().ToString(), "<script>alert('" + AlertText(str_Message) + "');window.location.href='" + href + "'</script>", false);
     }
 
     public static void AlertAndRefresh(string str_Message, System.Web.UI.Page page)
     {
-        ScriptManager.RegisterStartupScript(page, page.GetType(), "ScriptHrefKey" + new Random().NextDouble().ToString(), "<script>alert('" + str_Message + "');window.location.href=document.URL;</script>", false);
+        ScriptManager.RegisterStartupScript(page, page.GetType(), "ScriptHrefKey" + new Random().NextDouble().ToString(), "<script>alert('" + AlertText(str_Message) + "');window.location.href=document.URL;</script>", false);
     }
 
 
 
     public static void AlertRefresh(string str_Message, System.Web.UI.Page page)
     {
-        ScriptManager.RegisterStartupScript(page, page.GetType(), "ScriptAlertRefreshKey" + new Random().NextDouble().ToString(), "<script>alert('" + str_Message + "');window.opener.refresh();window.close();</script>", false);
+        ScriptManager.RegisterStartupScript(page, page.GetType(), "ScriptAlertRefreshKey" + new Random().NextDouble().ToString(), "<script>alert('" + AlertText(str_Message) + "');window.opener.refresh();window.close();</script>", false);
     }
 
     public static void AlertRefresh(System.Web.UI.Page page)
@@ -202,7 +212,7 @@ public class BasePage : System.Web.UI.Page
     /// <param name="str_Message"></param>
     public static void WindowClose(string str_Message, System.Web.UI.Page page)
     {
-        ScriptManager.RegisterStartupScript(page, page.GetType(), "ScriptMessCloseKey" + new Random().NextDouble().ToString(), "<script>alert('" + str_Message + "');window.close();</script>", false);
+        ScriptManager.RegisterStartupScript(page, page.GetType(), "ScriptMessCloseKey" + new Random().NextDouble().ToString(), "<script>alert('" + AlertText(str_Message) + "');window.close();</script>", false);
     }
 
     /// <summary>

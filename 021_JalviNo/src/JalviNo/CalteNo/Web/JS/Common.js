@@ -8,6 +8,9 @@ function _el(id) {
     return document.getElementById(id) || document.querySelector('[id$="_' + id + '"]');
 }
 
+/* The site root (where JS/Common.js is). */
+var _root = (document.currentScript && document.currentScript.src || '').replace(/JS\/Common\.js.*$/i, '') || '../../';
+
 function trim(s) { return s == null ? '' : String(s).replace(/^\s+|\s+$/g, ''); }
 
 /* ---- Dialogs: a page opened in an iframe layer over this page; in it, parent is the opener. ---- */
@@ -39,7 +42,7 @@ function _openLayer(url, features, onClose, args) {
     box.appendChild(frame);
     mask.appendChild(box);
     document.body.appendChild(mask);
-    _dlgs.push({ mask: mask, frame: frame, onClose: onClose, args: args });
+    _dlgs.push({ mask: mask, frame: frame, bar: bar, onClose: onClose, args: args });
     frame.src = url;
 }
 
@@ -132,11 +135,30 @@ function SelAllReturnToParent(items) {
     window.close();
 }
 
-/* The opener refreshes after a layer's save: its query button is clicked. */
-function ExecFun() {
-    var b = _el('btnQuery') || _el('hidQuery');
-    if (b) b.click();
+/* A postback of target with argument, as __doPostBack makes it (also on a page without it). */
+function _postBack(target, arg) {
+    if (typeof __doPostBack === 'function') { __doPostBack(target, arg); return; }
+    var f = document.forms[0];
+    ['__EVENTTARGET', '__EVENTARGUMENT'].forEach(function (n, i) {
+        var e = f.elements[n];
+        if (!e) { e = document.createElement('input'); e.type = 'hidden'; e.name = n; f.appendChild(e); }
+        e.value = i ? arg : target;
+    });
+    f.submit();
 }
+
+/* The opener refreshes after a layer's save or close ("parent.ExecFun()"): it posts back with the argument "Load",
+   on which its Page_Load runs its query again (VipType, VipInfo, VipGoods, the Duduct*Set lists...). */
+function ExecFun() { _postBack('', 'Load'); }
+
+/* The layers' close scripts reach their opener's form as aspnetForm (window.dialogArguments.aspnetForm[refreshId]),
+   the name ASP.NET gives a master page's form: it is the page's form. */
+try {
+    Object.defineProperty(window, 'aspnetForm', {
+        configurable: true,
+        get: function () { return document.getElementById('aspnetForm') || document.forms[0]; }
+    });
+} catch (e) { }
 
 /* A code box's Enter: the box's picker button opens with the typed text. */
 function BranchHidQuery(txtId, nameId, btnOpenId) {
@@ -241,12 +263,21 @@ function RunCheckDelect(id) { return id === undefined ? confirm('确定要删除
 function RunCheckDelectLog(id) { return _deleteCheck(id); }
 function DeleteCheck(id) { return _deleteCheck(id); }
 
-/* An input's number check on leaving it: 27 an integer, 6 a percentage (0-100), others any number. */
+/* An input's check on leaving it, by its callers: 6 a code box (UCBaseCode, UCBranchNo, UCPromotionProject: one code
+   or several joined by ',', which keeps what is typed but quotes), 2 and 14 a whole number of 0 or more (days, digits,
+   steps), 27 an integer, 9 a percentage (0-100), 1 and 10 a number (amounts, points). */
 function checkObject(obj, type) {
     var v = trim(obj.value);
     if (v === '') return true;
-    var ok = type === 27 ? /^-?\d+$/.test(v) : !isNaN(Number(v));
-    if (ok && type === 6) ok = Number(v) >= 0 && Number(v) <= 100;
+    if (type === 6) {
+        if (!/['"]/.test(v)) return true;
+        alert('请输入正确的编码！');
+        obj.value = '';
+        obj.focus();
+        return false;
+    }
+    var ok = type === 27 ? /^-?\d+$/.test(v) : type === 2 || type === 14 ? /^\d+$/.test(v) : !isNaN(Number(v));
+    if (ok && type === 9) ok = Number(v) >= 0 && Number(v) <= 100;
     if (!ok) {
         alert('请输入正确的数值！');
         obj.value = '';
@@ -584,4 +615,355 @@ document.addEventListener('focusin', function (e) {
 function bindScroll() {
     var v = (sessionStorage.getItem('lastFocus') || '').split('|'), e = v[0] === location.pathname ? _el(v[1]) : null;
     if (e) { e.scrollIntoView({ block: 'nearest' }); e.focus(); }
+}
+
+/* ---- Functions several pages' code calls (#37) ---- */
+/* A message box. */
+function Alert(msg) { alert(msg); }
+
+/* Byte length, a Chinese character counting two (the length checks of CompanyInfo, SupplierInput). */
+String.prototype.lenB = function () { return this.replace(/[^\x00-\xff]/g, 'xx').length; };
+
+/* The date pair of UCCalendar/UCOperDate: the begin date may not be after the end date. */
+function CheckDate(beginId, endId) {
+    var b = _el(beginId), e = _el(endId);
+    if (!b || !e || trim(b.value) === '' || trim(e.value) === '') return true;
+    if (trim(b.value) <= trim(e.value)) return true;
+    alert('开始日期不能大于结束日期');
+    return false;
+}
+
+/* A page's name (Role, BasicCode...), for the checks that several pages share. */
+function _pageName() { return location.pathname.replace(/^.*\//, '').replace(/\.aspx$/i, ''); }
+function _fail(msg, focusId) {
+    alert(msg);
+    var f = _el(focusId);
+    if (f) try { f.focus(); } catch (e) { }
+    return false;
+}
+
+/* The save button's check before the server's save (AccountingCode, BranchArea, Role, FuncKeySetting): what each
+   save refuses before it looks in the database, with its message. */
+function SaveCheck() {
+    var page = _pageName();
+    if (page === 'AccountingCode') {
+        if (trim(_valueOf('txtPayName')) === '') return _fail('请输入账务代码名称！', 'txtPayName');
+        if (trim(_valueOf('txtPayWay')).indexOf(' ') >= 0) return _fail('编码不允许有空格！', 'txtPayWay');
+    } else if (page === 'BranchArea') {
+        var code = _el('txtCodeID');
+        if (trim(_valueOf('txtCodeName')) === '') return _fail('请输入区域名称！', 'txtCodeName');
+        if (code && !code.disabled && trim(code.value).length !== 2) return _fail('请输入两位的区域编码！', 'txtCodeID');
+    } else if (page === 'Role') {
+        /* a new role (no role chosen) whose code is taken: the save refuses it */
+        var role = trim(_valueOf('txtRoleNO'));
+        if (trim(_valueOf('hidRolesNo')) === '' && role !== '' && window.ProCode_Adm_Role) {
+            var r = ProCode_Adm_Role.IsHaveRole(role);
+            if (r && r.value === '1') return _fail('存在相同编码的角色，请重新输入！', 'txtRoleNO');
+        }
+    }
+    return true;
+}
+
+/* The code dialogs' save check (BasicCode, BranchCostType, JCType, VisitSubject): a new one has an empty hidClsNo. */
+function SaveCheckCode() {
+    var page = _pageName(), isNew = trim(_valueOf('hidClsNo')) === '';
+    var code = trim(_valueOf('txtCodeID')), name = trim(_valueOf('txtCodeName'));
+    if (page === 'BasicCode') {
+        if (code.indexOf('99') === 0)
+            return _fail(isNew ? '以99开头的编码为系统编码,请重新输入编码！' : '以99开头的编码为系统编码,不允许修改！', 'txtCodeID');
+        if (name === '') return _fail('请输入代码名称！', 'txtCodeName');
+    } else if (page === 'JCType') {
+        if (name === '') return _fail('请输入代码名称！', 'txtCodeName');
+    } else if (page === 'VisitSubject') {
+        if (!/^-?\d+$/.test(trim(_valueOf('txtVisitcycle')))) return _fail('周期只能为正整数！', 'txtVisitcycle');
+        if (trim(_valueOf('txtVisitstd')) === '') return _fail('回访标准不能为空！', 'txtVisitstd');
+        if (isNew && code === '') return _fail('主题编码不能为空！', 'txtCodeID');
+    }
+    return true;
+}
+
+/* The copy's save (Role, Customize: hidRolesNo,hidSelectRoleId; Operator: hidOperatorID,hidOperatorsID): the one
+   copied to and the one(s) copied from are chosen. */
+function CopySaveCheck(ids) {
+    var ok = String(ids).split(',').every(function (id) { return trim(_valueOf(id)) !== ''; });
+    if (!ok && _el('hidCheckedOper')) ok = trim(_valueOf(ids.split(',')[0])) !== '' && trim(_valueOf('hidCheckedOper')) !== '';
+    if (!ok) alert('请先选择一条记录！');
+    return ok;
+}
+
+/* The targets' 删除 (TargetSetting, VipTargetSetting; onclick="DeleteValidate();" before the button's own postback):
+   a target must be chosen and the delete confirmed, else the postback that follows is let go. */
+function DeleteValidate() {
+    var chosen = ['Hyearmonth', 'Hcodeid', 'Htimetype', 'Hplantype'].every(function (id) { return !_el(id) || trim(_valueOf(id)) !== ''; });
+    if (chosen ? confirm('确定要删除吗？') : (alert('请选择一条数据'), false)) return true;
+    var pb = window.__doPostBack;
+    window.__doPostBack = function () { window.__doPostBack = pb; };
+    setTimeout(function () { window.__doPostBack = pb; }, 0);
+    return false;
+}
+
+/* 设置 (the columns of ItemComposeInput, ItemElementSetInput, WshopMultiUnitInput): nothing to check first; the
+   server opens the column settings. */
+function ColumnSetting() { return true; }
+
+/* An export's file (ExportFiles/...) is fetched. */
+function Export(file) {
+    if (!file) return;
+    var a = document.createElement('a');
+    a.href = new URL(file.replace(/\\/g, '/'), new URL(_root, location.href)).href;
+    a.download = file.replace(/^.*[\/\\]/, '');
+    document.body.appendChild(a);
+    a.click();
+    a.parentNode.removeChild(a);
+}
+
+/* The sheet masters run their functions (ExecFunc) from a postback of ctl00_btnSet with the function's name. */
+function GetFunc(name) { _postBack('ctl00_btnSet', name); }
+
+/* A sale sheet (SO/RI) after its approval, a sale order after its save (no approval asked): the message. */
+function SalePayment(msg) { if (msg) alert(msg); }
+function TotSumAmt(msg) { if (msg) alert(msg); }
+
+/* The detail grid after an unknown code: key 37 (left) puts the cursor back into the cell left of the last one
+   focused (the code's cell), other keys into that cell. */
+document.addEventListener('focusin', function (ev) { if (ev.target.id) document.lastFocusElementId = ev.target.id; });
+function keyboardEventHandler(keyCode, id) {
+    var e = _el(id) || _lastFocus;
+    if (!e) return;
+    if (keyCode === 37) {
+        var cell = e.closest('td'), prev = cell && cell.previousElementSibling;
+        while (prev && !prev.querySelector('input[type=text]:not([disabled])')) prev = prev.previousElementSibling;
+        if (prev) e = prev.querySelector('input[type=text]:not([disabled])');
+    }
+    try { e.focus(); e.select(); } catch (x) { }
+}
+
+/* A query box's hint (BaseMoreSelect): cleared on focus, back when left empty. */
+function cls(id, hint) {
+    var e = _el(id);
+    if (e && e.value === hint) { e.value = ''; e.style.color = ''; }
+}
+function res(id, hint) {
+    var e = _el(id);
+    if (e && trim(e.value) === '') { e.value = hint; e.style.color = 'silver'; }
+}
+
+/* A picker gives its choice to the page that opened it (its opener's box, then the opener's button that reads it),
+   and closes: VipRechargePresent a plan's flow id, VipRechargeSpec a special plan's number and name, the entry pages
+   (VipBatchScoreEncourageVal, VipGiftGoodsSelect) their entries as the return value. */
+function RetSelValue(a, b) {
+    var o = Doc.parentModalDialog(), page = _pageName();
+    function set(id, v) { var e = o._el && o._el(id); if (e) e.value = v == null ? '' : v; return e; }
+    function click(ids) { for (var i = 0; i < ids.length; i++) { var e = o._el && o._el(ids[i]); if (e) return e; } return null; }
+    var btn = null;
+    if (page === 'VipRechargePresent') {
+        set('hidSelectFlowId', a);
+        btn = click(['btnSelectType']);
+    } else if (page === 'VipRechargeSpec') {
+        set('hidSelectPlanNo', a);
+        set('hidSelectPlanName', b);
+        btn = click(['btnSelectTypeSpec', 'btnSelectType']);
+    } else if (page === 'VipGiftGoodsSelect') {
+        window.returnValue = ['hidSheet_No', 'txtPStartDate', 'txtPEndDate', 'txtPNum'].map(_valueOf).join(',');
+    } else {
+        window.returnValue = a !== undefined ? a : _valueOf('txtPNum');
+    }
+    window.close(btn ? function () { btn.click(); } : null);
+}
+
+/* A dialog page after "save and add another": the layer's title is the page's (lblTitle: 新增, 复制新增...). */
+function setDialogTitle() {
+    var t = _el('lblTitle'), title = t ? trim(t.textContent || t.value) : document.title;
+    if (title) document.title = title;
+    try {
+        (parent._dlgs || []).forEach(function (d) {
+            if (d.frame === window.frameElement && d.bar) d.bar.firstChild.nodeValue = title;
+        });
+    } catch (e) { }
+}
+
+/* The target's year/month (AddTarget, VipAddTarget): the save reads hidYearMonth. */
+function setYearMonthText() {
+    var t = _el('txtYearMonth'), h = _el('hidYearMonth');
+    if (t && h) h.value = trim(t.value);
+}
+/* A date box's onPicked (the old picker's event) runs when its date is chosen. */
+document.addEventListener('change', function (ev) {
+    var code = ev.target.getAttribute && ev.target.getAttribute('onPicked');
+    if (code) new Function(code).call(ev.target);
+});
+
+/* The Alipay settings (SystemSetting, MobilePaySetting, BranchPaySetting): version 1.0 takes the partner id and MD5
+   key, 2.0 the app id, authorization, keys and discount mode; the other version's fields are hidden. */
+var _zfbFields = { 1: ['txtPartnerID', 'txtMD5KEY'], 2: ['txtAppID', 'UseAliPayAuthorization', 'txtPrivateKey', 'txtPublicKey', 'ddlDisMode'] };
+function _zfbShow(version) {
+    var all = _zfbFields[1].concat(_zfbFields[2]).map(_el).filter(Boolean);
+    [1, 2].forEach(function (v) {
+        _zfbFields[v].forEach(function (id) {
+            var e = _el(id);
+            if (!e) return;
+            /* the field's own row or wrapper (with its caption) when it holds no field of the other version */
+            var w = e.closest('tr') || e.parentNode, others = all.filter(function (o) { return o !== e && w.contains(o); });
+            if (w === document.body || w.tagName === 'FORM' || others.some(function (o) { return _zfbFields[v].map(_el).indexOf(o) < 0; })) w = e;
+            w.style.display = v === version ? '' : 'none';
+        });
+    });
+    var r = _el('rdoZfb' + version);
+    if (r) r.checked = true;
+}
+function setZfb1() { _zfbShow(1); }
+function setZfb2() { _zfbShow(2); }
+
+/* A tree's click (ItemPlace, StoreInfo, JCPlan): the node's own postback shows its list; the row chosen in the
+   old list (hidClsNo) is let go, so 修改/删除 don't act on a row the new list does not show. */
+function tree_cilck() {
+    var ev = window.event, a = ev && ev.target && ev.target.closest ? ev.target.closest('a') : null;
+    if (a && /__doPostBack/.test(a.getAttribute('href') || '')) {
+        var h = _el('hidClsNo');
+        if (h) h.value = '';
+    }
+}
+
+/* ---- The rights tables (Role, Customize; ItemPrintSettings' print ticks): a module's bar row (its box: groupM; a
+   box per right: grantGroup), the rows of its pages (name = the module; first box groupM,groupI; a box per right:
+   rid = page_grantN); the ticks reach IDS/IDSNO (getSel) and mark the rights as changed (hidIsSave). ---- */
+function _rightBoxes(attr, value) {
+    return Array.prototype.slice.call(document.querySelectorAll('input[type=checkbox][' + attr + '="' + value + '"]'));
+}
+function _rightsChanged() {
+    var s = _el('hidIsSave');
+    if (s) s.value = '1';
+    if (_el('IDS') && _el('IDSNO')) getSel();
+}
+/* Each page row's first box is ticked when all its rights are, the module's box when all its pages' boxes are. */
+function _rightsSync(groupM) {
+    _rightBoxes('groupM', groupM).forEach(function (c) {
+        var gi = c.getAttribute('groupI');
+        if (!gi || c.hasAttribute('rid')) return;
+        var rs = _rightBoxes('groupI', gi).filter(function (r) { return r.hasAttribute('rid') && !r.disabled; });
+        if (rs.length) c.checked = rs.every(function (r) { return r.checked; });
+    });
+    var rows = _rightBoxes('groupM', groupM).filter(function (c) { return c.getAttribute('groupI') && !c.hasAttribute('rid'); });
+    _rightBoxes('groupM', groupM).forEach(function (c) {
+        if (!c.getAttribute('groupI') && !c.hasAttribute('grantGroup') && rows.length) c.checked = rows.every(function (r) { return r.checked; });
+        var g = c.getAttribute('grantGroup');
+        if (g != null) {
+            var col = _rightBoxes('groupM', groupM).filter(function (r) { return new RegExp('_grant' + g + '$').test(r.getAttribute('rid') || '') && !r.disabled; });
+            if (col.length) c.checked = col.every(function (r) { return r.checked; });
+        }
+    });
+}
+/* A right's box: another right of a page needs its 打开 (grant0); without 打开 the page has no rights. */
+function checkOpen(cb) {
+    var rid = cb.getAttribute('rid') || '', gi = cb.getAttribute('groupI'), open = /_grant0$/.test(rid);
+    if (gi) {
+        _rightBoxes('groupI', gi).forEach(function (r) {
+            var id = r.getAttribute('rid') || '';
+            if (!id || r.disabled) return;
+            if (!open && cb.checked && /_grant0$/.test(id)) r.checked = true;
+            if (open && !cb.checked) r.checked = false;
+        });
+    }
+    _rightsSync(cb.getAttribute('groupM'));
+    _rightsChanged();
+    return true;
+}
+/* A page row's first box: all its rights. */
+function CheckItems(cb) {
+    _rightBoxes('groupI', cb.getAttribute('groupI')).forEach(function (r) { if (r.hasAttribute('rid') && !r.disabled) r.checked = cb.checked; });
+    _rightsSync(cb.getAttribute('groupM'));
+    _rightsChanged();
+}
+/* A module's box: all rights of its pages (loaded first where the table shows only the module's bar). */
+function CheckMoudle(cb) {
+    var m = cb.getAttribute('groupM');
+    _loadModule(m);
+    _rightBoxes('groupM', m).forEach(function (r) { if (!r.disabled) r.checked = cb.checked; });
+    _rightsChanged();
+}
+/* A right's box in the module's bar: that right of all its pages. */
+function grantGroupClick(cb) {
+    var m = cb.getAttribute('groupM'), g = cb.getAttribute('grantGroup');
+    _loadModule(m);
+    _rightBoxes('groupM', m).forEach(function (r) {
+        var id = r.getAttribute('rid') || '';
+        if (r.disabled || !new RegExp('_grant' + g + '$').test(id)) return;
+        r.checked = cb.checked;
+        if (cb.checked && g !== '0') {
+            var open = _rightBoxes('rid', id.replace(/_grant\d+$/, '_grant0'))[0];
+            if (open && !open.disabled) open.checked = true;
+        }
+        if (!cb.checked && g === '0') _rightBoxes('groupI', r.getAttribute('groupI')).forEach(function (o) { if (o.hasAttribute('rid') && !o.disabled) o.checked = false; });
+    });
+    _rightsSync(m);
+    _rightsChanged();
+}
+/* The module's bar row (click): its pages' rows fold or unfold; the first time, a module whose rows the server did
+   not write gets them from the page's GetChildModules. */
+function ShowMoudle(tr, menu) {
+    var ev = window.event;
+    if (ev && ev.target && /^(INPUT|A)$/.test(ev.target.tagName)) return;
+    if (_loadModule(menu)) return;
+    var rows = Array.prototype.filter.call(tr.parentNode.rows, function (r) { return r !== tr && r.getAttribute('name') === menu; });
+    var hide = rows.some(function (r) { return r.style.display !== 'none'; });
+    rows.forEach(function (r) { r.style.display = hide ? 'none' : ''; });
+}
+/* Writes a module's page rows under its bar from the page's GetChildModules(roleId, module); true when it did. */
+function _loadModule(menu) {
+    var bar = _el('img' + menu), tr = bar && bar.closest('tr');
+    if (!tr) {
+        var box = _rightBoxes('groupM', menu).filter(function (c) { return !c.getAttribute('groupI') && !c.hasAttribute('grantGroup'); })[0];
+        tr = box && box.closest('tr');
+    }
+    if (!tr || Array.prototype.some.call(tr.parentNode.rows, function (r) { return r.getAttribute('name') === menu; })) return false;
+    var cls = window.ProCode_Adm_Role || window.ProCode_Adm_Customize;
+    if (!cls || !cls.GetChildModules) return false;
+    var res = cls.GetChildModules(_valueOf('hidRolesNo'), menu), list;
+    try { list = new Function('return ' + res.value)(); } catch (e) { return false; }
+    if (!list || !list.length) return false;
+    var after = tr;
+    list.forEach(function (p) {
+        var row = document.createElement('tr');
+        row.setAttribute('name', p.row_name);
+        var first = document.createElement('td');
+        first.className = 'roleTb';
+        first.align = 'left';
+        first.width = '150';
+        first.innerHTML = '&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;';
+        var cb = document.createElement('input');
+        cb.type = 'checkbox';
+        cb.setAttribute('groupM', p.groupM);
+        cb.setAttribute('groupI', p.groupI);
+        cb.setAttribute('onclick', 'CheckItems(this)');
+        cb.checked = p.checked === '1';
+        first.appendChild(cb);
+        var label = document.createElement('span');
+        label.innerHTML = p.menu_name;
+        first.appendChild(label);
+        row.appendChild(first);
+        p.grants.forEach(function (g) {
+            var td = document.createElement('td');
+            td.width = '70';
+            td.align = 'center';
+            if (g.grant === '1') {
+                var r = document.createElement('input');
+                r.type = 'checkbox';
+                r.setAttribute('groupM', p.groupM);
+                r.setAttribute('groupI', p.groupI);
+                r.setAttribute('rid', g.cbId);
+                r.setAttribute('onclick', 'return checkOpen(this);');
+                r.checked = g.checked === '1';
+                td.appendChild(r);
+            } else {
+                var i = document.createElement('img');
+                i.src = _root + 'Images/sys_discheckbox.bmp';
+                td.appendChild(i);
+            }
+            row.appendChild(td);
+        });
+        after.parentNode.insertBefore(row, after.nextSibling);
+        after = row;
+    });
+    if (_el('IDS') && _el('IDSNO')) getSel();
+    return true;
 }
