@@ -172,8 +172,8 @@ namespace JalviNo.CalteNo.Web.Tests
         public void RoleShowsTheRightsOfTheChosenRole()
         {
             const string page = "ProCode/Adm/Role.aspx";
-            string node = Regex.Match(_site.Get(page, "menuId=A1"), @"__doPostBack\(&#39;TVRoles&#39;,&#39;([^&]*)&#39;\)[^>]*>\[001\]").Groups[1].Value;
-            string shown = _site.PostBack(page, "menuId=A1", "__EVENTTARGET=TVRoles", "__EVENTARGUMENT=" + node);
+            string node = Regex.Match(_site.Get(page, "menuId=A1"), @"__doPostBack\(&#39;ctl00\$MPContent\$TVRoles&#39;,&#39;([^&]*)&#39;\)[^>]*>\[001\]").Groups[1].Value;
+            string shown = _site.PostBack(page, "menuId=A1", "__EVENTTARGET=ctl00$MPContent$TVRoles", "__EVENTARGUMENT=" + node);
             Assert.Matches("rid=\"1101_grant2\"[^>]*checked", shown);
             Assert.DoesNotContain("1101_grant3", shown);
         }
@@ -186,10 +186,10 @@ namespace JalviNo.CalteNo.Web.Tests
         public void RoleSavesANewRoleUnderItsKind()
         {
             const string page = "ProCode/Adm/Role.aspx";
-            Assert.Contains("角色新增成功", _site.PostBack(page, "menuId=A1", "txtRoleNO=R6", "txtRoleName=RoleSix", "radioBranch=3", "btnSave=btnSave"));
+            Assert.Contains("角色新增成功", _site.PostBack(page, "menuId=A1", "ctl00$MPContent$txtRoleNO=R6", "ctl00$MPContent$txtRoleName=RoleSix", "ctl00$MPContent$radioBranch=3", "ctl00$MPContent$btnSave=btnSave"));
             Assert.Matches(@"&#39;\)[^>]*>自营店<(?s:.*)\[R6\]RoleSix", _site.Get(page, "menuId=A1"));
             Assert.Contains("存在相同编码的角色，请重新输入！",
-                _site.PostBack(page, "menuId=A1", "txtRoleNO=R6", "txtRoleName=RoleOther", "radioBranch=3", "btnSave=btnSave"));
+                _site.PostBack(page, "menuId=A1", "ctl00$MPContent$txtRoleNO=R6", "ctl00$MPContent$txtRoleName=RoleOther", "ctl00$MPContent$radioBranch=3", "ctl00$MPContent$btnSave=btnSave"));
         }
 
         /// <summary>
@@ -279,7 +279,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("收件门店编号输入错误！",
                 _site.PostBack(page, "menuId=A1", "txtTo$txtNO=0077", "msg_subject=NoticeSix", "msg_detail=Hello", "btnSave=btnSave"));
             Assert.Contains("发布成功！", _site.PostBack(page, "menuId=A1", "txtTo$txtNO=0001", "msg_subject=NoticeSix", "msg_detail=Hello", "btnSave=btnSave"));
-            Assert.Contains("NoticeSix", _site.PostBack("ProCode/Adm/PublicNotice.aspx", "menuId=A1", "btnQuery=btnQuery"));
+            Assert.Contains("NoticeSix", _site.PostBack("ProCode/Adm/PublicNotice.aspx", "menuId=A1", "ctl00$MPContent$btnQuery=btnQuery"));
         }
 
         /// <summary>
@@ -291,9 +291,9 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             const string page = "ProCode/Adm/Operator.aspx";
             _site.Sql("INSERT INTO t_sys_operator (oper_id, oper_name, oper_pw, oper_status, branch_no) VALUES ('8026', 'TesterSix', 'x', '1', '0000')");
-            Assert.Contains("删除成功!", _site.PostBack(page, "menuId=A101", "hidOperatorID=8026", "btnDelect=btnDelect"));
-            Assert.Contains("删除失败!", _site.PostBack(page, "menuId=A101", "hidOperatorID=8026", "btnDelect=btnDelect"));
-            Assert.Contains("系统管理员不能删除!", _site.PostBack(page, "menuId=A101", "hidOperatorID=1001", "btnDelect=btnDelect"));
+            Assert.Contains("删除成功!", _site.PostBack(page, "menuId=A101", "ctl00$MPContent$hidOperatorID=8026", "ctl00$MPContent$btnDelect=btnDelect"));
+            Assert.Contains("删除失败!", _site.PostBack(page, "menuId=A101", "ctl00$MPContent$hidOperatorID=8026", "ctl00$MPContent$btnDelect=btnDelect"));
+            Assert.Contains("系统管理员不能删除!", _site.PostBack(page, "menuId=A101", "ctl00$MPContent$hidOperatorID=1001", "ctl00$MPContent$btnDelect=btnDelect"));
         }
 
         /// <summary>
@@ -336,9 +336,9 @@ namespace JalviNo.CalteNo.Web.Tests
             {
                 adapter.Fill(rows);
             }
-            string flow = "hidFlowId=" + rows.Rows[0][0];
-            Assert.Contains("删除成功！", _site.PostBack("ProCode/Adm/OperatorLog.aspx", "menuId=A1", "__EVENTTARGET=btnDelect", flow));
-            Assert.Contains("删除失败！", _site.PostBack("ProCode/Adm/OperatorLog.aspx", "menuId=A1", "__EVENTTARGET=btnDelect", flow));
+            string flow = "ctl00$MPContent$hidFlowId=" + rows.Rows[0][0];
+            Assert.Contains("删除成功！", _site.PostBack("ProCode/Adm/OperatorLog.aspx", "menuId=A1", "__EVENTTARGET=ctl00$MPContent$btnDelect", flow));
+            Assert.Contains("删除失败！", _site.PostBack("ProCode/Adm/OperatorLog.aspx", "menuId=A1", "__EVENTTARGET=ctl00$MPContent$btnDelect", flow));
         }
     }
 }

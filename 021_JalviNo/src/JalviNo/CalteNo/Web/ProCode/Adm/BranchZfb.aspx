@@ -1,12 +1,7 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_BranchZfb" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.master" AutoEventWireup="true" Title="门店支付宝设置" Inherits="ProCode_Adm_BranchZfb" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title>门店支付宝设置</title></head>
-<body>
-<form id="form1" runat="server">
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
     <h3>门店支付宝设置</h3>
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">保存</button>
     <button type="button" id="btnExit" runat="server">btnExit</button>
@@ -17,6 +12,4 @@
     <tc3:GridViewEx ID="gvTendItemList" runat="server" OnCellEdit="gvTendItemList_CellEdit" OnBind="gvTendItemList_Bind"></tc3:GridViewEx>
     <asp:HiddenField ID="HItemRow" runat="server" />
     <asp:HiddenField ID="HItemNo" runat="server" />
-</form>
-</body>
-</html>
+</asp:Content>

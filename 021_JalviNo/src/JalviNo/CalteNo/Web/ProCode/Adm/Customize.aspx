@@ -1,12 +1,7 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Adm_Customize" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.master" AutoEventWireup="true" Title="自定义桌面" Inherits="ProCode_Adm_Customize" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title>自定义桌面</title></head>
-<body>
-<form id="form1" runat="server">
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
     <h3>自定义桌面</h3>
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:TextBox ID="IDS" runat="server" />
     <asp:TextBox ID="IDSNO" runat="server" />
     <asp:TreeView ID="TVRoles" runat="server" OnSelectedNodeChanged="TVRoles_SelectedNodeChanged" />
@@ -25,6 +20,4 @@
     <table><tr><td id="tdRoles" runat="server"></td></tr></table>
     <asp:Button ID="btnCopyClose" runat="server" OnClick="btnCopyClose_Click" Text="复制" />
     <asp:Button ID="btnSaves" runat="server" OnClick="btnSaves_Click" Text="权限保存" />
-</form>
-</body>
-</html>
+</asp:Content>

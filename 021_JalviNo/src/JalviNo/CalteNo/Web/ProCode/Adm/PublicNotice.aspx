@@ -1,12 +1,7 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Amd_PublicNotice" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.master" AutoEventWireup="true" Title="公告管理" Inherits="ProCode_Amd_PublicNotice" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title>公告管理</title></head>
-<body>
-<form id="form1" runat="server">
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
     <h3>公告管理</h3>
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <table id="mainTB" runat="server"><tr><td></td></tr></table>
     <asp:TextBox ID="hidTypeId" runat="server" Style="display: none" />
@@ -22,6 +17,4 @@
     <tc3:GridViewEx ID="gvMsg" runat="server" OnBind="gvMsg_Bind"></tc3:GridViewEx>
     <asp:HiddenField ID="HFlowID" runat="server" />
     <asp:HiddenField ID="HFlowID2" runat="server" />
-</form>
-</body>
-</html>
+</asp:Content>

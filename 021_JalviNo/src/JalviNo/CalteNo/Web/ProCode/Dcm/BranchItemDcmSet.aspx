@@ -1,12 +1,7 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Dcm_BranchItemDcmSet" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.master" AutoEventWireup="true" Title="门店配送商品" Inherits="ProCode_Dcm_BranchItemDcmSet" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title>门店配送商品</title></head>
-<body>
-<form id="form1" runat="server">
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
     <h3>门店配送商品</h3>
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:TextBox ID="txtCardID" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
@@ -17,7 +12,7 @@
     <asp:TreeView ID="TVVipType" runat="server" />
     <asp:TextBox ID="hidBranchNo" runat="server" Style="display: none" />
     <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
-    <input type="text" id="hideFileName" runat="server" />
+    <input type="text" id="hideFileName" runat="server" style="display: none" />
     <asp:FileUpload ID="fileUploadItemNo" runat="server" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
     <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="打印" />
@@ -25,6 +20,4 @@
     <asp:Button ID="hidbtnNext" runat="server" OnClick="hidbtnNext_Click" Text="hidbtnNext" Style="display: none" />
     <asp:Button ID="hidbtnOn" runat="server" OnClick="hidbtnOn_Click" Text="hidbtnOn" Style="display: none" />
     <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Button1" />
-</form>
-</body>
-</html>
+</asp:Content>
