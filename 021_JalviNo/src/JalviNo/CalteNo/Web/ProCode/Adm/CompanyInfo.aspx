@@ -2,23 +2,23 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <h3>公司信息</h3>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
-    <asp:TextBox ID="txtAccountNO" runat="server" />
-    <asp:TextBox ID="txtAcctName" runat="server" />
-    <asp:TextBox ID="txtAddress" runat="server" />
-    <asp:TextBox ID="txtBank" runat="server" />
-    <asp:TextBox ID="txtBehindSoftName" runat="server" />
-    <asp:TextBox ID="txtBranchNO" runat="server" />
-    <asp:TextBox ID="txtContactName" runat="server" />
-    <asp:TextBox ID="txtFax" runat="server" />
-    <asp:TextBox ID="txtFrontSoftName" runat="server" />
-    <asp:TextBox ID="txtGSTaxNo" runat="server" />
-    <asp:TextBox ID="txtMail" runat="server" />
-    <asp:TextBox ID="txtName" runat="server" />
-    <asp:TextBox ID="txtPostcode" runat="server" />
-    <asp:TextBox ID="txtRecordNo" runat="server" />
-    <asp:TextBox ID="txtRecordRemark" runat="server" />
-    <asp:TextBox ID="txtTaxID" runat="server" />
-    <asp:TextBox ID="txtTel" runat="server" />
-    <asp:Button ID="btnLoginLogoDel" runat="server" OnClick="btnLoginLogoDel_Click" Text="btnLoginLogoDel" />
-    <asp:Button ID="btnMainLogoDel" runat="server" OnClick="btnMainLogoDel_Click" Text="btnMainLogoDel" />
+    <div>账号：<asp:TextBox ID="txtAccountNO" runat="server" /></div>
+    <div>户名：<asp:TextBox ID="txtAcctName" runat="server" /></div>
+    <div>地址：<asp:TextBox ID="txtAddress" runat="server" /></div>
+    <div>开户行：<asp:TextBox ID="txtBank" runat="server" /></div>
+    <div>后台名称：<asp:TextBox ID="txtBehindSoftName" runat="server" /></div>
+    <div>机构编码：<asp:TextBox ID="txtBranchNO" runat="server" /></div>
+    <div>联系人：<asp:TextBox ID="txtContactName" runat="server" /></div>
+    <div>传真：<asp:TextBox ID="txtFax" runat="server" /></div>
+    <div>前台名称：<asp:TextBox ID="txtFrontSoftName" runat="server" /></div>
+    <div>工商税号：<asp:TextBox ID="txtGSTaxNo" runat="server" /></div>
+    <div>邮箱：<asp:TextBox ID="txtMail" runat="server" /></div>
+    <div>公司名称：<asp:TextBox ID="txtName" runat="server" /></div>
+    <div>邮编：<asp:TextBox ID="txtPostcode" runat="server" /></div>
+    <div>备案号：<asp:TextBox ID="txtRecordNo" runat="server" /></div>
+    <div>备案说明：<asp:TextBox ID="txtRecordRemark" runat="server" /></div>
+    <div>税务登记号：<asp:TextBox ID="txtTaxID" runat="server" /></div>
+    <div>电话：<asp:TextBox ID="txtTel" runat="server" /></div>
+    <asp:Button ID="btnLoginLogoDel" runat="server" OnClick="btnLoginLogoDel_Click" Text="还原登录Logo" />
+    <asp:Button ID="btnMainLogoDel" runat="server" OnClick="btnMainLogoDel_Click" Text="还原主界面Logo" />
 </asp:Content>

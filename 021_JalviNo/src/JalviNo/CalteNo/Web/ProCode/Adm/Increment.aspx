@@ -10,8 +10,8 @@
     <asp:DropDownList ID="ddlItem" runat="server" />
     <table><tr id="trSpecial" runat="server"><td></td></tr></table>
     <div>分店：<uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" /></div>
-    <div>输入的注册号：<asp:TextBox ID="txtSpecialRegInfo" runat="server" /></div>
-    <div>输入的注册号：<asp:TextBox ID="txtValidateCode" runat="server" /></div>
+    <div>注册号：<asp:TextBox ID="txtSpecialRegInfo" runat="server" /></div>
+    <div>验证码：<asp:TextBox ID="txtValidateCode" runat="server" /></div>
     <asp:Button ID="btnValidate" runat="server" OnClick="btnValidate_Click" Text="btnValidate" />
 </form>
 </body>

@@ -6,7 +6,7 @@
 <form id="form1" runat="server">
     <h3>手机管理</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <div>保存网址：<asp:TextBox ID="txtWWW" runat="server" /></div>
+    <div>手机端网址：<asp:TextBox ID="txtWWW" runat="server" /></div>
     <asp:Button ID="btnMobile" runat="server" Text="btnMobile" />
     <asp:Image ID="imgMobile" runat="server" />
     <asp:Label ID="lbShow" runat="server"></asp:Label>

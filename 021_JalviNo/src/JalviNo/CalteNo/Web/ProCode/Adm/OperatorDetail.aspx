@@ -10,14 +10,14 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:HiddenField ID="HisSave" runat="server" />
     <asp:TextBox ID="OPSTATE" runat="server" Style="display: none" />
-    <asp:Button ID="btnDataGrant" runat="server" OnClick="btnDataGrant_Click" Text="btnDataGrant" />
-    <asp:Button ID="btnMacGrant" runat="server" OnClick="btnMacGrant_Click" Text="btnMacGrant" />
-    <asp:Button ID="btnMarketingInfo" runat="server" OnClick="btnMarketingInfo_Click" Text="btnMarketingInfo" />
-    <asp:Button ID="btnOperatorInfo" runat="server" OnClick="btnOperatorInfo_Click" Text="btnOperatorInfo" />
-    <asp:Button ID="btnPosGrant" runat="server" OnClick="btnPosGrant_Click" Text="btnPosGrant" />
-    <asp:Button ID="btnPriceGrant" runat="server" OnClick="btnPriceGrant_Click" Text="btnPriceGrant" />
-    <asp:Button ID="btnServiceGrant" runat="server" OnClick="btnServiceGrant_Click" Text="btnServiceGrant" />
-    <asp:Button ID="btnUnBindwxlogin" runat="server" Text="btnUnBindwxlogin" />
+    <asp:Button ID="btnDataGrant" runat="server" OnClick="btnDataGrant_Click" Text="数据权限" />
+    <asp:Button ID="btnMacGrant" runat="server" OnClick="btnMacGrant_Click" Text="计算机标识权限" />
+    <asp:Button ID="btnMarketingInfo" runat="server" OnClick="btnMarketingInfo_Click" Text="营销信息" />
+    <asp:Button ID="btnOperatorInfo" runat="server" OnClick="btnOperatorInfo_Click" Text="操作员信息" />
+    <asp:Button ID="btnPosGrant" runat="server" OnClick="btnPosGrant_Click" Text="收银权限" />
+    <asp:Button ID="btnPriceGrant" runat="server" OnClick="btnPriceGrant_Click" Text="价格权限" />
+    <asp:Button ID="btnServiceGrant" runat="server" OnClick="btnServiceGrant_Click" Text="服务权限" />
+    <asp:Button ID="btnUnBindwxlogin" runat="server" Text="解除微信绑定" />
     <asp:CheckBox ID="cb1" runat="server" />
     <asp:CheckBox ID="cb10" runat="server" />
     <asp:CheckBox ID="cb11" runat="server" />
@@ -83,35 +83,35 @@
     <asp:CheckBox ID="cb7" runat="server" />
     <asp:CheckBox ID="cb8" runat="server" />
     <asp:CheckBox ID="cb9" runat="server" />
-    <asp:CheckBox ID="cbBuyerFlag" runat="server" />
-    <asp:CheckBox ID="cbCashierFlag" runat="server" OnCheckedChanged="cbCashierFlag_CheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="cbLicesen" runat="server" />
-    <asp:CheckBox ID="cbMacApprovalFlag" runat="server" OnCheckedChanged="cbMacApprovalFlag_CheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="cbOtherStockFlag" runat="server" />
-    <asp:CheckBox ID="cbSalesmanFlag" runat="server" />
-    <asp:CheckBox ID="cbStockFlag" runat="server" />
-    <asp:CheckBox ID="cbavgguest" runat="server" />
-    <asp:CheckBox ID="cbgross" runat="server" />
-    <asp:CheckBox ID="cbguossamount" runat="server" />
-    <asp:CheckBox ID="cbguossma" runat="server" />
-    <asp:CheckBox ID="cbsale" runat="server" />
-    <asp:CheckBox ID="cbsalezoushi" runat="server" />
-    <asp:CheckBox ID="cbsumguest" runat="server" />
-    <asp:CheckBox ID="cbvipguest" runat="server" />
-    <asp:CheckBox ID="cbxAdd" runat="server" />
-    <asp:CheckBox ID="chkAudit" runat="server" />
-    <asp:CheckBox ID="chkUseDataGrant" runat="server" />
-    <asp:CheckBox ID="chkUseServiceGrant" runat="server" />
-    <asp:CheckBox ID="chkapplogin" runat="server" />
-    <asp:CheckBox ID="chkwxlogin" runat="server" Text="微信登录 1开启 0关闭" />
-    <asp:CheckBox ID="ckSaleman" runat="server" OnCheckedChanged="ckSaleman_CheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="ckSuperFlag" runat="server" OnCheckedChanged="ckSuperFlag_CheckedChanged" AutoPostBack="True" Text="权限设置锁定标志" />
-    <asp:CheckBox ID="ckTch" runat="server" OnCheckedChanged="ckTch_CheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="ckbAlterMemberSalesperson" runat="server" />
-    <asp:CheckBox ID="ckbDecFlag" runat="server" />
-    <asp:CheckBox ID="ckbHomeDr" runat="server" />
-    <asp:DropDownList ID="ddlDataGrantType" runat="server" OnSelectedIndexChanged="ddlDataGrantType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">商品类别</asp:ListItem><asp:ListItem Value="1">厂家</asp:ListItem></asp:DropDownList>
-    <asp:DropDownList ID="ddlOperStatus" runat="server"><asp:ListItem Value="正常">正常</asp:ListItem><asp:ListItem Value="停用">停用</asp:ListItem></asp:DropDownList>
+    <asp:CheckBox ID="cbBuyerFlag" runat="server" Text="采购员" />
+    <asp:CheckBox ID="cbCashierFlag" runat="server" OnCheckedChanged="cbCashierFlag_CheckedChanged" AutoPostBack="True" Text="收银员" />
+    <asp:CheckBox ID="cbLicesen" runat="server" Text="领取许可证" />
+    <asp:CheckBox ID="cbMacApprovalFlag" runat="server" OnCheckedChanged="cbMacApprovalFlag_CheckedChanged" AutoPostBack="True" Text="电脑审批" />
+    <asp:CheckBox ID="cbOtherStockFlag" runat="server" Text="其他仓库" />
+    <asp:CheckBox ID="cbSalesmanFlag" runat="server" Text="业务员" />
+    <asp:CheckBox ID="cbStockFlag" runat="server" Text="仓管员" />
+    <asp:CheckBox ID="cbavgguest" runat="server" Text="客单价" />
+    <asp:CheckBox ID="cbgross" runat="server" Text="毛利" />
+    <asp:CheckBox ID="cbguossamount" runat="server" Text="毛利额" />
+    <asp:CheckBox ID="cbguossma" runat="server" Text="毛利率" />
+    <asp:CheckBox ID="cbsale" runat="server" Text="销售额" />
+    <asp:CheckBox ID="cbsalezoushi" runat="server" Text="销售走势" />
+    <asp:CheckBox ID="cbsumguest" runat="server" Text="客流量" />
+    <asp:CheckBox ID="cbvipguest" runat="server" Text="会员客流量" />
+    <asp:CheckBox ID="cbxAdd" runat="server" Text="连续新增" />
+    <asp:CheckBox ID="chkAudit" runat="server" Text="审核" />
+    <asp:CheckBox ID="chkUseDataGrant" runat="server" Text="不使用商品数据权限" />
+    <asp:CheckBox ID="chkUseServiceGrant" runat="server" Text="使用服务数据权限" />
+    <asp:CheckBox ID="chkapplogin" runat="server" Text="APP登录" />
+    <asp:CheckBox ID="chkwxlogin" runat="server" Text="微信登录" />
+    <asp:CheckBox ID="ckSaleman" runat="server" OnCheckedChanged="ckSaleman_CheckedChanged" AutoPostBack="True" Text="关联营销员" />
+    <asp:CheckBox ID="ckSuperFlag" runat="server" OnCheckedChanged="ckSuperFlag_CheckedChanged" AutoPostBack="True" Text="权限设置锁定" />
+    <asp:CheckBox ID="ckTch" runat="server" OnCheckedChanged="ckTch_CheckedChanged" AutoPostBack="True" Text="关联技师" />
+    <asp:CheckBox ID="ckbAlterMemberSalesperson" runat="server" Text="允许修改会员营销员" />
+    <asp:CheckBox ID="ckbDecFlag" runat="server" Text="决策分析" />
+    <asp:CheckBox ID="ckbHomeDr" runat="server" Text="首页数据" />
+    <div>商品权限类型：<asp:DropDownList ID="ddlDataGrantType" runat="server" OnSelectedIndexChanged="ddlDataGrantType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">商品类别</asp:ListItem><asp:ListItem Value="1">厂家</asp:ListItem></asp:DropDownList></div>
+    <div>状态：<asp:DropDownList ID="ddlOperStatus" runat="server"><asp:ListItem Value="正常">正常</asp:ListItem><asp:ListItem Value="停用">停用</asp:ListItem></asp:DropDownList></div>
     <tc3:GridViewEx ID="gvDataGrantType" runat="server" OnRowDataBound="gvDataGrantType_OnRowDataBound"><Columns><asp:TemplateField><ItemTemplate> <input type="checkbox" id="chkDataGrant" runat="server" value='<%# ((System.Data.DataRowView)Container.DataItem).Row[0] %>' /></ItemTemplate></asp:TemplateField></Columns></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvMacGrant" runat="server" OnRowDataBound="gvMacGrant_OnRowDataBound"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvServiceGrantType" runat="server" OnRowDataBound="gvServiceGrantType_OnRowDataBound"></tc3:GridViewEx>
@@ -126,25 +126,25 @@
     <asp:CheckBox ID="r4" runat="server" />
     <asp:CheckBox ID="r5" runat="server" />
     <asp:CheckBox ID="r6" runat="server" />
-    <div>检测被复制项是否存在：<uc:UCBaseCode ID="srcOperId" runat="server" /></div>
-    <uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" />
-    <uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" />
-    <asp:TextBox ID="txtCashierDctAll" runat="server" />
-    <asp:TextBox ID="txtCashierDctOne" runat="server" />
-    <div>').val('：<asp:TextBox ID="txtConfirmPwd" runat="server" /></div>
-    <asp:TextBox ID="txtDiscount" runat="server" />
-    <asp:TextBox ID="txtLastTime" runat="server" />
-    <asp:TextBox ID="txtOpenId" runat="server" />
-    <div>检验新增信息：<asp:TextBox ID="txtOperatorID" runat="server" /></div>
-    <asp:TextBox ID="txtOperatorMobile" runat="server" />
-    <asp:TextBox ID="txtOperatorName" runat="server" />
-    <div>').value='：<asp:TextBox ID="txtOperatorPwd" runat="server" /></div>
-    <uc:UCBaseCode ID="txtRole" runat="server" UCBaseType="Role" />
-    <div>整单折扣率：<asp:TextBox ID="txtSaveDiscount" runat="server" /></div>
-    <uc:UCBaseCode ID="ucSaleman" runat="server" />
-    <uc:UCBaseCode ID="ucTch" runat="server" />
+    <div>检测被复制项是否存在：<div>列设置来源操作员：<uc:UCBaseCode ID="srcOperId" runat="server" /></div></div>
+    <div>区域：<uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" /></div>
+    <div>机构：<uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" /></div>
+    <div>整单折扣率：<asp:TextBox ID="txtCashierDctAll" runat="server" /></div>
+    <div>单品折扣率：<asp:TextBox ID="txtCashierDctOne" runat="server" /></div>
+    <div>').val('：<div>二级密码：<asp:TextBox ID="txtConfirmPwd" runat="server" /></div></div>
+    <div>折扣率：<asp:TextBox ID="txtDiscount" runat="server" /></div>
+    <div>最后登录时间：<asp:TextBox ID="txtLastTime" runat="server" /></div>
+    <div>微信：<asp:TextBox ID="txtOpenId" runat="server" /></div>
+    <div>编码：<asp:TextBox ID="txtOperatorID" runat="server" /></div>
+    <div>手机号：<asp:TextBox ID="txtOperatorMobile" runat="server" /></div>
+    <div>名称：<asp:TextBox ID="txtOperatorName" runat="server" /></div>
+    <div>').value='：<div>密码：<asp:TextBox ID="txtOperatorPwd" runat="server" /></div></div>
+    <div>角色：<uc:UCBaseCode ID="txtRole" runat="server" UCBaseType="Role" /></div>
+    <div>整单折扣率：<div>储值折扣率：<asp:TextBox ID="txtSaveDiscount" runat="server" /></div></div>
+    <div>营销员：<uc:UCBaseCode ID="ucSaleman" runat="server" /></div>
+    <div>技师：<uc:UCBaseCode ID="ucTch" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
-    <asp:Button ID="btnMobileGrant" runat="server" OnClick="btnMobileGrant_Click" Text="btnMobileGrant" />
+    <asp:Button ID="btnMobileGrant" runat="server" OnClick="btnMobileGrant_Click" Text="移动终端权限" />
     <asp:Button ID="btnHid" runat="server" OnClick="btnHid_Click" Text="btnHid" Style="display: none" />
     <asp:Button ID="hidGetArea" runat="server" OnClick="hidGetArea_Click" Text="hidGetArea" Style="display: none" />
     <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />

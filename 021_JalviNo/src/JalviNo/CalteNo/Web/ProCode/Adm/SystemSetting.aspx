@@ -43,11 +43,11 @@
     <asp:RadioButton ID="rdoItemExactMatchY" runat="server" GroupName="rdoItemExactMatch" Text="是" />
     <asp:RadioButton ID="rdoItemExactMatchN" runat="server" GroupName="rdoItemExactMatch" Text="否" />
     <asp:CheckBox ID="cbxShowItemNo" runat="server" />
-    <div>显示时，如果未输入，则使用默认宽度1（1为默认宽度）：<asp:TextBox ID="txtWidthItemNo" runat="server" /></div>
+    <div>商品编码显示宽度：<asp:TextBox ID="txtWidthItemNo" runat="server" /></div>
     <asp:CheckBox ID="cbxShowItemSubNo" runat="server" />
-    <div>显示时，如果未输入，则使用默认宽度1（1为默认宽度）：<asp:TextBox ID="txtWidthItemSubNo" runat="server" /></div>
+    <div>自编码显示宽度：<asp:TextBox ID="txtWidthItemSubNo" runat="server" /></div>
     <asp:CheckBox ID="cbxShowItemName" runat="server" />
-    <div>显示时，如果未输入，则使用默认宽度1（1为默认宽度）：<asp:TextBox ID="txtWidthItemName" runat="server" /></div>
+    <div>商品名称显示宽度：<asp:TextBox ID="txtWidthItemName" runat="server" /></div>
     <asp:CheckBox ID="cbxShowItemSize" runat="server" />
     <div>显示时，如果未输入，则使用默认宽度1（1为默认宽度）：<asp:TextBox ID="txtWidthItemSize" runat="server" /></div>
     <asp:RadioButton ID="rdoForceLoginY" runat="server" GroupName="rdoForceLogin" Text="是" />

@@ -3,13 +3,13 @@
     <h3>采购设置</h3>
     <asp:RadioButton ID="rdoSupNoY" runat="server" GroupName="rdoSupNo" OnCheckedChanged="rdoSupNoY_CheckedChanged" AutoPostBack="True" Text="是" />
     <asp:RadioButton ID="rdoSupNoN" runat="server" GroupName="rdoSupNo" OnCheckedChanged="rdoSupNoN_CheckedChanged" AutoPostBack="True" Text="否" />
-    <div>编码位数--INT类型：<asp:TextBox ID="txtSubNo" runat="server" /></div>
-    <div>操作类容：<asp:TextBox ID="txtSubNum" runat="server" /></div>
+    <div>编码位数：<asp:TextBox ID="txtSubNo" runat="server" /></div>
+    <div>顺序号步长：<asp:TextBox ID="txtSubNum" runat="server" /></div>
     <asp:DropDownList ID="ddlPris" runat="server" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True" />
     <div id="divSub1" runat="server"></div>
     <asp:TextBox ID="txtPreNum1" runat="server" />
     <div id="divSub2" runat="server"></div>
-    <div>gd/：<asp:TextBox ID="txtPreNum2" runat="server" /></div>
+    <div>固定前缀：<asp:TextBox ID="txtPreNum2" runat="server" /></div>
     <div>设置采购订单有效天数为：<asp:TextBox ID="txtSheetDate" runat="server" /></div>
     <div>设置付款日期默认为业务发生后天数为：<asp:TextBox ID="txtPayDate" runat="server" /></div>
     <div>按主供应商选择商品：<asp:RadioButton ID="rdoMainSupperY" runat="server" GroupName="rdoMainSupper" Text="启用" />
@@ -60,7 +60,7 @@
     <asp:RadioButton ID="rdoOverNotInN" runat="server" GroupName="rdoOverNotIn" Text="否" />
     <asp:RadioButton ID="rdoPurTaxInputY" runat="server" GroupName="rdoPurTaxInput" Text="是" />
     <asp:RadioButton ID="rdoPurTaxInputN" runat="server" GroupName="rdoPurTaxInput" Text="否" />
-    <div>enabled" (不启用).：<asp:RadioButton ID="rdoPurGuideChangeStockY" runat="server" GroupName="rdoPurGuideChangeStock" Text="启用" />
+    <div>采购向导修改库存：<asp:RadioButton ID="rdoPurGuideChangeStockY" runat="server" GroupName="rdoPurGuideChangeStock" Text="启用" />
     <asp:RadioButton ID="rdoPurGuideChangeStockN" runat="server" GroupName="rdoPurGuideChangeStock" Text="禁用" /></div>
     <div>捆绑商品拆分应用商品促销价格：<asp:RadioButton ID="rdoCombineSplitUsePromotionY" runat="server" GroupName="rdoCombineSplitUsePromotion" Text="是" />
     <asp:RadioButton ID="rdoCombineSplitUsePromotionN" runat="server" GroupName="rdoCombineSplitUsePromotion" Text="否" /></div>

@@ -204,7 +204,7 @@
     <table><tr id="JCLimitDaysShow" runat="server"><td></td></tr></table>
     <div>前台寄存只寄存n天内的销售单：<asp:RadioButton ID="rdoJCLimitDaysY" runat="server" GroupName="rdoJCLimitDays" OnCheckedChanged="rdoJCLimitDaysY_CheckedChanged" AutoPostBack="True" Text="启用" />
     <asp:RadioButton ID="rdoJCLimitDaysN" runat="server" GroupName="rdoJCLimitDays" OnCheckedChanged="rdoJCLimitDaysN_CheckedChanged" AutoPostBack="True" Text="不启用" /></div>
-    <div>启用：<asp:TextBox ID="JCLimitDays" runat="server" /></div>
+    <div>限制天数：<asp:TextBox ID="JCLimitDays" runat="server" /></div>
     <div>加盟商跨店取货：<asp:RadioButton ID="rdoJMZBJCQHY" runat="server" GroupName="rdoJMZBJCQH" Text="是" />
     <asp:RadioButton ID="rdoJMZBJCQHN" runat="server" GroupName="rdoJMZBJCQH" Text="否" /></div>
     <div>寄存允许跨店取货：<asp:RadioButton ID="rdoluggegeY" runat="server" GroupName="rdoluggege" Text="是" />
@@ -362,7 +362,7 @@
     <asp:RadioButton ID="rdoAndroidPromN" runat="server" GroupName="rdoAndroidProm" Text="否" /></div>
     <div>是否启用促销方案：<asp:RadioButton ID="rdoAndroidPromPlanY" runat="server" GroupName="rdoAndroidPromPlan" Text="是" />
     <asp:RadioButton ID="rdoAndroidPromPlanN" runat="server" GroupName="rdoAndroidPromPlan" Text="否" /></div>
-    <div>优惠过的商品参与买满促销，必须要check root set opt.：<asp:RadioButton ID="rdoAndroidDiscountInPromY" runat="server" GroupName="rdoAndroidDiscountInProm" Text="是" />
+    <div>优惠过的商品参与买满促销：<asp:RadioButton ID="rdoAndroidDiscountInPromY" runat="server" GroupName="rdoAndroidDiscountInProm" Text="是" />
     <asp:RadioButton ID="rdoAndroidDiscountInPromN" runat="server" GroupName="rdoAndroidDiscountInProm" Text="否" /></div>
     <div>相同促销范围的买满送赠品促销方案只能选择一个：<asp:RadioButton ID="rdoAndroidOnlyOneInSameRangeY" runat="server" GroupName="rdoAndroidOnlyOneInSameRange" Text="是" />
     <asp:RadioButton ID="rdoAndroidOnlyOneInSameRangeN" runat="server" GroupName="rdoAndroidOnlyOneInSameRange" Text="否" /></div>

@@ -13,12 +13,12 @@
     <button type="button" id="btnReturn" runat="server">返回</button>
     <asp:TextBox ID="txtSheetNo" runat="server" />
     <asp:TextBox ID="txtStatus" runat="server" />
-    <div>类别判断：<asp:DropDownList ID="ddlOperRange" runat="server" OnSelectedIndexChanged="ddlOperRange_OnSelectedIndexChanged" AutoPostBack="True" /></div>
+    <div>盘点范围：<asp:DropDownList ID="ddlOperRange" runat="server" OnSelectedIndexChanged="ddlOperRange_OnSelectedIndexChanged" AutoPostBack="True" /></div>
     <asp:TextBox ID="txtBranchMsg" runat="server" />
     <asp:Button ID="imgBtnBranch" runat="server" Text="imgBtnBranch" />
-    <div>控制店铺数据：<asp:TextBox ID="txtBranchNo" runat="server" /></div>
+    <div>门店：<asp:TextBox ID="txtBranchNo" runat="server" /></div>
     <asp:TextBox ID="txtBranchName" runat="server" />
-    <div>不存在对应的类别[：<asp:TextBox ID="txtClsBrandNo" runat="server" /></div>
+    <div>类别/品牌：<asp:TextBox ID="txtClsBrandNo" runat="server" /></div>
     <asp:Button ID="imgBtnClsBrandNo" runat="server" Text="imgBtnClsBrandNo" />
     <asp:TextBox ID="txtClsBrandName" runat="server" />
     <asp:TextBox ID="txtRemark" runat="server" />

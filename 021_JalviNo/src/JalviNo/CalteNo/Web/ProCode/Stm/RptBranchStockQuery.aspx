@@ -16,7 +16,7 @@
     <uc:UCBranchNo ID="ucWarehouse" runat="server" />
     <uc:UCBaseCode ID="ucItemCls" runat="server" UCBaseType="ItemCls" />
     <uc:UCBaseCode ID="ucTrandMark" runat="server" UCBaseType="TrandMark" />
-    <div>增加区域：<uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" /></div>
+    <div>区域：<uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" /></div>
     <asp:TextBox ID="txtShowItem" runat="server" />
     <asp:Button ID="btnNO" runat="server" Text="btnNO" />
     <asp:TextBox ID="txtItemNo" runat="server" />

@@ -10,7 +10,7 @@
     <asp:RadioButton ID="rdoSaveAmtEqualN" runat="server" GroupName="rdoSaveAmtEqual" Text="否" /></div>
     <asp:RadioButton ID="rdoVip2SavAmtByAccMultipleOn" runat="server" Text="是" />
     <asp:RadioButton ID="rdoVip2SavAmtByAccMultipleOff" runat="server" Text="否" />
-    <div>积分转储值，目标保存的值机智，统一格式，去掉积分的最后一个点.：<asp:TextBox ID="txtScore" runat="server" /></div>
+    <div>积分转储值：<asp:TextBox ID="txtScore" runat="server" /></div>
     <asp:TextBox ID="txtSavValue" runat="server" />
     <asp:Button ID="btnAdd1" runat="server" Text="新增" />
     <asp:Button ID="btnDel1" runat="server" Text="删除" />
@@ -29,10 +29,10 @@
     <div>储值返利每次操作信息累积到储值数据的份数：<asp:TextBox ID="txtReBateNum" runat="server" /></div>
     <div>可以修改赠送的特价金额：<asp:RadioButton ID="rdoModifyPresentSpecY" runat="server" GroupName="rdoModifyPresentSpec" Text="是" />
     <asp:RadioButton ID="rdoModifyPresentSpecN" runat="server" GroupName="rdoModifyPresentSpec" Text="否" /></div>
-    <div>储值卡特价支付 start：<asp:RadioButton ID="rdoSpecPayY" runat="server" GroupName="rdoSpecPay" Text="是" />
+    <div>储值卡特价支付：<asp:RadioButton ID="rdoSpecPayY" runat="server" GroupName="rdoSpecPay" Text="是" />
     <asp:RadioButton ID="rdoSpecPayN" runat="server" GroupName="rdoSpecPay" Text="否" /></div>
     <table><tr id="Discount" runat="server"><td></td></tr></table>
-    <div>积分折抵操作2015-02-06 0：优惠无提示，1：提示-积分折抵：<asp:RadioButton ID="rdoDiscountY" runat="server" GroupName="rdoDiscount" OnCheckedChanged="rdoDiscountY_CheckedChanged" AutoPostBack="True" Text="是" />
+    <div>积分折抵提示：<asp:RadioButton ID="rdoDiscountY" runat="server" GroupName="rdoDiscount" OnCheckedChanged="rdoDiscountY_CheckedChanged" AutoPostBack="True" Text="是" />
     <asp:RadioButton ID="rdoDiscountN" runat="server" GroupName="rdoDiscount" OnCheckedChanged="rdoDiscountN_CheckedChanged" AutoPostBack="True" Text="否" /></div>
     <table><tr id="DiscountTips" runat="server"><td></td></tr></table>
     <asp:RadioButton ID="rdoDisTips1" runat="server" />

@@ -38,7 +38,7 @@
     <asp:RadioButton ID="rdoPosNoticeGiftY" runat="server" GroupName="rdoPosNoticeGift" Text="是" />
     <asp:RadioButton ID="rdoPosNoticeGiftN" runat="server" GroupName="rdoPosNoticeGift" Text="否" />
     <div>会员生日：<asp:DropDownList ID="ddlVipPrice" runat="server"><asp:ListItem Value="1" Text="会员价1" /><asp:ListItem Value="2" Text="会员价2" /><asp:ListItem Value="3" Text="会员价3" /><asp:ListItem Value="4" Text="会员价4" /><asp:ListItem Value="5" Text="会员价5" /></asp:DropDownList></div>
-    <div>享受：<asp:DropDownList ID="ddlVipType" runat="server"><asp:ListItem Value="0" Text="零售价折扣" /><asp:ListItem Value="1" Text="会员价" /><asp:ListItem Value="2" Text="会员价折扣" /></asp:DropDownList></div>
+    <div>生日享受：<asp:DropDownList ID="ddlVipType" runat="server"><asp:ListItem Value="0" Text="零售价折扣" /><asp:ListItem Value="1" Text="会员价" /><asp:ListItem Value="2" Text="会员价折扣" /></asp:DropDownList></div>
     <div>会员生日价：价格/等级/折扣：<asp:TextBox ID="txtVipZK" runat="server" /></div>
     <asp:RadioButton ID="rdoVipPayY" runat="server" GroupName="rdoVipPay" Text="是" />
     <asp:RadioButton ID="rdoVipPayN" runat="server" GroupName="rdoVipPay" Text="否" />

@@ -5,7 +5,7 @@
     <asp:RadioButton ID="rdoSupNoN" runat="server" GroupName="rdoSupNo" OnCheckedChanged="rdoSupNoN_CheckedChanged" AutoPostBack="True" Text="否" />
     <asp:TextBox ID="txtSubNo" runat="server" />
     <asp:TextBox ID="txtSubNum" runat="server" />
-    <div>创规则：<asp:DropDownList ID="ddlPris" runat="server" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True" /></div>
+    <div>自编码规则：<asp:DropDownList ID="ddlPris" runat="server" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True" /></div>
     <div id="divSub1" runat="server"></div>
     <asp:TextBox ID="txtPreNum1" runat="server" />
     <div id="divSub2" runat="server"></div>
