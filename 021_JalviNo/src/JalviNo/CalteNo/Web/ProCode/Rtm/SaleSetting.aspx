@@ -370,4 +370,19 @@
     <asp:RadioButton ID="rdoAndroidModifyQtyWhenSendN" runat="server" GroupName="rdoAndroidModifyQtyWhenSend" Text="否" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="Button2" runat="server" Text="返回" />
+<script type="text/javascript">
+    /* After a save the options that depend on a radio are open or closed again as the page opens them (GetData):
+       the per-kind stock boxes follow 销售零(负)库存商品, the prompts follow their 弹出 radios, the member-number
+       boxes follow 输入会员号, the platform options follow 促销中台. */
+    function SetRadio() {
+        function on(id) { var e = _el(id); return !!(e && e.checked); }
+        function open(ids, flag) { ids.forEach(function (id) { var e = _el(id); if (e) e.disabled = !flag; }); }
+        open(['cbStandardItems', 'cbBatchItems'], on('rdoStoteSaleY'));
+        open(['rdoSetUserPopCouponWhenPayTip_Y', 'rdoSetUserPopCouponWhenPayTip_N'], on('rdoSetUserPopCouponWhenPay_Y'));
+        open(['rdoSetUserPopSavPayWhenPayTip_Y', 'rdoSetUserPopSavPayWhenPayTip_N'], on('rdoSetUserPopSavPayWhenPay_Y'));
+        open(['ckbSaleVipAutoJalviNo', 'ckbSaleVipAutoKZ'], on('rdoSaleVipNoInputY'));
+        open(['rdoAndroidPromPlanY', 'rdoAndroidPromPlanN', 'rdoAndroidDiscountInPromY', 'rdoAndroidDiscountInPromN',
+            'rdoAndroidOnlyOneInSameRangeY', 'rdoAndroidOnlyOneInSameRangeN', 'rdoAndroidModifyQtyWhenSendY', 'rdoAndroidModifyQtyWhenSendN'], on('rdoAndroidPromY'));
+    }
+</script>
 </asp:Content>
