@@ -4,7 +4,7 @@
     <h3>门店支付宝设置</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">保存</button>
-    <button type="button" id="btnExit" runat="server">btnExit</button>
+    <button type="button" id="btnExit" runat="server">退出</button>
     <asp:HiddenField ID="HSelectItems" runat="server" />
     <asp:HiddenField ID="HCardID" runat="server" />
     <asp:HiddenField ID="HCardNO" runat="server" />

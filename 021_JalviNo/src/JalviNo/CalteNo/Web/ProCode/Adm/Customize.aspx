@@ -2,13 +2,13 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
     <h3>自定义桌面</h3>
-    <asp:TextBox ID="IDS" runat="server" />
-    <asp:TextBox ID="IDSNO" runat="server" />
+    <asp:TextBox ID="IDS" runat="server" Style="display: none" />
+    <asp:TextBox ID="IDSNO" runat="server" Style="display: none" />
     <asp:TreeView ID="TVRoles" runat="server" OnSelectedNodeChanged="TVRoles_SelectedNodeChanged" />
     <asp:Button ID="btnCopySave" runat="server" OnClick="btnCopySave_Click" Text="复制" />
-    <asp:Button ID="btnGrintCoty" runat="server" OnClick="btnGrintCoty_Click" Text="btnGrintCoty" />
-    <asp:CheckBox ID="cbAll" runat="server" />
-    <asp:DropDownList ID="ddlMoudle" runat="server" OnSelectedIndexChanged="ddlMoudle_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:Button ID="btnGrintCoty" runat="server" OnClick="btnGrintCoty_Click" Text="权限复制" />
+    <asp:CheckBox ID="cbAll" runat="server" Text="全选" />
+    <div>模块：<asp:DropDownList ID="ddlMoudle" runat="server" OnSelectedIndexChanged="ddlMoudle_SelectedIndexChanged" AutoPostBack="True" /></div>
     <div id="divHead" runat="server"></div>
     <div id="divRight" runat="server"></div>
     <tc3:GridViewEx ID="gvRoleGrant" runat="server"></tc3:GridViewEx>

@@ -4,7 +4,7 @@
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <div>思迅Pay商户号：<asp:TextBox ID="txtShopno" runat="server" /></div>
     <asp:CheckBox ID="ckSpayFaceFirst" runat="server" OnCheckedChanged="ckSpayFaceFirst_CheckedChanged" AutoPostBack="True" Text="是否优先启用思迅pay刷脸" />
-    <asp:Button ID="btnGetShopno" runat="server" OnClick="btnGetShopno_Click" Text="btnGetShopno" />
+    <asp:Button ID="btnGetShopno" runat="server" OnClick="btnGetShopno_Click" Text="获取商户号" />
     <div>思迅Pay商户名称：<asp:TextBox ID="txtPayName" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />

@@ -7,12 +7,12 @@
 <form id="form1" runat="server">
     <h3>增值服务</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:DropDownList ID="ddlItem" runat="server" />
+    <div>增值项目：<asp:DropDownList ID="ddlItem" runat="server" /></div>
     <table><tr id="trSpecial" runat="server"><td></td></tr></table>
     <div>分店：<uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" /></div>
-    <div>注册号：<asp:TextBox ID="txtSpecialRegInfo" runat="server" /></div>
-    <div>验证码：<asp:TextBox ID="txtValidateCode" runat="server" /></div>
-    <asp:Button ID="btnValidate" runat="server" OnClick="btnValidate_Click" Text="btnValidate" />
+    <div>特殊注册信息：<asp:TextBox ID="txtSpecialRegInfo" runat="server" /></div>
+    <div>许可证号：<asp:TextBox ID="txtValidateCode" runat="server" /></div>
+    <asp:Button ID="btnValidate" runat="server" OnClick="btnValidate_Click" Text="注册" />
 </form>
 </body>
 </html>

@@ -6,10 +6,10 @@
 <form id="form1" runat="server">
     <h3>初始设置</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:DropDownList ID="ddlToolType" runat="server" />
-    <asp:TextBox ID="txtDBIP" runat="server" />
-    <asp:TextBox ID="txtDBName" runat="server" />
-    <asp:TextBox ID="txtDBPort" runat="server" />
+    <div>工具类型：<asp:DropDownList ID="ddlToolType" runat="server" /></div>
+    <div>数据库地址：<asp:TextBox ID="txtDBIP" runat="server" /></div>
+    <div>数据库名称：<asp:TextBox ID="txtDBName" runat="server" /></div>
+    <div>端口：<asp:TextBox ID="txtDBPort" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnUpdate" runat="server" OnClick="btnUpdate_Click" Text="修改" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />

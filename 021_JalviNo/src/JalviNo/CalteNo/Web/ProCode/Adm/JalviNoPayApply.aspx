@@ -7,11 +7,11 @@
     <h3>支付申请</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TextBox ID="txtno" runat="server" />
-    <asp:TextBox ID="txtproduct" runat="server" />
-    <asp:TextBox ID="txtcustno" runat="server" />
-    <asp:TextBox ID="txtshopname" runat="server" />
-    <asp:TextBox ID="txttype" runat="server" />
+    <div>锁号：<asp:TextBox ID="txtno" runat="server" /></div>
+    <div>产品：<asp:TextBox ID="txtproduct" runat="server" /></div>
+    <div>机构代码：<asp:TextBox ID="txtcustno" runat="server" /></div>
+    <div>客户名称：<asp:TextBox ID="txtshopname" runat="server" /></div>
+    <div>类型：<asp:TextBox ID="txttype" runat="server" /></div>
     <div>思迅pay申请流水号：<asp:TextBox ID="txtserialno" runat="server" /></div>
     <iframe id="returnShow" runat="server"></iframe>
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />

@@ -8,12 +8,12 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:TextBox ID="hidId" runat="server" Style="display: none" />
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
-    <asp:TextBox ID="txtName" runat="server" />
-    <asp:TextBox ID="txtSort" runat="server" />
-    <asp:DropDownList ID="ddlPosition" runat="server" />
+    <div>名称：<asp:TextBox ID="txtName" runat="server" /></div>
+    <div>排序：<asp:TextBox ID="txtSort" runat="server" /></div>
+    <div>位置：<asp:DropDownList ID="ddlPosition" runat="server" /></div>
     <asp:Label ID="Label1" runat="server"></asp:Label>
     <asp:Image ID="img_UpPic" runat="server" />
-    <asp:TextBox ID="txtPath" runat="server" />
+    <div>图片路径：<asp:TextBox ID="txtPath" runat="server" /></div>
     <asp:FileUpload ID="fud_UpPic" runat="server" />
     <asp:Button ID="btnUpPic" runat="server" Text="上一步" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />

@@ -6,9 +6,9 @@
     <asp:RadioButton ID="rdoZfb2" runat="server" GroupName="rdoZfb" Text="2.0" /></div>
     <asp:CheckBox ID="UseAliPayAuthorization" runat="server" onclick="zfbCheckBox()" Text="是否使用支付宝授权" />
     <div>支付宝合作者身份ID：<asp:TextBox ID="txtPartnerID" runat="server" /></div>
-    <asp:TextBox ID="txtMD5KEY" runat="server" />
+    <div>商户支付宝账号交易安全校验码：<asp:TextBox ID="txtMD5KEY" runat="server" /></div>
     <div>开发者ID：<asp:TextBox ID="txtAppID" runat="server" /></div>
-    <asp:TextBox ID="txtPrivateKey" runat="server" />
+    <div>商户私钥：<asp:TextBox ID="txtPrivateKey" runat="server" /></div>
     <div>支付宝公钥：<asp:TextBox ID="txtPublicKey" runat="server" /></div>
     <div>优惠模式：<asp:DropDownList ID="ddlDisMode" runat="server" /></div>
     <input type="button" id="btnSetBranch" runat="server" value="设置" />
@@ -16,12 +16,12 @@
     <div>商户号：<asp:TextBox ID="txtWSHH" runat="server" /></div>
     <div>子商户号：<asp:TextBox ID="txtWZSHH" runat="server" /></div>
     <div>子公众号/小程序Appid：<asp:TextBox ID="txtFaceAppId" runat="server" /></div>
-    <asp:TextBox ID="txtWAPI" runat="server" />
+    <div>支付API密钥：<asp:TextBox ID="txtWAPI" runat="server" /></div>
     <div>服务器地址：<asp:TextBox ID="txtWAddr" runat="server" /></div>
     <div id="Div7" runat="server"></div>
     <div id="Div6" runat="server"></div>
     <div>电信商户appid：<asp:TextBox ID="txtSYZappid" runat="server" /></div>
-    <asp:TextBox ID="txtAppsecret" runat="server" />
+    <div>电信商户appsecret：<asp:TextBox ID="txtAppsecret" runat="server" /></div>
     <div>电信商户openid：<asp:TextBox ID="txtOpenid" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />

@@ -4,7 +4,7 @@
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <div>一卡通编号：<asp:TextBox ID="txtICId" runat="server" /></div>
     <div>一卡通用户：<asp:TextBox ID="txtICUser" runat="server" /></div>
-    <asp:TextBox ID="txtICPwd" runat="server" />
+    <div>一卡通密码：<asp:TextBox ID="txtICPwd" runat="server" /></div>
     <div>一卡通状态：<asp:DropDownList ID="txtICStatus" runat="server"><asp:ListItem Value="1">启用</asp:ListItem><asp:ListItem Value="0">停用</asp:ListItem></asp:DropDownList></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />

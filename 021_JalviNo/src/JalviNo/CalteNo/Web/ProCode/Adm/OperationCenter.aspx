@@ -8,9 +8,9 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <input type="button" id="btnUpload1" runat="server" value="上一步" />
-    <asp:Button ID="btnLoginLogoDel" runat="server" OnClick="btnLoginLogoDel_Click" Text="btnLoginLogoDel" />
+    <asp:Button ID="btnLoginLogoDel" runat="server" OnClick="btnLoginLogoDel_Click" Text="还原登录Logo" />
     <input type="button" id="btnUpload2" runat="server" value="上一步" />
-    <asp:Button ID="btnMainLogoDel" runat="server" OnClick="btnMainLogoDel_Click" Text="btnMainLogoDel" />
+    <asp:Button ID="btnMainLogoDel" runat="server" OnClick="btnMainLogoDel_Click" Text="还原主界面Logo" />
     <div>指挥中心名称：<asp:TextBox ID="txtName" runat="server" /></div>
     <div>指挥中心访问地址：<asp:TextBox ID="txtIP" runat="server" /></div>
     <div>地域显示区域：<asp:DropDownList ID="ddlMap" runat="server"><asp:ListItem Value="china">中国</asp:ListItem></asp:DropDownList></div>

@@ -126,7 +126,7 @@
     <asp:CheckBox ID="r4" runat="server" />
     <asp:CheckBox ID="r5" runat="server" />
     <asp:CheckBox ID="r6" runat="server" />
-    <div>检测被复制项是否存在：<div>列设置来源操作员：<uc:UCBaseCode ID="srcOperId" runat="server" /></div></div>
+    <div>检测被复制项是否存在：<div>列设置来源操作员：<uc:UCBaseCode ID="srcOperId" runat="server" UCBaseType="Oper" /></div></div>
     <div>区域：<uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" /></div>
     <div>机构：<uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" /></div>
     <div>整单折扣率：<asp:TextBox ID="txtCashierDctAll" runat="server" /></div>
@@ -141,7 +141,7 @@
     <div>').value='：<div>密码：<asp:TextBox ID="txtOperatorPwd" runat="server" /></div></div>
     <div>角色：<uc:UCBaseCode ID="txtRole" runat="server" UCBaseType="Role" /></div>
     <div>整单折扣率：<div>储值折扣率：<asp:TextBox ID="txtSaveDiscount" runat="server" /></div></div>
-    <div>营销员：<uc:UCBaseCode ID="ucSaleman" runat="server" /></div>
+    <div>营销员：<uc:UCBaseCode ID="ucSaleman" runat="server" UCBaseType="Saleman" /></div>
     <div>技师：<uc:UCBaseCode ID="ucTch" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnMobileGrant" runat="server" OnClick="btnMobileGrant_Click" Text="移动终端权限" />

@@ -12,11 +12,11 @@
     <button type="button" id="btnReturn" runat="server">返回</button>
     <asp:TextBox ID="hidFlowId" runat="server" Style="display: none" />
     <asp:Image ID="Image3" runat="server" />
-    <uc:UCOperDate ID="ucDate" runat="server" />
-    <uc:UCBaseCode ID="txtOperId" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
-    <asp:TextBox ID="txtTranNo" runat="server" />
-    <asp:TextBox ID="txtDescription" runat="server" />
+    <div>操作日期：<uc:UCOperDate ID="ucDate" runat="server" /></div>
+    <div>操作员：<uc:UCBaseCode ID="txtOperId" runat="server" UCBaseType="Oper" /></div>
+    <div>机构：<uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" /></div>
+    <div>功能：<asp:TextBox ID="txtTranNo" runat="server" /></div>
+    <div>操作内容：<asp:TextBox ID="txtDescription" runat="server" /></div>
     <asp:Image ID="Image4" runat="server" />
     <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
 </asp:Content>

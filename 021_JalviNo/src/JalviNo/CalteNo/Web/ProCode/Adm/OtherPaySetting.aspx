@@ -2,8 +2,8 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <h3>翼支付</h3>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TextBox ID="txtKEY" runat="server" />
-    <asp:TextBox ID="txtMD5KEY" runat="server" />
+    <div>翼支付交易KEY：<asp:TextBox ID="txtKEY" runat="server" /></div>
+    <div>翼支付MD5KEY：<asp:TextBox ID="txtMD5KEY" runat="server" /></div>
     <div>翼支付商户号：<asp:TextBox ID="txtYZFSHH" runat="server" /></div>
     <asp:CheckBox ID="cbxISYZFPrint" runat="server" Text="翼支付打印" />
     <div>翼支付打印次数：<asp:TextBox ID="txtYZFPrintNum" runat="server" /></div>

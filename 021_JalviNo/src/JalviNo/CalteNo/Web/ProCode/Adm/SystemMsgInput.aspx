@@ -13,7 +13,7 @@
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
     <asp:TextBox ID="oper_name" runat="server" />
     <asp:TextBox ID="oper_date" runat="server" />
-    <uc:UCBaseCode ID="txtTo" runat="server" />
+    <uc:UCBaseCode ID="txtTo" runat="server" UCBaseType="Branch" />
     <asp:TextBox ID="msg_subject" runat="server" />
     <asp:TextBox ID="msg_detail" runat="server" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />

@@ -4,7 +4,7 @@
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="CPHSheetMaster" runat="server">
     <h3>返利单</h3>
-    <uc:UCBranchNo ID="txtBranchNo" runat="server" />
+    <uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" />
     <uc:UCOperDate ID="txtBeginWithEnd" runat="server" />
     <asp:TextBox ID="txtMemo" runat="server" />
     <asp:TextBox ID="hidSheetFLDate" runat="server" Style="display: none" />

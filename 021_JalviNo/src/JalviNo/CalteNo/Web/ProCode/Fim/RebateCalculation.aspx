@@ -7,7 +7,7 @@
 <form id="form1" runat="server">
     <h3>返利计算</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <uc:UCBranchNo ID="txtBranchNo" runat="server" />
+    <uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" />
     <asp:RadioButton ID="r0" runat="server" />
     <asp:Button ID="btnCalculate" runat="server" OnClick="btnCalculate_Click" Text="btnCalculate" />
 </form>

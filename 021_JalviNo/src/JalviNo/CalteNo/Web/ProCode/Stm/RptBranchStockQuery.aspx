@@ -13,7 +13,7 @@
     <asp:TextBox ID="ctl00_hidSheet_No" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Image ID="Image3" runat="server" />
-    <uc:UCBranchNo ID="ucWarehouse" runat="server" />
+    <uc:UCBranchNo ID="ucWarehouse" runat="server" UCBaseType="BranchStm" />
     <uc:UCBaseCode ID="ucItemCls" runat="server" UCBaseType="ItemCls" />
     <uc:UCBaseCode ID="ucTrandMark" runat="server" UCBaseType="TrandMark" />
     <div>区域：<uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" /></div>

@@ -14,7 +14,7 @@
     <asp:TextBox ID="ctl00_hidSheet_No" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Image ID="Image3" runat="server" />
-    <uc:UCBranchNo ID="ucWarehouse" runat="server" />
+    <uc:UCBranchNo ID="ucWarehouse" runat="server" UCBaseType="BranchStm" />
     <uc:UCBaseCode ID="ucTrandMark" runat="server" UCBaseType="TrandMark" />
     <asp:TextBox ID="txtShowItem" runat="server" />
     <asp:Button ID="btnNO" runat="server" Text="btnNO" />
