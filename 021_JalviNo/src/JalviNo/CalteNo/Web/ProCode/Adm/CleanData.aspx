@@ -58,7 +58,7 @@
     <div>总空间：<asp:TextBox ID="txtTotalPlace9" runat="server" /></div>
     <div>可释放空间：<asp:TextBox ID="txtClearPlace9" runat="server" /></div>
     <asp:Button ID="btnDelete" runat="server" Text="删除" />
-    <asp:Button ID="btnExict" runat="server" Text="btnExict" />
+    <asp:Button ID="btnExict" runat="server" Text="退出" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:TextBox ID="hidDescription" runat="server" Style="display: none" />
     <asp:TextBox ID="hidModifyValue" runat="server" Style="display: none" />

@@ -5,7 +5,7 @@
     <asp:TextBox ID="IDS" runat="server" Style="display: none" />
     <asp:TextBox ID="IDSNO" runat="server" Style="display: none" />
     <asp:TreeView ID="TVRoles" runat="server" OnSelectedNodeChanged="TVRoles_SelectedNodeChanged" />
-    <asp:Button ID="btnCopySave" runat="server" OnClick="btnCopySave_Click" Text="复制" />
+    <asp:Button ID="btnCopySave" runat="server" OnClick="btnCopySave_Click" Text="保存" />
     <asp:Button ID="btnGrintCoty" runat="server" OnClick="btnGrintCoty_Click" Text="权限复制" />
     <asp:CheckBox ID="cbAll" runat="server" Text="全选" />
     <div>模块：<asp:DropDownList ID="ddlMoudle" runat="server" OnSelectedIndexChanged="ddlMoudle_SelectedIndexChanged" AutoPostBack="True" /></div>
@@ -18,6 +18,6 @@
     <asp:TextBox ID="hidSelectRoleId" runat="server" Style="display: none" />
     <asp:Panel ID="pnlCopy" runat="server"></asp:Panel>
     <table><tr><td id="tdRoles" runat="server"></td></tr></table>
-    <asp:Button ID="btnCopyClose" runat="server" OnClick="btnCopyClose_Click" Text="复制" />
+    <asp:Button ID="btnCopyClose" runat="server" OnClick="btnCopyClose_Click" Text="关闭" />
     <asp:Button ID="btnSaves" runat="server" OnClick="btnSaves_Click" Text="权限保存" />
 </asp:Content>

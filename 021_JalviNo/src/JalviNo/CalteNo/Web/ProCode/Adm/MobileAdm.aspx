@@ -7,10 +7,10 @@
     <h3>手机管理</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <div>手机端网址：<asp:TextBox ID="txtWWW" runat="server" /></div>
-    <asp:Button ID="btnMobile" runat="server" Text="btnMobile" />
+    <asp:Button ID="btnMobile" runat="server" Text="手机端二维码" />
     <asp:Image ID="imgMobile" runat="server" />
     <asp:Label ID="lbShow" runat="server"></asp:Label>
-    <asp:Button ID="btnDownload" runat="server" OnClick="btnDownload_Click" Text="btnDownload" />
+    <asp:Button ID="btnDownload" runat="server" OnClick="btnDownload_Click" Text="生成手机端二维码" />
 </form>
 </body>
 </html>

@@ -15,10 +15,10 @@
     <asp:Image ID="img_UpPic" runat="server" />
     <div>图片路径：<asp:TextBox ID="txtPath" runat="server" /></div>
     <asp:FileUpload ID="fud_UpPic" runat="server" />
-    <asp:Button ID="btnUpPic" runat="server" Text="上一步" />
+    <asp:Button ID="btnUpPic" runat="server" Text="上传图片" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />
-    <asp:Button ID="btnUpLogoPic" runat="server" OnClick="btnUpLogoPic_Click" Text="上一步" />
+    <asp:Button ID="btnUpLogoPic" runat="server" OnClick="btnUpLogoPic_Click" Text="上传Logo" />
 </form>
 </body>
 </html>

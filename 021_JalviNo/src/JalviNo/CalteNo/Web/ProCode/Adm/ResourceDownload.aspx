@@ -9,12 +9,12 @@
     <asp:Label ID="Label3" runat="server"></asp:Label>
     <asp:Label ID="lbSize2" runat="server"></asp:Label>
     <asp:Label ID="lbTime2" runat="server"></asp:Label>
-    <asp:Button ID="btnDownload2" runat="server" OnClick="btnDownload2_Click" Text="btnDownload2" />
+    <asp:Button ID="btnDownload2" runat="server" OnClick="btnDownload2_Click" Text="下载.NET Framework 4.0" />
     <asp:Label ID="lblSoftWareName" runat="server"></asp:Label>
     <asp:Label ID="lbsize" runat="server"></asp:Label>
     <asp:Label ID="lbsign" runat="server"></asp:Label>
     <asp:Label ID="lbtime" runat="server"></asp:Label>
-    <asp:Button ID="btnDownload" runat="server" OnClick="btnDownload_Click" Text="btnDownload" />
+    <asp:Button ID="btnDownload" runat="server" OnClick="btnDownload_Click" Text="下载POS安装程序" />
     <table><tr id="trWarning" runat="server"><td></td></tr></table>
     <asp:HiddenField ID="HidTradeVersion" runat="server" />
     <asp:Label ID="lblWWW" runat="server"></asp:Label>

@@ -2,8 +2,8 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <h3>单据设置</h3>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:RadioButton ID="rdoSheetAutoSaveY" runat="server" GroupName="rdoSheetAutoSave" Text="是" />
-    <asp:RadioButton ID="rdoSheetAutoSaveN" runat="server" GroupName="rdoSheetAutoSave" Text="否" />
+    <div>单据自动保存：<asp:RadioButton ID="rdoSheetAutoSaveY" runat="server" GroupName="rdoSheetAutoSave" Text="是" />
+    <asp:RadioButton ID="rdoSheetAutoSaveN" runat="server" GroupName="rdoSheetAutoSave" Text="否" /></div>
     <div>单据保存后提示审核：<asp:RadioButton ID="rdoSheetApproveY" runat="server" GroupName="rdoSheetApprove" Text="启用" />
     <asp:RadioButton ID="rdoSheetApproveN" runat="server" GroupName="rdoSheetApprove" Text="不启用" /></div>
     <div>单据中显示不管理库存商品：<asp:RadioButton ID="rdoShowNonInventoryY" runat="server" GroupName="rdoShowNonInventory" Text="是" />
@@ -12,15 +12,15 @@
     <asp:RadioButton ID="rdoSheetTitleN" runat="server" GroupName="rdoSheetTitle" Text="不启用" /></div>
     <div>单据查看增加用户价格及数据权限控制：<asp:RadioButton ID="rodSheetViewControlY" runat="server" GroupName="rodSheetViewControl" Text="启用" />
     <asp:RadioButton ID="rodSheetViewControlN" runat="server" GroupName="rodSheetViewControl" Text="不启用" /></div>
-    <asp:RadioButton ID="rdoQtyAmtY" runat="server" GroupName="rdoQtyAmt" Text="是" />
-    <asp:RadioButton ID="rdoQtyAmtN" runat="server" GroupName="rdoQtyAmt" Text="否" />
-    <asp:RadioButton ID="rdoSheetNoShowLargeY" runat="server" GroupName="rdoSheetNoShowLarge" Text="是" />
-    <asp:RadioButton ID="rdoSheetNoShowLargeN" runat="server" GroupName="rdoSheetNoShowLarge" Text="否" />
-    <asp:RadioButton ID="rdoEditLargeQtyY" runat="server" GroupName="rdoEditLargeQty" Text="是" />
-    <asp:RadioButton ID="rdoEditLargeQtyN" runat="server" GroupName="rdoEditLargeQty" Text="否" />
+    <div>单据数量金额：<asp:RadioButton ID="rdoQtyAmtY" runat="server" GroupName="rdoQtyAmt" Text="是" />
+    <asp:RadioButton ID="rdoQtyAmtN" runat="server" GroupName="rdoQtyAmt" Text="否" /></div>
+    <div>隐藏大额单据字符数量：<asp:RadioButton ID="rdoSheetNoShowLargeY" runat="server" GroupName="rdoSheetNoShowLarge" Text="是" />
+    <asp:RadioButton ID="rdoSheetNoShowLargeN" runat="server" GroupName="rdoSheetNoShowLarge" Text="否" /></div>
+    <div>禁止编辑大额单据数量：<asp:RadioButton ID="rdoEditLargeQtyY" runat="server" GroupName="rdoEditLargeQty" Text="是" />
+    <asp:RadioButton ID="rdoEditLargeQtyN" runat="server" GroupName="rdoEditLargeQty" Text="否" /></div>
     <div>后台单据POS打印字体大小：<asp:TextBox ID="txtSheetPosPrintFontSize" runat="server" /></div>
-    <asp:RadioButton ID="rdoPOSPrintShowSendY" runat="server" GroupName="rdoPOSPrintShowSend" Text="是" />
-    <asp:RadioButton ID="rdoPOSPrintShowSendN" runat="server" GroupName="rdoPOSPrintShowSend" Text="否" />
+    <div>POS打印显示送货信息：<asp:RadioButton ID="rdoPOSPrintShowSendY" runat="server" GroupName="rdoPOSPrintShowSend" Text="是" />
+    <asp:RadioButton ID="rdoPOSPrintShowSendN" runat="server" GroupName="rdoPOSPrintShowSend" Text="否" /></div>
     <div>电子秤条码标识：<asp:TextBox ID="txtFreshNo" runat="server" /></div>
     <div>条码金额精度：<asp:TextBox ID="txtFreshAmt" runat="server" /></div>
     <div>条码重量精度：<asp:TextBox ID="txtFreshWgt" runat="server" /></div>

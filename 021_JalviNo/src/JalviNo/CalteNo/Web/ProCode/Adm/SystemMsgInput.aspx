@@ -11,11 +11,11 @@
     <asp:TextBox ID="hidItem" runat="server" Style="display: none" />
     <asp:TextBox ID="hidBtnState" runat="server" Style="display: none" />
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
-    <asp:TextBox ID="oper_name" runat="server" />
-    <asp:TextBox ID="oper_date" runat="server" />
-    <uc:UCBaseCode ID="txtTo" runat="server" UCBaseType="Branch" />
-    <asp:TextBox ID="msg_subject" runat="server" />
-    <asp:TextBox ID="msg_detail" runat="server" />
+    <div>发布人：<asp:TextBox ID="oper_name" runat="server" /></div>
+    <div>发布日期：<asp:TextBox ID="oper_date" runat="server" /></div>
+    <div>收件门店：<uc:UCBaseCode ID="txtTo" runat="server" UCBaseType="Branch" /></div>
+    <div>主题：<asp:TextBox ID="msg_subject" runat="server" /></div>
+    <div>内容：<asp:TextBox ID="msg_detail" runat="server" /></div>
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />

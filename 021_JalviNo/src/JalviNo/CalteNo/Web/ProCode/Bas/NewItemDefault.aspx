@@ -21,7 +21,7 @@
     <div>订货周期（天）：<asp:TextBox ID="txtPoCycle" runat="server" /></div>
     <div>商品价格：<asp:TextBox ID="txtPrice" runat="server" /></div>
     <div>进项税率：<asp:TextBox ID="txtPurchaseTax" runat="server" /></div>
-    <asp:TextBox ID="txtRate" runat="server" />
+    <div>返利比率：<asp:TextBox ID="txtRate" runat="server" /></div>
     <div>最低售价：<asp:TextBox ID="txtSaleMinPrice" runat="server" /></div>
     <div>最新售价：<asp:TextBox ID="txtSalePrice" runat="server" /></div>
     <div>销项税率：<asp:TextBox ID="txtSaleTax" runat="server" /></div>

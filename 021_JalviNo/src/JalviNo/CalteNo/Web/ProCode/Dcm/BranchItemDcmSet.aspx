@@ -2,7 +2,7 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
     <h3>门店配送商品</h3>
-    <asp:TextBox ID="txtCardID" runat="server" />
+    <div>关键字：<asp:TextBox ID="txtCardID" runat="server" /></div>
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
     <asp:TextBox ID="hidCardID" runat="server" Style="display: none" />
@@ -19,5 +19,5 @@
     <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="设置" />
     <asp:Button ID="hidbtnNext" runat="server" OnClick="hidbtnNext_Click" Text="hidbtnNext" Style="display: none" />
     <asp:Button ID="hidbtnOn" runat="server" OnClick="hidbtnOn_Click" Text="hidbtnOn" Style="display: none" />
-    <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Button1" />
+    <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="导入" />
 </asp:Content>

@@ -30,16 +30,16 @@
     <table><tr id="tr_DcmFastInY" runat="server"><td></td></tr></table>
     <div>总部直接快速调货：<asp:RadioButton ID="rdoDcmFastInY" runat="server" GroupName="rdoDcmFastIn" Text="启用" />
     <asp:RadioButton ID="rdoDcmFastInN" runat="server" GroupName="rdoDcmFastIn" Text="不启用" /></div>
-    <asp:CheckBox ID="chkFastInZB" runat="server" />
-    <asp:CheckBox ID="chkFastInMD" runat="server" />
+    <asp:CheckBox ID="chkFastInZB" runat="server" Text="调入来自总部" />
+    <asp:CheckBox ID="chkFastInMD" runat="server" Text="调入来自门店" />
     <div>直调入库上限控制：<asp:RadioButton ID="rdoStockageBoundIN_Y" runat="server" GroupName="rdoStockageBoundIN_" Text="启用" />
     <asp:RadioButton ID="rdoStockageBoundIN_N" runat="server" GroupName="rdoStockageBoundIN_" Text="不启用" /></div>
-    <asp:RadioButton ID="rdoStockageBoundIN_Y1" runat="server" GroupName="rdoStockageBoundIN_Y" />
-    <asp:RadioButton ID="rdoStockageBoundIN_Y2" runat="server" GroupName="rdoStockageBoundIN_Y" />
+    <div>控制方式：<asp:RadioButton ID="rdoStockageBoundIN_Y1" runat="server" GroupName="rdoStockageBoundIN_Y" Text="启用下限" />
+    <asp:RadioButton ID="rdoStockageBoundIN_Y2" runat="server" GroupName="rdoStockageBoundIN_Y" Text="启用上限" /></div>
     <div>直调出库下限控制：<asp:RadioButton ID="rdoStockageBoundOut_Y" runat="server" GroupName="rdoStockageBoundOut_" Text="启用" />
     <asp:RadioButton ID="rdoStockageBoundOut_N" runat="server" GroupName="rdoStockageBoundOut_" Text="不启用" /></div>
-    <asp:RadioButton ID="rdoStockageBoundOut_Y1" runat="server" GroupName="rdoStockageBoundOut_Y" />
-    <asp:RadioButton ID="rdoStockageBoundOut_Y2" runat="server" GroupName="rdoStockageBoundOut_Y" />
+    <div>控制方式：<asp:RadioButton ID="rdoStockageBoundOut_Y1" runat="server" GroupName="rdoStockageBoundOut_Y" Text="启用下限" />
+    <asp:RadioButton ID="rdoStockageBoundOut_Y2" runat="server" GroupName="rdoStockageBoundOut_Y" Text="启用上限" /></div>
     <div>门店要货单只可以引用一次：<asp:RadioButton ID="rdoDySheetOneY" runat="server" GroupName="rdoDySheetOne" Text="启用" />
     <asp:RadioButton ID="rdoDySheetOneN" runat="server" GroupName="rdoDySheetOne" Text="不启用" /></div>
     <div>要货申请单明细价格不能修改：<asp:RadioButton ID="rdoChangeDySheetPriceY" runat="server" GroupName="rdoChangeDySheetPrice" Text="启用" />
@@ -57,7 +57,7 @@
     <asp:RadioButton ID="rdoDIDifferenceN" runat="server" GroupName="rdoDIDifference" Text="不启用" /></div>
     <div>出库单产生验货单 (前台)：<asp:RadioButton ID="rdoDoCheckY" runat="server" GroupName="rdoDoCheck" OnCheckedChanged="rdoDoCheckY_CheckedChanged" AutoPostBack="True" Text="是" />
     <asp:RadioButton ID="rdoDoCheckN" runat="server" GroupName="rdoDoCheck" Text="否" /></div>
-    <asp:CheckBox ID="cbxDOOnly" runat="server" />
+    <asp:CheckBox ID="cbxDOOnly" runat="server" Text="仅直调出库单" />
     <div>调拨时只显示当前区域门店：<asp:RadioButton ID="rdoDeliveryOnlyAreaBranchY" runat="server" GroupName="rdoDeliveryOnlyAreaBranch" Text="是" />
     <asp:RadioButton ID="rdoDeliveryOnlyAreaBranchN" runat="server" GroupName="rdoDeliveryOnlyAreaBranch" Text="否" /></div>
     <table><tr id="trDeliveryOnlyAreaBranchMore" runat="server"><td></td></tr></table>
@@ -85,11 +85,11 @@
     <asp:RadioButton ID="rdoDOOnlyHeadN" runat="server" GroupName="rdoDOOnlyHead" Text="不启用" /></div>
     <div>要货单上限控制：<asp:RadioButton ID="rddySheetBoundIn_Y" runat="server" GroupName="rddySheetBoundIn_" Text="启用" />
     <asp:RadioButton ID="rddySheetBoundIn_N" runat="server" GroupName="rddySheetBoundIn_" Text="不启用" /></div>
-    <asp:RadioButton ID="rddySheetBoundIn_Y1" runat="server" GroupName="rddySheetBoundIn_Y" />
-    <asp:RadioButton ID="rddySheetBoundIn_Y2" runat="server" GroupName="rddySheetBoundIn_Y" />
-    <div>门店向上级机构申请的要货单是否允许选择仓库：<asp:RadioButton ID="rdoDcmBranchModeY" runat="server" GroupName="rdoDcmBranchMode" Text="是" />
-    <asp:RadioButton ID="rdoDcmBranchModeN" runat="server" GroupName="rdoDcmBranchMode" Text="否" />
-    <asp:RadioButton ID="rdoDcmBranchModeWareHouse" runat="server" GroupName="rdoDcmBranchMode" /></div>
+    <div>控制方式：<asp:RadioButton ID="rddySheetBoundIn_Y1" runat="server" GroupName="rddySheetBoundIn_Y" Text="启用下限" />
+    <asp:RadioButton ID="rddySheetBoundIn_Y2" runat="server" GroupName="rddySheetBoundIn_Y" Text="启用上限" /></div>
+    <div>门店向上级机构申请的要货单是否允许选择仓库：<asp:RadioButton ID="rdoDcmBranchModeY" runat="server" GroupName="rdoDcmBranchMode" Text="允许" />
+    <asp:RadioButton ID="rdoDcmBranchModeN" runat="server" GroupName="rdoDcmBranchMode" Text="不允许" />
+    <asp:RadioButton ID="rdoDcmBranchModeWareHouse" runat="server" GroupName="rdoDcmBranchMode" Text="必须指定仓库" /></div>
     <div>直调出库单单价低于成本价{0}倍时提示：<asp:RadioButton ID="rdoPriceOutCostPirceY" runat="server" GroupName="rdoPriceOutCostPirce" Text="启用" />
     <asp:RadioButton ID="rdoPriceOutCostPirceN" runat="server" GroupName="rdoPriceOutCostPirce" Text="禁用" /></div>
     <div>直调出库单单价低于成本价倍数提示：<asp:TextBox ID="txtPriceOutCount" runat="server" /></div>

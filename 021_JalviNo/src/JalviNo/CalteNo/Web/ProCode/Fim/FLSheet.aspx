@@ -4,11 +4,11 @@
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="CPHSheetMaster" runat="server">
     <h3>返利单</h3>
-    <uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" />
-    <uc:UCOperDate ID="txtBeginWithEnd" runat="server" />
-    <asp:TextBox ID="txtMemo" runat="server" />
+    <div>加盟店：<uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" /></div>
+    <div>日期：<uc:UCOperDate ID="txtBeginWithEnd" runat="server" /></div>
+    <div>备注：<asp:TextBox ID="txtMemo" runat="server" /></div>
     <asp:TextBox ID="hidSheetFLDate" runat="server" Style="display: none" />
-    <asp:Button ID="btnSupcust" runat="server" OnClick="btnSupcust_Click" Text="btnSupcust" />
+    <asp:Button ID="btnSupcust" runat="server" OnClick="btnSupcust_Click" Text="供应商" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="CHPSheetDetail" runat="server">
     <tc3:GridViewEx ID="gvStandard" runat="server" AutoGenerateColumns="false" OnCellEdit="gvStandard_CellEdit">

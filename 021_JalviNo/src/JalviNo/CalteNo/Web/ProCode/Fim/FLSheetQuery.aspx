@@ -3,7 +3,7 @@
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="CPHWhere" runat="server">
     <h3>返利单</h3>
-    <uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" />
+    <div>加盟店：<uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" /></div>
     <asp:RadioButtonList ID="rblStatus_flag" runat="server" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="CPHMessage" runat="server">

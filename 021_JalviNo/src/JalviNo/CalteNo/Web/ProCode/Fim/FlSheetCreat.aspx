@@ -10,7 +10,7 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <tc3:GridViewEx ID="gvStandard" runat="server" OnRowDataBound="gvStandard_RowDataBound" OnBind="gvStandard_Bind"></tc3:GridViewEx>
     <div>加盟店：<uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" /></div>
-    <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" Text="btnCreate" />
+    <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" Text="生成" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="打印" />
 </form>

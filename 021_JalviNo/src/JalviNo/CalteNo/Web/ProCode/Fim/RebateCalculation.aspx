@@ -7,9 +7,9 @@
 <form id="form1" runat="server">
     <h3>返利计算</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" />
-    <asp:RadioButton ID="r0" runat="server" />
-    <asp:Button ID="btnCalculate" runat="server" OnClick="btnCalculate_Click" Text="btnCalculate" />
+    <div>加盟店：<uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" /></div>
+    <div>计算方式：<asp:RadioButton ID="r0" runat="server" Text="按月计算" /></div>
+    <asp:Button ID="btnCalculate" runat="server" OnClick="btnCalculate_Click" Text="计算" />
 </form>
 </body>
 </html>

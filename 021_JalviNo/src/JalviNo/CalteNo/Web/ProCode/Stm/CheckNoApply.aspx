@@ -15,16 +15,16 @@
     <asp:TextBox ID="txtStatus" runat="server" />
     <div>盘点范围：<asp:DropDownList ID="ddlOperRange" runat="server" OnSelectedIndexChanged="ddlOperRange_OnSelectedIndexChanged" AutoPostBack="True" /></div>
     <asp:TextBox ID="txtBranchMsg" runat="server" />
-    <asp:Button ID="imgBtnBranch" runat="server" Text="imgBtnBranch" />
+    <asp:Button ID="imgBtnBranch" runat="server" Text="选择" />
     <div>门店：<asp:TextBox ID="txtBranchNo" runat="server" /></div>
     <asp:TextBox ID="txtBranchName" runat="server" />
     <div>类别/品牌：<asp:TextBox ID="txtClsBrandNo" runat="server" /></div>
-    <asp:Button ID="imgBtnClsBrandNo" runat="server" Text="imgBtnClsBrandNo" />
+    <asp:Button ID="imgBtnClsBrandNo" runat="server" Text="选择" />
     <asp:TextBox ID="txtClsBrandName" runat="server" />
     <asp:TextBox ID="txtRemark" runat="server" />
     <asp:Panel ID="branchDiv" runat="server"></asp:Panel>
     <asp:TextBox ID="keyWord" runat="server" Style="display: none" />
-    <asp:Button ID="btnBranchSearch" runat="server" Text="btnBranchSearch" />
+    <asp:Button ID="btnBranchSearch" runat="server" Text="查询" />
     <tc3:GridViewEx ID="gvBranch" runat="server" OnRowDataBound="gvBranch_RowDataBound"></tc3:GridViewEx>
     <asp:Button ID="select" runat="server" OnClick="select_OnClick" Text="select" />
 </form>

@@ -18,12 +18,12 @@
     <uc:UCBaseCode ID="ucTrandMark" runat="server" UCBaseType="TrandMark" />
     <div>区域：<uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" /></div>
     <asp:TextBox ID="txtShowItem" runat="server" />
-    <asp:Button ID="btnNO" runat="server" Text="btnNO" />
+    <asp:Button ID="btnNO" runat="server" Text="选择" />
     <asp:TextBox ID="txtItemNo" runat="server" />
     <asp:ImageButton ID="imgBtnItem" runat="server" />
     <asp:TextBox ID="txtItemName" runat="server" />
     <asp:TextBox ID="txtShowItemSubNo" runat="server" />
-    <asp:Button ID="btnSubNO" runat="server" Text="btnSubNO" />
+    <asp:Button ID="btnSubNO" runat="server" Text="选择" />
     <asp:TextBox ID="txtItemSubno" runat="server" />
     <asp:ImageButton ID="ImageButton1" runat="server" />
     <asp:TextBox ID="txtItemSubName" runat="server" />

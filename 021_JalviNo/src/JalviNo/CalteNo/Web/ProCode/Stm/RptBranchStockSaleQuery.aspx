@@ -17,12 +17,12 @@
     <uc:UCBranchNo ID="ucWarehouse" runat="server" UCBaseType="BranchStm" />
     <uc:UCBaseCode ID="ucTrandMark" runat="server" UCBaseType="TrandMark" />
     <asp:TextBox ID="txtShowItem" runat="server" />
-    <asp:Button ID="btnNO" runat="server" Text="btnNO" />
+    <asp:Button ID="btnNO" runat="server" Text="选择" />
     <asp:TextBox ID="txtItemNo" runat="server" />
     <asp:ImageButton ID="imgBtnItem" runat="server" />
     <asp:TextBox ID="txtItemName" runat="server" />
     <asp:TextBox ID="txtShowItemSubNo" runat="server" />
-    <asp:Button ID="btnSubNO" runat="server" Text="btnSubNO" />
+    <asp:Button ID="btnSubNO" runat="server" Text="选择" />
     <asp:TextBox ID="txtItemSubno" runat="server" />
     <asp:ImageButton ID="ImageButton1" runat="server" />
     <asp:TextBox ID="txtItemSubName" runat="server" />

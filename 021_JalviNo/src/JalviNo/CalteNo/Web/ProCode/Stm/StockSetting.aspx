@@ -7,9 +7,9 @@
     <asp:RadioButton ID="rdoYPLinkageN" runat="server" GroupName="rdoYPLinkage" Text="否" /></div>
     <div>商品出库时，库存量不足时提示：<asp:RadioButton ID="rdoStoreY" runat="server" GroupName="rdoStore" OnCheckedChanged="rdoStoreY_CheckedChanged" AutoPostBack="True" Text="启用" />
     <asp:RadioButton ID="rdoStoreN" runat="server" GroupName="rdoStore" OnCheckedChanged="rdoStoreN_CheckedChanged" AutoPostBack="True" Text="不启用" /></div>
-    <asp:RadioButton ID="rdoTips1" runat="server" GroupName="rdoTips" OnCheckedChanged="rdoTips1_CheckedChanged" AutoPostBack="True" />
-    <asp:RadioButton ID="rdoTips2" runat="server" GroupName="rdoTips" OnCheckedChanged="rdoTips2_CheckedChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="cbxTips" runat="server" />
+    <div>零库存提示方式：<asp:RadioButton ID="rdoTips1" runat="server" GroupName="rdoTips" OnCheckedChanged="rdoTips1_CheckedChanged" AutoPostBack="True" Text="方式1" />
+    <asp:RadioButton ID="rdoTips2" runat="server" GroupName="rdoTips" OnCheckedChanged="rdoTips2_CheckedChanged" AutoPostBack="True" Text="方式2" /></div>
+    <asp:CheckBox ID="cbxTips" runat="server" Text="仅总部" />
     <div>允许分店查询其他分店库存：<asp:RadioButton ID="rdoStockQueryY" runat="server" GroupName="rdoStockQuery" Text="启用" />
     <asp:RadioButton ID="rdoStockQueryN" runat="server" GroupName="rdoStockQuery" Text="不启用" /></div>
     <div>复核单录入时细数量时，与原单数量不一致时进行提示：<asp:RadioButton ID="rdoCHCheckQtyY" runat="server" GroupName="rdoCHCheckQty" Text="启用" />
