@@ -1,13 +1,13 @@
 <%@ Page Language="C#" MasterPageFile="~/ProCode/SettingPage.master" AutoEventWireup="true" Title="采购设置" Inherits="ProCode_Pur_PurchaseSetting" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CPHSettingDetail" runat="server">
     <h3>采购设置</h3>
-    <asp:RadioButton ID="rdoSupNoY" runat="server" GroupName="rdoSupNo" OnCheckedChanged="rdoSupNoY_CheckedChanged" AutoPostBack="True" Text="是" />
-    <asp:RadioButton ID="rdoSupNoN" runat="server" GroupName="rdoSupNo" OnCheckedChanged="rdoSupNoN_CheckedChanged" AutoPostBack="True" Text="否" />
+    <div>供应商自动生成编码：<asp:RadioButton ID="rdoSupNoY" runat="server" GroupName="rdoSupNo" OnCheckedChanged="rdoSupNoY_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoSupNoN" runat="server" GroupName="rdoSupNo" OnCheckedChanged="rdoSupNoN_CheckedChanged" AutoPostBack="True" Text="否" /></div>
     <div>编码位数：<asp:TextBox ID="txtSubNo" runat="server" /></div>
     <div>顺序号步长：<asp:TextBox ID="txtSubNum" runat="server" /></div>
-    <asp:DropDownList ID="ddlPris" runat="server" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True" />
+    <div>前缀类型：<asp:DropDownList ID="ddlPris" runat="server" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">固定前缀</asp:ListItem><asp:ListItem Value="1">区域编码</asp:ListItem></asp:DropDownList></div>
     <div id="divSub1" runat="server"></div>
-    <asp:TextBox ID="txtPreNum1" runat="server" />
+    <div>区域编码位数：<asp:TextBox ID="txtPreNum1" runat="server" /></div>
     <div id="divSub2" runat="server"></div>
     <div>固定前缀：<asp:TextBox ID="txtPreNum2" runat="server" /></div>
     <div>设置采购订单有效天数为：<asp:TextBox ID="txtSheetDate" runat="server" /></div>
@@ -50,17 +50,17 @@
     <asp:RadioButton ID="rdoInSheetN" runat="server" GroupName="rdoInSheet" Text="不启用" /></div>
     <div>按单退货时不能多次引用原始单据：<asp:RadioButton ID="rdoSheetReturnY" runat="server" GroupName="rdoSheetReturn" Text="启用" />
     <asp:RadioButton ID="rdoSheetReturnN" runat="server" GroupName="rdoSheetReturn" Text="不启用" /></div>
-    <asp:RadioButton ID="rdoPurInOutY" runat="server" GroupName="rdoPurInOut" Text="是" />
-    <asp:RadioButton ID="rdoPurInOutN" runat="server" GroupName="rdoPurInOut" Text="否" />
-    <asp:RadioButton ID="rdoAllowEditPMY" runat="server" GroupName="rdoAllowEditPM" Text="是" />
-    <asp:RadioButton ID="rdoAllowEditPMN" runat="server" GroupName="rdoAllowEditPM" Text="否" />
-    <asp:RadioButton ID="rdoGenSheetY" runat="server" GroupName="rdoGenSheet" Text="是" />
-    <asp:RadioButton ID="rdoGenSheetN" runat="server" GroupName="rdoGenSheet" Text="否" />
-    <asp:RadioButton ID="rdoOverNotInY" runat="server" GroupName="rdoOverNotIn" Text="是" />
-    <asp:RadioButton ID="rdoOverNotInN" runat="server" GroupName="rdoOverNotIn" Text="否" />
-    <asp:RadioButton ID="rdoPurTaxInputY" runat="server" GroupName="rdoPurTaxInput" Text="是" />
-    <asp:RadioButton ID="rdoPurTaxInputN" runat="server" GroupName="rdoPurTaxInput" Text="否" />
-    <div>采购向导修改库存：<asp:RadioButton ID="rdoPurGuideChangeStockY" runat="server" GroupName="rdoPurGuideChangeStock" Text="启用" />
+    <div>门店出入库由配送中心处理：<asp:RadioButton ID="rdoPurInOutY" runat="server" GroupName="rdoPurInOut" Text="是" />
+    <asp:RadioButton ID="rdoPurInOutN" runat="server" GroupName="rdoPurInOut" Text="否" /></div>
+    <div>允许修改采购订单：<asp:RadioButton ID="rdoAllowEditPMY" runat="server" GroupName="rdoAllowEditPM" Text="是" />
+    <asp:RadioButton ID="rdoAllowEditPMN" runat="server" GroupName="rdoAllowEditPM" Text="否" /></div>
+    <div>按分店要货量生成单据：<asp:RadioButton ID="rdoGenSheetY" runat="server" GroupName="rdoGenSheet" Text="是" />
+    <asp:RadioButton ID="rdoGenSheetN" runat="server" GroupName="rdoGenSheet" Text="否" /></div>
+    <div>超过订单数量不允许收货：<asp:RadioButton ID="rdoOverNotInY" runat="server" GroupName="rdoOverNotIn" Text="是" />
+    <asp:RadioButton ID="rdoOverNotInN" runat="server" GroupName="rdoOverNotIn" Text="否" /></div>
+    <div>采购录入税率：<asp:RadioButton ID="rdoPurTaxInputY" runat="server" GroupName="rdoPurTaxInput" Text="是" />
+    <asp:RadioButton ID="rdoPurTaxInputN" runat="server" GroupName="rdoPurTaxInput" Text="否" /></div>
+    <div>采购向导调整分店：<asp:RadioButton ID="rdoPurGuideChangeStockY" runat="server" GroupName="rdoPurGuideChangeStock" Text="启用" />
     <asp:RadioButton ID="rdoPurGuideChangeStockN" runat="server" GroupName="rdoPurGuideChangeStock" Text="禁用" /></div>
     <div>捆绑商品拆分应用商品促销价格：<asp:RadioButton ID="rdoCombineSplitUsePromotionY" runat="server" GroupName="rdoCombineSplitUsePromotion" Text="是" />
     <asp:RadioButton ID="rdoCombineSplitUsePromotionN" runat="server" GroupName="rdoCombineSplitUsePromotion" Text="否" /></div>

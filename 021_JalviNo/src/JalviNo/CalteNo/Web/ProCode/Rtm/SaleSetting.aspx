@@ -62,7 +62,7 @@
     <asp:RadioButton ID="rdoAcoPayN" runat="server" GroupName="rdoAcoPay" Text="否" /></div>
     <div>允许总部建立POS机：<asp:RadioButton ID="rdoHQPosY" runat="server" GroupName="rdoHQPos" Text="是" />
     <asp:RadioButton ID="rdoHQPosN" runat="server" GroupName="rdoHQPos" Text="否" /></div>
-    <div>金额尾数处理方式：<asp:DropDownList ID="ddlMoneyType" runat="server" /></div>
+    <div>金额尾数处理方式：<asp:DropDownList ID="ddlMoneyType" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1.0">1.0</asp:ListItem><asp:ListItem Value="0.1">0.1</asp:ListItem><asp:ListItem Value="0.5">0.5</asp:ListItem><asp:ListItem Value="0.05">0.05</asp:ListItem><asp:ListItem Value="0.9">0.9</asp:ListItem></asp:DropDownList></div>
     <div>销售零(负)库存商品时提示：<asp:RadioButton ID="rdoStoteTipY" runat="server" GroupName="rdoStoteTip" Text="是" />
     <asp:RadioButton ID="rdoStoteTipN" runat="server" GroupName="rdoStoteTip" Text="否" /></div>
     <div>销售零(负)库存商品：<asp:RadioButton ID="rdoStoteSaleY" runat="server" GroupName="rdoStoteSale" Text="否" />
