@@ -62,7 +62,7 @@
     <asp:RadioButton ID="rdoAcoPayN" runat="server" GroupName="rdoAcoPay" Text="否" /></div>
     <div>允许总部建立POS机：<asp:RadioButton ID="rdoHQPosY" runat="server" GroupName="rdoHQPos" Text="是" />
     <asp:RadioButton ID="rdoHQPosN" runat="server" GroupName="rdoHQPos" Text="否" /></div>
-    <div>金额尾数处理方式：<asp:DropDownList ID="ddlMoneyType" runat="server" /></div>
+    <div>金额尾数处理方式：<asp:DropDownList ID="ddlMoneyType" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1.0">1.0</asp:ListItem><asp:ListItem Value="0.1">0.1</asp:ListItem><asp:ListItem Value="0.5">0.5</asp:ListItem><asp:ListItem Value="0.05">0.05</asp:ListItem><asp:ListItem Value="0.9">0.9</asp:ListItem></asp:DropDownList></div>
     <div>销售零(负)库存商品时提示：<asp:RadioButton ID="rdoStoteTipY" runat="server" GroupName="rdoStoteTip" Text="是" />
     <asp:RadioButton ID="rdoStoteTipN" runat="server" GroupName="rdoStoteTip" Text="否" /></div>
     <div>销售零(负)库存商品：<asp:RadioButton ID="rdoStoteSaleY" runat="server" GroupName="rdoStoteSale" Text="否" />
@@ -204,7 +204,7 @@
     <table><tr id="JCLimitDaysShow" runat="server"><td></td></tr></table>
     <div>前台寄存只寄存n天内的销售单：<asp:RadioButton ID="rdoJCLimitDaysY" runat="server" GroupName="rdoJCLimitDays" OnCheckedChanged="rdoJCLimitDaysY_CheckedChanged" AutoPostBack="True" Text="启用" />
     <asp:RadioButton ID="rdoJCLimitDaysN" runat="server" GroupName="rdoJCLimitDays" OnCheckedChanged="rdoJCLimitDaysN_CheckedChanged" AutoPostBack="True" Text="不启用" /></div>
-    <div>启用：<asp:TextBox ID="JCLimitDays" runat="server" /></div>
+    <div>限制天数：<asp:TextBox ID="JCLimitDays" runat="server" /></div>
     <div>加盟商跨店取货：<asp:RadioButton ID="rdoJMZBJCQHY" runat="server" GroupName="rdoJMZBJCQH" Text="是" />
     <asp:RadioButton ID="rdoJMZBJCQHN" runat="server" GroupName="rdoJMZBJCQH" Text="否" /></div>
     <div>寄存允许跨店取货：<asp:RadioButton ID="rdoluggegeY" runat="server" GroupName="rdoluggege" Text="是" />
@@ -362,7 +362,7 @@
     <asp:RadioButton ID="rdoAndroidPromN" runat="server" GroupName="rdoAndroidProm" Text="否" /></div>
     <div>是否启用促销方案：<asp:RadioButton ID="rdoAndroidPromPlanY" runat="server" GroupName="rdoAndroidPromPlan" Text="是" />
     <asp:RadioButton ID="rdoAndroidPromPlanN" runat="server" GroupName="rdoAndroidPromPlan" Text="否" /></div>
-    <div>优惠过的商品参与买满促销，必须要check root set opt.：<asp:RadioButton ID="rdoAndroidDiscountInPromY" runat="server" GroupName="rdoAndroidDiscountInProm" Text="是" />
+    <div>优惠过的商品参与买满促销：<asp:RadioButton ID="rdoAndroidDiscountInPromY" runat="server" GroupName="rdoAndroidDiscountInProm" Text="是" />
     <asp:RadioButton ID="rdoAndroidDiscountInPromN" runat="server" GroupName="rdoAndroidDiscountInProm" Text="否" /></div>
     <div>相同促销范围的买满送赠品促销方案只能选择一个：<asp:RadioButton ID="rdoAndroidOnlyOneInSameRangeY" runat="server" GroupName="rdoAndroidOnlyOneInSameRange" Text="是" />
     <asp:RadioButton ID="rdoAndroidOnlyOneInSameRangeN" runat="server" GroupName="rdoAndroidOnlyOneInSameRange" Text="否" /></div>
@@ -370,4 +370,19 @@
     <asp:RadioButton ID="rdoAndroidModifyQtyWhenSendN" runat="server" GroupName="rdoAndroidModifyQtyWhenSend" Text="否" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="Button2" runat="server" Text="返回" />
+<script type="text/javascript">
+    /* After a save the options that depend on a radio are open or closed again as the page opens them (GetData):
+       the per-kind stock boxes follow 销售零(负)库存商品, the prompts follow their 弹出 radios, the member-number
+       boxes follow 输入会员号, the platform options follow 促销中台. */
+    function SetRadio() {
+        function on(id) { var e = _el(id); return !!(e && e.checked); }
+        function open(ids, flag) { ids.forEach(function (id) { var e = _el(id); if (e) e.disabled = !flag; }); }
+        open(['cbStandardItems', 'cbBatchItems'], on('rdoStoteSaleY'));
+        open(['rdoSetUserPopCouponWhenPayTip_Y', 'rdoSetUserPopCouponWhenPayTip_N'], on('rdoSetUserPopCouponWhenPay_Y'));
+        open(['rdoSetUserPopSavPayWhenPayTip_Y', 'rdoSetUserPopSavPayWhenPayTip_N'], on('rdoSetUserPopSavPayWhenPay_Y'));
+        open(['ckbSaleVipAutoJalviNo', 'ckbSaleVipAutoKZ'], on('rdoSaleVipNoInputY'));
+        open(['rdoAndroidPromPlanY', 'rdoAndroidPromPlanN', 'rdoAndroidDiscountInPromY', 'rdoAndroidDiscountInPromN',
+            'rdoAndroidOnlyOneInSameRangeY', 'rdoAndroidOnlyOneInSameRangeN', 'rdoAndroidModifyQtyWhenSendY', 'rdoAndroidModifyQtyWhenSendN'], on('rdoAndroidPromY'));
+    }
+</script>
 </asp:Content>
