@@ -3,90 +3,91 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>供应商</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>供应商</h3>
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TextBox ID="hidItem" runat="server" />
-    <asp:TextBox ID="hidBtnState" runat="server" />
-    <asp:TextBox ID="hidSelect" runat="server" />
+    <asp:TextBox ID="hidItem" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidBtnState" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSelect" runat="server" Style="display: none" />
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
-    <asp:Button ID="btnBaseInfo" runat="server" Text="btnBaseInfo" />
-    <asp:Button ID="btnShopCardPicture" runat="server" Text="btnShopCardPicture" />
-    <asp:Button ID="btnAccNoPicture" runat="server" Text="btnAccNoPicture" />
-    <asp:Button ID="btnSupplyFee" runat="server" Text="btnSupplyFee" />
+    <asp:Button ID="btnBaseInfo" runat="server" Text="基本信息" />
+    <asp:Button ID="btnShopCardPicture" runat="server" Text="营业执照图片" />
+    <asp:Button ID="btnAccNoPicture" runat="server" Text="账户图片" />
+    <asp:Button ID="btnSupplyFee" runat="server" Text="收费项目" />
     <asp:HiddenField ID="HLastID" runat="server" />
     <asp:HiddenField ID="HLastName" runat="server" />
-    <asp:TextBox ID="txtSupcustNo" runat="server" />
+    编码：<asp:TextBox ID="txtSupcustNo" runat="server" />
     <asp:Label ID="lblAutoSet" runat="server"></asp:Label>
-    <asp:TextBox ID="txtSupName" runat="server" />
-    <asp:TextBox ID="txtSupMan" runat="server" />
-    <asp:TextBox ID="txtSubNo" runat="server" />
-    <asp:TextBox ID="txtOther1" runat="server" />
-    <asp:TextBox ID="txtSupTel" runat="server" />
-    <asp:TextBox ID="txtSupAddr" runat="server" />
-    <asp:TextBox ID="txtSupFax" runat="server" />
-    <asp:TextBox ID="txtZip" runat="server" />
-    <asp:TextBox ID="txtSupEmail" runat="server" />
-    <asp:Label ID="lblSaleWay" runat="server"></asp:Label>
-    <asp:Label ID="lblCombRate" runat="server"></asp:Label>
+    名称：<asp:TextBox ID="txtSupName" runat="server" />
+    联系人：<asp:TextBox ID="txtSupMan" runat="server" />
+    助记码：<asp:TextBox ID="txtSubNo" runat="server" />
+    其他1：<asp:TextBox ID="txtOther1" runat="server" />
+    电话：<asp:TextBox ID="txtSupTel" runat="server" />
+    地址：<asp:TextBox ID="txtSupAddr" runat="server" />
+    传真：<asp:TextBox ID="txtSupFax" runat="server" />
+    邮编：<asp:TextBox ID="txtZip" runat="server" />
+    邮箱：<asp:TextBox ID="txtSupEmail" runat="server" />
+    <asp:Label ID="lblSaleWay" runat="server">经营方式：</asp:Label>
+    <asp:Label ID="lblCombRate" runat="server">联营扣率：</asp:Label>
     <asp:DropDownList ID="ddlSaleWay" runat="server" OnSelectedIndexChanged="ddlSaleWay_SelectedIndexChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtCombRate" runat="server" />
-    <asp:TextBox ID="hidChange" runat="server" />
-    <uc:UCBaseCode ID="txtOperID" runat="server" />
-    <asp:DropDownList ID="ddlRegionNo" runat="server" />
-    <asp:DropDownList ID="ddlPayFlag" runat="server" />
-    <asp:DropDownList ID="ddlCheckOutFlag" runat="server" />
-    <asp:DropDownList ID="ddlOrderFlag" runat="server" />
-    <asp:Label ID="lblAccLevelC" runat="server"></asp:Label>
-    <asp:Label ID="lblpo_cycle" runat="server"></asp:Label>
+    <asp:TextBox ID="hidChange" runat="server" Style="display: none" />
+    业务员：<uc:UCBaseCode ID="txtOperID" runat="server" />
+    区域：<asp:DropDownList ID="ddlRegionNo" runat="server" />
+    付款方式：<asp:DropDownList ID="ddlPayFlag" runat="server" />
+    结账方式：<asp:DropDownList ID="ddlCheckOutFlag" runat="server" />
+    订货方式：<asp:DropDownList ID="ddlOrderFlag" runat="server" />
+    <asp:Label ID="lblAccLevelC" runat="server">价格等级：</asp:Label>
+    <asp:Label ID="lblpo_cycle" runat="server">采购周期：</asp:Label>
     <asp:TextBox ID="txtpo_cycle" runat="server" />
     <asp:DropDownList ID="ddlAccLevel" runat="server" />
-    <asp:TextBox ID="txtSupAcctBack" runat="server" />
-    <asp:TextBox ID="txtCheckOutDay" runat="server" />
-    <asp:TextBox ID="txtSupAcctNo" runat="server" />
-    <asp:TextBox ID="txtCheckOutDate" runat="server" />
-    <asp:TextBox ID="txtShopCard" runat="server" />
-    <asp:TextBox ID="txtOther3" runat="server" />
-    <asp:TextBox ID="txtRegType" runat="server" />
-    <asp:DropDownList ID="ddlSupType" runat="server" />
-    <asp:Label ID="lblCreditAmt" runat="server"></asp:Label>
-    <asp:Label ID="lblAccLevelS" runat="server"></asp:Label>
+    开户银行：<asp:TextBox ID="txtSupAcctBack" runat="server" />
+    结账周期：<asp:TextBox ID="txtCheckOutDay" runat="server" />
+    银行账号：<asp:TextBox ID="txtSupAcctNo" runat="server" />
+    结账日期：<asp:TextBox ID="txtCheckOutDate" runat="server" />
+    营业执照号：<asp:TextBox ID="txtShopCard" runat="server" />
+    其他3：<asp:TextBox ID="txtOther3" runat="server" />
+    注册类型：<asp:TextBox ID="txtRegType" runat="server" />
+    类型：<asp:DropDownList ID="ddlSupType" runat="server" />
+    <asp:Label ID="lblCreditAmt" runat="server">信用额度：</asp:Label>
+    <asp:Label ID="lblAccLevelS" runat="server">供应商价格：</asp:Label>
     <asp:DropDownList ID="ddlAccLevelS" runat="server" />
     <asp:TextBox ID="txtCreditAmt" runat="server" />
-    <asp:TextBox ID="txtSupTaxNo" runat="server" />
-    <asp:Label ID="lblAccLevel" runat="server"></asp:Label>
-    <asp:Label ID="lblOther1" runat="server"></asp:Label>
+    税号：<asp:TextBox ID="txtSupTaxNo" runat="server" />
+    <asp:Label ID="lblAccLevel" runat="server">价格等级：</asp:Label>
+    <asp:Label ID="lblOther1" runat="server">所属机构：</asp:Label>
     <asp:TextBox ID="txtAccLevel" runat="server" />
-    <uc:UCBaseCode ID="ucOther1" runat="server" />
-    <asp:TextBox ID="txtSupAcctName" runat="server" />
-    <asp:Label ID="lblBackupAmt" runat="server"></asp:Label>
+    <uc:UCBaseCode ID="ucOther1" runat="server" UCBaseType="Branch" />
+    账户名称：<asp:TextBox ID="txtSupAcctName" runat="server" />
+    <asp:Label ID="lblBackupAmt" runat="server">保底定额：</asp:Label>
     <asp:TextBox ID="txtBackupAmt" runat="server" />
-    <asp:Label ID="lblDiscount" runat="server"></asp:Label>
+    <asp:Label ID="lblDiscount" runat="server">代销扣率：</asp:Label>
     <asp:TextBox ID="txtDiscount" runat="server" />
-    <asp:Label ID="lblvip" runat="server"></asp:Label>
+    <asp:Label ID="lblvip" runat="server">会员：</asp:Label>
     <uc:UCBaseCode ID="ucvip" runat="server" />
     <table><tr><td id="trBranchNo" runat="server"></td></tr></table>
     <asp:Label ID="lblBranchNo" runat="server"></asp:Label>
     <asp:Image ID="img_UpPic" runat="server" />
-    <asp:Button ID="btnUpload1" runat="server" OnClick="btnUpload1_Click" Text="btnUpload1" />
-    <asp:Button ID="btnDelImg1" runat="server" OnClick="btnDelImg1_Click" Text="btnDelImg1" />
-    <asp:Button ID="btnHid" runat="server" OnClick="btnHid_Click" Text="btnHid" />
-    <asp:Button ID="btnCloseUpload" runat="server" OnClick="btnCloseUpload_Click" Text="btnCloseUpload" />
+    <asp:Button ID="btnUpload1" runat="server" OnClick="btnUpload1_Click" Text="上传" />
+    <asp:Button ID="btnDelImg1" runat="server" OnClick="btnDelImg1_Click" Text="删除图片" />
+    <asp:Button ID="btnHid" runat="server" OnClick="btnHid_Click" Text="btnHid" Style="display: none" />
+    <asp:Button ID="btnCloseUpload" runat="server" OnClick="btnCloseUpload_Click" Text="btnCloseUpload" Style="display: none" />
     <asp:HiddenField ID="hidPageName" runat="server" />
     <asp:HiddenField ID="hidImg" runat="server" />
     <asp:Image ID="img_UpPic2" runat="server" />
-    <asp:Button ID="btnUpload2" runat="server" OnClick="btnUpload2_Click" Text="btnUpload2" />
-    <asp:Button ID="btnDelImg2" runat="server" OnClick="btnDelImg2_Click" Text="btnDelImg2" />
+    <asp:Button ID="btnUpload2" runat="server" OnClick="btnUpload2_Click" Text="上传" />
+    <asp:Button ID="btnDelImg2" runat="server" OnClick="btnDelImg2_Click" Text="删除图片" />
     <asp:Label ID="lbSupplyFeeEmpty" runat="server"></asp:Label>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <tc3:GridViewEx ID="gridSupplyFee" runat="server" OnBind="gridSupplyFee_Bind"></tc3:GridViewEx>
-    <asp:CheckBox ID="cbxAdd" runat="server" />
-    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
-    <asp:Button ID="btnCopy" runat="server" OnClick="btnCopy_Click" Text="btnCopy" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
+    <asp:CheckBox ID="cbxAdd" runat="server" Text="连续新增" />
+    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
+    <asp:Button ID="btnCopy" runat="server" OnClick="btnCopy_Click" Text="复制" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />
     <asp:HiddenField ID="HisSave" runat="server" />
 </form>
 </body>

@@ -2,16 +2,17 @@
 <%@ Register Src="~/Controls/UCPictureUpload.ascx" TagName="UCPictureUpload" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>上传</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>上传</h3>
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:HiddenField ID="PageName" runat="server" />
     <asp:HiddenField ID="SaveImgPath" runat="server" />
-    <uc:UCPictureUpload ID="upLoadImg" runat="server" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="btnClose" />
+    图片：<uc:UCPictureUpload ID="upLoadImg" runat="server" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />
 <script type="text/javascript">
     /* ControParam is the opener's "button|page-kind box|picture box". */
     function _openerBox(controlParam, i) {
