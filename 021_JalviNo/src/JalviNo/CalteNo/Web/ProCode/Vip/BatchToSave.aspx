@@ -19,7 +19,7 @@
     <asp:TextBox ID="hidTxtLoad" runat="server" Style="display: none" />
     <tc3:GridViewEx ID="gvVipInfoList" runat="server" AutoGenerateColumns="False" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound">
         <Columns>
-            <tc3:TemplateFieldEx ColName="Selected" HeaderText="选择"><ItemTemplate><input type="checkbox" id="cbSelected" runat="server" checked="checked" /></ItemTemplate></tc3:TemplateFieldEx>
+            <tc3:TemplateFieldEx ColName="Selected" HeaderText="选择"><ItemTemplate><input type="checkbox" id="cbSelected" runat="server" checked="true" /></ItemTemplate></tc3:TemplateFieldEx>
             <tc3:BoundFieldEx ColName="vip_name" DataField="vip_name" HeaderText="姓名" />
             <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="会员ID" />
             <tc3:BoundFieldEx ColName="card_no" DataField="card_no" HeaderText="会员卡号" />

@@ -13,7 +13,7 @@
     <asp:TextBox ID="hidNotCheckMod" runat="server" Style="display: none" />
     <asp:Image ID="Image8" runat="server" />
     <div id="sp_basic" runat="server"></div>
-    <div>原卡：<uc:UCBaseCode ID="txtVipInfoNO" runat="server" UCBaseType="MemberInfo" /></div>
+    <div>原卡：<uc:UCBaseCode ID="txtVipInfoNO" runat="server" UCBaseType="VipInfo" /></div>
     <asp:TextBox ID="TextBox1" runat="server" Style="display: none" />
     <asp:TextBox ID="tbStatus2" runat="server" Style="display: none" />
     <asp:TextBox ID="validate2" runat="server" Style="display: none" />

@@ -14,7 +14,7 @@
     <asp:Image ID="Image8" runat="server" />
     <div id="sp_basic" runat="server"></div>
     查询条件：<asp:DropDownList ID="ddlCondition" runat="server"><asp:ListItem Value="0" Text="卡ID" /><asp:ListItem Value="1" Text="卡号" /><asp:ListItem Value="2" Text="手机号" /><asp:ListItem Value="3" Text="姓名" /></asp:DropDownList>
-    <div>卡ID：<uc:UCBaseCode ID="txtVipInfoNO" runat="server" UCBaseType="MemberInfo" /></div>
+    <div>卡ID：<uc:UCBaseCode ID="txtVipInfoNO" runat="server" UCBaseType="VipInfo" /></div>
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <asp:Button ID="btnOperateGS" runat="server" Text="挂失" Style="display: none" />
     <asp:Button ID="btnOperateHF" runat="server" Text="恢复" Style="display: none" />

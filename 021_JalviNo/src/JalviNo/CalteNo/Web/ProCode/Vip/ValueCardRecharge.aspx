@@ -18,7 +18,7 @@
     <div>充值金额：<asp:TextBox ID="recharge_amt" runat="server" OnTextChanged="recharge_amt_TextChanged" AutoPostBack="True" /></div>
     <div>实付金额：<asp:TextBox ID="pay_amt" runat="server" /></div>
     <div>付款方式：<asp:DropDownList ID="ddlPayType" runat="server" /></div>
-    <div>营业员：<uc:UCBaseCode ID="txtSaleman" runat="server" UCBaseType="Sale" /></div>
+    <div>营业员：<uc:UCBaseCode ID="txtSaleman" runat="server" UCBaseType="Saleman" /></div>
     <div>备注：<asp:TextBox ID="txtMemo" runat="server" /></div>
     <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="充值" />
     <asp:Button ID="btnPosCardPrint" runat="server" Style="display: none" OnClick="btnPosCardPrint_Click" Text="打印充值凭证" />

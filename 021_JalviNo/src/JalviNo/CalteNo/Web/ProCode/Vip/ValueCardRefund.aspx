@@ -21,7 +21,7 @@
     <div>付款方式：<asp:DropDownList ID="ddlPayType" runat="server" /></div>
     <div>实退金额：<asp:TextBox ID="pay_amt" runat="server" /></div>
     <asp:TextBox ID="hidZfbPayAmt" runat="server" Style="display: none" />
-    <div>营业员：<uc:UCBaseCode ID="txtSaleman" runat="server" UCBaseType="Sale" /></div>
+    <div>营业员：<uc:UCBaseCode ID="txtSaleman" runat="server" UCBaseType="Saleman" /></div>
     <div>备注：<asp:TextBox ID="txtMemo" runat="server" /></div>
     <div id="divList">
     <tc3:GridViewEx ID="gvList" runat="server" AutoGenerateColumns="False" OnBind="gvList_Bind">

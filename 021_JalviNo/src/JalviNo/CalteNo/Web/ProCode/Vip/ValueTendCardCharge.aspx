@@ -12,15 +12,15 @@
     <button type="button" id="btnAdd" runat="server" OnServerClick="btnAdd_Click">新增</button>
     <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">保存</button>
     <button type="button" id="btnOpen" runat="server">打开</button>
-    <button type="button" id="btnApprove" runat="server" disabled="disabled" OnServerClick="btnApprove_Click">审核</button>
-    <button type="button" id="btnDelete" runat="server" disabled="disabled" OnServerClick="btnDelete_Click">删除</button>
+    <button type="button" id="btnApprove" runat="server" disabled="true" OnServerClick="btnApprove_Click">审核</button>
+    <button type="button" id="btnDelete" runat="server" disabled="true" OnServerClick="btnDelete_Click">删除</button>
     <button type="button" id="btnExit" runat="server">关闭</button>
     <asp:Button ID="btnLoad" runat="server" OnClick="btnLoad_Click" Text="刷新" Style="display: none" />
     <asp:HiddenField ID="HIsChange" runat="server" />
     <asp:Image ID="Image3" runat="server" />
     <div id="spTitle" runat="server"></div>
     <div>单号：<asp:TextBox ID="txtSheetNO" runat="server" /></div>
-    <div><asp:Label ID="lblVipNO" runat="server" Text="会员："></asp:Label><uc:UCBaseCode ID="txtUcVipID" runat="server" UCBaseType="MemberInfo" /></div>
+    <div><asp:Label ID="lblVipNO" runat="server" Text="会员："></asp:Label><uc:UCBaseCode ID="txtUcVipID" runat="server" UCBaseType="VipInfo" /></div>
     <asp:HiddenField ID="txtVipNO" runat="server" />
     <asp:Button ID="btnLoadItem" runat="server" OnClick="btnLoadItem_Click" Text="刷新" Style="display: none" />
     <div><asp:Label ID="lblOriItem" runat="server" Text="转出项目："></asp:Label><asp:DropDownList ID="ddlOriItem" runat="server" OnSelectedIndexChanged="ddlOriItem_SelectedIndexChanged" AutoPostBack="True" /></div>

@@ -16,11 +16,11 @@
     <asp:Image ID="Image3" runat="server" />
     <div id="spTitle" runat="server"></div>
     <div>单号：<asp:TextBox ID="txtSheetNO" runat="server" /></div>
-    <div><asp:Label ID="lblVipNO" runat="server" Text="会员："></asp:Label><uc:UCBaseCode ID="txtUcVipID" runat="server" UCBaseType="MemberInfo" /></div>
+    <div><asp:Label ID="lblVipNO" runat="server" Text="会员："></asp:Label><uc:UCBaseCode ID="txtUcVipID" runat="server" UCBaseType="VipInfo" /></div>
     <asp:HiddenField ID="txtVipNO" runat="server" />
     <asp:Button ID="btnLoadItem" runat="server" OnClick="btnLoadItem_Click" Text="刷新" Style="display: none" />
     <div><asp:Label ID="lblFillAmt" runat="server" Text="充值金额："></asp:Label><asp:TextBox ID="txtFillAmt" runat="server" /></div>
-    <div>营业员：<uc:UCBaseCode ID="ucSaleman" runat="server" UCBaseType="Sale" /></div>
+    <div>营业员：<uc:UCBaseCode ID="ucSaleman" runat="server" UCBaseType="Saleman" /></div>
     <div>付款方式：<asp:DropDownList ID="ddlPayWay" runat="server" /></div>
     <asp:Button ID="hidPayBack" runat="server" OnClick="hidPayBack_Click" Text="刷新" Style="display: none" />
     <div><asp:Label ID="lblComments" runat="server" Text="备注："></asp:Label><asp:TextBox ID="txtComments" runat="server" OnTextChanged="txtComments_TextChanged" AutoPostBack="True" /></div>

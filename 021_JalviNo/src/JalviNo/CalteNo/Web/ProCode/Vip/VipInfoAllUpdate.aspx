@@ -24,8 +24,8 @@
     <div>积分有效期：<asp:TextBox ID="txtIntegralValidity" runat="server" /></div>
     <div>手机：<asp:TextBox ID="txtMobile" runat="server" /></div>
     <div>剩余积分大于：<asp:TextBox ID="txtPointGreater" runat="server" /></div>
-    <div>修改营业员为：<uc:UCBaseCode ID="txtSale" runat="server" UCBaseType="Sale" /></div>
-    <div>营业员：<uc:UCBaseCode ID="txtSaleman" runat="server" UCBaseType="Sale" /></div>
+    <div>修改营业员为：<uc:UCBaseCode ID="txtSale" runat="server" UCBaseType="Saleman" /></div>
+    <div>营业员：<uc:UCBaseCode ID="txtSaleman" runat="server" UCBaseType="Saleman" /></div>
     <div>储值有效期：<asp:TextBox ID="txtStoredValidityDate" runat="server" /></div>
     <div>会员ID：<asp:TextBox ID="txtVipCardId" runat="server" /></div>
     <div>会员等级：<uc:UCBaseCode ID="txtVipType" runat="server" UCBaseType="VipType" /></div>
