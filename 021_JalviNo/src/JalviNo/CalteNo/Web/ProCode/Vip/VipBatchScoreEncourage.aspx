@@ -1,30 +1,24 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_VipBatchScoreEncourage" %>
+<%@ Page MasterPageFile="~/MasterPage.master" Title="批量积分奖励" Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_VipBatchScoreEncourage" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
-    <asp:CheckBox ID="chkSYJF" runat="server" />
-    <asp:CheckBox ID="chkXFJED" runat="server" />
-    <asp:CheckBox ID="chkXFJEX" runat="server" />
-    <asp:FileUpload ID="fileUploadItemNo" runat="server" />
-    <tc3:GridViewEx ID="gvVip" runat="server" OnBind="gvVip_Bind"></tc3:GridViewEx>
-    <asp:TextBox ID="hidNum" runat="server" />
-    <asp:TextBox ID="hidVipSheet_No" runat="server" />
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
+    <h3>批量积分奖励</h3>
+    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
+    <asp:CheckBox ID="chkSYJF" runat="server" Text="剩余积分大于" />
+    <asp:CheckBox ID="chkXFJED" runat="server" Text="消费金额大于" />
+    <asp:CheckBox ID="chkXFJEX" runat="server" Text="消费金额小于" />
+    <div>导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" /></div>
+    <div id="SheetDetailDiv"><tc3:GridViewEx ID="gvVip" runat="server" OnBind="gvVip_Bind"></tc3:GridViewEx></div>
+    <asp:TextBox ID="hidNum" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidVipSheet_No" runat="server" Style="display: none" />
     <asp:HiddenField ID="hideFileName" runat="server" />
-    <uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
-    <asp:TextBox ID="txtCardId" runat="server" />
-    <uc:UCBaseCode ID="txtCardType" runat="server" />
-    <asp:TextBox ID="txtSYJF" runat="server" />
-    <asp:TextBox ID="txtXFJED" runat="server" />
-    <asp:TextBox ID="txtXFJEX" runat="server" />
-    <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Button1" />
-    <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="btnSet" />
-    <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="btnPrint" />
-</form>
-</body>
-</html>
+    <div>发卡门店：<uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" /></div>
+    <div>会员ID：<asp:TextBox ID="txtCardId" runat="server" /></div>
+    <div>会员等级：<uc:UCBaseCode ID="txtCardType" runat="server" UCBaseType="VipType" /></div>
+    <div>剩余积分大于：<asp:TextBox ID="txtSYJF" runat="server" /></div>
+    <div>消费金额大于：<asp:TextBox ID="txtXFJED" runat="server" /></div>
+    <div>消费金额小于：<asp:TextBox ID="txtXFJEX" runat="server" /></div>
+    <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="导入" />
+    <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="设置" />
+    <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="打印" />
+</asp:Content>
