@@ -1,11 +1,12 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_RptVipLoyaltyAnalysis" MasterPageFile="~/ProCode/RptPage.master" %>
+<%@ Page Title="会员忠诚度分析" Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_RptVipLoyaltyAnalysis" MasterPageFile="~/ProCode/RptPage.master" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    日期 <uc:UCOperDate ID="txtOperDate" runat="server" />
-    分店 <asp:TextBox ID="txtBranchNo" runat="server" />
-    卡号 <asp:TextBox ID="txtCardId" runat="server" />
-    卡类型 <asp:TextBox ID="txtCardType" runat="server" />
+    <h3>会员忠诚度分析</h3>
+    日期：<uc:UCOperDate ID="txtOperDate" runat="server" />
+    分店：<asp:TextBox ID="txtBranchNo" runat="server" />
+    卡号：<asp:TextBox ID="txtCardId" runat="server" />
+    卡类型：<asp:TextBox ID="txtCardType" runat="server" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
     <tc3:GridViewEx ID="gvRpt" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind">
