@@ -102,13 +102,17 @@ public partial class ProCode_Prc_PromotionProject : BasePage
     {
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
+            // the guide opens in a layer (the browser has no modal dialog); the list is queried again when it closes
             string jsWinShow = @" var iWidth=950;var iHeight=540;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;
-                        window.showModalDialog('PromotionGuide.aspx?operType=3&filter=" + DateTime.Now.Ticks.ToString()
+                        _openLayer('PromotionGuide.aspx?operType=3&filter=" + DateTime.Now.Ticks.ToString()
                  + "&menuId=" + ScriptUrlValue(Request.QueryString["menuId"].ToString()).Replace("%", "%25") + "&plan_no="
                  + (e.Row.DataItem as System.Data.DataRowView)["plan_no"].ToString().Trim()
-                 + "',window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=促销方案维护;center=yes; scroll=no; resizable=no; status=no');document.getElementById('btnQuery').click();";
+                 + "', 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=促销方案维护;center=yes; scroll=no; resizable=no; status=no', function () { document.getElementById('btnQuery').click(); });";
 
             int cell_index = gvSheetQuery.GetColIndex("plan_no");
+            // a row's click chooses its plan for 复制, 删除, 审核, 终止 and 延期 (ctl00_hidSheet_No)
+            e.Row.Attributes.Add("onclick", "document.getElementById('ctl00_hidSheet_No').value='"
+                + HttpUtility.JavaScriptStringEncode((e.Row.DataItem as System.Data.DataRowView)["plan_no"].ToString().Trim()) + "';");
 
             if (cell_index >= 0)
             {
@@ -226,9 +230,9 @@ public partial class ProCode_Prc_PromotionProject : BasePage
         string jsWinShow = @"var iWidth=950;var iHeight=540;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW",
         "<script> " + jsWinShow +
-        "window.showModalDialog('PromotionGuide.aspx?operType=2&filter=" + DateTime.Now.Ticks.ToString()
+        "_openLayer('PromotionGuide.aspx?operType=2&filter=" + DateTime.Now.Ticks.ToString()
         + "&menuId=" + ScriptUrlValue(Request.QueryString["menuId"].ToString()) + "&plan_no=" + this.ctl00_hidSheet_No.Text.Trim().Replace("-", "")
-        + "',window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=促销方案维护;center=yes; scroll=no; resizable=no; status=no');document.getElementById('btnQuery').click();</script>", false);
+        + "', 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=促销方案维护;center=yes; scroll=no; resizable=no; status=no', function () { document.getElementById('btnQuery').click(); });</script>", false);
         #endregion
     }
 
@@ -503,10 +507,10 @@ public partial class ProCode_Prc_PromotionProject : BasePage
         }
 
         string jsWinShow = @" var iWidth=950;var iHeight=480;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;
-                        window.showModalDialog('PromotionGuide.aspx?operType=4&filter=" + DateTime.Now.Ticks.ToString()
+                        _openLayer('PromotionGuide.aspx?operType=4&filter=" + DateTime.Now.Ticks.ToString()
                   + "&menuId=" + ScriptUrlValue(Request.QueryString["menuId"].ToString()) + "&plan_no="
                   + this.ctl00_hidSheet_No.Text.Trim()
-                + "',window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=促销方案维护;center=yes; scroll=no; resizable=no; status=no');document.getElementById('btnQuery').click();";
+                + "', 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=促销方案维护;center=yes; scroll=no; resizable=no; status=no', function () { document.getElementById('btnQuery').click(); });";
 
         int cell_index = gvSheetQuery.GetColIndex("plan_no");
         ScriptManager.RegisterStartupScript(this, this.GetType(), "delay",

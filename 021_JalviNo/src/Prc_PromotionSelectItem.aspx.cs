@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Web;
 using System.Web.UI.WebControls;
 using EVMETOR.ISHOP4.BLL;
@@ -43,8 +44,14 @@ public partial class ProCode_Prc_PromotionSelectItem : BasePage
         else
         {
             PagingBase page = new PagingBase { PageSize = 100 };
-            new BDItemInfoBll().SelectItemInfoByClsNo("", "", txtQuery.Text.Trim(), GVar.LoginBranchNo, "", CurDataGrant, page);
+            var itemBll = new BDItemInfoBll();
+            itemBll.SelectItemInfoByClsNo("", "", txtQuery.Text.Trim(), GVar.LoginBranchNo, "", CurDataGrant, page);
             dt = page.ResultDt;
+            // the guide drops retired items (GetItemStatusN), so they are not offered
+            foreach (DataRow retired in dt.Select().Where(r => itemBll.GetItemStatusN(r["item_no"].ToString())).ToArray())
+            {
+                dt.Rows.Remove(retired);
+            }
         }
         gvItemList.DataSource = dt;
         gvItemList.DataBind();

@@ -590,6 +590,15 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 {
                     RegisterJs(string.Format(m_ScriptString, "ctl00_MPContent_rdo" + MasterModel.rule_no.Trim(), MasterModel.range_flag.Trim()), this.Page);
                 }
+                // the plan's range radio is the checked one (GetCurRange reads it back by its ToolTip)
+                foreach (Control c in rdoDD.Parent.Controls)
+                {
+                    RadioButton range = c as RadioButton;
+                    if (range != null && range.GroupName.ToUpper() == "RANGE")
+                    {
+                        range.Checked = range.ToolTip == MasterModel.range_flag.Trim();
+                    }
+                }
 
                 cbxDouble.Visible = true;
                 // The WO checkbox and both labels always follow cbxDouble's visibility.

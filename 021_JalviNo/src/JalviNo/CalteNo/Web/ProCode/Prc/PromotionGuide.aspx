@@ -5,219 +5,225 @@
 <%@ Register Src="~/Controls/UCTime.ascx" TagName="UCTime" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>促销方案</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>促销方案</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:HiddenField ID="HIsClose" runat="server" />
     <asp:Label ID="lbInfo" runat="server"></asp:Label>
-    <input type="button" id="btnpartStop" runat="server" />
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="btnSave" />
-    <asp:Button ID="btnSelectRow" runat="server" OnClick="btnSelectRow_Click" Text="btnSelectRow" />
-    <asp:Button ID="hidbtnSelects" runat="server" OnClick="hidbtnSelects_Click" Text="hidbtnSelects" />
-    <asp:Button ID="hidbtnSelectsNew" runat="server" OnClick="hidbtnSelectsNew_Click" Text="hidbtnSelectsNew" />
-    <asp:Button ID="hidbtnItemFilter" runat="server" OnClick="hidbtnItemFilter_Click" Text="hidbtnItemFilter" />
-    <asp:Button ID="hidbtnResetDetail" runat="server" OnClick="hidbtnResetDetail_Click" Text="hidbtnResetDetail" />
-    <asp:Button ID="hidbtnBarcode" runat="server" OnClick="hidbtnBarcode_Click" Text="hidbtnBarcode" />
-    <asp:Button ID="hidBtnPubCLSBrand" runat="server" OnClick="hidBtnPubCLSBrand_Click" Text="hidBtnPubCLSBrand" />
-    <asp:Button ID="btnCloseSave" runat="server" Text="btnCloseSave" />
-    <asp:Button ID="hidItemMode" runat="server" OnClick="hidItemMode_Click" Text="hidItemMode" />
-    <asp:TextBox ID="hidtxtSelects" runat="server" />
-    <asp:TextBox ID="hidtxtItemFilter" runat="server" />
-    <asp:TextBox ID="hidtxtSelectsRowID" runat="server" />
-    <asp:TextBox ID="hidtxtSelectsGvlistRowID" runat="server" />
-    <asp:TextBox ID="hidtxtRuleNo" runat="server" />
-    <asp:TextBox ID="hidtxtRangeFlag" runat="server" />
-    <asp:TextBox ID="hidtxtIsModeChange" runat="server" />
-    <asp:TextBox ID="hidCurrentPage" runat="server" />
-    <asp:TextBox ID="hidRightToUpdate" runat="server" />
-    <asp:TextBox ID="hidDelay" runat="server" />
-    <asp:TextBox ID="hidDetailDataChange" runat="server" />
-    <asp:TextBox ID="hidDetailDataExist" runat="server" />
-    <asp:TextBox ID="hidPubDataChange" runat="server" />
-    <asp:TextBox ID="hidPubDataExist" runat="server" />
-    <asp:TextBox ID="hidBranchNoList" runat="server" />
-    <asp:TextBox ID="hidCurMode" runat="server" />
-    <asp:TextBox ID="hidIsDeleteRow" runat="server" />
-    <asp:TextBox ID="hidCurrSelectedRowId" runat="server" />
-    <asp:TextBox ID="hidCurrSelectedSendRowId" runat="server" />
-    <asp:TextBox ID="hidCurrSelectedbrandRowId" runat="server" />
-    <asp:TextBox ID="hidCurrSelectedBClsRowId" runat="server" />
-    <asp:TextBox ID="hidCurrSelecteddtRowId" runat="server" />
-    <asp:TextBox ID="hidSelectItemOrSend" runat="server" />
-    <asp:TextBox ID="hidSelectBrandOrCls" runat="server" />
-    <asp:TextBox ID="hidMubDataExist" runat="server" />
-    <asp:TextBox ID="editItemIndex" runat="server" />
-    <asp:TextBox ID="hidIsSave" runat="server" />
-    <input type="text" id="hideFileName" runat="server" />
-    <asp:TextBox ID="hidPubtxtRuleNo" runat="server" />
-    <asp:TextBox ID="hidPubtxtRangeFlag" runat="server" />
-    <asp:TextBox ID="hidPE" runat="server" />
+    <input type="button" id="btnpartStop" runat="server" value="部分终止" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnSelectRow" runat="server" Style="display: none" OnClick="btnSelectRow_Click" Text="btnSelectRow" />
+    <asp:Button ID="hidbtnSelects" runat="server" Style="display: none" OnClick="hidbtnSelects_Click" Text="hidbtnSelects" />
+    <asp:Button ID="hidbtnSelectsNew" runat="server" Style="display: none" OnClick="hidbtnSelectsNew_Click" Text="hidbtnSelectsNew" />
+    <asp:Button ID="hidbtnItemFilter" runat="server" Style="display: none" OnClick="hidbtnItemFilter_Click" Text="hidbtnItemFilter" />
+    <asp:Button ID="hidbtnResetDetail" runat="server" Style="display: none" OnClick="hidbtnResetDetail_Click" Text="hidbtnResetDetail" />
+    <asp:Button ID="hidbtnBarcode" runat="server" Style="display: none" OnClick="hidbtnBarcode_Click" Text="hidbtnBarcode" />
+    <asp:Button ID="hidBtnPubCLSBrand" runat="server" Style="display: none" OnClick="hidBtnPubCLSBrand_Click" Text="hidBtnPubCLSBrand" />
+    <asp:Button ID="btnCloseSave" runat="server" Style="display: none" Text="btnCloseSave" />
+    <asp:Button ID="hidItemMode" runat="server" Style="display: none" OnClick="hidItemMode_Click" Text="hidItemMode" />
+    <asp:TextBox ID="hidtxtSelects" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidtxtItemFilter" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidtxtSelectsRowID" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidtxtSelectsGvlistRowID" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidtxtRuleNo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidtxtRangeFlag" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidtxtIsModeChange" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidCurrentPage" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidRightToUpdate" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidDelay" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidDetailDataChange" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidDetailDataExist" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidPubDataChange" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidPubDataExist" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidBranchNoList" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidCurMode" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidIsDeleteRow" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidCurrSelectedRowId" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidCurrSelectedSendRowId" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidCurrSelectedbrandRowId" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidCurrSelectedBClsRowId" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidCurrSelecteddtRowId" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSelectItemOrSend" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSelectBrandOrCls" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidMubDataExist" runat="server" Style="display: none" />
+    <asp:TextBox ID="editItemIndex" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidIsSave" runat="server" Style="display: none" />
+    <input type="text" id="hideFileName" runat="server" style="display: none" />
+    <asp:TextBox ID="hidPubtxtRuleNo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidPubtxtRangeFlag" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidPE" runat="server" Style="display: none" />
     <input type="hidden" id="hidApproveFlag" runat="server" />
-    <asp:TextBox ID="hidBarcodes" runat="server" />
-    <asp:Button ID="hidbtnBarcodes" runat="server" Text="hidbtnBarcodes" />
-    <asp:TextBox ID="hidpc" runat="server" />
-    <asp:TextBox ID="hiditemo" runat="server" />
-    <asp:TextBox ID="hidrowdata" runat="server" />
-    <asp:TextBox ID="hidisCls" runat="server" />
-    <asp:TextBox ID="hidMitem" runat="server" />
-    <asp:TextBox ID="hidruno" runat="server" />
-    <asp:TextBox ID="hidrdo" runat="server" />
-    <asp:TextBox ID="hidotherfige" runat="server" />
-    <asp:TextBox ID="hidArea" runat="server" />
-    <asp:TextBox ID="hidplanno" runat="server" />
-    <asp:Button ID="btnLoadbrand" runat="server" OnClick="btnLoadbrand_Click" Text="btnLoadbrand" />
-    <asp:TextBox ID="txtPlanNo" runat="server" />
-    <asp:TextBox ID="txtOperName" runat="server" />
-    <asp:TextBox ID="txtPlanName" runat="server" />
-    <asp:TextBox ID="txtOperDate" runat="server" />
-    <asp:TextBox ID="txtPlanMemo" runat="server" />
-    <asp:TextBox ID="txtConfirmName" runat="server" />
-    <uc:UCCalendar ID="txtBeginAndEnd" runat="server" />
-    <asp:TextBox ID="txtConfirmDate" runat="server" />
-    <uc:UCTime ID="txtTime" runat="server" />
-    <asp:CheckBoxList ID="cblWeek" runat="server"><asp:ListItem Value="1">星期一</asp:ListItem><asp:ListItem Value="2">星期二</asp:ListItem><asp:ListItem Value="3">星期三</asp:ListItem><asp:ListItem Value="4">星期四</asp:ListItem><asp:ListItem Value="5">星期五</asp:ListItem><asp:ListItem Value="6">星期六</asp:ListItem><asp:ListItem Value="7">星期日</asp:ListItem></asp:CheckBoxList>
-    <asp:TextBox ID="txtStopName" runat="server" />
-    <uc:UCBaseCode ID="txtVipType" runat="server" UCBaseType="VipType" />
-    <asp:TextBox ID="txtStopDate" runat="server" />
-    <asp:TextBox ID="txtArea" runat="server" />
-    <img id="txtAreaImg" runat="server" alt="" />
-    <asp:TextBox ID="txtBranchList" runat="server" />
-    <img id="txtBranchImg" runat="server" alt="" />
-    <table><tr id="trYearSeason" runat="server"><td></td></tr></table>
-    <asp:DropDownList ID="ddlYearNo" runat="server" />
-    <asp:DropDownList ID="ddlSeasonId" runat="server" />
-    <asp:CheckBox ID="chkAccFlag" runat="server" />
-    <table><tr id="isButton5Show" runat="server"><td></td></tr></table>
-    <asp:Button ID="Button5" runat="server" Text="Button5" />
-    <asp:RadioButton ID="rdoSup" runat="server" />
-    <asp:RadioButton ID="rdoSip" runat="server" />
-    <uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
-    <asp:RadioButton ID="rdoRate" runat="server" />
-    <asp:RadioButton ID="rdoFixed" runat="server" />
-    <asp:RadioButton ID="rdoNoSet" runat="server" />
-    <asp:TextBox ID="txbShareValue" runat="server" />
-    <asp:RadioButton ID="rdoD" runat="server" />
-    <asp:RadioButton ID="rdoP" runat="server" />
-    <asp:RadioButton ID="rdoF" runat="server" />
-    <asp:CheckBox ID="chkM" runat="server" />
-    <asp:RadioButton ID="rdoALL" runat="server" GroupName="Range" ToolTip="A" />
-    <asp:RadioButton ID="rdoCLS" runat="server" GroupName="Range" ToolTip="C" />
-    <asp:RadioButton ID="rdoBRAND" runat="server" GroupName="Range" ToolTip="B" />
-    <asp:RadioButton ID="rdoITEM" runat="server" GroupName="Range" ToolTip="I" />
-    <asp:RadioButton ID="rdoAnd" runat="server" />
-    <asp:RadioButton ID="rdoOr" runat="server" />
-    <asp:RadioButton ID="rdoDD" runat="server" GroupName="Promote" ToolTip="DD" />
-    <asp:CheckBox ID="chkDD" runat="server" />
-    <asp:RadioButton ID="rdoDA" runat="server" GroupName="Promote" ToolTip="DA" />
-    <asp:RadioButton ID="rdoDQ" runat="server" GroupName="Promote" ToolTip="DQ" />
-    <asp:CheckBox ID="chkDQ" runat="server" />
-    <asp:RadioButton ID="rdoDM" runat="server" GroupName="Promote" ToolTip="DM" />
-    <asp:CheckBox ID="chkDM" runat="server" />
-    <asp:RadioButton ID="rdoMD" runat="server" GroupName="Promote" ToolTip="MD" />
-    <asp:CheckBox ID="chkMD" runat="server" />
-    <asp:RadioButton ID="rdoMA" runat="server" GroupName="Promote" ToolTip="MA" />
-    <asp:RadioButton ID="rdoMQ" runat="server" GroupName="Promote" ToolTip="MQ" />
-    <asp:CheckBox ID="chkMQ" runat="server" />
-    <asp:RadioButton ID="rdoDE" runat="server" GroupName="Promote" ToolTip="DE" />
-    <asp:CheckBox ID="chkDE" runat="server" />
-    <asp:RadioButton ID="rdoDF" runat="server" GroupName="Promote" ToolTip="DF" />
-    <asp:CheckBox ID="chkDF" runat="server" />
-    <asp:RadioButton ID="rdoPS" runat="server" GroupName="Promote" ToolTip="PS" />
-    <asp:CheckBox ID="chkPS" runat="server" />
+    <asp:TextBox ID="hidBarcodes" runat="server" Style="display: none" />
+    <asp:Button ID="hidbtnBarcodes" runat="server" Style="display: none" Text="hidbtnBarcodes" />
+    <asp:TextBox ID="hidpc" runat="server" Style="display: none" />
+    <asp:TextBox ID="hiditemo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidrowdata" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidisCls" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidMitem" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidruno" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidrdo" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidotherfige" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidArea" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidplanno" runat="server" Style="display: none" />
+    <asp:Button ID="btnLoadbrand" runat="server" Style="display: none" OnClick="btnLoadbrand_Click" Text="btnLoadbrand" />
+    <br />促销单号：<asp:TextBox ID="txtPlanNo" runat="server" />
+    操作员：<asp:TextBox ID="txtOperName" runat="server" />
+    <br />方案名称：<asp:TextBox ID="txtPlanName" runat="server" />
+    操作日期：<asp:TextBox ID="txtOperDate" runat="server" />
+    <br />备注：<asp:TextBox ID="txtPlanMemo" runat="server" />
+    审核人：<asp:TextBox ID="txtConfirmName" runat="server" />
+    <br />促销日期：<uc:UCCalendar ID="txtBeginAndEnd" runat="server" />
+    审核日期：<asp:TextBox ID="txtConfirmDate" runat="server" />
+    <br />促销时段：<uc:UCTime ID="txtTime" runat="server" />
+    <br />星期：<asp:CheckBoxList ID="cblWeek" runat="server"><asp:ListItem Value="1">星期一</asp:ListItem><asp:ListItem Value="2">星期二</asp:ListItem><asp:ListItem Value="3">星期三</asp:ListItem><asp:ListItem Value="4">星期四</asp:ListItem><asp:ListItem Value="5">星期五</asp:ListItem><asp:ListItem Value="6">星期六</asp:ListItem><asp:ListItem Value="7">星期日</asp:ListItem></asp:CheckBoxList>
+    <br />终止人：<asp:TextBox ID="txtStopName" runat="server" />
+    会员类型：<uc:UCBaseCode ID="txtVipType" runat="server" UCBaseType="VipType" />
+    终止日期：<asp:TextBox ID="txtStopDate" runat="server" />
+    <br />区域：<asp:TextBox ID="txtArea" runat="server" />
+    <img id="txtAreaImg" runat="server" alt="区域选择" />
+    <br />门店：<asp:TextBox ID="txtBranchList" runat="server" />
+    <img id="txtBranchImg" runat="server" alt="门店选择" />
+    <br /><table><tr id="trYearSeason" runat="server"><td>
+    年份：<asp:DropDownList ID="ddlYearNo" runat="server" />
+    季节：<asp:DropDownList ID="ddlSeasonId" runat="server" />
+    </td></tr></table>
+    <br /><asp:CheckBox ID="chkAccFlag" runat="server" Text="参与积分活动" />
+    <table><tr id="isButton5Show" runat="server"><td>
+    <asp:Button ID="Button5" runat="server" Text="撤销" />
+    </td></tr></table>
+    <br />费用分摊：<asp:RadioButton ID="rdoSup" runat="server" Text="供应商分摊" />
+    <asp:RadioButton ID="rdoSip" runat="server" Text="指定供应商" />
+    供应商：<uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
+    <br />分摊方式：<asp:RadioButton ID="rdoRate" runat="server" Text="按比率" />
+    <asp:RadioButton ID="rdoFixed" runat="server" Text="固定金额" />
+    <asp:RadioButton ID="rdoNoSet" runat="server" Text="不设置" />
+    分摊值：<asp:TextBox ID="txbShareValue" runat="server" />
+    <br />促销类型：<asp:RadioButton ID="rdoD" runat="server" Text="折扣" />
+    <asp:RadioButton ID="rdoP" runat="server" Text="特价" />
+    <asp:RadioButton ID="rdoF" runat="server" Text="买满" />
+    <asp:CheckBox ID="chkM" runat="server" Text="必选商品" />
+    <br />促销范围：<asp:RadioButton ID="rdoALL" runat="server" Text="全场" GroupName="Range" ToolTip="A" />
+    <asp:RadioButton ID="rdoCLS" runat="server" Text="类别" GroupName="Range" ToolTip="C" />
+    <asp:RadioButton ID="rdoBRAND" runat="server" Text="品牌" GroupName="Range" ToolTip="B" />
+    <asp:RadioButton ID="rdoITEM" runat="server" Text="商品" GroupName="Range" ToolTip="I" />
+    <br />条件：<asp:RadioButton ID="rdoAnd" runat="server" Text="且" />
+    <asp:RadioButton ID="rdoOr" runat="server" Text="或" />
+    <br />促销规则：<asp:RadioButton ID="rdoDD" runat="server" Text="DD 折扣" GroupName="Promote" ToolTip="DD" />
+    <asp:CheckBox ID="chkDD" runat="server" Text="会员" />
+    <asp:RadioButton ID="rdoDA" runat="server" Text="DA 满金额折扣" GroupName="Promote" ToolTip="DA" />
+    <asp:RadioButton ID="rdoDQ" runat="server" Text="DQ 满数量折扣" GroupName="Promote" ToolTip="DQ" />
+    <asp:CheckBox ID="chkDQ" runat="server" Text="会员" />
+    <asp:RadioButton ID="rdoDM" runat="server" Text="DM 折扣" GroupName="Promote" ToolTip="DM" />
+    <asp:CheckBox ID="chkDM" runat="server" Text="会员" />
+    <asp:RadioButton ID="rdoMD" runat="server" Text="MD 折扣" GroupName="Promote" ToolTip="MD" />
+    <asp:CheckBox ID="chkMD" runat="server" Text="会员" />
+    <asp:RadioButton ID="rdoMA" runat="server" Text="MA 满金额" GroupName="Promote" ToolTip="MA" />
+    <asp:RadioButton ID="rdoMQ" runat="server" Text="MQ 满数量" GroupName="Promote" ToolTip="MQ" />
+    <asp:CheckBox ID="chkMQ" runat="server" Text="会员" />
+    <asp:RadioButton ID="rdoDE" runat="server" Text="DE 折扣" GroupName="Promote" ToolTip="DE" />
+    <asp:CheckBox ID="chkDE" runat="server" Text="会员" />
+    <asp:RadioButton ID="rdoDF" runat="server" Text="DF 折扣" GroupName="Promote" ToolTip="DF" />
+    <asp:CheckBox ID="chkDF" runat="server" Text="会员" />
+    <asp:RadioButton ID="rdoPS" runat="server" Text="PS 特价" GroupName="Promote" ToolTip="PS" />
+    <asp:CheckBox ID="chkPS" runat="server" Text="赠品" />
     <div id="vipPS" runat="server"></div>
-    <asp:CheckBox ID="chkVipPS" runat="server" />
-    <asp:RadioButton ID="rdoPQ" runat="server" GroupName="Promote" ToolTip="PQ" />
-    <asp:CheckBox ID="chkPQ" runat="server" />
-    <asp:RadioButton ID="rdoPE" runat="server" GroupName="Promote" ToolTip="PE" />
-    <asp:RadioButton ID="rdoPG" runat="server" GroupName="Promote" ToolTip="PG" />
-    <asp:CheckBox ID="rdoPGT" runat="server" />
-    <asp:RadioButton ID="rdoMS" runat="server" GroupName="Promote" ToolTip="MS" />
-    <asp:RadioButton ID="rdoMSWO" runat="server" GroupName="Promote" ToolTip="MS" />
-    <asp:RadioButton ID="rdoMTWO" runat="server" GroupName="Promote" ToolTip="MT" />
-    <asp:RadioButton ID="rdoPV" runat="server" GroupName="Promote" ToolTip="PV" />
+    <asp:CheckBox ID="chkVipPS" runat="server" Text="会员价" />
+    <asp:RadioButton ID="rdoPQ" runat="server" Text="PQ 满数量特价" GroupName="Promote" ToolTip="PQ" />
+    <asp:CheckBox ID="chkPQ" runat="server" Text="赠品" />
+    <asp:RadioButton ID="rdoPE" runat="server" Text="PE 特价" GroupName="Promote" ToolTip="PE" />
+    <asp:RadioButton ID="rdoPG" runat="server" Text="PG 组合特价" GroupName="Promote" ToolTip="PG" />
+    <asp:CheckBox ID="rdoPGT" runat="server" Text="无条件检查" />
+    <asp:RadioButton ID="rdoMS" runat="server" Text="MS 满数量付金额" GroupName="Promote" ToolTip="MS" />
+    <asp:RadioButton ID="rdoMSWO" runat="server" Text="MS 满数量付金额" GroupName="Promote" ToolTip="MS" />
+    <asp:RadioButton ID="rdoMTWO" runat="server" Text="MT" GroupName="Promote" ToolTip="MT" />
+    <asp:RadioButton ID="rdoPV" runat="server" Text="PV 会员特价" GroupName="Promote" ToolTip="PV" />
     <asp:Label ID="PVText" runat="server"></asp:Label>
-    <asp:RadioButton ID="rdoFS" runat="server" GroupName="Promote" ToolTip="FS" />
-    <asp:RadioButton ID="rdoFR" runat="server" GroupName="Promote" ToolTip="FR" />
-    <asp:RadioButton ID="rdoFI" runat="server" GroupName="Promote" ToolTip="FI" />
-    <asp:RadioButton ID="rdoFN" runat="server" GroupName="Promote" ToolTip="FN" />
-    <asp:RadioButton ID="rdoFP" runat="server" GroupName="Promote" ToolTip="FP" />
-    <asp:RadioButton ID="rdoFG" runat="server" GroupName="Promote" ToolTip="FG" />
-    <asp:CheckBox ID="cbxDouble" runat="server" />
+    <asp:RadioButton ID="rdoFS" runat="server" Text="FS 满金额送金额" GroupName="Promote" ToolTip="FS" />
+    <asp:RadioButton ID="rdoFR" runat="server" Text="FR 满金额减" GroupName="Promote" ToolTip="FR" />
+    <asp:RadioButton ID="rdoFI" runat="server" Text="FI 满金额加价购" GroupName="Promote" ToolTip="FI" />
+    <asp:RadioButton ID="rdoFN" runat="server" Text="FN 满数量加价购" GroupName="Promote" ToolTip="FN" />
+    <asp:RadioButton ID="rdoFP" runat="server" Text="FP 满数量加价" GroupName="Promote" ToolTip="FP" />
+    <asp:RadioButton ID="rdoFG" runat="server" Text="FG 满数量赠送" GroupName="Promote" ToolTip="FG" />
+    <asp:CheckBox ID="cbxDouble" runat="server" Text="重复赠送" />
     <asp:Label ID="lblMms" runat="server"></asp:Label>
-    <asp:RadioButton ID="rdoMP" runat="server" GroupName="Promote" ToolTip="MP" />
-    <asp:RadioButton ID="rdoFT" runat="server" GroupName="Promote" ToolTip="FT" />
-    <asp:RadioButton ID="rdoFH" runat="server" GroupName="Promote" ToolTip="FH" />
-    <asp:RadioButton ID="rdoFA" runat="server" GroupName="Promote" ToolTip="FA" />
-    <asp:RadioButton ID="rdoFC" runat="server" GroupName="Promote" ToolTip="FC" />
-    <asp:RadioButton ID="rdoFU" runat="server" GroupName="Promote" ToolTip="FU" />
-    <asp:RadioButton ID="rdoFK" runat="server" GroupName="Promote" ToolTip="FK" />
-    <asp:RadioButton ID="rdoFSWO" runat="server" GroupName="Promote" ToolTip="FS" />
-    <asp:RadioButton ID="rdoFRWO" runat="server" GroupName="Promote" ToolTip="FR" />
-    <asp:RadioButton ID="rdoFIWO" runat="server" GroupName="Promote" ToolTip="FI" />
-    <asp:RadioButton ID="rdoFGWO" runat="server" GroupName="Promote" ToolTip="FG" />
-    <asp:CheckBox ID="cbxDoubleWO" runat="server" />
+    <asp:RadioButton ID="rdoMP" runat="server" Text="MP 满数量送数量" GroupName="Promote" ToolTip="MP" />
+    <asp:RadioButton ID="rdoFT" runat="server" Text="FT 满金额" GroupName="Promote" ToolTip="FT" />
+    <asp:RadioButton ID="rdoFH" runat="server" Text="FH 满金额" GroupName="Promote" ToolTip="FH" />
+    <asp:RadioButton ID="rdoFA" runat="server" Text="FA 满数量减" GroupName="Promote" ToolTip="FA" />
+    <asp:RadioButton ID="rdoFC" runat="server" Text="FC 满数量" GroupName="Promote" ToolTip="FC" />
+    <asp:RadioButton ID="rdoFU" runat="server" Text="FU 满金额减" GroupName="Promote" ToolTip="FU" />
+    <asp:RadioButton ID="rdoFK" runat="server" Text="FK 满金额加价购" GroupName="Promote" ToolTip="FK" />
+    <asp:RadioButton ID="rdoFSWO" runat="server" Text="FS 满金额送金额" GroupName="Promote" ToolTip="FS" />
+    <asp:RadioButton ID="rdoFRWO" runat="server" Text="FR 满金额减" GroupName="Promote" ToolTip="FR" />
+    <asp:RadioButton ID="rdoFIWO" runat="server" Text="FI 满金额加价购" GroupName="Promote" ToolTip="FI" />
+    <asp:RadioButton ID="rdoFGWO" runat="server" Text="FG 满数量赠送" GroupName="Promote" ToolTip="FG" />
+    <asp:CheckBox ID="cbxDoubleWO" runat="server" Text="重复赠送" />
     <asp:Label ID="lblMmsWO" runat="server"></asp:Label>
-    <asp:RadioButton ID="rdoMPWO" runat="server" GroupName="Promote" ToolTip="MP" />
-    <asp:RadioButton ID="rdoFTWO" runat="server" GroupName="Promote" ToolTip="FT" />
-    <asp:RadioButton ID="rdoFHWO" runat="server" GroupName="Promote" ToolTip="FH" />
-    <asp:RadioButton ID="rdoFB" runat="server" GroupName="Promote" ToolTip="FB" />
-    <asp:RadioButton ID="rdoFF" runat="server" GroupName="Promote" ToolTip="FF" />
-    <asp:CheckBox ID="cbxDoubleFF" runat="server" />
+    <asp:RadioButton ID="rdoMPWO" runat="server" Text="MP 满数量送数量" GroupName="Promote" ToolTip="MP" />
+    <asp:RadioButton ID="rdoFTWO" runat="server" Text="FT 满金额" GroupName="Promote" ToolTip="FT" />
+    <asp:RadioButton ID="rdoFHWO" runat="server" Text="FH 满金额" GroupName="Promote" ToolTip="FH" />
+    <asp:RadioButton ID="rdoFB" runat="server" Text="FB 满数量减" GroupName="Promote" ToolTip="FB" />
+    <asp:RadioButton ID="rdoFF" runat="server" Text="FF 买满赠送" GroupName="Promote" ToolTip="FF" />
+    <asp:CheckBox ID="cbxDoubleFF" runat="server" Text="重复赠送" />
     <asp:Label ID="lblMmsFF" runat="server"></asp:Label>
-    <asp:RadioButton ID="rdoFO" runat="server" GroupName="Promote" ToolTip="FO" />
-    <asp:RadioButton ID="rdoFD" runat="server" GroupName="Promote" ToolTip="FD" />
-    <asp:RadioButton ID="rdoFM" runat="server" GroupName="Promote" ToolTip="FM" />
-    <table><tr id="trCls" runat="server"><td></td></tr></table>
+    <asp:RadioButton ID="rdoFO" runat="server" Text="FO 满数量加价购" GroupName="Promote" ToolTip="FO" />
+    <asp:RadioButton ID="rdoFD" runat="server" Text="FD 满数量" GroupName="Promote" ToolTip="FD" />
+    <asp:RadioButton ID="rdoFM" runat="server" Text="FM 满金额减" GroupName="Promote" ToolTip="FM" />
+    <br /><table><tr id="trCls" runat="server"><td>
     <asp:Image ID="Image6" runat="server" />
-    <asp:ImageButton ID="ImageButton2" runat="server" />
-    <asp:Button ID="Button3" runat="server" Text="Button3" />
-    <asp:Button ID="Button4" runat="server" Text="Button4" />
+    <asp:ImageButton ID="ImageButton2" runat="server" AlternateText="类别选择" />
+    <asp:Button ID="Button3" runat="server" Text="新增" />
+    <asp:Button ID="Button4" runat="server" Text="删除" />
     <tc3:GridViewEx ID="gvPubCLS" runat="server"></tc3:GridViewEx>
-    <table><tr id="trBrand" runat="server"><td></td></tr></table>
+    </td></tr></table>
+    <br /><table><tr id="trBrand" runat="server"><td>
     <asp:Image ID="Image3" runat="server" />
-    <asp:ImageButton ID="ImageButton1" runat="server" OnClientClick="PopWindow('PromotionSelectItem.aspx?range=B','dialogWidth=600px;dialogHeight=450px;title=品牌选择');return false;" />
-    <asp:Button ID="Button1" runat="server" Text="Button1" />
-    <asp:Button ID="Button2" runat="server" Text="Button2" />
+    <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="品牌选择" OnClientClick="PopWindow('PromotionSelectItem.aspx?range=B','dialogWidth=600px;dialogHeight=450px;title=品牌选择');return false;" />
+    <asp:Button ID="Button1" runat="server" Text="新增" />
+    <asp:Button ID="Button2" runat="server" Text="删除" />
     <tc3:GridViewEx ID="gvPubBrand" runat="server"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvPubBrandOther" runat="server"></tc3:GridViewEx>
-    <table><tr id="trItem" runat="server"><td></td></tr></table>
+    </td></tr></table>
+    <br /><table><tr id="trItem" runat="server"><td>
     <asp:Image ID="Image10" runat="server" />
-    <asp:ImageButton ID="ImageButton4" runat="server" OnClientClick="PopWindow('PromotionSelectItem.aspx','dialogWidth=600px;dialogHeight=450px;title=商品选择');return false;" />
-    <asp:Button ID="Button8" runat="server" CommandName="gvItem" OnClick="btnRowAdd_Click" Text="Button8" />
-    <asp:Button ID="Button11" runat="server" CommandName="gvItem" OnClick="btnRowDelete_Click" Text="Button11" />
+    <asp:ImageButton ID="ImageButton4" runat="server" AlternateText="商品选择" OnClientClick="PopWindow('PromotionSelectItem.aspx','dialogWidth=600px;dialogHeight=450px;title=商品选择');return false;" />
+    <asp:Button ID="Button8" runat="server" CommandName="gvItem" OnClick="btnRowAdd_Click" Text="新增" />
+    <asp:Button ID="Button11" runat="server" CommandName="gvItem" OnClick="btnRowDelete_Click" Text="删除" />
     <tc3:GridViewEx ID="gvItem" runat="server" AllowPaging="False" OnCellEdit="gvItem_CellEdit" OnBind="gvItem_Bind"></tc3:GridViewEx>
-    <asp:Image ID="Image4" runat="server" />
-    <input type="file" id="fileUploadItemNo" runat="server" />
-    <asp:ImageButton ID="ImgItemFilter" runat="server" OnClick="ImgItemFilter_Click" />
-    <asp:ImageButton ID="ImgGridMore" runat="server" />
-    <asp:Button ID="btnUploadItemNo" runat="server" OnClick="btnUploadItemNo_Click" Text="btnUploadItemNo" />
-    <asp:Button ID="ImgGridInsert" runat="server" CommandName="gvList" OnClick="btnRowAdd_Click" Text="ImgGridInsert" />
-    <asp:Button ID="ImgGridDelete" runat="server" CommandName="gvList" OnClick="btnRowDelete_Click" Text="ImgGridDelete" />
+    </td></tr></table>
+    <br /><asp:Image ID="Image4" runat="server" />
+    导入商品：<input type="file" id="fileUploadItemNo" runat="server" />
+    <asp:ImageButton ID="ImgItemFilter" runat="server" AlternateText="商品筛选" OnClick="ImgItemFilter_Click" />
+    <asp:ImageButton ID="ImgGridMore" runat="server" AlternateText="商品选择" />
+    <asp:Button ID="btnUploadItemNo" runat="server" OnClick="btnUploadItemNo_Click" Text="导入" />
+    <asp:Button ID="ImgGridInsert" runat="server" CommandName="gvList" OnClick="btnRowAdd_Click" Text="新增" />
+    <asp:Button ID="ImgGridDelete" runat="server" CommandName="gvList" OnClick="btnRowDelete_Click" Text="删除" />
     <asp:UpdatePanel ID="UpdatePanel5" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <tc3:GridViewEx ID="gvList" runat="server" AutoGenerateColumns="False" AllowPaging="False" OnRowDataBound="gvList_RowDataBound" OnCellEdit="gvList_CellEdit" OnSelectedIndexChanging="gvList_SelectedIndexChanged" AutoPostBack="True" OnRowCommand="gvList_RowCommand" OnBind="gvList_Bind"></tc3:GridViewEx>
     <table><tr><td id="importRemark" runat="server"></td></tr></table>
-    <asp:Image ID="Image5" runat="server" />
-    <asp:ImageButton ID="ImgGridMoreBrand" runat="server" />
-    <asp:Button ID="ImgGridBrandInsert" runat="server" Text="ImgGridBrandInsert" />
-    <asp:Button ID="ImgGridBrandDelete" runat="server" Text="ImgGridBrandDelete" />
+    <br /><asp:Image ID="Image5" runat="server" />
+    <asp:ImageButton ID="ImgGridMoreBrand" runat="server" AlternateText="品牌选择" />
+    <asp:Button ID="ImgGridBrandInsert" runat="server" Text="新增" />
+    <asp:Button ID="ImgGridBrandDelete" runat="server" Text="删除" />
     <tc3:GridViewEx ID="gvBrand" runat="server"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvBrandOther" runat="server"></tc3:GridViewEx>
-    <asp:Image ID="Image2" runat="server" />
-    <asp:Button ID="ImgSetInsert" runat="server" Text="ImgSetInsert" />
-    <asp:Button ID="ImgSetDelete" runat="server" Text="ImgSetDelete" />
+    <br /><asp:Image ID="Image2" runat="server" />
+    <asp:Button ID="ImgSetInsert" runat="server" Text="新增" />
+    <asp:Button ID="ImgSetDelete" runat="server" Text="删除" />
     <tc3:GridViewEx ID="gvSetBCls" runat="server"></tc3:GridViewEx>
-    <asp:Image ID="Image7" runat="server" />
-    <asp:Button ID="Button6" runat="server" Text="Button6" />
-    <asp:Button ID="Button7" runat="server" Text="Button7" />
+    <br /><asp:Image ID="Image7" runat="server" />
+    <asp:Button ID="Button6" runat="server" Text="新增" />
+    <asp:Button ID="Button7" runat="server" Text="删除" />
     <tc3:GridViewEx ID="GR1" runat="server"></tc3:GridViewEx>
-    <asp:Image ID="Image1" runat="server" />
-    <input type="file" id="fileUploadSendItemNo" runat="server" />
-    <asp:Button ID="btnUploadSendItemNo" runat="server" OnClick="btnUploadSendItemNo_Click" Text="btnUploadSendItemNo" />
-    <asp:ImageButton ID="ImgSendMore" runat="server" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='1';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=赠品选择','hidtxtSelects');return false;" />
-    <asp:Button ID="ImgSendInsert" runat="server" CommandName="gvSend" OnClick="btnRowAdd_Click" Text="ImgSendInsert" />
-    <asp:Button ID="ImgSendDelete" runat="server" CommandName="gvSend" OnClick="btnRowDelete_Click" Text="ImgSendDelete" />
+    <br /><asp:Image ID="Image1" runat="server" />
+    导入赠品：<input type="file" id="fileUploadSendItemNo" runat="server" />
+    <asp:Button ID="btnUploadSendItemNo" runat="server" OnClick="btnUploadSendItemNo_Click" Text="导入" />
+    <asp:ImageButton ID="ImgSendMore" runat="server" AlternateText="赠品选择" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='1';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=赠品选择','hidtxtSelects');return false;" />
+    <asp:Button ID="ImgSendInsert" runat="server" CommandName="gvSend" OnClick="btnRowAdd_Click" Text="新增" />
+    <asp:Button ID="ImgSendDelete" runat="server" CommandName="gvSend" OnClick="btnRowDelete_Click" Text="删除" />
     <tc3:GridViewEx ID="gvGiftCert" runat="server" OnBind="gvGiftCert_Bind" OnCellEdit="gvGiftCert_CellEdit"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvGiftCertOther" runat="server"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvSend" runat="server" AutoGenerateColumns="False" OnBind="gvSend_Bind" OnCellEdit="gvSend_CellEdit" OnRowDataBound="gvSend_RowDataBound">
@@ -232,50 +238,82 @@
     </tc3:GridViewEx>
     <tc3:GridViewEx ID="gvSendOther" runat="server"></tc3:GridViewEx>
     <table><tr id="import0Remark" runat="server"><td></td></tr></table>
-    <asp:Image ID="Image8" runat="server" />
-    <asp:Button ID="Button9" runat="server" Text="Button9" />
-    <asp:ImageButton ID="ImageButton3" runat="server" />
-    <asp:Button ID="Button10" runat="server" Text="Button10" />
+    <br /><asp:Image ID="Image8" runat="server" />
+    <asp:Button ID="Button9" runat="server" Text="新增" />
+    <asp:ImageButton ID="ImageButton3" runat="server" AlternateText="选择" />
+    <asp:Button ID="Button10" runat="server" Text="删除" />
     <tc3:GridViewEx ID="Gridbatch" runat="server" OnRowDataBound="Gridbatch_RowDataBound" OnBind="Gridbatch_Bind"></tc3:GridViewEx>
-    <asp:Image ID="Image9" runat="server" />
-    <asp:ImageButton ID="ImageItem" runat="server" />
-    <asp:Button ID="btnAddItem" runat="server" Text="btnAddItem" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='0';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidtxtSelects');return false;" />
-    <asp:Button ID="btrDelItem" runat="server" Text="btrDelItem" />
+    <br /><asp:Image ID="Image9" runat="server" />
+    <asp:ImageButton ID="ImageItem" runat="server" AlternateText="商品选择" />
+    <asp:Button ID="btnAddItem" runat="server" Text="选择" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='0';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidtxtSelects');return false;" />
+    <asp:Button ID="btrDelItem" runat="server" Text="删除" />
     <tc3:GridViewEx ID="GridMItemList" runat="server" OnBind="GridMItemList_Bind" OnCellEdit="GridMItemList_CellEdit"></tc3:GridViewEx>
-    <asp:Image ID="Image11" runat="server" />
-    <input type="file" id="fileUploadExecItemNo" runat="server" />
-    <asp:Button ID="btnUploadExecItemNo" runat="server" Text="btnUploadExecItemNo" />
-    <asp:ImageButton ID="ImageButton5" runat="server" />
-    <asp:ImageButton ID="ImageButton6" runat="server" />
-    <asp:Button ID="Button13" runat="server" Text="Button13" />
-    <asp:Button ID="Button14" runat="server" Text="Button14" />
+    <br /><asp:Image ID="Image11" runat="server" />
+    导入排除商品：<input type="file" id="fileUploadExecItemNo" runat="server" />
+    <asp:Button ID="btnUploadExecItemNo" runat="server" Text="导入" />
+    <asp:ImageButton ID="ImageButton5" runat="server" AlternateText="商品选择" />
+    <asp:ImageButton ID="ImageButton6" runat="server" AlternateText="选择" />
+    <asp:Button ID="Button13" runat="server" Text="新增" />
+    <asp:Button ID="Button14" runat="server" Text="删除" />
     <tc3:GridViewEx ID="GridExcludeItem" runat="server" OnCellEdit="GridExcludeItem_CellEdit"></tc3:GridViewEx>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:RadioButton ID="rboCheckSale" runat="server" />
+    <br /><asp:RadioButton ID="rboCheckSale" runat="server" Text="按销售" />
     <input type="text" id="proSale" runat="server" />
-    <asp:RadioButton ID="rboCheckJH" runat="server" />
+    <asp:RadioButton ID="rboCheckJH" runat="server" Text="按进货" />
     <input type="text" id="proJH" runat="server" />
-    <asp:RadioButton ID="rboCheckJXC" runat="server" />
+    <asp:RadioButton ID="rboCheckJXC" runat="server" Text="按进销存" />
     <input type="text" id="proJXC" runat="server" />
-    <asp:RadioButton ID="rboCheckVip" runat="server" />
-    <asp:DropDownList ID="ddlVip" runat="server" />
+    <asp:RadioButton ID="rboCheckVip" runat="server" Text="按会员" />
+    会员类型：<asp:DropDownList ID="ddlVip" runat="server" />
     <input type="text" id="proVip" runat="server" />
-    <asp:RadioButton ID="rboCheckZJTJ" runat="server" />
+    <asp:RadioButton ID="rboCheckZJTJ" runat="server" Text="按最近调价" />
     <input type="text" id="proZJTJ" runat="server" />
-    <asp:TextBox ID="proNumLen" runat="server" />
-    <asp:Button ID="btnGetData" runat="server" OnClick="btnGetData_Click" Text="btnGetData" />
+    数量位数：<asp:TextBox ID="proNumLen" runat="server" />
+    <asp:Button ID="btnGetData" runat="server" OnClick="btnGetData_Click" Text="确定" />
     <asp:UpdatePanel ID="UpdatePanel3" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <input type="text" id="txtDis" runat="server" />
-    <asp:Button ID="btnDisOK" runat="server" Text="btnDisOK" />
+    <br />批量折扣：<input type="text" id="txtDis" runat="server" />
+    <asp:Button ID="btnDisOK" runat="server" Text="确定" />
     <asp:UpdatePanel ID="UpdatePanel4" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <input type="text" id="txtNum" runat="server" />
-    <asp:Button ID="btnBatchNumOK" runat="server" Text="btnBatchNumOK" />
-    <asp:Button ID="btnRowAdd" runat="server" OnClick="btnRowAdd_Click" Text="btnRowAdd" />
-    <asp:Button ID="btnRowDelete" runat="server" OnClick="btnRowDelete_Click" Text="btnRowDelete" />
-    <asp:Button ID="hidbtnBarcodeSelects" runat="server" OnClick="hidbtnBarcodeSelects_Click" Text="hidbtnBarcodeSelects" />
-    <asp:Button ID="btnPatchDis" runat="server" OnClick="btnPatchDis_Click" Text="btnPatchDis" />
-    <asp:Button ID="btnPatchNum" runat="server" OnClick="btnPatchNum_Click" Text="btnPatchNum" />
-    <asp:Button ID="UploadAndImportExecFile" runat="server" OnClick="UploadAndImportExecFile_Click" Text="UploadAndImportExecFile" />
+    <br />批量数量：<input type="text" id="txtNum" runat="server" />
+    <asp:Button ID="btnBatchNumOK" runat="server" Text="确定" />
+    <asp:Button ID="btnRowAdd" runat="server" Style="display: none" OnClick="btnRowAdd_Click" Text="btnRowAdd" />
+    <asp:Button ID="btnRowDelete" runat="server" Style="display: none" OnClick="btnRowDelete_Click" Text="btnRowDelete" />
+    <asp:Button ID="hidbtnBarcodeSelects" runat="server" Style="display: none" OnClick="hidbtnBarcodeSelects_Click" Text="hidbtnBarcodeSelects" />
+    <asp:Button ID="btnPatchDis" runat="server" Style="display: none" OnClick="btnPatchDis_Click" Text="btnPatchDis" />
+    <asp:Button ID="btnPatchNum" runat="server" Style="display: none" OnClick="btnPatchNum_Click" Text="btnPatchNum" />
+    <asp:Button ID="UploadAndImportExecFile" runat="server" Style="display: none" OnClick="UploadAndImportExecFile_Click" Text="UploadAndImportExecFile" />
+<script type="text/javascript">
+    /* A changed promotion range or rule reaches the server: the detail is reset for it (hidbtnResetDetail), then the
+       class/brand/goods lists (hidBtnPubCLSBrand). */
+    document.addEventListener('change', function (e) {
+        var t = e.target;
+        if (t.type !== 'radio' || (t.name !== 'Range' && t.name !== 'Promote')) return;
+        try { sessionStorage.setItem('pgPubCLSBrand', location.pathname); } catch (x) { }
+        document.getElementById('hidbtnResetDetail').click();
+    });
+    window.addEventListener('load', function () {
+        var pending = null;
+        try { pending = sessionStorage.getItem('pgPubCLSBrand'); sessionStorage.removeItem('pgPubCLSBrand'); } catch (x) { }
+        if (pending === location.pathname) document.getElementById('hidBtnPubCLSBrand').click();
+    });
+    /* After a copy of a plan under approval is saved, the original plan is deleted through the plan list's 删除. */
+    function DeleteOriginalPlan(planNo) {
+        var list = Doc.parentModalDialog(), no = list && list.document.getElementById('ctl00_hidSheet_No'), del = list && list.document.getElementById('btnDelete');
+        if (!no || !del || list === window) return;
+        no.value = planNo;
+        del.click();
+    }
+    /* After an import, the cursor goes to the first box of the filled grid. */
+    function _gridFocus(id) {
+        var g = document.getElementById(id);
+        if (!g) return;
+        g.scrollIntoView({ block: 'nearest' });
+        var box = g.querySelector('input[type=text]');
+        if (box) box.focus();
+    }
+    function gvListFocus() { _gridFocus('gvList'); }
+    function gvSendFocus() { _gridFocus(document.getElementById('hidCurrentPage').value === '5' ? 'GridExcludeItem' : 'gvSend'); }
+</script>
 </form>
 </body>
 </html>
