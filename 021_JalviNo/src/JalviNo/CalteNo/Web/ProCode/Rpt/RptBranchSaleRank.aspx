@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Rpt_RptBranchSaleRank" MasterPageFile="~/ProCode/RptPage.master" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Rpt_RptBranchSaleRank" MasterPageFile="~/ProCode/RptPage.master" Title="门店销售排名" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>

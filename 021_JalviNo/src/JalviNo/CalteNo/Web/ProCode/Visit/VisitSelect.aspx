@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Visit_VisitSelect" MasterPageFile="~/ProCode/RptPage.master" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Visit_VisitSelect" MasterPageFile="~/ProCode/RptPage.master" Title="回访查询" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Weixin_WOrderBillDetail" MasterPageFile="~/ProCode/RptPage.master" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Weixin_WOrderBillDetail" MasterPageFile="~/ProCode/RptPage.master" Title="微信订单" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
     日期：<asp:TextBox ID="txtDate" runat="server" />

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Weixin_YZSheet" MasterPageFile="~/ProCode/RptPage.master" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Weixin_YZSheet" MasterPageFile="~/ProCode/RptPage.master" Title="有赞订单" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
     <asp:CheckBox ID="chkis_no_express" runat="server" Text="无需物流" />
