@@ -79,7 +79,7 @@
     <asp:Label ID="Labeattitude" runat="server"></asp:Label>
     <asp:RadioButtonList ID="Radioattitude" runat="server" />
     奖励积分：<asp:TextBox ID="txt_acc" runat="server" />
-    赠送礼品：<uc:UCBaseCode ID="ucGift" runat="server" />
+    赠送礼品：<uc:UCBaseCode ID="ucGift" runat="server" UCBaseType="VipItemInfo" />
     回访内容：<asp:TextBox ID="txtvisit_content" runat="server" />
     <table><tr><td id="tdtitle" runat="server"></td></tr></table>
     <table><tr><td id="tdstate" runat="server"></td></tr></table>
