@@ -47,6 +47,21 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("getElementById('n').value='0001'", stores);
             Assert.DoesNotContain("getElementById('n').value='000101'", stores);
         }
+
+        /// <summary>列表设置: a column's 下移 moves it below the next one (the 排序 column the page reads by name).</summary>
+        [Fact]
+        public void ColumnSettingsMoveAColumnDown()
+        {
+            _site.Sql("INSERT INTO t_sys_columns (frm_id, frm_name, table_id, oper_id, oper_date, col_id, col_name, col_defname, col_visible, col_defvisible, prt_visible, "
+                + "col_width, col_defwidth, col_order, col_flag, col_format, page_size, def_page_size) VALUES ('T36', 'T36', 1, '1001', '2026-01-01', 'c1&c2&c3&', "
+                + "'ColA36&ColB36&ColC36&', 'ColA36&ColB36&ColC36&', '1&1&1&', '1&1&1&', '1&1&1&', '80&80&80&', '80&80&80&', '1&2&3&', '0&0&0&', '&&&', 20, 20)");
+            const string page = "CommonPage/ColumnSet.aspx", query = "t=1&frm_id=T36&table_id=1&oper_id=1001";
+            string listed = System.Web.HttpUtility.HtmlDecode(_site.Get(page, query));
+            Assert.True(listed.IndexOf("ColB36") < listed.IndexOf("ColC36"), listed);
+            string down = System.Text.RegularExpressions.Regex.Matches(listed, @"__doPostBack\('([^']*lnkDown)'")[1].Groups[1].Value;
+            string moved = System.Web.HttpUtility.HtmlDecode(_site.PostBackFrom(listed, page, query, "__EVENTTARGET=" + down, "__EVENTARGUMENT="));
+            Assert.True(moved.IndexOf("ColC36") < moved.IndexOf("ColB36"), moved);
+        }
     }
 
     /// <summary>
