@@ -462,11 +462,15 @@ function bindInputValidEvent() {
 }
 
 /* The role's rights: the ticked right boxes (attribute rid, e.g. 1101_grant0) go into IDS, the unticked ones
-   into IDSNO, both comma-separated, as the save reads them; kept current on each tick. */
+   into IDSNO, both comma-separated, as the save reads them; kept current on each tick. A table without right boxes
+   (Customize: one box a menu) gives its menus' ids: a page row's groupI, a module's groupM. */
 function getSel() {
-    var on = [], off = [];
-    document.querySelectorAll('input[rid]').forEach(function (c) {
+    var on = [], off = [], rights = document.querySelectorAll('input[rid]');
+    rights.forEach(function (c) {
         if (!c.disabled) (c.checked ? on : off).push(c.getAttribute('rid'));
+    });
+    if (!rights.length) document.querySelectorAll('input[type=checkbox][groupM]:not([grantGroup])').forEach(function (c) {
+        if (!c.disabled) (c.checked ? on : off).push(c.getAttribute('groupI') || c.getAttribute('groupM'));
     });
     _el('IDS').value = on.join(',');
     _el('IDSNO').value = off.join(',');
@@ -941,7 +945,7 @@ function _loadModule(menu) {
         label.innerHTML = p.menu_name;
         first.appendChild(label);
         row.appendChild(first);
-        p.grants.forEach(function (g) {
+        (p.grants || []).forEach(function (g) {
             var td = document.createElement('td');
             td.width = '70';
             td.align = 'center';
