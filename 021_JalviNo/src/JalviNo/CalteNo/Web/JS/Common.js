@@ -732,8 +732,9 @@ function TotSumAmt(msg) { if (msg) alert(msg); }
    focused (the code's cell), other keys into that cell. */
 document.addEventListener('focusin', function (ev) { if (ev.target.id) document.lastFocusElementId = ev.target.id; });
 function keyboardEventHandler(keyCode, id) {
-    var e = _el(id) || _lastFocus;
-    if (!e) return;
+    var last = (sessionStorage.getItem('lastFocus') || '').split('|');
+    var e = _el(id) || _lastFocus || (last[0] === location.pathname ? _el(last[1]) : null);
+    if (!e || !e.closest) return;
     if (keyCode === 37) {
         var cell = e.closest('td'), prev = cell && cell.previousElementSibling;
         while (prev && !prev.querySelector('input[type=text]:not([disabled])')) prev = prev.previousElementSibling;
