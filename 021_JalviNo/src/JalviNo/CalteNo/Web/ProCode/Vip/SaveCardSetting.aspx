@@ -4,14 +4,14 @@
     <h3>储值设置</h3>
 <div id="divQuery">
     <asp:TextBox ID="hidNO1" runat="server" Style="display: none" />
-    <asp:RadioButton ID="rdo1" runat="server" Text="2.写入数据库" />
-    <asp:RadioButton ID="rdo1_2" runat="server" />
+    <div>积分兑换储值：<asp:RadioButton ID="rdo1" runat="server" GroupName="rdo1_grp" Text="是" />
+    <asp:RadioButton ID="rdo1_2" runat="server" GroupName="rdo1_grp" Text="否" /></div>
     <div>储值赠送额每次储值计算是否按累计额：<asp:RadioButton ID="rdoSaveAmtEqualY" runat="server" GroupName="rdoSaveAmtEqual" Text="是" />
     <asp:RadioButton ID="rdoSaveAmtEqualN" runat="server" GroupName="rdoSaveAmtEqual" Text="否" /></div>
     <asp:RadioButton ID="rdoVip2SavAmtByAccMultipleOn" runat="server" Text="是" />
     <asp:RadioButton ID="rdoVip2SavAmtByAccMultipleOff" runat="server" Text="否" />
-    <div>积分转储值：<asp:TextBox ID="txtScore" runat="server" /></div>
-    <asp:TextBox ID="txtSavValue" runat="server" />
+    <div>积分：<asp:TextBox ID="txtScore" runat="server" /></div>
+    <div>储值：<asp:TextBox ID="txtSavValue" runat="server" /></div>
     <asp:Button ID="btnAdd1" runat="server" Text="新增" />
     <asp:Button ID="btnDel1" runat="server" Text="删除" />
     <div id="mydiv1" runat="server"></div>
@@ -35,18 +35,18 @@
     <div>积分折抵提示：<asp:RadioButton ID="rdoDiscountY" runat="server" GroupName="rdoDiscount" OnCheckedChanged="rdoDiscountY_CheckedChanged" AutoPostBack="True" Text="是" />
     <asp:RadioButton ID="rdoDiscountN" runat="server" GroupName="rdoDiscount" OnCheckedChanged="rdoDiscountN_CheckedChanged" AutoPostBack="True" Text="否" /></div>
     <table><tr id="DiscountTips" runat="server"><td></td></tr></table>
-    <asp:RadioButton ID="rdoDisTips1" runat="server" />
-    <asp:RadioButton ID="rdoDisTips2" runat="server" />
-    <asp:RadioButton ID="rdoVipSavBranch" runat="server" Text="会员储值折扣控制" />
-    <asp:RadioButton ID="rdoVipSavBranch_2" runat="server" />
-    <asp:RadioButton ID="rdo2" runat="server" Text="储值小票打印流水单号控制参数" />
-    <asp:RadioButton ID="rdo2_2" runat="server" />
-    <asp:RadioButton ID="rdo3" runat="server" Text="储值小票打店面名称控制参数" />
-    <asp:RadioButton ID="rdo3_2" runat="server" />
+    <div>提示方式：<asp:RadioButton ID="rdoDisTips1" runat="server" GroupName="rdoDisTips" Text="提示积分折抵" />
+    <asp:RadioButton ID="rdoDisTips2" runat="server" GroupName="rdoDisTips" Text="提示优惠折算过多" /></div>
+    <div>会员储值折扣控制：<asp:RadioButton ID="rdoVipSavBranch" runat="server" GroupName="rdoVipSavBranch_grp" Text="是" />
+    <asp:RadioButton ID="rdoVipSavBranch_2" runat="server" GroupName="rdoVipSavBranch_grp" Text="否" /></div>
+    <div>储值小票打印流水单号：<asp:RadioButton ID="rdo2" runat="server" GroupName="rdo2_grp" Text="是" />
+    <asp:RadioButton ID="rdo2_2" runat="server" GroupName="rdo2_grp" Text="否" /></div>
+    <div>储值小票打印店面名称：<asp:RadioButton ID="rdo3" runat="server" GroupName="rdo3_grp" Text="是" />
+    <asp:RadioButton ID="rdo3_2" runat="server" GroupName="rdo3_grp" Text="否" /></div>
     <div>POS储值卡充值小票是否打印储值金额：<asp:RadioButton ID="rdoPosSavPrnAmtY" runat="server" GroupName="rdoPosSavPrnAmt" Text="是" />
     <asp:RadioButton ID="rdoPosSavPrnAmtN" runat="server" GroupName="rdoPosSavPrnAmt" Text="否" /></div>
-    <asp:RadioButton ID="rdoPosSpecSavPrnAmtY" runat="server" GroupName="rdoPosSpecSavPrnAmt" Text="是" />
-    <asp:RadioButton ID="rdoPosSpecSavPrnAmtN" runat="server" GroupName="rdoPosSpecSavPrnAmt" Text="否" />
+    <div>专项储值充值小票打印储值金额：<asp:RadioButton ID="rdoPosSpecSavPrnAmtY" runat="server" GroupName="rdoPosSpecSavPrnAmt" Text="是" />
+    <asp:RadioButton ID="rdoPosSpecSavPrnAmtN" runat="server" GroupName="rdoPosSpecSavPrnAmt" Text="否" /></div>
     <div>前台储值卡充值打印小票份数：<asp:TextBox ID="txtSavPrintNum" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="Button2" runat="server" Text="返回" />
