@@ -109,7 +109,7 @@
     <asp:RadioButton ID="rdoAccontTimeN" runat="server" GroupName="rdoAccontTime" Text="否" /></div>
     <div>收银员查看前台收银对账金额：<asp:RadioButton ID="rdoPOSCashierBillY" runat="server" GroupName="rdoPOSCashierBill" Text="是" />
     <asp:RadioButton ID="rdoPOSCashierBillN" runat="server" GroupName="rdoPOSCashierBill" Text="否" /></div>
-    <asp:CheckBox ID="cbCashierBillRMB" runat="server" />
+    <asp:CheckBox ID="cbCashierBillRMB" runat="server" Text="RMB" />
     <div>按‘人民币’键付全款：<asp:RadioButton ID="rdoRmbPayAllY" runat="server" GroupName="rdoRmbPayAll" Text="是" />
     <asp:RadioButton ID="rdoRmbPayAllN" runat="server" GroupName="rdoRmbPayAll" Text="否" /></div>
     <div>按'结算键'恢复销售状态：<asp:RadioButton ID="rdoTotRollBackY" runat="server" GroupName="rdoTotRollBack" Text="是" />
@@ -118,8 +118,8 @@
     <asp:RadioButton ID="rdoVipNoInputN" runat="server" GroupName="rdoVipNoInput" Text="否" /></div>
     <div>每单必须使用会员卡：<asp:RadioButton ID="rdoSaleVipNoInputY" runat="server" GroupName="rdoSaleVipNoInput" Text="是" />
     <asp:RadioButton ID="rdoSaleVipNoInputN" runat="server" GroupName="rdoSaleVipNoInput" Text="否" /></div>
-    <asp:CheckBox ID="ckbSaleVipAutoJalviNo" runat="server" />
-    <asp:CheckBox ID="ckbSaleVipAutoKZ" runat="server" Text="每单必须使用会员卡" />
+    <asp:CheckBox ID="ckbSaleVipAutoJalviNo" runat="server" Text="自动获取会员号" />
+    <asp:CheckBox ID="ckbSaleVipAutoKZ" runat="server" Text="自动获取客至会员" />
     <div>禁止键盘输入会员号：<asp:RadioButton ID="rdoVipNoY" runat="server" GroupName="rdoVipNo" Text="否" />
     <asp:RadioButton ID="rdoVipNoN" runat="server" GroupName="rdoVipNo" Text="是" /></div>
     <div>禁止键盘输入储值卡号：<asp:RadioButton ID="rdoChuzhiNoY" runat="server" GroupName="rdoChuzhiNo" Text="否" />
@@ -130,32 +130,32 @@
     <asp:RadioButton ID="rdoVipJZFirstN" runat="server" GroupName="rdoVipJZFirst" Text="否" /></div>
     <div>输入会员号允许模糊查询：<asp:RadioButton ID="rdoIsLikeY" runat="server" GroupName="rdoIsLike" Text="否" />
     <asp:RadioButton ID="rdoIsLikeN" runat="server" GroupName="rdoIsLike" Text="是" /></div>
-    <asp:CheckBox ID="chkCardID" runat="server" Text="输入会员号允许模糊查询范围" />
-    <asp:CheckBox ID="chkCardNo" runat="server" />
-    <asp:CheckBox ID="chkMobile" runat="server" />
-    <asp:CheckBox ID="chkTel" runat="server" />
-    <asp:CheckBox ID="chkVipName" runat="server" />
-    <asp:CheckBox ID="chkVipZJM" runat="server" />
-    <asp:CheckBox ID="chkCard_Id" runat="server" Text="销售会员提示自定义" />
-    <div>销售会员提示自定义：<asp:TextBox ID="txtnum1" runat="server" /></div>
-    <asp:CheckBox ID="chkVip_Name" runat="server" />
-    <asp:TextBox ID="txtnum2" runat="server" />
-    <asp:CheckBox ID="chkLevel" runat="server" />
-    <asp:TextBox ID="txtnum3" runat="server" />
-    <asp:CheckBox ID="chkPhone" runat="server" />
-    <asp:TextBox ID="txtnum4" runat="server" />
-    <asp:CheckBox ID="chkBirthday" runat="server" />
-    <asp:TextBox ID="txtnum5" runat="server" />
-    <asp:CheckBox ID="chkScore" runat="server" />
-    <asp:TextBox ID="txtnum6" runat="server" />
-    <asp:CheckBox ID="chkUsedate" runat="server" />
-    <asp:TextBox ID="txtnum7" runat="server" />
-    <asp:CheckBox ID="chkMemo" runat="server" />
-    <asp:TextBox ID="txtnum8" runat="server" />
-    <asp:CheckBox ID="chkBranch_No" runat="server" />
-    <asp:TextBox ID="txtnum9" runat="server" />
-    <asp:CheckBox ID="chkSaleMan" runat="server" />
-    <asp:TextBox ID="txtnum10" runat="server" />
+    <div>输入会员号允许模糊查询范围：<asp:CheckBox ID="chkCardID" runat="server" Text="卡ID" />
+    <asp:CheckBox ID="chkCardNo" runat="server" Text="卡号" />
+    <asp:CheckBox ID="chkMobile" runat="server" Text="手机号" />
+    <asp:CheckBox ID="chkTel" runat="server" Text="电话" />
+    <asp:CheckBox ID="chkVipName" runat="server" Text="姓名" />
+    <asp:CheckBox ID="chkVipZJM" runat="server" Text="助记码" /></div>
+    <div>销售会员提示自定义：</div><asp:CheckBox ID="chkCard_Id" runat="server" Text="卡ID" />
+    提示文字：<asp:TextBox ID="txtnum1" runat="server" />
+    <asp:CheckBox ID="chkVip_Name" runat="server" Text="姓名" />
+    提示文字：<asp:TextBox ID="txtnum2" runat="server" />
+    <asp:CheckBox ID="chkLevel" runat="server" Text="等级" />
+    提示文字：<asp:TextBox ID="txtnum3" runat="server" />
+    <asp:CheckBox ID="chkPhone" runat="server" Text="手机号" />
+    提示文字：<asp:TextBox ID="txtnum4" runat="server" />
+    <asp:CheckBox ID="chkBirthday" runat="server" Text="生日" />
+    提示文字：<asp:TextBox ID="txtnum5" runat="server" />
+    <asp:CheckBox ID="chkScore" runat="server" Text="积分" />
+    提示文字：<asp:TextBox ID="txtnum6" runat="server" />
+    <asp:CheckBox ID="chkUsedate" runat="server" Text="有效期" />
+    提示文字：<asp:TextBox ID="txtnum7" runat="server" />
+    <asp:CheckBox ID="chkMemo" runat="server" Text="备注" />
+    提示文字：<asp:TextBox ID="txtnum8" runat="server" />
+    <asp:CheckBox ID="chkBranch_No" runat="server" Text="发卡门店" />
+    提示文字：<asp:TextBox ID="txtnum9" runat="server" />
+    <asp:CheckBox ID="chkSaleMan" runat="server" Text="营业员" />
+    提示文字：<asp:TextBox ID="txtnum10" runat="server" />
     <div>前台会员卡和储值卡同时使用：<asp:RadioButton ID="rdoVipSavSameY" runat="server" GroupName="rdoVipSavSame" Text="是" />
     <asp:RadioButton ID="rdoVipSavSameN" runat="server" GroupName="rdoVipSavSame" Text="否" /></div>
     <div>前台找零金额记录：<asp:RadioButton ID="rdoPosChgSavY" runat="server" GroupName="rdoPosChgSav" Text="是" />
@@ -270,9 +270,9 @@
     <div>会员寄存取货输入验证码：<asp:RadioButton ID="rdoQHCheckMode_Y" runat="server" GroupName="rdoQHCheckMode_" Text="是" />
     <asp:RadioButton ID="rdoQHCheckMode_N" runat="server" GroupName="rdoQHCheckMode_" Text="否" /></div>
     <div>取货验证码有效期：<asp:TextBox ID="txtQHCodeValidTime" runat="server" /></div>
-    <asp:RadioButton ID="rdoQHCodeModel1" runat="server" GroupName="rdoQHCodeModel" />
-    <asp:RadioButton ID="rdoQHCodeModel2" runat="server" GroupName="rdoQHCodeModel" />
-    <asp:RadioButton ID="rdoQHCodeModel3" runat="server" GroupName="rdoQHCodeModel" />
+    <div>取货验证码发送模式：<asp:RadioButton ID="rdoQHCodeModel1" runat="server" GroupName="rdoQHCodeModel" Text="模式2" />
+    <asp:RadioButton ID="rdoQHCodeModel2" runat="server" GroupName="rdoQHCodeModel" Text="模式1" />
+    <asp:RadioButton ID="rdoQHCodeModel3" runat="server" GroupName="rdoQHCodeModel" Text="模式0" /></div>
     <table><tr id="trQHCheckModifyMobile" runat="server"><td></td></tr></table>
     <div>会员取货验证码校验时允许修改手机号：<asp:RadioButton ID="rdoQHCheckModifyMobile_Y" runat="server" GroupName="rdoQHCheckModifyMobile_" Text="是" />
     <asp:RadioButton ID="rdoQHCheckModifyMobile_N" runat="server" GroupName="rdoQHCheckModifyMobile_" Text="否" /></div>
@@ -339,25 +339,25 @@
     <table><tr id="trAutomaticGetbill" runat="server"><td></td></tr></table>
     <div>前台自动接单打印：<asp:RadioButton ID="rdoAutomaticGetbill_Y" runat="server" GroupName="rdoAutomaticGetbill_" Text="是" />
     <asp:RadioButton ID="rdoAutomaticGetbill_N" runat="server" GroupName="rdoAutomaticGetbill_" Text="否" /></div>
-    <div>实收金额上下浮动值：<asp:TextBox ID="txtJKAmtDown" runat="server" /></div>
+    <div>缴款金额低于实收金额的提示金额：<asp:TextBox ID="txtJKAmtDown" runat="server" />
     <asp:RadioButton ID="rdoJKAmtDownN" runat="server" GroupName="rdoJKAmtDown" Text="否" />
     <asp:RadioButton ID="rdoJKAmtDownY" runat="server" GroupName="rdoJKAmtDown" Text="是" />
-    <asp:RadioButton ID="rdoJKAmtDownY1" runat="server" GroupName="rdoJKAmtDown" />
-    <asp:TextBox ID="txtJKAmtUp" runat="server" />
+    <asp:RadioButton ID="rdoJKAmtDownY1" runat="server" GroupName="rdoJKAmtDown" Text="是(方式2)" /></div>
+    <div>缴款金额高于实收金额的提示金额：<asp:TextBox ID="txtJKAmtUp" runat="server" />
     <asp:RadioButton ID="rdoJKAmtUpN" runat="server" GroupName="rdoJKAmtUp" Text="否" />
     <asp:RadioButton ID="rdoJKAmtUpY" runat="server" GroupName="rdoJKAmtUp" Text="是" />
-    <asp:RadioButton ID="rdoJKAmtUpY1" runat="server" GroupName="rdoJKAmtUp" />
+    <asp:RadioButton ID="rdoJKAmtUpY1" runat="server" GroupName="rdoJKAmtUp" Text="是(方式2)" /></div>
     <div>收银缴款允许负缴款录入：<asp:RadioButton ID="rdoJKAmtFsY" runat="server" GroupName="rdoJKAmtFs" Text="是" />
     <asp:RadioButton ID="rdoJKAmtFsN" runat="server" GroupName="rdoJKAmtFs" Text="否" /></div>
     <input type="radio" id="ChangSalePriceY" runat="server" name="ChangSalePrice" />
     <input type="radio" id="ChangSalePriceN" runat="server" name="ChangSalePrice" />
     <input type="radio" id="TakeGoodsY" runat="server" name="TakeGoods" />
     <input type="radio" id="TakeGoodsN" runat="server" name="TakeGoods" />
-    <input type="text" id="txtServerName" runat="server" />
-    <input type="text" id="txtServerPort" runat="server" />
-    <input type="text" id="txtServerLoginName" runat="server" />
-    <input type="text" id="txtServerLoginPassword" runat="server" />
-    <input type="text" id="txtDbName" runat="server" />
+    <div>服务器名称：<input type="text" id="txtServerName" runat="server" /></div>
+    <div>端口：<input type="text" id="txtServerPort" runat="server" /></div>
+    <div>登录名：<input type="text" id="txtServerLoginName" runat="server" /></div>
+    <div>密码：<input type="text" id="txtServerLoginPassword" runat="server" /></div>
+    <div>数据库名称：<input type="text" id="txtDbName" runat="server" /></div>
     <div>是否启用促销中台功能(适用安卓POS)：<asp:RadioButton ID="rdoAndroidPromY" runat="server" GroupName="rdoAndroidProm" Text="是" />
     <asp:RadioButton ID="rdoAndroidPromN" runat="server" GroupName="rdoAndroidProm" Text="否" /></div>
     <div>是否启用促销方案：<asp:RadioButton ID="rdoAndroidPromPlanY" runat="server" GroupName="rdoAndroidPromPlan" Text="是" />
