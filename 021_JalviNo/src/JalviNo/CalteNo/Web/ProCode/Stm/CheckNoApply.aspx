@@ -11,22 +11,22 @@
     <button type="button" id="btnNew" runat="server" OnServerClick="btnNew_onClick">新增</button>
     <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_onClick">保存</button>
     <button type="button" id="btnReturn" runat="server">返回</button>
-    <asp:TextBox ID="txtSheetNo" runat="server" />
-    <asp:TextBox ID="txtStatus" runat="server" />
+    <div>单号：<asp:TextBox ID="txtSheetNo" runat="server" /></div>
+    <div>状态：<asp:TextBox ID="txtStatus" runat="server" /></div>
     <div>盘点范围：<asp:DropDownList ID="ddlOperRange" runat="server" OnSelectedIndexChanged="ddlOperRange_OnSelectedIndexChanged" AutoPostBack="True" /></div>
-    <asp:TextBox ID="txtBranchMsg" runat="server" />
+    <div>申请门店：<asp:TextBox ID="txtBranchMsg" runat="server" /></div>
     <asp:Button ID="imgBtnBranch" runat="server" Text="选择" />
     <div>门店：<asp:TextBox ID="txtBranchNo" runat="server" /></div>
-    <asp:TextBox ID="txtBranchName" runat="server" />
+    <div>门店名称：<asp:TextBox ID="txtBranchName" runat="server" /></div>
     <div>类别/品牌：<asp:TextBox ID="txtClsBrandNo" runat="server" /></div>
     <asp:Button ID="imgBtnClsBrandNo" runat="server" Text="选择" />
-    <asp:TextBox ID="txtClsBrandName" runat="server" />
-    <asp:TextBox ID="txtRemark" runat="server" />
+    <div>名称：<asp:TextBox ID="txtClsBrandName" runat="server" /></div>
+    <div>备注：<asp:TextBox ID="txtRemark" runat="server" /></div>
     <asp:Panel ID="branchDiv" runat="server"></asp:Panel>
     <asp:TextBox ID="keyWord" runat="server" Style="display: none" />
     <asp:Button ID="btnBranchSearch" runat="server" Text="查询" />
     <tc3:GridViewEx ID="gvBranch" runat="server" OnRowDataBound="gvBranch_RowDataBound"></tc3:GridViewEx>
-    <asp:Button ID="select" runat="server" OnClick="select_OnClick" Text="select" />
+    <asp:Button ID="select" runat="server" OnClick="select_OnClick" Text="查询" />
 </form>
 </body>
 </html>

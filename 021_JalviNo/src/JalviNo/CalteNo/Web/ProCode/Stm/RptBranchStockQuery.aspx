@@ -10,24 +10,24 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">查询</button>
     <button type="button" id="btnReturn" runat="server">返回</button>
-    <asp:TextBox ID="ctl00_hidSheet_No" runat="server" />
+    <asp:TextBox ID="ctl00_hidSheet_No" runat="server" Style="display: none" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Image ID="Image3" runat="server" />
-    <uc:UCBranchNo ID="ucWarehouse" runat="server" UCBaseType="BranchStm" />
-    <uc:UCBaseCode ID="ucItemCls" runat="server" UCBaseType="ItemCls" />
-    <uc:UCBaseCode ID="ucTrandMark" runat="server" UCBaseType="TrandMark" />
+    <div>仓库：<uc:UCBranchNo ID="ucWarehouse" runat="server" UCBaseType="BranchStm" /></div>
+    <div>商品类别：<uc:UCBaseCode ID="ucItemCls" runat="server" UCBaseType="ItemCls" /></div>
+    <div>品牌：<uc:UCBaseCode ID="ucTrandMark" runat="server" UCBaseType="TrandMark" /></div>
     <div>区域：<uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" /></div>
-    <asp:TextBox ID="txtShowItem" runat="server" />
+    <div>商品：<asp:TextBox ID="txtShowItem" runat="server" /></div>
     <asp:Button ID="btnNO" runat="server" Text="选择" />
-    <asp:TextBox ID="txtItemNo" runat="server" />
+    <div>商品编码：<asp:TextBox ID="txtItemNo" runat="server" /></div>
     <asp:ImageButton ID="imgBtnItem" runat="server" />
-    <asp:TextBox ID="txtItemName" runat="server" />
-    <asp:TextBox ID="txtShowItemSubNo" runat="server" />
+    <div>商品名称：<asp:TextBox ID="txtItemName" runat="server" /></div>
+    <div>自编码：<asp:TextBox ID="txtShowItemSubNo" runat="server" /></div>
     <asp:Button ID="btnSubNO" runat="server" Text="选择" />
-    <asp:TextBox ID="txtItemSubno" runat="server" />
+    <div>自编码：<asp:TextBox ID="txtItemSubno" runat="server" /></div>
     <asp:ImageButton ID="ImageButton1" runat="server" />
-    <asp:TextBox ID="txtItemSubName" runat="server" />
-    <uc:UCBaseCode ID="ucSupplier" runat="server" UCBaseType="Supplier" />
+    <div>名称：<asp:TextBox ID="txtItemSubName" runat="server" /></div>
+    <div>供应商：<uc:UCBaseCode ID="ucSupplier" runat="server" UCBaseType="Supplier" /></div>
 </form>
 </body>
 </html>
