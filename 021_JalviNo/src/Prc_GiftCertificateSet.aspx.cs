@@ -69,6 +69,8 @@ public partial class ProCode_Prc_GiftCertificateSet : BasePage
             // GetColIndex returns a negative value when the column is hidden by the column
             // settings; the link is then skipped.
             int iColumn = gvList.GetColIndex("cert_code");
+            // a row's click chooses its certificate type for 删除 (hidGiftNo)
+            e.Row.Attributes.Add("onclick", "_el('hidGiftNo').value='" + HttpUtility.JavaScriptStringEncode(SIString.TryStr((e.Row.DataItem as DataRowView)["cert_code"]).Trim()) + "';");
             if (iColumn >= 0)
             {
                 ((HyperLink)e.Row.Cells[iColumn].Controls[0]).NavigateUrl = "javascript:" + sMY;

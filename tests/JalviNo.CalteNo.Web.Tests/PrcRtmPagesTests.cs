@@ -275,8 +275,8 @@ namespace JalviNo.CalteNo.Web.Tests
             const string query = "menuId=P18&action=add&CertCls=01&parCertCode=";
             string today = System.DateTime.Today.ToString("yyyy-MM-dd");
             const string m = "ctl00$MPContent$";
-            string[] fields = { m + "txtCertCode=18", m + "txtDescrible=GiftEighteen", m + "ddlCertType=0", m + "txtCertVal=20", m + "rdoValidity=radDate", m + "txtBeginAndEnd$txtBeginDate=" + today,
-                m + "txtBeginAndEnd$txtEndDate=" + System.DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"), m + "chkMonday=on", m + "rdoCodeWay=rdoHand", "__EVENTTARGET=" + m + "btnSave" };
+            string[] fields = { m + "txtCertCode=18", m + "txtDescrible=GiftEighteen", m + "ddlCertType=0", m + "txtCertVal=20", "rdoValidity=radDate", m + "txtBeginAndEnd$txtBeginDate=" + today,
+                m + "txtBeginAndEnd$txtEndDate=" + System.DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"), m + "chkMonday=on", "rdoCodeWay=rdoHand", "__EVENTTARGET=" + m + "btnSave" };
             Assert.Contains("编码需为四位编码！", _site.PostBack(page, query, fields));
             fields[0] = m + "txtCertCode=0018";
             Assert.Contains("保存成功！", _site.PostBack(page, query, fields));

@@ -4,43 +4,55 @@
 <%@ Register Src="~/Controls/UCCalendar.ascx" TagName="UCCalendar" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>礼券批量生成</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>礼券批量生成</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TextBox ID="hidGiftType" runat="server" />
-    <asp:TextBox ID="hidSelVip" runat="server" />
-    <asp:TextBox ID="checkedVip" runat="server" />
-    <asp:TextBox ID="uncheckedVip" runat="server" />
-    <asp:TextBox ID="txtCertCodeAll" runat="server" />
-    <asp:DropDownList ID="ddlCertTypeAll" runat="server" />
-    <asp:TextBox ID="txtCertValAll" runat="server" />
-    <asp:TextBox ID="txtDescribleAll" runat="server" />
-    <asp:TextBox ID="txtPreAll" runat="server" />
-    <asp:TextBox ID="txtGiftBeginNoAll" runat="server" />
-    <asp:TextBox ID="txtQtyAll" runat="server" />
-    <asp:TextBox ID="txtStepAll" runat="server" />
-    <asp:TextBox ID="txtVipNums" runat="server" />
-    <asp:TextBox ID="txtRandomAll" runat="server" />
-    <asp:TextBox ID="txtOperIdAll" runat="server" />
-    <asp:TextBox ID="txtBranchAll" runat="server" />
-    <uc:UCBranchNo ID="txtUcBranchNo" runat="server" />
-    <asp:DropDownList ID="ddlStatusAll" runat="server" />
-    <asp:TextBox ID="txtOperDateAll" runat="server" />
-    <uc:UCCalendar ID="txtValidDateAll" runat="server" />
-    <asp:TextBox ID="txtMemo" runat="server" />
-    <asp:TextBox ID="txtVipSearch" runat="server" />
-    <asp:DropDownList ID="ddlVipGrade" runat="server" />
-    <asp:TextBox ID="txtRecordCount" runat="server" />
-    <input type="text" id="hideFileName" runat="server" />
-    <asp:FileUpload ID="fileUploadItemNo" runat="server" />
-    <asp:Button ID="btnImport" runat="server" Text="btnImport" />
-    <asp:Button ID="btnVipSearch" runat="server" OnClick="btnVipSearch_Click" Text="btnVipSearch" />
-    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind"></tc3:GridViewEx>
-    <asp:Button ID="btnSaveCreate" runat="server" Text="btnSaveCreate" />
-    <asp:Button ID="btnBackAll" runat="server" Text="btnBackAll" />
-    <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Button1" />
+    <asp:TextBox ID="hidGiftType" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidSelVip" runat="server" Style="display: none" />
+    <asp:TextBox ID="checkedVip" runat="server" Style="display: none" />
+    <asp:TextBox ID="uncheckedVip" runat="server" Style="display: none" />
+    编码：<asp:TextBox ID="txtCertCodeAll" runat="server" />
+    券类型：<asp:DropDownList ID="ddlCertTypeAll" runat="server" />
+    券面金额：<asp:TextBox ID="txtCertValAll" runat="server" /><span id="yy">元</span>
+    描述：<asp:TextBox ID="txtDescribleAll" runat="server" />
+    <br />前缀：<asp:TextBox ID="txtPreAll" runat="server" />
+    起始号码：<asp:TextBox ID="txtGiftBeginNoAll" runat="server" />
+    数量：<asp:TextBox ID="txtQtyAll" runat="server" />
+    步长：<asp:TextBox ID="txtStepAll" runat="server" />
+    会员数：<asp:TextBox ID="txtVipNums" runat="server" />
+    随机位数：<asp:TextBox ID="txtRandomAll" runat="server" />
+    <br />操作员：<asp:TextBox ID="txtOperIdAll" runat="server" />
+    发放门店：<asp:TextBox ID="txtBranchAll" runat="server" />
+    <uc:UCBranchNo ID="txtUcBranchNo" runat="server" UCBaseType="Branch" />
+    状态：<asp:DropDownList ID="ddlStatusAll" runat="server" />
+    操作日期：<asp:TextBox ID="txtOperDateAll" runat="server" />
+    有效期：<uc:UCCalendar ID="txtValidDateAll" runat="server" />
+    备注：<asp:TextBox ID="txtMemo" runat="server" />
+    <br />会员：<asp:TextBox ID="txtVipSearch" runat="server" />
+    会员等级：<asp:DropDownList ID="ddlVipGrade" runat="server" />
+    记录数：<asp:TextBox ID="txtRecordCount" runat="server" />
+    <input type="text" id="hideFileName" runat="server" style="display: none" />
+    导入会员：<asp:FileUpload ID="fileUploadItemNo" runat="server" />
+    <asp:Button ID="btnImport" runat="server" Text="导入" />
+    <asp:Button ID="btnVipSearch" runat="server" OnClick="btnVipSearch_Click" Text="查询" />
+    <div id="divVipInfo">
+    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind" AutoGenerateColumns="False">
+        <Columns>
+            <tc3:CheckBoxFieldEx ColName="chk" HeaderText="选择" />
+            <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="卡号" />
+            <tc3:BoundFieldEx ColName="vip_name" DataField="vip_name" HeaderText="姓名" />
+            <tc3:BoundFieldEx ColName="mobile" DataField="mobile" HeaderText="手机号码" />
+            <tc3:BoundFieldEx ColName="type_name" DataField="type_name" HeaderText="会员等级" />
+            <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="门店" />
+        </Columns>
+    </tc3:GridViewEx>
+    </div>
+    <asp:Button ID="btnSaveCreate" runat="server" Text="生成" />
+    <asp:Button ID="btnBackAll" runat="server" Text="返回" />
+    <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="导入" Style="display: none" />
 </form>
 </body>
 </html>

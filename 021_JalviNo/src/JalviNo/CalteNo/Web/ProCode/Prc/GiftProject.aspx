@@ -1,47 +1,60 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Prc_GiftProject" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.master" AutoEventWireup="true" Inherits="ProCode_Prc_GiftProject" Title="赠品方案" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <uc:UCOperDate ID="txtOperDate" runat="server" />
-    <tc3:GridViewEx ID="gvList" runat="server" OnBind="gvList_Bind" OnRowDataBound="gvList_RowDataBound"></tc3:GridViewEx>
-    <asp:DropDownList ID="ddlTypeName" runat="server" />
-    <asp:DropDownList ID="ddlTypeNameAll" runat="server" />
-    <asp:TextBox ID="hidNewBranchName" runat="server" />
-    <asp:TextBox ID="hidNewOperId" runat="server" />
-    <asp:TextBox ID="hidNewOperDate" runat="server" />
-    <asp:TextBox ID="hidNewBegin" runat="server" />
-    <asp:TextBox ID="hidNewEnd" runat="server" />
-    <asp:TextBox ID="hidGiftNo" runat="server" />
-    <asp:DropDownList ID="rblStatus" runat="server" />
-    <uc:UCBaseCode ID="txtOperID" runat="server" />
-    <asp:TextBox ID="txtGiftNo" runat="server" />
-    <asp:Panel ID="pnlNew" runat="server"></asp:Panel>
-    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
-    <asp:TextBox ID="txtGiftNoInput" runat="server" />
-    <asp:DropDownList ID="ddlStatusInput" runat="server" />
-    <asp:TextBox ID="txtAmtInput" runat="server" />
-    <uc:UCOperDate ID="txtVaildDateInput" runat="server" />
-    <asp:TextBox ID="txtBranchInput" runat="server" />
-    <asp:TextBox ID="txtOperIDInput" runat="server" />
-    <asp:TextBox ID="txtOperDateInput" runat="server" />
-    <asp:TextBox ID="txtBranchList" runat="server" />
-    <asp:TextBox ID="txtBranchNameList" runat="server" />
-    <asp:DropDownList ID="ddlGrantType" runat="server" />
-    <asp:TextBox ID="txtDataList" runat="server" />
-    <asp:TextBox ID="txtDataNameList" runat="server" />
-    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="btnInsert" />
-    <asp:Button ID="btnModify" runat="server" OnClick="btnModify_Click" Text="btnModify" />
-    <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" Text="btnOK" />
-    <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" Text="btnCreate" />
-    <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="btnDelete" />
-    <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="btnSet" />
-    <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="btnPrint" />
-</form>
-</body>
-</html>
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
+    <h3>赠品方案</h3>
+    <div id="div_RootHeader">
+    操作日期：<uc:UCOperDate ID="txtOperDate" runat="server" />
+    </div>
+    <div id="SheetDetailDiv">
+    <tc3:GridViewEx ID="gvList" runat="server" OnBind="gvList_Bind" OnRowDataBound="gvList_RowDataBound" AutoGenerateColumns="False" data-selbox="hidGiftNo" data-selcol="1">
+        <Columns>
+            <tc3:CheckBoxFieldEx ColName="chk" HeaderText="选择" />
+            <tc3:HyperLinkFieldEx ColName="giftcert_no" DataTextField="giftcert_no" HeaderText="礼券号" />
+            <tc3:BoundFieldEx ColName="gift_type" DataField="gift_type" HeaderText="礼券类型" />
+            <tc3:BoundFieldEx ColName="gift_money" DataField="gift_money" HeaderText="金额" />
+            <tc3:BoundFieldEx ColName="status" DataField="status" HeaderText="状态" />
+            <tc3:BoundFieldEx ColName="begin_date" DataField="begin_date" HeaderText="开始日期" />
+            <tc3:BoundFieldEx ColName="end_date" DataField="end_date" HeaderText="结束日期" />
+            <tc3:BoundFieldEx ColName="send_branch" DataField="send_branch" HeaderText="发放门店" />
+            <tc3:BoundFieldEx ColName="oper_id" DataField="oper_id" HeaderText="操作员" />
+            <tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="操作日期" />
+        </Columns>
+    </tc3:GridViewEx>
+    </div>
+    礼券类型：<asp:DropDownList ID="ddlTypeName" runat="server" />
+    礼券类型：<asp:DropDownList ID="ddlTypeNameAll" runat="server" />
+    <asp:TextBox ID="hidNewBranchName" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidNewOperId" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidNewOperDate" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidNewBegin" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidNewEnd" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidGiftNo" runat="server" Style="display: none" />
+    状态：<asp:DropDownList ID="rblStatus" runat="server" />
+    操作员：<uc:UCBaseCode ID="txtOperID" runat="server" UCBaseType="User" />
+    礼券号：<asp:TextBox ID="txtGiftNo" runat="server" />
+    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
+    <asp:Panel ID="pnlNew" runat="server" Style="display: none">
+    <br />礼券号：<asp:TextBox ID="txtGiftNoInput" runat="server" />
+    状态：<asp:DropDownList ID="ddlStatusInput" runat="server" />
+    金额：<asp:TextBox ID="txtAmtInput" runat="server" />
+    有效期：<uc:UCOperDate ID="txtVaildDateInput" runat="server" />
+    <br />发放门店：<asp:TextBox ID="txtBranchInput" runat="server" />
+    操作员：<asp:TextBox ID="txtOperIDInput" runat="server" />
+    操作日期：<asp:TextBox ID="txtOperDateInput" runat="server" />
+    <br />适用门店：<asp:TextBox ID="txtBranchList" runat="server" />
+    <asp:TextBox ID="txtBranchNameList" runat="server" Style="display: none" />
+    限定方式：<asp:DropDownList ID="ddlGrantType" runat="server" />
+    限定范围：<asp:TextBox ID="txtDataList" runat="server" />
+    <asp:TextBox ID="txtDataNameList" runat="server" Style="display: none" />
+    </asp:Panel>
+    <br />
+    <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
+    <asp:Button ID="btnModify" runat="server" OnClick="btnModify_Click" Text="修改" />
+    <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" Text="确定" />
+    <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" Text="批量生成" />
+    <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="删除" />
+    <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="设置" />
+    <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="打印" />
+</asp:Content>

@@ -4,8 +4,9 @@
 <head runat="server"><meta charset="utf-8" /><title>商品选择</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>商品选择</h3>
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <asp:TextBox ID="txtQuery" runat="server" />
+    关键字：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" Text="确定" />
     <asp:GridView ID="gvItemList" runat="server" AutoGenerateColumns="False" DataKeyNames="item_no">
