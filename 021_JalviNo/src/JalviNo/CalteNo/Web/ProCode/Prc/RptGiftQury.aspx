@@ -1,12 +1,13 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Prc_RptGiftQury" MasterPageFile="~/ProCode/RptPage.master" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Prc_RptGiftQury" MasterPageFile="~/ProCode/RptPage.master" Title="礼券查询" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <uc:UCOperDate ID="txtOperDate" runat="server" />
-    <asp:TextBox ID="txtGiftNo" runat="server" />
-    <uc:UCBaseCode ID="txtOperMan" runat="server" />
-    <asp:DropDownList ID="rblStatus" runat="server" />
+    <h3>礼券查询</h3>
+    操作日期：<uc:UCOperDate ID="txtOperDate" runat="server" />
+    礼券号：<asp:TextBox ID="txtGiftNo" runat="server" />
+    操作员：<uc:UCBaseCode ID="txtOperMan" runat="server" UCBaseType="User" />
+    状态：<asp:DropDownList ID="rblStatus" runat="server" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
     <tc3:GridViewEx ID="gvRpt" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind">

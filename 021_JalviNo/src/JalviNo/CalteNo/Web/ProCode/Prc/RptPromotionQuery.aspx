@@ -1,16 +1,17 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Prc_RptPromotionQuery" MasterPageFile="~/ProCode/RptPage.master" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Prc_RptPromotionQuery" MasterPageFile="~/ProCode/RptPage.master" Title="促销查询" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <uc:UCOperDate ID="txtOperDate" runat="server" />
-    <asp:TextBox ID="txtSheetNo" runat="server" />
-    <uc:UCBranchNo ID="txtBranch" runat="server" />
-    <uc:UCBaseCode ID="ucSupplier" runat="server" UCBaseType="Supplier" />
-    <asp:TextBox ID="txtItemNo" runat="server" />
-    <uc:UCBaseCode ID="ucClsNo" runat="server" UCBaseType="ItemCls" />
-    <uc:UCBaseCode ID="ucBrand" runat="server" UCBaseType="TrandMark" />
+    <h3>促销查询</h3>
+    日期：<uc:UCOperDate ID="txtOperDate" runat="server" />
+    促销单号：<asp:TextBox ID="txtSheetNo" runat="server" />
+    门店：<uc:UCBranchNo ID="txtBranch" runat="server" UCBaseType="Branch" />
+    供应商：<uc:UCBaseCode ID="ucSupplier" runat="server" UCBaseType="Supplier" />
+    货号：<asp:TextBox ID="txtItemNo" runat="server" />
+    类别：<uc:UCBaseCode ID="ucClsNo" runat="server" UCBaseType="ItemCls" />
+    品牌：<uc:UCBaseCode ID="ucBrand" runat="server" UCBaseType="TrandMark" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
     <tc3:GridViewEx ID="gvRpt" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind" OnRowDataBound="gvRpt_RowDataBound">

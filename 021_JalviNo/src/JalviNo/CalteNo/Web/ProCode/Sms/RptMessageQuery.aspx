@@ -1,37 +1,33 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Sms_RptMessageQuery" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.master" AutoEventWireup="true" Inherits="ProCode_Sms_RptMessageQuery" Title="短信查询" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<link rel="stylesheet" href="<%= ResolveUrl("~/CSS/InComCSS.css") %>" />
-<script src="<%= ResolveUrl("~/JS/jquery.min.js") %>"></script>
-<script src="<%= ResolveUrl("~/JS/Common.js") %>"></script>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">btnQuery</button>
-    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">btnDelete</button>
-    <button type="button" id="btnSend" runat="server">btnSend</button>
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
+    <h3>短信查询</h3>
+    <div id="div_RootHeader">
+    <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">查询</button>
+    <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
+    <button type="button" id="btnSend" runat="server">发送</button>
     <asp:Image ID="Image3" runat="server" />
-    <uc:UCOperDate ID="ucDate" runat="server" />
-    <asp:TextBox ID="txtPhoneNum" runat="server" />
-    <uc:UCBranchNo ID="txtBranch" runat="server" />
-    <asp:DropDownList ID="ddlstatus" runat="server">
+    日期：<uc:UCOperDate ID="ucDate" runat="server" />
+    手机号码：<asp:TextBox ID="txtPhoneNum" runat="server" />
+    门店：<uc:UCBranchNo ID="txtBranch" runat="server" UCBaseType="Branch" />
+    发送状态：<asp:DropDownList ID="ddlstatus" runat="server">
         <asp:ListItem Value="ALL" Text="全部" />
         <asp:ListItem Value="1" Text="已发送" />
         <asp:ListItem Value="0" Text="未发送" />
     </asp:DropDownList>
-    <asp:RadioButtonList ID="rdbType" runat="server" OnSelectedIndexChanged="rdbType_SelectedIndexChanged" AutoPostBack="True">
+    查询方式：<asp:RadioButtonList ID="rdbType" runat="server" OnSelectedIndexChanged="rdbType_SelectedIndexChanged" AutoPostBack="True">
         <asp:ListItem Value="1" Text="明细" Selected="True" />
         <asp:ListItem Value="2" Text="汇总" />
     </asp:RadioButtonList>
     <asp:Image ID="Image4" runat="server" />
-    <asp:CheckBox ID="chkAll" runat="server" OnCheckedChanged="chkAll_CheckedChanged" AutoPostBack="True" />
+    </div>
+    <div id="SheetDetailDiv">
+    <asp:CheckBox ID="chkAll" runat="server" Text="全选" OnCheckedChanged="chkAll_CheckedChanged" AutoPostBack="True" />
     <tc3:GridViewEx ID="gvMess" runat="server" OnBind="gvMess_Bind" OnRowDataBound="gvMess_OnRowDataBound" AutoGenerateColumns="False">
     <Columns>
-        <tc3:TemplateFieldEx ColName="chk">
+        <tc3:TemplateFieldEx ColName="chk" HeaderText="选择">
             <ItemTemplate><asp:CheckBox ID="chkColor" runat="server" AutoPostBack="True" OnCheckedChanged="chkColor_CheckedChanged" /></ItemTemplate>
         </tc3:TemplateFieldEx>
         <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
@@ -53,7 +49,6 @@
         <tc3:BoundFieldEx ColName="wait_count" DataField="wait_count" HeaderText="未发送" />
     </Columns>
     </tc3:GridViewEx>
-    <asp:Button ID="btnSendMessage" runat="server" OnClick="btnSendMessage_Click" Text="btnSendMessage" />
-</form>
-</body>
-</html>
+    </div>
+    <asp:Button ID="btnSendMessage" runat="server" OnClick="btnSendMessage_Click" Text="发送" />
+</asp:Content>
