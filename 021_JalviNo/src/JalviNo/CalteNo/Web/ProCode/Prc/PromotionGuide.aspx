@@ -192,7 +192,12 @@
     <asp:ImageButton ID="ImageButton4" runat="server" AlternateText="商品选择" OnClientClick="PopWindow('PromotionSelectItem.aspx','dialogWidth=600px;dialogHeight=450px;title=商品选择');return false;" />
     <asp:Button ID="Button8" runat="server" CommandName="gvItem" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="Button11" runat="server" CommandName="gvItem" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="gvItem" runat="server" AllowPaging="False" OnCellEdit="gvItem_CellEdit" OnBind="gvItem_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItem" runat="server" AllowPaging="False" OnCellEdit="gvItem_CellEdit" OnBind="gvItem_Bind" AutoGenerateColumns="False">
+        <Columns>
+            <tc3:EditCellField ColName="item_no" DataField="item_no" HeaderText="货号" />
+            <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+        </Columns>
+    </tc3:GridViewEx>
     </td></tr></table>
     <br /><asp:Image ID="Image4" runat="server" />
     导入商品：<input type="file" id="fileUploadItemNo" runat="server" />
