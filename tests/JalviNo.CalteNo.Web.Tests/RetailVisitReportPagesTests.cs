@@ -174,7 +174,8 @@ namespace JalviNo.CalteNo.Web.Tests
         public void SheetSaveButtonSavesTheSheet()
         {
             Open(root + "ProCode/Fim/FLSheet.aspx?menuId=B102&SHEET_NO=&general=");
-            browser.FindElement(By.Id("ctl00_CPHSheetMaster_txtBranchNo_txtNO")).SendKeys("0000");
+            // the store as its picker leaves it in the store box's number
+            browser.ExecuteScript("document.getElementById('ctl00_CPHSheetMaster_txtBranchNo_txtNO').value = '0000';");
             browser.FindElement(By.Id("ctl00_btnSave")).Click();
             Assert.Equal("分店[0000]不是加盟店!", Wait(() => Alert()));
         }
