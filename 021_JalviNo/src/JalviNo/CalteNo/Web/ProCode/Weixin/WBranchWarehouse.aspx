@@ -20,8 +20,11 @@
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvItemFabric" runat="server" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound" AutoGenerateColumns="False">
+    <tc3:GridViewEx ID="gvItemFabric" runat="server" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound" AutoGenerateColumns="False" data-selbox="hidClsNo" data-selcol="1">
     <Columns>
+        <tc3:TemplateFieldEx ColName="chk" HeaderText="选择">
+            <ItemTemplate><input type="checkbox" /></ItemTemplate>
+        </tc3:TemplateFieldEx>
         <tc3:HyperLinkFieldEx ColName="branch_no" DataTextField="branch_no" HeaderText="门店编码" />
         <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" />
         <tc3:BoundFieldEx ColName="Tel" DataField="Tel" HeaderText="电话" />
