@@ -110,8 +110,9 @@ public partial class CommonPage_UCBaseCode : BasePage
                 this.Page.Title = "请选择营业员";
                 break;
 
-            //商品类别
+            //商品类别 (the item form's class box is typed ItemCls)
             case UCType.ItemClass:
+            case UCType.ItemCls:
                 this.Page.Title = "请选择商品类别";
                 if (pageTypeEnum == EVMETOR.Common.PageType.SupplierInput
                     && GVar.TradeType.Trim() == "0")
@@ -179,8 +180,9 @@ public partial class CommonPage_UCBaseCode : BasePage
                 }
                 break;
 
-            //品牌
+            //品牌 (the item form's brand box is typed TrandMark)
             case UCType.ItemBrand:
+            case UCType.TrandMark:
                 this.Page.Title = "请选择品牌";
                 if (pageTypeEnum == EVMETOR.Common.PageType.SupplierInput
                     && GVar.TradeType.Trim() == "0")
