@@ -141,11 +141,13 @@ INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3201', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3201', 2, '删除', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3201', 5, '打印', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('3202', '礼券批量生成', '~/ProCode/Prc/GiftCertificateBatch.aspx', 'MENU', '32', 2, '', '0');
+-- 3202/3203 open with the voucher type to make (giftType; 客户礼券生成 opens 3203 with it, 3202's opener is not in the repo):
+-- no group, so the menu does not list them, as G103.
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('3202', '礼券批量生成', '~/ProCode/Prc/GiftCertificateBatch.aspx', 'MENU', '', 2, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3202', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3202', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3202', 2, '删除', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('3203', '客户礼券批量生成', '~/ProCode/Prc/CustGiftCertificateBatch.aspx', 'MENU', '32', 3, '', '0');
+INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('3203', '客户礼券批量生成', '~/ProCode/Prc/CustGiftCertificateBatch.aspx', 'MENU', '', 3, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3203', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3203', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('3203', 2, '删除', '', '');

@@ -87,9 +87,9 @@
     商品名称：<asp:TextBox ID="txtItemName" runat="server" />
     编号补充码：<asp:TextBox ID="txtSubNo" runat="server" />
     助记符：<asp:TextBox ID="txtHelpCode" runat="server" />
-    品牌：<uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="TrandMark" />
+    品牌：<uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="TrandMark" PageName="SupplierInput" />
     商品名称补充：<asp:TextBox ID="txtSubName" runat="server" />
-    商品类别：<uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" />
+    商品类别：<uc:UCBaseCode ID="txtItemCls" runat="server" UCBaseType="ItemCls" PageName="SupplierInput" />
     商品规格：<asp:TextBox ID="txtItemSize" runat="server" />
     主供应商：<uc:UCBaseCode ID="txtSupNo" runat="server" UCBaseType="Supplier" />
     单位：<asp:TextBox ID="txtUnitNo" runat="server" />
