@@ -9,7 +9,8 @@ namespace EVMETOR.ISHOP4.BLL
 {
     /// <summary>
     /// 基础代码选择: the pickers of base data (operators, suppliers and customers, item classes and brands,
-    /// stores and warehouses, areas, roles, member levels, items, payment ways, general codes). Each page of
+    /// stores and warehouses, areas, roles, member levels, items, payment ways, salesmen, visit subjects, member goods,
+    /// general codes). Each page of
     /// a picker has the columns rownum, code, name, memo (the pickers read them by position; the member level
     /// page of CommonPage_UCBaseCode (MemberGrade) reads code and name first, so it gets no rownum). With
     /// flag "Y" (the picker's query button) the query text filters codes and names, else the code typed in
@@ -59,6 +60,12 @@ namespace EVMETOR.ISHOP4.BLL
                 new[] { "Item", "ItemNo", "ItemInfo", "Control_WebControlBaseCode_Item" });
             add(new Source { Table = "t_bd_payment_info", Code = "pay_way", Name = "pay_name", Where = "1 = 1" },
                 new[] { "PaymentType", "IPayMode" });
+            add(new Source { Table = "t_rm_saleman", Code = "sale_id", Name = "sale_name", Where = "1 = 1" },
+                new[] { "Saleman" });
+            add(new Source { Table = "t_rm_vip_visit_master", Code = "visit_subjectno", Name = "visit_subject", Where = "1 = 1" },
+                new[] { "VisitSubject" });
+            add(new Source { Table = "(select distinct g.item_no, i.item_name from t_rm_vip_good g left join t_bd_item_info i on i.item_no = g.item_no) v", Code = "item_no", Name = "item_name", Where = "1 = 1" },
+                new[] { "VipItemInfo" });
             return sources;
         }
 
