@@ -45,7 +45,7 @@
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnClose" runat="server" Text="关闭" />
     </asp:Panel>
-    <ajaxToolkit:ModalPopupExtender ID="ModalPopupExtender" runat="server" TargetControlID="btnInsert" PopupControlID="modalPanel" />
+    <ajaxToolkit:ModalPopupExtender ID="ModalPopupExtender" runat="server" TargetControlID="btnInsert" PopupControlID="modalPanel" CancelControlID="btnClose" />
     <asp:TextBox ID="hidIsNew" runat="server" Style="display: none" />
     <asp:TextBox ID="hidBranchNo" runat="server" Style="display: none" />
     <asp:TextBox ID="hidShopId" runat="server" Style="display: none" />
