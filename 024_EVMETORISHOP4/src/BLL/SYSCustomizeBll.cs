@@ -24,7 +24,7 @@ namespace EVMETOR.ISHOP4.BLL
         }
 
         /// <summary>
-        /// Each key a menu, its value the grant numbers ('-' taking it away); only grant0 is kept here.
+        /// Each key a menu, its value its grant0 ("1" ticked, "0" not), as Customize's 权限保存 gives them.
         /// Returns the rows written.
         /// </summary>
         public int SetRight(Hashtable rights, string roleId)
@@ -32,13 +32,13 @@ namespace EVMETOR.ISHOP4.BLL
             var statements = new List<KeyValuePair<string, SqlParameter[]>>();
             foreach (DictionaryEntry entry in rights)
             {
-                foreach (string grant in System.Convert.ToString(entry.Value).Split(',').Select(g => g.Trim()).Where(g => g.TrimStart('-') == "0"))
+                foreach (string grant in System.Convert.ToString(entry.Value).Split(',').Select(g => g.Trim()).Where(g => g == "0" || g == "1"))
                 {
                     string menuId = entry.Key.ToString();
                     statements.Add(new KeyValuePair<string, SqlParameter[]>("delete from t_sys_customize_grant where role_id = @role_id and menu_id = @menu_id",
                         new[] { new SqlParameter("@role_id", roleId), new SqlParameter("@menu_id", menuId) }));
                     statements.Add(new KeyValuePair<string, SqlParameter[]>("insert into t_sys_customize_grant (role_id, menu_id, grant0) values (@role_id, @menu_id, @grant0)",
-                        new[] { new SqlParameter("@role_id", roleId), new SqlParameter("@menu_id", menuId), new SqlParameter("@grant0", grant.StartsWith("-") ? "0" : "1") }));
+                        new[] { new SqlParameter("@role_id", roleId), new SqlParameter("@menu_id", menuId), new SqlParameter("@grant0", grant) }));
                 }
             }
             return DBHelper.ExecuteSqlTran(statements);
