@@ -3,7 +3,6 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <h3>礼券查询</h3>
     操作日期：<uc:UCOperDate ID="txtOperDate" runat="server" />
     礼券号：<asp:TextBox ID="txtGiftNo" runat="server" />
     操作员：<uc:UCBaseCode ID="txtOperMan" runat="server" UCBaseType="User" />

@@ -3,7 +3,6 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <h3>促销商品查询</h3>
     日期：<uc:UCOperDate ID="txtOperDate" runat="server" />
     查询方式：<asp:RadioButtonList ID="rdbType" runat="server" OnSelectedIndexChanged="rdbType_SelectedIndexChanged" AutoPostBack="True">
         <asp:ListItem Value="1" Selected="True">方案按商品</asp:ListItem>

@@ -3,7 +3,6 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <h3>促销方案查询</h3>
     日期：<uc:UCOperDate ID="txtOperDate" runat="server" />
     促销单号：<asp:TextBox ID="txtSheetNo" runat="server" />
     货号：<asp:TextBox ID="txtItemNo" runat="server" />

@@ -4,7 +4,6 @@
 <%@ Register Src="~/Controls/UCBranchNo.ascx" TagName="UCBranchNo" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <h3>促销查询</h3>
     日期：<uc:UCOperDate ID="txtOperDate" runat="server" />
     促销单号：<asp:TextBox ID="txtSheetNo" runat="server" />
     门店：<uc:UCBranchNo ID="txtBranch" runat="server" UCBaseType="Branch" />
