@@ -5,7 +5,7 @@
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <tc3:GridViewEx ID="gvFileList" runat="server" OnBind="gvFileList_Bind"></tc3:GridViewEx>
     <asp:TextBox ID="hidPath" runat="server" Style="display: none" />
-    <input type="button" id="btnUpload3" runat="server" value="上传" value="上一步" />
+    <input type="button" id="btnUpload3" runat="server" value="上传" />
     <input type="button" id="btnRefresh" runat="server" value="刷新" OnServerClick="btnRefresh_ServerClick" Style="display: none" />
     <input type="button" id="btnDelete" runat="server" value="删除" OnServerClick="btnDelete_ServerClick" />
 </asp:Content>

@@ -7,9 +7,9 @@
     <h3>运营中心</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <input type="button" id="btnUpload1" runat="server" value="上传" value="上一步" />
+    <input type="button" id="btnUpload1" runat="server" value="上传" />
     <asp:Button ID="btnLoginLogoDel" runat="server" OnClick="btnLoginLogoDel_Click" Text="还原登录Logo" />
-    <input type="button" id="btnUpload2" runat="server" value="上传" value="上一步" />
+    <input type="button" id="btnUpload2" runat="server" value="上传" />
     <asp:Button ID="btnMainLogoDel" runat="server" OnClick="btnMainLogoDel_Click" Text="还原主界面Logo" />
     <div>指挥中心名称：<asp:TextBox ID="txtName" runat="server" /></div>
     <div>指挥中心访问地址：<asp:TextBox ID="txtIP" runat="server" /></div>

@@ -8,7 +8,7 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:FileUpload ID="FileUpload1" runat="server" />
     <asp:TextBox ID="hidUpType" runat="server" Style="display: none" />
-    <input type="button" id="btnUpload" runat="server" value="上传" value="上一步" OnServerClick="btnUpload_ServerClick" />
+    <input type="button" id="btnUpload" runat="server" value="上传" OnServerClick="btnUpload_ServerClick" />
     <asp:Button ID="btnClose" runat="server" Text="关闭" />
 </form>
 </body>
