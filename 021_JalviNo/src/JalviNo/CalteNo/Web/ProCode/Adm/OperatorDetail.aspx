@@ -126,21 +126,21 @@
     <asp:CheckBox ID="r4" runat="server" />
     <asp:CheckBox ID="r5" runat="server" />
     <asp:CheckBox ID="r6" runat="server" />
-    <div>检测被复制项是否存在：<div>列设置来源操作员：<uc:UCBaseCode ID="srcOperId" runat="server" UCBaseType="Oper" /></div></div>
+    <div>列设置来源操作员：<uc:UCBaseCode ID="srcOperId" runat="server" UCBaseType="Oper" /></div>
     <div>区域：<uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" /></div>
     <div>机构：<uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" /></div>
     <div>整单折扣率：<asp:TextBox ID="txtCashierDctAll" runat="server" /></div>
     <div>单品折扣率：<asp:TextBox ID="txtCashierDctOne" runat="server" /></div>
-    <div>').val('：<div>二级密码：<asp:TextBox ID="txtConfirmPwd" runat="server" /></div></div>
+    <div>二级密码：<asp:TextBox ID="txtConfirmPwd" runat="server" /></div>
     <div>折扣率：<asp:TextBox ID="txtDiscount" runat="server" /></div>
     <div>最后登录时间：<asp:TextBox ID="txtLastTime" runat="server" /></div>
     <div>微信：<asp:TextBox ID="txtOpenId" runat="server" /></div>
     <div>编码：<asp:TextBox ID="txtOperatorID" runat="server" /></div>
     <div>手机号：<asp:TextBox ID="txtOperatorMobile" runat="server" /></div>
     <div>名称：<asp:TextBox ID="txtOperatorName" runat="server" /></div>
-    <div>').value='：<div>密码：<asp:TextBox ID="txtOperatorPwd" runat="server" /></div></div>
+    <div>密码：<asp:TextBox ID="txtOperatorPwd" runat="server" /></div>
     <div>角色：<uc:UCBaseCode ID="txtRole" runat="server" UCBaseType="Role" /></div>
-    <div>整单折扣率：<div>储值折扣率：<asp:TextBox ID="txtSaveDiscount" runat="server" /></div></div>
+    <div>储值折扣率：<asp:TextBox ID="txtSaveDiscount" runat="server" /></div>
     <div>营销员：<uc:UCBaseCode ID="ucSaleman" runat="server" UCBaseType="Saleman" /></div>
     <div>技师：<uc:UCBaseCode ID="ucTch" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />

@@ -10,11 +10,11 @@
     <div>类别编码位数：<asp:TextBox ID="txtPreNums1" runat="server" Enabled="false" /></div>
     <div id="divbm2" runat="server"></div>
     <div>固定前缀：<asp:TextBox ID="txtPreNums2" runat="server" Enabled="false" /></div>
-    <div>货号编码位数：<div>供应商编码位数：<asp:TextBox ID="txtVenderNo" runat="server" Enabled="false" /></div></div>
+    <div>供应商编码位数：<asp:TextBox ID="txtVenderNo" runat="server" Enabled="false" /></div>
     <div>自动生成自编码：<asp:RadioButton ID="rdoSubNoY" runat="server" GroupName="rdoSubNo" OnCheckedChanged="rdoSubNoY_CheckedChanged" AutoPostBack="True" Text="是" />
     <asp:RadioButton ID="rdoSubNoN" runat="server" GroupName="rdoSubNo" OnCheckedChanged="rdoSubNoN_CheckedChanged" AutoPostBack="True" Text="否" /></div>
-    <asp:TextBox ID="txtSubNo" runat="server" Enabled="false" />
-    <asp:TextBox ID="txtSubNum" runat="server" Enabled="false" />
+    <div>自编码位数：<asp:TextBox ID="txtSubNo" runat="server" Enabled="false" /></div>
+    <div>顺序号步长：<asp:TextBox ID="txtSubNum" runat="server" Enabled="false" /></div>
     <div>自编码前缀类型：<asp:DropDownList ID="ddlPris" runat="server" Enabled="false" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">固定前缀</asp:ListItem><asp:ListItem Value="1">类别</asp:ListItem><asp:ListItem Value="2">供应商</asp:ListItem><asp:ListItem Value="3">货号</asp:ListItem></asp:DropDownList></div>
     <div id="divSub1" runat="server"></div>
     <div>类别编码位数：<asp:TextBox ID="txtPreNum1" runat="server" Enabled="false" /></div>
