@@ -120,12 +120,12 @@
     <asp:TextBox ID="hidoperId" runat="server" Style="display: none" />
     <asp:Label ID="lblConfirmPwd" runat="server"></asp:Label>
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
-    <asp:CheckBox ID="r1" runat="server" />
-    <asp:CheckBox ID="r2" runat="server" />
-    <asp:CheckBox ID="r3" runat="server" />
-    <asp:CheckBox ID="r4" runat="server" />
-    <asp:CheckBox ID="r5" runat="server" />
-    <asp:CheckBox ID="r6" runat="server" />
+    <div>价格权限：<asp:CheckBox ID="r1" runat="server" Text="进价" />
+    <asp:CheckBox ID="r2" runat="server" Text="成本价" />
+    <asp:CheckBox ID="r3" runat="server" Text="零售价" />
+    <asp:CheckBox ID="r4" runat="server" Text="批发价" />
+    <asp:CheckBox ID="r5" runat="server" Text="会员价" />
+    <asp:CheckBox ID="r6" runat="server" Text="配送价" /></div>
     <div>列设置来源操作员：<uc:UCBaseCode ID="srcOperId" runat="server" UCBaseType="Oper" /></div>
     <div>区域：<uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" /></div>
     <div>机构：<uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" /></div>
