@@ -116,15 +116,15 @@
     <div>属性7：<asp:RadioButton ID="rdoItemTypeZDY7Y" runat="server" GroupName="rdoItemTypeZDY7" OnCheckedChanged="rdoItemTypeZDY7Y_CheckedChanged" AutoPostBack="True" Text="启用" />
     <asp:RadioButton ID="rdoItemTypeZDY7N" runat="server" GroupName="rdoItemTypeZDY7" OnCheckedChanged="rdoItemTypeZDY7N_CheckedChanged" AutoPostBack="True" Text="不启用" /></div>
     <div>属性7名称：<asp:TextBox ID="txtTypeName7" runat="server" /></div>
-    <asp:CheckBox ID="chkItemTypeZDY7" runat="server" />
+    <asp:CheckBox ID="chkItemTypeZDY7" runat="server" Text="手工录入" />
     <div>属性8：<asp:RadioButton ID="rdoItemTypeZDY8Y" runat="server" GroupName="rdoItemTypeZDY8" OnCheckedChanged="rdoItemTypeZDY8Y_CheckedChanged" AutoPostBack="True" Text="启用" />
     <asp:RadioButton ID="rdoItemTypeZDY8N" runat="server" GroupName="rdoItemTypeZDY8" OnCheckedChanged="rdoItemTypeZDY8N_CheckedChanged" AutoPostBack="True" Text="不启用" /></div>
     <div>属性8名称：<asp:TextBox ID="txtTypeName8" runat="server" /></div>
-    <asp:CheckBox ID="chkItemTypeZDY8" runat="server" />
+    <asp:CheckBox ID="chkItemTypeZDY8" runat="server" Text="手工录入" />
     <div>属性9：<asp:RadioButton ID="rdoItemTypeZDY9Y" runat="server" GroupName="rdoItemTypeZDY9" OnCheckedChanged="rdoItemTypeZDY9Y_CheckedChanged" AutoPostBack="True" Text="启用" />
     <asp:RadioButton ID="rdoItemTypeZDY9N" runat="server" GroupName="rdoItemTypeZDY9" OnCheckedChanged="rdoItemTypeZDY9N_CheckedChanged" AutoPostBack="True" Text="不启用" /></div>
     <div>属性9名称：<asp:TextBox ID="txtTypeName9" runat="server" /></div>
-    <asp:CheckBox ID="chkItemTypeZDY9" runat="server" />
+    <asp:CheckBox ID="chkItemTypeZDY9" runat="server" Text="手工录入" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />
     <asp:Button ID="Button2" runat="server" Text="返回" />

@@ -349,10 +349,10 @@
     <asp:RadioButton ID="rdoJKAmtUpY1" runat="server" GroupName="rdoJKAmtUp" Text="是(方式2)" /></div>
     <div>收银缴款允许负缴款录入：<asp:RadioButton ID="rdoJKAmtFsY" runat="server" GroupName="rdoJKAmtFs" Text="是" />
     <asp:RadioButton ID="rdoJKAmtFsN" runat="server" GroupName="rdoJKAmtFs" Text="否" /></div>
-    <input type="radio" id="ChangSalePriceY" runat="server" name="ChangSalePrice" />
-    <input type="radio" id="ChangSalePriceN" runat="server" name="ChangSalePrice" />
-    <input type="radio" id="TakeGoodsY" runat="server" name="TakeGoods" />
-    <input type="radio" id="TakeGoodsN" runat="server" name="TakeGoods" />
+    <div>允许前台调价：<input type="radio" id="ChangSalePriceY" runat="server" name="ChangSalePrice" />是
+    <input type="radio" id="ChangSalePriceN" runat="server" name="ChangSalePrice" />否</div>
+    <div>允许前台制作分店要货单：<input type="radio" id="TakeGoodsY" runat="server" name="TakeGoods" />是
+    <input type="radio" id="TakeGoodsN" runat="server" name="TakeGoods" />否</div>
     <div>服务器名称：<input type="text" id="txtServerName" runat="server" /></div>
     <div>端口：<input type="text" id="txtServerPort" runat="server" /></div>
     <div>登录名：<input type="text" id="txtServerLoginName" runat="server" /></div>
