@@ -35,7 +35,7 @@
     <div id="DivSetup1" runat="server" visible="false"></div>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <tc3:GridViewEx ID="gvDetail" runat="server" OnCellEdit="gvDetail_CellEdit" OnBind="gvDetail_Bind"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvOrderList" runat="server" OnRowDataBound="gvOrderList_RowDataBound" OnBind="gvOrderList_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvOrderList" runat="server" OnRowDataBound="gvOrderList_RowDataBound" OnBind="gvOrderList_Bind" AutoGenerateColumns="False"><Columns><tc3:HyperLinkFieldEx ColName="SHEET_NO" DataTextField="sheet_no" HeaderText="单号" /><tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="要货门店" /><tc3:BoundFieldEx ColName="d_branch_name" DataField="d_branch_name" HeaderText="发货机构" /><tc3:BoundFieldEx ColName="sheet_amt" DataField="sheet_amt" HeaderText="金额" /><tc3:BoundFieldEx ColName="oper_id" DataField="oper_id" HeaderText="操作员" /><tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="操作日期" /><tc3:BoundFieldEx ColName="memo" DataField="memo" HeaderText="备注" /></Columns></tc3:GridViewEx>
     <asp:Button ID="btnPre" runat="server" OnClick="btnPre_Click" Text="上一步" Visible="false" />
     <asp:Button ID="btnNext" runat="server" OnClick="btnNext_Click" Text="下一步" />
     <asp:Button ID="btnNextEnd" runat="server" OnClick="btnNextEnd_Click" Text="结束" Visible="false" />

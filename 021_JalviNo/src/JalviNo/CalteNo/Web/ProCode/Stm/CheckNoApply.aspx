@@ -25,7 +25,7 @@
     <asp:Panel ID="branchDiv" runat="server"></asp:Panel>
     <asp:TextBox ID="keyWord" runat="server" Style="display: none" />
     <asp:Button ID="btnBranchSearch" runat="server" Text="查询" />
-    <tc3:GridViewEx ID="gvBranch" runat="server" OnRowDataBound="gvBranch_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvBranch" runat="server" OnRowDataBound="gvBranch_RowDataBound" AutoGenerateColumns="False"><Columns><tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="门店编码" /><tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" /></Columns></tc3:GridViewEx>
     <asp:Button ID="select" runat="server" OnClick="select_OnClick" Text="查询" />
 </form>
 </body>
