@@ -113,34 +113,34 @@
     <div>商品权限类型：<asp:DropDownList ID="ddlDataGrantType" runat="server" OnSelectedIndexChanged="ddlDataGrantType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">商品类别</asp:ListItem><asp:ListItem Value="1">厂家</asp:ListItem></asp:DropDownList></div>
     <div>状态：<asp:DropDownList ID="ddlOperStatus" runat="server"><asp:ListItem Value="正常">正常</asp:ListItem><asp:ListItem Value="停用">停用</asp:ListItem></asp:DropDownList></div>
     <tc3:GridViewEx ID="gvDataGrantType" runat="server" OnRowDataBound="gvDataGrantType_OnRowDataBound"><Columns><asp:TemplateField><ItemTemplate> <input type="checkbox" id="chkDataGrant" runat="server" value='<%# ((System.Data.DataRowView)Container.DataItem).Row[0] %>' /></ItemTemplate></asp:TemplateField></Columns></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvMacGrant" runat="server" OnRowDataBound="gvMacGrant_OnRowDataBound"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvServiceGrantType" runat="server" OnRowDataBound="gvServiceGrantType_OnRowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvMacGrant" runat="server" OnRowDataBound="gvMacGrant_OnRowDataBound" AutoGenerateColumns="False"><Columns><asp:TemplateField HeaderText="选择"><ItemTemplate> <input type="checkbox" id="chkMacGrant" runat="server" value='<%# Eval("mac_addr") %>' /></ItemTemplate></asp:TemplateField><asp:BoundField DataField="computer_name" HeaderText="计算机名称" /><asp:BoundField DataField="mac_addr" HeaderText="计算机标识" /><asp:BoundField DataField="branch_no" HeaderText="机构" /><asp:BoundField DataField="remark" HeaderText="备注" /></Columns></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvServiceGrantType" runat="server" OnRowDataBound="gvServiceGrantType_OnRowDataBound" AutoGenerateColumns="False"><Columns><asp:TemplateField HeaderText="选择"><ItemTemplate> <input type="checkbox" id="chkServiceGrant" runat="server" value='<%# Eval("code_id") %>' /></ItemTemplate></asp:TemplateField><asp:BoundField DataField="code_id" HeaderText="编码" /><asp:BoundField DataField="code_name" HeaderText="名称" /></Columns></tc3:GridViewEx>
     <asp:HiddenField ID="hidRefreshid" runat="server" />
     <asp:TextBox ID="hidbranchtype" runat="server" Style="display: none" />
     <asp:TextBox ID="hidoperId" runat="server" Style="display: none" />
     <asp:Label ID="lblConfirmPwd" runat="server"></asp:Label>
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
-    <asp:CheckBox ID="r1" runat="server" />
-    <asp:CheckBox ID="r2" runat="server" />
-    <asp:CheckBox ID="r3" runat="server" />
-    <asp:CheckBox ID="r4" runat="server" />
-    <asp:CheckBox ID="r5" runat="server" />
-    <asp:CheckBox ID="r6" runat="server" />
-    <div>检测被复制项是否存在：<div>列设置来源操作员：<uc:UCBaseCode ID="srcOperId" runat="server" UCBaseType="Oper" /></div></div>
+    <div>价格权限：<asp:CheckBox ID="r1" runat="server" Text="进价" />
+    <asp:CheckBox ID="r2" runat="server" Text="成本价" />
+    <asp:CheckBox ID="r3" runat="server" Text="零售价" />
+    <asp:CheckBox ID="r4" runat="server" Text="批发价" />
+    <asp:CheckBox ID="r5" runat="server" Text="会员价" />
+    <asp:CheckBox ID="r6" runat="server" Text="配送价" /></div>
+    <div>列设置来源操作员：<uc:UCBaseCode ID="srcOperId" runat="server" UCBaseType="Oper" /></div>
     <div>区域：<uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" /></div>
     <div>机构：<uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" /></div>
     <div>整单折扣率：<asp:TextBox ID="txtCashierDctAll" runat="server" /></div>
     <div>单品折扣率：<asp:TextBox ID="txtCashierDctOne" runat="server" /></div>
-    <div>').val('：<div>二级密码：<asp:TextBox ID="txtConfirmPwd" runat="server" /></div></div>
+    <div>二级密码：<asp:TextBox ID="txtConfirmPwd" runat="server" /></div>
     <div>折扣率：<asp:TextBox ID="txtDiscount" runat="server" /></div>
     <div>最后登录时间：<asp:TextBox ID="txtLastTime" runat="server" /></div>
     <div>微信：<asp:TextBox ID="txtOpenId" runat="server" /></div>
     <div>编码：<asp:TextBox ID="txtOperatorID" runat="server" /></div>
     <div>手机号：<asp:TextBox ID="txtOperatorMobile" runat="server" /></div>
     <div>名称：<asp:TextBox ID="txtOperatorName" runat="server" /></div>
-    <div>').value='：<div>密码：<asp:TextBox ID="txtOperatorPwd" runat="server" /></div></div>
+    <div>密码：<asp:TextBox ID="txtOperatorPwd" runat="server" /></div>
     <div>角色：<uc:UCBaseCode ID="txtRole" runat="server" UCBaseType="Role" /></div>
-    <div>整单折扣率：<div>储值折扣率：<asp:TextBox ID="txtSaveDiscount" runat="server" /></div></div>
+    <div>储值折扣率：<asp:TextBox ID="txtSaveDiscount" runat="server" /></div>
     <div>营销员：<uc:UCBaseCode ID="ucSaleman" runat="server" UCBaseType="Saleman" /></div>
     <div>技师：<uc:UCBaseCode ID="ucTch" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />

@@ -10,11 +10,11 @@
     <div>类别编码位数：<asp:TextBox ID="txtPreNums1" runat="server" Enabled="false" /></div>
     <div id="divbm2" runat="server"></div>
     <div>固定前缀：<asp:TextBox ID="txtPreNums2" runat="server" Enabled="false" /></div>
-    <div>货号编码位数：<div>供应商编码位数：<asp:TextBox ID="txtVenderNo" runat="server" Enabled="false" /></div></div>
+    <div>供应商编码位数：<asp:TextBox ID="txtVenderNo" runat="server" Enabled="false" /></div>
     <div>自动生成自编码：<asp:RadioButton ID="rdoSubNoY" runat="server" GroupName="rdoSubNo" OnCheckedChanged="rdoSubNoY_CheckedChanged" AutoPostBack="True" Text="是" />
     <asp:RadioButton ID="rdoSubNoN" runat="server" GroupName="rdoSubNo" OnCheckedChanged="rdoSubNoN_CheckedChanged" AutoPostBack="True" Text="否" /></div>
-    <asp:TextBox ID="txtSubNo" runat="server" Enabled="false" />
-    <asp:TextBox ID="txtSubNum" runat="server" Enabled="false" />
+    <div>自编码位数：<asp:TextBox ID="txtSubNo" runat="server" Enabled="false" /></div>
+    <div>顺序号步长：<asp:TextBox ID="txtSubNum" runat="server" Enabled="false" /></div>
     <div>自编码前缀类型：<asp:DropDownList ID="ddlPris" runat="server" Enabled="false" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">固定前缀</asp:ListItem><asp:ListItem Value="1">类别</asp:ListItem><asp:ListItem Value="2">供应商</asp:ListItem><asp:ListItem Value="3">货号</asp:ListItem></asp:DropDownList></div>
     <div id="divSub1" runat="server"></div>
     <div>类别编码位数：<asp:TextBox ID="txtPreNum1" runat="server" Enabled="false" /></div>
@@ -116,15 +116,15 @@
     <div>属性7：<asp:RadioButton ID="rdoItemTypeZDY7Y" runat="server" GroupName="rdoItemTypeZDY7" OnCheckedChanged="rdoItemTypeZDY7Y_CheckedChanged" AutoPostBack="True" Text="启用" />
     <asp:RadioButton ID="rdoItemTypeZDY7N" runat="server" GroupName="rdoItemTypeZDY7" OnCheckedChanged="rdoItemTypeZDY7N_CheckedChanged" AutoPostBack="True" Text="不启用" /></div>
     <div>属性7名称：<asp:TextBox ID="txtTypeName7" runat="server" /></div>
-    <asp:CheckBox ID="chkItemTypeZDY7" runat="server" />
+    <asp:CheckBox ID="chkItemTypeZDY7" runat="server" Text="手工录入" />
     <div>属性8：<asp:RadioButton ID="rdoItemTypeZDY8Y" runat="server" GroupName="rdoItemTypeZDY8" OnCheckedChanged="rdoItemTypeZDY8Y_CheckedChanged" AutoPostBack="True" Text="启用" />
     <asp:RadioButton ID="rdoItemTypeZDY8N" runat="server" GroupName="rdoItemTypeZDY8" OnCheckedChanged="rdoItemTypeZDY8N_CheckedChanged" AutoPostBack="True" Text="不启用" /></div>
     <div>属性8名称：<asp:TextBox ID="txtTypeName8" runat="server" /></div>
-    <asp:CheckBox ID="chkItemTypeZDY8" runat="server" />
+    <asp:CheckBox ID="chkItemTypeZDY8" runat="server" Text="手工录入" />
     <div>属性9：<asp:RadioButton ID="rdoItemTypeZDY9Y" runat="server" GroupName="rdoItemTypeZDY9" OnCheckedChanged="rdoItemTypeZDY9Y_CheckedChanged" AutoPostBack="True" Text="启用" />
     <asp:RadioButton ID="rdoItemTypeZDY9N" runat="server" GroupName="rdoItemTypeZDY9" OnCheckedChanged="rdoItemTypeZDY9N_CheckedChanged" AutoPostBack="True" Text="不启用" /></div>
     <div>属性9名称：<asp:TextBox ID="txtTypeName9" runat="server" /></div>
-    <asp:CheckBox ID="chkItemTypeZDY9" runat="server" />
+    <asp:CheckBox ID="chkItemTypeZDY9" runat="server" Text="手工录入" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />
     <asp:Button ID="Button2" runat="server" Text="返回" />
