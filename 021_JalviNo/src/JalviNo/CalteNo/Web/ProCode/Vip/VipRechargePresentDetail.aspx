@@ -29,7 +29,7 @@
     <asp:UpdatePanel ID="UpdatePanel2" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <tc3:GridViewEx ID="gvSpec" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvSpec_CellEdit">
         <Columns>
-            <tc3:BoundFieldEx ColName="check_flag_desc" DataField="check_flag_desc" HeaderText="专项类型" />
+            <tc3:BoundFieldEx ColName="check_flag" DataField="check_flag" HeaderText="专项类型" />
             <tc3:BoundFieldEx ColName="check_item_no" DataField="check_item_no" HeaderText="编码" />
             <tc3:BoundFieldEx ColName="check_item_name" DataField="check_item_name" HeaderText="名称" />
             <tc3:EditCellField ColName="pay_rate" DataField="pay_rate" HeaderText="付款比例" />

@@ -2,22 +2,32 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
+<head runat="server"><meta charset="utf-8" /><title>专项储值方案</title></head>
 <body>
 <form id="form1" runat="server">
+    <h3>专项储值方案</h3>
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <div id="is_Show" runat="server"></div>
-    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_ServerClick">btnInsert</button>
-    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_ServerClick">btnModify</button>
-    <button type="button" id="btnDelete" runat="server">btnDelete</button>
-    <button type="button" id="btnExit" runat="server">btnExit</button>
+    <div id="is_Show" runat="server">
+    <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_ServerClick">新增</button>
+    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_ServerClick">修改</button>
+    <button type="button" id="btnDelete" runat="server">删除</button>
+    <button type="button" id="btnExit" runat="server">关闭</button>
+    </div>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:TextBox ID="txtBranchList" runat="server" />
-    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="btnQuery" />
+    <div>门店：<asp:TextBox ID="txtBranchList" runat="server" /></div>
+    <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <div id="is_scroll" runat="server"></div>
-    <tc3:GridViewEx ID="gvVipRecharge" runat="server" OnBind="gvVipRecharge_Bind" OnRowDataBound="gvVipRecharge_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvVipRecharge" runat="server" AutoGenerateColumns="False" OnBind="gvVipRecharge_Bind" OnRowDataBound="gvVipRecharge_RowDataBound">
+        <Columns>
+            <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="门店" />
+            <tc3:BoundFieldEx ColName="plan_no" DataField="plan_no" HeaderText="方案编号" />
+            <tc3:BoundFieldEx ColName="plan_name" DataField="plan_name" HeaderText="方案名称" />
+            <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" />
+            <tc3:TemplateFieldEx ColName="sel" HeaderText="选择"><ItemTemplate><asp:HiddenField ID="hidPlanNo" runat="server" Value='<%# Eval("plan_no") %>' /></ItemTemplate></tc3:TemplateFieldEx>
+        </Columns>
+    </tc3:GridViewEx>
     <asp:HiddenField ID="HFlowID" runat="server" />
-    <asp:TextBox ID="txtType" runat="server" />
+    <asp:TextBox ID="txtType" runat="server" Style="display: none" />
 </form>
 </body>
 </html>
