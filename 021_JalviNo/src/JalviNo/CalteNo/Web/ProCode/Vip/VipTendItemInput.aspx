@@ -1,24 +1,26 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_VipTendItemInput" %>
+<%@ Page MasterPageFile="~/MasterPage.master" Title="会员专享品类" Language="C#" AutoEventWireup="true" Inherits="ProCode_Vip_VipTendItemInput" %>
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
-<!DOCTYPE html>
-<html>
-<head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
-<form id="form1" runat="server">
-    <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
+<asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
+    <h3>会员专享品类</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <button type="button" id="lbtnDelete" runat="server" OnServerClick="lbtnDelete_Click">lbtnDelete</button>
-    <button type="button" id="btnSave" runat="server">btnSave</button>
-    <button type="button" id="btnItems" runat="server">btnItems</button>
-    <button type="button" id="btnExit" runat="server">btnExit</button>
+    <button type="button" id="lbtnDelete" runat="server" OnServerClick="lbtnDelete_Click">删除</button>
+    <button type="button" id="btnSave" runat="server">保存</button>
+    <button type="button" id="btnItems" runat="server">选择商品</button>
+    <button type="button" id="btnExit" runat="server">关闭</button>
     <asp:HiddenField ID="HSelectItems" runat="server" />
-    <asp:Button ID="btnItemSelect" runat="server" OnClick="btnItemSelect_Click" Text="btnItemSelect" />
+    <asp:Button ID="btnItemSelect" runat="server" OnClick="btnItemSelect_Click" Text="添加商品" Style="display: none" />
     <asp:HiddenField ID="HCardID" runat="server" />
     <asp:HiddenField ID="HCardNO" runat="server" />
     <asp:HiddenField ID="HCardType" runat="server" />
-    <tc3:GridViewEx ID="gvTendItemList" runat="server" OnCellEdit="gvTendItemList_CellEdit" OnBind="gvTendItemList_Bind"></tc3:GridViewEx>
+    <div id="Div1">
+    <tc3:GridViewEx ID="gvTendItemList" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvTendItemList_CellEdit" OnBind="gvTendItemList_Bind">
+        <Columns>
+            <tc3:EditCellField ColName="item_no" DataField="item_no" HeaderText="货号" />
+            <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+            <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" />
+        </Columns>
+    </tc3:GridViewEx>
+    </div>
     <asp:HiddenField ID="HItemRow" runat="server" />
     <asp:HiddenField ID="HItemNo" runat="server" />
-</form>
-</body>
-</html>
+</asp:Content>
