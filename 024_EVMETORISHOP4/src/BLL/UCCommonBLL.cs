@@ -9,7 +9,7 @@ namespace EVMETOR.ISHOP4.BLL
 {
     /// <summary>
     /// 基础代码选择: the pickers of base data (operators, suppliers and customers, item classes and brands,
-    /// stores and warehouses, areas, roles, member levels, items, payment ways, salesmen, visit subjects, member goods,
+    /// stores and warehouses, areas, roles, member levels, items, payment ways, salesmen, visit subjects, member goods, members,
     /// general codes). Each page of
     /// a picker has the columns rownum, code, name, memo (the pickers read them by position; the member level
     /// page of CommonPage_UCBaseCode (MemberGrade) reads code and name first, so it gets no rownum). With
@@ -66,6 +66,8 @@ namespace EVMETOR.ISHOP4.BLL
                 new[] { "VisitSubject" });
             add(new Source { Table = "(select distinct g.item_no, i.item_name from t_rm_vip_good g left join t_bd_item_info i on i.item_no = g.item_no) v", Code = "item_no", Name = "item_name", Where = "1 = 1" },
                 new[] { "VipItemInfo" });
+            add(new Source { Table = "t_rm_vip_info", Code = "card_id", Name = "vip_name", Where = "1 = 1" },
+                new[] { "VipInfo" });
             return sources;
         }
 
