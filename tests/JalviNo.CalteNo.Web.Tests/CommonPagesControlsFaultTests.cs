@@ -88,7 +88,20 @@ namespace JalviNo.CalteNo.Web.Tests
             Open(root + "ProCode/Vip/RptVipInfoQuery.aspx?menuId=6501");
             browser.FindElement(By.Id("ctl00_rptQuery_txtBranch_btnNO")).Click();
             browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).FirstOrDefault()));
-            Wait(() => browser.FindElements(By.CssSelector("tr")).FirstOrDefault(r => r.Text.Contains("0001"))).Click();
+            // A row found while the picker's frame is still loading can go stale: look again.
+            Wait(() =>
+            {
+                try
+                {
+                    IWebElement row = browser.FindElements(By.CssSelector("tr")).FirstOrDefault(r => r.Text.Contains("0001"));
+                    row?.Click();
+                    return row != null;
+                }
+                catch (StaleElementReferenceException)
+                {
+                    return false;
+                }
+            });
             browser.SwitchTo().DefaultContent();
             Assert.Equal("[0001]一号店", Wait(() => Value("ctl00_rptQuery_txtBranch_txtShow") == "" ? null : Value("ctl00_rptQuery_txtBranch_txtShow")));
             Assert.Equal("0001", Value("ctl00_rptQuery_txtBranch_txtNO"));
