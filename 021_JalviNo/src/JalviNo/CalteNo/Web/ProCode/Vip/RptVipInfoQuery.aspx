@@ -3,7 +3,6 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <h3>会员查询</h3>
     发卡门店：<uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="Branch" />
     会员ID：<asp:TextBox ID="txtCardId" runat="server" />
     会员卡号：<asp:TextBox ID="txtCardNo" runat="server" />

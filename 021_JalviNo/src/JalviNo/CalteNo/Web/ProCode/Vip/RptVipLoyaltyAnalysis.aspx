@@ -2,7 +2,6 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <%@ Register Src="~/Controls/UCOperDate.ascx" TagName="UCOperDate" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="rptQuery" runat="server">
-    <h3>会员忠诚度分析</h3>
     日期：<uc:UCOperDate ID="txtOperDate" runat="server" />
     分店：<asp:TextBox ID="txtBranchNo" runat="server" />
     卡号：<asp:TextBox ID="txtCardId" runat="server" />
