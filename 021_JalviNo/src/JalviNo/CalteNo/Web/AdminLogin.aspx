@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="AdminLogin.aspx.cs" Inherits="JalviNo.CalteNo.Web.AdminLogin" %>
 <!DOCTYPE html>
 <html>
-<head><meta charset="utf-8" />
+<head><meta charset="utf-8" /><link rel="icon" href="Images/favicon.ico" />
   <title><%= productName %></title>
   <link rel="stylesheet" href="<%= appTheme %>" />
   <script type="text/javascript">
