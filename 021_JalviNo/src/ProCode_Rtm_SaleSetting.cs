@@ -425,7 +425,8 @@ public class ProCode_Rtm_SaleSetting : BasePage
                  "autofill_codemsg_jc","pos_saleman_more","all_dis_alow_minp","enable_hq_pos","SpecSendGift_BrandNo","new_pay_kezhi",
                  "SetChangeSalePrice","enable_acc_time","POS_RETURN_RMB_TIP","nlimit_luggege_byjm","nlimit_get_luggege",
                  "nlimit_luggege_jmd","pos_giftpart_return","onorder_not_all_branch","pos_QHCode_ValidTime"
-                 ,"pos_sale_part_itemstock","pos_QHCode_model", "pos_certpay_notsend", "mms_to_source_price", "mms_to_source_price_all" };
+                 ,"pos_sale_part_itemstock","pos_QHCode_model", "pos_certpay_notsend", "mms_to_source_price", "mms_to_source_price_all",
+                 "pos_standard_non_stock_sale", "pos_batch_non_stock_sale", "pos_notips_unvip" };
 
     /// <summary>
     /// 页面加载方法 

@@ -16,11 +16,15 @@ namespace EVMETOR.WebControl
 
         protected override void AddEditControls(DataControlFieldCell cell, TextBox box)
         {
-            cell.Controls.Add(new PopButton(this, box));
+            PopButton button = new PopButton(this, box);
+            button.ID = "btnCol" + ((GridViewEx)Control).Columns.IndexOf(this);
+            cell.Controls.Add(button);
         }
 
-        /// <summary>The "..." button; the text box's client id is known when the row renders.</summary>
-        private sealed class PopButton : Control
+        /// <summary>The "..." button, a Button (the pages' row code takes Controls[1] as a Button and may give it
+        /// its own onclick); it only opens the window, never submits: the window's choice posts through the box.
+        /// The text box's client id is known when the row renders.</summary>
+        private sealed class PopButton : Button
         {
             private readonly EditClickCellField _field;
             private readonly TextBox _box;
@@ -29,14 +33,19 @@ namespace EVMETOR.WebControl
             {
                 _field = field;
                 _box = box;
+                Text = "...";
             }
 
             protected override void Render(HtmlTextWriter writer)
             {
+                string onclick = Attributes["onclick"];
+                if (string.IsNullOrEmpty(onclick))
+                    onclick = "PopWindow('" + HttpUtility.JavaScriptStringEncode(_field.BtnURL) + "','"
+                        + HttpUtility.JavaScriptStringEncode(_field.OpenParam) + "','" + _box.ClientID + "');";
+                writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
                 writer.AddAttribute(HtmlTextWriterAttribute.Type, "button");
-                writer.AddAttribute(HtmlTextWriterAttribute.Value, "...");
-                writer.AddAttribute(HtmlTextWriterAttribute.Onclick, "PopWindow('" + HttpUtility.JavaScriptStringEncode(_field.BtnURL) + "','"
-                    + HttpUtility.JavaScriptStringEncode(_field.OpenParam) + "','" + _box.ClientID + "');");
+                writer.AddAttribute(HtmlTextWriterAttribute.Value, Text);
+                writer.AddAttribute(HtmlTextWriterAttribute.Onclick, onclick);
                 writer.RenderBeginTag(HtmlTextWriterTag.Input);
                 writer.RenderEndTag();
             }

@@ -51,7 +51,8 @@ namespace EVMETOR.ISHOP4.BLL
         }
 
         /// <summary>
-        /// Operators by id (empty gives all), and holding a role when one is given.
+        /// The operators other than operId (empty gives all), the ones a copy of operId's rights or columns can go
+        /// to, and holding a role when one is given.
         /// </summary>
         public DataTable SelectOperators(string operId)
         {
@@ -60,7 +61,7 @@ namespace EVMETOR.ISHOP4.BLL
 
         public DataTable SelectOperators(string operId, string roleId)
         {
-            return DBHelper.GetData(ListSql + " and (@oper_id = '' or o.oper_id = @oper_id) and (@role_id = '' or exists (select 1 from t_sys_oper_roles r "
+            return DBHelper.GetData(ListSql + " and (@oper_id = '' or o.oper_id <> @oper_id) and (@role_id = '' or exists (select 1 from t_sys_oper_roles r "
                 + "where r.oper_id = o.oper_id and r.role_id = @role_id)) order by o.oper_id",
                 new SqlParameter("@oper_id", operId ?? string.Empty), new SqlParameter("@role_id", roleId ?? string.Empty));
         }

@@ -65,8 +65,8 @@
     <div>金额尾数处理方式：<asp:DropDownList ID="ddlMoneyType" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1.0">1.0</asp:ListItem><asp:ListItem Value="0.1">0.1</asp:ListItem><asp:ListItem Value="0.5">0.5</asp:ListItem><asp:ListItem Value="0.05">0.05</asp:ListItem><asp:ListItem Value="0.9">0.9</asp:ListItem></asp:DropDownList></div>
     <div>销售零(负)库存商品时提示：<asp:RadioButton ID="rdoStoteTipY" runat="server" GroupName="rdoStoteTip" Text="是" />
     <asp:RadioButton ID="rdoStoteTipN" runat="server" GroupName="rdoStoteTip" Text="否" /></div>
-    <div>销售零(负)库存商品：<asp:RadioButton ID="rdoStoteSaleY" runat="server" GroupName="rdoStoteSale" Text="否" />
-    <asp:RadioButton ID="rdoStoteSaleN" runat="server" GroupName="rdoStoteSale" Text="是" /></div>
+    <div>销售零(负)库存商品：<asp:RadioButton ID="rdoStoteSaleY" runat="server" GroupName="rdoStoteSale" OnCheckedChanged="rdoStoteSale_Y_CheckedChanged" AutoPostBack="True" Text="否" />
+    <asp:RadioButton ID="rdoStoteSaleN" runat="server" GroupName="rdoStoteSale" OnCheckedChanged="rdoStoteSale_N_CheckedChanged" AutoPostBack="True" Text="是" /></div>
     <asp:CheckBox ID="cbStandardItems" runat="server" Text="标准商品销售零(负)库存商品" />
     <asp:CheckBox ID="cbBatchItems" runat="server" Text="批次品销售零(负)库存商品" />
     <div>前台是否允许销售单价为零的商品：<asp:RadioButton ID="rdoPriceZeroY" runat="server" GroupName="rdoPriceZero" Text="是" />
@@ -101,8 +101,8 @@
     <asp:RadioButton ID="rdoReturnWashN" runat="server" GroupName="rdoReturnWash" Text="否" /></div>
     <div>允许跨门店退货：<asp:RadioButton ID="rdoBackitemCrossY" runat="server" GroupName="rdoBackitemCross" Text="是" />
     <asp:RadioButton ID="rdoBackitemCrossN" runat="server" GroupName="rdoBackitemCross" Text="否" /></div>
-    <div>前台收银对账记录对账记录：<asp:RadioButton ID="rdorRecAcctimeY" runat="server" GroupName="rdorRecAcctime" Text="是" />
-    <asp:RadioButton ID="rdorRecAcctimeN" runat="server" GroupName="rdorRecAcctime" Text="否" /></div>
+    <div>前台收银对账记录对账记录：<asp:RadioButton ID="rdorRecAcctimeY" runat="server" GroupName="rdorRecAcctime" OnCheckedChanged="RecAcctime_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdorRecAcctimeN" runat="server" GroupName="rdorRecAcctime" OnCheckedChanged="RecAcctime_CheckedChanged" AutoPostBack="True" Text="否" /></div>
     <div>前台对账后打印：<asp:RadioButton ID="rdoDZPrintY" runat="server" GroupName="rdoDZPrint" Text="是" />
     <asp:RadioButton ID="rdoDZPrintN" runat="server" GroupName="rdoDZPrint" Text="否" /></div>
     <div>前台收银对账允许修改对账时间：<asp:RadioButton ID="rdoAccontTimeY" runat="server" GroupName="rdoAccontTime" Text="是" />
@@ -116,10 +116,10 @@
     <asp:RadioButton ID="rdoTotRollBackN" runat="server" GroupName="rdoTotRollBack" Text="否" /></div>
     <div>每单必须使用会员卡：<asp:RadioButton ID="rdoVipNoInputY" runat="server" GroupName="rdoVipNoInput" Text="是" />
     <asp:RadioButton ID="rdoVipNoInputN" runat="server" GroupName="rdoVipNoInput" Text="否" /></div>
-    <div>每单必须使用会员卡：<asp:RadioButton ID="rdoSaleVipNoInputY" runat="server" GroupName="rdoSaleVipNoInput" Text="是" />
-    <asp:RadioButton ID="rdoSaleVipNoInputN" runat="server" GroupName="rdoSaleVipNoInput" Text="否" /></div>
-    <asp:CheckBox ID="ckbSaleVipAutoJalviNo" runat="server" Text="自动获取会员号" />
-    <asp:CheckBox ID="ckbSaleVipAutoKZ" runat="server" Text="自动获取客至会员" />
+    <div>每单必须使用会员卡：<asp:RadioButton ID="rdoSaleVipNoInputY" runat="server" GroupName="rdoSaleVipNoInput" OnCheckedChanged="SaleVipNoInput_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoSaleVipNoInputN" runat="server" GroupName="rdoSaleVipNoInput" OnCheckedChanged="SaleVipNoInput_CheckedChanged" AutoPostBack="True" Text="否" /></div>
+    <asp:CheckBox ID="ckbSaleVipAutoJalviNo" runat="server" OnCheckedChanged="SaleVipAutoJalviNo_CheckedChanged" AutoPostBack="True" Text="自动获取会员号" />
+    <asp:CheckBox ID="ckbSaleVipAutoKZ" runat="server" OnCheckedChanged="SaleVipAutoKZ_CheckedChanged" AutoPostBack="True" Text="自动获取客至会员" />
     <div>禁止键盘输入会员号：<asp:RadioButton ID="rdoVipNoY" runat="server" GroupName="rdoVipNo" Text="否" />
     <asp:RadioButton ID="rdoVipNoN" runat="server" GroupName="rdoVipNo" Text="是" /></div>
     <div>禁止键盘输入储值卡号：<asp:RadioButton ID="rdoChuzhiNoY" runat="server" GroupName="rdoChuzhiNo" Text="否" />
@@ -172,12 +172,12 @@
     <asp:RadioButton ID="rdReturnBySheetN" runat="server" GroupName="rdReturnBySheet" Text="否" /></div>
     <div>前台支持助记码销售：<asp:RadioButton ID="rdosZJMY" runat="server" GroupName="rdosZJM" Text="是" />
     <asp:RadioButton ID="rdosZJMN" runat="server" GroupName="rdosZJM" Text="否" /></div>
-    <div>结算界面自动识别会员优惠券：<asp:RadioButton ID="rdoSetUserPopCouponWhenPay_Y" runat="server" GroupName="rdoSetUserPopCouponWhenPay_" Text="是" />
-    <asp:RadioButton ID="rdoSetUserPopCouponWhenPay_N" runat="server" GroupName="rdoSetUserPopCouponWhenPay_" Text="否" /></div>
+    <div>结算界面自动识别会员优惠券：<asp:RadioButton ID="rdoSetUserPopCouponWhenPay_Y" runat="server" GroupName="rdoSetUserPopCouponWhenPay_" OnCheckedChanged="rdoSetUserPopCouponWhenPay_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoSetUserPopCouponWhenPay_N" runat="server" GroupName="rdoSetUserPopCouponWhenPay_" OnCheckedChanged="rdoSetUserPopCouponWhenPay_CheckedChanged" AutoPostBack="True" Text="否" /></div>
     <div>结算界面自动使用优惠券提示：<asp:RadioButton ID="rdoSetUserPopCouponWhenPayTip_Y" runat="server" GroupName="rdoSetUserPopCouponWhenPayTip_" Text="是" />
     <asp:RadioButton ID="rdoSetUserPopCouponWhenPayTip_N" runat="server" GroupName="rdoSetUserPopCouponWhenPayTip_" Text="否" /></div>
-    <div>结算界面自动使用储值付款：<asp:RadioButton ID="rdoSetUserPopSavPayWhenPay_Y" runat="server" GroupName="rdoSetUserPopSavPayWhenPay_" Text="是" />
-    <asp:RadioButton ID="rdoSetUserPopSavPayWhenPay_N" runat="server" GroupName="rdoSetUserPopSavPayWhenPay_" Text="否" /></div>
+    <div>结算界面自动使用储值付款：<asp:RadioButton ID="rdoSetUserPopSavPayWhenPay_Y" runat="server" GroupName="rdoSetUserPopSavPayWhenPay_" OnCheckedChanged="rdoSetUserPopSavPayWhenPay_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoSetUserPopSavPayWhenPay_N" runat="server" GroupName="rdoSetUserPopSavPayWhenPay_" OnCheckedChanged="rdoSetUserPopSavPayWhenPay_CheckedChanged" AutoPostBack="True" Text="否" /></div>
     <div>结算界面自动使用储值卡提示：<asp:RadioButton ID="rdoSetUserPopSavPayWhenPayTip_Y" runat="server" GroupName="rdoSetUserPopSavPayWhenPayTip_" Text="是" />
     <asp:RadioButton ID="rdoSetUserPopSavPayWhenPayTip_N" runat="server" GroupName="rdoSetUserPopSavPayWhenPayTip_" Text="否" /></div>
     <div>结算界面自动使用储值卡：<asp:RadioButton ID="rdoTotAutoUseSavCard_Y" runat="server" GroupName="rdoTotAutoUseSavCard_" Text="是" />
@@ -324,10 +324,10 @@
     <asp:RadioButton ID="rdoPosSalePartItemNoStockCfN" runat="server" GroupName="rdoPosSalePartItemNoStockCf" Text="否" /></div>
     <div>前台礼券付款后不再赠送礼券：<asp:RadioButton ID="rdoCertPayNotSendY" runat="server" GroupName="rdoCertPayNotSend" Text="是" />
     <asp:RadioButton ID="rdoCertPayNotSendN" runat="server" GroupName="rdoCertPayNotSend" Text="否" /></div>
-    <div>买满送时，与赠送商品相同货号的特价商品恢复原价：<asp:RadioButton ID="rdoMMSSourcePriceY" runat="server" GroupName="rdoMMSSourcePrice" Text="是" />
-    <asp:RadioButton ID="rdoMMSSourcePriceN" runat="server" GroupName="rdoMMSSourcePrice" Text="否" /></div>
-    <div>买满送时，与赠送商品相同货号的特价商品恢复原价：<asp:RadioButton ID="rdoMMSSourcePriceALLY" runat="server" GroupName="rdoMMSSourcePriceALL" Text="是" />
-    <asp:RadioButton ID="rdoMMSSourcePriceALLN" runat="server" GroupName="rdoMMSSourcePriceALL" Text="否" /></div>
+    <div>买满送时，与赠送商品相同货号的特价商品恢复原价：<asp:RadioButton ID="rdoMMSSourcePriceY" runat="server" GroupName="rdoMMSSourcePrice" OnCheckedChanged="rdoMMSSourcePrice_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoMMSSourcePriceN" runat="server" GroupName="rdoMMSSourcePrice" OnCheckedChanged="rdoMMSSourcePrice_CheckedChanged" AutoPostBack="True" Text="否" /></div>
+    <div>买满送时，与赠送商品相同货号的特价商品恢复原价：<asp:RadioButton ID="rdoMMSSourcePriceALLY" runat="server" GroupName="rdoMMSSourcePriceALL" OnCheckedChanged="rdoMMSSourcePriceALL_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoMMSSourcePriceALLN" runat="server" GroupName="rdoMMSSourcePriceALL" OnCheckedChanged="rdoMMSSourcePriceALL_CheckedChanged" AutoPostBack="True" Text="否" /></div>
     <div>客至断网会员销售：<asp:RadioButton ID="rdPosKZVipOffline_Y" runat="server" GroupName="rdPosKZVipOffline_" Text="是" />
     <asp:RadioButton ID="rdPosKZVipOffline_N" runat="server" GroupName="rdPosKZVipOffline_" Text="否" /></div>
     <div>客至寄存/取货功能：<asp:RadioButton ID="rdPosKZVipStHid_Y" runat="server" GroupName="rdPosKZVipStHid_" Text="是" />
@@ -358,8 +358,8 @@
     <div>登录名：<input type="text" id="txtServerLoginName" runat="server" /></div>
     <div>密码：<input type="text" id="txtServerLoginPassword" runat="server" /></div>
     <div>数据库名称：<input type="text" id="txtDbName" runat="server" /></div>
-    <div>是否启用促销中台功能(适用安卓POS)：<asp:RadioButton ID="rdoAndroidPromY" runat="server" GroupName="rdoAndroidProm" Text="是" />
-    <asp:RadioButton ID="rdoAndroidPromN" runat="server" GroupName="rdoAndroidProm" Text="否" /></div>
+    <div>是否启用促销中台功能(适用安卓POS)：<asp:RadioButton ID="rdoAndroidPromY" runat="server" GroupName="rdoAndroidProm" OnCheckedChanged="rdoAndroidProm_CheckedChanged" AutoPostBack="True" Text="是" />
+    <asp:RadioButton ID="rdoAndroidPromN" runat="server" GroupName="rdoAndroidProm" OnCheckedChanged="rdoAndroidProm_CheckedChanged" AutoPostBack="True" Text="否" /></div>
     <div>是否启用促销方案：<asp:RadioButton ID="rdoAndroidPromPlanY" runat="server" GroupName="rdoAndroidPromPlan" Text="是" />
     <asp:RadioButton ID="rdoAndroidPromPlanN" runat="server" GroupName="rdoAndroidPromPlan" Text="否" /></div>
     <div>优惠过的商品参与买满促销：<asp:RadioButton ID="rdoAndroidDiscountInPromY" runat="server" GroupName="rdoAndroidDiscountInProm" Text="是" />

@@ -41,7 +41,7 @@
     <div id="Span1" runat="server"></div>
     <tc3:GridViewEx ID="gvTendItemList" runat="server" AutoGenerateColumns="False" IsEidt="True" OnBind="gvTendItemList_Bind" OnCellEdit="gvTendItemList_CellEdit" OnRowDataBound="gvTendItemList_RowDataBound">
         <Columns>
-            <tc3:EditCellField ColName="item_no" DataField="item_no" HeaderText="转入项目" />
+            <tc3:EditClickCellField ColName="item_no" DataField="item_no" HeaderText="转入项目" />
             <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="项目名称" />
             <tc3:EditCellField ColName="real_qty" DataField="real_qty" HeaderText="转入次数" />
             <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="单价" />
