@@ -53,7 +53,7 @@
     <asp:TextBox ID="hidbranchtype" runat="server" Style="display: none" />
     <div>关键字：<asp:TextBox ID="keyWord" runat="server" />
     <asp:Button ID="select" runat="server" OnClick="select_OnClick" Text="查询" /></div>
-    <tc3:GridViewEx ID="gvOperaters" runat="server" AutoGenerateColumns="False" data-selbox="hidOperatorsID">
+    <tc3:GridViewEx ID="gvOperaters" runat="server" AutoGenerateColumns="False" data-selbox="hidCheckedOper">
         <Columns>
             <tc3:TemplateFieldEx ColName="chk" HeaderText="选择"><ItemTemplate><input type="checkbox" /></ItemTemplate></tc3:TemplateFieldEx>
             <tc3:BoundFieldEx ColName="oper_id" DataField="oper_id" HeaderText="操作员编码" />
