@@ -10,6 +10,18 @@
     <tc3:GridViewEx ID="gvVipTendInfo" runat="server" OnBind="gvVipTendInfo_Bind" OnRowDataBound="gvVipTendInfo_RowDataBound"></tc3:GridViewEx>
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="查询" />
+<script type="text/javascript">
+    /* A clicked row's stored-value item (cardTendId) goes back to the opener, whose button (btnClientId) is then pressed
+       to take it. */
+    function ClsRowSelect(cardTendId, btnClientId) {
+        var opener = Doc.parentModalDialog();
+        window.returnValue = cardTendId;
+        window.close(function () {
+            var button = btnClientId && opener !== window ? opener.document.getElementById(btnClientId) : null;
+            if (button) button.click();
+        });
+    }
+</script>
 </form>
 </body>
 </html>
