@@ -134,7 +134,7 @@ public partial class ProCode_Rpt_TargetSetting : BasePage
         string dig = "AddTarget.aspx?t=" + DateTime.Now.Ticks + "&frm_id=" + this.Request["menuId"].Trim() + "&oper_id=" + GVar.OperId + "&action=1&Type=" + this.Hplantype.Value + "&yearmonth=" + this.Hyearmonth.Value + "&codeid=" + this.Hcodeid.Value + "&timetype=" + this.Htimetype.Value + "&plantype=" + this.Hplantype.Value + "&targettype=" + this.Hplantype.Value;
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "add", "var iWidth=350;var iHeight=300;var iTop = (window.screen.availHeight-30-iHeight)/2;\r\n" +
             "              var iLeft = (window.screen.availWidth-10-iWidth)/2; \r\n" +
-            "              var val=window.showModalDialog('" + dig + "', window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=销售目标 - 修改; center=yes; scroll=no; resizable=no; status=no'); var OpenTargetCallback = function(val){if(val){  alert('保存成功');$('#Hbranchno').val('');$('#Hyearmonth').val(''); document.getElementById('" + btnSearch.ClientID + "').click();} }", true);
+            "              var val=window.showModalDialog('" + dig + "', window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=销售目标 - 修改; center=yes; scroll=no; resizable=no; status=no'); var OpenTargetCallback = function(val){if(val){  alert('保存成功');$('#Hbranchno').val('');$('#Hyearmonth').val(''); document.getElementById('" + btnSearch.ClientID + "').click();} };", true);
 
         Hyearmonth.Value = "";
         Hcodeid.Value = "";

@@ -59,8 +59,10 @@ var _nativeClose = window.close;
 window.close = function (callback) {
     var d = _dlgs.pop();
     if (d) {
+        var posted = _posted;
         try { if (d.onClose) d.onClose(d.frame.contentWindow); } catch (e) { }
         if (typeof callback === 'function') callback();
+        _runWaiting(posted);
         /* removed once the closing page's script has run on: "parent.close(); parent.document...click()" */
         setTimeout(function () { d.mask.parentNode.removeChild(d.mask); }, 0);
         return;
@@ -97,6 +99,39 @@ function PopWindow(url, features, targetId) {
 window.showModalDialog = function (url, args, features) {
     _openLayer(url, features, null, args);
 };
+
+/* showModalDialog held its caller until the dialog closed, so the code goes on after it counting on that
+   ("showModalDialog(...); document.getElementById('btnQuery').click();": the list is queried once the dialog is
+   closed). While a layer is open over this page, the page's own clicks and form submits wait; they run when its
+   last layer closes, unless the closing dialog has posted this page back itself (its refresh or choice). */
+var _waiting = [], _posted = 0;
+function _wait(fn) {
+    if (!_dlgs.length) return false;
+    _waiting.push(fn);
+    return true;
+}
+function _runWaiting(posted) {
+    if (_dlgs.length) return;
+    var fns = _waiting;
+    _waiting = [];
+    if (_posted !== posted) return;
+    fns.forEach(function (fn) { try { fn(); } catch (e) { } });
+}
+(function () {
+    var click = HTMLElement.prototype.click, submit = HTMLFormElement.prototype.submit;
+    HTMLElement.prototype.click = function () {
+        var el = this;
+        if (el.ownerDocument === document && _wait(function () { el.click(); })) return;
+        if (el.form && /^(submit|image)$/.test(el.type)) _posted++;
+        click.call(el);
+    };
+    HTMLFormElement.prototype.submit = function () {
+        var f = this, t = f.elements.__EVENTTARGET, a = f.elements.__EVENTARGUMENT, tv = t && t.value, av = a && a.value;
+        if (_wait(function () { if (t) t.value = tv; if (a) a.value = av; f.submit(); })) return;
+        _posted++;
+        submit.call(f);
+    };
+})();
 
 function _openTitled(title, url, w, h) {
     _openLayer(url, 'dialogWidth=' + (w || 600) + 'px;dialogHeight=' + (h || 450) + 'px;title=' + (title || ''));
@@ -335,6 +370,27 @@ function _gridSelection(g) {
     var box = _el(g.getAttribute('data-selbox'));
     if (box) box.value = keys.join(g.getAttribute('data-selsep') || ',');
 }
+/* A grid with data-selbox whose rows have no tick box: a row's click chooses the row (marked row-on). Its key (the cell
+   data-selcol names) goes into the box; data-selbox may name several boxes, each filled from the cell data-selcol
+   names in the same place ("Hyearmonth,Hcodeid" from "0,1"); data-selkey builds the first box's key from the row's
+   cells ("{0}&branch_name={1}": the cells 0 and 1). */
+function _cellText(r, i) {
+    var c = r.cells[i];
+    return c && c.tagName === 'TD' ? trim(c.textContent || (c.querySelector('input') || {}).value) : '';
+}
+document.addEventListener('click', function (ev) {
+    var r = ev.target.closest ? ev.target.closest('tr') : null, g = r && r.closest('table');
+    if (!g || !g.hasAttribute('data-selbox') || !r.cells[0] || r.cells[0].tagName !== 'TD') return;
+    if (g.querySelector(':scope > tbody > tr > td:first-child input[type=checkbox]')) return;
+    var cols = (g.getAttribute('data-selcol') || '1').split(','), key = g.getAttribute('data-selkey');
+    g.getAttribute('data-selbox').split(',').forEach(function (id, i) {
+        var box = _el(trim(id));
+        if (!box) return;
+        box.value = key && !i ? key.replace(/\{(\d+)\}/g, function (m, n) { return _cellText(r, +n); })
+            : _cellText(r, parseInt(cols[i] || cols[0], 10));
+    });
+    Array.prototype.forEach.call(g.rows, function (x) { x.classList.toggle('row-on', x === r); });
+});
 /* A picker row's click (not on its box) ticks or clears the row's box. */
 function onRowClicked(key, rowIndex) {
     var ev = window.event, r = ev && ev.currentTarget;
@@ -370,10 +426,14 @@ function selectText() {
 function initFileds() { selectText(); }
 function initControls() { selectText(); }
 function PreRender() { selectText(); }
-/* The promotion's rule radio (a master-page client id such as ctl00_MPContent_rdoDD) is the checked one. */
+/* The promotion's rule radio (a master-page client id such as ctl00_MPContent_rdoDD) is the checked one, and so is
+   its range radio (group Range), the one whose tooltip is the plan's range flag (A, C, B, I). */
 function ShowModeByRule(radioId, rangeFlag) {
     var r = _el(radioId) || _el(radioId.replace(/^.*_/, ''));
     if (r) r.checked = true;
+    document.querySelectorAll('input[type=radio][name$="Range"]').forEach(function (g) {
+        if (rangeFlag && (g.title || g.parentNode.title) === rangeFlag) g.checked = true;
+    });
 }
 function TextFocus(id) { var e = _el(id); if (e) e.focus(); }
 var _lastFocus = null;
@@ -785,6 +845,21 @@ function setDialogTitle() {
             if (d.frame === window.frameElement && d.bar) d.bar.firstChild.nodeValue = title;
         });
     } catch (e) { }
+}
+
+/* A certificate row's link opens it for 修改: 礼券设置 (GiftCertificateSet) in its editor GiftCertificateSetDetail (the
+   certificate type as parCertCode); elsewhere the row is the chosen one (hidGiftNo) and opens in the page's own edit
+   panel: the page's OpenModify (客户礼券生成), else its 修改 (赠品方案's btnModify, whose server handler opens it). */
+function ModifyModel(no) {
+    if (_pageName() === 'GiftCertificateSet') {
+        var menu = /[?&]menuId=([^&]*)/i.exec(location.search);
+        location.href = 'GiftCertificateSetDetail.aspx?menuId=' + (menu ? menu[1] : '3201') + '&parCertCode=' + encodeURIComponent(no) + '&CertCls=';
+        return;
+    }
+    var box = _el('hidGiftNo');
+    if (box) box.value = no;
+    if (typeof OpenModify === 'function') OpenModify(no);
+    else if (_el('btnModify')) _el('btnModify').click();
 }
 
 /* The target's year/month (AddTarget, VipAddTarget): the save reads hidYearMonth. */

@@ -74,6 +74,21 @@
         _el('txtOperDateInput').value = _el('hidNewOperDate').value;
         openDiv('pnlNew');
     }
+    /* A row's link (ModifyModel, 修改): the certificate (the page's GetGiftInfo) in the new-certificate panel as an edit
+       (hidIsNew 0). */
+    function OpenModify(giftNo) {
+        var info = null;
+        try { info = new Function('return ' + ProCode_Prc_CustGiftCertificateCreate.GetGiftInfo(giftNo).value)(); } catch (e) { }
+        if (!info) { alert('该记录不存在或已被删除!'); return; }
+        var set = { hidIsNew: '0', hidCardID: info.card_id, txtGiftNoInput: info.giftcert_no, txtCertCode: info.cert_code,
+            ddlCertType: info.gift_type, txtCertVal: info.gift_money, txtDescrible: info.describe, ddlStatusInput: info.status,
+            txtCardID_txtShow: info.card_id, txtCardID_txtNO: info.card_id, txtCardID_txtName: info.vip_name,
+            txtBranchInput: info.send_branch_name, txtOperIDInput: info.oper_id, txtOperDateInput: info.oper_date,
+            txtVaildBeginDateInput: info.begin_date, txtVaildEndDateInput: info.end_date };
+        for (var id in set) if (_el(id)) _el(id).value = set[id];
+        TypeChangEven();
+        openDiv('pnlNew');
+    }
     /* 批量新增: the batch page (客户礼券批量生成) opens for the certificate type chosen in the tree; the list is queried
        again when it closes. */
     function OpenBatchNew(giftType, menuId) {

@@ -22,7 +22,7 @@
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="查询" />
     <asp:Image ID="Image4" runat="server" />
-    <tc3:GridViewEx ID="gvMsg" runat="server" OnBind="gvMsg_Bind" OnRowDataBound="gvMsg_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvMsg" runat="server" OnBind="gvMsg_Bind" OnRowDataBound="gvMsg_RowDataBound" data-selbox="Hyearmonth,Hcodeid,Hplantype,Htimetype" data-selcol="0,1,3,4"></tc3:GridViewEx>
     <asp:HiddenField ID="Hyearmonth" runat="server" />
     <asp:HiddenField ID="Hcodeid" runat="server" />
     <asp:HiddenField ID="Htimetype" runat="server" />

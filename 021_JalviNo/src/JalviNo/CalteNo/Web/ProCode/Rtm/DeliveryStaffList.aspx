@@ -22,7 +22,7 @@
     门店：<uc:UCBranchNo ID="txtBranch" runat="server" UCBaseType="Branch" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_onClick" Text="查询" />
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvSalesList" runat="server" AutoGenerateColumns="False" OnBind="gvSalesList_Bind" OnRowDataBound="gvSalesList_RowDataBound">
+    <tc3:GridViewEx ID="gvSalesList" runat="server" AutoGenerateColumns="False" OnBind="gvSalesList_Bind" OnRowDataBound="gvSalesList_RowDataBound" data-selbox="hidSaleID" data-selcol="1">
     <Columns>
         <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
         <tc3:HyperLinkFieldEx ColName="id" DataTextField="id" HeaderText="编号" />

@@ -18,7 +18,7 @@
     关键字：<asp:TextBox ID="txtCardID" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvVipInfoList" runat="server" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound" AutoGenerateColumns="False">
+    <tc3:GridViewEx ID="gvVipInfoList" runat="server" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound" AutoGenerateColumns="False" data-selbox="hidCardID" data-selkey="{0}&amp;branch_name={1}&amp;item_clsno={2}&amp;item_clsname={3}">
     <Columns>
         <tc3:HyperLinkFieldEx ColName="branch_no" DataTextField="branch_no" HeaderText="机构编码" />
         <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="机构名称" />

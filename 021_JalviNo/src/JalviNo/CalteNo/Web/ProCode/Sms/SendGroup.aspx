@@ -17,7 +17,7 @@
     </div>
     <div id="SheetDetailDiv">
     联系人列表：
-    <tc3:GridViewEx ID="gvPhoneNum" runat="server" AutoGenerateColumns="False">
+    <tc3:GridViewEx ID="gvPhoneNum" runat="server" AutoGenerateColumns="False" data-selbox="hidRowNum" data-selcol="3">
     <Columns>
         <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
         <tc3:BoundFieldEx ColName="name" DataField="name" HeaderText="姓名" />

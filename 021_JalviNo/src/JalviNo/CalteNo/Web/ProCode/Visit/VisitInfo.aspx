@@ -23,7 +23,7 @@
     回访状态：<asp:RadioButtonList ID="rdoApproveFlag" runat="server"><asp:ListItem Value="" Text="全部" Selected="True" /><asp:ListItem Value="0" Text="未回访" /><asp:ListItem Value="1" Text="已回访" /></asp:RadioButtonList>
     <asp:Image ID="Image4" runat="server" />
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvSheetQuery" runat="server" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound" AutoGenerateColumns="False">
+    <tc3:GridViewEx ID="gvSheetQuery" runat="server" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound" AutoGenerateColumns="False" data-selbox="hidVisitNo" data-selcol="9">
     <Columns>
         <tc3:HyperLinkFieldEx ColName="card_id" DataTextField="card_id" HeaderText="卡ID" />
         <tc3:BoundFieldEx ColName="card_no" DataField="card_no" HeaderText="卡号" />
@@ -34,6 +34,7 @@
         <tc3:BoundFieldEx ColName="visit_date" DataField="visit_date" HeaderText="回访日期" DataFormatString="{0:yyyy-MM-dd}" />
         <tc3:BoundFieldEx ColName="visit_status" DataField="visit_status" HeaderText="回访状态" />
         <tc3:BoundFieldEx ColName="visit_content" DataField="visit_content" HeaderText="回访内容" />
+        <tc3:BoundFieldEx ColName="visit_id" DataField="visit_id" HeaderText="回访单号" />
     </Columns>
     </tc3:GridViewEx>
     </div>

@@ -1,0 +1,116 @@
+using System;
+using System.Data.SqlClient;
+using System.Linq;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Chrome;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>
+    /// A dialog's layer holds its opener's next steps until it closes (JS/Common.js's showModalDialog), and a list row's
+    /// click chooses the row for 修改/删除 (data-selbox), in chromium on the running site.
+    /// </summary>
+    public class DialogRowSelectionTests : IClassFixture<BrowserScriptTests.LoggedInBrowser>
+    {
+        private readonly BrowserScriptTests.LoggedInBrowser logged;
+        private readonly ChromeDriver browser;
+        private readonly string root;
+
+        public DialogRowSelectionTests(BrowserScriptTests.LoggedInBrowser logged)
+        {
+            this.logged = logged;
+            browser = logged.Browser;
+            root = logged.Site.Url;
+        }
+
+        /// <summary>
+        /// 积分规则单: a sheet's link opens the sheet in a layer and then queries the list; the layer stays open over the
+        /// list, and closing it queries the list.
+        /// </summary>
+        [Fact]
+        public void SheetLinkKeepsItsLayerOpenAndClosingItQueriesTheList()
+        {
+            Sql("insert into t_rm_vipscorerule_master (sheet_no, sheet_memo, begin_date, end_date, approve_flag, oper_date, oper_branch, vip_type, range_flag) " +
+                "values ('VR90000001', 'dialog', '2026-01-01', '2026-12-31', '0', '" + DateTime.Today.ToString("yyyy-MM-dd") + "', '0000', '01', 'A')");
+            Open(root + "ProCode/Vip/VipScoreRuleSheet.aspx?menuId=6216");
+            browser.ExecuteScript("window.notQueried = true;");
+            Wait(() => browser.FindElements(By.LinkText("VR90000001")).FirstOrDefault()).Click();
+
+            IWebElement layer = Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).FirstOrDefault());
+            Assert.Contains("sheet_no=VR90000001", layer.GetAttribute("src"));
+            System.Threading.Thread.Sleep(1500);
+            Assert.True((bool)browser.ExecuteScript("return window.notQueried === true && document.querySelectorAll('.dlg-box').length === 1;"));
+
+            browser.FindElement(By.CssSelector(".dlg-close")).Click();
+            Assert.True(Wait(() => (bool)browser.ExecuteScript("return window.notQueried === undefined && document.readyState === 'complete';")));
+            Assert.Empty(browser.FindElements(By.CssSelector(".dlg-box")));
+            AssertNoScriptError();
+        }
+
+        /// <summary>类别扣率: the row clicked is the one 删除 deletes (its branch and class reach hidCardID).</summary>
+        [Fact]
+        public void ClickedRateRowIsTheOneDeleted()
+        {
+            Sql("insert into t_bd_duduct_cls_set (branch_no, item_clsno, cls_rate) values ('0000', '01', 5), ('0000', '0101', 6)");
+            Open(root + "ProCode/Rtm/DuductClsSet.aspx?menuId=4205");
+            browser.FindElement(By.Id("ctl00_MPContent_btnQuery")).Click();
+            IWebElement row = Wait(() => browser.FindElements(By.CssSelector("#ctl00_MPContent_gvVipInfoList tr")).FirstOrDefault(r => r.Text.Contains("0101")));
+            row.FindElements(By.TagName("td"))[4].Click();
+            Assert.StartsWith("0000&branch_name=", (string)browser.ExecuteScript("return _el('hidCardID').value;"));
+
+            browser.FindElement(By.Id("ctl00_MPContent_btnDelete")).Click();
+            Assert.Equal("删除成功!", Wait(() => Alert()));
+            Assert.Equal("0", Sql("select count(*) from t_bd_duduct_cls_set where branch_no = '0000' and item_clsno = '0101'"));
+            Assert.Equal("1", Sql("select count(*) from t_bd_duduct_cls_set where branch_no = '0000' and item_clsno = '01'"));
+            AssertNoScriptError();
+        }
+
+        private string Sql(string sql)
+        {
+            using (var connection = new SqlConnection(logged.Site.Database))
+            {
+                connection.Open();
+                return Convert.ToString(new SqlCommand(sql, connection).ExecuteScalar());
+            }
+        }
+
+        private void Open(string url)
+        {
+            browser.ExecuteScript("location.href = arguments[0];", url);
+            Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
+        }
+
+        private string Alert()
+        {
+            try
+            {
+                IAlert alert = browser.SwitchTo().Alert();
+                string text = alert.Text;
+                alert.Accept();
+                return text;
+            }
+            catch (NoAlertPresentException)
+            {
+                return null;
+            }
+        }
+
+        private void AssertNoScriptError()
+        {
+            Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
+        }
+
+        private static T Wait<T>(Func<T> found)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(30); ; System.Threading.Thread.Sleep(200))
+            {
+                T value = found();
+                if (value != null && !(value is bool && !(bool)(object)value) || DateTime.Now > until)
+                {
+                    return value;
+                }
+            }
+        }
+    }
+}
