@@ -35,14 +35,14 @@ namespace JalviNo.CalteNo.Web.Tests
                 "values ('VR90000001', 'dialog', '2026-01-01', '2026-12-31', '0', '" + DateTime.Today.ToString("yyyy-MM-dd") + "', '0000', '01', 'A')");
             Open(root + "ProCode/Vip/VipScoreRuleSheet.aspx?menuId=6216");
             browser.ExecuteScript("window.notQueried = true;");
-            Wait(() => browser.FindElements(By.LinkText("VR90000001")).FirstOrDefault()).Click();
+            browser.ExecuteScript("arguments[0].click();", Wait(() => browser.FindElements(By.LinkText("VR90000001")).FirstOrDefault()));
 
             IWebElement layer = Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).FirstOrDefault());
             Assert.Contains("sheet_no=VR90000001", layer.GetAttribute("src"));
             System.Threading.Thread.Sleep(1500);
             Assert.True((bool)browser.ExecuteScript("return window.notQueried === true && document.querySelectorAll('.dlg-box').length === 1;"));
 
-            browser.FindElement(By.CssSelector(".dlg-close")).Click();
+            browser.ExecuteScript("arguments[0].click();", browser.FindElement(By.CssSelector(".dlg-close")));
             Assert.True(Wait(() => (bool)browser.ExecuteScript("return window.notQueried === undefined && document.readyState === 'complete';")));
             Assert.Empty(browser.FindElements(By.CssSelector(".dlg-box")));
             AssertNoScriptError();

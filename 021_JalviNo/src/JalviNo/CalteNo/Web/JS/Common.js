@@ -102,8 +102,9 @@ window.showModalDialog = function (url, args, features) {
 
 /* showModalDialog held its caller until the dialog closed, so the code goes on after it counting on that
    ("showModalDialog(...); document.getElementById('btnQuery').click();": the list is queried once the dialog is
-   closed). While a layer is open over this page, the page's own clicks and form submits wait; they run when its
-   last layer closes, unless the closing dialog has posted this page back itself (its refresh or choice). */
+   closed). While a layer is open over this page, the page's own clicks (not the layer's) and form submits wait;
+   they run when its last layer closes, unless the closing dialog has posted this page back itself (its refresh or
+   choice). */
 var _waiting = [], _posted = 0;
 function _wait(fn) {
     if (!_dlgs.length) return false;
@@ -121,7 +122,8 @@ function _runWaiting(posted) {
     var click = HTMLElement.prototype.click, submit = HTMLFormElement.prototype.submit;
     HTMLElement.prototype.click = function () {
         var el = this;
-        if (el.ownerDocument === document && _wait(function () { el.click(); })) return;
+        var ours = el.ownerDocument === document && !_dlgs.some(function (d) { return d.mask.contains(el); });
+        if (ours && _wait(function () { el.click(); })) return;
         if (el.form && /^(submit|image)$/.test(el.type)) _posted++;
         click.call(el);
     };
@@ -185,6 +187,13 @@ function _postBack(target, arg) {
 /* The opener refreshes after a layer's save or close ("parent.ExecFun()"): it posts back with the argument "Load",
    on which its Page_Load runs its query again (VipType, VipInfo, VipGoods, the Duduct*Set lists...). */
 function ExecFun() { _postBack('', 'Load'); }
+/* A dialog's save ("parent.ExecFunRefresh();parent.close();": DeliveryStaffListInput, SaleManInput): the opener's list
+   refreshes (its btnRefresh, else as ExecFun) once the dialog has closed. */
+function ExecFunRefresh() {
+    var b = _el('btnRefresh');
+    if (b) b.click();
+    else ExecFun();
+}
 
 /* The layers' close scripts reach their opener's form as aspnetForm (window.dialogArguments.aspnetForm[refreshId]),
    the name ASP.NET gives a master page's form: it is the page's form. */
