@@ -63,7 +63,8 @@ window.close = function (callback) {
         try { if (d.onClose) d.onClose(d.frame.contentWindow); } catch (e) { }
         if (typeof callback === 'function') callback();
         _runWaiting(posted);
-        /* removed once the closing page's script has run on: "parent.close(); parent.document...click()" */
+        /* hidden now, removed once the closing page's script has run on: "parent.close(); parent.document...click()" */
+        d.mask.style.display = 'none';
         setTimeout(function () { d.mask.parentNode.removeChild(d.mask); }, 0);
         return;
     }
