@@ -345,8 +345,8 @@ public partial class ProCode_Rtm_DeliveryStaffList : BasePage
         ClearForm();
 
         string urlId = string.Format("&id={0}", "");
-        // The id is left empty for a new record.
-        string url = string.Format(Url, ScriptUrlValue(Request["menuId"].Trim()), Convert.ToInt16(SheetState.Add), urlId);
+        // The id is left empty for a new record; the form takes type 0 (UI_OperatorType.CREATE) as new.
+        string url = string.Format(Url, ScriptUrlValue(Request["menuId"].Trim()), (int)Const.UI_OperatorType.CREATE, urlId);
         string urlParam = string.Format(UrlParam, "新增");
         string _Size = PageSize;
         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", string.Format("<script>{0}window.showModalDialog({1}, window, {2});</script>", _Size, url, urlParam), false);

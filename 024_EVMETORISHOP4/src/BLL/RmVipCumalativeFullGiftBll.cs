@@ -15,6 +15,19 @@ namespace EVMETOR.ISHOP4.BLL
         {
         }
 
+        /// <summary>
+        /// The list's grid (VipCumalativeFullGift) also reads vip_type_name (the type's name, else the types as held: Y, N,
+        /// ALL), approve_man / approve_date (the approval) and proc_name / proc_date (the last to approve or stop it).
+        /// </summary>
+        protected override string ListColumns
+        {
+            get
+            {
+                return "m.*, o.oper_name, isnull((select t.type_name from t_rm_vip_type t where t.type_id = m.vip_type), m.vip_type) as vip_type_name, "
+                    + "m.confirm_man as approve_man, m.confirm_date as approve_date, isnull(m.stop_man, m.confirm_man) as proc_name, isnull(m.stop_date, m.confirm_date) as proc_date";
+            }
+        }
+
         /// <summary>The buy rows (isSend false) or the gift rows (true).</summary>
         public DataTable GetDetail(string sheetNo, string rangeFlag, bool isSend)
         {

@@ -32,10 +32,13 @@ namespace EVMETOR.ISHOP4.BLL
             return dic != null && dic.TryGetValue(key, out v) && v != null ? v.Trim() : "";
         }
 
+        /// <summary>The list's columns: the master's (m) and its maker's name (o.oper_name).</summary>
+        protected virtual string ListColumns { get { return "m.*, o.oper_name"; } }
+
         public PagingBase GetList(PagingBase pb, Dictionary<string, string> dic)
         {
             var ps = new List<SqlParameter>();
-            var sb = new StringBuilder("select m.*, o.oper_name from " + _master + " m left join t_sys_operator o on o.oper_id = m.oper_man where 1 = 1");
+            var sb = new StringBuilder("select " + ListColumns + " from " + _master + " m left join t_sys_operator o on o.oper_id = m.oper_man where 1 = 1");
             Action<string, string, object> add = (c, n, v) => { sb.Append(c); ps.Add(new SqlParameter(n, v)); };
             if (Val(dic, "sheet_no") != "") add(" and m.sheet_no like @no", "@no", "%" + Val(dic, "sheet_no") + "%");
             if (Val(dic, "approve_flag") != "" && Val(dic, "approve_flag") != "ALL") add(" and m.approve_flag = @flag", "@flag", Val(dic, "approve_flag"));

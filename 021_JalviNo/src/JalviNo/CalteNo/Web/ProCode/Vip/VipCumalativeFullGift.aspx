@@ -119,10 +119,10 @@
                     BorderColor="#EEEEEE" BorderStyle="Solid" BorderWidth="1px" CellPadding="1" CellSpacing="1"
                     GridLines="Both" Width="100%" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound">
                     <Columns>
-                        <tc3:BoundFieldEx ColName="sheet_no" DataField="sheet_no" HeaderText="单据号" SortExpression="sheet_no">
+                        <tc3:HyperLinkFieldEx ColName="sheet_no" DataTextField="sheet_no" HeaderText="单据号" SortExpression="sheet_no">
                             <HeaderStyle Width="80px" HorizontalAlign="Center" />
                             <ItemStyle Width="80px" />
-                        </tc3:BoundFieldEx>
+                        </tc3:HyperLinkFieldEx>
                         <tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="操作日期" SortExpression="changesheet.oper_date">
                             <HeaderStyle Width="130px" HorizontalAlign="Center" />
                             <ItemStyle Width="130px" />
