@@ -23,7 +23,8 @@ namespace JalviNo.CalteNo.Web.Tests
         /// <summary>
         /// 角色管理 (Role): the role's right boxes reach IDS/IDSNO, which 权限保存 reads: a right taken away is in IDSNO, a
         /// module's rows that the server did not write come from GetChildModules when its bar is clicked, and its box
-        /// ticks all their rights into IDS; no "is not defined" on the way.
+        /// ticks all their rights into IDS; no "is not defined" on the way. 权限保存 saves them: the right taken away
+        /// is gone when the role is chosen again.
         /// </summary>
         [Fact]
         public void RoleTicksReachTheRightsTheSaveReads()
@@ -45,6 +46,13 @@ namespace JalviNo.CalteNo.Web.Tests
                 box => Assert.Contains(box.GetAttribute("rid"), ids.Split(',')));
             Assert.Equal("1", Field("hidIsSave").GetAttribute("value"));
             Assert.DoesNotContain(browser.Manage().Logs.GetLog(LogType.Browser), e => e.Message.Contains("is not defined"));
+
+            Click(Field("btnSaves"));
+            Assert.Equal("权限保存成功！", Wait(Alert));
+            browser.ExecuteScript("window.chosenBefore = true;");
+            Click(browser.FindElements(By.CssSelector("a[href*='TVRoles']")).First(a => a.Text.Contains("[001]")));
+            Wait(() => (bool)browser.ExecuteScript("return !window.chosenBefore && document.readyState == 'complete';"));
+            Assert.False(Wait(() => browser.FindElements(By.CssSelector("input[rid='1101_grant2']")).FirstOrDefault()).Selected);
         }
 
         /// <summary>

@@ -153,6 +153,15 @@ var Doc = {
     parentModalDialog: function () { return window.frameElement ? parent : (window.opener || window); }
 };
 
+/* A marketing plan's sub-page (VipMarkPlanCertInfo, VipMarkPlanStoredInfo) takes the plan page's hidMkPlanInfo into its
+   own hidMkPlanInfo when it opens (a sub-page without one takes nothing). */
+function GetParentMkInfo() {
+    var plan = Doc.parentModalDialog(), own = document.querySelector('[id$="hidMkPlanInfo"]');
+    if (!own || !plan || plan === window) return;
+    var source = plan.document.querySelector('[id$="hidMkPlanInfo"]');
+    if (source) own.value = source.value;
+}
+
 /* Picker side: gives str back to the opener and closes. */
 function retToParent(str) {
     window.returnValue = str;
