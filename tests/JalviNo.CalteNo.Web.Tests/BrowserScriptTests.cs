@@ -1,7 +1,5 @@
-using System;
 using System.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Chrome;
 using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
@@ -10,41 +8,10 @@ namespace JalviNo.CalteNo.Web.Tests
     /// The site's client script (JS/Common.js) in chromium, on the site as 021_JalviNo/run-site.sh starts it, logged in as
     /// operator 1001.
     /// </summary>
-    public class BrowserScriptTests : IClassFixture<BrowserScriptTests.LoggedInBrowser>
+    public class BrowserScriptTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
-        private readonly ChromeDriver browser;
-        private readonly string root;
-
-        public BrowserScriptTests(LoggedInBrowser logged)
+        public BrowserScriptTests(LoggedInBrowser logged) : base(logged)
         {
-            browser = logged.Browser;
-            root = logged.Site.Url;
-        }
-
-        /// <summary>The running site and chromium logged in to it, shared by the tests of the class.</summary>
-        public sealed class LoggedInBrowser : IDisposable
-        {
-            internal readonly RunningSite Site = new RunningSite();
-            internal readonly ChromeDriver Browser;
-
-            public LoggedInBrowser()
-            {
-                var options = new ChromeOptions();
-                options.AddArguments("--headless=new", "--no-sandbox", "--disable-gpu", "--disable-background-networking", "--no-first-run");
-                options.SetLoggingPreference(LogType.Browser, LogLevel.All);
-                Browser = new ChromeDriver(ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver"), options);
-                Browser.Navigate().GoToUrl(Site.Url + "Login.aspx");
-                Browser.FindElement(By.Id("Loginid")).SendKeys("1001");
-                Browser.FindElement(By.Id("PassWord")).SendKeys("1001");
-                Browser.FindElement(By.TagName("button")).Click();
-                Wait(() => Browser.Url.Contains("MainFrame"));
-            }
-
-            public void Dispose()
-            {
-                Browser.Quit();
-                Site.Dispose();
-            }
         }
 
         /// <summary>
@@ -55,7 +22,7 @@ namespace JalviNo.CalteNo.Web.Tests
         public void ItemsTickedInThePickerAreTheOnesTheBatchChangeChanges()
         {
             // A page opened from the site (BasePage sends one without a referrer to the login).
-            Open(browser, root + "ProCode/Bas/ItemAllUpdateOther.aspx?menuId=B1");
+            Open(root + "ProCode/Bas/ItemAllUpdateOther.aspx?menuId=B1");
             browser.FindElement(By.Id("btnSelectItems")).Click();
             browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).FirstOrDefault()));
             var rows = Wait(() => browser.FindElements(By.CssSelector("#gvItemList tr")).Count > 2 ? browser.FindElements(By.CssSelector("#gvItemList tr")) : null);
@@ -69,14 +36,14 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.FindElement(By.Id("txtPurchaseTax")).SendKeys("13");
             browser.FindElement(By.Id("btnSave")).Click();
             browser.SwitchTo().Alert().Accept();
-            Assert.Equal("批量修改完成!", Wait(() => Alert(browser)));
+            Assert.Equal("批量修改完成!", Wait(() => Alert()));
 
             foreach (string item in new[] { "690000000001", "690000000003", "690000000005" })
             {
-                Open(browser, root + "ProCode/Bas/BasItemImput.aspx?menuId=1301&type=2&item_no=" + item);
+                Open(root + "ProCode/Bas/BasItemImput.aspx?menuId=1301&type=2&item_no=" + item);
                 Assert.Equal(item == "690000000005" ? "0.0000" : "13.0000", browser.FindElement(By.Id("txtPurchaseTax")).GetAttribute("value"));
             }
-            Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
+            AssertNoScriptError();
         }
 
         /// <summary>
@@ -87,50 +54,17 @@ namespace JalviNo.CalteNo.Web.Tests
         public void WeekDaysTickedUnderTheWeeklyRuleAreSaved()
         {
             string page = root + "ProCode/Vip/ScoreRule.aspx?menuId=6213";
-            Open(browser, page);
+            Open(page);
             browser.FindElement(By.Id("Radio9")).Click();
             browser.FindElement(By.Id("week1")).Click();
             browser.FindElement(By.Id("week3")).Click();
             browser.FindElement(By.Id("btnSave")).Click();
-            Assert.Equal("保存成功!", Wait(() => Alert(browser)));
+            Assert.Equal("保存成功!", Wait(() => Alert()));
 
-            Open(browser, page);
+            Open(page);
             Assert.Equal(new[] { true, false, true, false, false, false, false },
                 Enumerable.Range(1, 7).Select(day => browser.FindElement(By.Id("week" + day)).Selected).ToArray());
-            Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
-        }
-
-        private static void Open(ChromeDriver browser, string url)
-        {
-            browser.ExecuteScript("location.href = arguments[0];", url);
-            Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
-        }
-
-        private static string Alert(ChromeDriver browser)
-        {
-            try
-            {
-                IAlert alert = browser.SwitchTo().Alert();
-                string text = alert.Text;
-                alert.Accept();
-                return text;
-            }
-            catch (NoAlertPresentException)
-            {
-                return null;
-            }
-        }
-
-        private static T Wait<T>(Func<T> found)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(30); ; System.Threading.Thread.Sleep(200))
-            {
-                T value = found();
-                if (value != null && !(value is bool && !(bool)(object)value) || DateTime.Now > until)
-                {
-                    return value;
-                }
-            }
+            AssertNoScriptError();
         }
     }
 }

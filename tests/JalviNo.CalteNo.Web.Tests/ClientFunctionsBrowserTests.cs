@@ -1,7 +1,5 @@
-using System;
 using System.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Chrome;
 using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
@@ -9,15 +7,10 @@ namespace JalviNo.CalteNo.Web.Tests
     /// <summary>
     /// The client functions several pages call (JS/Common.js, #37) in chromium, on the running site, logged in as 1001.
     /// </summary>
-    public class ClientFunctionsBrowserTests : IClassFixture<BrowserScriptTests.LoggedInBrowser>
+    public class ClientFunctionsBrowserTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
-        private readonly ChromeDriver browser;
-        private readonly string root;
-
-        public ClientFunctionsBrowserTests(BrowserScriptTests.LoggedInBrowser logged)
+        public ClientFunctionsBrowserTests(LoggedInBrowser logged) : base(logged)
         {
-            browser = logged.Browser;
-            root = logged.Site.Url;
         }
 
         /// <summary>
@@ -80,7 +73,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Field("txtContent").SendKeys("content");
             Click(Field("btnSend"));
             Assert.StartsWith("发送失败，请检查网络连接是否通畅！\n", Wait(Alert));
-            Assert.DoesNotContain(browser.Manage().Logs.GetLog(LogType.Browser), e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico"));
+            AssertNoScriptError();
         }
 
         /// <summary>
@@ -122,50 +115,6 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.ExecuteScript("arguments[0].value = arguments[1]; arguments[0].dispatchEvent(new Event('blur'));", box, value);
             Assert.Null(Alert());
             return box.GetAttribute("value");
-        }
-
-        private void Click(IWebElement element)
-        {
-            browser.ExecuteScript("arguments[0].click();", element);
-        }
-
-        /// <summary>A control by its id, also inside a master page (ctl00_..._id).</summary>
-        private IWebElement Field(string id)
-        {
-            return browser.FindElement(By.CssSelector("#" + id + ", [id$='_" + id + "']"));
-        }
-
-        private void Open(string url)
-        {
-            browser.ExecuteScript("location.href = arguments[0];", url);
-            Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
-        }
-
-        private string Alert()
-        {
-            try
-            {
-                IAlert alert = browser.SwitchTo().Alert();
-                string text = alert.Text;
-                alert.Accept();
-                return text;
-            }
-            catch (NoAlertPresentException)
-            {
-                return null;
-            }
-        }
-
-        private static T Wait<T>(Func<T> found)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(30); ; System.Threading.Thread.Sleep(200))
-            {
-                T value = found();
-                if (value != null && !(value is bool && !(bool)(object)value) || DateTime.Now > until)
-                {
-                    return value;
-                }
-            }
         }
     }
 }

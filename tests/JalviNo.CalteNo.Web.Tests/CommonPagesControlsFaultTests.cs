@@ -1,8 +1,5 @@
-using System;
-using System.Data.SqlClient;
 using System.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Chrome;
 using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
@@ -68,17 +65,10 @@ namespace JalviNo.CalteNo.Web.Tests
     /// The code box, the partial-stop window and the chart page in chromium, on the site as 021_JalviNo/run-site.sh starts
     /// it, logged in as operator 1001.
     /// </summary>
-    public class CommonPagesControlsFaultTests : IClassFixture<BrowserScriptTests.LoggedInBrowser>
+    public class CommonPagesControlsFaultTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
-        private readonly BrowserScriptTests.LoggedInBrowser logged;
-        private readonly ChromeDriver browser;
-        private readonly string root;
-
-        public CommonPagesControlsFaultTests(BrowserScriptTests.LoggedInBrowser logged)
+        public CommonPagesControlsFaultTests(LoggedInBrowser logged) : base(logged)
         {
-            this.logged = logged;
-            browser = logged.Browser;
-            root = logged.Site.Url;
         }
 
         /// <summary>会员查询's store box: 选择 opens the picker in a layer; a row fills the box ([0001]一号店) and closes it.</summary>
@@ -141,58 +131,6 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.FindElement(By.Id("ImgButtonSalesData")).Click();
             Assert.Equal("2", Wait(() => browser.FindElements(By.Id("hidflag")).Select(e => e.GetAttribute("value")).FirstOrDefault(v => v == "2")));
             AssertNoScriptError();
-        }
-
-        private string Sql(string sql)
-        {
-            using (var connection = new SqlConnection(logged.Site.Database))
-            {
-                connection.Open();
-                return Convert.ToString(new SqlCommand(sql, connection).ExecuteScalar());
-            }
-        }
-
-        private string Value(string id)
-        {
-            return browser.FindElement(By.Id(id)).GetAttribute("value");
-        }
-
-        private void AssertNoScriptError()
-        {
-            Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
-        }
-
-        private void Open(string url)
-        {
-            browser.ExecuteScript("location.href = arguments[0];", url);
-            Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
-        }
-
-        private string Alert()
-        {
-            try
-            {
-                IAlert alert = browser.SwitchTo().Alert();
-                string text = alert.Text;
-                alert.Accept();
-                return text;
-            }
-            catch (NoAlertPresentException)
-            {
-                return null;
-            }
-        }
-
-        private static T Wait<T>(Func<T> found)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(30); ; System.Threading.Thread.Sleep(200))
-            {
-                T value = found();
-                if (value != null && !(value is bool && !(bool)(object)value) || DateTime.Now > until)
-                {
-                    return value;
-                }
-            }
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
-using System.Data.SqlClient;
 using System.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Chrome;
 using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
@@ -11,17 +9,10 @@ namespace JalviNo.CalteNo.Web.Tests
     /// A dialog's layer holds its opener's next steps until it closes (JS/Common.js's showModalDialog), and a list row's
     /// click chooses the row for 修改/删除 (data-selbox), in chromium on the running site.
     /// </summary>
-    public class DialogRowSelectionTests : IClassFixture<BrowserScriptTests.LoggedInBrowser>
+    public class DialogRowSelectionTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
-        private readonly BrowserScriptTests.LoggedInBrowser logged;
-        private readonly ChromeDriver browser;
-        private readonly string root;
-
-        public DialogRowSelectionTests(BrowserScriptTests.LoggedInBrowser logged)
+        public DialogRowSelectionTests(LoggedInBrowser logged) : base(logged)
         {
-            this.logged = logged;
-            browser = logged.Browser;
-            root = logged.Site.Url;
         }
 
         /// <summary>
@@ -64,53 +55,6 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("0", Sql("select count(*) from t_bd_duduct_cls_set where branch_no = '0000' and item_clsno = '0101'"));
             Assert.Equal("1", Sql("select count(*) from t_bd_duduct_cls_set where branch_no = '0000' and item_clsno = '01'"));
             AssertNoScriptError();
-        }
-
-        private string Sql(string sql)
-        {
-            using (var connection = new SqlConnection(logged.Site.Database))
-            {
-                connection.Open();
-                return Convert.ToString(new SqlCommand(sql, connection).ExecuteScalar());
-            }
-        }
-
-        private void Open(string url)
-        {
-            browser.ExecuteScript("location.href = arguments[0];", url);
-            Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
-        }
-
-        private string Alert()
-        {
-            try
-            {
-                IAlert alert = browser.SwitchTo().Alert();
-                string text = alert.Text;
-                alert.Accept();
-                return text;
-            }
-            catch (NoAlertPresentException)
-            {
-                return null;
-            }
-        }
-
-        private void AssertNoScriptError()
-        {
-            Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
-        }
-
-        private static T Wait<T>(Func<T> found)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(30); ; System.Threading.Thread.Sleep(200))
-            {
-                T value = found();
-                if (value != null && !(value is bool && !(bool)(object)value) || DateTime.Now > until)
-                {
-                    return value;
-                }
-            }
         }
     }
 }

@@ -1,7 +1,5 @@
-using System;
 using System.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Chrome;
 using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
@@ -10,15 +8,10 @@ namespace JalviNo.CalteNo.Web.Tests
     /// The pickers (CommonPage/UCBaseCode, CommonPage/UCBranchNo) in chromium, on the site as 021_JalviNo/run-site.sh starts
     /// it, logged in as operator 1001 of the head office (trade type 0).
     /// </summary>
-    public class PickerAddTests : IClassFixture<BrowserScriptTests.LoggedInBrowser>
+    public class PickerAddTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
-        private readonly ChromeDriver browser;
-        private readonly string root;
-
-        public PickerAddTests(BrowserScriptTests.LoggedInBrowser logged)
+        public PickerAddTests(LoggedInBrowser logged) : base(logged)
         {
-            browser = logged.Browser;
-            root = logged.Site.Url;
         }
 
         /// <summary>
@@ -35,7 +28,7 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).FirstOrDefault()));
             Assert.NotNull(Wait(() => browser.FindElements(By.Id(editorField)).FirstOrDefault()));
             browser.SwitchTo().DefaultContent();
-            Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
+            AssertNoScriptError();
         }
 
         /// <summary>
@@ -56,25 +49,7 @@ namespace JalviNo.CalteNo.Web.Tests
             rows.Skip(1).First(r => r.FindElements(By.TagName("td"))[1].Text.Trim() == "0001").Click();
             browser.SwitchTo().DefaultContent();
             Assert.Equal("0001", Wait(() => browser.FindElement(By.Id("ctl00_MPContent_txtBranchNo_txtNO")).GetAttribute("value") == "0001" ? "0001" : null));
-            Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
-        }
-
-        private void Open(string url)
-        {
-            browser.ExecuteScript("location.href = arguments[0];", url);
-            Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
-        }
-
-        private static T Wait<T>(Func<T> found)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(30); ; System.Threading.Thread.Sleep(200))
-            {
-                T value = found();
-                if (value != null && !(value is bool && !(bool)(object)value) || DateTime.Now > until)
-                {
-                    return value;
-                }
-            }
+            AssertNoScriptError();
         }
     }
 }

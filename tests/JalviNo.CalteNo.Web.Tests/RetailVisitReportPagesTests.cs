@@ -1,8 +1,5 @@
-using System;
-using System.Data.SqlClient;
 using System.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Chrome;
 using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
@@ -11,17 +8,10 @@ namespace JalviNo.CalteNo.Web.Tests
     /// The retail, WeChat, beauty, visit and report pages and the report and sheet masters (issues 36 and 37) in chromium,
     /// on the site as 021_JalviNo/run-site.sh starts it, logged in as operator 1001.
     /// </summary>
-    public class RetailVisitReportPagesTests : IClassFixture<BrowserScriptTests.LoggedInBrowser>
+    public class RetailVisitReportPagesTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
-        private readonly ChromeDriver browser;
-        private readonly string root;
-        private readonly string database;
-
-        public RetailVisitReportPagesTests(BrowserScriptTests.LoggedInBrowser logged)
+        public RetailVisitReportPagesTests(LoggedInBrowser logged) : base(logged)
         {
-            browser = logged.Browser;
-            root = logged.Site.Url;
-            database = logged.Site.Database;
         }
 
         /// <summary>促销方案查询 (RptPage.master): Enter in the item box opens the item picker, whose row fills the box.</summary>
@@ -37,7 +27,7 @@ namespace JalviNo.CalteNo.Web.Tests
             rows[2].FindElements(By.TagName("td"))[3].Click();
             browser.SwitchTo().DefaultContent();
             Assert.Equal("690000000002", Wait(() => browser.FindElement(By.Id("ctl00_rptQuery_txtItemNo")).GetAttribute("value") == "690000000002" ? "690000000002" : null));
-            NoScriptError();
+            AssertNoScriptError();
         }
 
         /// <summary>促销方案查询 (RptPage.master, menu 3205): 终止 without a chosen row is refused before it posts.</summary>
@@ -47,7 +37,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Open(root + "ProCode/Prc/RptPromotionPlanQuery.aspx?menuId=3205");
             browser.FindElement(By.Id("ctl00_btnStop")).Click();
             Assert.Equal("请先选择一条记录！", Wait(() => Alert()));
-            NoScriptError();
+            AssertNoScriptError();
         }
 
         /// <summary>畅销商品设置 (GoodSaleSetting): 启用 chosen (chkRadio) and saved comes back chosen.</summary>
@@ -62,7 +52,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("保存成功!", Wait(() => Alert()));
             Open(page);
             Assert.True(browser.FindElement(By.Id("rdoGoodSaleSetY")).Selected);
-            NoScriptError();
+            AssertNoScriptError();
         }
 
         /// <summary>回访类型 (VisitType, in MasterPage.master): a new type's code of one character is refused before saving
@@ -87,7 +77,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Wait(() => browser.FindElements(By.LinkText("77")).FirstOrDefault()).Click();
             Assert.Equal("ProbeCall", Wait(() => Shown("ctl00_MPContent_txtCodeName")).GetAttribute("value"));
             Assert.Equal("77", browser.FindElement(By.Id("ctl00_MPContent_txtCodeID")).GetAttribute("value"));
-            NoScriptError();
+            AssertNoScriptError();
         }
 
         /// <summary>回访主题 (VisitSubject): a detail without its code is refused before saving (SaveCheckDetail).</summary>
@@ -98,7 +88,7 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.ExecuteScript("setTimeout(function () { window.checked = SaveCheckDetail(); }, 0);");
             Assert.Equal("明细编码不能为空,请重新输入！", Wait(() => Alert()));
             Assert.Equal(false, browser.ExecuteScript("return window.checked;"));
-            NoScriptError();
+            AssertNoScriptError();
         }
 
         /// <summary>回访管理 (VisitInfo): a visit without its member is refused before saving (SaveCheckVisit).</summary>
@@ -109,7 +99,7 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.ExecuteScript("setTimeout(function () { window.checked = SaveCheckVisit(); }, 0);");
             Assert.Equal("请选择会员！", Wait(() => Alert()));
             Assert.Equal(false, browser.ExecuteScript("return window.checked;"));
-            NoScriptError();
+            AssertNoScriptError();
         }
 
         /// <summary>会员回访-新增 (AddVip): 删除 with no member ticked is refused before it posts (CheckDeleteVip).</summary>
@@ -119,7 +109,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Open(root + "ProCode/Visit/AddVip.aspx?menuId=H101&ComPage=1");
             browser.FindElement(By.Id("btnDelete")).Click();
             Assert.Equal("请先选择要删除的会员！", Wait(() => Alert()));
-            NoScriptError();
+            AssertNoScriptError();
         }
 
         /// <summary>周结 and 月结: a period that is no year and week (month) is refused on leaving its box, and the
@@ -136,25 +126,20 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.ExecuteScript("arguments[0].blur();", input);
             Assert.Contains(message, Wait(() => browser.FindElement(By.Id("lblError")).Text.Contains(message) ? browser.FindElement(By.Id("lblError")).Text : null));
             Assert.False(browser.FindElement(By.Id(button)).Enabled);
-            NoScriptError();
+            AssertNoScriptError();
         }
 
         /// <summary>美容师类型 (BeauticianType): a ticked row opens for 修改 with its name.</summary>
         [Fact]
         public void BeauticianTypeTickedRowOpensForModify()
         {
-            using (var cn = new SqlConnection(database))
-            using (var cmd = new SqlCommand("insert into t_cl_beautician_type (type_no, type_name, memo) values ('78', 'ProbeNails', '')", cn))
-            {
-                cn.Open();
-                cmd.ExecuteNonQuery();
-            }
+            Sql("insert into t_cl_beautician_type (type_no, type_name, memo) values ('78', 'ProbeNails', '')");
             Open(root + "ProCode/CL/BeauticianType.aspx?menuId=F102");
             IWebElement row = browser.FindElements(By.CssSelector("#gvList tr")).First(r => r.Text.Contains("ProbeNails"));
             row.FindElement(By.CssSelector("input[type=checkbox]")).Click();
             browser.FindElement(By.Id("btnModify")).Click();
             Assert.Equal("ProbeNails", Wait(() => Shown("txtTypeName")).GetAttribute("value"));
-            NoScriptError();
+            AssertNoScriptError();
         }
 
         /// <summary>POS注册 (RegistePOSNo, in MasterPage.master): its form starts closed and 新增 opens it.</summary>
@@ -165,7 +150,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Empty(browser.FindElements(By.Id("ctl00_MPContent_txtPosID")));
             browser.FindElement(By.Id("ctl00_MPContent_btnInsert")).Click();
             Assert.NotNull(Wait(() => Shown("ctl00_MPContent_txtPosID")));
-            NoScriptError();
+            AssertNoScriptError();
         }
 
         /// <summary>返利单 (SheetDetailPage.master): the master's 保存 runs the sheet's save, which answers a store that is
@@ -180,48 +165,11 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("分店[0000]不是加盟店!", Wait(() => Alert()));
         }
 
-        private void Open(string url)
+        /// <summary>Opens the page and forgets what the browser logged before it: AssertNoScriptError speaks of this page.</summary>
+        private new void Open(string url)
         {
-            browser.ExecuteScript("location.href = arguments[0];", url);
-            Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
+            base.Open(url);
             browser.Manage().Logs.GetLog(LogType.Browser);
-        }
-
-        private IWebElement Shown(string id)
-        {
-            return browser.FindElements(By.Id(id)).FirstOrDefault(e => e.Displayed);
-        }
-
-        private void NoScriptError()
-        {
-            Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
-        }
-
-        private string Alert()
-        {
-            try
-            {
-                IAlert alert = browser.SwitchTo().Alert();
-                string text = alert.Text;
-                alert.Accept();
-                return text;
-            }
-            catch (NoAlertPresentException)
-            {
-                return null;
-            }
-        }
-
-        private static T Wait<T>(Func<T> found)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(30); ; System.Threading.Thread.Sleep(200))
-            {
-                T value = found();
-                if (value != null && !(value is bool && !(bool)(object)value) || DateTime.Now > until)
-                {
-                    return value;
-                }
-            }
         }
     }
 }

@@ -1,7 +1,5 @@
-using System;
 using System.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Chrome;
 using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
@@ -10,48 +8,17 @@ namespace JalviNo.CalteNo.Web.Tests
     /// The member pages (ProCode/Vip) used in chromium as a user does (issues 36 and 37): the markup gives what their code
     /// expects (the list's row links, the steps and tabs), and the client functions their code calls work.
     /// </summary>
-    public class VipPagesUseTests : IClassFixture<VipPagesUseTests.LoggedInBrowser>
+    public class VipPagesUseTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
-        private readonly ChromeDriver browser;
-        private readonly string root;
-
-        public VipPagesUseTests(LoggedInBrowser logged)
+        public VipPagesUseTests(LoggedInBrowser logged) : base(logged)
         {
-            browser = logged.Browser;
-            root = logged.Site.Url;
-        }
-
-        /// <summary>The running site and chromium logged in to it, shared by the tests of the class.</summary>
-        public sealed class LoggedInBrowser : IDisposable
-        {
-            internal readonly RunningSite Site = new RunningSite();
-            internal readonly ChromeDriver Browser;
-
-            public LoggedInBrowser()
-            {
-                var options = new ChromeOptions();
-                options.AddArguments("--headless=new", "--no-sandbox", "--disable-gpu", "--disable-background-networking", "--no-first-run");
-                options.SetLoggingPreference(LogType.Browser, LogLevel.All);
-                Browser = new ChromeDriver(ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver"), options);
-                Browser.Navigate().GoToUrl(Site.Url + "Login.aspx");
-                Browser.FindElement(By.Id("Loginid")).SendKeys("1001");
-                Browser.FindElement(By.Id("PassWord")).SendKeys("1001");
-                Browser.FindElement(By.TagName("button")).Click();
-                Wait(() => Browser.Url.Contains("MainFrame"));
-            }
-
-            public void Dispose()
-            {
-                Browser.Quit();
-                Site.Dispose();
-            }
         }
 
         /// <summary>会员类型 (VipType): a type's code in the list opens it in VipTypeInput for 修改, with its name.</summary>
         [Fact]
         public void MemberTypeOpensForModifyFromItsListRow()
         {
-            Open(browser, root + "ProCode/Vip/VipType.aspx?menuId=6102");
+            Open(root + "ProCode/Vip/VipType.aspx?menuId=6102");
             browser.FindElement(By.LinkText("02")).Click();
             browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).FirstOrDefault()));
             Assert.Equal("金卡会员", Wait(() => browser.FindElements(By.Id("txtTypeName")).Select(e => e.GetAttribute("value")).FirstOrDefault()));
@@ -63,7 +30,7 @@ namespace JalviNo.CalteNo.Web.Tests
         [Fact]
         public void MarketingPlanStepsFollowNextAndBack()
         {
-            Open(browser, root + "ProCode/Vip/VipMarkPlanInfo.aspx?menuId=6301&operType=0&plan_no=");
+            Open(root + "ProCode/Vip/VipMarkPlanInfo.aspx?menuId=6301&operType=0&plan_no=");
             Assert.True(browser.FindElement(By.Id("divTab0")).Displayed);
             Assert.False(browser.FindElement(By.Id("ctl00_MPContent_btnBack")).Enabled);
 
@@ -81,7 +48,7 @@ namespace JalviNo.CalteNo.Web.Tests
         [Fact]
         public void ScoreRuleTypeOpensItsOwnBoxes()
         {
-            Open(browser, root + "ProCode/Vip/ScoreRule.aspx?menuId=6213");
+            Open(root + "ProCode/Vip/ScoreRule.aspx?menuId=6213");
             browser.FindElement(By.Id("rd1")).Click();
             Assert.True(browser.FindElement(By.Id("tb5")).Enabled);
             Assert.False(browser.FindElement(By.Id("tb6")).Enabled);
@@ -92,63 +59,22 @@ namespace JalviNo.CalteNo.Web.Tests
         [Fact]
         public void PointsToStoredValueWithoutPointsIsRefusedOnEnter()
         {
-            Open(browser, root + "ProCode/Vip/ScoreToSave.aspx?menuId=6207");
+            Open(root + "ProCode/Vip/ScoreToSave.aspx?menuId=6207");
             var points = browser.FindElement(By.Id("use_accnum"));
             points.Clear();
             points.SendKeys(Keys.Enter);
-            Assert.Equal("本次使用积分不能为空，请重新输入！", Wait(() => Alert(browser)));
+            Assert.Equal("本次使用积分不能为空，请重新输入！", Wait(() => Alert()));
         }
 
         /// <summary>储值充值 (ValueCardRecharge): the 会员信息 tab shows the member's block instead of 优惠赠送.</summary>
         [Fact]
         public void RechargeTabShowsItsBlock()
         {
-            Open(browser, root + "ProCode/Vip/ValueCardRecharge.aspx?menuId=6201");
+            Open(root + "ProCode/Vip/ValueCardRecharge.aspx?menuId=6201");
             Assert.True(browser.FindElement(By.Id("divBlock1")).Displayed);
             browser.FindElement(By.Id("btnVipInfo")).Click();
             Assert.True(browser.FindElement(By.Id("divBlock2")).Displayed);
             Assert.False(browser.FindElement(By.Id("divBlock1")).Displayed);
-        }
-
-        private static void Open(ChromeDriver browser, string url)
-        {
-            browser.ExecuteScript("location.href = arguments[0];", url);
-            Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
-        }
-
-        private static string Alert(ChromeDriver browser)
-        {
-            try
-            {
-                IAlert alert = browser.SwitchTo().Alert();
-                string text = alert.Text;
-                alert.Accept();
-                return text;
-            }
-            catch (NoAlertPresentException)
-            {
-                return null;
-            }
-        }
-
-        private static T Wait<T>(Func<T> found)
-        {
-            for (DateTime until = DateTime.Now.AddSeconds(30); ; System.Threading.Thread.Sleep(200))
-            {
-                T value;
-                try
-                {
-                    value = found();
-                }
-                catch (WebDriverException)
-                {
-                    value = default(T);
-                }
-                if (value != null && !(value is bool && !(bool)(object)value) || DateTime.Now > until)
-                {
-                    return value;
-                }
-            }
         }
     }
 }

@@ -1,0 +1,141 @@
+using System;
+using System.Data.SqlClient;
+using System.Linq;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Chrome;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>
+    /// What the browser test classes share: the site as 021_JalviNo/run-site.sh starts it with chromium logged in to it as
+    /// operator 1001 (each class takes its own as its IClassFixture, since some tests change the database), and the
+    /// steps a test takes on its pages.
+    /// </summary>
+    public abstract class BrowserPageTests
+    {
+        protected readonly LoggedInBrowser logged;
+        protected readonly ChromeDriver browser;
+        protected readonly string root;
+
+        protected BrowserPageTests(LoggedInBrowser logged)
+        {
+            this.logged = logged;
+            browser = logged.Browser;
+            root = logged.Site.Url;
+        }
+
+        /// <summary>The running site and chromium logged in to it, shared by the tests of the class.</summary>
+        public sealed class LoggedInBrowser : IDisposable
+        {
+            internal readonly RunningSite Site = new RunningSite();
+            internal readonly ChromeDriver Browser;
+
+            public LoggedInBrowser()
+            {
+                var options = new ChromeOptions();
+                options.AddArguments("--headless=new", "--no-sandbox", "--disable-gpu", "--disable-background-networking", "--no-first-run");
+                options.SetLoggingPreference(LogType.Browser, LogLevel.All);
+                Browser = new ChromeDriver(ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver"), options);
+                Browser.Navigate().GoToUrl(Site.Url + "Login.aspx");
+                Browser.FindElement(By.Id("Loginid")).SendKeys("1001");
+                Browser.FindElement(By.Id("PassWord")).SendKeys("1001");
+                Browser.FindElement(By.TagName("button")).Click();
+                Wait(() => Browser.Url.Contains("MainFrame"));
+            }
+
+            public void Dispose()
+            {
+                Browser.Quit();
+                Site.Dispose();
+            }
+        }
+
+        /// <summary>Opens a page from the site (BasePage sends one without a referrer to the login) and waits until it is loaded.</summary>
+        protected void Open(string url)
+        {
+            browser.ExecuteScript("location.href = arguments[0];", url);
+            Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
+        }
+
+        /// <summary>The text of the alert shown, which is accepted; null when none shows.</summary>
+        protected string Alert()
+        {
+            try
+            {
+                IAlert alert = browser.SwitchTo().Alert();
+                string text = alert.Text;
+                alert.Accept();
+                return text;
+            }
+            catch (NoAlertPresentException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// What found gives once it is something (not null, not false), or what it gives after 30 seconds. A page being
+        /// reloaded or a frame still loading makes found throw: it is asked again; an alert nobody expected still fails the test.
+        /// </summary>
+        protected static T Wait<T>(Func<T> found)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(30); ; System.Threading.Thread.Sleep(200))
+            {
+                T value;
+                try
+                {
+                    value = found();
+                }
+                catch (WebDriverException e) when (!(e is UnhandledAlertException))
+                {
+                    value = default(T);
+                }
+                if (value != null && !(value is bool && !(bool)(object)value) || DateTime.Now > until)
+                {
+                    return value;
+                }
+            }
+        }
+
+        /// <summary>No severe error in the browser's console since it was last read (the missing favicon.ico aside).</summary>
+        protected void AssertNoScriptError()
+        {
+            Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
+        }
+
+        /// <summary>Runs sql on the site's database and gives its first value as text.</summary>
+        protected string Sql(string sql)
+        {
+            using (var connection = new SqlConnection(logged.Site.Database))
+            {
+                connection.Open();
+                return Convert.ToString(new SqlCommand(sql, connection).ExecuteScalar());
+            }
+        }
+
+        /// <summary>A control by its id, also inside a master page (ctl00_..._id).</summary>
+        protected IWebElement Field(string id)
+        {
+            return browser.FindElement(By.CssSelector("#" + id + ", [id$='_" + id + "']"));
+        }
+
+        /// <summary>The value of the control with exactly this id.</summary>
+        protected string Value(string id)
+        {
+            return browser.FindElement(By.Id(id)).GetAttribute("value");
+        }
+
+        /// <summary>The control with this id when it shows, else null.</summary>
+        protected IWebElement Shown(string id)
+        {
+            return browser.FindElements(By.Id(id)).FirstOrDefault(e => e.Displayed);
+        }
+
+        /// <summary>Clicks an element through script, as the page's own code would.</summary>
+        protected void Click(IWebElement element)
+        {
+            browser.ExecuteScript("arguments[0].click();", element);
+        }
+    }
+}
