@@ -95,7 +95,8 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.SwitchTo().DefaultContent();
             Assert.Equal("[0001]一号店", Wait(() => Value("ctl00_rptQuery_txtBranch_txtShow") == "" ? null : Value("ctl00_rptQuery_txtBranch_txtShow")));
             Assert.Equal("0001", Value("ctl00_rptQuery_txtBranch_txtNO"));
-            Assert.Empty(browser.FindElements(By.CssSelector(".dlg-box iframe")).Where(f => f.Displayed));
+            // Read in one script: a closed layer is removed from the page while the test would read it.
+            Assert.Equal(0L, browser.ExecuteScript("return Array.prototype.filter.call(document.querySelectorAll('.dlg-box iframe'), function (f) { return f.offsetParent !== null; }).length;"));
             AssertNoScriptError();
         }
 
