@@ -14,16 +14,6 @@ namespace JalviNo.CalteNo.Web.Tests
             _site = site;
         }
 
-        private object Scalar(string sql)
-        {
-            using (var cn = new System.Data.SqlClient.SqlConnection(_site.Server.ConnectionString("CalteNo")))
-            using (var cmd = new System.Data.SqlClient.SqlCommand(sql, cn))
-            {
-                cn.Open();
-                return cmd.ExecuteScalar();
-            }
-        }
-
         /// <summary>商品批量修改(其他) with no item chosen changes no item's purchase tax; with one chosen, only that one.</summary>
         [Fact]
         public void ItemAllUpdateOtherWithNothingChosenChangesNothing()
@@ -33,11 +23,11 @@ namespace JalviNo.CalteNo.Web.Tests
             _site.Sql("INSERT INTO t_bd_item_info (item_no, item_name, item_clsno, purchase_tax) VALUES ('T3802', 'ItemThirtyEightTwo', 'T38', 17)");
             string none = _site.PostBack(page, "menuId=1310", "rd12=on", "txtPurchaseTax=9", "hidItem_No=", "btnSave=btnSave");
             Assert.True(none.StartsWith("200"), Regex.Match(none, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
-            Assert.Equal(0, (int)System.Convert.ToInt64(Scalar("select count(*) from t_bd_item_info where purchase_tax = 9")));
+            Assert.Equal(0, (int)System.Convert.ToInt64(_site.Scalar("select count(*) from t_bd_item_info where purchase_tax = 9")));
 
             _site.PostBack(page, "menuId=1310", "rd12=on", "txtPurchaseTax=9", "hidItem_No=T3801", "btnSave=btnSave");
-            Assert.Equal(9m, System.Convert.ToDecimal(Scalar("select purchase_tax from t_bd_item_info where item_no = 'T3801'")));
-            Assert.Equal(17m, System.Convert.ToDecimal(Scalar("select purchase_tax from t_bd_item_info where item_no = 'T3802'")));
+            Assert.Equal(9m, System.Convert.ToDecimal(_site.Scalar("select purchase_tax from t_bd_item_info where item_no = 'T3801'")));
+            Assert.Equal(17m, System.Convert.ToDecimal(_site.Scalar("select purchase_tax from t_bd_item_info where item_no = 'T3802'")));
         }
 
         /// <summary>货架货位 (ItemPlaceDetail): its 保存 saves the place, and the place list (ItemPlace) lists it.</summary>
@@ -59,7 +49,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.True(picked.StartsWith("200"), Regex.Match(picked, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
             string saved = _site.PostBackFrom(picked, page, query, "txtCode_id=MU2", "txtCode_Name=多单位组2", "__EVENTTARGET=btnSave");
             Assert.Contains("保存成功！", saved);
-            Assert.Equal("690000000002", System.Convert.ToString(Scalar("select item_no from t_bd_item_multi_unit where unit_id = 'MU2'")).Trim());
+            Assert.Equal("690000000002", System.Convert.ToString(_site.Scalar("select item_no from t_bd_item_multi_unit where unit_id = 'MU2'")).Trim());
         }
 
         /// <summary>组合商品 (ItemCompose): the combined item 690000000005 (捆绑商品, type 1) is listed under 全部 and under 捆绑商品, not under 自动转货.</summary>

@@ -121,6 +121,17 @@ namespace JalviNo.CalteNo.Web.Tests
             }
         }
 
+        /// <summary>The first value a query on the stand-in's CalteNo database answers.</summary>
+        public object Scalar(string sql)
+        {
+            using (var cn = new SqlConnection(Server.ConnectionString("CalteNo")))
+            using (var cmd = new SqlCommand(sql, cn))
+            {
+                cn.Open();
+                return cmd.ExecuteScalar();
+            }
+        }
+
         public void Dispose()
         {
             Server.Dispose();

@@ -19,16 +19,6 @@ namespace JalviNo.CalteNo.Web.Tests
             _site = site;
         }
 
-        private object Scalar(string sql)
-        {
-            using (var cn = new SqlConnection(_site.Server.ConnectionString("CalteNo")))
-            using (var cmd = new SqlCommand(sql, cn))
-            {
-                cn.Open();
-                return cmd.ExecuteScalar();
-            }
-        }
-
         /// <summary>
         /// 会员等级: VipType's 新增 opens VipTypeInput with the state it passes for a new type, and the page saves the type as
         /// new (an insert), not as an update of nothing.
@@ -41,7 +31,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.NotEqual("", query);
 
             Assert.Contains("保存成功！", _site.PostBack("ProCode/Vip/VipTypeInput.aspx", query, "txtVipTypeId=32", "txtTypeName=TypeThirtyTwo", "btnSave=btnSave"));
-            Assert.Equal("TypeThirtyTwo", Convert.ToString(Scalar("select type_name from t_rm_vip_type where type_id = '32'")).Trim());
+            Assert.Equal("TypeThirtyTwo", Convert.ToString(_site.Scalar("select type_name from t_rm_vip_type where type_id = '32'")).Trim());
         }
 
         /// <summary>操作员: an operator given the two roles "002,003" is saved with both roles.</summary>
@@ -53,7 +43,7 @@ namespace JalviNo.CalteNo.Web.Tests
                 "txtOperatorID=3201", "txtOperatorName=TwoRoles", "txtOperatorPwd=abc123", "txtRole$txtNO=032,033", "txtBranchNo$txtNO=0000", "btnSave=btnSave");
 
             Assert.Contains("保存成功！", saved);
-            Assert.Equal(2, Convert.ToInt32(Scalar("select count(*) from t_sys_oper_roles where oper_id = '3201' and role_id in ('032', '033')")));
+            Assert.Equal(2, Convert.ToInt32(_site.Scalar("select count(*) from t_sys_oper_roles where oper_id = '3201' and role_id in ('032', '033')")));
         }
 
         /// <summary>
@@ -99,7 +89,7 @@ namespace JalviNo.CalteNo.Web.Tests
             string saved = _site.PostBackFrom(detail, page, query, "Range=rdoITEM", "Promote=rdoDD", "gvList$ctl02$txtCol7=0.8", "gvList$ctl03$txtCol7=0.9",
                 "gvList$ctl04$txtCol7=0.7", "txtPlanName=PromoThirtyTwo", "txtArea=0000", "hidArea=0000", "cblWeek$0=1", "btnSave=btnSave");
             Assert.Contains("value=\"1\" name=\"hidIsSave\"", saved);
-            Assert.Equal(3, Convert.ToInt32(Scalar("select count(*) from t_rm_plan_detail where rule_para = 'ITEM1' and plan_no = (select max(plan_no) from t_rm_plan_detail where rule_val = '690000000005')")));
+            Assert.Equal(3, Convert.ToInt32(_site.Scalar("select count(*) from t_rm_plan_detail where rule_para = 'ITEM1' and plan_no = (select max(plan_no) from t_rm_plan_detail where rule_val = '690000000005')")));
         }
 
         /// <summary>
@@ -113,12 +103,12 @@ namespace JalviNo.CalteNo.Web.Tests
             const string recharge = "ProCode/Vip/ValueCardRecharge.aspx";
             string amount = _site.PostBack(recharge, "menuId=V17", "cardid=PB321", "card_id=PB321", "recharge_amt=100", "__EVENTTARGET=recharge_amt");
             Assert.Contains("充值成功！", _site.PostBackFrom(amount, recharge, "menuId=V17", "pay_amt=90", "btnAdd=btnAdd"));
-            Assert.Equal(100m, Convert.ToDecimal(Scalar("select consum_amt from t_rm_vip_savelist where card_id = 'PB321' and oper_type = 'CZ'")));
-            Assert.Equal(90m, Convert.ToDecimal(Scalar("select real_amt from t_rm_vip_savelist where card_id = 'PB321' and oper_type = 'CZ'")));
-            Assert.Equal(250m, Convert.ToDecimal(Scalar("select consum_amt from t_rm_vip_info where card_id = 'PB321'")));
+            Assert.Equal(100m, Convert.ToDecimal(_site.Scalar("select consum_amt from t_rm_vip_savelist where card_id = 'PB321' and oper_type = 'CZ'")));
+            Assert.Equal(90m, Convert.ToDecimal(_site.Scalar("select real_amt from t_rm_vip_savelist where card_id = 'PB321' and oper_type = 'CZ'")));
+            Assert.Equal(250m, Convert.ToDecimal(_site.Scalar("select consum_amt from t_rm_vip_info where card_id = 'PB321'")));
 
             const string refund = "ProCode/Vip/ValueCardRefund.aspx";
-            string flow = Convert.ToString(Scalar("select flow_no from t_rm_vip_savelist where card_id = 'PB321' and oper_type = 'CZ'"));
+            string flow = Convert.ToString(_site.Scalar("select flow_no from t_rm_vip_savelist where card_id = 'PB321' and oper_type = 'CZ'"));
             Assert.Contains(flow, _site.PostBack(refund, "menuId=V17", "cardid=PB321", "btnQ=btnQ"));
             Assert.Contains("反充值成功！", _site.PostBack(refund, "menuId=V17", "cardid=PB321", "card_id=PB321", "recharge_amt=100", "pay_amt=90", "btnAdd=btnAdd"));
             Assert.DoesNotContain(flow, _site.PostBack(refund, "menuId=V17", "cardid=PB321", "btnQ=btnQ"));

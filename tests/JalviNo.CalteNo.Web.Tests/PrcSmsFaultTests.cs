@@ -19,16 +19,6 @@ namespace JalviNo.CalteNo.Web.Tests
             _site = site;
         }
 
-        private object Scalar(string sql)
-        {
-            using (var cn = new SqlConnection(_site.Server.ConnectionString("CalteNo")))
-            using (var cmd = new SqlCommand(sql, cn))
-            {
-                cn.Open();
-                return cmd.ExecuteScalar();
-            }
-        }
-
         /// <summary>
         /// 促销方案 → 新增: range 商品 and rule FF posted with hidbtnResetDetail and hidBtnPubCLSBrand (as the page's script
         /// presses them) give the FF lines; two goods from the goods picker, a rule line and a gift are saved as a PS plan,
@@ -55,10 +45,10 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("<td>690000000004</td>", gift);
             string saved = post(gift, new[] { "txtPlanName=BuyFullFF", "txtArea=01", "hidArea=01", "cblWeek$0=1", "btnSave=btnSave" });
             Assert.Contains("value=\"1\" name=\"hidIsSave\"", saved);
-            string planNo = Convert.ToString(Scalar("select plan_no from t_rm_plan_master where plan_name = 'BuyFullFF'")).Trim();
+            string planNo = Convert.ToString(_site.Scalar("select plan_no from t_rm_plan_master where plan_name = 'BuyFullFF'")).Trim();
             Assert.StartsWith("PS", planNo);
-            Assert.Equal("FF I", Convert.ToString(Scalar("select rule_no + ' ' + range_flag from t_rm_plan_master where plan_no = '" + planNo + "'")));
-            Assert.Equal(2, Convert.ToInt32(Scalar("select count(distinct rule_val) from t_rm_plan_detail where plan_no = '" + planNo + "' and rule_para like 'ITEM%'")));
+            Assert.Equal("FF I", Convert.ToString(_site.Scalar("select rule_no + ' ' + range_flag from t_rm_plan_master where plan_no = '" + planNo + "'")));
+            Assert.Equal(2, Convert.ToInt32(_site.Scalar("select count(distinct rule_val) from t_rm_plan_detail where plan_no = '" + planNo + "' and rule_para like 'ITEM%'")));
 
             string reopened = _site.Get(page, "menuId=3102&operType=3&plan_no=" + planNo);
             Assert.Matches("value=\"rdoITEM\"[^>]*checked", reopened);
@@ -68,7 +58,7 @@ namespace JalviNo.CalteNo.Web.Tests
             string listed = _site.PostBack(list, "menuId=3102", "__EVENTTARGET=btnQuery");
             Assert.Contains("getElementById('ctl00_hidSheet_No').value='" + planNo + "'", System.Net.WebUtility.HtmlDecode(listed));
             Assert.Contains("审核成功！", _site.PostBackFrom(listed, list, "menuId=3102", "ctl00_hidSheet_No=" + planNo, "__EVENTTARGET=btnApprove"));
-            Assert.Equal("1", Convert.ToString(Scalar("select approve_flag from t_rm_plan_master where plan_no = '" + planNo + "'")).Trim());
+            Assert.Equal("1", Convert.ToString(_site.Scalar("select approve_flag from t_rm_plan_master where plan_no = '" + planNo + "'")).Trim());
         }
 
         /// <summary>
