@@ -806,6 +806,9 @@ function GetFunc(name) { _postBack('ctl00_btnSet', name); }
 /* A sale sheet (SO/RI) after its approval, a sale order after its save (no approval asked): the message. */
 function SalePayment(msg) { if (msg) alert(msg); }
 function TotSumAmt(msg) { if (msg) alert(msg); }
+/* A code typed in a sheet master's detail row opens the item picker after MasterValiad (SheetDetailPage.Master.cs,
+   SheetDetailPageNew.3.Master.cs): the sheet's header is checked by its save (SaveSheet), so the picker opens. */
+function MasterValiad() { return true; }
 
 /* The detail grid after an unknown code: key 37 (left) puts the cursor back into the cell left of the last one
    focused (the code's cell), other keys into that cell. */
