@@ -11,10 +11,9 @@ public partial class ProCode_Adm_CompanyInfo : BasePage
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        AjaxPro.Utility.RegisterTypeForAjax(typeof(ProCode_Adm_CompanyInfo), this.Page);
         if (!IsPostBack)
         {
-            AjaxPro.Utility.RegisterTypeForAjax(typeof(ProCode_Adm_CompanyInfo), this.Page);
-
             AddAttribute();
 
             Show();

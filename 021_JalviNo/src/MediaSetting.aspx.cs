@@ -128,7 +128,7 @@ public partial class ProCode_Adm_MediaSetting : BasePage
         {
             if ("SHEET_SCAN_SUCCESS".Equals(uptype.ToUpper()))
             {
-                if (!File.Exists(sheetScan_success2))
+                if (!File.Exists(sheetScan_success2) && File.Exists(sheetScan_success1))
                 {
                     File.Move(sheetScan_success1, sheetScan_success2);
                 }
@@ -140,7 +140,7 @@ public partial class ProCode_Adm_MediaSetting : BasePage
             }
             else
             {
-                if (!File.Exists(sheetScan_error2))
+                if (!File.Exists(sheetScan_error2) && File.Exists(sheetScan_error1))
                 {
                     File.Move(sheetScan_error1, sheetScan_error2);
                 }

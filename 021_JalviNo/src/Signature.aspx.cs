@@ -14,10 +14,10 @@ public partial class ProCode_Adm_Signature : BasePage
     /// <param name="e"></param>
     protected void Page_Load(object sender, EventArgs e)
     {
+        // Registers the page type so client script can call SaveLogoPath, after a postback too.
+        AjaxPro.Utility.RegisterTypeForAjax(typeof(ProCode_Adm_Signature), Page);
         if (!IsPostBack)
         {
-            // Registers the page type so client script can call SaveLogoPath.
-            AjaxPro.Utility.RegisterTypeForAjax(typeof(ProCode_Adm_Signature), Page);
             InitLogInfo();
         }
         RegisterJs("SetDivHegith(0, '', 'divQuery',50);$('#divTree').height(window.screen.availHeight-window.screenTop - 80);", this.Page);

@@ -19,6 +19,17 @@
     <div>备案说明：<asp:TextBox ID="txtRecordRemark" runat="server" /></div>
     <div>税务登记号：<asp:TextBox ID="txtTaxID" runat="server" /></div>
     <div>电话：<asp:TextBox ID="txtTel" runat="server" /></div>
+    <div>登录Logo：<img id="imgUpPic1" alt="" /></div>
+    <input type="button" value="上传登录Logo" onclick="OpenQueryWindow('公司Logo上传', 'CompanyLogoUpFile.aspx?uptype=1');" />
     <asp:Button ID="btnLoginLogoDel" runat="server" OnClick="btnLoginLogoDel_Click" Text="还原登录Logo" />
+    <div>主界面Logo：<img id="imgUpPic2" alt="" /></div>
+    <input type="button" value="上传主界面Logo" onclick="OpenQueryWindow('公司Logo上传', 'CompanyLogoUpFile.aspx?uptype=2');" />
     <asp:Button ID="btnMainLogoDel" runat="server" OnClick="btnMainLogoDel_Click" Text="还原主界面Logo" />
+<script type="text/javascript">
+    /* CompanyLogoUpFile.aspx calls this once the picture is uploaded: show it, keep its path as the logo setting. */
+    function refreshimg(uptype, path, absolutePath) {
+        document.getElementById('imgUpPic' + uptype).src = path;
+        ProCode_Adm_CompanyInfo.SaveLogoPath(uptype, absolutePath);
+    }
+</script>
 </asp:Content>
