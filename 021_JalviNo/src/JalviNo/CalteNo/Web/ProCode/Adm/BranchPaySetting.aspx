@@ -39,9 +39,21 @@
     <div>翼支付商户号：<asp:TextBox ID="txtYZFSHH" runat="server" /></div>
     <asp:CheckBox ID="cbxISYZFPrint" runat="server" Text="翼支付打印" />
     <div>翼支付打印次数：<asp:TextBox ID="txtYZFPrintNum" runat="server" /></div>
-    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" OnClientClick="return CheckShop();" />
     <asp:Button ID="Button2" runat="server" Text="返回" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
+<script type="text/javascript">
+    /* 保存: a typed merchant number is looked up with the payment service first: one it does not know is not saved,
+       the name it gives fills the name box. */
+    function CheckShop() {
+        var no = trim(_el('txtShopno').value);
+        if (no == '') return true;
+        var name = ProCode_Adm_BranchPaySetting.CheckShopNo(no).value;
+        if (name == '') { alert('云付Pay商户号不存在，请重新输入！'); return false; }
+        if (name != 'ok') _el('txtPayName').value = name;
+        return true;
+    }
+</script>
 </form>
 </body>
 </html>
