@@ -1082,6 +1082,9 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
         {
             dt = _objItemBrand.SelectOneItemBrand();//读取厂家
         }
+        // 编码 and 名称 show the class's or the brand's number and name (its first two columns), which GetDataGrant reads back.
+        ((BoundField)gvDataGrantType.Columns[1]).DataField = dt.Columns[0].ColumnName;
+        ((BoundField)gvDataGrantType.Columns[2]).DataField = dt.Columns[1].ColumnName;
         gvDataGrantType.DataSource = dt;
         gvDataGrantType.DataBind();
     }

@@ -4,7 +4,7 @@
     <div>自动生成货号：<asp:RadioButton ID="rdoAutoItemNOY" runat="server" GroupName="rdoAutoItemNO" OnCheckedChanged="rdoAutoItemNOY_CheckedChanged" AutoPostBack="True" Text="是" />
     <asp:RadioButton ID="rdoAutoItemNON" runat="server" GroupName="rdoAutoItemNO" OnCheckedChanged="rdoAutoItemNON_CheckedChanged" AutoPostBack="True" Text="否" /></div>
     <div>货号位数：<asp:TextBox ID="txtItemNoNum" runat="server" Enabled="false" /></div>
-    <div>货号位数：<asp:TextBox ID="txtNoNum" runat="server" Enabled="false" /></div>
+    <div>顺序号步长：<asp:TextBox ID="txtNoNum" runat="server" Enabled="false" /></div>
     <div>货号前缀类型：<asp:DropDownList ID="ddlItemNoPreType" runat="server" Enabled="false" OnSelectedIndexChanged="ddlItemNoPreType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">固定前缀</asp:ListItem><asp:ListItem Value="1">类别</asp:ListItem></asp:DropDownList></div>
     <div id="divbm1" runat="server"></div>
     <div>类别编码位数：<asp:TextBox ID="txtPreNums1" runat="server" Enabled="false" /></div>
@@ -14,16 +14,16 @@
     <div>自动生成自编码：<asp:RadioButton ID="rdoSubNoY" runat="server" GroupName="rdoSubNo" OnCheckedChanged="rdoSubNoY_CheckedChanged" AutoPostBack="True" Text="是" />
     <asp:RadioButton ID="rdoSubNoN" runat="server" GroupName="rdoSubNo" OnCheckedChanged="rdoSubNoN_CheckedChanged" AutoPostBack="True" Text="否" /></div>
     <div>自编码位数：<asp:TextBox ID="txtSubNo" runat="server" Enabled="false" /></div>
-    <div>顺序号步长：<asp:TextBox ID="txtSubNum" runat="server" Enabled="false" /></div>
+    <div>自编码顺序号步长：<asp:TextBox ID="txtSubNum" runat="server" Enabled="false" /></div>
     <div>自编码前缀类型：<asp:DropDownList ID="ddlPris" runat="server" Enabled="false" OnSelectedIndexChanged="ddlPris_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">固定前缀</asp:ListItem><asp:ListItem Value="1">类别</asp:ListItem><asp:ListItem Value="2">供应商</asp:ListItem><asp:ListItem Value="3">货号</asp:ListItem></asp:DropDownList></div>
     <div id="divSub1" runat="server"></div>
-    <div>类别编码位数：<asp:TextBox ID="txtPreNum1" runat="server" Enabled="false" /></div>
+    <div>自编码类别编码位数：<asp:TextBox ID="txtPreNum1" runat="server" Enabled="false" /></div>
     <div id="divSub2" runat="server"></div>
-    <div>固定前缀：<asp:TextBox ID="txtPreNum2" runat="server" Enabled="false" /></div>
+    <div>自编码固定前缀：<asp:TextBox ID="txtPreNum2" runat="server" Enabled="false" /></div>
     <div id="divSub3" runat="server"></div>
-    <div>供应商编码位数：<asp:TextBox ID="txtPreNum3" runat="server" Enabled="false" /></div>
+    <div>自编码供应商编码位数：<asp:TextBox ID="txtPreNum3" runat="server" Enabled="false" /></div>
     <div id="divSub4" runat="server"></div>
-    <div>货号位数：<asp:TextBox ID="txtPreNum4" runat="server" Enabled="false" /></div>
+    <div>自编码货号位数：<asp:TextBox ID="txtPreNum4" runat="server" Enabled="false" /></div>
     <asp:CheckBox ID="ckGetItemNo" runat="server" Enabled="false" OnCheckedChanged="ckGetItemNo_CheckedChanged" AutoPostBack="True" Text="自编码等于货号" />
     <div>供应商名称不能重复：<asp:RadioButton ID="rdoSupplierNameY" runat="server" GroupName="rdoSupplierName" Text="启用" />
     <asp:RadioButton ID="rdoSupplierNameN" runat="server" GroupName="rdoSupplierName" Text="不启用" /></div>

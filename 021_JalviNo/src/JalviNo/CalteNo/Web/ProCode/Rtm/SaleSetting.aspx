@@ -9,7 +9,7 @@
     <asp:RadioButton ID="rdoSingleSpePriceN" runat="server" GroupName="rdoSingleSpePrice" Text="否" /></div>
     <div>禁止议价的商品可整笔议价：<asp:RadioButton ID="rdoPriceNewAllY" runat="server" GroupName="rdoPriceNewAll" Text="是" />
     <asp:RadioButton ID="rdoPriceNewAllN" runat="server" GroupName="rdoPriceNewAll" Text="否" /></div>
-    <div>禁止议价的商品可整笔议价：<asp:RadioButton ID="rdoDisNewAllY" runat="server" GroupName="rdoDisNewAll" Text="是" />
+    <div>禁止折扣的商品可整笔折扣：<asp:RadioButton ID="rdoDisNewAllY" runat="server" GroupName="rdoDisNewAll" Text="是" />
     <asp:RadioButton ID="rdoDisNewAllN" runat="server" GroupName="rdoDisNewAll" Text="否" /></div>
     <div>整单议价后价格是否允许低于最低售价：<asp:RadioButton ID="rdoAllPrcAlowMinY" runat="server" GroupName="rdoAllPrcAlowMin" Text="是" />
     <asp:RadioButton ID="rdoAllPrcAlowMinN" runat="server" GroupName="rdoAllPrcAlowMin" Text="否" /></div>
