@@ -27,10 +27,10 @@ namespace EVMETOR.ISHOP4.BLL
         private PagingBase List(PagingBase pb, string branchNo, string extra, params object[] values)
         {
             var all = new object[] { branchNo ?? "" }.Concat(values).ToArray();
-            return RmSql.Page(pb, SetSql + " where (@p0 = '' or @p0 = 'ALL' or s.branch_no = @p0)" + extra, "start_amt", all);
+            return RmSql.Page(pb, SetSql + " where (@p0 in ('', 'ALL', '0000') or isnull(s.branch_no, '') in ('', 'ALL') or s.branch_no = @p0)" + extra, "start_amt", all);
         }
 
-        /// <summary>The branch's rules ("" or "ALL" every branch); without showAll ("1") only those not yet ended.</summary>
+        /// <summary>The branch's rules and those of every branch (ALL); the head office (0000), "" or "ALL" every rule; without showAll ("1") only those not yet ended.</summary>
         public PagingBase GetData(PagingBase pb, string branchNo, string tradeType, bool isAreaOper, string operId, string showAll)
         {
             return showAll == "1" ? List(pb, branchNo, "") : List(pb, branchNo, " and (s.end_date is null or s.end_date >= @p1)", DateTime.Today);
@@ -41,10 +41,10 @@ namespace EVMETOR.ISHOP4.BLL
             return List(pb, branchNo, "");
         }
 
-        /// <summary>The rules an amount falls in, for a member level.</summary>
+        /// <summary>The rules a recharge of the amount in the branch falls in, for a member level (those GetRechargeCount counts).</summary>
         public PagingBase GetDataUsedType(PagingBase pb, string branchNo, string tradeType, bool isAreaOper, string operId, decimal amount, string vipType)
         {
-            return List(pb, branchNo, " and s.start_amt <= @p1 and (isnull(s.end_amt, 0) = 0 or s.end_amt > @p1) and (isnull(s.viptype_list, '') = '' or s.viptype_list like @p2)", amount, "%" + (vipType ?? "") + "%");
+            return RmSql.Page(pb, SetSql + " where s.flow_id in (select flow_id" + MatchSql + ")", "start_amt", amount, branchNo, "%" + (vipType ?? "") + "%", DateTime.Now, DateTime.Today);
         }
 
         public t_rm_vip_saveset GetData(string flowId)
@@ -128,9 +128,10 @@ namespace EVMETOR.ISHOP4.BLL
             return RmSql.Tran(st, ref err) ? 1 : 0;
         }
 
+        /// <summary>Changes the fields 充值赠送方案 (VipRechargePresentNew) edits; the rest of the rule stays.</summary>
         public int UpdateNew(t_rm_vip_saveset m)
         {
-            return Update(m, null);
+            return RmSql.Run(RmSql.UpdateOf("t_rm_vip_saveset", m, new[] { "flow_id" }, "branch_no", "card_type", "start_amt", "end_amt", "begin_date", "end_date", "send_acc", "send_cnt", "send_amt", "Send_Cert_code", "Send_cert_perqty", "Send_cert_cnt", "memo"));
         }
 
         public int Delete(t_rm_vip_saveset m)
