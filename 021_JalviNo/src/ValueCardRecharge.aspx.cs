@@ -2702,7 +2702,7 @@ public partial class ProCode_VIP_ValueCardRecharge : BasePage
     private void openSelectPlan()
     {
         string sizeset = "var iWidth=700;var iHeight=530;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
-        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('VipRechargePresent.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&type=1&recharge_amt=" + this.recharge_amt.Text.Trim() + "&vipType=" + this.txtvip_type.Value + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=充值优惠选择; center=yes; scroll=yes; resizable=no; status=no');</script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('VipRechargePresent.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&type=1&recharge_amt=" + this.recharge_amt.Text.Trim() + "&vip_type=" + this.txtvip_type.Value + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=充值优惠选择; center=yes; scroll=yes; resizable=no; status=no');</script>", false);
     }
     #endregion
 

@@ -8,6 +8,12 @@ namespace EVMETOR.ISHOP4.MODEL
     /// </summary>
     public class t_rm_vip_saveset : JalviNo.CalteNo.Entity.t_rm_vip_saveset
     {
+        /// <summary>A rule gives no goods, count plans or PLUS plans until they are set: its lists are empty, not NULL (the recharge splits them).</summary>
+        public t_rm_vip_saveset()
+        {
+            sendg_list = sends_list = sendp_list = "";
+        }
+
         public DateTime? begin_date { get; set; }
         public string branch_no { get; set; }
         public string card_type { get; set; }
