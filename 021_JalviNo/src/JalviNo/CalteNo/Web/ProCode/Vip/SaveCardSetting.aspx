@@ -50,7 +50,7 @@
     <div>前台储值卡充值打印小票份数：<asp:TextBox ID="txtSavPrintNum" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="Button2" runat="server" Text="返回" />
-    <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="新增" />
+    <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="新增" OnClientClick="if (ProCode_Vip_SaveCardSetting.IsExistVipAcc(trim(_el('txtScore').value)).value) { alert('添加失败！该积分档已存在列表中！'); return false; }" />
     <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="删除" />
 </div>
 </asp:Content>
