@@ -232,6 +232,20 @@ public partial class ProCode_Prc_CustGiftCertificateCreate : BasePage
         gvList.DataTableBing();
     }
     /// <summary>
+    /// 修改: the ticked certificates go to 礼券状态 (GiftCertificateStatus, which reads them '|'-separated from the session)
+    /// to have their status changed; the list is queried again when it closes.
+    /// </summary>
+    protected void btnModify_ServerClick(object sender, EventArgs e)
+    {
+        if (hidGiftNo.Text.Trim() == "")
+        {
+            Alert("请先选择礼券！", this.Page);
+            return;
+        }
+        Session["GiftCertModify"] = hidGiftNo.Text.Trim().Replace(',', '|');
+        RegisterJs("OpenStatus('" + Request["menuId"].Trim() + "');", this.Page);
+    }
+    /// <summary>
     /// 设置按钮
     /// </summary>
     protected void btnSet_Click(object sender, EventArgs e)

@@ -94,9 +94,9 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
             this.txtVipSearch.ForeColor = System.Drawing.Color.Black;
 
         ddlStatusAll.Enabled = false;
+        AjaxPro.Utility.RegisterTypeForAjax(typeof(ProCode_Prc_GiftCertificateBatch), Page);
         if (!IsPostBack)
         {
-            AjaxPro.Utility.RegisterTypeForAjax(typeof(ProCode_Prc_GiftCertificateBatch), Page);
             
             ViewState["vip_manage_by_area"] = PubClass.GetSystemValue(JalviNo.CalteNo.Domain.SystemKeyConstants.vip_manage_by_area, "0");
            
@@ -143,6 +143,11 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
     public void InitInfo(string giftType)
     {
         t_rm_giftcert_baseinfo giftModel = _giftBll.GetGiftCertModel(giftType);
+        if (giftModel == null)
+        {
+            Alert("礼券类型[" + giftType + "]不存在，请重新选择！", Page);
+            return;
+        }
         ddlCertTypeAll.SelectedValue = giftModel.cert_type;
         txtCertCodeAll.Text = giftModel.cert_code;
         txtDescribleAll.Text = giftModel.memo.ToString();

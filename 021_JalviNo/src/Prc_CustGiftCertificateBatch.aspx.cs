@@ -50,9 +50,9 @@ public partial class ProCode_Prc_CustGiftCertificateBatch : BasePage
         //基本信息类为固定值，不需要修改
         ddlStatusAll.Enabled = false;
 
+        Utility.RegisterTypeForAjax(typeof(ProCode_Prc_CustGiftCertificateBatch), Page);
         if (!IsPostBack)
         {
-            Utility.RegisterTypeForAjax(typeof(ProCode_Prc_CustGiftCertificateBatch), Page);
 
             this.ViewState["vip_manage_by_area"] = PubClass.GetSystemValue(SystemKeyConstants.vip_manage_by_area, "0");
 
@@ -85,6 +85,11 @@ public partial class ProCode_Prc_CustGiftCertificateBatch : BasePage
     public void InitInfo(string giftType)
     {
         t_rm_giftcert_baseinfo _model = _giftBll.GetGiftCertModel(giftType);
+        if (_model == null)
+        {
+            Alert("礼券类型[" + giftType + "]不存在，请重新选择！", Page);
+            return;
+        }
 
         ddlCertTypeAll.SelectedValue = _model.cert_type;
         txtCertCodeAll.Text = _model.cert_code;

@@ -381,7 +381,8 @@ namespace EVMETOR.ISHOP4.BLL
             if (Val(dic, "cert_code") != "") Cond(sb, ps, " and g.cert_code = @code", "@code", Val(dic, "cert_code"));
             if (Val(dic, "cert_clsno") != "") Cond(sb, ps, " and b.cert_clsno = @cls", "@cls", Val(dic, "cert_clsno"));
             if (Val(dic, "card_id") != "") Cond(sb, ps, " and g.card_id = @card", "@card", Val(dic, "card_id"));
-            if (Val(dic, "status") != "" && Val(dic, "status") != "ALL") Cond(sb, ps, " and g.status = @status", "@status", Val(dic, "status"));
+            // status "1" (有效礼券 ticked): the issued ones not yet ended; "0" all
+            if (Val(dic, "status") == "1") sb.Append(" and g.status = '1' and g.end_date >= getdate()");
             if (Val(dic, "searchVal") != "") Cond(sb, ps, " and (g.giftcert_no like @search or g.card_id like @search)", "@search", "%" + Val(dic, "searchVal") + "%");
             return sb.ToString();
         }

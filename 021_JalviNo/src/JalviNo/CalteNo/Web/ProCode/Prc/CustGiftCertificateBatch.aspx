@@ -9,10 +9,10 @@
     <h3>客户礼券批量生成</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     客户：<asp:TextBox ID="txtVipSearch" runat="server" />
-    状态：<asp:DropDownList ID="ddlStatusAll" runat="server" />
+    状态：<asp:DropDownList ID="ddlStatusAll" runat="server"><asp:ListItem Value="1">正常</asp:ListItem><asp:ListItem Value="2">终止</asp:ListItem></asp:DropDownList>
     <asp:TextBox ID="hidGiftType" runat="server" Style="display: none" />
     <div id="divVipInfo">
-    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind" AutoGenerateColumns="False">
+    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind" AutoGenerateColumns="False" data-selbox="hidCardIDs" data-selcol="1">
         <Columns>
             <tc3:CheckBoxFieldEx ColName="chk" HeaderText="选择" />
             <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="卡号" />
@@ -24,7 +24,7 @@
     </tc3:GridViewEx>
     </div>
     会员等级：<asp:DropDownList ID="ddlVipGrade" runat="server" />
-    <br />券类型：<asp:DropDownList ID="ddlCertTypeAll" runat="server" />
+    <br />券类型：<asp:DropDownList ID="ddlCertTypeAll" runat="server"><asp:ListItem Value="0">代金券</asp:ListItem><asp:ListItem Value="1">领用券</asp:ListItem><asp:ListItem Value="2">折扣券</asp:ListItem></asp:DropDownList>
     编码：<asp:TextBox ID="txtCertCodeAll" runat="server" />
     描述：<asp:TextBox ID="txtDescribleAll" runat="server" />
     券面金额：<asp:TextBox ID="txtCertValAll" runat="server" /><span id="yy">元</span>
@@ -32,7 +32,30 @@
     发放门店：<asp:TextBox ID="txtBranchAll" runat="server" />
     操作员：<asp:TextBox ID="txtOperIdAll" runat="server" />
     操作日期：<asp:TextBox ID="txtOperDateAll" runat="server" />
+    <br />前缀：<asp:TextBox ID="txtPreAll" runat="server" />
+    起始号码：<asp:TextBox ID="txtGiftBeginNoAll" runat="server" />
+    步长：<asp:TextBox ID="txtStepAll" runat="server" />
+    数量：<asp:TextBox ID="txtQtyAll" runat="server" />
+    随机位数：<asp:TextBox ID="txtRandomAll" runat="server" />
+    每人张数：<asp:TextBox ID="txtVipNums" runat="server" />
+    <asp:TextBox ID="hidCardIDs" runat="server" Style="display: none" />
     <asp:Button ID="btnVipSearch" runat="server" OnClick="btnVipSearch_Click" Text="查询" />
+    <input type="button" id="btnSaveCreate" value="生成" onclick="CreateGifts()" />
+<script type="text/javascript">
+    /* 生成: the certificates through the page's CreateData for the ticked members; its answer code in words, or its text.
+       Once made the layer closes (the opener queries its list again). */
+    function CreateGifts() {
+        var v = function (id) { return _el(id).value; };
+        var r = ProCode_Prc_CustGiftCertificateBatch.CreateData(v('txtCertCodeAll'), v('txtCertValAll'), v('txtDescribleAll'), v('txtPreAll'),
+            v('txtGiftBeginNoAll'), v('hidCardIDs'), v('txtStepAll'), v('txtQtyAll'), v('txtRandomAll'), v('txtValidDateAll_txtBeginDate'),
+            v('txtValidDateAll_txtEndDate'), v('ddlStatusAll'), v('ddlCertTypeAll'), v('txtVipNums'));
+        var codes = { '10': '请选择会员！', '6': '券面金额必须大于0！', '1': '请输入起始号码！', '2': '请输入步长！', '3': '请输入数量！',
+            '7': '请输入每人张数！', '4': '礼券号长度不能超过20位！', '9': '数量必须等于所选会员数乘以每人张数！',
+            '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
+        alert(r.error ? r.error.Message : codes[r.value] || r.value);
+        if (r.value == '生成成功！') window.close();
+    }
+</script>
 </form>
 </body>
 </html>

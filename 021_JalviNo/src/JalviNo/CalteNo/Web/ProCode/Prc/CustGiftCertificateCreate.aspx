@@ -5,13 +5,13 @@
     <h3>客户礼券生成</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <div id="divTree">
-    礼券类型：<asp:TreeView ID="TVVipType" runat="server" />
+    礼券类型：<asp:TreeView ID="TVVipType" runat="server" OnSelectedNodeChanged="TVVip_Type_SelectedNodeChanged" />
     </div>
     <div id="div_RootHeader">
     <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_ServerClick">新增</button>
     <button type="button" id="btnBatchInsert" runat="server" OnServerClick="btnBatchInsert_ServerClick">批量新增</button>
     <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
-    <button type="button" id="btnModify" runat="server">修改</button>
+    <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_ServerClick">修改</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
     <button type="button" id="btnReturn" runat="server">返回</button>
@@ -60,7 +60,7 @@
     操作员：<asp:TextBox ID="txtOperIDInput" runat="server" />
     <br />有效期：<asp:TextBox ID="txtVaildBeginDateInput" runat="server" /> 至 <asp:TextBox ID="txtVaildEndDateInput" runat="server" />
     <asp:CheckBox ID="chkInsert" runat="server" Text="保存后继续新增" />
-    <br /><asp:Button ID="btnSave" runat="server" Text="保存" />
+    <br /><asp:Button ID="btnSave" runat="server" Text="保存" OnClientClick="return SaveNew();" />
     <asp:Button ID="btnBack" runat="server" Text="返回" />
     </asp:Panel>
 <script type="text/javascript">
@@ -89,11 +89,34 @@
         TypeChangEven();
         openDiv('pnlNew');
     }
+    /* 保存: the panel's certificate through the page's SaveData; once saved the list is queried again, and with 保存后继续新增
+       the panel opens again empty for the next one. */
+    function SaveNew() {
+        var r = ProCode_Prc_CustGiftCertificateCreate.SaveData(_el('txtCertCode').value, _el('txtCertVal').value, _el('txtDescrible').value,
+            _el('txtGiftNoInput').value, _el('ddlCertType').value, _el('txtBranchInput').value, _el('txtCardID_txtNO').value,
+            _el('ddlStatusInput').value, _el('txtVaildBeginDateInput').value, _el('txtVaildEndDateInput').value, _el('hidIsNew').value == '1');
+        alert(r.value || (r.error && r.error.Message));
+        if (r.value == '保存成功！' || r.value == '修改成功！') {
+            if (_el('chkInsert').checked) sessionStorage.setItem('giftNew', '1');
+            _el('btnQuery').click();
+        }
+        return false;
+    }
+    if (sessionStorage.getItem('giftNew')) window.addEventListener('load', function () {
+        sessionStorage.removeItem('giftNew');
+        OpenNew();
+        _el('txtCardID_txtShow').value = _el('txtCardID_txtNO').value = _el('txtCardID_txtName').value = '';
+    });
     /* 批量新增: the batch page (客户礼券批量生成) opens for the certificate type chosen in the tree; the list is queried
        again when it closes. */
     function OpenBatchNew(giftType, menuId) {
         _openLayer('CustGiftCertificateBatch.aspx?giftType=' + encodeURIComponent(giftType) + '&menuId=' + encodeURIComponent(menuId) + '&filter=' + new Date().getTime(),
             'dialogWidth=950px;dialogHeight=540px;title=客户礼券批量生成', function () { _el('btnQuery').click(); });
+    }
+    /* 修改: the ticked certificates open in 礼券状态; the list is queried again when it closes. */
+    function OpenStatus(menuId) {
+        _openLayer('GiftCertificateStatus.aspx?menuId=' + encodeURIComponent(menuId) + '&filter=' + new Date().getTime(),
+            'dialogWidth=700px;dialogHeight=300px;title=礼券状态', function () { _el('btnQuery').click(); });
     }
 </script>
 </asp:Content>

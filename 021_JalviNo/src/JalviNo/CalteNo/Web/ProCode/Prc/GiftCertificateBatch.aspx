@@ -15,19 +15,19 @@
     <asp:TextBox ID="checkedVip" runat="server" Style="display: none" />
     <asp:TextBox ID="uncheckedVip" runat="server" Style="display: none" />
     编码：<asp:TextBox ID="txtCertCodeAll" runat="server" />
-    券类型：<asp:DropDownList ID="ddlCertTypeAll" runat="server" />
+    券类型：<asp:DropDownList ID="ddlCertTypeAll" runat="server"><asp:ListItem Value="0">代金券</asp:ListItem><asp:ListItem Value="1">领用券</asp:ListItem><asp:ListItem Value="2">折扣券</asp:ListItem></asp:DropDownList>
     券面金额：<asp:TextBox ID="txtCertValAll" runat="server" /><span id="yy">元</span>
     描述：<asp:TextBox ID="txtDescribleAll" runat="server" />
     <br />前缀：<asp:TextBox ID="txtPreAll" runat="server" />
     起始号码：<asp:TextBox ID="txtGiftBeginNoAll" runat="server" />
     数量：<asp:TextBox ID="txtQtyAll" runat="server" />
     步长：<asp:TextBox ID="txtStepAll" runat="server" />
-    会员数：<asp:TextBox ID="txtVipNums" runat="server" />
+    每人张数：<asp:TextBox ID="txtVipNums" runat="server" />
     随机位数：<asp:TextBox ID="txtRandomAll" runat="server" />
     <br />操作员：<asp:TextBox ID="txtOperIdAll" runat="server" />
     发放门店：<asp:TextBox ID="txtBranchAll" runat="server" />
     <uc:UCBranchNo ID="txtUcBranchNo" runat="server" UCBaseType="Branch" />
-    状态：<asp:DropDownList ID="ddlStatusAll" runat="server" />
+    状态：<asp:DropDownList ID="ddlStatusAll" runat="server"><asp:ListItem Value="1">正常</asp:ListItem><asp:ListItem Value="2">终止</asp:ListItem></asp:DropDownList>
     操作日期：<asp:TextBox ID="txtOperDateAll" runat="server" />
     有效期：<uc:UCCalendar ID="txtValidDateAll" runat="server" />
     备注：<asp:TextBox ID="txtMemo" runat="server" />
@@ -39,7 +39,7 @@
     <asp:Button ID="btnImport" runat="server" Text="导入" />
     <asp:Button ID="btnVipSearch" runat="server" OnClick="btnVipSearch_Click" Text="查询" />
     <div id="divVipInfo">
-    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind" AutoGenerateColumns="False">
+    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind" AutoGenerateColumns="False" data-selbox="hidSelVip" data-selcol="1">
         <Columns>
             <tc3:CheckBoxFieldEx ColName="chk" HeaderText="选择" />
             <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="卡号" />
@@ -50,9 +50,26 @@
         </Columns>
     </tc3:GridViewEx>
     </div>
-    <asp:Button ID="btnSaveCreate" runat="server" Text="生成" />
+    <asp:Button ID="btnSaveCreate" runat="server" Text="生成" OnClientClick="return CreateGifts();" />
     <asp:Button ID="btnBackAll" runat="server" Text="返回" />
     <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="导入" Style="display: none" />
+<script type="text/javascript">
+    /* 生成: the certificates through the page's CreateData for the members ticked here and on the pages before
+       (checkedVip); its answer code in words, or its text. */
+    function CreateGifts() {
+        var v = function (id) { return _el(id).value; };
+        var cards = (v('checkedVip') + ',' + v('hidSelVip')).split(',').filter(function (c, i, a) { return c && a.indexOf(c) == i; });
+        var r = ProCode_Prc_GiftCertificateBatch.CreateData(v('txtCertCodeAll'), v('txtCertValAll'), v('txtDescribleAll'), v('txtPreAll'),
+            v('txtGiftBeginNoAll'), cards.join(','), v('txtStepAll'), v('txtQtyAll'), v('txtRandomAll'), v('txtValidDateAll_txtBeginDate'),
+            v('txtValidDateAll_txtEndDate'), v('ddlStatusAll'), v('ddlCertTypeAll'), v('txtVipNums'), v('txtMemo'),
+            _el('txtUcBranchNo_txtShow') ? v('txtUcBranchNo_txtShow') : '');
+        var codes = { '6': '券面金额必须大于0！', '1': '请输入起始号码！', '2': '请输入步长！', '3': '请输入数量！', '7': '请输入每人张数！',
+            '4': '礼券号长度不能超过20位！', '9': '数量必须等于所选会员数乘以每人张数！',
+            '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
+        alert(r.error ? r.error.Message : codes[r.value] || r.value);
+        return false;
+    }
+</script>
 </form>
 </body>
 </html>
