@@ -347,7 +347,7 @@ public class ProCode_Bas_ItemAllUpdateOther : BasePage
             eu.return_rate = Convert.ToDecimal(this.txtRate.Text.Trim());
             eu.dpfm_type = this.ddlListDpfmType.SelectedValue;
         }
-        string[] strArr = this.hidItem_No.Text.Split(',');
+        string[] strArr = this.hidItem_No.Text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         if (strArr == null || strArr.Length <= 0)
         {
             Alert("没有选择需要修改信息的商品！", this.Page);

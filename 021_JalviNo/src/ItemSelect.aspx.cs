@@ -941,6 +941,11 @@ public partial class CommonPage_ItemSelect : BasePage
         {
             txtQuery.Text = "";
         }
+        // 关键字 searches every class: the class the page selected itself on opening (the first one) would hide the rest
+        if (txtQuery.Text.Trim() != "" && TVItemType.SelectedNode != null)
+        {
+            TVItemType.SelectedNode.Selected = false;
+        }
         gvItemList.DataTableBing();
     }
 

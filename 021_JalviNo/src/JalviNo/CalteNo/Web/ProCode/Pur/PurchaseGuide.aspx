@@ -75,7 +75,7 @@
     <asp:Button ID="btnNextEnd" runat="server" OnClick="btnNextEnd_Click" Text="生成订单" Visible="false" />
     <asp:HiddenField ID="hideSelectTimes" runat="server" />
     <input type="text" id="hideFileName" runat="server" style="display: none" />
-    导入文件：<asp:FileUpload ID="fileUploadItemNo2" runat="server" />
+    导入文件：<asp:FileUpload ID="fileUploadItemNo2" runat="server" onchange="document.getElementById('ctl00_MPContent_hideFileName').value = this.value.replace(/^.*[\\\/]/, ''); document.getElementById('ctl00_MPContent_hideSelectTimes').value = '1';" />
     <asp:TextBox ID="hidGiftNo" runat="server" Style="display: none" />
     <asp:HiddenField ID="hidNewStock" runat="server" />
     <asp:HiddenField ID="hidInfo" runat="server" />
