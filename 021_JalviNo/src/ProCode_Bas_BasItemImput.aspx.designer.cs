@@ -146,5 +146,5 @@ public partial class ProCode_Bas_BasItemImput
 
     protected global::System.Web.UI.WebControls.HiddenField txtSize;
 
-    protected global::System.Web.UI.WebControls.TextBox zbm;
+    protected global::System.Web.UI.WebControls.Label zbm;
 }

@@ -50,15 +50,6 @@
     <asp:TextBox ID="hidSupCode" runat="server" Style="display: none" />
     <asp:TextBox ID="hidSupNo" runat="server" Style="display: none" />
     <asp:Label ID="labRemark" runat="server"></asp:Label>
-    <asp:Label ID="lbZdy1" runat="server"></asp:Label>
-    <asp:Label ID="lbZdy2" runat="server"></asp:Label>
-    <asp:Label ID="lbZdy3" runat="server"></asp:Label>
-    <asp:Label ID="lbZdy4" runat="server"></asp:Label>
-    <asp:Label ID="lbZdy5" runat="server"></asp:Label>
-    <asp:Label ID="lbZdy6" runat="server"></asp:Label>
-    <asp:Label ID="lbZdy7" runat="server"></asp:Label>
-    <asp:Label ID="lbZdy8" runat="server"></asp:Label>
-    <asp:Label ID="lbZdy9" runat="server"></asp:Label>
     <asp:Label ID="lblBarcode" runat="server"></asp:Label>
     <asp:Label ID="lblBranchPrice" runat="server"></asp:Label>
     <asp:Label ID="lblMsg" runat="server"></asp:Label>
@@ -68,24 +59,14 @@
     <div id="table2" runat="server"></div>
     <table><tr><td id="tdNF1" runat="server"></td></tr></table>
     <table><tr id="trNF1" runat="server"><td></td></tr></table>
-    <table><tr id="trProCode1" runat="server"><td></td></tr></table>
-    <table><tr id="trProCode2" runat="server"><td></td></tr></table>
-    <table><tr id="trProCode3" runat="server"><td></td></tr></table>
-    <table><tr id="trProCode4" runat="server"><td></td></tr></table>
-    <table><tr id="trProCode5" runat="server"><td></td></tr></table>
-    <table><tr id="trProCode6" runat="server"><td></td></tr></table>
-    <table><tr id="trProCode7" runat="server"><td></td></tr></table>
-    <table><tr id="trProCode8" runat="server"><td></td></tr></table>
-    <table><tr id="trProCode9" runat="server"><td></td></tr></table>
     条码：<asp:TextBox ID="txtAddBarcode" runat="server" />
     毛利率：<asp:TextBox ID="txtMlRate" runat="server" />
     修改日期：<asp:TextBox ID="txtModiDate" runat="server" />
     修改人：<asp:TextBox ID="txtModiOper" runat="server" />
     <asp:HiddenField ID="txtSize" runat="server" />
-    <asp:TextBox ID="zbm" runat="server" />
-    商品编号：<asp:TextBox ID="txtItemNo" runat="server" />
+    商品编号：<asp:TextBox ID="txtItemNo" runat="server" onchange="this.value = ProCode_Bas_BasItemImput.CheckItemNo(this.value).value;" />
     商品名称：<asp:TextBox ID="txtItemName" runat="server" />
-    编号补充码：<asp:TextBox ID="txtSubNo" runat="server" />
+    <asp:Label ID="zbm" runat="server" />自编码：<asp:TextBox ID="txtSubNo" runat="server" />
     助记符：<asp:TextBox ID="txtHelpCode" runat="server" />
     品牌：<uc:UCBaseCode ID="txtBranch" runat="server" UCBaseType="TrandMark" PageName="SupplierInput" />
     商品名称补充：<asp:TextBox ID="txtSubName" runat="server" />
@@ -155,18 +136,15 @@
     批发价7：<asp:TextBox ID="txtBasePrice7" runat="server" />
     批发价8：<asp:TextBox ID="txtBasePrice8" runat="server" />
     <tc3:GridViewEx ID="gvBarcodeList" runat="server" OnBind="gvBarcodeList_Bind" OnCellEdit="gvBarcodeList_CellEdit"></tc3:GridViewEx>
-    <uc:UCBaseCode ID="txtProCode1" runat="server" />
-    <uc:UCBaseCode ID="txtProCode2" runat="server" />
-    <uc:UCBaseCode ID="txtProCode3" runat="server" />
-    <uc:UCBaseCode ID="txtProCode4" runat="server" />
-    <uc:UCBaseCode ID="txtProCode5" runat="server" />
-    <uc:UCBaseCode ID="txtProCode6" runat="server" />
-    <uc:UCBaseCode ID="ucProCode7" runat="server" />
-    <asp:TextBox ID="txtProCode7" runat="server" />
-    <uc:UCBaseCode ID="ucProCode8" runat="server" />
-    <asp:TextBox ID="txtProCode8" runat="server" />
-    <uc:UCBaseCode ID="ucProCode9" runat="server" />
-    <asp:TextBox ID="txtProCode9" runat="server" />
+    <table><tr id="trProCode1" runat="server"><td><asp:Label ID="lbZdy1" runat="server"></asp:Label><uc:UCBaseCode ID="txtProCode1" runat="server" /></td></tr></table>
+    <table><tr id="trProCode2" runat="server"><td><asp:Label ID="lbZdy2" runat="server"></asp:Label><uc:UCBaseCode ID="txtProCode2" runat="server" /></td></tr></table>
+    <table><tr id="trProCode3" runat="server"><td><asp:Label ID="lbZdy3" runat="server"></asp:Label><uc:UCBaseCode ID="txtProCode3" runat="server" /></td></tr></table>
+    <table><tr id="trProCode4" runat="server"><td><asp:Label ID="lbZdy4" runat="server"></asp:Label><uc:UCBaseCode ID="txtProCode4" runat="server" /></td></tr></table>
+    <table><tr id="trProCode5" runat="server"><td><asp:Label ID="lbZdy5" runat="server"></asp:Label><uc:UCBaseCode ID="txtProCode5" runat="server" /></td></tr></table>
+    <table><tr id="trProCode6" runat="server"><td><asp:Label ID="lbZdy6" runat="server"></asp:Label><uc:UCBaseCode ID="txtProCode6" runat="server" /></td></tr></table>
+    <table><tr id="trProCode7" runat="server"><td><asp:Label ID="lbZdy7" runat="server"></asp:Label><uc:UCBaseCode ID="ucProCode7" runat="server" /><asp:TextBox ID="txtProCode7" runat="server" /></td></tr></table>
+    <table><tr id="trProCode8" runat="server"><td><asp:Label ID="lbZdy8" runat="server"></asp:Label><uc:UCBaseCode ID="ucProCode8" runat="server" /><asp:TextBox ID="txtProCode8" runat="server" /></td></tr></table>
+    <table><tr id="trProCode9" runat="server"><td><asp:Label ID="lbZdy9" runat="server"></asp:Label><uc:UCBaseCode ID="ucProCode9" runat="server" /><asp:TextBox ID="txtProCode9" runat="server" /></td></tr></table>
     商品图片：<uc:UCPictureUpload ID="upLoadImg" runat="server" />
     <tc3:GridViewEx ID="gvSupList" runat="server" OnCellEdit="gvSupList_CellEdit" OnBind="gvSupList_Bind" OnRowDataBound="gvSupList_OnRowDataBound"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvBranchList" runat="server" OnBind="gvBranchList_Bind" OnRowDataBound="gvBranchList_OnRowDataBound"></tc3:GridViewEx>

@@ -95,7 +95,21 @@
     <asp:Button ID="BtnOk" runat="server" OnClick="BtnOk_Click" Text="确定" />
     <asp:Button ID="btnCancel" runat="server" OnClick="btnCancel_Click" Text="取消" />
     <asp:Label ID="lblShow" runat="server"></asp:Label>
-    <tc3:GridViewEx ID="gvItem" runat="server" OnBind="gvItem_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItem" runat="server" AutoGenerateColumns="false" OnBind="gvItem_Bind"><Columns>
+        <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+        <tc3:BoundFieldEx ColName="item_subno" DataField="item_subno" HeaderText="自编码" />
+        <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+        <tc3:BoundFieldEx ColName="item_clsno" DataField="item_clsno" HeaderText="类别" />
+        <tc3:BoundFieldEx ColName="item_brand" DataField="item_brand" HeaderText="品牌" />
+        <tc3:BoundFieldEx ColName="main_supcust" DataField="main_supcust" HeaderText="主供应商" />
+        <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+        <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+        <tc3:BoundFieldEx ColName="price" DataField="price" HeaderText="进价" />
+        <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" />
+        <tc3:BoundFieldEx ColName="vip_price" DataField="vip_price" HeaderText="会员价" />
+        <tc3:BoundFieldEx ColName="base_price" DataField="base_price" HeaderText="批发价" />
+        <tc3:BoundFieldEx ColName="sale_flag" DataField="sale_flag" HeaderText="商品状态" />
+    </Columns></tc3:GridViewEx>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="Button2" runat="server" Text="返回" />
 </asp:Content>

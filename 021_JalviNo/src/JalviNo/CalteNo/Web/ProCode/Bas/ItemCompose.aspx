@@ -29,6 +29,13 @@
     </Columns></tc3:GridViewEx>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Image ID="Image1" runat="server" />
-    <tc3:GridViewEx ID="gvStandard" runat="server" OnBind="gvStandard_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvStandard" runat="server" AutoGenerateColumns="false" OnBind="gvStandard_Bind"><Columns>
+        <tc3:TemplateFieldEx ColName="row_number" ColFlag="1" HeaderText="行号" />
+        <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+        <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+        <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+        <tc3:BoundFieldEx ColName="item_qty" DataField="item_qty" HeaderText="数量" />
+        <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" GlobalFormat="Decimal4" PriceGrant="SalePrice" />
+    </Columns></tc3:GridViewEx>
     <asp:Button ID="btnSelectRow" runat="server" OnClick="btnSelectRow_Click" Text="btnSelectRow" Style="display: none" />
 </asp:Content>

@@ -32,7 +32,7 @@
     邮箱：<asp:TextBox ID="txtSupEmail" runat="server" />
     <asp:Label ID="lblSaleWay" runat="server">经营方式：</asp:Label>
     <asp:Label ID="lblCombRate" runat="server">联营扣率：</asp:Label>
-    <asp:DropDownList ID="ddlSaleWay" runat="server" OnSelectedIndexChanged="ddlSaleWay_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:DropDownList ID="ddlSaleWay" runat="server" OnSelectedIndexChanged="ddlSaleWay_SelectedIndexChanged" AutoPostBack="True" onchange="document.getElementById('hidChange').value = '1'; if (ProCode_Pur_SupplierInputWithOtherInfo.IsStockItem(document.getElementById('txtSupcustNo').value).value == '1') alert('供应商切换经营方式请确保其名下商品库存为0，对实物库存重请新做采购单进行入库(不可使用盘点等其它单据替代)，以防止结算不准的问题。');" />
     <asp:TextBox ID="txtCombRate" runat="server" />
     <asp:TextBox ID="hidChange" runat="server" Style="display: none" />
     业务员：<uc:UCBaseCode ID="txtOperID" runat="server" />
