@@ -80,9 +80,9 @@ namespace EVMETOR.ISHOP4.Tests
                 t_rm_vip_info card = bll.GetVipInfoByCardID("C200");
                 card.oper_id = "1001";
                 string msg;
-                Assert.Equal(1, bll.ScoreDec(card, new List<t_rm_vip_good>(), 60, "", out msg, 0, "RMB", "DH0001"));
+                Assert.Equal(0, bll.ScoreDec(card, new List<t_rm_vip_good>(), 60, "", out msg, 0, "RMB", "DH0001"));
                 Assert.Equal(40m, bll.GetVipInfoByCardID("C200").now_acc_num);
-                Assert.Equal(0, bll.ScoreDec(card, new List<t_rm_vip_good>(), 60, "", out msg, 0, "RMB", "DH0002"));
+                Assert.Equal(1, bll.ScoreDec(card, new List<t_rm_vip_good>(), 60, "", out msg, 0, "RMB", "DH0002"));
                 Assert.Equal(40m, bll.GetVipInfoByCardID("C200").now_acc_num);
                 Assert.False(bll.CanDelete("C200"));
             });

@@ -12,7 +12,7 @@ namespace EVMETOR.ISHOP4.BLL
     /// </summary>
     public class RMVipGoodBll
     {
-        private const string GoodSql = "select g.flow_id, g.branch_no, g.item_no, i.item_subno, i.item_name, c.cert_type, c.cert_amt, i.unit_no, i.sale_price, g.item_barcode, g.vg_type, g.vg_num, g.vg_vip_num, g.vg_vip_cash, g.vg_bdate, g.vg_edate, g.vg_limit_num, g.vip_limit_qty, g.branch_flag, g.produce_date, g.valid_date, g.oper_id, g.oper_date from t_rm_vip_good g left join t_bd_item_info i on i.item_no = g.item_no left join t_rm_giftcert_baseinfo c on g.vg_type <> '0' and c.cert_code = g.item_no";
+        private const string GoodSql = "select g.flow_id, g.branch_no, g.item_no, i.item_subno, i.item_name, c.cert_type, c.cert_amt, i.unit_no, i.sale_price, i.stock_type, g.item_barcode, g.vg_type, g.vg_num, g.vg_vip_num, g.vg_vip_cash, g.vg_bdate, g.vg_edate, g.vg_limit_num, g.vip_limit_qty, g.branch_flag, g.produce_date, g.valid_date, g.oper_id, g.oper_date from t_rm_vip_good g left join t_bd_item_info i on i.item_no = g.item_no left join t_rm_giftcert_baseinfo c on g.vg_type <> '0' and c.cert_code = g.item_no";
 
         public PagingBase GetGoodsList(PagingBase pb, string branchNo, string tradeType, string text)
         {

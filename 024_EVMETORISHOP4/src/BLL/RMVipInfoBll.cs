@@ -400,7 +400,7 @@ namespace EVMETOR.ISHOP4.BLL
 
         /// <summary>
         /// 积分兑换: takes <paramref name="score"/> points for the goods (refused when the card has fewer), with the
-        /// points flow and the goods taken (t_rm_vip_good_flow). 1 when done, 0 with the reason in <paramref name="msg"/>.
+        /// points flow and the goods taken (t_rm_vip_good_flow). 0 when done, 1 with the reason in <paramref name="msg"/>.
         /// </summary>
         public int ScoreDec(t_rm_vip_info vip, List<t_rm_vip_good> goods, decimal score, string operGuid, out string msg, decimal payAmt, string payType, string flowNo)
         {
@@ -409,7 +409,7 @@ namespace EVMETOR.ISHOP4.BLL
             if (now < score)
             {
                 msg = "积分不足！";
-                return 0;
+                return 1;
             }
             var statements = new List<KeyValuePair<string, SqlParameter[]>>
             {
@@ -421,7 +421,7 @@ namespace EVMETOR.ISHOP4.BLL
                 statements.Add(RmSql.St("insert into t_rm_vip_good_flow (flow_no, card_id, item_no, vg_num, vg_type, pay_amt, pay_way, branch_no, oper_id, oper_date) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9)",
                     flowNo, vip.card_id, g.item_no, g.vg_num, g.vg_type, payAmt, payType, vip.branch_no, vip.oper_id, DateTime.Now));
             }
-            return RmSql.Tran(statements, ref msg) ? 1 : 0;
+            return RmSql.Tran(statements, ref msg) ? 0 : 1;
         }
 
         /// <summary>Voids the points earned before the date (积分清零), with a points flow. The count of cards cleared.</summary>
