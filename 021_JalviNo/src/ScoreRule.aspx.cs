@@ -484,7 +484,7 @@ public partial class ProCode_Vip_ScoreRule : BasePage
         tb1.Enabled = Radio6.Checked;
         tb3.Enabled = Radio7.Checked;
         tb2.Enabled = tbVip.Enabled = Radio8.Checked;
-        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "s", "<script>SetWeekDisabled();</script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "w", "<script>SetWeekDisabled();</script>", false);
 
         tb5.Enabled = rd1.Checked;
         tb6.Enabled = tb7.Enabled = rd2.Checked;

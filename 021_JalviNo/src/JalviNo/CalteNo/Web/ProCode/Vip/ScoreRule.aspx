@@ -60,7 +60,7 @@
     <div>类别：<uc:UCBaseCode ID="ProType" runat="server" UCBaseType="ItemCls" /></div>
     <div>消费金额：<asp:TextBox ID="txtProMoney" runat="server" /></div>
     <div>积分：<asp:TextBox ID="txtVipNum" runat="server" /></div>
-    <asp:Button ID="btnAdd1" runat="server" Text="添加" />
+    <asp:Button ID="btnAdd1" runat="server" OnClientClick="if (!CheckCode(1, 'ProType')) return false;" OnClick="btnAdd_Click" Text="添加" />
     <asp:Button ID="btnDel1" runat="server" Text="删除" />
     <tc3:GridViewEx ID="gv1" runat="server"></tc3:GridViewEx>
     <input type="radio" id="rd5" runat="server" name="rdRule" />按消费金额区间积分（一）
@@ -81,7 +81,7 @@
     <div>品牌：<uc:UCBaseCode ID="txtPP" runat="server" UCBaseType="TrandMark" /></div>
     <div>消费金额：<asp:TextBox ID="txtPPMoney" runat="server" /></div>
     <div>积分：<asp:TextBox ID="txtPPVipNum" runat="server" /></div>
-    <asp:Button ID="btnAdd3" runat="server" Text="添加" />
+    <asp:Button ID="btnAdd3" runat="server" OnClientClick="if (!CheckCode(3, 'txtPP')) return false;" OnClick="btnAdd_Click" Text="添加" />
     <asp:Button ID="btnDel3" runat="server" Text="删除" />
     <tc3:GridViewEx ID="gv3" runat="server"></tc3:GridViewEx>
     <div>新会员赠积分：<asp:RadioButton ID="radScoreY" runat="server" GroupName="radScore" OnCheckedChanged="radScore_OnCheckedChaged" AutoPostBack="True" Text="启用" /> <asp:RadioButton ID="radScoreN" runat="server" GroupName="radScore" OnCheckedChanged="radScore_OnCheckedChaged" AutoPostBack="True" Text="不启用" /></div>
@@ -108,6 +108,18 @@
         var j = document.getElementById('tb9j');
         if (j) j.disabled = type !== '9';
         ChangeUI(type);
+    }
+    /* A class (flag 1, rule 4) or brand (flag 3, rule 9) row is added only with a code that exists (IsExistCode); a typed
+       code that was not picked counts as the box's code. */
+    function CheckCode(flag, box) {
+        var no = document.getElementById(box + '_txtNO');
+        if (!no.value) no.value = document.getElementById(box + '_txtShow').value;
+        if (!ProCode_Vip_ScoreRule.IsExistCode(flag, no.value).value) {
+            alert((flag == 1 ? '商品类别' : '品牌') + '[' + no.value + ']不存在，请重新选择！');
+            return false;
+        }
+        ChangeUI(flag == 1 ? '4' : '9');
+        return true;
     }
 </script>
 </form>
