@@ -132,9 +132,9 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
     #region Page_Load
     protected void Page_Load(object sender, EventArgs e)
     {
+        AjaxPro.Utility.RegisterTypeForAjax(typeof(ProCode_Vip_VipMarkPlanInfo), this.Page);
         if (!IsPostBack)
         {
-            AjaxPro.Utility.RegisterTypeForAjax(typeof(ProCode_Vip_VipMarkPlanInfo), this.Page);
             this.ViewState["vip_manage_by_area"] = PubClass.GetSystemValue(SystemKeyConstants.vip_manage_by_area, "0");
             gvVipInfo.ResetEmptyData();
             gvItemCls.ResetEmptyData();

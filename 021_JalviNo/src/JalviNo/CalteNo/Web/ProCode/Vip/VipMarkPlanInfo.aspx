@@ -43,6 +43,7 @@
     <div><asp:CheckBox ID="market_birthday" runat="server" Text="会员生日营销" OnCheckedChanged="market_birthday_ServerChange" AutoPostBack="True" /></div>
     <div><asp:CheckBox ID="market_dormant" runat="server" Text="休眠会员营销" OnCheckedChanged="market_dormant_ServerChange" AutoPostBack="True" /></div>
     <div><asp:CheckBox ID="market_group" runat="server" Text="会员分组营销" OnCheckedChanged="market_group_ServerChange" AutoPostBack="True" /> 会员分组：<uc:UCBaseCode ID="vipGoup" runat="server" /> <asp:CheckBox ID="ckRefVipGroup1" runat="server" Text="引用会员分组" OnCheckedChanged="ckRefVipGroup1_CheckedChanged" AutoPostBack="True" /></div>
+    <div id="divMkGroups"></div>
     <div><asp:CheckBox ID="market_custom" runat="server" Text="自定义营销" OnCheckedChanged="market_custom_ServerChange" AutoPostBack="True" /></div>
     </div>
     <div id="divTab2" style="display: none">
@@ -130,6 +131,26 @@
             });
         });
     }
+    /* 会员分组营销: the groups (GetAllGroups), a tick each; the ticked groups' flow_ids, comma-joined, are the plan's groups
+       (hidMkGroups), which the save takes. */
+    function func_LoadGroups() {
+        var list = document.getElementById('divMkGroups'), hid = document.getElementById('<%= hidMkGroups.ClientID %>');
+        if (!document.getElementById('<%= market_group.ClientID %>').checked) return;
+        var chosen = hid.value.split(',');
+        (ProCode_Vip_VipMarkPlanInfo.GetAllGroups().value || []).forEach(function (g) {
+            var label = document.createElement('label'), box = document.createElement('input');
+            box.type = 'checkbox';
+            box.value = g.flow_id;
+            box.checked = chosen.indexOf(box.value) > -1;
+            box.onclick = function () {
+                hid.value = Array.prototype.filter.call(list.querySelectorAll('input'), function (b) { return b.checked; }).map(function (b) { return b.value; }).join(',');
+            };
+            label.appendChild(box);
+            label.appendChild(document.createTextNode(g.group_name + '（' + g.brief_desc + '）'));
+            list.appendChild(label);
+        });
+    }
+    window.addEventListener('load', func_LoadGroups);
     /* 导出: the file written under ExportFiles is downloaded. */
     function func_Export(filePath) {
         window.location.href = '../../' + filePath;
