@@ -24,7 +24,7 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
         if (!IsPostBack)
         {
             txtmonth.Attributes.Add("onblur", "if(!checkYearMonth(document.getElementById('" + txtmonth.ClientID + "').value)){document.getElementById('" + btnMonth.ClientID + "').disabled = true;document.getElementById('" + lblError.ClientID + "').innerHTML='&nbsp;月结期间输入格式不正确!';document.getElementById('" + txtmonth.ClientID + "').focus();}else{document.getElementById('" + btnmonthCount.ClientID + "').click();}");
-            btnMonth.Attributes.Add("onclick", "document.getElementById('divview').style.display = 'block';");
+            btnMonth.Attributes.Add("onclick", "document.getElementById('divview').style.display = 'block';return monthBalance();");
             SetDataList();
         }
     }
@@ -446,6 +446,6 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
 
 
 
-        return "begin:" + beginTime.ToString("yyyy-MM-dd") + ",end:" + endTime.ToString("yyy-MM-dd") + ",lblmonth:" + iday.ToString();
+        return "begin:'" + beginTime.ToString("yyyy-MM-dd") + "',end:'" + endTime.ToString("yyy-MM-dd") + "',lblmonth:" + iday.ToString();
     }
 }

@@ -57,11 +57,11 @@ namespace EVMETOR.ISHOP4.BLL
             return dt;
         }
 
-        /// <summary>The month's closed rows of the branch (none when the month is not closed there).</summary>
+        /// <summary>The month's closed rows of the branch, or of any branch for "ALL" (none when the month is not closed there).</summary>
         public DataTable GetMonthInfo(string monthly, string branchNo)
         {
             return DBHelper.GetData("SELECT branch_no, oper_date, MIN(start_date) AS start_date, MAX(end_date) AS end_date, COUNT(*) AS item_count " +
-                                    "FROM t_da_jxc_month WHERE oper_date = @m AND branch_no = @b GROUP BY branch_no, oper_date",
+                                    "FROM t_da_jxc_month WHERE oper_date = @m AND (branch_no = @b OR @b = 'ALL') GROUP BY branch_no, oper_date",
                 BdSql.P("@m", (monthly ?? "").Trim()), BdSql.P("@b", (branchNo ?? "").Trim()));
         }
 

@@ -26,6 +26,22 @@
         var m = /^(\d{4})(\d{1,2})$/.exec(trim(value));
         return !!m && Number(m[2]) >= 1 && Number(m[2]) <= 12;
     }
+    // 月结: confirm the redo of a closed period (BeforeCheck), close it (MonthSum), show its message and its dates.
+    function monthBalance() {
+        var month = document.getElementById('txtmonth').value, branch = document.getElementById('ddrbranch_no').value;
+        if (!ProCode_Rpt_MonthBalance.BeforeCheck(month, branch).value || confirm('该期间已经月结，是否重新月结？')) {
+            var res = ProCode_Rpt_MonthBalance.MonthSum(month, document.getElementById('ddrbegin').value, document.getElementById('ddrend').value, branch), r = null;
+            try { r = new Function('return ' + res.value)(); } catch (e) { }
+            alert(res.error ? res.error.Message : r ? r.success : res.value);
+            if (r) {
+                document.getElementById('ddrbegin').options[0] = new Option(r.begin, r.begin);
+                document.getElementById('ddrend').options[0] = new Option(r.end, r.end);
+                document.getElementById('lblmonth').innerHTML = r.lblmonth;
+            }
+        }
+        document.getElementById('divview').style.display = 'none';
+        return false;
+    }
 </script>
 </form>
 </body>
