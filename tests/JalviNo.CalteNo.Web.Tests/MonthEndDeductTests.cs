@@ -17,8 +17,9 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// 月结 of a store closes the month from its day sums, the first day of the period included, and shows the period's
-        /// dates from the answer; a second run for all stores (ALL) asks before redoing the closed month.
+        /// 月结 of a store closes the month from its day sums, the first day of the period included, carries over the stock of
+        /// items that did not move, and shows the period's dates from the answer; a second run for all stores (ALL) asks
+        /// before redoing the closed month.
         /// </summary>
         [Fact]
         public void MonthCloseWritesTheMonthAndAsksBeforeRedoingIt()
@@ -27,12 +28,15 @@ namespace JalviNo.CalteNo.Web.Tests
             string begin = Value("ddrbegin"), end = Value("ddrend"), month = Value("txtmonth");
             Sql("insert into t_da_jxc_daysum (branch_no, item_no, oper_date, so_qty, pos_qty, pos_ret_qty) values " +
                 "('0001', '690000000003', '" + begin + "', 1, 2, 0), ('0001', '690000000003', '" + end + "', 0, 3, 1)");
+            string before = DateTime.ParseExact(month + "01", "yyyyMMdd", null).AddMonths(-1).ToString("yyyyMM");
+            Sql("insert into t_da_jxc_month (branch_no, item_no, oper_date, settle_qty) values ('0001', '690000000004', '" + before + "', 7)");
             browser.ExecuteScript("_el('ddrbranch_no').value = '0001';");
             Click(Field("btnMonth"));
             Assert.Equal("月结成功", Wait(() => Alert()));
             Assert.Equal("1|4|-5", Sql("select convert(varchar(10), cast(so_qty as int)) + '|' + convert(varchar(10), cast(pos_qty as int)) + '|' + " +
                                       "convert(varchar(10), cast(settle_qty as int)) from t_da_jxc_month " +
                                       "where branch_no = '0001' and item_no = '690000000003' and oper_date = '" + month + "'"));
+            Assert.Equal("7.0000", Sql("select init_qty from t_da_jxc_month where item_no = '690000000004' and oper_date = '" + month + "'"));
             Assert.Equal(begin + end, Value("ddrbegin") + Value("ddrend"));
 
             browser.ExecuteScript("_el('ddrbranch_no').value = 'ALL';");
