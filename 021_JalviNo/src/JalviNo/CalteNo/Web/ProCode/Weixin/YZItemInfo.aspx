@@ -2,7 +2,7 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
     <h3>有赞商品</h3>
-    <div id="divTree"><asp:TreeView ID="TVItemType" runat="server" OnTreeNodePopulate="TVItem_clsno_OnTreeNodePopulate" /></div>
+    <div id="divTree"><asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItem_clsno_SelectedNodeChanged" OnTreeNodePopulate="TVItem_clsno_OnTreeNodePopulate" /></div>
     <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="打印" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <asp:Button ID="btnReturn" runat="server" Text="返回" />
@@ -28,10 +28,11 @@
     </tc3:GridViewEx>
     </div>
     <asp:TextBox ID="hidClsNo" runat="server" Style="display: none" />
-    <asp:TextBox ID="hidItemNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidItemNO" runat="server" Style="display: none" onchange="_postBack('ctl00_MPContent_btnSet','SelectItems')" />
     <asp:TextBox ID="hidParentCls" runat="server" Style="display: none" />
     <asp:TextBox ID="hidSheet_No" runat="server" Style="display: none" />
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
+    <input type="button" id="btnItems" value="添加商品" onclick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidItemNO')" />
     <asp:Button ID="btnDeleteItem" runat="server" OnClick="btnDeleteItem_Click" Text="删除商品" />
     <asp:Button ID="btnGroup" runat="server" OnClick="btnGroup_Click" Text="上架" />
     <asp:Button ID="btnUnder" runat="server" OnClick="btnUnder_Click" Text="下架" />

@@ -9,7 +9,7 @@
     <asp:UpdatePanel ID="UpdatePanel3" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <div id="div_RootHeader">
     <button type="button" id="btnClassDown" runat="server" OnServerClick="btnClassDown_Click">下载类别</button>
-    <button type="button" id="btnItems" runat="server">添加商品</button>
+    <button type="button" id="btnItems" runat="server" onclick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidItemNO')">添加商品</button>
     <button type="button" id="btnDeleteItem" runat="server" OnServerClick="btnDeleteItem_Click">删除商品</button>
     <button type="button" id="btnItemUp" runat="server" OnServerClick="btnItemUp_Click">上传商品</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
@@ -18,7 +18,7 @@
     </div>
     <asp:TextBox ID="hidClsNo" runat="server" Style="display: none" />
     <asp:TextBox ID="hidParentCls" runat="server" Style="display: none" />
-    <asp:TextBox ID="hidItemNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidItemNO" runat="server" Style="display: none" onchange="_postBack('ctl00_MPContent_btnSet','SelectItems')" />
     <asp:TextBox ID="hidItemDetail" runat="server" Style="display: none" />
     <div id="divQuery">
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
