@@ -139,6 +139,16 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 Alert(_msg, this.Page);
                 return;
             }
+            //组合特价(PG)：关联商品的进价验证（cost_pc_combined）
+            if (MasterModel.rule_no == "PG" && gvList.DtSource.Columns.Contains("item_no"))
+            {
+                _msg = ValidateCombined(true, gvList.DtSource.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["item_no"]).Trim()).Where(n => n != string.Empty).ToArray());
+                if (_msg != string.Empty)
+                {
+                    Alert(_msg, this.Page);
+                    return;
+                }
+            }
             //页面数据到主表模型
             BaseInfoToModel(MasterModel);
             //接收明细数据的集合

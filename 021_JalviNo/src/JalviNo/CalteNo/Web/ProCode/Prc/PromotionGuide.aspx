@@ -15,6 +15,7 @@
     <asp:Label ID="lbInfo" runat="server"></asp:Label>
     <input type="button" id="btnpartStop" runat="server" value="部分终止" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
+    <input type="button" id="btnExport" value="导出" onclick="ExportPlan()" />
     <asp:Button ID="btnSelectRow" runat="server" Style="display: none" OnClick="btnSelectRow_Click" Text="btnSelectRow" />
     <asp:Button ID="hidbtnSelects" runat="server" Style="display: none" OnClick="hidbtnSelects_Click" Text="hidbtnSelects" />
     <asp:Button ID="hidbtnSelectsNew" runat="server" Style="display: none" OnClick="hidbtnSelectsNew_Click" Text="hidbtnSelectsNew" />
@@ -174,17 +175,23 @@
     <asp:RadioButton ID="rdoFM" runat="server" Text="FM 满金额减" GroupName="Promote" ToolTip="FM" />
     <br /><table><tr id="trCls" runat="server"><td>
     <asp:Image ID="Image6" runat="server" />
-    <asp:ImageButton ID="ImageButton2" runat="server" AlternateText="类别选择" />
-    <asp:Button ID="Button3" runat="server" Text="新增" />
-    <asp:Button ID="Button4" runat="server" Text="删除" />
-    <tc3:GridViewEx ID="gvPubCLS" runat="server"></tc3:GridViewEx>
+    <asp:ImageButton ID="ImageButton2" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="类别选择" OnClientClick="return PickInto('3', '0', '0', 'BaseMoreSelect.aspx?type_no=Cls');" />
+    <asp:Button ID="Button3" runat="server" CommandName="gvPubCLS" OnClick="btnRowAdd_Click" Text="新增" />
+    <asp:Button ID="Button4" runat="server" CommandName="gvPubCLS" OnClick="btnRowDelete_Click" Text="删除" />
+    <tc3:GridViewEx ID="gvPubCLS" runat="server" AutoGenerateColumns="False" OnCellEdit="gvList_CellEdit"></tc3:GridViewEx>
     </td></tr></table>
     <br /><table><tr id="trBrand" runat="server"><td>
     <asp:Image ID="Image3" runat="server" />
     <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="品牌选择" OnClientClick="PopWindow('PromotionSelectItem.aspx?range=B','dialogWidth=600px;dialogHeight=450px;title=品牌选择');return false;" />
-    <asp:Button ID="Button1" runat="server" Text="新增" />
-    <asp:Button ID="Button2" runat="server" Text="删除" />
-    <tc3:GridViewEx ID="gvPubBrand" runat="server"></tc3:GridViewEx>
+    <asp:Button ID="Button1" runat="server" CommandName="gvPubBrand" OnClick="btnRowAdd_Click" Text="新增" />
+    <asp:Button ID="Button2" runat="server" CommandName="gvPubBrand" OnClick="btnRowDelete_Click" Text="删除" />
+    <tc3:GridViewEx ID="gvPubBrand" runat="server" AutoGenerateColumns="False" OnCellEdit="gvList_CellEditBrand">
+        <Columns>
+            <tc3:TemplateFieldEx ColName="row_number" ColFlag="1" HeaderText="行号" />
+            <tc3:EditCellField ColName="brand_no" DataField="brand_no" HeaderText="品牌编码" />
+            <tc3:BoundFieldEx ColName="brand_name" DataField="brand_name" HeaderText="品牌名称" />
+        </Columns>
+    </tc3:GridViewEx>
     <tc3:GridViewEx ID="gvPubBrandOther" runat="server"></tc3:GridViewEx>
     </td></tr></table>
     <br /><table><tr id="trItem" runat="server"><td>
@@ -202,7 +209,7 @@
     <br /><asp:Image ID="Image4" runat="server" />
     导入商品：<input type="file" id="fileUploadItemNo" runat="server" />
     <asp:ImageButton ID="ImgItemFilter" runat="server" AlternateText="商品筛选" OnClick="ImgItemFilter_Click" />
-    <asp:ImageButton ID="ImgGridMore" runat="server" AlternateText="商品选择" />
+    <asp:ImageButton ID="ImgGridMore" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="商品选择" OnClientClick="return PickInto('2', '0', '0', DetailPicker());" />
     <asp:Button ID="btnUploadItemNo" runat="server" OnClick="btnUploadItemNo_Click" Text="导入" />
     <asp:Button ID="ImgGridInsert" runat="server" CommandName="gvList" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="ImgGridDelete" runat="server" CommandName="gvList" OnClick="btnRowDelete_Click" Text="删除" />
@@ -210,19 +217,19 @@
     <tc3:GridViewEx ID="gvList" runat="server" AutoGenerateColumns="False" AllowPaging="False" OnRowDataBound="gvList_RowDataBound" OnCellEdit="gvList_CellEdit" OnSelectedIndexChanging="gvList_SelectedIndexChanged" AutoPostBack="True" OnRowCommand="gvList_RowCommand" OnBind="gvList_Bind"></tc3:GridViewEx>
     <table><tr><td id="importRemark" runat="server"></td></tr></table>
     <br /><asp:Image ID="Image5" runat="server" />
-    <asp:ImageButton ID="ImgGridMoreBrand" runat="server" AlternateText="品牌选择" />
-    <asp:Button ID="ImgGridBrandInsert" runat="server" Text="新增" />
-    <asp:Button ID="ImgGridBrandDelete" runat="server" Text="删除" />
-    <tc3:GridViewEx ID="gvBrand" runat="server"></tc3:GridViewEx>
+    <asp:ImageButton ID="ImgGridMoreBrand" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="品牌选择" OnClientClick="return PickInto('2', '0', '1', 'BaseMoreSelect.aspx?type_no=Brand');" />
+    <asp:Button ID="ImgGridBrandInsert" runat="server" CommandName="gvBrand" OnClick="btnRowAdd_Click" Text="新增" />
+    <asp:Button ID="ImgGridBrandDelete" runat="server" CommandName="gvBrand" OnClick="btnRowDelete_Click" Text="删除" />
+    <tc3:GridViewEx ID="gvBrand" runat="server" AutoGenerateColumns="False" OnCellEdit="gvList_CellEditBrand"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvBrandOther" runat="server"></tc3:GridViewEx>
     <br /><asp:Image ID="Image2" runat="server" />
-    <asp:Button ID="ImgSetInsert" runat="server" Text="新增" />
-    <asp:Button ID="ImgSetDelete" runat="server" Text="删除" />
-    <tc3:GridViewEx ID="gvSetBCls" runat="server"></tc3:GridViewEx>
+    <asp:Button ID="ImgSetInsert" runat="server" CommandName="gvSetBCls" OnClick="btnRowAdd_Click" Text="新增" />
+    <asp:Button ID="ImgSetDelete" runat="server" CommandName="gvSetBCls" OnClick="btnRowDelete_Click" Text="删除" />
+    <tc3:GridViewEx ID="gvSetBCls" runat="server" AutoGenerateColumns="False" OnCellEdit="gvsetBCls_CellEdit"></tc3:GridViewEx>
     <br /><asp:Image ID="Image7" runat="server" />
-    <asp:Button ID="Button6" runat="server" Text="新增" />
-    <asp:Button ID="Button7" runat="server" Text="删除" />
-    <tc3:GridViewEx ID="GR1" runat="server"></tc3:GridViewEx>
+    <asp:Button ID="Button6" runat="server" CommandName="GR1" OnClick="btnRowAdd_Click" Text="新增" />
+    <asp:Button ID="Button7" runat="server" CommandName="GR1" OnClick="btnRowDelete_Click" Text="删除" />
+    <tc3:GridViewEx ID="GR1" runat="server" AutoGenerateColumns="False" OnCellEdit="gvsetGr1_CellEdit" OnBind="gr1_Bind"></tc3:GridViewEx>
     <br /><asp:Image ID="Image1" runat="server" />
     导入赠品：<input type="file" id="fileUploadSendItemNo" runat="server" />
     <asp:Button ID="btnUploadSendItemNo" runat="server" OnClick="btnUploadSendItemNo_Click" Text="导入" />
@@ -241,26 +248,45 @@
             <tc3:EditCellField ColName="qty" DataField="qty" HeaderText="赠送数量" />
         </Columns>
     </tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvSendOther" runat="server"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvSendOther" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <tc3:BoundFieldEx ColName="row_id" DataField="row_id" HeaderText="row_id" />
+            <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+            <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+            <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+            <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" />
+            <tc3:BoundFieldEx ColName="in_price" DataField="in_price" HeaderText="进价" />
+            <tc3:BoundFieldEx ColName="qty" DataField="qty" HeaderText="赠送数量" />
+        </Columns>
+    </tc3:GridViewEx>
     <table><tr id="import0Remark" runat="server"><td></td></tr></table>
     <br /><asp:Image ID="Image8" runat="server" />
-    <asp:Button ID="Button9" runat="server" Text="新增" />
-    <asp:ImageButton ID="ImageButton3" runat="server" AlternateText="选择" />
-    <asp:Button ID="Button10" runat="server" Text="删除" />
-    <tc3:GridViewEx ID="Gridbatch" runat="server" OnRowDataBound="Gridbatch_RowDataBound" OnBind="Gridbatch_Bind"></tc3:GridViewEx>
+    <asp:Button ID="Button9" runat="server" CommandName="Gridbatch" OnClick="btnRowAdd_Click" Text="新增" />
+    <asp:ImageButton ID="ImageButton3" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="选择" OnClientClick="PopWindow('../../CommonPage/ItemBarcode.aspx?itemno=' + encodeURIComponent(document.getElementById('hiditemo').value) + '&amp;HidButtonID=hidbtnBarcodeSelects','dialogWidth=800px;dialogHeight=480px;title=条码选择','hidBarcodes');return false;" />
+    <asp:Button ID="Button10" runat="server" CommandName="Gridbatch" OnClick="btnRowDelete_Click" Text="删除" />
+    <tc3:GridViewEx ID="Gridbatch" runat="server" AutoGenerateColumns="False" OnCellEdit="gvsetGridbatch_CellEdit" OnRowDataBound="Gridbatch_RowDataBound" OnBind="Gridbatch_Bind"></tc3:GridViewEx>
     <br /><asp:Image ID="Image9" runat="server" />
-    <asp:ImageButton ID="ImageItem" runat="server" AlternateText="商品选择" />
+    <asp:ImageButton ID="ImageItem" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="商品选择" OnClientClick="return PickInto('4', '0', '0', 'ItemSelect.aspx?mutilFlag=1');" />
     <asp:Button ID="btnAddItem" runat="server" Text="选择" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='0';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidtxtSelects');return false;" />
-    <asp:Button ID="btrDelItem" runat="server" Text="删除" />
-    <tc3:GridViewEx ID="GridMItemList" runat="server" OnBind="GridMItemList_Bind" OnCellEdit="GridMItemList_CellEdit"></tc3:GridViewEx>
+    <asp:Button ID="btrDelItem" runat="server" CommandName="GridMItemList" OnClick="btnRowDelete_Click" Text="删除" />
+    <tc3:GridViewEx ID="GridMItemList" runat="server" AutoGenerateColumns="False" OnBind="GridMItemList_Bind" OnCellEdit="GridMItemList_CellEdit"></tc3:GridViewEx>
     <br /><asp:Image ID="Image11" runat="server" />
     导入排除商品：<input type="file" id="fileUploadExecItemNo" runat="server" />
     <asp:Button ID="btnUploadExecItemNo" runat="server" Text="导入" />
     <asp:ImageButton ID="ImageButton5" runat="server" AlternateText="商品选择" />
     <asp:ImageButton ID="ImageButton6" runat="server" AlternateText="选择" />
-    <asp:Button ID="Button13" runat="server" Text="新增" />
-    <asp:Button ID="Button14" runat="server" Text="删除" />
-    <tc3:GridViewEx ID="GridExcludeItem" runat="server" OnCellEdit="GridExcludeItem_CellEdit"></tc3:GridViewEx>
+    <asp:Button ID="Button13" runat="server" CommandName="ExcludeItem" OnClick="btnRowAdd_Click" Text="新增" />
+    <asp:Button ID="Button14" runat="server" CommandName="ExcludeItem" OnClick="btnRowDelete_Click" Text="删除" />
+    <tc3:GridViewEx ID="GridExcludeItem" runat="server" AutoGenerateColumns="False" OnCellEdit="GridExcludeItem_CellEdit">
+        <Columns>
+            <tc3:EditCellField ColName="item_no" DataField="item_no" HeaderText="货号" />
+            <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+            <tc3:BoundFieldEx ColName="item_subno" DataField="item_subno" HeaderText="自编码" />
+            <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" />
+            <tc3:BoundFieldEx ColName="price" DataField="price" HeaderText="进价" />
+            <tc3:BoundFieldEx ColName="vip_price" DataField="vip_price" HeaderText="会员价" />
+        </Columns>
+    </tc3:GridViewEx>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <br /><asp:RadioButton ID="rboCheckSale" runat="server" Text="按销售" />
     <input type="text" id="proSale" runat="server" />
@@ -317,6 +343,55 @@
         if (box) box.focus();
     }
     function gvListFocus() { _gridFocus('gvList'); }
+    /* A picker (CommonPage) fills hidtxtSelects and presses hidbtnSelects, which puts the choice into the grid of
+       hidCurrentPage (2 detail, 3 classes/brands of the plan, 4 required items), as hidSelectItemOrSend and
+       hidSelectBrandOrCls tell. */
+    function PickInto(page, itemOrSend, brandOrCls, picker) {
+        document.getElementById('hidCurrentPage').value = page;
+        document.getElementById('hidSelectItemOrSend').value = itemOrSend;
+        document.getElementById('hidSelectBrandOrCls').value = brandOrCls;
+        PopWindow('../../CommonPage/' + picker + '&HidButtonID=hidbtnSelects', 'dialogWidth=800px;dialogHeight=480px;title=选择', 'hidtxtSelects');
+        return false;
+    }
+    /* The detail's picker follows the promotion range: classes, brands or items. */
+    function DetailPicker() {
+        var range = document.querySelector('input[name=Range]:checked');
+        range = range ? range.value : '';
+        return range === 'rdoBRAND' ? 'BaseMoreSelect.aspx?type_no=Brand' : range === 'rdoCLS' ? 'BaseMoreSelect.aspx?type_no=Cls' : 'ItemSelect.aspx?mutilFlag=1';
+    }
+    /* 导出 (ajax-methods.md A10): the edition check, then the plan as Export reads it, and the file it wrote is downloaded. */
+    function _v(id) { var e = document.getElementById(id); return e ? e.value : ''; }
+    function _label(name) { var r = document.querySelector('input[name=' + name + ']:checked'); return r ? r.parentNode.querySelector('label[for=' + r.id + ']').textContent : ''; }
+    function _rows(id) {
+        var g = document.getElementById(id), rows = [];
+        if (!g || g.offsetParent === null) return [];
+        Array.prototype.forEach.call(g.rows, function (r) {
+            if (r.querySelector('td[colspan]')) return;
+            var cells = Array.prototype.map.call(r.cells, function (c) { var i = c.querySelector('input[type=text]'); return (i ? i.value : c.textContent).trim(); });
+            if (cells.join('') !== '') rows.push(cells);
+        });
+        return rows.length > 1 ? [rows] : [];
+    }
+    function ExportPlan() {
+        var demo = ProCode_Prc_PromotionGuide.IsDemoVersion().value;
+        if (demo !== '0') { alert(demo === '1' ? '演示版不能导出！' : demo); return; }
+        var days = [];
+        document.querySelectorAll('#cblWeek input:checked').forEach(function (c) { days.push(document.querySelector('label[for=' + c.id + ']').textContent); });
+        var rule = document.querySelector('input[name=Promote]:checked');
+        var data = {
+            baseInfo: { planNo: _v('txtPlanNo'), operName: _v('txtOperName'), planName: _v('txtPlanName'), operDate: _v('txtOperDate'),
+                planMemo: _v('txtPlanMemo'), confirmName: _v('txtConfirmName'), promotionDateRange: _v('txtBeginAndEnd_txtBeginDate') + ' 至 ' + _v('txtBeginAndEnd_txtEndDate'),
+                confirmDate: _v('txtConfirmDate'), promotionTimeRange: _v('txtTime_txtBeginTime') + ' 至 ' + _v('txtTime_txtEndTime'), promotionDays: days.join(','),
+                stopName: _v('txtStopName'), vipLevel: _v('txtVipType_txtShow'), stopDate: _v('txtStopDate'), branchList: _v('txtBranchList'), approve_flag: _v('hidApproveFlag') },
+            promotionInfo: { mode: [_label('rdoD'), _label('rdoP'), _label('rdoF')].join(''), range: _label('Range'),
+                desc: rule ? '【' + document.querySelector('label[for=' + rule.id + ']').textContent + '】' : '' },
+            clsBrandInfo: _rows('gvPubCLS').concat(_rows('gvPubBrand')), miteminfo: _rows('GridMItemList'),
+            promotionDetails: _rows('gvList').concat(_rows('gvSend')), excludeItems: _rows('GridExcludeItem')
+        };
+        var r = ProCode_Prc_PromotionGuide.Export(JSON.stringify(data));
+        if (r.error) { alert(r.error.Message || r.error); return; }
+        location.href = '../../' + encodeURI(r.value);
+    }
     function gvSendFocus() { _gridFocus(document.getElementById('hidCurrentPage').value === '5' ? 'GridExcludeItem' : 'gvSend'); }
 </script>
 </form>
