@@ -107,7 +107,9 @@ namespace EVMETOR.ISHOP4.BLL
 
         public DataTable GetbrandData(string planNo, string ruleNo, string rangeFlag)
         {
-            return RmSql.Query(DetailSql + " where d.plan_no = @p0 and d.rule_para like 'BRAND%' order by d.row_id", planNo);
+            // with bfIsStop (是 once stopped), which the guide's brand list reads
+            return RmSql.Query(DetailSql.Replace(" from t_rm_plan_detail d ", ", case when isnull(d.stop_flag, '0') = '1' then '是' else '否' end as bfIsStop from t_rm_plan_detail d ")
+                + " where d.plan_no = @p0 and d.rule_para like 'BRAND%' order by d.row_id", planNo);
         }
 
         public DataTable Getbarcodeitem(string planNo)
