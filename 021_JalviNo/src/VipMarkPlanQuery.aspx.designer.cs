@@ -1,6 +1,6 @@
 ﻿public partial class ProCode_Vip_VipMarkPlanQuery
 {
-    protected global::System.Web.UI.WebControls.Button btnInsert;
+    protected global::System.Web.UI.HtmlControls.HtmlButton btnInsert;
     protected global::System.Web.UI.WebControls.Button btnQuery;
     protected global::System.Web.UI.WebControls.TextBox ctl00_hidSheet_No;
     protected global::EVMETOR.WebControl.GridViewEx gvSheetQuery;

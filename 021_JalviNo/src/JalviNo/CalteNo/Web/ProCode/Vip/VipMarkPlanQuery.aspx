@@ -9,7 +9,7 @@
 <form id="form1" runat="server">
     <h3>营销方案查询</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
-    <asp:Button ID="btnInsert" runat="server" Text="新增" />
+    <button type="button" id="btnInsert" runat="server">新增</button>
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <asp:TextBox ID="ctl00_hidSheet_No" runat="server" Style="display: none" />
     <div id="SheetDetailDiv">
