@@ -112,10 +112,9 @@ namespace EVMETOR.ISHOP4.BLL
         public DataTable GetItemFromBaseByID(List<string> itemNos)
         {
             var ps = new List<SqlParameter>();
-            var nos = (itemNos ?? new List<string>()).Select(n => (n ?? "").Trim()).Select(n => n.Length > 1 && n[0] == '\'' && n[n.Length - 1] == '\'' ? n.Substring(1, n.Length - 2).Replace("''", "'") : n);
             return DBHelper.GetData("SELECT i.item_no, i.item_name, i.item_rem, i.item_size, i.unit_no, i.price, i.sale_price, i.memo,"
                 + " ISNULL((SELECT SUM(s.stock_qty) FROM t_im_branch_stock s WHERE s.item_no = i.item_no), 0) AS stock_qty"
-                + " FROM t_bd_item_info i WHERE i.item_no IN (" + In("n", nos, ps) + ") ORDER BY i.item_no", ps.ToArray());
+                + " FROM t_bd_item_info i WHERE i.item_no IN (" + In("n", Unquote(itemNos), ps) + ") ORDER BY i.item_no", ps.ToArray());
         }
 
         /// <summary>The shop's items of a category ("" all) whose number or name holds the text, one page.</summary>

@@ -31,6 +31,12 @@ namespace EVMETOR.ISHOP4.BLL
             return sb.Length == 0 ? "NULL" : sb.ToString();
         }
 
+        /// <summary>The values of SQL literals as the pages give them ('A''1' for A'1); other values stay as they are.</summary>
+        public static IEnumerable<string> Unquote(IEnumerable<string> literals)
+        {
+            return (literals ?? new string[0]).Select(n => (n ?? "").Trim()).Select(n => n.Length > 1 && n[0] == '\'' && n[n.Length - 1] == '\'' ? n.Substring(1, n.Length - 2).Replace("''", "'") : n);
+        }
+
         /// <summary>Splits a list such as "'0','1','3'" or "0,1,3" into its values.</summary>
         public static string[] Split(string list)
         {

@@ -77,11 +77,12 @@ namespace EVMETOR.ISHOP4.BLL
             return DBHelper.GetData("SELECT " + Columns + From + " WHERE w.item_no IN (" + In("n", itemNos ?? new List<string>(), ps) + ") ORDER BY w.item_no", ps.ToArray());
         }
 
-        /// <summary>The archive items of the list (item_no, item_name, unit_no, sale_price) to put on the shop.</summary>
+        /// <summary>The archive items of the list (item_no, item_name, unit_no, sale_price) to put on the shop; the page gives
+        /// the numbers as SQL literals ('A''1' for A'1), which are read back to the numbers.</summary>
         public DataTable GetItemFromBaseByID(List<string> itemNos)
         {
             var ps = new List<SqlParameter>();
-            return DBHelper.GetData("SELECT item_no, item_name, unit_no, sale_price FROM t_bd_item_info WHERE item_no IN (" + In("n", itemNos ?? new List<string>(), ps) + ") ORDER BY item_no",
+            return DBHelper.GetData("SELECT item_no, item_name, unit_no, sale_price FROM t_bd_item_info WHERE item_no IN (" + In("n", Unquote(itemNos), ps) + ") ORDER BY item_no",
                 ps.ToArray());
         }
 

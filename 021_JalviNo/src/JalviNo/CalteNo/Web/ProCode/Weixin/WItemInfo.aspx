@@ -9,7 +9,7 @@
     <div id="div_RootHeader">
     <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click">新增类别</button>
     <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除类别</button>
-    <button type="button" id="btnItems" runat="server">添加商品</button>
+    <button type="button" id="btnItems" runat="server" onclick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidItemNO')">添加商品</button>
     <button type="button" id="btnDeleteItem" runat="server" OnServerClick="btnDeleteItem_Click">删除商品</button>
     <button type="button" id="btnGroup" runat="server" OnServerClick="btnGroup_Click">上架</button>
     <button type="button" id="btnUnder" runat="server" OnServerClick="btnUnder_Click">下架</button>
@@ -20,7 +20,7 @@
     </div>
     <asp:TextBox ID="hidClsNo" runat="server" Style="display: none" />
     <asp:TextBox ID="hidParentCls" runat="server" Style="display: none" />
-    <asp:TextBox ID="hidItemNO" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidItemNO" runat="server" Style="display: none" onchange="_postBack('ctl00_MPContent_btnSet','SelectItems')" />
     <asp:TextBox ID="hidItemDetail" runat="server" Style="display: none" />
     <div id="divQuery">
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
