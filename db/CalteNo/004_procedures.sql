@@ -407,10 +407,14 @@ BEGIN
 
     INSERT INTO t_bd_deduct_result (deduct_no, branch_no, sale_id, item_no, sale_amt, deduct_rate, deduct_amt, begin_date,
         end_date, oper_id, oper_date)
-    SELECT @deduct_no, s.branch_no, s.sale_man, s.item_no, s.sale_amt, s.rate, ROUND(s.sale_amt * s.rate / 100.0, 2),
+    SELECT @deduct_no, s.branch_no, s.sale_man, s.item_no, s.sale_amt, s.rate,
+           ROUND(CASE WHEN s.dpfm_type = '1' THEN s.sale_qty * s.rate ELSE s.sale_amt * s.rate / 100.0 END, 2),
            @begin, @begin, '1001', GETDATE()
     FROM (SELECT f.branch_no, f.sale_man, f.item_no,
                  SUM(CASE WHEN f.sell_way = 'B' THEN -f.sale_money ELSE f.sale_money END) AS sale_amt,
+                 SUM(CASE WHEN f.sell_way = 'B' THEN -f.sale_qnty ELSE f.sale_qnty END) AS sale_qty,
+                 (SELECT MAX(d.dpfm_type) FROM t_bd_deduct_item_set d WHERE d.branch_no = f.branch_no AND d.item_no = f.item_no
+                    AND d.item_rate IS NOT NULL) AS dpfm_type,
                  COALESCE((SELECT MAX(d.item_rate) FROM t_bd_deduct_item_set d WHERE d.branch_no = f.branch_no AND d.item_no = f.item_no),
                           (SELECT MAX(c.cls_rate) FROM t_bd_duduct_cls_set c INNER JOIN t_bd_item_info i ON i.item_clsno = c.item_clsno
                             WHERE c.branch_no = f.branch_no AND i.item_no = f.item_no),

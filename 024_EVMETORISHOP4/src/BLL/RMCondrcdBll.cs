@@ -21,13 +21,16 @@ namespace EVMETOR.ISHOP4.BLL
         /// Computes each salesman's commission on the sales between the dates of the branches like
         /// <paramref name="branchPattern"/>: a goods' own rate (t_bd_deduct_item_set) first, else its class's
         /// (t_bd_duduct_cls_set), else its brand's (t_bd_duduct_brand_set), in percent of the sale amount (returns
-        /// negative); goods kept out of commission and sales without a salesman count nothing. The run's rows replace
+        /// negative), a goods' rate of type 实收价格 (dpfm_type 1) an amount per unit sold; goods kept out of commission
+        /// and sales without a salesman count nothing. The run's rows replace
         /// those of the same run number.
         /// </summary>
         public void RunDuduct(string beginDate, string endDate, string branchPattern, string deductNo, string operId, string from, string to)
         {
             DateTime begin = Convert.ToDateTime(beginDate).Date, end = Convert.ToDateTime(endDate).Date.AddDays(1);
             DataTable sales = RmSql.Query("select f.branch_no, f.sale_man, f.item_no, sum(case when f.sell_way = 'B' then -f.sale_money else f.sale_money end) as sale_amt, "
+                + "sum(case when f.sell_way = 'B' then -f.sale_qnty else f.sale_qnty end) as sale_qty, "
+                + "(select max(s.dpfm_type) from t_bd_deduct_item_set s where s.branch_no = f.branch_no and s.item_no = f.item_no and s.item_rate is not null) as dpfm_type, "
                 + "(select max(s.item_rate) from t_bd_deduct_item_set s where s.branch_no = f.branch_no and s.item_no = f.item_no) as item_rate, "
                 + "(select max(c.cls_rate) from t_bd_duduct_cls_set c join t_bd_item_info i on i.item_clsno = c.item_clsno where c.branch_no = f.branch_no and i.item_no = f.item_no) as cls_rate, "
                 + "(select max(b.brand_rate) from t_bd_duduct_brand_set b join t_bd_item_info i on i.item_brand = b.item_brand where b.branch_no = f.branch_no and i.item_no = f.item_no) as brand_rate "
@@ -41,7 +44,7 @@ namespace EVMETOR.ISHOP4.BLL
                 if (rate == DBNull.Value) continue;
                 decimal amount = RmSql.Dec(r["sale_amt"]);
                 st.Add(RmSql.St("insert into t_bd_deduct_result (deduct_no, branch_no, sale_id, item_no, sale_amt, deduct_rate, deduct_amt, begin_date, end_date, oper_id, oper_date) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)",
-                    deductNo, RmSql.Str(r["branch_no"]), RmSql.Str(r["sale_man"]), RmSql.Str(r["item_no"]), amount, RmSql.Dec(rate), Math.Round(amount * RmSql.Dec(rate) / 100, 2), begin, end.AddDays(-1), operId, DateTime.Now));
+                    deductNo, RmSql.Str(r["branch_no"]), RmSql.Str(r["sale_man"]), RmSql.Str(r["item_no"]), amount, RmSql.Dec(rate), Math.Round(RmSql.Str(r["dpfm_type"]) == "1" ? RmSql.Dec(r["sale_qty"]) * RmSql.Dec(rate) : amount * RmSql.Dec(rate) / 100, 2), begin, end.AddDays(-1), operId, DateTime.Now));
             }
             DAL.DBHelper.ExecuteSqlTran(st);
         }
