@@ -197,6 +197,7 @@ namespace EVMETOR.Common
         MemberName,
         OutItemFlag,
         ItemAttrName,
+        ProCode1, ProCode2, ProCode3, ProCode4, ProCode5, ProCode6, ProCode7, ProCode8, ProCode9,
     }
 
     /// <summary>
@@ -796,17 +797,17 @@ namespace EVMETOR.Common
         /// 全部会员
         /// </summary>
         VipInfo,
-        // Members the web pages (021) name in full; they count on from VipInfo.
-        ProCode1,
+        // Members the web pages (021) name in full; the item pro-code pickers take the numbers the item pages keep in memo (45-50, 75, 73, 74).
+        ProCode1 = 45,
         ProCode2,
         ProCode3,
         ProCode4,
         ProCode5,
         ProCode6,
-        ProCode7,
-        ProCode8,
+        ProCode7 = 75,
+        ProCode8 = 73,
         ProCode9,
-        移动支付1,
+        移动支付1 = 76,
         移动支付2,
         移动支付3,
         移动支付4,

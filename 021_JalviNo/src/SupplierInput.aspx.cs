@@ -819,8 +819,8 @@ public partial class ProCode_Pur_SupplierInput : BasePage
     }
     protected void btnInsert_Click()
     {
-        // The URL ends in a JavaScript fragment ("'+Math.random()"). It is sent to the browser as
-        // literal text, not evaluated on the server.
+        // The URL ends in a JavaScript fragment ("'+Math.random()"): the browser opens it by script, after the
+        // alerts registered before (a redirect would drop them).
         string url = "SupplierInput.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&item_no=&saleWay=" + ddlSaleWay.SelectedValue + "&supperNo=" + ddlRegionNo.SelectedValue + "&supFlag=S&type=1&Refreshid=" + Refreshid + "&filter='+Math.random()";
 
         if (Request.QueryString["supFlag"].ToString() == "C")
@@ -828,7 +828,7 @@ public partial class ProCode_Pur_SupplierInput : BasePage
             url = "SupplierInput.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&item_no=&saleWay=" + ddlSaleWay.SelectedValue + "&supperNo=" + ddlRegionNo.SelectedValue + "&supFlag=C&type=1&Refreshid=" + Refreshid + "&filter='+Math.random()";
         }
 
-        Response.Redirect(url, true);
+        RegisterJs("location.href='" + url + ";", this.Page);
     }
     protected void btnCopy_Click(object sender, EventArgs e)
     {

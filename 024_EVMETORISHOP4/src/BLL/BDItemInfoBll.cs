@@ -442,7 +442,7 @@ namespace EVMETOR.ISHOP4.BLL
             };
         }
 
-        private const string TextWhere = " AND (i.item_no LIKE @text OR i.item_subno LIKE @text OR i.item_name LIKE @text OR i.item_subname LIKE @text)";
+        private const string TextWhere = " AND (i.item_no LIKE @text OR i.item_subno LIKE @text OR i.item_name LIKE @text OR i.item_subname LIKE @text OR i.item_rem LIKE @text)";
 
         /// <summary>A tree value, or a check range "('01','02')" sent by the price-change sheet, as a condition on the column.</summary>
         private static string TreeWhere(string column, string value, List<SqlParameter> ps, string prefix)

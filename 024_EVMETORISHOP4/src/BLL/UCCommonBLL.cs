@@ -97,6 +97,7 @@ namespace EVMETOR.ISHOP4.BLL
             var param = new List<SqlParameter>();
             string sql;
             Source source;
+            if (kind.StartsWith("ProCode")) { codeType = "S" + kind.Substring(7); kind = "Code"; } // 商品扩展属性 N: its general codes, type_no SN
             if (kind == "Code" || kind == "代码" || kind == "BasicCode" || kind == "GroupBasicCode")
             {
                 sql = "select code_id as code, code_name as name, type_no as memo from t_bd_base_code where (@type_no = '' or type_no = @type_no)";

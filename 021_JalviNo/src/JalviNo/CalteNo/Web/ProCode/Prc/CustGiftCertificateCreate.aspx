@@ -53,8 +53,8 @@
     券面金额：<asp:TextBox ID="txtCertVal" runat="server" /><span id="yy" runat="server">元</span>
     <br />描述：<asp:TextBox ID="txtDescrible" runat="server" />
     礼券号：<asp:TextBox ID="txtGiftNoInput" runat="server" />
-    状态：<asp:DropDownList ID="ddlStatusInput" runat="server" OnSelectedIndexChanged="ddlStatusInput_SelectedIndexChanged" AutoPostBack="True" />
-    <br />客户：<uc:UCBaseCode ID="txtCardID" runat="server" UCBaseType="Custom" />
+    <asp:UpdatePanel ID="upStatus" runat="server"><ContentTemplate>状态：<asp:DropDownList ID="ddlStatusInput" runat="server" OnSelectedIndexChanged="ddlStatusInput_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="1">正常</asp:ListItem><asp:ListItem Value="2">终止</asp:ListItem></asp:DropDownList>
+    <br />客户：<uc:UCBaseCode ID="txtCardID" runat="server" UCBaseType="Custom" /></ContentTemplate></asp:UpdatePanel>
     发放门店：<asp:TextBox ID="txtBranchInput" runat="server" />
     操作日期：<asp:TextBox ID="txtOperDateInput" runat="server" />
     操作员：<asp:TextBox ID="txtOperIDInput" runat="server" />
