@@ -1069,3 +1069,22 @@ function _loadModule(menu) {
     if (_el('IDS') && _el('IDSNO')) getSel();
     return true;
 }
+
+/* 返利提成 / 营业员提成's 保存 through the page's methods: the period's flows (CheckSaleFlow, noFlowText when none), a run
+   number (GetDudctSheetNo), then the run (RunDeduct, with the page's own further arguments). */
+function saveDeduct(page, noFlowText, more) {
+    var begin = _el('ucOperDateStart_txtBeginDate').value, end = _el('ucOperDateStart_txtEndDate').value, branch = _el('ucWarehouse_txtNO').value;
+    if (page.CheckSaleFlow(begin, end, branch).value == '0') { alert(noFlowText); return false; }
+    var no = page.GetDudctSheetNo(begin, end).value;
+    if (!no) { alert('生成提成单号失败!'); return false; }
+    alert(page.RunDeduct.apply(page, [begin, end, branch, no, begin, end].concat(more || [])).value == 'true' ? '计算完成!' : '计算失败!');
+    return false;
+}
+
+/* 礼券批量生成 / 客户礼券批量生成: the answer of the page's CreateData, its code in words, or its text. */
+function giftBatchAnswer(r) {
+    var codes = { '10': '请选择会员！', '6': '券面金额必须大于0！', '1': '请输入起始号码！', '2': '请输入步长！', '3': '请输入数量！',
+        '7': '请输入每人张数！', '4': '礼券号长度不能超过20位！', '9': '数量必须等于所选会员数乘以每人张数！',
+        '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
+    return r.error ? r.error.Message : codes[r.value] || r.value;
+}

@@ -42,17 +42,14 @@
     <asp:Button ID="btnVipSearch" runat="server" OnClick="btnVipSearch_Click" Text="查询" />
     <input type="button" id="btnSaveCreate" value="生成" onclick="CreateGifts()" />
 <script type="text/javascript">
-    /* 生成: the certificates through the page's CreateData for the ticked members; its answer code in words, or its text.
+    /* 生成: the certificates through the page's CreateData for the ticked members; its answer (giftBatchAnswer).
        Once made the layer closes (the opener queries its list again). */
     function CreateGifts() {
         var v = function (id) { return _el(id).value; };
         var r = ProCode_Prc_CustGiftCertificateBatch.CreateData(v('txtCertCodeAll'), v('txtCertValAll'), v('txtDescribleAll'), v('txtPreAll'),
             v('txtGiftBeginNoAll'), v('hidCardIDs'), v('txtStepAll'), v('txtQtyAll'), v('txtRandomAll'), v('txtValidDateAll_txtBeginDate'),
             v('txtValidDateAll_txtEndDate'), v('ddlStatusAll'), v('ddlCertTypeAll'), v('txtVipNums'));
-        var codes = { '10': '请选择会员！', '6': '券面金额必须大于0！', '1': '请输入起始号码！', '2': '请输入步长！', '3': '请输入数量！',
-            '7': '请输入每人张数！', '4': '礼券号长度不能超过20位！', '9': '数量必须等于所选会员数乘以每人张数！',
-            '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
-        alert(r.error ? r.error.Message : codes[r.value] || r.value);
+        alert(giftBatchAnswer(r));
         if (r.value == '生成成功！') window.close();
     }
 </script>

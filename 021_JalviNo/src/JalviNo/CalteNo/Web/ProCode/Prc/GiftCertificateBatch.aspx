@@ -55,7 +55,7 @@
     <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="导入" Style="display: none" />
 <script type="text/javascript">
     /* 生成: the certificates through the page's CreateData for the members ticked here and on the pages before
-       (checkedVip); its answer code in words, or its text. */
+       (checkedVip); its answer (giftBatchAnswer). */
     function CreateGifts() {
         var v = function (id) { return _el(id).value; };
         var cards = (v('checkedVip') + ',' + v('hidSelVip')).split(',').filter(function (c, i, a) { return c && a.indexOf(c) == i; });
@@ -63,10 +63,7 @@
             v('txtGiftBeginNoAll'), cards.join(','), v('txtStepAll'), v('txtQtyAll'), v('txtRandomAll'), v('txtValidDateAll_txtBeginDate'),
             v('txtValidDateAll_txtEndDate'), v('ddlStatusAll'), v('ddlCertTypeAll'), v('txtVipNums'), v('txtMemo'),
             _el('txtUcBranchNo_txtShow') ? v('txtUcBranchNo_txtShow') : '');
-        var codes = { '6': '券面金额必须大于0！', '1': '请输入起始号码！', '2': '请输入步长！', '3': '请输入数量！', '7': '请输入每人张数！',
-            '4': '礼券号长度不能超过20位！', '9': '数量必须等于所选会员数乘以每人张数！',
-            '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
-        alert(r.error ? r.error.Message : codes[r.value] || r.value);
+        alert(giftBatchAnswer(r));
         return false;
     }
 </script>

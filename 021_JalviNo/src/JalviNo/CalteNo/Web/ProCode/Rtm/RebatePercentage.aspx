@@ -19,20 +19,8 @@
     <br />日期：<uc:UCOperDate ID="ucOperDateStart" runat="server" />
     分店：<uc:UCBranchNo ID="ucWarehouse" runat="server" UCBaseType="Branch" />
     计算日期：<asp:TextBox ID="txtRunDay" runat="server" />
-    <asp:Button ID="btnSave" runat="server" Text="保存" OnClientClick="return saveDeduct();" />
+    <asp:Button ID="btnSave" runat="server" Text="保存" OnClientClick="return saveDeduct(ProCode_Rtm_RebatePercentage, '所选期间没有需要计算的数据!', [_el('RadioButton5').checked]);" />
     </div>
-<script type="text/javascript">
-    // 保存: the period's distribution lines (CheckSaleFlow), a run number (GetDudctSheetNo), then the run (RunDeduct).
-    function saveDeduct() {
-        var page = ProCode_Rtm_RebatePercentage, begin = document.getElementById('ucOperDateStart_txtBeginDate').value,
-            end = document.getElementById('ucOperDateStart_txtEndDate').value, branch = document.getElementById('ucWarehouse_txtNO').value;
-        if (page.CheckSaleFlow(begin, end, branch).value == '0') { alert('所选期间没有需要计算的数据!'); return false; }
-        var no = page.GetDudctSheetNo(begin, end).value;
-        if (!no) { alert('生成提成单号失败!'); return false; }
-        alert(page.RunDeduct(begin, end, branch, no, begin, end, document.getElementById('RadioButton5').checked).value == 'true' ? '计算完成!' : '计算失败!');
-        return false;
-    }
-</script>
 </form>
 </body>
 </html>
