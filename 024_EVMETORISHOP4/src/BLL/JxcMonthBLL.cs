@@ -8,8 +8,8 @@ namespace EVMETOR.ISHOP4.BLL
 {
     /// <summary>
     /// 进销存月结 (t_da_jxc_month): closes a month (period yyyyMM) per branch and item from the day sums
-    /// (t_da_jxc_daysum); the opening quantity is the closing quantity of the month before, the closing one
-    /// opening + sales in and out as the day sums hold them. Also the branch lists the balance pages offer.
+    /// (t_da_jxc_daysum) and the sheets approved in it; the opening quantity is the closing quantity of the month before, the
+    /// closing one opening + purchases and deliveries in - deliveries out, losses and sales. Also the branch lists the balance pages offer.
     /// </summary>
     public class JxcMonthBLL
     {

@@ -19,8 +19,9 @@ namespace EVMETOR.ISHOP4.BLL
 
         /// <summary>
         /// Computes each salesman's commission on the sales between the dates of the branches like
-        /// <paramref name="branchPattern"/>: a goods' own rate (t_bd_deduct_item_set) first, else its class's
-        /// (t_bd_duduct_cls_set), else its brand's (t_bd_duduct_brand_set), in percent of the sale amount (returns
+        /// <paramref name="branchPattern"/> by 提成设置's 业务方式 (deduct_type 1 按商品, 2 按类别, 3 按品牌: that rate only; 0 综合:
+        /// a goods' own rate (t_bd_deduct_item_set) first, else its class's (t_bd_duduct_cls_set), else its brand's
+        /// (t_bd_duduct_brand_set)), in percent of the sale amount (returns
         /// negative), a goods' rate of type 实收价格 (dpfm_type 1) an amount per unit sold; goods kept out of commission
         /// and sales without a salesman count nothing. The run's rows replace
         /// those of the same run number.
@@ -28,6 +29,7 @@ namespace EVMETOR.ISHOP4.BLL
         public void RunDuduct(string beginDate, string endDate, string branchPattern, string deductNo, string operId, string from, string to)
         {
             DateTime begin = Convert.ToDateTime(beginDate).Date, end = Convert.ToDateTime(endDate).Date.AddDays(1);
+            string deductType = PubClass.GetSystemValue("deduct_type", "0");
             DataTable sales = RmSql.Query("select f.branch_no, f.sale_man, f.item_no, sum(case when f.sell_way = 'B' then -f.sale_money else f.sale_money end) as sale_amt, "
                 + "sum(case when f.sell_way = 'B' then -f.sale_qnty else f.sale_qnty end) as sale_qty, "
                 + "(select max(s.dpfm_type) from t_bd_deduct_item_set s where s.branch_no = f.branch_no and s.item_no = f.item_no and s.item_rate is not null) as dpfm_type, "
@@ -40,11 +42,14 @@ namespace EVMETOR.ISHOP4.BLL
             var st = new List<KeyValuePair<string, SqlParameter[]>> { RmSql.St("delete from t_bd_deduct_result where deduct_no = @p0 and branch_no like @p1", deductNo, branchPattern) };
             foreach (DataRow r in sales.Rows)
             {
-                object rate = r["item_rate"] != DBNull.Value ? r["item_rate"] : r["cls_rate"] != DBNull.Value ? r["cls_rate"] : r["brand_rate"];
+                string column = deductType == "1" ? "item_rate" : deductType == "2" ? "cls_rate" : deductType == "3" ? "brand_rate"
+                    : r["item_rate"] != DBNull.Value ? "item_rate" : r["cls_rate"] != DBNull.Value ? "cls_rate" : "brand_rate";
+                object rate = r[column];
                 if (rate == DBNull.Value) continue;
+                bool perUnit = column == "item_rate" && RmSql.Str(r["dpfm_type"]) == "1";
                 decimal amount = RmSql.Dec(r["sale_amt"]);
                 st.Add(RmSql.St("insert into t_bd_deduct_result (deduct_no, branch_no, sale_id, item_no, sale_amt, deduct_rate, deduct_amt, begin_date, end_date, oper_id, oper_date) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)",
-                    deductNo, RmSql.Str(r["branch_no"]), RmSql.Str(r["sale_man"]), RmSql.Str(r["item_no"]), amount, RmSql.Dec(rate), Math.Round(RmSql.Str(r["dpfm_type"]) == "1" ? RmSql.Dec(r["sale_qty"]) * RmSql.Dec(rate) : amount * RmSql.Dec(rate) / 100, 2), begin, end.AddDays(-1), operId, DateTime.Now));
+                    deductNo, RmSql.Str(r["branch_no"]), RmSql.Str(r["sale_man"]), RmSql.Str(r["item_no"]), amount, RmSql.Dec(rate), Math.Round(perUnit ? RmSql.Dec(r["sale_qty"]) * RmSql.Dec(rate) : amount * RmSql.Dec(rate) / 100, 2), begin, end.AddDays(-1), operId, DateTime.Now));
             }
             DAL.DBHelper.ExecuteSqlTran(st);
         }
