@@ -463,13 +463,14 @@ public class ProCode_Rtm_RegisteKLKLShop : BasePage
             txtBranchNo.objNo.Enabled = false;
             txtBranchNo.ctlEnabled = false;
         }
+        // the form's boxes are on the page only while the popup shows (a save that closes it still comes here)
         if (txtBranchNo.objNo.Enabled)
         {
-            ScriptManager.RegisterStartupScript(this.Page, Page.GetType(), "MyImgClick", "if(document.getElementById('hidImgClick').value != ''){ document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick = document.getElementById('hidImgClick').value;};", true);           
+            ScriptManager.RegisterStartupScript(this.Page, Page.GetType(), "MyImgClick", "if(document.getElementById('hidImgClick') != null && document.getElementById('hidImgClick').value != ''){ document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick = document.getElementById('hidImgClick').value;};", true);           
         }
         else
         {
-            ScriptManager.RegisterStartupScript(this.Page, Page.GetType(), "MyImgClick", "if(document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick != null){ document.getElementById('hidImgClick').value=document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick;document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick = '';};", true);           
+            ScriptManager.RegisterStartupScript(this.Page, Page.GetType(), "MyImgClick", "if(document.getElementById('hidImgClick') != null && document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick != null){ document.getElementById('hidImgClick').value=document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick;document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick = '';};", true);           
         }
     }
     #endregion 私有方法 

@@ -831,13 +831,14 @@ public partial class ProCode_Rtm_RegistePOSNo : BasePage
         // The lookup image's onclick is stashed in hidImgClick when disabling and put back when
         // enabling. The same script key is used in both branches, so only one of the two runs per
         // request.
+        // the form's boxes are on the page only while the popup shows (a save that closes it still comes here)
         if (txtBranchNo.objNo.Enabled)
         {
-            ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "MyImgClick", "if(document.getElementById('hidImgClick').value != ''){ document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick = document.getElementById('hidImgClick').value;};", true);
+            ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "MyImgClick", "if(document.getElementById('hidImgClick') != null && document.getElementById('hidImgClick').value != ''){ document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick = document.getElementById('hidImgClick').value;};", true);
         }
         else
         {
-            ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "MyImgClick", "if(document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick != null){ document.getElementById('hidImgClick').value=document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick;document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick = '';};", true);
+            ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "MyImgClick", "if(document.getElementById('hidImgClick') != null && document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick != null){ document.getElementById('hidImgClick').value=document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick;document.getElementById('" + txtBranchNo.objImage.ClientID + "').onclick = '';};", true);
         }
     }
     #endregion

@@ -1088,3 +1088,11 @@ function giftBatchAnswer(r) {
         '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
     return r.error ? r.error.Message : codes[r.value] || r.value;
 }
+
+/* A page's 返回/关闭: a page in a dialog layer closes it (close); a menu page, the main frame's content, goes back to the
+   home page (a page opened on its own closes its window). */
+function CloseTabPage() {
+    var frame = window.top !== window ? window.top.document.getElementById('mainContent') : null;
+    if (frame && frame.contentWindow === window) frame.src = _root + 'MainPage/Home.aspx';
+    else window.close();
+}

@@ -14,15 +14,6 @@
     <div>重复新密码：<asp:TextBox ID="txtNewPwd2" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Label ID="lblDemo" runat="server"></asp:Label>
-<script type="text/javascript">
-    /* The page's own tab closes: the main frame's content area goes back to its home page (a page opened on its
-       own closes its window). */
-    function CloseTabPage() {
-        var frame = window.top !== window ? window.top.document.getElementById('mainContent') : null;
-        if (frame) frame.src = '/MainPage/Home.aspx';
-        else window.close();
-    }
-</script>
 </form>
 </body>
 </html>

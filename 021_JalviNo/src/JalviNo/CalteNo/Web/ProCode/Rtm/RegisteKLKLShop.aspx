@@ -10,7 +10,7 @@
     <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     </div>
     <asp:TextBox ID="hidOpenUrl" runat="server" Style="display: none" />
     <asp:TextBox ID="hidSheet_No" runat="server" Style="display: none" />
@@ -20,7 +20,7 @@
     关键字：<asp:TextBox ID="txtKeyword" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvKLKLList" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvKLKLList_RowDataBound" OnBind="gvKLKLList_Bind">
+    <tc3:GridViewEx ID="gvKLKLList" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvKLKLList_RowDataBound" OnBind="gvKLKLList_Bind" data-selbox="hidBranchNo,hidShopId" data-selcol="1,3">
     <Columns>
         <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
         <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="门店编号" />

@@ -12,7 +12,7 @@
     <button type="button" id="btnApprove" runat="server" OnServerClick="btnApprove_Click">审核</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     </div>
     <asp:TextBox ID="hidOpenUrl" runat="server" Style="display: none" />
     <asp:TextBox ID="hidSheet_No" runat="server" Style="display: none" />
@@ -24,7 +24,7 @@
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <asp:Label ID="lblMicroTip" runat="server" Visible="false"></asp:Label>
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvPOSList" runat="server" AutoGenerateColumns="False" OnBind="gvPOSList_Bind" OnRowDataBound="gvPOSList_RowDataBound">
+    <tc3:GridViewEx ID="gvPOSList" runat="server" AutoGenerateColumns="False" OnBind="gvPOSList_Bind" OnRowDataBound="gvPOSList_RowDataBound" data-selbox="hidBranchNo,hidPosId" data-selcol="1,3">
     <Columns>
         <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
         <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="门店编号" />
@@ -50,7 +50,7 @@
     <asp:Panel ID="panelHeader" runat="server">
     <asp:Label ID="lblClsTitle" runat="server">POS机</asp:Label>
     </asp:Panel>
-    分店：<uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" />
+    分店：<uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" PageName="RegistePosNo" HidButtonID="ctl00_MPContent_hidStoreChange" />
     <input type="hidden" id="hidImgClick" />
     POS机号：<asp:TextBox ID="txtPosID" runat="server" />
     POS机名称：<asp:TextBox ID="txtPosName" runat="server" />
