@@ -198,7 +198,7 @@ public partial class ProCode_Adm_macApproval : BasePage
             HtmlInputCheckBox chkShow = (HtmlInputCheckBox)gvMac.Rows[i].FindControl("chkMacGrant");
             if (chkShow.Checked)
             {
-                TextBox txtMacNo = (TextBox)gvMac.Rows[i].Cells[3].Controls[0].Controls[0].Controls[0].Controls[0];
+                TextBox txtMacNo = (TextBox)gvMac.Rows[i].Cells[3].Controls[0];
                 macs += chkShow.Value.Trim() + "," + txtMacNo.Text.Trim() + "|";
             }
         }

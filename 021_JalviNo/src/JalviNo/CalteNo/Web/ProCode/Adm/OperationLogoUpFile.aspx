@@ -9,7 +9,7 @@
     <asp:FileUpload ID="FileUpload1" runat="server" />
     <asp:TextBox ID="hidUpType" runat="server" Style="display: none" />
     <input type="button" id="btnUpload" runat="server" value="上传" OnServerClick="btnUpload_ServerClick" />
-    <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
 </form>
 </body>
 </html>
