@@ -21,9 +21,9 @@
     统计天数：<asp:TextBox ID="txtDays" runat="server" />
     取前几名：<asp:TextBox ID="txtTop" runat="server" />
     <asp:Button ID="btnAuto" runat="server" OnClick="btnAuto_Click" Text="自动生成" />
-    <asp:Button ID="btnAddfBF" runat="server" Text="新增" />
+    <asp:Button ID="btnAddfBF" runat="server" Text="新增" OnClientClick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&amp;HidButtonID=btnItemSelect','dialogWidth=800px;dialogHeight=480px;title=商品选择','HSelectItems');return false;" />
     <asp:Button ID="btnDelBF" runat="server" OnClick="btnDelBF_ServerClick" Text="删除" />
-    <tc3:GridViewEx ID="gvBF" runat="server" OnCellEdit="gvBF_CellEdit" AutoGenerateColumns="False">
+    <tc3:GridViewEx ID="gvBF" runat="server" OnCellEdit="gvBF_CellEdit" AutoGenerateColumns="False" data-selbox="hidBFNO" data-selcol="0">
     <Columns>
         <tc3:BoundFieldEx ColName="rownumber" DataField="rownumber" HeaderText="行号" />
         <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="商品编码" />

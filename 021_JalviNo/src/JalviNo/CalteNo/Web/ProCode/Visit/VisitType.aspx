@@ -19,7 +19,7 @@
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvItemFabric" runat="server" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound" AutoGenerateColumns="False">
+    <tc3:GridViewEx ID="gvItemFabric" runat="server" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound" OnRowCreated="gvItemCls_gvItemFabric" AutoGenerateColumns="False">
     <Columns>
         <tc3:HyperLinkFieldEx ColName="visit_typeno" DataTextField="visit_typeno" HeaderText="回访类型编码" />
         <tc3:BoundFieldEx ColName="visit_type" DataField="visit_type" HeaderText="回访类型名称" />

@@ -19,5 +19,18 @@
     <asp:Chart ID="Chart7" runat="server"><ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas></asp:Chart>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
-    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt" runat="server" OnBind="gvRpt_Bind" AutoGenerateColumns="False">
+    <Columns>
+        <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="卡ID" />
+        <tc3:BoundFieldEx ColName="card_no" DataField="card_no" HeaderText="卡号" />
+        <tc3:BoundFieldEx ColName="vip_name" DataField="vip_name" HeaderText="姓名" />
+        <tc3:BoundFieldEx ColName="mobile" DataField="mobile" HeaderText="手机" />
+        <tc3:BoundFieldEx ColName="visit_type" DataField="visit_type" HeaderText="回访类型" />
+        <tc3:BoundFieldEx ColName="visit_subject" DataField="visit_subject" HeaderText="回访主题" />
+        <tc3:BoundFieldEx ColName="visit_date" DataField="visit_date" HeaderText="回访日期" DataFormatString="{0:yyyy-MM-dd}" />
+        <tc3:BoundFieldEx ColName="visit_status" DataField="visit_status" HeaderText="回访状态" />
+        <tc3:BoundFieldEx ColName="visit_content" DataField="visit_content" HeaderText="回访内容" />
+        <tc3:BoundFieldEx ColName="visit_id" DataField="visit_id" HeaderText="回访单号" />
+    </Columns>
+    </tc3:GridViewEx>
 </asp:Content>
