@@ -19,7 +19,7 @@
     编码/名称：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="hidQuery" runat="server" OnClick="hidQuery_Click" Text="查询" />
     <asp:CheckBox ID="ckbNoItem" runat="server" OnCheckedChanged="ckbNoItem_CheckedChanged" AutoPostBack="True" Text="不含商品" Visible="false" />
-    <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
     <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
     <tc3:GridViewEx ID="gvBaseCode" runat="server" OnRowDataBound="gvBaseCode_RowDataBound" OnSorting="gvBaseCode_Sorting" OnPageIndexChanging="gvBaseCode_PageIndexChanging" AutoGenerateColumns="False" OnBind="gvBaseCode_Bing">
         <Columns>

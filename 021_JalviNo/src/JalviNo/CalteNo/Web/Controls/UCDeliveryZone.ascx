@@ -26,7 +26,7 @@
 <h3><asp:Label ID="lblPopColor" runat="server">选择花色</asp:Label></h3>
 花色：<asp:TextBox ID="txtQuery" runat="server" />
 <asp:Button ID="btnQuery" runat="server" Text="查询" />
-色组：<select id="lstColorGroup" runat="server"></select>
+色组：<select id="lstColorGroup" runat="server" onserverchange="lstColorGroup_SelectedIndexChanged"></select>
 <asp:Button ID="btnColorChk" runat="server" OnClick="btnColorChk_Click" Text="选中" />
 <asp:Button ID="btnColorChkAll" runat="server" OnClick="btnColorChkAll_Click" Text="选中色组" />
 <asp:Button ID="btnColorClose" runat="server" OnClick="btnColorClose_Click" Text="关闭" />

@@ -7,4 +7,3 @@
 <asp:Button ID="btnUpPic" runat="server" OnClick="btnUpLogoPic_Click" Text="上传" />
 <asp:Button ID="btnDelPic" runat="server" OnClick="btnlogo_Click" Text="删除" />
 <asp:Button ID="btnUpLogoPic" runat="server" OnClick="btnUpLogoPic_Click" Text="上传" Style="display: none" />
-<asp:Button ID="btnlogo" runat="server" OnClick="btnlogo_Click" Text="删除" Style="display: none" />

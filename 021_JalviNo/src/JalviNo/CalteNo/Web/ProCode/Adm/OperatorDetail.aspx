@@ -128,7 +128,7 @@
     <asp:CheckBox ID="r6" runat="server" Text="配送价" /></div>
     <div>列设置来源操作员：<uc:UCBaseCode ID="srcOperId" runat="server" UCBaseType="Oper" /></div>
     <div>区域：<uc:UCBaseCode ID="txtBranchArea" runat="server" UCBaseType="BranchArea" /></div>
-    <div>机构：<uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" /></div>
+    <div>机构：<uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" HidButtonID="hidGetArea" /></div>
     <div>整单折扣率：<asp:TextBox ID="txtCashierDctAll" runat="server" /></div>
     <div>单品折扣率：<asp:TextBox ID="txtCashierDctOne" runat="server" /></div>
     <div>二级密码：<asp:TextBox ID="txtConfirmPwd" runat="server" /></div>

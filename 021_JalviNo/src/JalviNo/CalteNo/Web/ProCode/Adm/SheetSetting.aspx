@@ -14,8 +14,8 @@
     <asp:RadioButton ID="rodSheetViewControlN" runat="server" GroupName="rodSheetViewControl" Text="不启用" /></div>
     <div>单据数量金额：<asp:RadioButton ID="rdoQtyAmtY" runat="server" GroupName="rdoQtyAmt" Text="是" />
     <asp:RadioButton ID="rdoQtyAmtN" runat="server" GroupName="rdoQtyAmt" Text="否" /></div>
-    <div>隐藏大额单据字符数量：<asp:RadioButton ID="rdoSheetNoShowLargeY" runat="server" GroupName="rdoSheetNoShowLarge" Text="是" />
-    <asp:RadioButton ID="rdoSheetNoShowLargeN" runat="server" GroupName="rdoSheetNoShowLarge" Text="否" /></div>
+    <div>隐藏大额单据字符数量：<asp:RadioButton ID="rdoSheetNoShowLargeY" runat="server" AutoPostBack="True" OnCheckedChanged="rdoSheetNoShowLarge_CheckedChanged" GroupName="rdoSheetNoShowLarge" Text="是" />
+    <asp:RadioButton ID="rdoSheetNoShowLargeN" runat="server" AutoPostBack="True" OnCheckedChanged="rdoSheetNoShowLarge_CheckedChanged" GroupName="rdoSheetNoShowLarge" Text="否" /></div>
     <div>禁止编辑大额单据数量：<asp:RadioButton ID="rdoEditLargeQtyY" runat="server" GroupName="rdoEditLargeQty" Text="是" />
     <asp:RadioButton ID="rdoEditLargeQtyN" runat="server" GroupName="rdoEditLargeQty" Text="否" /></div>
     <div>后台单据POS打印字体大小：<asp:TextBox ID="txtSheetPosPrintFontSize" runat="server" /></div>
@@ -25,8 +25,8 @@
     <div>条码金额精度：<asp:TextBox ID="txtFreshAmt" runat="server" /></div>
     <div>条码重量精度：<asp:TextBox ID="txtFreshWgt" runat="server" /></div>
     <div>条码计数精度：<asp:TextBox ID="txtFreshQty" runat="server" /></div>
-    <div>条码格式为“标识+PLU码+重量”：<asp:RadioButton ID="rdoCodeFmtY" runat="server" GroupName="rdoCodeFmt" Text="启用" />
-    <asp:RadioButton ID="rdoCodeFmtN" runat="server" GroupName="rdoCodeFmt" Text="不启用" /></div>
+    <div>条码格式为“标识+PLU码+重量”：<asp:RadioButton ID="rdoCodeFmtY" runat="server" AutoPostBack="True" OnCheckedChanged="rdoCodeFmt_CheckedChanged" GroupName="rdoCodeFmt" Text="启用" />
+    <asp:RadioButton ID="rdoCodeFmtN" runat="server" AutoPostBack="True" OnCheckedChanged="rdoCodeFmt_CheckedChanged" GroupName="rdoCodeFmt" Text="不启用" /></div>
     <div>电子秤条码标识长度：<asp:TextBox ID="txtWgtLen" runat="server" /></div>
     <div>称重商品小计金额小数位后：<asp:TextBox ID="txtWgtxsw" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />

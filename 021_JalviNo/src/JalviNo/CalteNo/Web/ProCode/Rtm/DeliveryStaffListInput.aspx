@@ -19,7 +19,7 @@
     <asp:CheckBox ID="chkInsert" runat="server" Text="连续新增" />
     <asp:Label ID="lbInfo" runat="server"></asp:Label>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
-    <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
     </div>
 </form>
 </body>

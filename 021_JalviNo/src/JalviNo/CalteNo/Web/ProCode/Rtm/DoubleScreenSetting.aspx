@@ -52,7 +52,7 @@
     适用分店：<uc:UCBaseCode ID="txtTo" runat="server" UCBaseType="BranchList" />
     广告内容：<asp:TextBox ID="txtGGContent" runat="server" />
     <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" Text="确定" />
-    <asp:Button ID="btnBack" runat="server" Text="返回" />
+    <asp:Button ID="btnBack" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
     </asp:Panel>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="Button2" runat="server" Text="Button2" Style="display: none" />

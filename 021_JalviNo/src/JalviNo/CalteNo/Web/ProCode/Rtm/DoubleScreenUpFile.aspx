@@ -12,7 +12,7 @@
     <asp:TextBox ID="hidBFExistNames" runat="server" Style="display: none" />
     <asp:TextBox ID="hidIsModify" runat="server" Style="display: none" />
     <input type="button" id="btnUpload" runat="server" OnServerClick="btnUpload_ServerClick" value="上传" />
-    <asp:Button ID="btnBFClose" runat="server" Text="关闭" />
+    <asp:Button ID="btnBFClose" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
 </form>
 </body>
 </html>

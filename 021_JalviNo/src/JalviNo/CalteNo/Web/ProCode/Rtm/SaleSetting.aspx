@@ -369,7 +369,7 @@
     <div>前台促销选择赠品/礼券时允许修改赠送数量：<asp:RadioButton ID="rdoAndroidModifyQtyWhenSendY" runat="server" GroupName="rdoAndroidModifyQtyWhenSend" Text="是" />
     <asp:RadioButton ID="rdoAndroidModifyQtyWhenSendN" runat="server" GroupName="rdoAndroidModifyQtyWhenSend" Text="否" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
-    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:Button ID="Button2" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
 <script type="text/javascript">
     /* After a save the options that depend on a radio are open or closed again as the page opens them (GetData):
        the per-kind stock boxes follow 销售零(负)库存商品, the prompts follow their 弹出 radios, the member-number
