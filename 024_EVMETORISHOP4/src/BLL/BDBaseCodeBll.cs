@@ -136,9 +136,10 @@ namespace EVMETOR.ISHOP4.BLL
             return SelectTable(typeNo, "");
         }
 
+        /// <summary>The code type of the count types (JC), their parent (columns type_name, type_no, as SelectAllCode).</summary>
         public DataTable GetJCCode()
         {
-            return SelectTable("JC", "");
+            return DBHelper.GetData("SELECT type_name, type_no FROM t_bd_basecode_type WHERE type_no = @type_no", P("@type_no", "JC"));
         }
 
         /// <summary>The service grant kinds (服务权限, type SG) for the operator page.</summary>

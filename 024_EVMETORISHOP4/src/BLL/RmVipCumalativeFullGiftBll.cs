@@ -28,27 +28,37 @@ namespace EVMETOR.ISHOP4.BLL
             }
         }
 
-        /// <summary>The buy rows (isSend false) or the gift rows (true).</summary>
+        /// <summary>The buy rows (isSend false) with the range's own columns, or the gift rows (true), which are goods.</summary>
         public DataTable GetDetail(string sheetNo, string rangeFlag, bool isSend)
         {
-            return Named(sheetNo, isSend ? "1" : "0");
+            return OwnColumns(Named(sheetNo, isSend ? "1" : "0"), isSend ? "I" : rangeFlag);
+        }
+
+        /// <summary>The page marks its gift rows with var_value 2 (buy rows 0): they are saved as the gift rows (send_flag "1").</summary>
+        public override bool SavaData(t_rm_vipcumalativefullgift_master m, DataTable rows, ref string msg)
+        {
+            foreach (DataRow r in rows.Select("var_value = 2"))
+            {
+                r["send_flag"] = "1";
+            }
+            return base.SavaData(m, rows, ref msg);
         }
 
         public string GetPApproveFlag(string sheetNo)
         {
-            return RmSql.Str(RmSql.Scalar("select isnull(p_approve_flag, '0') from t_rm_vipcumalativefullgift_master where sheet_no = @p0", sheetNo));
+            return RmSql.Str(RmSql.Scalar("select isnull(p_approve_flag, '0') from t_rm_vipcumalativefullgift_master where sheet_no = @p0", StoredSheetNo(sheetNo)));
         }
 
         /// <summary>挂起: suspends an approved sheet.</summary>
         public bool GqSheet(string sheetNo, string operId)
         {
-            return RmSql.Exec("update t_rm_vipcumalativefullgift_master set p_approve_flag = '1' where sheet_no = @p0 and approve_flag = '1' and isnull(p_approve_flag, '0') <> '1'", sheetNo) > 0;
+            return RmSql.Exec("update t_rm_vipcumalativefullgift_master set p_approve_flag = '1' where sheet_no = @p0 and approve_flag = '1' and isnull(p_approve_flag, '0') <> '1'", StoredSheetNo(sheetNo)) > 0;
         }
 
         /// <summary>恢复: resumes a suspended sheet.</summary>
         public bool HfSheet(string sheetNo, string operId)
         {
-            return RmSql.Exec("update t_rm_vipcumalativefullgift_master set p_approve_flag = '0' where sheet_no = @p0 and approve_flag = '1' and p_approve_flag = '1'", sheetNo) > 0;
+            return RmSql.Exec("update t_rm_vipcumalativefullgift_master set p_approve_flag = '0' where sheet_no = @p0 and approve_flag = '1' and p_approve_flag = '1'", StoredSheetNo(sheetNo)) > 0;
         }
 
         /// <summary>The sheet needs a buy quantity, a gift quantity, buy rows and gift rows; the first fault in <paramref name="msg"/>.</summary>

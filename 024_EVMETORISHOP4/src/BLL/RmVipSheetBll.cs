@@ -32,6 +32,15 @@ namespace EVMETOR.ISHOP4.BLL
             return dic != null && dic.TryGetValue(key, out v) && v != null ? v.Trim() : "";
         }
 
+        /// <summary>
+        /// The sheet number as stored: the lists show it split by "-" (SIFunctions.FormatSheetNo), and a row's click
+        /// hands it on so to their approve, stop, suspend and delete.
+        /// </summary>
+        protected static string StoredSheetNo(string sheetNo)
+        {
+            return (sheetNo ?? "").Replace("-", "");
+        }
+
         /// <summary>The list's columns: the master's (m) and its maker's name (o.oper_name).</summary>
         protected virtual string ListColumns { get { return "m.*, o.oper_name"; } }
 
@@ -57,7 +66,7 @@ namespace EVMETOR.ISHOP4.BLL
 
         public string GetApproveFlag(string sheetNo)
         {
-            return RmSql.Str(RmSql.Scalar("select approve_flag from " + _master + " where sheet_no = @p0", sheetNo));
+            return RmSql.Str(RmSql.Scalar("select approve_flag from " + _master + " where sheet_no = @p0", StoredSheetNo(sheetNo)));
         }
 
         /// <summary>The sheet's rows ("" gives an empty table of the same columns).</summary>
@@ -72,7 +81,12 @@ namespace EVMETOR.ISHOP4.BLL
         /// </summary>
         public DataTable GetDetail(string sheetNo, string rangeFlag)
         {
-            DataTable dt = Named(sheetNo, null);
+            return OwnColumns(Named(sheetNo, null), rangeFlag);
+        }
+
+        /// <summary>The rows with only the range's own columns of goods (I), class (C) or brand (B).</summary>
+        protected static DataTable OwnColumns(DataTable dt, string rangeFlag)
+        {
             string[] own;
             switch ((rangeFlag ?? "").Trim().ToUpper())
             {
@@ -99,7 +113,7 @@ namespace EVMETOR.ISHOP4.BLL
         /// Saves the sheet and its rows (code from item_no, cls_no, brand_no or var_code; value from var_value or price),
         /// replacing what it had; an approved or stopped sheet is refused.
         /// </summary>
-        public bool SavaData(TMaster m, DataTable rows, ref string msg)
+        public virtual bool SavaData(TMaster m, DataTable rows, ref string msg)
         {
             string sheetNo = RmSql.Str(typeof(TMaster).GetProperty("sheet_no").GetValue(m, null));
             string flag = GetApproveFlag(sheetNo);
@@ -130,19 +144,20 @@ namespace EVMETOR.ISHOP4.BLL
         /// <summary>Approves a new sheet ("0" to "1"); any other state is refused.</summary>
         public bool ApproveSheet(string sheetNo, string operId)
         {
-            return RmSql.Exec("update " + _master + " set approve_flag = '1', confirm_man = @p1, confirm_date = @p2 where sheet_no = @p0 and approve_flag = '0'", sheetNo, operId, DateTime.Now) > 0;
+            return RmSql.Exec("update " + _master + " set approve_flag = '1', confirm_man = @p1, confirm_date = @p2 where sheet_no = @p0 and approve_flag = '0'", StoredSheetNo(sheetNo), operId, DateTime.Now) > 0;
         }
 
         /// <summary>Stops an approved sheet ("1" to "2").</summary>
         public bool StopSheet(string sheetNo, string operId)
         {
-            return RmSql.Exec("update " + _master + " set approve_flag = '2', stop_man = @p1, stop_date = @p2 where sheet_no = @p0 and approve_flag = '1'", sheetNo, operId, DateTime.Now) > 0;
+            return RmSql.Exec("update " + _master + " set approve_flag = '2', stop_man = @p1, stop_date = @p2 where sheet_no = @p0 and approve_flag = '1'", StoredSheetNo(sheetNo), operId, DateTime.Now) > 0;
         }
 
         /// <summary>Deletes a sheet not yet approved.</summary>
         public bool DeleteSheet(string sheetNo)
         {
             if (GetApproveFlag(sheetNo) != "0") return false;
+            sheetNo = StoredSheetNo(sheetNo);
             string err = "";
             return RmSql.Tran(new List<KeyValuePair<string, SqlParameter[]>>
             {
@@ -154,14 +169,14 @@ namespace EVMETOR.ISHOP4.BLL
         /// <summary>How many branches the sheet covers.</summary>
         public int IsBranchList(string sheetNo)
         {
-            return BdSql.Split(RmSql.Str(RmSql.Scalar("select branch_list from " + _master + " where sheet_no = @p0", sheetNo))).Length;
+            return BdSql.Split(RmSql.Str(RmSql.Scalar("select branch_list from " + _master + " where sheet_no = @p0", StoredSheetNo(sheetNo)))).Length;
         }
 
         /// <summary>The sheet's branches outside the area manager's area (t_sys_operator.area_no); 0 when he manages them all.</summary>
         public int GetContainBranchList(string operId, string sheetNo)
         {
             string area = RmSql.Str(RmSql.Scalar("select area_no from t_sys_operator where oper_id = @p0", operId));
-            string[] branches = BdSql.Split(RmSql.Str(RmSql.Scalar("select branch_list from " + _master + " where sheet_no = @p0", sheetNo)));
+            string[] branches = BdSql.Split(RmSql.Str(RmSql.Scalar("select branch_list from " + _master + " where sheet_no = @p0", StoredSheetNo(sheetNo))));
             if (branches.Length == 0) return 0;
             var ps = new List<SqlParameter> { new SqlParameter("@area", area + "%") };
             return Convert.ToInt32(DAL.DBHelper.GetSingle("select count(1) from t_bd_branch_info where branch_no in (" + RmSql.In("b", branches, ps) + ") and isnull(branch_clsno, '') not like @area", ps.ToArray()));

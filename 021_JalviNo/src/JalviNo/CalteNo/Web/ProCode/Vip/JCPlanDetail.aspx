@@ -40,9 +40,10 @@
     </tc3:GridViewEx>
     </div>
     <div id="divBlock2" style="display: none">
-    <div><asp:Button ID="ImgGridMoreBrand" runat="server" Text="选择商品" /> <asp:Button ID="ImgGridBrandDelete" runat="server" Text="删除" /></div>
-    <tc3:GridViewEx ID="gvStandard" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind">
+    <div><asp:Button ID="ImgGridMoreBrand" runat="server" Text="选择商品" OnClientClick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&amp;HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=选择商品','hidtxtSelects');return false;" /> <asp:Button ID="ImgGridBrandDelete" runat="server" OnClick="btnRowDelete_Click" Text="删除" /></div>
+    <tc3:GridViewEx ID="gvStandard" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" data-selbox="hidIsDeleteRow" data-selcol="0">
         <Columns>
+            <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
             <tc3:EditCellField ColName="item_no" DataField="ITEM_NO" HeaderText="货号" />
             <tc3:BoundFieldEx ColName="item_name" DataField="ITEM_NAME" HeaderText="商品名称" />
             <tc3:EditCellField ColName="consume_deduct" DataField="CONSUME_DEDUCT" HeaderText="扣减次数" />
@@ -59,9 +60,10 @@
     </tc3:GridViewEx>
     </div>
     <div id="divBlock3" style="display: none">
-    <div><asp:Button ID="ImgGridMoreBrandPro" runat="server" Text="选择商品" /> <asp:Button ID="ImgGridBrandDeletePro" runat="server" Text="删除" /></div>
-    <tc3:GridViewEx ID="gvItemPro" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvItemPro_CellEdit" OnBind="gvItemPro_Bind">
+    <div><asp:Button ID="ImgGridMoreBrandPro" runat="server" Text="选择商品" OnClientClick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&amp;HidButtonID=hidbtnSelectsPro','dialogWidth=800px;dialogHeight=480px;title=选择商品','hidtxtSelectsPro');return false;" /> <asp:Button ID="ImgGridBrandDeletePro" runat="server" OnClick="btnRowDeletePro_Click" Text="删除" /></div>
+    <tc3:GridViewEx ID="gvItemPro" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvItemPro_CellEdit" OnBind="gvItemPro_Bind" data-selbox="hidIsDeleteRow" data-selcol="0">
         <Columns>
+            <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
             <tc3:EditCellField ColName="item_no" DataField="ITEM_NO" HeaderText="货号" />
             <tc3:BoundFieldEx ColName="item_name" DataField="ITEM_NAME" HeaderText="商品名称" />
             <tc3:EditCellField ColName="valid_price" DataField="VALID_PRICE" HeaderText="提成" />
@@ -90,8 +92,6 @@
     <asp:HiddenField ID="hidNewSelBranchName" runat="server" />
     <asp:Button ID="hidSBBtnSelectNewBranch" runat="server" Style="display: none" OnClick="hidSBBtnSelectNewBranch_Click" Text="添加门店" />
     <asp:Button ID="hidUBBtnSelectNewBranch" runat="server" Style="display: none" OnClick="hidUBBtnSelectNewBranch_Click" Text="添加门店" />
-    <asp:Button ID="btnRowDelete" runat="server" Style="display: none" OnClick="btnRowDelete_Click" Text="删除行" />
-    <asp:Button ID="btnRowDeletePro" runat="server" Style="display: none" OnClick="btnRowDeletePro_Click" Text="删除行" />
 </form>
 </body>
 </html>

@@ -117,7 +117,7 @@
             <div class="DataGridFixed" id="SheetDetailDiv">
                 <tc3:GridViewEx ID="gvSheetQuery" runat="server" AutoGenerateColumns="False" BackColor="White"
                     BorderColor="#EEEEEE" BorderStyle="Solid" BorderWidth="1px" CellPadding="1" CellSpacing="1"
-                    GridLines="Both" Width="100%" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound">
+                    GridLines="Both" Width="100%" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound" data-selbox="ctl00_hidSheet_No" data-selcol="0">
                     <Columns>
                         <tc3:HyperLinkFieldEx ColName="sheet_no" DataTextField="sheet_no" HeaderText="单据号" SortExpression="sheet_no">
                             <HeaderStyle Width="80px" HorizontalAlign="Center" />

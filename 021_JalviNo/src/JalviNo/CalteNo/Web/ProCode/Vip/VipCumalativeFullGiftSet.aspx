@@ -33,20 +33,20 @@
     <div>备注：<asp:TextBox ID="txtMemo" runat="server" /></div>
     <div>终止日期：<asp:TextBox ID="txtStopDate" runat="server" /></div>
     <div>分店：<asp:TextBox ID="txtBranchList" runat="server" /></div>
-    <asp:Button ID="btnNO" runat="server" Text="选择分店" />
+    <asp:Button ID="btnNO" runat="server" Text="选择分店" OnClientClick="SelectBranchWindows2();return false;" />
     <div>PLUS会员：<uc:UCBaseCode ID="txtPlusNo" runat="server" /></div>
     </div>
     <div id="divPromoteDetail" style="display: none">
     <asp:Image ID="Image4" runat="server" />
-    <asp:ImageButton ID="ImgGridMore" runat="server" AlternateText="选择商品" />
-    <asp:Button ID="ImgGridInsert" runat="server" Text="新增行" />
-    <asp:Button ID="ImgGridDelete" runat="server" Text="删除行" />
+    <asp:ImageButton ID="ImgGridMore" runat="server" AlternateText="选择商品" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='0';var r=document.getElementById('hidtxtRangeFlag').value;PopWindow('../../CommonPage/'+(r=='B'?'BaseMoreSelect.aspx?type_no=Brand':r=='C'?'BaseMoreSelect.aspx?type_no=Cls':'ItemSelect.aspx?mutilFlag=1')+'&amp;HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=选择商品','hidtxtSelects');return false;" />
+    <asp:Button ID="ImgGridInsert" runat="server" CommandName="gvList" OnClick="btnRowAdd_Click" Text="新增行" />
+    <asp:Button ID="ImgGridDelete" runat="server" CommandName="gvList" OnClick="btnRowDelete_Click" Text="删除行" />
     <asp:Image ID="Image1" runat="server" />
-    <asp:ImageButton ID="ImgGridMoreSend" runat="server" AlternateText="选择赠送商品" />
-    <asp:Button ID="ImgGridInsertSend" runat="server" Text="新增行" />
-    <asp:Button ID="ImgGridDeleteSend" runat="server" Text="删除行" />
-    <tc3:GridViewEx ID="gvList" runat="server" OnCellEdit="gvList_CellEdit"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvListSend" runat="server" OnCellEdit="gvListSend_CellEdit"></tc3:GridViewEx>
+    <asp:ImageButton ID="ImgGridMoreSend" runat="server" AlternateText="选择赠送商品" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='1';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&amp;HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=选择赠送商品','hidtxtSelects');return false;" />
+    <asp:Button ID="ImgGridInsertSend" runat="server" CommandName="gvListSend" OnClick="btnRowAdd_Click" Text="新增行" />
+    <asp:Button ID="ImgGridDeleteSend" runat="server" CommandName="gvListSend" OnClick="btnRowDelete_Click" Text="删除行" />
+    <tc3:GridViewEx ID="gvList" runat="server" AutoGenerateColumns="False" OnCellEdit="gvList_CellEdit" data-selbox="hidIsDeleteRow" data-selcol="0"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvListSend" runat="server" AutoGenerateColumns="False" OnCellEdit="gvListSend_CellEdit" data-selbox="hidSelectItemOrSend" data-selcol="0"></tc3:GridViewEx>
     </div>
     </div>
     <asp:Label ID="lbInfo" runat="server"></asp:Label>
@@ -54,7 +54,7 @@
     <asp:Button ID="btnSelectRow" runat="server" Text="选择" Style="display: none" />
     <asp:Button ID="hidbtnSelects" runat="server" OnClick="hidbtnSelects_Click" Text="添加商品" Style="display: none" />
     <asp:Button ID="hidbtnResetDetail" runat="server" OnClick="hidbtnResetDetail_Click" Text="刷新" Style="display: none" />
-    <asp:Button ID="btnCloseSave" runat="server" Text="关闭" />
+    <asp:Button ID="btnCloseSave" runat="server" Text="关闭" OnClientClick="window.close();return false;" />
     <asp:TextBox ID="hidtxtSelects" runat="server" Style="display: none" />
     <asp:TextBox ID="hidtxtSelectsRowID" runat="server" Style="display: none" />
     <asp:TextBox ID="hidtxtSelectsGvlistRowID" runat="server" Style="display: none" />
@@ -75,8 +75,6 @@
     <asp:TextBox ID="hidSelectItemOrSend" runat="server" Style="display: none" />
     <asp:TextBox ID="hidSelectBrandOrCls" runat="server" Style="display: none" />
     <asp:TextBox ID="hidIsSave" runat="server" Style="display: none" />
-    <asp:Button ID="btnRowAdd" runat="server" OnClick="btnRowAdd_Click" Text="新增行" />
-    <asp:Button ID="btnRowDelete" runat="server" OnClick="btnRowDelete_Click" Text="删除行" />
 </form>
 </body>
 </html>
