@@ -283,11 +283,12 @@ namespace EVMETOR.ISHOP4.BLL
             return GetItemInfoForPromote(itemNo, "");
         }
 
-        /// <summary>One line of a counted (记次) plan: the item at quantity 1 and its sale price.</summary>
+        /// <summary>One line of a counted (记次) plan: the item at quantity 1 and its sale price, its size, class and brand names.</summary>
         public DataRow GetItemInfoForJici(string itemNo)
         {
-            return First(DBHelper.GetData("SELECT item_no, item_name, unit_no, 1 AS real_qty, ISNULL(sale_price, 0) AS sale_price,"
-                + " ISNULL(sale_price, 0) AS valid_price, ISNULL(sale_price, 0) AS sub_amt FROM t_bd_item_info WHERE item_no = @item_no",
+            return First(DBHelper.GetData("SELECT i.item_no, i.item_name, i.unit_no, 1 AS real_qty, ISNULL(i.sale_price, 0) AS sale_price,"
+                + " ISNULL(i.sale_price, 0) AS valid_price, ISNULL(i.sale_price, 0) AS sub_amt, i.item_size, c.item_clsname, b.item_brandname FROM t_bd_item_info i"
+                + " LEFT JOIN t_bd_item_cls c ON c.item_clsno = i.item_clsno LEFT JOIN t_bd_item_brand b ON b.item_brand = i.item_brand WHERE i.item_no = @item_no",
                 P("@item_no", GetItemNoByKey(itemNo))));
         }
 

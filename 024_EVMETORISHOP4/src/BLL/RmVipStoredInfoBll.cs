@@ -146,12 +146,12 @@ namespace EVMETOR.ISHOP4.BLL
             return r;
         }
 
-        /// <summary>Goods (item_no, item_barcode) known among the codes.</summary>
+        /// <summary>The batches (item_no, item_barcode of t_im_barcode_stock) of the goods among the codes: those goods are batch goods.</summary>
         public DataTable ValidateiItemBarcodeInfos(string[] codes)
         {
             var ps = new List<SqlParameter>();
             string list = RmSql.In("c", codes, ps);
-            return DAL.DBHelper.GetData("select item_no, item_subno as item_barcode from t_bd_item_info where item_no in (" + list + ") or item_subno in (" + list + ")", ps.ToArray());
+            return DAL.DBHelper.GetData("select distinct item_no, item_barcode from t_im_barcode_stock where item_no in (" + list + ")", ps.ToArray());
         }
     }
 }
