@@ -17,9 +17,9 @@
     </div>
     <div id="divMain">
     <div id="divBaseInfo">
-    <asp:RadioButton ID="rdoItem" runat="server" GroupName="rdoRange" Text="按商品" />
-    <asp:RadioButton ID="rdoBrand" runat="server" GroupName="rdoRange" Text="按品牌" />
-    <asp:RadioButton ID="rdoCls" runat="server" GroupName="rdoRange" Text="按类别" />
+    <asp:RadioButton ID="rdoItem" runat="server" GroupName="rdoRange" AutoPostBack="True" OnCheckedChanged="hidbtnResetDetail_Click" Text="按商品" />
+    <asp:RadioButton ID="rdoBrand" runat="server" GroupName="rdoRange" AutoPostBack="True" OnCheckedChanged="hidbtnResetDetail_Click" Text="按品牌" />
+    <asp:RadioButton ID="rdoCls" runat="server" GroupName="rdoRange" AutoPostBack="True" OnCheckedChanged="hidbtnResetDetail_Click" Text="按类别" />
     <div>单据号：<asp:TextBox ID="txtPlanNo" runat="server" /></div>
     <div>操作员：<asp:TextBox ID="txtOperName" runat="server" /></div>
     <div>操作日期：<asp:TextBox ID="txtOperDate" runat="server" /></div>
