@@ -205,6 +205,7 @@ public class ProCode_Vip_CardChange : BasePage
         vipObj.residual_amt = dt.Rows[0]["residual_amt"].ToString();
         vipObj.card_status = dt.Rows[0]["card_status"].ToString();
         vipObj.card_type = dt.Rows[0]["card_type"].ToString();
+        vipObj.Type_Name = dt.Rows[0]["Type_Name"].ToString();
         vipObj.vip_name_hidden = dt.Rows[0]["vip_name_hidden"].ToString();
         vipObj.mobile_hidden = dt.Rows[0]["mobile_hidden"].ToString();
         if (dt.Rows[0]["save_amt"] != DBNull.Value)
@@ -235,6 +236,7 @@ public class ProCode_Vip_CardChange : BasePage
     {
         card_id.Text =  vipObj.card_id;
         card_no.Text = vipObj.card_no;
+        cardtype.Text = vipObj.Type_Name;
 
         vip_name.Text = vipObj.vip_name;
         vip_tel.Text =  vipObj.vip_tel;

@@ -192,10 +192,15 @@ namespace EVMETOR.ISHOP4.BLL
             return !RmSql.Any("select 1 from t_rm_vip_type where type_id <> @p0 and isnull(branch_clsno, '') = @p1 and " + column + " = @p2 and " + column + " <> 0", typeId, branchClsNo ?? "", value);
         }
 
+        /// <summary>
+        /// Writes the level's threshold of the upgrade mode only (points modes 0, 2, 3 update_acc; spending modes update_amt),
+        /// as UpdateVipUpgradeExit compares them; the level's other threshold stays.
+        /// </summary>
         public int UpdateVipUpgrade(string typeId, string jifen, string xiaofei, string operId, string upgradeStyle, string downStyle)
         {
-            return RmSql.Exec("update t_rm_vip_type set update_acc = @p1, update_amt = @p2, oper_id = @p3, oper_date = @p4 where type_id = @p0",
-                typeId, RmSql.Dec(jifen), RmSql.Dec(xiaofei), operId, DateTime.Now);
+            bool byPoints = upgradeStyle == "0" || upgradeStyle == "2" || upgradeStyle == "3";
+            return RmSql.Exec("update t_rm_vip_type set " + (byPoints ? "update_acc" : "update_amt") + " = @p1, oper_id = @p2, oper_date = @p3 where type_id = @p0",
+                typeId, RmSql.Dec(byPoints ? jifen : xiaofei), operId, DateTime.Now);
         }
         #endregion
 

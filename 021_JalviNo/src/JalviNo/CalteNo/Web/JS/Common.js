@@ -1088,3 +1088,15 @@ function giftBatchAnswer(r) {
         '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
     return r.error ? r.error.Message : codes[r.value] || r.value;
 }
+
+/* A page of the main frame's content frame with no layer open (a menu page's 关闭 / 返回 / 退出: window.close()) closes as
+   its tab: the content frame goes back to its home page. */
+(function (close) {
+    window.close = function (callback) {
+        if (!_dlgs.length && window.frameElement && window.frameElement.id === 'mainContent') {
+            window.frameElement.src = _root + 'MainPage/Home.aspx';
+            return;
+        }
+        close(callback);
+    };
+})(window.close);

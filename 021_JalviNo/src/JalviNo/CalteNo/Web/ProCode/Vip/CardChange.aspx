@@ -25,7 +25,7 @@
     <asp:TextBox ID="now_acc_num2" runat="server" Style="display: none" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <div>新卡：<asp:TextBox ID="txtCondition2" runat="server" /></div>
-    <asp:Button ID="btnQuery2" runat="server" Text="查询" />
+    <asp:Button ID="btnQuery2" runat="server" OnClick="btnGetNewCard_Click" Text="查询" />
     <asp:Button ID="btnGetNewCard" runat="server" OnClick="btnGetNewCard_Click" Text="换卡" />
     <div>会员ID：<asp:TextBox ID="card_id" runat="server" /></div>
     <div>会员等级：<asp:TextBox ID="cardtype" runat="server" /></div>

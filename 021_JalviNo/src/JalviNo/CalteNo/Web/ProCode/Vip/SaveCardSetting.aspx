@@ -12,12 +12,18 @@
     <asp:RadioButton ID="rdoVip2SavAmtByAccMultipleOff" runat="server" Text="否" />
     <div>积分：<asp:TextBox ID="txtScore" runat="server" /></div>
     <div>储值：<asp:TextBox ID="txtSavValue" runat="server" /></div>
-    <asp:Button ID="btnAdd1" runat="server" Text="新增" />
-    <asp:Button ID="btnDel1" runat="server" Text="删除" />
+    <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="新增" OnClientClick="if (ProCode_Vip_SaveCardSetting.IsExistVipAcc(trim(_el('txtScore').value)).value) { alert('添加失败！该积分档已存在列表中！'); return false; }" />
+    <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="删除" />
     <div id="mydiv1" runat="server"></div>
-    <div id="divGv1"><tc3:GridViewEx ID="gv1" runat="server"></tc3:GridViewEx></div>
+    <div id="divGv1"><tc3:GridViewEx ID="gv1" runat="server" AutoGenerateColumns="False" data-selbox="hidNO1" data-selcol="0">
+        <Columns>
+            <tc3:BoundFieldEx ColName="flow_id" DataField="flow_id" HeaderText="流水号" />
+            <tc3:BoundFieldEx ColName="vip_acc" DataField="vip_acc" HeaderText="积分" />
+            <tc3:BoundFieldEx ColName="vip_amt" DataField="vip_amt" HeaderText="储值" />
+        </Columns>
+    </tc3:GridViewEx></div>
     <div>检查储值卡储值最高限制：<asp:TextBox ID="txtSavLimitAmt" runat="server" /></div>
-    <div>总部储值卡充值加盟店授权低于金额提醒：<asp:TextBox ID="txtSavingGrantAmt" runat="server" /></div>
+    <div>总部储值卡充值加盟店授权低于金额提醒：<asp:TextBox ID="txtSavingGrantAmt" runat="server" Enabled="false" /></div>
     <div>储值卡余额上限：<asp:TextBox ID="txtVipSaveTopLimit" runat="server" /></div>
     <div>检查储值卡储值最高限制：<asp:TextBox ID="txtVipSaveAmtTopLimit" runat="server" /></div>
     <div>检查储值卡最低消费金额：<asp:TextBox ID="txtVipLowerAmtLimit" runat="server" /></div>
@@ -50,7 +56,5 @@
     <div>前台储值卡充值打印小票份数：<asp:TextBox ID="txtSavPrintNum" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="Button2" runat="server" Text="返回" />
-    <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="新增" OnClientClick="if (ProCode_Vip_SaveCardSetting.IsExistVipAcc(trim(_el('txtScore').value)).value) { alert('添加失败！该积分档已存在列表中！'); return false; }" />
-    <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="删除" />
 </div>
 </asp:Content>

@@ -22,7 +22,7 @@
     </tc3:GridViewEx>
     <asp:TextBox ID="hidDelTypeNo" runat="server" Style="display: none" />
     <asp:Button ID="btnSave" runat="server" Text="保存" Style="display: none" />
-    <asp:Button ID="btnExit" runat="server" Text="退出" />
+    <asp:Button ID="btnExit" runat="server" Text="退出" OnClientClick="window.close(); return false;" />
     <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="新增" />
     <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="删除" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="保存" />

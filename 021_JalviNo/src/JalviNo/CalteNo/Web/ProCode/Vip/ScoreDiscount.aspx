@@ -15,7 +15,7 @@
     <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="window.close()">返回</button>
     </div>
     <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvScoreDiscount" runat="server" AutoGenerateColumns="False" OnBind="gvScoreDiscount_Bind" OnRowDataBound="gvScoreDiscount_RowDataBound">

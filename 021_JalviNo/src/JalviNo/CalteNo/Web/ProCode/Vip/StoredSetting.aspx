@@ -38,7 +38,7 @@
         <asp:RadioButton ID="rdoJCReturnNPItemStockN" runat="server" GroupName="rdoJCReturnNPItemStock" Text="不启用" /></div>
     <div>前台其他计次消费查询禁止手工输入：<asp:RadioButton ID="RdoJCConsumeQueryY" runat="server" GroupName="RdoJCConsumeQuery" Text="启用" />
         <asp:RadioButton ID="RdoJCConsumeQueryN" runat="server" GroupName="RdoJCConsumeQuery" Text="不启用" /></div>
-    <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
 </form>
 </body>

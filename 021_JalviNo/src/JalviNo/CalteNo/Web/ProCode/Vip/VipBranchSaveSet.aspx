@@ -6,14 +6,14 @@
     <button type="button" id="btnInsert" runat="server" onclick="SaveGrant(true)">新增</button>
     <button type="button" id="btnModify" runat="server" onclick="SaveGrant(false)">修改</button>
     <button type="button" id="btnDelete" runat="server" onclick="DelGrant()">删除</button>
-    <button type="button" id="btnExit" runat="server">关闭</button>
+    <button type="button" id="btnExit" runat="server" onclick="window.close()">关闭</button>
     <asp:Image ID="Image8" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <tc3:GridViewEx ID="gvVipRecharge" runat="server" AutoGenerateColumns="False" OnBind="gvVipRecharge_Bind" data-selbox="HFlowID" data-selcol="0">
         <Columns>
             <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="分店机构" />
             <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="机构名称" />
-            <tc3:BoundFieldEx ColName="grant_type" DataField="grant_type" HeaderText="授权方式" />
+            <tc3:TemplateFieldEx ColName="grant_type" HeaderText="授权方式"><ItemTemplate><%# ddlGrantType.Items.FindByValue(Convert.ToString(Eval("grant_type")).Trim()) %></ItemTemplate></tc3:TemplateFieldEx>
             <tc3:BoundFieldEx ColName="grant_amt" DataField="grant_amt" HeaderText="授权金额" />
             <tc3:BoundFieldEx ColName="begin_date" DataField="begin_date" HeaderText="开始日期" />
             <tc3:BoundFieldEx ColName="end_date" DataField="end_date" HeaderText="结束日期" />

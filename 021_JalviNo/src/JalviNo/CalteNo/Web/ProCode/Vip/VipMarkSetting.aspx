@@ -17,9 +17,9 @@
     <asp:RadioButton ID="rdoNoAllocateN" runat="server" GroupName="rdoNoAllocate" OnCheckedChanged="rdoNoAllocateN_CheckedChanged" AutoPostBack="True" Text="不启用" />
     <div>天数：<asp:TextBox ID="txtNoAllocateDay" runat="server" /></div>
     <div>次数：<asp:TextBox ID="txtNoAllocateNum" runat="server" /></div>
-    <asp:Button ID="btnAutoNoAllocSale" runat="server" Text="自动分配营销员" />
+    <asp:Button ID="btnAutoNoAllocSale" runat="server" OnClick="btnAutoAllocSale_Click" Text="自动分配营销员" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
-    <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
 </form>
 </body>
 </html>
