@@ -53,7 +53,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Type("txtEndDate", "2026-12-31");
             browser.ExecuteScript("_el('ddlGrantType').value = 'm';");
             Assert.Equal("新增成功！", Press("btnInsert"));
-            Assert.Contains("0001 一号店 m 5000", Rows("gvVipRecharge", "0001"));
+            Assert.Contains("0001 一号店 按月 5000", Rows("gvVipRecharge", "0001"));
             Assert.Contains("授权金额", Rows("gvVipRecharge", "0001"));
 
             ChooseRow("gvVipRecharge", "0001");
@@ -61,7 +61,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Type("txtEndAmt", "8000");
             browser.ExecuteScript("_el('ddlGrantType').value = 'y';");
             Assert.Equal("修改成功！", Press("btnModify"));
-            Assert.Contains("0001 一号店 y 8000", Rows("gvVipRecharge", "8000"));
+            Assert.Contains("0001 一号店 按年 8000", Rows("gvVipRecharge", "8000"));
 
             ChooseRow("gvVipRecharge", "0001");
             Assert.Equal("删除成功！", Press("btnDelete"));
