@@ -55,6 +55,6 @@
     <asp:RadioButton ID="rdoPosSpecSavPrnAmtN" runat="server" GroupName="rdoPosSpecSavPrnAmt" Text="否" /></div>
     <div>前台储值卡充值打印小票份数：<asp:TextBox ID="txtSavPrintNum" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
-    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:Button ID="Button2" runat="server" Text="返回" OnClientClick="window.close(); return false;" />
 </div>
 </asp:Content>
