@@ -1089,10 +1089,19 @@ function giftBatchAnswer(r) {
     return r.error ? r.error.Message : codes[r.value] || r.value;
 }
 
-/* A page's 返回/关闭: a page in a dialog layer closes it (close); a menu page, the main frame's content, goes back to the
-   home page (a page opened on its own closes its window). */
+/* A page of the main frame's content frame with no layer open (a menu page's 关闭 / 返回 / 退出: window.close()) closes as
+   its tab: the content frame goes back to its home page. */
+(function (close) {
+    window.close = function (callback) {
+        if (!_dlgs.length && window.frameElement && window.frameElement.id === 'mainContent') {
+            window.frameElement.src = _root + 'MainPage/Home.aspx';
+            return;
+        }
+        close(callback);
+    };
+})(window.close);
+
+/* A page's 返回/关闭 (ModifyPwd's code names it): closes as window.close() does. */
 function CloseTabPage() {
-    var frame = window.top !== window ? window.top.document.getElementById('mainContent') : null;
-    if (frame && frame.contentWindow === window) frame.src = _root + 'MainPage/Home.aspx';
-    else window.close();
+    window.close();
 }
