@@ -78,6 +78,14 @@ public class ProCode_Vip_VipMultiAccAmtSetting : BasePage
         gvTendItemList.DataTableBing();
     }
     /// <summary>
+    /// 选择: the amounts the member type form holds (HSelectItems) fill the grid.
+    /// </summary>
+    protected void btnItems_Click(object sender, EventArgs e)
+    {
+        InitSelectedInfo();
+    }
+
+    /// <summary>
     /// 删除指定行记录
     /// </summary>
     protected void lbtnDelete_Click(object sender, EventArgs e)

@@ -314,10 +314,6 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6111', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6111', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6111', 2, '删除', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('6112', '会员类别折扣', '~/ProCode/Vip/VipClsDiscountSetting.aspx', 'MENU', '61', 11, '', '0');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6112', 0, '打开', '', '');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6112', 1, '保存', '', '');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6112', 2, '删除', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('6113', '门店储值设置', '~/ProCode/Vip/VipBranchSaveSet.aspx', 'MENU', '61', 12, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6113', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6113', 1, '保存', '', '');
@@ -326,10 +322,6 @@ INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, m
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6114', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6114', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6114', 2, '删除', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('6115', '多账户设置', '~/ProCode/Vip/VipMultiAccAmtSetting.aspx', 'MENU', '61', 14, '', '0');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6115', 0, '打开', '', '');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6115', 1, '保存', '', '');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6115', 2, '删除', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('6116', '会员营销设置', '~/ProCode/Vip/VipMarkSetting.aspx', 'MENU', '61', 15, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6116', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6116', 1, '保存', '', '');
@@ -382,10 +374,6 @@ INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6210', 1, '保存', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6210', 2, '删除', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6210', 5, '打印', '', '');
-INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('6211', '批量积分调整', '~/ProCode/Vip/VipBatchScoreEncourageVal.aspx', 'MENU', '62', 11, '', '0');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6211', 0, '打开', '', '');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6211', 1, '保存', '', '');
-INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6211', 2, '删除', '', '');
 INSERT INTO t_sys_menu (menu_id, menu_name, menu_code, menu_type, menu_parent, menu_order, trade_type, expl_flag) VALUES ('6212', '积分清零', '~/ProCode/Vip/VipAccClear.aspx', 'MENU', '62', 12, '', '0');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6212', 0, '打开', '', '');
 INSERT INTO t_sys_menu_grant (menu_id, grant_id, buttons, func_id, other) VALUES ('6212', 1, '保存', '', '');

@@ -440,17 +440,19 @@ namespace EVMETOR.ISHOP4.BLL
         }
 
         /// <summary>
-        /// 积分清零 of the levels' cards ("'01','02'") of the branches ("'0001','0002'", empty for all) whose
-        /// membership ends before the date.
+        /// 积分清零 of the levels' cards ("'01','02'") of the branches ("'0001','0002'"; empty or ALL for all) whose
+        /// membership ends before the date, within the operator's granted branches (areaRemoveGramt, empty for all).
         /// </summary>
         public bool Clear(string loginBranch, string branchNos, string vipTypeIds, string machine, string operId, DateTime vipEndDate, string areaRemoveGramt)
         {
             var ps = new List<SqlParameter> { new SqlParameter("@end", vipEndDate), new SqlParameter("@oper", operId), new SqlParameter("@now", DateTime.Now), new SqlParameter("@login", loginBranch) };
             string where = " where (vip_end_date is null or vip_end_date <= @end)";
             string[] types = BdSql.Split(vipTypeIds);
-            if (types.Length > 0) where += " and card_type in (" + RmSql.In("t", types, ps) + ")";
+            if (types.Length > 0 && !types.Contains("ALL")) where += " and card_type in (" + RmSql.In("t", types, ps) + ")";
             string[] branches = BdSql.Split(branchNos);
-            if (branches.Length > 0) where += " and branch_no in (" + RmSql.In("b", branches, ps) + ")";
+            if (branches.Length > 0 && !branches.Contains("ALL")) where += " and branch_no in (" + RmSql.In("b", branches, ps) + ")";
+            string[] granted = BdSql.Split(areaRemoveGramt);
+            if (granted.Length > 0) where += " and branch_no in (" + RmSql.In("g", granted, ps) + ")";
             var statements = new List<KeyValuePair<string, SqlParameter[]>>
             {
                 new KeyValuePair<string, SqlParameter[]>("insert into t_rm_vip_acclist (card_id, card_no, card_type, branch_no, db_flag, acc_num, remain_acc, oper_des, oper_type, oper_id, ope_date) select card_id, card_no, card_type, @login, -1, isnull(acc_num, 0) - isnull(dec_num, 0), 0, '积分清零', 'QL', @oper, @now from t_rm_vip_info" + where + " and isnull(acc_num, 0) - isnull(dec_num, 0) <> 0", ps.ToArray()),
@@ -516,7 +518,7 @@ namespace EVMETOR.ISHOP4.BLL
             Action<string, string, object> add = (cond, name, value) => { sb.Append(cond); ps.Add(new SqlParameter(name, value)); };
             if (!string.IsNullOrEmpty(branchNo) && branchNo != "ALL") add(" and a.branch_no = @b", "@b", branchNo);
             if (!string.IsNullOrEmpty(cardType) && cardType != "ALL") add(" and a.card_type = @t", "@t", cardType);
-            if (!string.IsNullOrEmpty(cardId)) add(" and a.card_id like @c", "@c", "%" + cardId + "%");
+            if (!string.IsNullOrEmpty(cardId)) sb.Append(" and a.card_id in (" + RmSql.In("c", BdSql.Unquote(cardId.Split(',')), ps) + ")");
             if (!string.IsNullOrEmpty(nowAcc)) add(" and isnull(a.acc_num, 0) - isnull(a.dec_num, 0) >= @acc", "@acc", RmSql.Dec(nowAcc));
             if (!string.IsNullOrEmpty(amtMin)) add(" and isnull(a.consum_amt, 0) >= @amin", "@amin", RmSql.Dec(amtMin));
             if (!string.IsNullOrEmpty(amtMax)) add(" and isnull(a.consum_amt, 0) <= @amax", "@amax", RmSql.Dec(amtMax));

@@ -1088,3 +1088,18 @@ function giftBatchAnswer(r) {
         '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
     return r.error ? r.error.Message : codes[r.value] || r.value;
 }
+
+/* A grid whose code reads the rows left out (BatchToSave's hidNSelectedCards): data-selnot names the box that holds the
+   keys (cell data-selcol, joined by data-selsep) of its unticked rows, keeping those of rows on the grid's other pages. */
+document.addEventListener('change', function (ev) {
+    var g = ev.target.type === 'checkbox' && ev.target.closest('table[data-selnot]'), box = g && _el(g.getAttribute('data-selnot'));
+    if (!box) return;
+    var col = parseInt(g.getAttribute('data-selcol') || '1', 10), sep = g.getAttribute('data-selsep') || ',', shown = [], left = [];
+    Array.prototype.forEach.call(g.rows, function (r) {
+        var c = r.cells[0] && r.cells[0].querySelector('input[type=checkbox]');
+        if (!c || !r.cells[col] || r.cells[col].tagName !== 'TD') return;
+        shown.push(trim(r.cells[col].textContent));
+        if (!c.checked) left.push(trim(r.cells[col].textContent));
+    });
+    box.value = box.value.split(sep).filter(function (k) { return k && shown.indexOf(k) < 0; }).concat(left).join(sep);
+});

@@ -17,7 +17,7 @@
     <div>会员等级：<asp:DropDownList ID="ddlCardType" runat="server" /></div>
     <div>当前积分大于等于：<asp:TextBox ID="txtCondAccNum" runat="server" /></div>
     <asp:TextBox ID="hidTxtLoad" runat="server" Style="display: none" />
-    <tc3:GridViewEx ID="gvVipInfoList" runat="server" AutoGenerateColumns="False" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound">
+    <tc3:GridViewEx ID="gvVipInfoList" runat="server" data-selnot="hidNSelectedCards" data-selcol="2" data-selsep="^" AutoGenerateColumns="False" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound">
         <Columns>
             <tc3:TemplateFieldEx ColName="Selected" HeaderText="选择"><ItemTemplate><input type="checkbox" id="cbSelected" runat="server" checked="true" /></ItemTemplate></tc3:TemplateFieldEx>
             <tc3:BoundFieldEx ColName="vip_name" DataField="vip_name" HeaderText="姓名" />

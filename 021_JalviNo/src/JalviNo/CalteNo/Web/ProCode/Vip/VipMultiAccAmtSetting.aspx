@@ -5,7 +5,7 @@
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <button type="button" id="lbtnDelete" runat="server" OnServerClick="lbtnDelete_Click">删除</button>
     <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">保存</button>
-    <button type="button" id="btnItems" runat="server">选择</button>
+    <button type="button" id="btnItems" runat="server" OnServerClick="btnItems_Click" onclick="var v = Doc.parentModalDialog()._el('hidMultiAccAmt').value; if (!v) return false; _el('HSelectItems').value = v;">选择</button>
     <asp:HiddenField ID="HSelectItems" runat="server" />
     <asp:HiddenField ID="HCardType" runat="server" />
     <div id="Div1">

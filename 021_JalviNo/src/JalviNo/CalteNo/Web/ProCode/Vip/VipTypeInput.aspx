@@ -10,11 +10,11 @@
     <asp:TextBox ID="hidItem" runat="server" Style="display: none" />
     <asp:TextBox ID="hidBtnState" runat="server" Style="display: none" />
     <asp:TextBox ID="hidItemStr" runat="server" Style="display: none" />
-    <asp:TextBox ID="hidMultiAccAmt" runat="server" Style="display: none" />
-    <asp:TextBox ID="hidIsMultiAccAmt" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidMultiAccAmt" runat="server" Style="display: none" onchange="_el('hidIsMultiAccAmt').value = '1'" />
+    <asp:TextBox ID="hidIsMultiAccAmt" runat="server" Text="0" Style="display: none" />
     <asp:TextBox ID="hidClsDisStr" runat="server" Style="display: none" />
-    <asp:TextBox ID="hidClsDisIsEdited" runat="server" Style="display: none" />
-    <asp:TextBox ID="hidClsDisNeedClear" runat="server" Style="display: none" />
+    <asp:TextBox ID="hidClsDisIsEdited" runat="server" Text="0" Style="display: none" />
+    <asp:TextBox ID="hidClsDisNeedClear" runat="server" Text="0" Style="display: none" />
     <asp:TextBox ID="hidIsEditNull" runat="server" Style="display: none" />
     <asp:TextBox ID="hid_sale_way" runat="server" Style="display: none" />
     <asp:TextBox ID="hid_price_type" runat="server" Style="display: none" />
@@ -24,13 +24,13 @@
         <tr><td>优惠方式：</td><td><asp:DropDownList ID="ddlSaleWay" runat="server" OnSelectedIndexChanged="ddlSaleWay_SelectedIndexChanged" AutoPostBack="True" /></td>
             <td>优惠价格：</td><td><asp:DropDownList ID="ddlVipType" runat="server"><asp:ListItem Value="0" Text="请选择" /><asp:ListItem Value="1" Text="会员价1" /><asp:ListItem Value="2" Text="会员价2" /><asp:ListItem Value="3" Text="会员价3" /><asp:ListItem Value="4" Text="会员价4" /><asp:ListItem Value="5" Text="会员价5" /></asp:DropDownList></td></tr>
         <tr><td>折扣：</td><td><asp:TextBox ID="txtDiscount" runat="server" />%
-            <input type="button" id="btnClsDiscount" runat="server" value="品类折扣" /></td>
+            <input type="button" id="btnClsDiscount" runat="server" value="品类折扣" onclick="showModalDialog('VipClsDiscountSetting.aspx?cardType=' + encodeURIComponent(_el('txtVipTypeId').value), window, 'dialogWidth=600px;dialogHeight=450px;title=会员类别折扣')" /></td>
             <td></td><td><asp:CheckBox ID="cbxAccFlag" runat="server" Text="积分" />
             <asp:CheckBox ID="cbxSavingFlag" runat="server" Text="储值" />
             <asp:CheckBox ID="cbxItemFlag" runat="server" Text="会员专享品类" /></td></tr>
         <tr><td>积分额度：</td><td><asp:TextBox ID="txtAccAmt" runat="server" />
             <asp:CheckBox ID="chkMultiAccAmt" runat="server" Text="多等级额度" />
-            <input type="button" id="btnMultiAccAmt" runat="server" value="多等级额度" /></td>
+            <input type="button" id="btnMultiAccAmt" runat="server" value="多等级额度" onclick="PopWindow('VipMultiAccAmtSetting.aspx?cardType=' + encodeURIComponent(_el('txtVipTypeId').value), 'dialogWidth=500px;dialogHeight=400px;title=多账户设置', 'hidMultiAccAmt')" /></td>
             <td>额度类型：</td><td><asp:DropDownList ID="ddlQuotaType" runat="server"><asp:ListItem Value="LJ" Text="累计" /></asp:DropDownList></td></tr>
         <tr><td>所属区域：</td><td><asp:DropDownList ID="ddlBranchClsNo" runat="server" OnSelectedIndexChanged="ddlBranchClsNo_SelectedIndexChanged" AutoPostBack="True" /></td>
             <td>消费额度：</td><td><asp:TextBox ID="txtSaleAmt" runat="server" /></td></tr>
