@@ -1386,6 +1386,8 @@ class Session:
     def column_def(self, item, rw):
         """T-SQL column definition -> (SQLite column definition, is identity, is primary key)."""
         name, j = item[0][1], 1
+        if len(item) > 2 and W(item[1]) == 'AS':      # a computed column: SQLite's generated column
+            return '"%s" AS (%s)' % (name, rw.rewrite(item[2:])), None, False
         ty = item[1][1].lower() if len(item) > 1 else 'int'
         j = 2
         args = []
