@@ -12,8 +12,9 @@
     <asp:Button ID="btnItemSelect" runat="server" OnClick="btnItemSelect_Click" Text="添加类别" Style="display: none" />
     <asp:Button ID="btnItemSave" runat="server" OnClick="btnItemSave_Click" Text="刷新" Style="display: none" />
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvClsDiscountList" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvClsDiscountList_CellEdit">
+    <tc3:GridViewEx ID="gvClsDiscountList" runat="server" data-selbox="HSelectedIndex" data-selcol="0" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvClsDiscountList_CellEdit">
         <Columns>
+            <tc3:TemplateFieldEx ColName="row_number" ColFlag="1" HeaderText="行号" />
             <tc3:EditCellField ColName="cls_no" DataField="cls_no" HeaderText="类别编码" AutoPostBack="True" />
             <tc3:BoundFieldEx ColName="cls_name" DataField="cls_name" HeaderText="类别名称" />
             <tc3:EditCellField ColName="discount" DataField="discount" HeaderText="折扣" AutoPostBack="True" />

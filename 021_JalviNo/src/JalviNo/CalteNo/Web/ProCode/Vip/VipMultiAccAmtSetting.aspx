@@ -9,8 +9,9 @@
     <asp:HiddenField ID="HSelectItems" runat="server" />
     <asp:HiddenField ID="HCardType" runat="server" />
     <div id="Div1">
-    <tc3:GridViewEx ID="gvTendItemList" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvTendItemList_CellEdit" OnBind="gvTendItemList_Bind">
+    <tc3:GridViewEx ID="gvTendItemList" runat="server" data-selbox="HItemRow" data-selcol="0" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvTendItemList_CellEdit" OnBind="gvTendItemList_Bind">
         <Columns>
+            <tc3:TemplateFieldEx ColName="row_number" ColFlag="1" HeaderText="行号" />
             <tc3:EditCellField ColName="acc_val" DataField="acc_val" HeaderText="积分值" />
             <tc3:EditCellField ColName="amt_val" DataField="amt_val" HeaderText="对应金额" />
         </Columns>
