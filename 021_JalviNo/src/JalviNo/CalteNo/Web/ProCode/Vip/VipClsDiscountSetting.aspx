@@ -4,7 +4,7 @@
     <h3>会员类别折扣</h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <button type="button" id="lbtnDelete" runat="server" OnServerClick="lbtnDelete_Click">删除</button>
-    <button type="button" id="btnSave" runat="server" onclick="var o = Doc.parentModalDialog(), v = _el('HClsDisInfo').value; if (v) { o._el('hidClsDisStr').value = v; o._el('hidClsDisIsEdited').value = '1'; } window.close();">保存</button>
+    <button type="button" id="btnSave" runat="server" onclick="var o = Doc.parentModalDialog(), v = _el('HClsDisInfo').value; if (v) { o._el('hidClsDisStr').value = v; o._el('hidClsDisIsEdited').value = '1'; o._el('hidClsDisNeedClear').value = '0'; } window.close();">保存</button>
     <button type="button" id="btnCls" runat="server" onclick="OpenQueryWindow4('商品类别', '../../CommonPage/ItemClsSelect.aspx?UCBaseType=ItemClass&PageName=NULL&txtNO=ctl00_MPContent_HSelectCls&HidButtonID=ctl00_MPContent_btnItemSelect&txtName=')">选择类别</button>
     <button type="button" id="btnExit" runat="server" onclick="window.close()">关闭</button>
     <asp:HiddenField ID="HSelectCls" runat="server" />
