@@ -1090,16 +1090,25 @@ function giftBatchAnswer(r) {
 }
 
 /* A grid whose code reads the rows left out (BatchToSave's hidNSelectedCards): data-selnot names the box that holds the
-   keys (cell data-selcol, joined by data-selsep) of its unticked rows, keeping those of rows on the grid's other pages. */
+   keys (cell data-selcol, joined by data-selsep) of its unticked rows, keeping those of rows on the grid's other pages;
+   a row whose key the box holds shows unticked when the grid shows again. */
+function _selNotRows(g, each) {
+    var col = parseInt(g.getAttribute('data-selcol') || '1', 10);
+    Array.prototype.forEach.call(g.rows, function (r) {
+        var c = r.cells[0] && r.cells[0].querySelector('input[type=checkbox]');
+        if (c && r.cells[col] && r.cells[col].tagName === 'TD') each(c, trim(r.cells[col].textContent));
+    });
+}
 document.addEventListener('change', function (ev) {
     var g = ev.target.type === 'checkbox' && ev.target.closest('table[data-selnot]'), box = g && _el(g.getAttribute('data-selnot'));
     if (!box) return;
-    var col = parseInt(g.getAttribute('data-selcol') || '1', 10), sep = g.getAttribute('data-selsep') || ',', shown = [], left = [];
-    Array.prototype.forEach.call(g.rows, function (r) {
-        var c = r.cells[0] && r.cells[0].querySelector('input[type=checkbox]');
-        if (!c || !r.cells[col] || r.cells[col].tagName !== 'TD') return;
-        shown.push(trim(r.cells[col].textContent));
-        if (!c.checked) left.push(trim(r.cells[col].textContent));
-    });
+    var sep = g.getAttribute('data-selsep') || ',', shown = [], left = [];
+    _selNotRows(g, function (c, key) { shown.push(key); if (!c.checked) left.push(key); });
     box.value = box.value.split(sep).filter(function (k) { return k && shown.indexOf(k) < 0; }).concat(left).join(sep);
+});
+document.addEventListener('DOMContentLoaded', function () {
+    document.querySelectorAll('table[data-selnot]').forEach(function (g) {
+        var box = _el(g.getAttribute('data-selnot')), left = box ? box.value.split(g.getAttribute('data-selsep') || ',') : [];
+        _selNotRows(g, function (c, key) { if (left.indexOf(key) >= 0) c.checked = false; });
+    });
 });
