@@ -394,11 +394,12 @@ namespace EVMETOR.ISHOP4.BLL
             return pb;
         }
 
-        /// <summary>The certificates sent to members (card_id set).</summary>
+        /// <summary>The certificates sent to members or customers (card_id set), vip_name the member's or else the customer's name.</summary>
         public PagingBase GetCustCertNoList(PagingBase pb, Dictionary<string, string> dic)
         {
             var ps = new List<SqlParameter>();
-            DAL.PagingHelper.Fill(pb, GiftSql + CertWhere(dic, ps) + " and isnull(g.card_id, '') <> ''", "giftcert_no", ps.ToArray());
+            string sql = GiftSql.Replace("v.vip_name", "isnull(v.vip_name, (select max(c.sup_name) from t_bd_supcust_info c where c.supcust_flag = 'C' and c.supcust_no = g.card_id)) as vip_name");
+            DAL.PagingHelper.Fill(pb, sql + CertWhere(dic, ps) + " and isnull(g.card_id, '') <> ''", "giftcert_no", ps.ToArray());
             return pb;
         }
 

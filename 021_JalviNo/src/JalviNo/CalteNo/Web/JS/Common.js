@@ -1088,3 +1088,13 @@ function giftBatchAnswer(r) {
         '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
     return r.error ? r.error.Message : codes[r.value] || r.value;
 }
+
+/* A grid (or an element around grids) with data-rowbox="hidIsDeleteRow": a row's click puts the row's number, 1 for
+   the first, in that box (as the code's delete reads it) and marks the row. */
+document.addEventListener('click', function (e) {
+    var r = e.target.closest ? e.target.closest('tr') : null, holder = r && r.closest('[data-rowbox]');
+    var box = holder && _el(holder.getAttribute('data-rowbox'));
+    if (!box || r.rowIndex < 1 || !r.cells[0] || r.cells[0].tagName !== 'TD') return;
+    box.value = r.rowIndex;
+    Array.prototype.forEach.call(r.parentNode.rows, function (x) { x.classList.toggle('row-on', x === r); });
+});

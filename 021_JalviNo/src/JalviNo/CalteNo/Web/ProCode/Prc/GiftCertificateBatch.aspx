@@ -36,7 +36,7 @@
     记录数：<asp:TextBox ID="txtRecordCount" runat="server" />
     <input type="text" id="hideFileName" runat="server" style="display: none" />
     导入会员：<asp:FileUpload ID="fileUploadItemNo" runat="server" />
-    <asp:Button ID="btnImport" runat="server" Text="导入" />
+    <asp:Button ID="btnImport" runat="server" Text="导入" OnClientClick="_el('hideFileName').value = _el('fileUploadItemNo').value.replace(/^.*[\\\/]/, ''); _el('Button1').click(); return false;" />
     <asp:Button ID="btnVipSearch" runat="server" OnClick="btnVipSearch_Click" Text="查询" />
     <div id="divVipInfo">
     <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind" AutoGenerateColumns="False" data-selbox="hidSelVip" data-selcol="1">
@@ -51,7 +51,7 @@
     </tc3:GridViewEx>
     </div>
     <asp:Button ID="btnSaveCreate" runat="server" Text="生成" OnClientClick="return CreateGifts();" />
-    <asp:Button ID="btnBackAll" runat="server" Text="返回" />
+    <asp:Button ID="btnBackAll" runat="server" Text="返回" OnClientClick="window.close(); return false;" />
     <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="导入" Style="display: none" />
 <script type="text/javascript">
     /* 生成: the certificates through the page's CreateData for the members ticked here and on the pages before

@@ -27,7 +27,7 @@
     使用场景：<asp:DropDownList ID="ddlUsedScene" runat="server" />
     描述：<asp:TextBox ID="txtMemo" runat="server" />
     <div id="divTree">
-    券类别：<asp:TreeView ID="TVItemType" runat="server" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
+    券类别：<asp:TreeView ID="TVItemType" runat="server" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" OnSelectedNodeChanged="TVItem_clsno_SelectedNodeChanged" />
     </div>
     <asp:TextBox ID="hidGiftNo" runat="server" Style="display: none" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />

@@ -89,7 +89,7 @@
     <asp:Button ID="btnGoodsDelete" runat="server" OnClick="btnGoodsDelete_Click" Text="删除" />
     <br /><tc3:GridViewEx ID="gvGoodsList" runat="server" OnBind="gvGoodsList_Bind" OnCellEdit="gvGoodsList_CellEdit" AutoGenerateColumns="False"><Columns><tc3:EditCellField ColName="code_id" DataField="code_id" HeaderText="编码" /><tc3:BoundFieldEx ColName="code_name" DataField="code_name" HeaderText="名称" /></Columns></tc3:GridViewEx>
     <br /><asp:CheckBox ID="chkLimitServiceLimit" runat="server" Text="限定使用项目范围" />
-    项目范围：<asp:RadioButtonList ID="rdoLimitService" runat="server" />
+    项目范围：<asp:RadioButtonList ID="rdoLimitService" runat="server" OnSelectedIndexChanged="radLimitService_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="I">计次方案</asp:ListItem><asp:ListItem Value="C">计次方案类型</asp:ListItem></asp:RadioButtonList>
     <asp:Button ID="btnServiceAdd" runat="server" OnClick="btnServiceAdd_Click" Text="新增" />
     <asp:Button ID="btnServiceDel" runat="server" OnClick="btnServiceDel_Click" Text="删除" />
     <br /><tc3:GridViewEx ID="gvServiceList" runat="server" OnBind="gvServiceList_Bind" OnCellEdit="gvServiceList_CellEdit" AutoGenerateColumns="False"><Columns><tc3:EditCellField ColName="code_id" DataField="code_id" HeaderText="编码" /><tc3:BoundFieldEx ColName="code_name" DataField="code_name" HeaderText="名称" /></Columns></tc3:GridViewEx>

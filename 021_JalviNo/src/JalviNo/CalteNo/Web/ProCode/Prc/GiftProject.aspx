@@ -31,7 +31,7 @@
     <asp:TextBox ID="hidNewBegin" runat="server" Style="display: none" />
     <asp:TextBox ID="hidNewEnd" runat="server" Style="display: none" />
     <asp:TextBox ID="hidGiftNo" runat="server" Style="display: none" />
-    状态：<asp:DropDownList ID="rblStatus" runat="server" />
+    状态：<asp:DropDownList ID="rblStatus" runat="server"><asp:ListItem Value="">全部</asp:ListItem><asp:ListItem Value="1">已发放</asp:ListItem><asp:ListItem Value="2">已使用</asp:ListItem><asp:ListItem Value="3">作废</asp:ListItem></asp:DropDownList>
     操作员：<uc:UCBaseCode ID="txtOperID" runat="server" UCBaseType="User" />
     礼券号：<asp:TextBox ID="txtGiftNo" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />

@@ -105,7 +105,7 @@
     <br />促销类型：<asp:RadioButton ID="rdoD" runat="server" Text="折扣" />
     <asp:RadioButton ID="rdoP" runat="server" Text="特价" />
     <asp:RadioButton ID="rdoF" runat="server" Text="买满" />
-    <asp:CheckBox ID="chkM" runat="server" Text="必选商品" />
+    <asp:CheckBox ID="chkM" runat="server" Text="必选商品" onclick="if (event.target.checked) document.getElementById('hidItemMode').click();" />
     <br />促销范围：<asp:RadioButton ID="rdoALL" runat="server" Text="全场" GroupName="Range" ToolTip="A" />
     <asp:RadioButton ID="rdoCLS" runat="server" Text="类别" GroupName="Range" ToolTip="C" />
     <asp:RadioButton ID="rdoBRAND" runat="server" Text="品牌" GroupName="Range" ToolTip="B" />
@@ -178,14 +178,14 @@
     <asp:ImageButton ID="ImageButton2" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="类别选择" OnClientClick="return PickInto('3', '0', '0', 'BaseMoreSelect.aspx?type_no=Cls');" />
     <asp:Button ID="Button3" runat="server" CommandName="gvPubCLS" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="Button4" runat="server" CommandName="gvPubCLS" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="gvPubCLS" runat="server" AutoGenerateColumns="False" OnCellEdit="gvList_CellEdit"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvPubCLS" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvList_CellEdit"></tc3:GridViewEx>
     </td></tr></table>
     <br /><table><tr id="trBrand" runat="server"><td>
     <asp:Image ID="Image3" runat="server" />
-    <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="品牌选择" OnClientClick="PopWindow('PromotionSelectItem.aspx?range=B','dialogWidth=600px;dialogHeight=450px;title=品牌选择');return false;" />
+    <asp:ImageButton ID="ImageButton1" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="品牌选择" OnClientClick="PopWindow('PromotionSelectItem.aspx?range=B','dialogWidth=600px;dialogHeight=450px;title=品牌选择');return false;" />
     <asp:Button ID="Button1" runat="server" CommandName="gvPubBrand" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="Button2" runat="server" CommandName="gvPubBrand" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="gvPubBrand" runat="server" AutoGenerateColumns="False" OnCellEdit="gvList_CellEditBrand">
+    <tc3:GridViewEx ID="gvPubBrand" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvList_CellEditBrand">
         <Columns>
             <tc3:TemplateFieldEx ColName="row_number" ColFlag="1" HeaderText="行号" />
             <tc3:EditCellField ColName="brand_no" DataField="brand_no" HeaderText="品牌编码" />
@@ -196,10 +196,10 @@
     </td></tr></table>
     <br /><table><tr id="trItem" runat="server"><td>
     <asp:Image ID="Image10" runat="server" />
-    <asp:ImageButton ID="ImageButton4" runat="server" AlternateText="商品选择" OnClientClick="PopWindow('PromotionSelectItem.aspx','dialogWidth=600px;dialogHeight=450px;title=商品选择');return false;" />
+    <asp:ImageButton ID="ImageButton4" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="商品选择" OnClientClick="PopWindow('PromotionSelectItem.aspx','dialogWidth=600px;dialogHeight=450px;title=商品选择');return false;" />
     <asp:Button ID="Button8" runat="server" CommandName="gvItem" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="Button11" runat="server" CommandName="gvItem" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="gvItem" runat="server" AllowPaging="False" OnCellEdit="gvItem_CellEdit" OnBind="gvItem_Bind" AutoGenerateColumns="False">
+    <tc3:GridViewEx ID="gvItem" runat="server" data-rowbox="hidIsDeleteRow" AllowPaging="False" OnCellEdit="gvItem_CellEdit" OnBind="gvItem_Bind" AutoGenerateColumns="False">
         <Columns>
             <tc3:EditCellField ColName="item_no" DataField="item_no" HeaderText="货号" />
             <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
@@ -208,37 +208,37 @@
     </td></tr></table>
     <br /><asp:Image ID="Image4" runat="server" />
     导入商品：<input type="file" id="fileUploadItemNo" runat="server" />
-    <asp:ImageButton ID="ImgItemFilter" runat="server" AlternateText="商品筛选" OnClick="ImgItemFilter_Click" />
+    <asp:ImageButton ID="ImgItemFilter" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="商品筛选" OnClick="ImgItemFilter_Click" />
     <asp:ImageButton ID="ImgGridMore" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="商品选择" OnClientClick="return PickInto('2', '0', '0', DetailPicker());" />
     <asp:Button ID="btnUploadItemNo" runat="server" OnClick="btnUploadItemNo_Click" Text="导入" />
     <asp:Button ID="ImgGridInsert" runat="server" CommandName="gvList" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="ImgGridDelete" runat="server" CommandName="gvList" OnClick="btnRowDelete_Click" Text="删除" />
     <asp:UpdatePanel ID="UpdatePanel5" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <tc3:GridViewEx ID="gvList" runat="server" AutoGenerateColumns="False" AllowPaging="False" OnRowDataBound="gvList_RowDataBound" OnCellEdit="gvList_CellEdit" OnSelectedIndexChanging="gvList_SelectedIndexChanged" AutoPostBack="True" OnRowCommand="gvList_RowCommand" OnBind="gvList_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvList" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" AllowPaging="False" OnRowDataBound="gvList_RowDataBound" OnCellEdit="gvList_CellEdit" OnSelectedIndexChanging="gvList_SelectedIndexChanged" AutoPostBack="True" OnRowCommand="gvList_RowCommand" OnBind="gvList_Bind"></tc3:GridViewEx>
     <table><tr><td id="importRemark" runat="server"></td></tr></table>
     <br /><asp:Image ID="Image5" runat="server" />
     <asp:ImageButton ID="ImgGridMoreBrand" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="品牌选择" OnClientClick="return PickInto('2', '0', '1', 'BaseMoreSelect.aspx?type_no=Brand');" />
     <asp:Button ID="ImgGridBrandInsert" runat="server" CommandName="gvBrand" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="ImgGridBrandDelete" runat="server" CommandName="gvBrand" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="gvBrand" runat="server" AutoGenerateColumns="False" OnCellEdit="gvList_CellEditBrand"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvBrand" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvList_CellEditBrand"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvBrandOther" runat="server"></tc3:GridViewEx>
     <br /><asp:Image ID="Image2" runat="server" />
     <asp:Button ID="ImgSetInsert" runat="server" CommandName="gvSetBCls" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="ImgSetDelete" runat="server" CommandName="gvSetBCls" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="gvSetBCls" runat="server" AutoGenerateColumns="False" OnCellEdit="gvsetBCls_CellEdit"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvSetBCls" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvsetBCls_CellEdit"></tc3:GridViewEx>
     <br /><asp:Image ID="Image7" runat="server" />
     <asp:Button ID="Button6" runat="server" CommandName="GR1" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="Button7" runat="server" CommandName="GR1" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="GR1" runat="server" AutoGenerateColumns="False" OnCellEdit="gvsetGr1_CellEdit" OnBind="gr1_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="GR1" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvsetGr1_CellEdit" OnBind="gr1_Bind"></tc3:GridViewEx>
     <br /><asp:Image ID="Image1" runat="server" />
     导入赠品：<input type="file" id="fileUploadSendItemNo" runat="server" />
     <asp:Button ID="btnUploadSendItemNo" runat="server" OnClick="btnUploadSendItemNo_Click" Text="导入" />
-    <asp:ImageButton ID="ImgSendMore" runat="server" AlternateText="赠品选择" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='1';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=赠品选择','hidtxtSelects');return false;" />
+    <asp:ImageButton ID="ImgSendMore" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="赠品选择" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='1';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=赠品选择','hidtxtSelects');return false;" />
     <asp:Button ID="ImgSendInsert" runat="server" CommandName="gvSend" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="ImgSendDelete" runat="server" CommandName="gvSend" OnClick="btnRowDelete_Click" Text="删除" />
     <tc3:GridViewEx ID="gvGiftCert" runat="server" OnBind="gvGiftCert_Bind" OnCellEdit="gvGiftCert_CellEdit"></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvGiftCertOther" runat="server"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvSend" runat="server" AutoGenerateColumns="False" OnBind="gvSend_Bind" OnCellEdit="gvSend_CellEdit" OnRowDataBound="gvSend_RowDataBound">
+    <tc3:GridViewEx ID="gvSend" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnBind="gvSend_Bind" OnCellEdit="gvSend_CellEdit" OnRowDataBound="gvSend_RowDataBound">
         <Columns>
             <tc3:BoundFieldEx ColName="row_id" DataField="row_id" HeaderText="row_id" />
             <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
@@ -264,20 +264,20 @@
     <asp:Button ID="Button9" runat="server" CommandName="Gridbatch" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:ImageButton ID="ImageButton3" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="选择" OnClientClick="PopWindow('../../CommonPage/ItemBarcode.aspx?itemno=' + encodeURIComponent(document.getElementById('hiditemo').value) + '&amp;HidButtonID=hidbtnBarcodeSelects','dialogWidth=800px;dialogHeight=480px;title=条码选择','hidBarcodes');return false;" />
     <asp:Button ID="Button10" runat="server" CommandName="Gridbatch" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="Gridbatch" runat="server" AutoGenerateColumns="False" OnCellEdit="gvsetGridbatch_CellEdit" OnRowDataBound="Gridbatch_RowDataBound" OnBind="Gridbatch_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="Gridbatch" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvsetGridbatch_CellEdit" OnRowDataBound="Gridbatch_RowDataBound" OnBind="Gridbatch_Bind"></tc3:GridViewEx>
     <br /><asp:Image ID="Image9" runat="server" />
-    <asp:ImageButton ID="ImageItem" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="商品选择" OnClientClick="return PickInto('4', '0', '0', 'ItemSelect.aspx?mutilFlag=1');" />
+    <asp:ImageButton ID="ImageItem" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="商品选择" OnClientClick="return !!document.getElementById('GridMItemList') && PickInto('4', '0', '0', 'ItemSelect.aspx?mutilFlag=1');" />
     <asp:Button ID="btnAddItem" runat="server" Text="选择" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='0';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidtxtSelects');return false;" />
     <asp:Button ID="btrDelItem" runat="server" CommandName="GridMItemList" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="GridMItemList" runat="server" AutoGenerateColumns="False" OnBind="GridMItemList_Bind" OnCellEdit="GridMItemList_CellEdit"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="GridMItemList" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnBind="GridMItemList_Bind" OnCellEdit="GridMItemList_CellEdit"></tc3:GridViewEx>
     <br /><asp:Image ID="Image11" runat="server" />
     导入排除商品：<input type="file" id="fileUploadExecItemNo" runat="server" />
-    <asp:Button ID="btnUploadExecItemNo" runat="server" Text="导入" />
-    <asp:ImageButton ID="ImageButton5" runat="server" AlternateText="商品选择" />
-    <asp:ImageButton ID="ImageButton6" runat="server" AlternateText="选择" />
+    <asp:Button ID="btnUploadExecItemNo" runat="server" OnClick="UploadAndImportExecFile_Click" Text="导入" />
+    <asp:ImageButton ID="ImageButton5" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="商品选择" OnClientClick="return PickInto('5', '0', '0', 'ItemSelect.aspx?mutilFlag=1');" />
+    <asp:ImageButton ID="ImageButton6" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="商品过滤" OnClientClick="document.getElementById('hidCurrentPage').value='5';" OnClick="ImgExecItemFilter_Click" />
     <asp:Button ID="Button13" runat="server" CommandName="ExcludeItem" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="Button14" runat="server" CommandName="ExcludeItem" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="GridExcludeItem" runat="server" AutoGenerateColumns="False" OnCellEdit="GridExcludeItem_CellEdit">
+    <tc3:GridViewEx ID="GridExcludeItem" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="GridExcludeItem_CellEdit">
         <Columns>
             <tc3:EditCellField ColName="item_no" DataField="item_no" HeaderText="货号" />
             <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
@@ -303,22 +303,19 @@
     <asp:Button ID="btnGetData" runat="server" OnClick="btnGetData_Click" Text="确定" />
     <asp:UpdatePanel ID="UpdatePanel3" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <br />批量折扣：<input type="text" id="txtDis" runat="server" />
-    <asp:Button ID="btnDisOK" runat="server" Text="确定" />
+    <asp:Button ID="btnDisOK" runat="server" OnClick="btnPatchDis_Click" Text="确定" />
     <asp:UpdatePanel ID="UpdatePanel4" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <br />批量数量：<input type="text" id="txtNum" runat="server" />
-    <asp:Button ID="btnBatchNumOK" runat="server" Text="确定" />
+    <asp:Button ID="btnBatchNumOK" runat="server" OnClick="btnPatchNum_Click" Text="确定" />
     <asp:Button ID="btnRowAdd" runat="server" Style="display: none" OnClick="btnRowAdd_Click" Text="btnRowAdd" />
     <asp:Button ID="btnRowDelete" runat="server" Style="display: none" OnClick="btnRowDelete_Click" Text="btnRowDelete" />
     <asp:Button ID="hidbtnBarcodeSelects" runat="server" Style="display: none" OnClick="hidbtnBarcodeSelects_Click" Text="hidbtnBarcodeSelects" />
-    <asp:Button ID="btnPatchDis" runat="server" Style="display: none" OnClick="btnPatchDis_Click" Text="btnPatchDis" />
-    <asp:Button ID="btnPatchNum" runat="server" Style="display: none" OnClick="btnPatchNum_Click" Text="btnPatchNum" />
-    <asp:Button ID="UploadAndImportExecFile" runat="server" Style="display: none" OnClick="UploadAndImportExecFile_Click" Text="UploadAndImportExecFile" />
 <script type="text/javascript">
-    /* A changed promotion range or rule reaches the server: the detail is reset for it (hidbtnResetDetail), then the
+    /* A changed promotion range or rule, or 赠品 (chkPS, chkPQ) ticked or cleared, reaches the server: the detail is reset for it (hidbtnResetDetail), then the
        class/brand/goods lists (hidBtnPubCLSBrand). */
     document.addEventListener('change', function (e) {
         var t = e.target;
-        if (t.type !== 'radio' || (t.name !== 'Range' && t.name !== 'Promote')) return;
+        if ((t.type !== 'radio' || (t.name !== 'Range' && t.name !== 'Promote')) && t.id !== 'chkPS' && t.id !== 'chkPQ') return;
         try { sessionStorage.setItem('pgPubCLSBrand', location.pathname); } catch (x) { }
         document.getElementById('hidbtnResetDetail').click();
     });

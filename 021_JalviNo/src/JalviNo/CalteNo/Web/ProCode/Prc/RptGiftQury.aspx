@@ -6,7 +6,7 @@
     操作日期：<uc:UCOperDate ID="txtOperDate" runat="server" />
     礼券号：<asp:TextBox ID="txtGiftNo" runat="server" />
     操作员：<uc:UCBaseCode ID="txtOperMan" runat="server" UCBaseType="User" />
-    状态：<asp:DropDownList ID="rblStatus" runat="server" />
+    状态：<asp:DropDownList ID="rblStatus" runat="server"><asp:ListItem Value="">全部</asp:ListItem><asp:ListItem Value="1">已发放</asp:ListItem><asp:ListItem Value="2">已使用</asp:ListItem><asp:ListItem Value="3">作废</asp:ListItem></asp:DropDownList>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
     <tc3:GridViewEx ID="gvRpt" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind">
