@@ -212,13 +212,14 @@ namespace EVMETOR.ISHOP4.BLL
         }
 
         /// <summary>
-        /// Combined goods (组合) cost check: each goods of the list must have a purchase price; the goods without one
-        /// are named in <paramref name="result"/>.
+        /// Combined goods (组合) cost check: each goods of the list must have a purchase price, its own and each store's
+        /// (t_pc_branch_price, the 进价 the guide shows for a store); the goods without one are named in <paramref name="result"/>.
         /// </summary>
         public void ValidateCombined(List<string> itemNos, ref string result)
         {
             var ps = new List<SqlParameter>();
-            DataTable dt = DAL.DBHelper.GetData("select item_no from t_bd_item_info where item_no in (" + RmSql.In("i", itemNos, ps) + ") and isnull(price, 0) = 0", ps.ToArray());
+            DataTable dt = DAL.DBHelper.GetData("select i.item_no from t_bd_item_info i where i.item_no in (" + RmSql.In("i", itemNos, ps) + ") and (isnull(i.price, 0) = 0"
+                + " or exists (select 1 from t_pc_branch_price p where p.item_no = i.item_no and isnull(p.price, 0) = 0))", ps.ToArray());
             if (dt.Rows.Count > 0)
             {
                 result = "商品[" + string.Join(",", dt.Rows.Cast<DataRow>().Select(r => RmSql.Str(r[0]))) + "]没有进价，不能组合促销！";
