@@ -88,6 +88,7 @@ public class ProCode_Vip_ValueTendCardRecharge : BasePage
             }
             gvTendItemList.ResetEmptyData();
         }
+        this.txtUcVipID.HidButtonID = btnLoadItem.ClientID;
         RegisterJs("SetDivHegith(7, '', 'SheetDetailDiv');", Page);
         RegisterJs2("h111", "SetHeader('div_RootHeader','ctl00_MPContent_gvTendItemList', 'SheetDetailDiv')", Page);
     }

@@ -68,16 +68,20 @@ namespace EVMETOR.ISHOP4.BLL
         #endregion
 
         #region 会员寄存商品
-        private const string CardItemSql = "select v.card_id, v.card_no, v.item_no, i.item_subno, i.item_name, i.unit_no, v.limit_qty, v.real_qty, v.sale_price, v.limit_amt, v.begin_date, v.end_date, v.com_flag, v.comments from t_rm_tend_vip_info v left join t_bd_item_info i on i.item_no = v.item_no";
+        private const string CardItemSql = "select v.card_id, v.card_no, v.item_no, i.item_subno, i.item_name, i.unit_no, v.limit_qty, v.real_qty, cast(isnull(v.limit_qty, 0) - isnull(v.real_qty, 0) as numeric(16, 4)) leave_qty, v.sale_price, v.limit_amt, v.begin_date, v.end_date, v.com_flag, v.comments from t_rm_tend_vip_info v left join t_bd_item_info i on i.item_no = v.item_no";
 
         public DataTable GetTendVipInfoList(string cardId, string cardNo)
         {
             return RmSql.Query(CardItemSql + " where v.card_id = @p0 order by v.item_no", cardId);
         }
 
+        /// <summary>
+        /// The card's goods as rows of a fill sheet (储值卡充值's grid): what is left of each (old_qty, old_amt) and the
+        /// fill amount and quantity (num1, num2), 0 until entered.
+        /// </summary>
         public DataTable GetFillTendVipInfo(string cardId, string cardNo)
         {
-            return GetTendVipInfoList(cardId, cardNo);
+            return RmSql.Query("select v.item_no, i.item_subno, i.item_name, i.unit_no, v.sale_price, cast(isnull(v.limit_qty, 0) - isnull(v.real_qty, 0) as numeric(16, 4)) old_qty, cast(isnull(v.limit_amt, 0) as numeric(16, 4)) old_amt, cast(0 as numeric(16, 4)) num1, cast(0 as numeric(16, 4)) num2, v.comments from t_rm_tend_vip_info v left join t_bd_item_info i on i.item_no = v.item_no where v.card_id = @p0 order by v.item_no", cardId);
         }
 
         public t_rm_tend_vip_info GetTendVipInfo(string cardId, string cardNo, string itemNo)
@@ -133,10 +137,10 @@ namespace EVMETOR.ISHOP4.BLL
             };
         }
 
-        /// <summary>The sheet's goods (an empty table of the same columns for "").</summary>
+        /// <summary>The sheet's goods (an empty table of the same columns for ""); the quantity also as num2, the column 储值卡充值's grid binds.</summary>
         public DataTable GetFillTendDetailInfo(string sheetNo)
         {
-            return RmSql.Query("select d.item_no, i.item_subno, i.item_name, i.unit_no, d.num1, d.real_qty, d.sale_price, d.other_amt, d.old_qty, d.old_amt, d.comments from t_rm_tend_vip_conver_detail d left join t_bd_item_info i on i.item_no = d.item_no where d.sheet_no = @p0 order by d.item_no", sheetNo ?? "");
+            return RmSql.Query("select d.item_no, i.item_subno, i.item_name, i.unit_no, d.num1, d.real_qty, d.real_qty num2, d.sale_price, d.other_amt, d.old_qty, d.old_amt, d.comments from t_rm_tend_vip_conver_detail d left join t_bd_item_info i on i.item_no = d.item_no where d.sheet_no = @p0 order by d.item_no", sheetNo ?? "");
         }
 
         /// <summary>The card's sheet not yet approved ("" when none).</summary>

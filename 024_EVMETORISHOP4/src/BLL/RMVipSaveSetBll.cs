@@ -109,8 +109,10 @@ namespace EVMETOR.ISHOP4.BLL
             return RmSql.Tran(st, ref err) ? (int)flowId : 0;
         }
 
+        /// <summary>Adds a rule of 充值赠送方案 (VipRechargePresentNew), whose form has no points type: its points are fixed ("0"), as VipRechargePresent's save stores a rule without one.</summary>
         public int InsertNew(t_rm_vip_saveset m)
         {
+            if (string.IsNullOrEmpty(m.acc_type)) m.acc_type = "0";
             return Insert(m, null);
         }
 

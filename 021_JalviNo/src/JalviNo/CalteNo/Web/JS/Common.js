@@ -836,8 +836,9 @@ function res(id, hint) {
 }
 
 /* A picker gives its choice to the page that opened it (its opener's box, then the opener's button that reads it),
-   and closes: VipRechargePresent a plan's flow id, VipRechargeSpec a special plan's number and name, the entry pages
-   (VipBatchScoreEncourageVal, VipGiftGoodsSelect) their entries as the return value. */
+   and closes: VipRechargePresent a plan's flow id, VipRechargeSpec a special plan's number and name (opened with a
+   HidButtonID, its number as the return value), the entry pages (VipBatchScoreEncourageVal, VipGiftGoodsSelect) their
+   entries as the return value. */
 function RetSelValue(a, b) {
     var o = Doc.parentModalDialog(), page = _pageName();
     function set(id, v) { var e = o._el && o._el(id); if (e) e.value = v == null ? '' : v; return e; }
@@ -846,7 +847,7 @@ function RetSelValue(a, b) {
     if (page === 'VipRechargePresent') {
         set('hidSelectFlowId', a);
         btn = click(['btnSelectType']);
-    } else if (page === 'VipRechargeSpec') {
+    } else if (page === 'VipRechargeSpec' && !/[?&]HidButtonID=/.test(location.search)) {
         set('hidSelectPlanNo', a);
         set('hidSelectPlanName', b);
         btn = click(['btnSelectTypeSpec', 'btnSelectType']);
@@ -1088,3 +1089,21 @@ function giftBatchAnswer(r) {
         '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
     return r.error ? r.error.Message : codes[r.value] || r.value;
 }
+
+/* A grid with data-selbtn (and data-selbox): a row's click, once the row is chosen, presses the named button, the
+   page's postback for the chosen row (ValueTendCardMind's btnSelectRow). */
+document.addEventListener('click', function (ev) {
+    var r = ev.target.closest ? ev.target.closest('tr.row-on') : null, g = r && r.closest('table[data-selbtn]');
+    var b = g && ev.target.tagName !== 'A' && _el(g.getAttribute('data-selbtn'));
+    if (b) b.click();
+});
+
+/* A page the menu opened (in the main frame's content frame, not in a layer) closes as its tab did: its 关闭
+   (window.close) takes the content frame back to the first page. */
+(function () {
+    var close = window.close;
+    window.close = function (callback) {
+        if (!_dlgs.length && window.frameElement && window.frameElement.id === 'mainContent') location.href = _root + 'MainPage/Home.aspx';
+        else close.apply(window, arguments);
+    };
+})();

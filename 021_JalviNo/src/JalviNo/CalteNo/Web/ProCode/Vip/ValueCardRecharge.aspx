@@ -104,7 +104,7 @@
     <div>赠送金额：<asp:TextBox ID="txtSendAmtSpec" runat="server" /></div>
     <asp:Button ID="btnAddSpecSend" runat="server" OnClick="btnAddSpecSend_Click" Text="添加" />
     <asp:Button ID="btnDelSpecSend" runat="server" OnClick="btnDelSpecSend_Click" Text="删除" />
-    <asp:Button ID="btnSelectSpecSend" runat="server" Text="选择方案" />
+    <asp:Button ID="btnSelectSpecSend" runat="server" Text="选择方案" OnClientClick="PopWindow('VipRechargeSpec.aspx?type=1&HidButtonID=btnSelectTypeSpecSend', 'dialogHeight=530px;dialogWidth=700px;title=专项储值方案选择', 'hidSelectPlanNoSend'); return false;" />
     <asp:CheckBox ID="chkLimitDateSend" runat="server" Text="限制使用日期" OnCheckedChanged="chkLimitDateSend_CheckedChanged" AutoPostBack="True" />
     <div>开始日期：<asp:TextBox ID="txtLimitBeginDateSend" runat="server" /></div>
     <div>结束日期：<asp:TextBox ID="txtLimitEndDateSend" runat="server" /></div>

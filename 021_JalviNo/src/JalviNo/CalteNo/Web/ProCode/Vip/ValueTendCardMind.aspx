@@ -5,12 +5,12 @@
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <button type="button" id="lbtnDelete" runat="server" OnServerClick="lbtnDelete_Click">删除</button>
     <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">保存</button>
-    <button type="button" id="btnItems" runat="server">选择项目</button>
+    <button type="button" id="btnItems" runat="server" onclick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&amp;HidButtonID=btnItemSelect','dialogWidth=800px;dialogHeight=480px;title=商品选择','HSelectItems')">选择项目</button>
     <button type="button" id="btnExit" runat="server">关闭</button>
     <div><asp:Label ID="lblSearch" runat="server" Text="关键字："></asp:Label><asp:TextBox ID="txtSearchText" runat="server" />
     <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="查询" /></div>
     <asp:Image ID="Image4" runat="server" />
-    <tc3:GridViewEx ID="gvVipInfoList" runat="server" AutoGenerateColumns="False" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound">
+    <tc3:GridViewEx ID="gvVipInfoList" runat="server" AutoGenerateColumns="False" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound" data-selbox="HCardID,HCardNO" data-selcol="0,1" data-selbtn="btnSelectRow">
         <Columns>
             <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="会员ID" />
             <tc3:BoundFieldEx ColName="card_no" DataField="card_no" HeaderText="会员卡号" />

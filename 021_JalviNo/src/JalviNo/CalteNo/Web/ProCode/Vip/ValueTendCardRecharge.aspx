@@ -6,11 +6,11 @@
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="新增" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
-    <asp:Button ID="btnOpen" runat="server" Text="打开" />
+    <asp:Button ID="btnOpen" runat="server" Text="打开" OnClientClick="PopWindow('../../CommonPage/ValueTendSelect.aspx?TranNO=CF&HidButtonID=btnLoad', 'dialogWidth=800px;dialogHeight=480px;title=储值卡充值单', 'hidSheetNo'); return false;" />
     <asp:Button ID="btnApprove" runat="server" OnClick="btnApprove_Click" Text="审核" />
     <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="删除" />
     <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="打印" />
-    <asp:Button ID="btnExit" runat="server" Text="关闭" />
+    <asp:Button ID="btnExit" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
     <asp:Button ID="btnLoad" runat="server" OnClick="btnLoad_Click" Text="刷新" Style="display: none" />
     <asp:HiddenField ID="HIsChange" runat="server" />
     <asp:Image ID="Image3" runat="server" />

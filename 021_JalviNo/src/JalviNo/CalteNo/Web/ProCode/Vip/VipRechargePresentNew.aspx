@@ -12,7 +12,7 @@
     <button type="button" id="btnModify" runat="server" onclick="SavePlan(false)">修改</button>
     <button type="button" id="btnDelete" runat="server" onclick="DelPlan()">删除</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnExit" runat="server">关闭</button>
+    <button type="button" id="btnExit" runat="server" onclick="window.close()">关闭</button>
     <asp:Image ID="Image8" runat="server" />
     <div id="Span1" runat="server"></div>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

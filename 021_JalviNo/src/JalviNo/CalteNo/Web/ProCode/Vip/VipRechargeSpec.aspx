@@ -10,14 +10,14 @@
     <div id="is_Show" runat="server">
     <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_ServerClick">新增</button>
     <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_ServerClick">修改</button>
-    <button type="button" id="btnDelete" runat="server">删除</button>
-    <button type="button" id="btnExit" runat="server">关闭</button>
+    <button type="button" id="btnDelete" runat="server" onclick="if (!_el('HFlowID').value) { alert('请先选择一行！'); return; } if (!confirm('确定要删除吗？')) return; var r = ProCode_Vip_VipRechargeSpec.DelRechareg(_el('HFlowID').value); alert(r.value === '0' ? '删除成功！' : r.value || '删除失败！'); if (r.value === '0') _el('btnQuery').click();">删除</button>
+    <button type="button" id="btnExit" runat="server" onclick="window.close()">关闭</button>
     </div>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <div>门店：<asp:TextBox ID="txtBranchList" runat="server" /></div>
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <div id="is_scroll" runat="server"></div>
-    <tc3:GridViewEx ID="gvVipRecharge" runat="server" AutoGenerateColumns="False" OnBind="gvVipRecharge_Bind" OnRowDataBound="gvVipRecharge_RowDataBound">
+    <tc3:GridViewEx ID="gvVipRecharge" runat="server" AutoGenerateColumns="False" OnBind="gvVipRecharge_Bind" OnRowDataBound="gvVipRecharge_RowDataBound" data-selbox="HFlowID" data-selcol="1">
         <Columns>
             <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="门店" />
             <tc3:BoundFieldEx ColName="plan_no" DataField="plan_no" HeaderText="方案编号" />
