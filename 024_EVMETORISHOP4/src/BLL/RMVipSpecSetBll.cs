@@ -34,9 +34,10 @@ namespace EVMETOR.ISHOP4.BLL
             return RmSql.Query(PlanSql + " where m.plan_no = @p0", planNo);
         }
 
+        /// <summary>The plan's rows; check_flag_desc names the kind as 储值充值's grids show it (its GetCheckFlagDesc).</summary>
         public DataTable GetVipSaveSetSpec(string planNo)
         {
-            return RmSql.Query("select d.plan_no, m.plan_name, d.row_id, d.spec_name, d.check_flag, d.check_item_no, d.check_item_name, d.pay_rate from t_rm_vip_specsav_detail d left join t_rm_vip_specsav_master m on m.plan_no = d.plan_no where d.plan_no = @p0 order by d.row_id", planNo);
+            return RmSql.Query("select d.plan_no, m.plan_name, d.row_id, d.spec_name, d.check_flag, case d.check_flag when 'C' then '类别' when 'B' then '品牌' when 'I' then '商品' when 'J' then '计次' when 'S' then '门店' else '' end check_flag_desc, d.check_item_no, d.check_item_name, d.pay_rate from t_rm_vip_specsav_detail d left join t_rm_vip_specsav_master m on m.plan_no = d.plan_no where d.plan_no = @p0 order by d.row_id", planNo);
         }
 
         /// <summary>A plan of the same name in the branch (another number) exists.</summary>
