@@ -836,8 +836,9 @@ function res(id, hint) {
 }
 
 /* A picker gives its choice to the page that opened it (its opener's box, then the opener's button that reads it),
-   and closes: VipRechargePresent a plan's flow id, VipRechargeSpec a special plan's number and name, the entry pages
-   (VipBatchScoreEncourageVal, VipGiftGoodsSelect) their entries as the return value. */
+   and closes: VipRechargePresent a plan's flow id, VipRechargeSpec a special plan's number and name (opened with a
+   HidButtonID, its number as the return value), the entry pages (VipBatchScoreEncourageVal, VipGiftGoodsSelect) their
+   entries as the return value. */
 function RetSelValue(a, b) {
     var o = Doc.parentModalDialog(), page = _pageName();
     function set(id, v) { var e = o._el && o._el(id); if (e) e.value = v == null ? '' : v; return e; }
@@ -846,7 +847,7 @@ function RetSelValue(a, b) {
     if (page === 'VipRechargePresent') {
         set('hidSelectFlowId', a);
         btn = click(['btnSelectType']);
-    } else if (page === 'VipRechargeSpec') {
+    } else if (page === 'VipRechargeSpec' && !/[?&]HidButtonID=/.test(location.search)) {
         set('hidSelectPlanNo', a);
         set('hidSelectPlanName', b);
         btn = click(['btnSelectTypeSpec', 'btnSelectType']);
@@ -1139,3 +1140,12 @@ document.addEventListener('click', function (e) {
     box.value = r.rowIndex;
     Array.prototype.forEach.call(r.parentNode.rows, function (x) { x.classList.toggle('row-on', x === r); });
 });
+
+/* A grid with data-selbtn (and data-selbox): a row's click, once the row is chosen, presses the named button, the
+   page's postback for the chosen row (ValueTendCardMind's btnSelectRow). */
+document.addEventListener('click', function (ev) {
+    var r = ev.target.closest ? ev.target.closest('tr.row-on') : null, g = r && r.closest('table[data-selbtn]');
+    var b = g && ev.target.tagName !== 'A' && _el(g.getAttribute('data-selbtn'));
+    if (b) b.click();
+});
+
