@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using OpenQA.Selenium;
@@ -54,6 +55,14 @@ namespace JalviNo.CalteNo.Web.Tests
         /// <summary>Opens a page from the site (BasePage sends one without a referrer to the login) and waits until it is loaded.</summary>
         protected void Open(string url)
         {
+            // the main frame opens its online page in a window of its own (MainIndex's AddMenuNew): an earlier one's goes
+            // first, as the browser refuses to navigate that window again from another main frame
+            string current = browser.CurrentWindowHandle;
+            foreach (string window in url.EndsWith("MainFrame.aspx") ? browser.WindowHandles.Where(w => w != current).ToList() : new List<string>())
+            {
+                browser.SwitchTo().Window(window).Close();
+            }
+            browser.SwitchTo().Window(current);
             browser.ExecuteScript("location.href = arguments[0];", url);
             Wait(() => browser.Url == url && (string)browser.ExecuteScript("return document.readyState;") == "complete");
         }

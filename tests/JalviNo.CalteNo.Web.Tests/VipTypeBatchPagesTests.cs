@@ -129,7 +129,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Open(root + "ProCode/Vip/BatchToSave.aspx?menuId=6206");
             Click(Field("btnQ"));
             Rows("gvVipInfoList", "V0047");
-            foreach (string card in new[] { "V0001", "V0002" })
+            foreach (string card in new[] { "V0001", "V0002", "V0048" })
             {
                 Click(Row("gvVipInfoList", card).FindElement(By.CssSelector("input[type=checkbox]")));
             }
