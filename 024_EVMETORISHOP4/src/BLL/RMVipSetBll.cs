@@ -10,14 +10,15 @@ namespace EVMETOR.ISHOP4.BLL
 {
     /// <summary>
     /// 积分规则 of a member level: the earning rows (t_rm_vip_set by jf_type: spending vip_amt gives vip_num points,
-    /// for a goods class vip_item_cls or an amount range), the level's switches (t_rm_vip_scorerule: SYS_VAR_ID /
-    /// SYS_VAR_VALUE such as pos_vip_policy) and the points given to a new member (t_rm_vip_giveset).
+    /// for a goods class vip_item_cls (jf_type 4, named item_clsname), a brand (9, item_brandname) or an amount range),
+    /// the level's switches (t_rm_vip_scorerule: SYS_VAR_ID / SYS_VAR_VALUE such as pos_vip_policy) and the points given
+    /// to a new member (t_rm_vip_giveset).
     /// </summary>
     public class RMVipSetBll
     {
         public DataTable GetVipSetList(string vipType, string jfType)
         {
-            return RmSql.Query("select s.flow_id, s.vip_type, s.jf_type, s.vip_amt, s.vip_num, s.vip_item_cls, c.item_clsname, s.low_amt, s.high_amt, s.memo from t_rm_vip_set s left join t_bd_item_cls c on c.item_clsno = s.vip_item_cls where s.vip_type = @p0 and s.jf_type = @p1 order by s.flow_id", vipType, jfType);
+            return RmSql.Query("select s.flow_id, s.vip_type, s.jf_type, s.vip_amt, s.vip_num, s.vip_item_cls, c.item_clsname, b.item_brandname, s.low_amt, s.high_amt, s.memo from t_rm_vip_set s left join t_bd_item_cls c on c.item_clsno = s.vip_item_cls left join t_bd_item_brand b on b.item_brand = s.vip_item_cls where s.vip_type = @p0 and s.jf_type = @p1 order by s.flow_id", vipType, jfType);
         }
 
         /// <summary>Adds an earning row; with saveProList 1 a row of the same class replaces the old one.</summary>

@@ -97,7 +97,7 @@ namespace EVMETOR.ISHOP4.BLL
 
         /// <summary>
         /// Saves the sheet and its rows (code from item_no, cls_no, brand_no or var_code; value from var_value or price),
-        /// replacing what it had; an approved or stopped sheet is refused.
+        /// replacing what it had; an approved or stopped sheet is refused. msg is the answer the pages show.
         /// </summary>
         public bool SavaData(TMaster m, DataTable rows, ref string msg)
         {
@@ -124,7 +124,9 @@ namespace EVMETOR.ISHOP4.BLL
                 string value = s(r, "var_value") != "" ? s(r, "var_value") : s(r, "price");
                 st.Add(RmSql.St("insert into " + _detail + " (sheet_no, var_code, var_value, send_flag) values (@p0, @p1, @p2, @p3)", sheetNo, code, RmSql.Dec(value), s(r, "send_flag") == "1" ? "1" : "0"));
             }
-            return RmSql.Tran(st, ref msg);
+            if (!RmSql.Tran(st, ref msg)) return false;
+            msg = "保存成功!";
+            return true;
         }
 
         /// <summary>Approves a new sheet ("0" to "1"); any other state is refused.</summary>

@@ -686,10 +686,11 @@ function OpenPromotionGuide(menuId) {
 }
 
 /* ---- The guides' detail grid (PromotionGuide and the member plan editors) ---- */
-/* The row clicked in gvList is the line the range and gift buttons work on: hidtxtSelectsGvlistRowID, 1 for the first. */
+/* The row clicked in gvList is the line the range and gift buttons work on (hidtxtSelectsGvlistRowID) and the one its
+   删除行 takes (hidIsDeleteRow): 1 for the first. */
 document.addEventListener('click', function (e) {
-    var box = _el('hidtxtSelectsGvlistRowID'), row = e.target.closest ? e.target.closest('#gvList tr') : null;
-    if (box && row && row.rowIndex > 0) box.value = row.rowIndex;
+    var row = e.target.closest ? e.target.closest('#gvList tr') : null;
+    if (row && row.rowIndex > 0) ['hidtxtSelectsGvlistRowID', 'hidIsDeleteRow'].forEach(function (id) { if (_el(id)) _el(id).value = row.rowIndex; });
 });
 /* bindScroll: after a cell's edit has posted back, the cursor is in that cell again. */
 document.addEventListener('focusin', function (e) {
@@ -1087,4 +1088,13 @@ function giftBatchAnswer(r) {
         '7': '请输入每人张数！', '4': '礼券号长度不能超过20位！', '9': '数量必须等于所选会员数乘以每人张数！',
         '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
     return r.error ? r.error.Message : codes[r.value] || r.value;
+}
+
+/* 积分规则单 / 积分赠送单's 选择商品: the picker of the sheet's range (hidtxtRangeFlag: C classes, B brands, I goods) fills
+   hidtxtSelects, and hidbtnSelects puts its choice into gvList. */
+function SelectRangeItems() {
+    var range = _el('hidtxtRangeFlag').value;
+    var picker = range === 'C' ? 'BaseMoreSelect.aspx?type_no=Cls' : range === 'B' ? 'BaseMoreSelect.aspx?type_no=Brand' : 'ItemSelect.aspx?mutilFlag=1';
+    PopWindow('../../CommonPage/' + picker + '&HidButtonID=hidbtnSelects', 'dialogWidth=800px;dialogHeight=480px;title=选择', 'hidtxtSelects');
+    return false;
 }

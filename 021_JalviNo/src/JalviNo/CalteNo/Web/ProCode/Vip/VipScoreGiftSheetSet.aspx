@@ -19,9 +19,9 @@
     <div id="divBaseInfo">
     <div>单据号：<asp:TextBox ID="txtPlanNo" runat="server" /></div>
     <div>操作员：<asp:TextBox ID="txtOperName" runat="server" /></div>
-    <asp:RadioButton ID="radC" runat="server" GroupName="radRange" Text="按类别" />
-    <asp:RadioButton ID="radB" runat="server" GroupName="radRange" Text="按品牌" />
-    <asp:RadioButton ID="radI" runat="server" GroupName="radRange" Text="按商品" />
+    <asp:RadioButton ID="radC" runat="server" GroupName="radRange" Text="按类别" AutoPostBack="true" OnCheckedChanged="hidbtnResetDetail_Click" />
+    <asp:RadioButton ID="radB" runat="server" GroupName="radRange" Text="按品牌" AutoPostBack="true" OnCheckedChanged="hidbtnResetDetail_Click" />
+    <asp:RadioButton ID="radI" runat="server" GroupName="radRange" Text="按商品" AutoPostBack="true" OnCheckedChanged="hidbtnResetDetail_Click" />
     <div>操作日期：<asp:TextBox ID="txtOperDate" runat="server" /></div>
     <asp:RadioButton ID="radAmt" runat="server" GroupName="radGiftType" Text="按金额" />
     <asp:RadioButton ID="radNum" runat="server" GroupName="radGiftType" Text="按数量" />
@@ -35,13 +35,13 @@
     <div>终止日期：<asp:TextBox ID="txtStopDate" runat="server" /></div>
     <div>备注：<asp:TextBox ID="txtMemo" runat="server" /></div>
     <div>分店：<asp:TextBox ID="txtBranchList" runat="server" /></div>
-    <asp:Button ID="btnNO" runat="server" Text="选择分店" />
+    <asp:Button ID="btnNO" runat="server" Text="选择分店" OnClientClick="SelectBranchWindows2(); return false;" />
     </div>
     <div id="divPromoteDetail" style="display: none">
     <asp:Image ID="Image4" runat="server" />
-    <asp:ImageButton ID="ImgGridMore" runat="server" AlternateText="选择商品" />
-    <asp:Button ID="ImgGridInsert" runat="server" Text="新增行" />
-    <asp:Button ID="ImgGridDelete" runat="server" Text="删除行" />
+    <asp:ImageButton ID="ImgGridMore" runat="server" AlternateText="选择商品" OnClientClick="return SelectRangeItems();" />
+    <asp:Button ID="ImgGridInsert" runat="server" CommandName="gvList" OnClick="btnRowAdd_Click" Text="新增行" />
+    <asp:Button ID="ImgGridDelete" runat="server" CommandName="gvList" OnClick="btnRowDelete_Click" Text="删除行" />
     <tc3:GridViewEx ID="gvList" runat="server" OnCellEdit="gvList_CellEdit" OnRowDataBound="gvList_RowDataBound" OnBind="gvList_Bind" AutoGenerateColumns="False"></tc3:GridViewEx>
     </div>
     </div>
@@ -50,7 +50,7 @@
     <asp:Button ID="btnSelectRow" runat="server" Style="display: none" Text="选择" />
     <asp:Button ID="hidbtnSelects" runat="server" OnClick="hidbtnSelects_Click" Text="添加商品" Style="display: none" />
     <asp:Button ID="hidbtnResetDetail" runat="server" OnClick="hidbtnResetDetail_Click" Text="刷新" Style="display: none" />
-    <asp:Button ID="btnCloseSave" runat="server" Text="关闭" />
+    <asp:Button ID="btnCloseSave" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
     <asp:TextBox ID="hidtxtSelects" runat="server" Style="display: none" />
     <asp:TextBox ID="hidtxtSelectsRowID" runat="server" Style="display: none" />
     <asp:TextBox ID="hidtxtSelectsGvlistRowID" runat="server" Style="display: none" />
@@ -71,8 +71,6 @@
     <asp:TextBox ID="hidSelectItemOrSend" runat="server" Style="display: none" />
     <asp:TextBox ID="hidSelectBrandOrCls" runat="server" Style="display: none" />
     <asp:TextBox ID="hidIsSave" runat="server" Style="display: none" />
-    <asp:Button ID="btnRowAdd" runat="server" OnClick="btnRowAdd_Click" Text="新增行" />
-    <asp:Button ID="btnRowDelete" runat="server" OnClick="btnRowDelete_Click" Text="删除行" />
 </form>
 </body>
 </html>

@@ -20,9 +20,9 @@
     <div>单据号：<asp:TextBox ID="txtPlanNo" runat="server" /></div>
     <div>操作员：<asp:TextBox ID="txtOperName" runat="server" /></div>
     <div>操作日期：<asp:TextBox ID="txtOperDate" runat="server" /></div>
-    <asp:RadioButton ID="radC" runat="server" GroupName="radRange" Text="按类别" />
-    <asp:RadioButton ID="radB" runat="server" GroupName="radRange" Text="按品牌" />
-    <asp:RadioButton ID="radI" runat="server" GroupName="radRange" Text="按商品" />
+    <asp:RadioButton ID="radC" runat="server" GroupName="radRange" Text="按类别" AutoPostBack="true" OnCheckedChanged="hidbtnResetDetail_Click" />
+    <asp:RadioButton ID="radB" runat="server" GroupName="radRange" Text="按品牌" AutoPostBack="true" OnCheckedChanged="hidbtnResetDetail_Click" />
+    <asp:RadioButton ID="radI" runat="server" GroupName="radRange" Text="按商品" AutoPostBack="true" OnCheckedChanged="hidbtnResetDetail_Click" />
     <div>审核人：<asp:TextBox ID="txtConfirmName" runat="server" /></div>
     <div>有效日期：<uc:UCCalendar ID="txtBeginAndEnd" runat="server" /></div>
     <div>审核日期：<asp:TextBox ID="txtConfirmDate" runat="server" /></div>
@@ -31,13 +31,13 @@
     <div>备注：<asp:TextBox ID="txtMemo" runat="server" /></div>
     <div>终止日期：<asp:TextBox ID="txtStopDate" runat="server" /></div>
     <div>分店：<asp:TextBox ID="txtBranchList" runat="server" /></div>
-    <asp:Button ID="btnNO" runat="server" Text="选择分店" />
+    <asp:Button ID="btnNO" runat="server" Text="选择分店" OnClientClick="SelectBranchWindows2(); return false;" />
     </div>
     <div id="divPromoteDetail" style="display: none">
     <asp:Image ID="Image4" runat="server" />
-    <asp:ImageButton ID="ImgGridMore" runat="server" AlternateText="选择商品" />
-    <asp:Button ID="ImgGridInsert" runat="server" Text="新增行" />
-    <asp:Button ID="ImgGridDelete" runat="server" Text="删除行" />
+    <asp:ImageButton ID="ImgGridMore" runat="server" AlternateText="选择商品" OnClientClick="return SelectRangeItems();" />
+    <asp:Button ID="ImgGridInsert" runat="server" CommandName="gvList" OnClick="btnRowAdd_Click" Text="新增行" />
+    <asp:Button ID="ImgGridDelete" runat="server" CommandName="gvList" OnClick="btnRowDelete_Click" Text="删除行" />
     <tc3:GridViewEx ID="gvList" runat="server" OnCellEdit="gvList_CellEdit" OnRowDataBound="gvList_RowDataBound" OnBind="gvList_Bind" AutoGenerateColumns="False"></tc3:GridViewEx>
     </div>
     </div>
@@ -46,7 +46,7 @@
     <asp:Button ID="btnSelectRow" runat="server" Style="display: none" Text="选择" />
     <asp:Button ID="hidbtnSelects" runat="server" OnClick="hidbtnSelects_Click" Text="添加商品" Style="display: none" />
     <asp:Button ID="hidbtnResetDetail" runat="server" OnClick="hidbtnResetDetail_Click" Text="刷新" Style="display: none" />
-    <asp:Button ID="btnCloseSave" runat="server" Text="关闭" />
+    <asp:Button ID="btnCloseSave" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
     <asp:TextBox ID="hidtxtSelects" runat="server" Style="display: none" />
     <asp:TextBox ID="hidtxtSelectsRowID" runat="server" Style="display: none" />
     <asp:TextBox ID="hidtxtSelectsGvlistRowID" runat="server" Style="display: none" />
@@ -69,10 +69,7 @@
     <asp:TextBox ID="hidIsSave" runat="server" Style="display: none" />
     <asp:UpdatePanel ID="UpdatePanel3" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     倍数：<input type="text" id="txtTimes" runat="server" />
-    <asp:Button ID="btnTimesOK" runat="server" Text="确定" />
-    <asp:Button ID="btnRowAdd" runat="server" OnClick="btnRowAdd_Click" Text="新增行" />
-    <asp:Button ID="btnRowDelete" runat="server" OnClick="btnRowDelete_Click" Text="删除行" />
-    <asp:Button ID="btnPatchTimes" runat="server" OnClick="btnPatchTimes_Click" Text="批量设置倍数" />
+    <asp:Button ID="btnTimesOK" runat="server" OnClick="btnPatchTimes_Click" Text="确定" />
 </form>
 </body>
 </html>
