@@ -83,7 +83,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("690000000001,", Wait(() => Inputs("gvList") == "690000000001," ? "690000000001," : null));
 
             Click(Field("btnSave"));
-            Assert.Equal("保存成功！", Wait(() => Alert()));
+            Assert.Equal("保存成功!", Wait(() => Alert()));
             string sheetNo = Sql("select sheet_no from t_rm_vipcumalativefullgift_master where branch_list = '0001' and buy_qty = 10");
             Assert.Equal("690000000001", Sql("select var_code from t_rm_vipcumalativefullgift_detail where sheet_no = '" + sheetNo + "' and send_flag = '0'"));
             Assert.Equal("690000000005", Sql("select var_code from t_rm_vipcumalativefullgift_detail where sheet_no = '" + sheetNo + "' and send_flag = '1'"));

@@ -139,7 +139,7 @@ namespace EVMETOR.ISHOP4.BLL
                 st.Add(RmSql.St("insert into " + _detail + " (sheet_no, var_code, var_value, send_flag) values (@p0, @p1, @p2, @p3)", sheetNo, code, RmSql.Dec(value), s(r, "send_flag") == "1" ? "1" : "0"));
             }
             if (!RmSql.Tran(st, ref msg)) return false;
-            msg = "保存成功！";
+            msg = "保存成功!";
             return true;
         }
 

@@ -38,7 +38,7 @@
     </div>
     <div id="divPromoteDetail" style="display: none">
     <asp:Image ID="Image4" runat="server" />
-    <asp:ImageButton ID="ImgGridMore" runat="server" AlternateText="选择商品" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='0';var r=document.getElementById('hidtxtRangeFlag').value;PopWindow('../../CommonPage/'+(r=='B'?'BaseMoreSelect.aspx?type_no=Brand':r=='C'?'BaseMoreSelect.aspx?type_no=Cls':'ItemSelect.aspx?mutilFlag=1')+'&amp;HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=选择商品','hidtxtSelects');return false;" />
+    <asp:ImageButton ID="ImgGridMore" runat="server" AlternateText="选择商品" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='0';return SelectRangeItems();" />
     <asp:Button ID="ImgGridInsert" runat="server" CommandName="gvList" OnClick="btnRowAdd_Click" Text="新增行" />
     <asp:Button ID="ImgGridDelete" runat="server" CommandName="gvList" OnClick="btnRowDelete_Click" Text="删除行" />
     <asp:Image ID="Image1" runat="server" />
