@@ -657,6 +657,7 @@ public partial class ProCode_Pur_PurchaseGuide : BasePage
             row["sale_qnty"] = 0.TryDec(0);
             row["qty"] = p.qty.TryDec(0);
             row["large_qty"] = (p.qty.TryDec(0) * p.purchase_spec.TryDec(0)).TryDec(0);
+            row["sub_amt"] = p.price.TryDec(0) * p.qty.TryDec(0);
             result.Rows.Add(row);
         }
         return result;

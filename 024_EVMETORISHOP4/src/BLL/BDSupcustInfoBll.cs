@@ -130,10 +130,10 @@ namespace EVMETOR.ISHOP4.BLL
             return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_rm_vip_info WHERE card_id = @card_id", P("@card_id", (cardId ?? "").Trim()))) > 0;
         }
 
-        /// <summary>True when the number is taken by a supplier or a customer.</summary>
+        /// <summary>True when the number is stored more than once (the change of such a number could change several parties).</summary>
         public bool Is_Sup_no_Repeat(string supcustNo)
         {
-            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_supcust_info WHERE supcust_no = @no", P("@no", (supcustNo ?? "").Trim()))) > 0;
+            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_supcust_info WHERE supcust_no = @no", P("@no", (supcustNo ?? "").Trim()))) > 1;
         }
 
         /// <summary>The business of a supplier/customer: its sheets (columns sheet_no, trans_no).</summary>

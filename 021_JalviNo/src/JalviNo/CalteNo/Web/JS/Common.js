@@ -391,10 +391,10 @@ function _gridSelection(g) {
 }
 /* A grid with data-selbox whose rows have no tick box: a row's click chooses the row (marked row-on). Its key (the cell
    data-selcol names) goes into the box; data-selbox may name several boxes, each filled from the cell data-selcol
-   names in the same place ("Hyearmonth,Hcodeid" from "0,1"); data-selkey builds the first box's key from the row's
-   cells ("{0}&branch_name={1}": the cells 0 and 1). */
+   names in the same place ("Hyearmonth,Hcodeid" from "0,1"; -1 is the row's last cell); data-selkey builds the first
+   box's key from the row's cells ("{0}&branch_name={1}": the cells 0 and 1). */
 function _cellText(r, i) {
-    var c = r.cells[i];
+    var c = r.cells[i < 0 ? r.cells.length + i : i];
     return c && c.tagName === 'TD' ? trim(c.textContent || (c.querySelector('input') || {}).value) : '';
 }
 document.addEventListener('click', function (ev) {

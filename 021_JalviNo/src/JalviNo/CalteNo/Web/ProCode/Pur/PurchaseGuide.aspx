@@ -29,7 +29,7 @@
         <tc3:BoundFieldEx ColName="valid_date" DataField="valid_date" HeaderText="有效日期" />
         <tc3:BoundFieldEx ColName="memo" DataField="memo" HeaderText="备注" />
     </Columns></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvDetail" runat="server" AutoGenerateColumns="false" OnBind="gvDetail_Bind" OnCellEdit="gvDetail_CellEdit"><Columns>
+    <tc3:GridViewEx ID="gvDetail" runat="server" data-selbox="hidGiftNo" data-selcol="-1" AutoGenerateColumns="false" OnBind="gvDetail_Bind" OnCellEdit="gvDetail_CellEdit"><Columns>
         <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="机构编号" />
         <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="机构名称" />
         <tc3:EditCellField ColName="item_no" DataField="item_no" HeaderText="货号" />
@@ -51,9 +51,10 @@
         <tc3:BoundFieldEx ColName="allstock_qty" DataField="allstock_qty" HeaderText="合计库存" />
         <tc3:BoundFieldEx ColName="stock_qty" DataField="stock_qty" HeaderText="订货机构库存" />
         <tc3:BoundFieldEx ColName="sub_amt" DataField="sub_amt" HeaderText="金额" />
+        <tc3:TemplateFieldEx ColName="row_no" HeaderText="行号"><ItemTemplate><asp:LinkButton ID="lbitem_barcode" runat="server" OnClick="lbitem_barcode_Click" Text='<%# Container.DataItemIndex + 1 + ((EVMETOR.WebControl.GridViewEx)Container.NamingContainer).BoundOffset %>' /></ItemTemplate></tc3:TemplateFieldEx>
     </Columns></tc3:GridViewEx>
     <asp:CheckBox ID="cbxJC" runat="server" Text="扣减总部库存" />
-    <tc3:GridViewEx ID="gvRptAnalysis" runat="server" AutoGenerateColumns="false" OnBind="gvRptAnalysis_Bind" OnRowDataBound="gvRptAnalysis_RowDataBound" OnCellEdit="gvRptAnalysis_CellEdit"><Columns>
+    <tc3:GridViewEx ID="gvRptAnalysis" runat="server" data-selbox="hidGiftNo" data-selcol="-1" AutoGenerateColumns="false" OnBind="gvRptAnalysis_Bind" OnRowDataBound="gvRptAnalysis_RowDataBound" OnCellEdit="gvRptAnalysis_CellEdit"><Columns>
         <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="机构编号" />
         <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="机构名称" />
         <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
@@ -69,6 +70,7 @@
         <tc3:EditCellField ColName="qty" DataField="qty" HeaderText="采购数量" />
         <tc3:EditCellField ColName="large_qty" DataField="large_qty" HeaderText="大箱" />
         <tc3:BoundFieldEx ColName="sub_amt" DataField="sub_amt" HeaderText="金额" />
+        <tc3:TemplateFieldEx ColName="row_no" HeaderText="行号" ColFlag="1" />
     </Columns></tc3:GridViewEx>
     分店仓库：<uc:UCBranchNo ID="txtBranchNo" runat="server" UCBaseType="Branch" Visible="false" />
     <asp:CheckBox ID="cbOrderByBranch" runat="server" Text="各分店独立生成采购订单" Visible="false" />
@@ -95,13 +97,12 @@
     <button type="button" id="btnDelect" runat="server" OnServerClick="btnDelect_Click" visible="false">删除</button>
     <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click" visible="false">新增</button>
     <asp:TextBox ID="txtlevel" runat="server" Text="1" Style="display: none" />
-    <asp:Button ID="btnSupcust" runat="server" Text="批量修改供应商" Visible="false" />
+    <asp:Button ID="btnSupcust" runat="server" Text="批量修改供应商" Visible="false" OnClientClick="OpenQueryWindow5('', '../../CommonPage/SupcustSelect.aspx?UCBaseType=Supplier&amp;PageName=Purchase&amp;txtNO=ctl00_MPContent_hidSelSupcustNo&amp;txtName=ctl00_MPContent_hidSelSupcustName&amp;HidButtonID=ctl00_MPContent_hidBtnSelSupcustChange'); return false;" />
     <asp:Button ID="btnAdjustStock" runat="server" Text="调整库存" Visible="false" />
     <div id="importDiv" runat="server" visible="false"></div>
     <div id="importDivmsg" runat="server" visible="false"></div>
     <asp:TextBox ID="hidSelSupcustNo" runat="server" Style="display: none" />
     <asp:TextBox ID="hidSelSupcustName" runat="server" Style="display: none" />
     <asp:Button ID="btnImportItemNo" runat="server" OnClick="btnImportItemNo_Click" Text="导入" />
-    <asp:Button ID="lbitem_barcode" runat="server" OnClick="lbitem_barcode_Click" Text="lbitem_barcode" Style="display: none" />
     <asp:Button ID="hidBtnSelSupcustChange" runat="server" OnClick="hidBtnSelSupcustChange_Click" Text="hidBtnSelSupcustChange" Style="display: none" />
 </asp:Content>
