@@ -451,7 +451,7 @@ public class ProCode_Bas_ItemElementSet : BasePage
             {
                 string url = @"var iWidth=700;var iHeight=500;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;
                         window.showModalDialog('ItemElementSetInput.aspx?menuId=" + EncodeForScriptUrl(Request.QueryString["menuId"].ToString()) +
-                                "&item_no=" + EncodeForScriptUrl((e.Row.DataItem as DataRowView)["item_no"].ToString().Trim()) +
+                                "&item_no=" + EncodeForScriptUrl((e.Row.DataItem as DataRowView)["comb_item_no"].ToString().Trim()) +
                                 "&branch_No=" + EncodeForScriptUrl(BranchNo) +
                                 "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=混售商品编辑; center=yes; scroll=no; resizable=no; status=no');";
                 int colIndex = gvSheetQuery.GetColIndex("item_no");

@@ -55,7 +55,8 @@ if (window.frameElement && parent !== window) {
 
 var _nativeClose = window.close;
 /* close(callback): closes this page's top layer (running the opener's onClose, then callback); a page that is
-   itself in a layer asks its opener to close it; otherwise the window closes. */
+   itself in a layer asks its opener to close it; a menu page (in the main frame's content frame) gives way to the home
+   page; otherwise the window closes. */
 window.close = function (callback) {
     var d = _dlgs.pop();
     if (d) {
@@ -70,6 +71,10 @@ window.close = function (callback) {
     }
     if (window.frameElement && parent !== window && parent._dlgs && parent._dlgs.length) {
         parent.close(callback);
+        return;
+    }
+    if (window.frameElement && window.frameElement.id === 'mainContent') {
+        location.href = _root + 'MainPage/Home.aspx';
         return;
     }
     _nativeClose.call(window);
@@ -1087,4 +1092,23 @@ function giftBatchAnswer(r) {
         '7': '请输入每人张数！', '4': '礼券号长度不能超过20位！', '9': '数量必须等于所选会员数乘以每人张数！',
         '5': '要生成的礼券号已存在，请重新输入！', '8': '要生成的礼券号已存在，请重新输入！' };
     return r.error ? r.error.Message : codes[r.value] || r.value;
+}
+
+/* A grid with data-selbtn: once a row's click has chosen the row (data-selbox), the button it names is pressed
+   (商品成分's btnSelectRow loads the chosen main item's components); a click on the row's link or input is the link's. */
+document.addEventListener('click', function (ev) {
+    var r = ev.target.closest ? ev.target.closest('tr') : null, g = r && r.closest('table[data-selbtn]');
+    if (!g || !r.cells[0] || r.cells[0].tagName !== 'TD' || ev.target.closest('a, input')) return;
+    var b = _el(g.getAttribute('data-selbtn'));
+    if (b) b.click();
+});
+
+/* A dialog's save or 新增 ("parent.Refresh();": ItemLicenceTypeInput): the opener's list is queried again (as ExecFun),
+   once the dialog has closed. */
+function Refresh() { ExecFun(); }
+
+/* A file box's choice: its file name goes into the box the import reads (hideFileName: 采购向导, 商品税号). */
+function takeFileName(input, boxId) {
+    var box = _el(boxId);
+    if (box) box.value = input.value.replace(/^.*[\\\/]/, '');
 }

@@ -12,10 +12,10 @@
     <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="window.close()">返回</button>
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
-    <asp:Button ID="btnQuery" runat="server" Text="查询" />
-    <tc3:GridViewEx ID="gvItemGift" runat="server" AutoGenerateColumns="false" OnBind="gvItemGift_Bind" OnRowDataBound="gvItemGift_RowDataBound"><Columns>
+    <asp:Button ID="btnQuery" runat="server" Text="查询" OnClientClick="ExecFun(); return false;" />
+    <tc3:GridViewEx ID="gvItemGift" runat="server" data-selbox="hidTypeNo" data-selcol="0" AutoGenerateColumns="false" OnBind="gvItemGift_Bind" OnRowDataBound="gvItemGift_RowDataBound"><Columns>
         <tc3:HyperLinkFieldEx ColName="type_no" DataTextField="type_no" HeaderText="类型编号" />
         <tc3:BoundFieldEx ColName="type_name" DataField="type_name" HeaderText="类型名称" />
         <tc3:BoundFieldEx ColName="memo" DataField="memo" HeaderText="备注" />

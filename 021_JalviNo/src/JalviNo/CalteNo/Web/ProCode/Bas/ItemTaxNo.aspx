@@ -9,8 +9,8 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="删除" />
     <asp:Button ID="btnModify" runat="server" OnClick="btnModify_Click" Text="修改" />
-    导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" />
-    <tc3:GridViewEx ID="gvOrderList" runat="server" AutoGenerateColumns="false" OnBind="gvOrderList_Bind" OnRowDataBound="gvOrderList_RowDataBound"><Columns>
+    导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" onchange="takeFileName(this, 'hideFileName')" />
+    <tc3:GridViewEx ID="gvOrderList" runat="server" data-selbox="hidItemN0" data-selcol="0" AutoGenerateColumns="false" OnBind="gvOrderList_Bind" OnRowDataBound="gvOrderList_RowDataBound"><Columns>
         <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
         <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
         <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />

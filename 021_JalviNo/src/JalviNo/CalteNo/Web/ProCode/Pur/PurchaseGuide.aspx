@@ -51,7 +51,7 @@
         <tc3:BoundFieldEx ColName="allstock_qty" DataField="allstock_qty" HeaderText="合计库存" />
         <tc3:BoundFieldEx ColName="stock_qty" DataField="stock_qty" HeaderText="订货机构库存" />
         <tc3:BoundFieldEx ColName="sub_amt" DataField="sub_amt" HeaderText="金额" />
-        <tc3:TemplateFieldEx ColName="row_no" HeaderText="行号"><ItemTemplate><asp:LinkButton ID="lbitem_barcode" runat="server" OnClick="lbitem_barcode_Click" Text='<%# Container.DataItemIndex + 1 + ((EVMETOR.WebControl.GridViewEx)Container.NamingContainer).BoundOffset %>' /></ItemTemplate></tc3:TemplateFieldEx>
+        <tc3:TemplateFieldEx ColName="row_no" HeaderText="行号"><ItemTemplate><asp:LinkButton ID="lbitem_barcode" runat="server" OnClick="lbitem_barcode_Click" Text='<%# Container.DataItemIndex + 1 + ((EVMETOR.WebControl.GridViewEx)((Control)Container).NamingContainer).BoundOffset %>' /></ItemTemplate></tc3:TemplateFieldEx>
     </Columns></tc3:GridViewEx>
     <asp:CheckBox ID="cbxJC" runat="server" Text="扣减总部库存" />
     <tc3:GridViewEx ID="gvRptAnalysis" runat="server" data-selbox="hidGiftNo" data-selcol="-1" AutoGenerateColumns="false" OnBind="gvRptAnalysis_Bind" OnRowDataBound="gvRptAnalysis_RowDataBound" OnCellEdit="gvRptAnalysis_CellEdit"><Columns>
@@ -77,7 +77,7 @@
     <asp:Button ID="btnNextEnd" runat="server" OnClick="btnNextEnd_Click" Text="生成订单" Visible="false" />
     <asp:HiddenField ID="hideSelectTimes" runat="server" />
     <input type="text" id="hideFileName" runat="server" style="display: none" />
-    导入文件：<asp:FileUpload ID="fileUploadItemNo2" runat="server" onchange="document.getElementById('ctl00_MPContent_hideFileName').value = this.value.replace(/^.*[\\\/]/, ''); document.getElementById('ctl00_MPContent_hideSelectTimes').value = '1';" />
+    导入文件：<asp:FileUpload ID="fileUploadItemNo2" runat="server" onchange="takeFileName(this, 'hideFileName'); document.getElementById('ctl00_MPContent_hideSelectTimes').value = '1';" />
     <asp:TextBox ID="hidGiftNo" runat="server" Style="display: none" />
     <asp:HiddenField ID="hidNewStock" runat="server" />
     <asp:HiddenField ID="hidInfo" runat="server" />

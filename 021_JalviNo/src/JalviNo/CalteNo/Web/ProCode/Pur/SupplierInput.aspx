@@ -14,8 +14,8 @@
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
     <asp:Button ID="btnCustomerInfo" runat="server" Text="基本信息" />
     <asp:Button ID="btnItemPrice" runat="server" Text="商品价格" />
-    <asp:HiddenField ID="HLastID" runat="server" />
-    <asp:HiddenField ID="HLastName" runat="server" />
+    <asp:HiddenField ID="HLastID" runat="server" Value="5" />
+    <asp:HiddenField ID="HLastName" runat="server" Value="btnBaseInfo" />
     编码：<asp:TextBox ID="txtSupcustNo" runat="server" />
     <asp:Label ID="lblAutoSet" runat="server"></asp:Label>
     名称：<asp:TextBox ID="txtSupName" runat="server" />
@@ -35,12 +35,12 @@
     业务员：<uc:UCBaseCode ID="txtOperID" runat="server" />
     区域：<asp:DropDownList ID="ddlRegionNo" runat="server" />
     付款方式：<asp:DropDownList ID="ddlPayFlag" runat="server" />
-    结账方式：<asp:DropDownList ID="ddlCheckOutFlag" runat="server" />
+    结账方式：<asp:DropDownList ID="ddlCheckOutFlag" runat="server" OnSelectedIndexChanged="CheckOutFlag_Changed" AutoPostBack="True"><asp:ListItem Value="0">临时指定</asp:ListItem><asp:ListItem Value="1">货到付款</asp:ListItem><asp:ListItem Value="2">指定账期</asp:ListItem><asp:ListItem Value="3">指定日期</asp:ListItem></asp:DropDownList>
     订货方式：<asp:DropDownList ID="ddlOrderFlag" runat="server" />
     <asp:Label ID="lblAccLevelC" runat="server">价格等级：</asp:Label>
     <asp:Label ID="lblpo_cycle" runat="server">采购周期：</asp:Label>
     <asp:TextBox ID="txtpo_cycle" runat="server" />
-    <asp:DropDownList ID="ddlAccLevel" runat="server" />
+    <asp:DropDownList ID="ddlAccLevel" runat="server" OnSelectedIndexChanged="ddlAccLevel_Changed" AutoPostBack="True" />
     开户银行：<asp:TextBox ID="txtSupAcctBack" runat="server" />
     结账周期：<asp:TextBox ID="txtCheckOutDay" runat="server" />
     银行账号：<asp:TextBox ID="txtSupAcctNo" runat="server" />
@@ -65,7 +65,7 @@
     <asp:TextBox ID="txtDiscount" runat="server" />
     <asp:Label ID="lblvip" runat="server">会员：</asp:Label>
     <uc:UCBaseCode ID="ucvip" runat="server" />
-    <asp:CheckBox ID="chkAsync_Vip" runat="server" Text="同步会员" />
+    <asp:CheckBox ID="chkAsync_Vip" runat="server" Text="同步会员" OnCheckedChanged="Async_VipChange" AutoPostBack="True" />
     会员类型：<asp:DropDownList ID="card_type" runat="server" />
     <asp:Button ID="btn1AddCustomer" runat="server" Text="新增商品" />
     <input type="text" id="batchSelectGoods" runat="server" style="display: none" />

@@ -17,8 +17,8 @@
     <asp:Button ID="btnShopCardPicture" runat="server" Text="营业执照图片" />
     <asp:Button ID="btnAccNoPicture" runat="server" Text="账户图片" />
     <asp:Button ID="btnSupplyFee" runat="server" Text="收费项目" />
-    <asp:HiddenField ID="HLastID" runat="server" />
-    <asp:HiddenField ID="HLastName" runat="server" />
+    <asp:HiddenField ID="HLastID" runat="server" Value="5" />
+    <asp:HiddenField ID="HLastName" runat="server" Value="btnBaseInfo" />
     编码：<asp:TextBox ID="txtSupcustNo" runat="server" />
     <asp:Label ID="lblAutoSet" runat="server"></asp:Label>
     名称：<asp:TextBox ID="txtSupName" runat="server" />
@@ -38,12 +38,12 @@
     业务员：<uc:UCBaseCode ID="txtOperID" runat="server" />
     区域：<asp:DropDownList ID="ddlRegionNo" runat="server" />
     付款方式：<asp:DropDownList ID="ddlPayFlag" runat="server" />
-    结账方式：<asp:DropDownList ID="ddlCheckOutFlag" runat="server" />
+    结账方式：<asp:DropDownList ID="ddlCheckOutFlag" runat="server" OnSelectedIndexChanged="CheckOutFlag_Changed" AutoPostBack="True"><asp:ListItem Value="0">临时指定</asp:ListItem><asp:ListItem Value="1">货到付款</asp:ListItem><asp:ListItem Value="2">指定账期</asp:ListItem><asp:ListItem Value="3">指定日期</asp:ListItem></asp:DropDownList>
     订货方式：<asp:DropDownList ID="ddlOrderFlag" runat="server" />
     <asp:Label ID="lblAccLevelC" runat="server">价格等级：</asp:Label>
     <asp:Label ID="lblpo_cycle" runat="server">采购周期：</asp:Label>
     <asp:TextBox ID="txtpo_cycle" runat="server" />
-    <asp:DropDownList ID="ddlAccLevel" runat="server" />
+    <asp:DropDownList ID="ddlAccLevel" runat="server" OnSelectedIndexChanged="ddlAccLevel_Changed" AutoPostBack="True" />
     开户银行：<asp:TextBox ID="txtSupAcctBack" runat="server" />
     结账周期：<asp:TextBox ID="txtCheckOutDay" runat="server" />
     银行账号：<asp:TextBox ID="txtSupAcctNo" runat="server" />
