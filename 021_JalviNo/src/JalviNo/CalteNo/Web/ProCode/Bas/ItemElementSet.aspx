@@ -41,7 +41,7 @@
         <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
         <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
         <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
-        <tc3:EditCellField ColName="item_qty" DataField="item_qty" HeaderText="数量" />
+        <tc3:EditCellField ColName="item_qty" DataField="item_qty" HeaderText="数量" AutoPostBack="True" />
     </Columns></tc3:GridViewEx>
     <asp:Button ID="btnSelectRow" runat="server" OnClick="btnSelectRow_Click" Text="btnSelectRow" Style="display: none" />
     <asp:HiddenField ID="HSelectID" runat="server" />
