@@ -272,21 +272,21 @@ namespace EVMETOR.ISHOP4.BLL
                 P("@branch_no", branchNo));
         }
 
-        /// <summary>Branches that do stocktaking (not closed), for the check-number page.</summary>
+        /// <summary>The stores (仓库, six-digit numbers) that do stocktaking (not closed), for the check-number page; GetBranchForGoodsChecking those of one branch.</summary>
         public DataTable GetALLBranchForGoodsChecking()
         {
-            return DBHelper.GetData("SELECT branch_no, branch_name, trade_type FROM t_bd_branch_info WHERE LEN(branch_no) = 4 AND ISNULL(IsClose, '0') <> '1' ORDER BY branch_no");
+            return DBHelper.GetData("SELECT branch_no, branch_name, trade_type FROM t_bd_branch_info WHERE LEN(branch_no) = 6 AND ISNULL(IsClose, '0') <> '1' ORDER BY branch_no");
         }
 
         public DataTable GetBranchForGoodsChecking(string branchNo)
         {
-            return DBHelper.GetData("SELECT branch_no, branch_name, trade_type FROM t_bd_branch_info WHERE branch_no = @branch_no AND ISNULL(IsClose, '0') <> '1'",
-                P("@branch_no", (branchNo ?? "").Trim()));
+            return DBHelper.GetData("SELECT branch_no, branch_name, trade_type FROM t_bd_branch_info WHERE LEN(branch_no) = 6 AND branch_no LIKE @branch AND ISNULL(IsClose, '0') <> '1' ORDER BY branch_no",
+                P("@branch", (branchNo ?? "").Trim() + "%"));
         }
 
         public DataTable GetBranchForGoodsCheckingByAreaNo(string areaNo, string tradeType)
         {
-            return DBHelper.GetData("SELECT branch_no, branch_name, trade_type FROM t_bd_branch_info WHERE LEN(branch_no) = 4 AND ISNULL(IsClose, '0') <> '1'"
+            return DBHelper.GetData("SELECT branch_no, branch_name, trade_type FROM t_bd_branch_info WHERE LEN(branch_no) = 6 AND ISNULL(IsClose, '0') <> '1'"
                 + " AND ISNULL(branch_clsno, '') LIKE @area AND (@trade_type = '' OR trade_type = @trade_type) ORDER BY branch_no",
                 P("@area", (areaNo ?? "").Trim() + "%"), P("@trade_type", tradeType ?? ""));
         }

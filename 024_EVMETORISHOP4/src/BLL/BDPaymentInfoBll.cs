@@ -110,9 +110,16 @@ namespace EVMETOR.ISHOP4.BLL
             return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_payment_info WHERE pay_way IN (" + In("c", Split(codeNos), ps) + ") ORDER BY pay_way", ps.ToArray());
         }
 
+        /// <summary>
+        /// The code as the edit form reads it: the texts jf_flag_name / jk_flag_name (是 / 否), acc_flag as 启用 / 停用
+        /// (stored 0 / 1) and open_drawer_flag / virtual_flag as 是 / 否.
+        /// </summary>
         public DataTable Select(string payWay, string payFlag)
         {
-            return DBHelper.GetData("SELECT " + Columns + " FROM t_bd_payment_info WHERE pay_way = @pay_way AND pay_flag = @pay_flag",
+            return DBHelper.GetData("SELECT pay_way, pay_flag, pay_name, rate, default_amt, jf_flag, jk_flag, pay_memo,"
+                + " CASE WHEN jf_flag = '1' THEN '是' ELSE '否' END AS jf_flag_name, CASE WHEN jk_flag = '1' THEN '是' ELSE '否' END AS jk_flag_name,"
+                + " CASE WHEN acc_flag = '0' THEN '启用' ELSE '停用' END AS acc_flag, CASE WHEN open_drawer_flag = '1' THEN '是' ELSE '否' END AS open_drawer_flag,"
+                + " CASE WHEN virtual_flag = '1' THEN '是' ELSE '否' END AS virtual_flag FROM t_bd_payment_info WHERE pay_way = @pay_way AND pay_flag = @pay_flag",
                 P("@pay_way", (payWay ?? "").Trim()), P("@pay_flag", payFlag));
         }
     }

@@ -1112,3 +1112,6 @@ function takeFileName(input, boxId) {
     var box = _el(boxId);
     if (box) box.value = input.value.replace(/^.*[\\\/]/, '');
 }
+
+/* $('#branchDiv').OpenDiv() (盘点申请's store search, after its query): the panel shows again, as openDiv. */
+if (window.jQuery) jQuery.fn.OpenDiv = function () { return this.each(function () { openDiv(this.id); }); };

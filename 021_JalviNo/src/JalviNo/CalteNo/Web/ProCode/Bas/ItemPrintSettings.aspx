@@ -6,7 +6,7 @@
     <asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItemType_SelectedNodeChanged" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <button type="button" id="btnSaves" runat="server" onclick="SavePrint()">保存</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="window.close()">返回</button>
     <asp:HiddenField ID="hidClsPPSup" runat="server" />
     <asp:HiddenField ID="hidMenuId" runat="server" />
     货号：<asp:TextBox ID="txtItemNo" runat="server" />
@@ -18,11 +18,10 @@
     <asp:TextBox ID="IDSNO" runat="server" Style="display: none" />
     <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="设置" />
 <script type="text/javascript">
-    /* 保存: each item's print boxes as "<item_no>_grant<N>=1|0" (their rid), comma-joined, to Save; then the list anew. */
+    /* 保存: each item's print boxes as "<item_no>_grant<N>=1|0" (their rid), comma-joined, to Save; the list stays as saved. */
     function SavePrint() {
         var data = Array.prototype.map.call(document.querySelectorAll('input[rid]'), function (c) { return c.getAttribute('rid') + '=' + (c.checked ? 1 : 0); });
         alert(ProCode_Bas_ItemPrintSettings.Save(data.join(',')).value);
-        _el('btnQuery').click();
     }
 </script>
 </asp:Content>

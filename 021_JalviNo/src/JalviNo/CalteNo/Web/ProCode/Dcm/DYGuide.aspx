@@ -34,7 +34,22 @@
     </asp:RadioButtonList>
     <div id="DivSetup1" runat="server" visible="false"></div>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <tc3:GridViewEx ID="gvDetail" runat="server" OnCellEdit="gvDetail_CellEdit" OnBind="gvDetail_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvDetail" runat="server" OnCellEdit="gvDetail_CellEdit" OnBind="gvDetail_Bind" AutoGenerateColumns="False"><Columns>
+        <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="机构编号" />
+        <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="机构名称" />
+        <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+        <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+        <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+        <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+        <tc3:BoundFieldEx ColName="item_spec" DataField="item_spec" HeaderText="配送规格" />
+        <tc3:BoundFieldEx ColName="valid_price" DataField="valid_price" HeaderText="配送价" />
+        <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" />
+        <tc3:BoundFieldEx ColName="stock_qty" DataField="stock_qty" HeaderText="现有库存" />
+        <tc3:BoundFieldEx ColName="sale_qnty" DataField="sale_qnty" HeaderText="销售数量" />
+        <tc3:BoundFieldEx ColName="large_qty" DataField="large_qty" HeaderText="大箱" />
+        <tc3:EditCellField ColName="real_qty" DataField="real_qty" HeaderText="要货数量" />
+        <tc3:BoundFieldEx ColName="sub_amt" DataField="sub_amt" HeaderText="金额" />
+    </Columns></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvOrderList" runat="server" OnRowDataBound="gvOrderList_RowDataBound" OnBind="gvOrderList_Bind" AutoGenerateColumns="False"><Columns><tc3:HyperLinkFieldEx ColName="SHEET_NO" DataTextField="sheet_no" HeaderText="单号" /><tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="要货门店" /><tc3:BoundFieldEx ColName="d_branch_name" DataField="d_branch_name" HeaderText="发货机构" /><tc3:BoundFieldEx ColName="sheet_amt" DataField="sheet_amt" HeaderText="金额" /><tc3:BoundFieldEx ColName="oper_id" DataField="oper_id" HeaderText="操作员" /><tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="操作日期" /><tc3:BoundFieldEx ColName="memo" DataField="memo" HeaderText="备注" /></Columns></tc3:GridViewEx>
     <asp:Button ID="btnPre" runat="server" OnClick="btnPre_Click" Text="上一步" Visible="false" />
     <asp:Button ID="btnNext" runat="server" OnClick="btnNext_Click" Text="下一步" />
