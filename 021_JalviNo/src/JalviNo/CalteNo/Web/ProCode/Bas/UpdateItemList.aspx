@@ -11,7 +11,7 @@
     导入文件：<input type="file" id="fileUploadItemNo" runat="server" />
     <button type="button" id="btnImport" runat="server" style="display: none">导入</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="window.close()">返回</button>
     <asp:TextBox ID="hidItemN0" runat="server" Style="display: none" />
     <asp:TextBox ID="hidParentCls" runat="server" Style="display: none" />
     <asp:TextBox ID="hidPageIndex" runat="server" Style="display: none" />
@@ -25,7 +25,7 @@
     每页行数：<asp:TextBox ID="txtPageSize" runat="server" />
     <div id="labRemark" runat="server"></div>
     <tc3:GridViewEx ID="gvOrderList" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrderList_RowDataBound" OnBind="gvOrderList_Bind"><Columns>
-        <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+        <tc3:TemplateFieldEx ColName="item_no" HeaderText="货号"><ItemTemplate><asp:LinkButton ID="lbItem_no" runat="server" OnClick="lbItem_no_Click" Text='<%# Eval("item_no") %>' /></ItemTemplate></tc3:TemplateFieldEx>
         <tc3:BoundFieldEx ColName="item_subno" DataField="item_subno" HeaderText="自编码" />
         <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
         <tc3:BoundFieldEx ColName="item_clsname" DataField="item_clsname" HeaderText="类别" />
@@ -41,7 +41,6 @@
     <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
     <asp:TextBox ID="hidItemSheet_No" runat="server" Style="display: none" />
     <asp:Button ID="btnClothesAdd" runat="server" OnClick="btnClothesAdd_Click" Text="服装新增" />
-    <asp:Button ID="lbItem_no" runat="server" OnClick="lbItem_no_Click" Text="lbItem_no" Style="display: none" />
     <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="删除" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
     <asp:Button ID="btnCopy" runat="server" OnClick="btnCopy_Click" Text="复制" />

@@ -97,7 +97,7 @@
     <button type="button" id="btnDelect" runat="server" OnServerClick="btnDelect_Click" visible="false">删除</button>
     <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click" visible="false">新增</button>
     <asp:TextBox ID="txtlevel" runat="server" Text="1" Style="display: none" />
-    <asp:Button ID="btnSupcust" runat="server" Text="批量修改供应商" Visible="false" OnClientClick="OpenQueryWindow5('', '../../CommonPage/SupcustSelect.aspx?UCBaseType=Supplier&amp;PageName=Purchase&amp;txtNO=ctl00_MPContent_hidSelSupcustNo&amp;txtName=ctl00_MPContent_hidSelSupcustName&amp;HidButtonID=ctl00_MPContent_hidBtnSelSupcustChange'); return false;" />
+    <asp:Button ID="btnSupcust" runat="server" Text="批量修改供应商" Visible="false" OnClientClick="OpenQueryWindow5('', '../../CommonPage/SupcustSelect.aspx?UCBaseType=Supplier&amp;PageName=Purchase&amp;txtNO=' + _el('hidSelSupcustNo').id + '&amp;txtName=' + _el('hidSelSupcustName').id + '&amp;HidButtonID=' + _el('hidBtnSelSupcustChange').id); return false;" />
     <asp:Button ID="btnAdjustStock" runat="server" Text="调整库存" Visible="false" />
     <div id="importDiv" runat="server" visible="false"></div>
     <div id="importDivmsg" runat="server" visible="false"></div>
