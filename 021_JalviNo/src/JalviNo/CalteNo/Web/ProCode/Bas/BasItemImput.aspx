@@ -14,18 +14,18 @@
     <asp:HiddenField ID="HLastName" runat="server" />
     <asp:HiddenField ID="HisSave" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <asp:Button ID="btn1AddSup" runat="server" Text="新增供应商" />
+    <asp:Button ID="btn1AddSup" runat="server" Text="新增供应商" OnClientClick="_el('btAddSup').click(); return false;" />
     <asp:Button ID="btn1Attribute" runat="server" Text="属性" />
     <asp:Button ID="btn1AuxiliaryAttributes" runat="server" Text="辅助属性" />
-    <asp:Button ID="btn1BranchPrice" runat="server" Text="门店价格" />
-    <asp:Button ID="btn1DelBarcode" runat="server" Text="删除条码" />
-    <asp:Button ID="btn1DelSup" runat="server" Text="删除供应商" />
+    <asp:Button ID="btn1BranchPrice" runat="server" Text="门店价格" OnClientClick="_el('hidBranchPrice').click(); return false;" />
+    <asp:Button ID="btn1DelBarcode" runat="server" Text="删除条码" OnClientClick="_el('btDelCode').click(); return false;" />
+    <asp:Button ID="btn1DelSup" runat="server" Text="删除供应商" OnClientClick="_el('btDelSup').click(); return false;" />
     <asp:Button ID="btn1ItemInfo" runat="server" Text="基本信息" />
     <asp:Button ID="btn1Picture" runat="server" Text="图片" />
     <asp:Button ID="btn1PriceAttribute" runat="server" Text="价格" />
-    <asp:Button ID="btn1Supcust" runat="server" Text="供应商" />
+    <asp:Button ID="btn1Supcust" runat="server" Text="供应商" OnClientClick="_el('hidSupList').click(); return false;" />
     <asp:Button ID="btn1ZdyAttribute" runat="server" Text="自定义属性" />
-    <asp:Button ID="btnAddBarcode" runat="server" Text="新增条码" />
+    <asp:Button ID="btnAddBarcode" runat="server" Text="新增条码" OnClientClick="_el('btAddCode').click(); return false;" />
     <asp:Button ID="btnCopy" runat="server" OnClick="btnCopy_Click" Text="复制" />
     <asp:Button ID="btnCustomer" runat="server" Text="客户" />
     <asp:Button ID="btnDown" runat="server" OnClick="btnUpDown_Click" Text="下一条" />
@@ -37,7 +37,7 @@
     <asp:CheckBox ID="cbxCheckItem" runat="server" Text="检查商品" OnCheckedChanged="cbxCheckItem_CheckedChanged" AutoPostBack="True" />
     <asp:CheckBox ID="cbxPrice" runat="server" Text="同步价格" OnCheckedChanged="cbxPrice_CheckedChanged" AutoPostBack="True" />
     <asp:CheckBox ID="cbxuploadwxshop" runat="server" Text="上传微商城" OnCheckedChanged="cbxuploadwxshop_CheckedChanged" AutoPostBack="True" />
-    <tc3:GridViewEx ID="gvCustomerList" runat="server" OnBind="gvCustomerList_Bind" OnCellEdit="gvCustomerList_CellEdit" OnRowDataBound="gvCustomerList_OnRowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvCustomerList" runat="server" data-selbox="hidCustomerCode,hidCustomerIsDeleteRow" data-selcol="0,0" OnBind="gvCustomerList_Bind" OnCellEdit="gvCustomerList_CellEdit" OnRowDataBound="gvCustomerList_OnRowDataBound"><Columns><tc3:TemplateFieldEx ColName="row_no" HeaderText="行号" ColFlag="1" /></Columns></tc3:GridViewEx>
     <asp:HiddenField ID="hidBtnState" runat="server" />
     <asp:TextBox ID="hidCustomerCode" runat="server" Style="display: none" />
     <asp:TextBox ID="hidCustomerIsDeleteRow" runat="server" Style="display: none" />
@@ -109,7 +109,7 @@
     销项税率：<asp:TextBox ID="txtSaleTax" runat="server" />
     商品状态：<asp:DropDownList ID="ddlSaleFlag" runat="server" OnSelectedIndexChanged="ddlSaleFlag_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">正常</asp:ListItem><asp:ListItem Value="1">停售</asp:ListItem><asp:ListItem Value="2">淘汰</asp:ListItem><asp:ListItem Value="3">停购</asp:ListItem></asp:DropDownList>
     备注：<asp:TextBox ID="txtItemRemark" runat="server" />
-    <asp:CheckBox ID="ckBaseSnFlag" runat="server" Text="批发价管理" />
+    <asp:CheckBox ID="ckBaseSnFlag" runat="server" Text="批发价管理" OnCheckedChanged="ckBaseSnFlag_SelectedIndexChanged" AutoPostBack="True" />
     提成方式：<asp:DropDownList ID="ddlListDpfmType" runat="server"><asp:ListItem Value="0">按比例</asp:ListItem><asp:ListItem Value="1">按金额</asp:ListItem></asp:DropDownList>
     提成：<asp:TextBox ID="txtRate" runat="server" />
     库存控制方式：<asp:DropDownList ID="ddlListStockType" runat="server" OnSelectedIndexChanged="ddlListStockType_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="B">标准</asp:ListItem><asp:ListItem Value="P">批次</asp:ListItem></asp:DropDownList>
@@ -135,7 +135,7 @@
     批发价6：<asp:TextBox ID="txtBasePrice6" runat="server" />
     批发价7：<asp:TextBox ID="txtBasePrice7" runat="server" />
     批发价8：<asp:TextBox ID="txtBasePrice8" runat="server" />
-    <tc3:GridViewEx ID="gvBarcodeList" runat="server" OnBind="gvBarcodeList_Bind" OnCellEdit="gvBarcodeList_CellEdit"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvBarcodeList" runat="server" data-selbox="hidNOCode" data-selcol="1" OnBind="gvBarcodeList_Bind" OnCellEdit="gvBarcodeList_CellEdit"></tc3:GridViewEx>
     <table><tr id="trProCode1" runat="server"><td><asp:Label ID="lbZdy1" runat="server"></asp:Label><uc:UCBaseCode ID="txtProCode1" runat="server" /></td></tr></table>
     <table><tr id="trProCode2" runat="server"><td><asp:Label ID="lbZdy2" runat="server"></asp:Label><uc:UCBaseCode ID="txtProCode2" runat="server" /></td></tr></table>
     <table><tr id="trProCode3" runat="server"><td><asp:Label ID="lbZdy3" runat="server"></asp:Label><uc:UCBaseCode ID="txtProCode3" runat="server" /></td></tr></table>
@@ -146,7 +146,7 @@
     <table><tr id="trProCode8" runat="server"><td><asp:Label ID="lbZdy8" runat="server"></asp:Label><uc:UCBaseCode ID="ucProCode8" runat="server" /><asp:TextBox ID="txtProCode8" runat="server" /></td></tr></table>
     <table><tr id="trProCode9" runat="server"><td><asp:Label ID="lbZdy9" runat="server"></asp:Label><uc:UCBaseCode ID="ucProCode9" runat="server" /><asp:TextBox ID="txtProCode9" runat="server" /></td></tr></table>
     商品图片：<uc:UCPictureUpload ID="upLoadImg" runat="server" />
-    <tc3:GridViewEx ID="gvSupList" runat="server" OnCellEdit="gvSupList_CellEdit" OnBind="gvSupList_Bind" OnRowDataBound="gvSupList_OnRowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvSupList" runat="server" data-selbox="hidSupCode,hidIsDeleteRow" data-selcol="0,0" OnCellEdit="gvSupList_CellEdit" OnBind="gvSupList_Bind" OnRowDataBound="gvSupList_OnRowDataBound"><Columns><tc3:TemplateFieldEx ColName="row_no" HeaderText="行号" ColFlag="1" /></Columns></tc3:GridViewEx>
     <tc3:GridViewEx ID="gvBranchList" runat="server" OnBind="gvBranchList_Bind" OnRowDataBound="gvBranchList_OnRowDataBound"></tc3:GridViewEx>
     <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />
     <asp:Button ID="btnUpDown" runat="server" OnClick="btnUpDown_Click" Text="btnUpDown" Style="display: none" />
@@ -156,8 +156,8 @@
     <asp:Button ID="btAddCode" runat="server" OnClick="btAddCode_Click" Text="btAddCode" Style="display: none" />
     <asp:Button ID="btDelSup" runat="server" OnClick="btDelSup_Click" Text="btDelSup" Style="display: none" />
     <asp:Button ID="btAddSup" runat="server" OnClick="btAddSup_Click" Text="btAddSup" Style="display: none" />
-    <asp:Button ID="btAddCustomer" runat="server" OnClick="btAddCustomer_Click" Text="btAddCustomer" Style="display: none" />
-    <asp:Button ID="btDelCustomer" runat="server" OnClick="btDelCustomer_Click" Text="btDelCustomer" Style="display: none" />
+    <asp:Button ID="btAddCustomer" runat="server" OnClick="btAddCustomer_Click" Text="新增客户" />
+    <asp:Button ID="btDelCustomer" runat="server" OnClick="btDelCustomer_Click" Text="删除客户" />
     <asp:Button ID="hidBranchPrice" runat="server" OnClick="hidBranchPrice_Click" Text="hidBranchPrice" Style="display: none" />
 <script type="text/javascript">
     /* 保存: the prices are compared as the save compares them (the minimum price may not exceed the retail price). */
