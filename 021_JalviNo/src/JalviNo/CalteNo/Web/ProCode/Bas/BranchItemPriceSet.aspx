@@ -2,7 +2,7 @@
 <%@ Register Assembly="EVMETOR.WebControl" Namespace="EVMETOR.WebControl" TagPrefix="tc3" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
     <h3>门店商品价格</h3>
-    <asp:TreeView ID="TVVipType" runat="server" />
+    <asp:TreeView ID="TVVipType" runat="server" OnSelectedNodeChanged="TVVip_Type_SelectedNodeChanged" />
     <asp:Button ID="btnCopy" runat="server" OnClick="btnCopy_Click" Text="复制" />
     <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="删除" />
     <asp:Button ID="btnModify" runat="server" OnClick="btnModify_Click" Text="修改" />

@@ -3,7 +3,7 @@
 <%@ Register Src="~/Controls/UCBaseCode.ascx" TagName="UCBaseCode" TagPrefix="uc" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="MPContent" runat="server">
     <h3>商品不打折</h3>
-    <asp:TreeView ID="TVItemType" runat="server" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" />
+    <asp:TreeView ID="TVItemType" runat="server" OnTreeNodePopulate="TVItemType_OnTreeNodePopulate" OnSelectedNodeChanged="TVItem_clsno_SelectedNodeChanged" />
     <button type="button" id="btnExport" runat="server" OnServerClick="btnExport_Click">导出</button>
     <button type="button" id="btnOut" runat="server" OnServerClick="btnOut_Click">废弃</button>
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
