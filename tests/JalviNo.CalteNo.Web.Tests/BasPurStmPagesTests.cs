@@ -82,8 +82,8 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// A supplier saved from the 供应商 form (结账周期 of its 结账方式, no script error) changes its number to a free one;
-        /// a number another supplier holds is refused.
+        /// 商品编码修改: 选择 picks an item (its 品名 shows); a supplier saved from the 供应商 form (no script error) changes its
+        /// number to a free one, and a number another supplier holds is refused.
         /// </summary>
         [Fact]
         public void SupplierNumberChangesToAFreeNumberAndATakenOneIsRefused()
@@ -91,6 +91,11 @@ namespace JalviNo.CalteNo.Web.Tests
             NewSupplier("0006", "六号供应商");
             AssertNoScriptError();
             Open(root + "ProCode/Bas/ItemNoUpdate.aspx?menuId=1311");
+            Click(Field("btnNO"));
+            IntoLayer();
+            ChooseRow("gvItemList", "690000000001", 3);
+            browser.SwitchTo().DefaultContent();
+            Assert.Equal("矿泉水", Wait(() => Field("txtItemName").GetAttribute("value") == "矿泉水" ? "矿泉水" : null));
             Reloads(() => Field("rblUpdType").FindElement(By.CssSelector("input[value='2']")).Click());
             browser.ExecuteScript("_el('txtSupcustNo_txtNO').value = '0006';");
             Type("txtItemNew", "0001");
@@ -264,16 +269,14 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// 盘点申请 from the menu frame: 选择 shows the login branch's stores, 查询 finds one, a class comes from the class
-        /// picker, the sheet is saved; 返回 goes back to the home page.
+        /// 盘点申请: 选择 shows the login branch's stores, 查询 finds one, a class comes from the class picker, the sheet is
+        /// saved; in the menu frame, 返回 goes back to the home page.
         /// </summary>
         [Fact]
         public void CheckApplyChoosesAStoreAndAClassAndIsSaved()
         {
-            Open(root + "MainPage/MainFrame.aspx");
-            browser.ExecuteScript("document.getElementById('mainContent').src = arguments[0];", root + "ProCode/Stm/CheckNoApply.aspx?menuId=9103");
-            browser.SwitchTo().Frame("mainContent");
-            Click(Wait(() => Field("imgBtnBranch")));
+            Open(root + "ProCode/Stm/CheckNoApply.aspx?menuId=9103");
+            Click(Field("imgBtnBranch"));
             Assert.True(Field("branchDiv").Displayed);
             Type("keyWord", "仓库");
             Reloads(() => Click(Field("btnBranchSearch")));
@@ -286,12 +289,15 @@ namespace JalviNo.CalteNo.Web.Tests
             Click(Wait(() => browser.FindElements(By.CssSelector("[id$=gvList] tr")).First(r => r.Text.Contains("食品"))).FindElement(By.CssSelector("input[type=checkbox]")));
             Click(browser.FindElement(By.Id("btnOK")));
             browser.SwitchTo().DefaultContent();
-            browser.SwitchTo().Frame("mainContent");
             Assert.Equal("01", Wait(() => Field("txtClsBrandNo").GetAttribute("value")));
             Assert.Equal("保存成功！", Press("btnSave"));
             Assert.Equal("01", Sql("select check_cls from t_im_check_init where branch_no = '000001'"));
             AssertNoScriptError();
-            Click(Field("btnReturn"));
+
+            Open(root + "MainPage/MainFrame.aspx");
+            browser.ExecuteScript("document.getElementById('mainContent').src = arguments[0];", root + "ProCode/Stm/CheckNoApply.aspx?menuId=9103");
+            browser.SwitchTo().Frame("mainContent");
+            Click(Wait(() => Field("btnReturn")));
             browser.SwitchTo().DefaultContent();
             Assert.True(Wait(() => ((string)browser.ExecuteScript("return document.getElementById('mainContent').contentWindow.location.href;")).Contains("MainPage/Home.aspx")));
         }

@@ -245,6 +245,7 @@ namespace EVMETOR.ISHOP4.BLL
                     break;
                 case BaseType.Item:
                 case BaseType.ItemNo:
+                case BaseType.ItemAttrName:
                 case BaseType.貨号:
                     sql = "select item_name from t_bd_item_info where item_no = @no";
                     break;
