@@ -14,6 +14,7 @@ namespace JalviNo.CalteNo.Web.Tests
     {
         public BasPurStmPagesTests(LoggedInBrowser logged) : base(logged)
         {
+            browser.SwitchTo().DefaultContent();
         }
 
         private void Type(string id, string text)
