@@ -55,7 +55,8 @@ if (window.frameElement && parent !== window) {
 
 var _nativeClose = window.close;
 /* close(callback): closes this page's top layer (running the opener's onClose, then callback); a page that is
-   itself in a layer asks its opener to close it; otherwise the window closes. */
+   itself in a layer asks its opener to close it; a menu page (in the main frame's content frame) gives way to the home
+   page; otherwise the window closes. */
 window.close = function (callback) {
     var d = _dlgs.pop();
     if (d) {
@@ -70,6 +71,10 @@ window.close = function (callback) {
     }
     if (window.frameElement && parent !== window && parent._dlgs && parent._dlgs.length) {
         parent.close(callback);
+        return;
+    }
+    if (window.frameElement && window.frameElement.id === 'mainContent') {
+        location.href = _root + 'MainPage/Home.aspx';
         return;
     }
     _nativeClose.call(window);
@@ -391,10 +396,10 @@ function _gridSelection(g) {
 }
 /* A grid with data-selbox whose rows have no tick box: a row's click chooses the row (marked row-on). Its key (the cell
    data-selcol names) goes into the box; data-selbox may name several boxes, each filled from the cell data-selcol
-   names in the same place ("Hyearmonth,Hcodeid" from "0,1"); data-selkey builds the first box's key from the row's
-   cells ("{0}&branch_name={1}": the cells 0 and 1). */
+   names in the same place ("Hyearmonth,Hcodeid" from "0,1"; -1 is the row's last cell); data-selkey builds the first
+   box's key from the row's cells ("{0}&branch_name={1}": the cells 0 and 1). */
 function _cellText(r, i) {
-    var c = r.cells[i];
+    var c = r.cells[i < 0 ? r.cells.length + i : i];
     return c && c.tagName === 'TD' ? trim(c.textContent || (c.querySelector('input') || {}).value) : '';
 }
 document.addEventListener('click', function (ev) {
@@ -1091,18 +1096,6 @@ function giftBatchAnswer(r) {
     return r.error ? r.error.Message : codes[r.value] || r.value;
 }
 
-/* A page of the main frame's content frame with no layer open (a menu page's 关闭 / 返回 / 退出: window.close()) closes as
-   its tab: the content frame goes back to its home page. */
-(function (close) {
-    window.close = function (callback) {
-        if (!_dlgs.length && window.frameElement && window.frameElement.id === 'mainContent') {
-            window.frameElement.src = _root + 'MainPage/Home.aspx';
-            return;
-        }
-        close(callback);
-    };
-})(window.close);
-
 /* A page's 返回/关闭 (ModifyPwd's code names it): closes as window.close() does. */
 function CloseTabPage() {
     window.close();
@@ -1142,14 +1135,6 @@ document.addEventListener('click', function (e) {
     Array.prototype.forEach.call(r.parentNode.rows, function (x) { x.classList.toggle('row-on', x === r); });
 });
 
-/* A grid with data-selbtn (and data-selbox): a row's click, once the row is chosen, presses the named button, the
-   page's postback for the chosen row (ValueTendCardMind's btnSelectRow). */
-document.addEventListener('click', function (ev) {
-    var r = ev.target.closest ? ev.target.closest('tr.row-on') : null, g = r && r.closest('table[data-selbtn]');
-    var b = g && ev.target.tagName !== 'A' && _el(g.getAttribute('data-selbtn'));
-    if (b) b.click();
-});
-
 /* 积分规则单 / 积分赠送单 / 累计满赠's 选择商品: the picker of the sheet's range (hidtxtRangeFlag: C classes, B brands, I goods) fills
    hidtxtSelects, and hidbtnSelects puts its choice into gvList. */
 function SelectRangeItems() {
@@ -1158,3 +1143,25 @@ function SelectRangeItems() {
     PopWindow('../../CommonPage/' + picker + '&HidButtonID=hidbtnSelects', 'dialogWidth=800px;dialogHeight=480px;title=选择', 'hidtxtSelects');
     return false;
 }
+
+/* A grid with data-selbtn: once a row's click has chosen the row (data-selbox), the button it names is pressed
+   (商品成分's btnSelectRow loads the chosen main item's components); a click on the row's link or input is the link's. */
+document.addEventListener('click', function (ev) {
+    var r = ev.target.closest ? ev.target.closest('tr') : null, g = r && r.closest('table[data-selbtn]');
+    if (!g || !r.cells[0] || r.cells[0].tagName !== 'TD' || ev.target.closest('a, input')) return;
+    var b = _el(g.getAttribute('data-selbtn'));
+    if (b) b.click();
+});
+
+/* A dialog's save or 新增 ("parent.Refresh();": ItemLicenceTypeInput): the opener's list is queried again (as ExecFun),
+   once the dialog has closed. */
+function Refresh() { ExecFun(); }
+
+/* A file box's choice: its file name goes into the box the import reads (hideFileName: 采购向导, 商品税号). */
+function takeFileName(input, boxId) {
+    var box = _el(boxId);
+    if (box) box.value = input.value.replace(/^.*[\\\/]/, '');
+}
+
+/* $('#branchDiv').OpenDiv() (盘点申请's store search, after its query): the panel shows again, as openDiv. */
+if (window.jQuery) jQuery.fn.OpenDiv = function () { return this.each(function () { openDiv(this.id); }); };
