@@ -17,29 +17,6 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.SwitchTo().DefaultContent();
         }
 
-        private void Type(string id, string text)
-        {
-            Field(id).Clear();
-            Field(id).SendKeys(text);
-        }
-
-        /// <summary>Clicks the control and gives the alert it shows.</summary>
-        private string Press(string id)
-        {
-            Click(Field(id));
-            return Wait(() => Alert());
-        }
-
-        /// <summary>The text of the grid's rows, once one holds text (or none does, when absent is true).</summary>
-        private string Rows(string grid, string text, bool absent = false)
-        {
-            return Wait(() =>
-            {
-                string rows = string.Join("\n", browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).Select(r => r.Text));
-                return rows.Contains(text) != absent ? rows : null;
-            });
-        }
-
         /// <summary>Clicks a cell (not a link) of the grid's row holding the text: the row is chosen.</summary>
         private void ChooseRow(string grid, string text, int cell = 1)
         {

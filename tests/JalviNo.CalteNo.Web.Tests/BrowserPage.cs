@@ -146,5 +146,35 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             browser.ExecuteScript("arguments[0].click();", element);
         }
+
+        /// <summary>Types the text into the box, in place of what it held.</summary>
+        protected void Type(string id, string text)
+        {
+            Field(id).Clear();
+            Field(id).SendKeys(text);
+        }
+
+        /// <summary>Clicks the button and gives the alert it shows.</summary>
+        protected string Press(string id)
+        {
+            Click(Field(id));
+            return Wait(() => Alert());
+        }
+
+        /// <summary>The text of the grid's rows, once one holds text (or none does, when absent is true).</summary>
+        protected string Rows(string grid, string text, bool absent = false)
+        {
+            return Wait(() =>
+            {
+                string rows = string.Join("\n", browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).Select(r => r.Text));
+                return rows.Contains(text) != absent ? rows : null;
+            });
+        }
+
+        /// <summary>Clicks the second cell of the grid's row that holds the text, which chooses the row.</summary>
+        protected void ChooseRow(string grid, string text)
+        {
+            browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).First(r => r.Text.Contains(text)).FindElements(By.TagName("td"))[1].Click();
+        }
     }
 }

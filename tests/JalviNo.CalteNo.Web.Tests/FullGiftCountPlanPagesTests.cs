@@ -53,12 +53,6 @@ namespace JalviNo.CalteNo.Web.Tests
             Click(row.FindElements(By.TagName("td"))[0]);
         }
 
-        private void Type(string id, string text)
-        {
-            Field(id).Clear();
-            Field(id).SendKeys(text);
-        }
-
         /// <summary>
         /// 累计满赠 by goods: the store picked, two goods picked and one deleted again, a gift picked; it saves, reopens with
         /// them from the list's link, and the list's row click chooses it for 审核.

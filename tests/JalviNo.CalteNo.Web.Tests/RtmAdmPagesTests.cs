@@ -17,12 +17,6 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        private string Press(string id)
-        {
-            Click(Field(id));
-            return Wait(() => Alert());
-        }
-
         private IWebElement Row(string grid, string text)
         {
             return Wait(() => browser.FindElements(By.CssSelector(grid == "" ? "tr" : "[id$='" + grid + "'] tr")).FirstOrDefault(r => r.Text.Contains(text)));

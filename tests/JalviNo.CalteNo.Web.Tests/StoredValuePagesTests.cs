@@ -14,12 +14,6 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        private void Type(string id, string text)
-        {
-            Field(id).Clear();
-            Field(id).SendKeys(text);
-        }
-
         private IWebElement Row(string grid, string text)
         {
             return Wait(() => browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).FirstOrDefault(r => r.GetAttribute("textContent").Contains(text)));

@@ -15,34 +15,6 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        private void Type(string id, string text)
-        {
-            Field(id).Clear();
-            Field(id).SendKeys(text);
-        }
-
-        /// <summary>Clicks the button and gives the alert it shows.</summary>
-        private string Press(string id)
-        {
-            Click(Field(id));
-            return Wait(() => Alert());
-        }
-
-        /// <summary>The text of the grid's rows, once one holds text (or none does, when absent is true).</summary>
-        private string Rows(string grid, string text, bool absent = false)
-        {
-            return Wait(() =>
-            {
-                string rows = string.Join("\n", browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).Select(r => r.Text));
-                return rows.Contains(text) != absent ? rows : null;
-            });
-        }
-
-        private void ChooseRow(string grid, string text)
-        {
-            browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).First(r => r.Text.Contains(text)).FindElements(By.TagName("td"))[1].Click();
-        }
-
         [Fact]
         public void CardSettingChoicesAreKeptAfterReopening()
         {
