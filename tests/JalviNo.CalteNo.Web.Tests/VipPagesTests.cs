@@ -85,6 +85,8 @@ namespace JalviNo.CalteNo.Web.Tests
             {
                 var page = new ProCode_VIP_ScoreToSave();
                 var rules = new EVMETOR.ISHOP4.BLL.RMVipSaveSetBll();
+                // the start rows' rule (10 points for 1) gives way to this one
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("delete from t_vip_acctoamt_set");
                 Assert.Equal(1, rules.InsertVipAcc2SavAmt(new EVMETOR.ISHOP4.MODEL.t_vip_acctoamt_set { card_type = "0", vip_acc = 5, vip_amt = 1, oper_id = "1001" }));
                 Assert.True(page.HasVipAcc2SaveAmtSetting());
 
