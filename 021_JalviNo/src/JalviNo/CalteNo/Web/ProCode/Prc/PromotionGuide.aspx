@@ -217,7 +217,7 @@
     <tc3:GridViewEx ID="gvList" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" AllowPaging="False" OnRowDataBound="gvList_RowDataBound" OnCellEdit="gvList_CellEdit" OnSelectedIndexChanging="gvList_SelectedIndexChanged" AutoPostBack="True" OnRowCommand="gvList_RowCommand" OnBind="gvList_Bind"></tc3:GridViewEx>
     <table><tr><td id="importRemark" runat="server"></td></tr></table>
     <br /><asp:Image ID="Image5" runat="server" />
-    <asp:ImageButton ID="ImgGridMoreBrand" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="品牌选择" OnClientClick="return PickInto('2', '0', '1', 'BaseMoreSelect.aspx?type_no=Brand');" />
+    <asp:ImageButton ID="ImgGridMoreBrand" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="品牌选择" OnClientClick="return !!document.getElementById('gvBrand') && PickInto('2', '0', '1', 'BaseMoreSelect.aspx?type_no=Brand');" />
     <asp:Button ID="ImgGridBrandInsert" runat="server" CommandName="gvBrand" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="ImgGridBrandDelete" runat="server" CommandName="gvBrand" OnClick="btnRowDelete_Click" Text="删除" />
     <tc3:GridViewEx ID="gvBrand" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvList_CellEditBrand"></tc3:GridViewEx>
