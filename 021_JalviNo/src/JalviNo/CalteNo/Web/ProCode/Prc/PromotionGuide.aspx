@@ -307,8 +307,6 @@
     <asp:UpdatePanel ID="UpdatePanel4" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <br />批量数量：<input type="text" id="txtNum" runat="server" />
     <asp:Button ID="btnBatchNumOK" runat="server" OnClick="btnPatchNum_Click" Text="确定" />
-    <asp:Button ID="btnRowAdd" runat="server" Style="display: none" OnClick="btnRowAdd_Click" Text="btnRowAdd" />
-    <asp:Button ID="btnRowDelete" runat="server" Style="display: none" OnClick="btnRowDelete_Click" Text="btnRowDelete" />
     <asp:Button ID="hidbtnBarcodeSelects" runat="server" Style="display: none" OnClick="hidbtnBarcodeSelects_Click" Text="hidbtnBarcodeSelects" />
 <script type="text/javascript">
     /* A changed promotion range or rule, or 赠品 (chkPS, chkPQ) ticked or cleared, reaches the server: the detail is reset for it (hidbtnResetDetail), then the
