@@ -75,6 +75,21 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
+        /// <summary>A brand-range plan's brands come through the detail's picker; the lower brand grid's 品牌选择, whose grid a
+        /// brand range doesn't show, opens nothing (it answered HTTP 500).</summary>
+        [Fact]
+        public void BrandRangeTakesItsBrandsFromTheDetailPicker()
+        {
+            Open(root + "ProCode/Prc/PromotionGuide.aspx?menuId=3102&operType=1");
+            Post("rdoBRAND", "hidCurrentPage.value === '3'");
+            Post("rdoDD", "hidCurrentPage.value === '3'");
+            browser.ExecuteScript("arguments[0].click();", Field("ImgGridMoreBrand"));
+            Assert.Empty(browser.FindElements(By.CssSelector(".dlg-box iframe")));
+            browser.ExecuteScript("hidCurrentPage.value = '2'; hidSelectItemOrSend.value = '0'; hidSelectBrandOrCls.value = '0'; hidtxtSelects.value = '01';");
+            Post("hidbtnSelects");
+            Assert.Contains("自有品牌", Field("gvList").Text);
+        }
+
         /// <summary>
         /// With cost_pc_combined = 1 a PG plan for store 0001, where an item's 进价 is 0 (the guide shows 0.00 for it), is
         /// refused with the check's message and not saved.
