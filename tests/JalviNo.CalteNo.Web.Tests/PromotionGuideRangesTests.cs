@@ -58,7 +58,9 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             NewPlan(range, "rdoDD");
             Pick(button, code);
-            Field("gvList").FindElement(By.CssSelector("input[name$=txtCol3]")).SendKeys("0.8");
+            IWebElement discount = Field("gvList").FindElement(By.CssSelector("input[name$=txtCol3]"));
+            discount.Clear();
+            discount.SendKeys("0.8");
             return Save(name, out _);
         }
 
