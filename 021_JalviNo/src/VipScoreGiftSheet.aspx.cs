@@ -59,8 +59,6 @@ public partial class ProCode_Vip_VipScoreGiftSheet : BasePage
                 + "',window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=积分赠送单维护;center=yes; scroll=no; resizable=no; status=no');"
                 + "document.getElementById('btnQuery').click();";
             int colSheetNo = gvSheetQuery.GetColIndex("sheet_no");
-            // a row's click chooses its sheet for 复制, 删除, 审核 and 终止 (ctl00_hidSheet_No)
-            e.Row.Attributes.Add("onclick", "document.getElementById('ctl00_hidSheet_No').value='" + HttpUtility.JavaScriptStringEncode(((DataRowView)e.Row.DataItem)["sheet_no"].ToString().Trim()) + "';");
             if (colSheetNo >= 0)
             {
                 ((HyperLink)e.Row.Cells[colSheetNo].Controls[0]).NavigateUrl = "javascript:" + strScript;

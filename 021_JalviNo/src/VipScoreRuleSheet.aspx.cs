@@ -83,8 +83,6 @@ public partial class ProCode_Vip_VipScoreRuleSheet : BasePage
             // GetColIndex returns a negative number when the sheet_no column is hidden by the
             // user's column settings, and the link is then skipped.
             int _nSheetNo = gvSheetQuery.GetColIndex("sheet_no");
-            // a row's click chooses its sheet for 复制, 删除, 审核 and 终止 (ctl00_hidSheet_No)
-            e.Row.Attributes.Add("onclick", "document.getElementById('ctl00_hidSheet_No').value='" + JsString((e.Row.DataItem as DataRowView)["sheet_no"].ToString().Trim()) + "';");
             if (_nSheetNo >= 0)
             {
                 ((HyperLink)e.Row.Cells[_nSheetNo].Controls[0]).NavigateUrl = "javascript:" + vJs;

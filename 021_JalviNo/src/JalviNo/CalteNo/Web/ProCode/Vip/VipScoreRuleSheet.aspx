@@ -30,7 +30,7 @@
     <div>单据审核状态：<asp:RadioButtonList ID="rblApproveFlag" runat="server" RepeatDirection="Horizontal"><asp:ListItem Selected="True" Value="">全部</asp:ListItem><asp:ListItem Value="0">未审核</asp:ListItem><asp:ListItem Value="1">已审核</asp:ListItem><asp:ListItem Value="2">已终止</asp:ListItem></asp:RadioButtonList></div>
     <asp:Image ID="Image4" runat="server" />
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvSheetQuery" runat="server" AutoGenerateColumns="False" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound">
+    <tc3:GridViewEx ID="gvSheetQuery" runat="server" AutoGenerateColumns="False" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound" data-selbox="ctl00_hidSheet_No" data-selcol="0">
         <Columns>
             <tc3:HyperLinkFieldEx ColName="sheet_no" DataTextField="sheet_no" HeaderText="单据号" />
             <tc3:BoundFieldEx ColName="begin_date" DataField="begin_date" HeaderText="有效开始日期" />
