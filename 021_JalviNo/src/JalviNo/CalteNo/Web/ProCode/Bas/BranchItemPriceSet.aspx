@@ -8,7 +8,7 @@
     <asp:Button ID="btnModify" runat="server" OnClick="btnModify_Click" Text="修改" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
-    导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" />
+    导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" onchange="takeFileName(this, 'hideFileName')" />
     <tc3:GridViewEx ID="gvVipInfoList" runat="server" AutoGenerateColumns="false" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound"><Columns>
         <tc3:HyperLinkFieldEx ColName="branch_no" DataTextField="branch_no" HeaderText="机构编号" />
         <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="机构名称" />

@@ -9,8 +9,21 @@
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <button type="button" id="btnRecover" runat="server" OnServerClick="btnRecover_Click">恢复</button>
     分类方式：<asp:DropDownList ID="ddlTreeSelect" runat="server" OnSelectedIndexChanged="ddlTreeSelect_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="0">类别</asp:ListItem><asp:ListItem Value="1">品牌</asp:ListItem><asp:ListItem Value="2">供应商</asp:ListItem></asp:DropDownList>
-    导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" />
-    <tc3:GridViewEx ID="gvOrderList" runat="server" data-selbox="hidChkRow" data-selcol="1" OnBind="gvOrderList_Bind"><Columns><tc3:CheckBoxFieldEx ColName="chkItem" ColFlag="2" /><tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" /></Columns></tc3:GridViewEx>
+    导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" onchange="takeFileName(this, 'hideFileName')" />
+    <tc3:GridViewEx ID="gvOrderList" runat="server" data-selbox="hidChkRow" data-selcol="1" AutoGenerateColumns="false" OnBind="gvOrderList_Bind"><Columns>
+        <tc3:CheckBoxFieldEx ColName="chkItem" ColFlag="2" />
+        <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+        <tc3:BoundFieldEx ColName="item_subno" DataField="item_subno" HeaderText="自编码" />
+        <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+        <tc3:BoundFieldEx ColName="item_clsname" DataField="item_clsname" HeaderText="类别" />
+        <tc3:BoundFieldEx ColName="item_brandname" DataField="item_brandname" HeaderText="品牌" />
+        <tc3:BoundFieldEx ColName="sup_name" DataField="sup_name" HeaderText="主供应商" />
+        <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+        <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+        <tc3:BoundFieldEx ColName="price" DataField="price" HeaderText="进价" />
+        <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" />
+        <tc3:BoundFieldEx ColName="build_date" DataField="build_date" HeaderText="建档日期" />
+    </Columns></tc3:GridViewEx>
     <asp:TextBox ID="hidChkRow" runat="server" Style="display: none" />
     <asp:HiddenField ID="hideFileName" runat="server" />
     商品状态：<asp:RadioButtonList ID="rdoItemState" runat="server" OnSelectedIndexChanged="rdoItemState_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="1" Selected="True">正常商品</asp:ListItem><asp:ListItem Value="0">淘汰商品</asp:ListItem></asp:RadioButtonList>

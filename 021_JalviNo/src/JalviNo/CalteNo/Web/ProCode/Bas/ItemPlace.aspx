@@ -7,8 +7,8 @@
     <asp:Button ID="btnModify" runat="server" OnClick="btnModify_Click" Text="修改" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
-    导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" />
-    <tc3:GridViewEx ID="gvItemFabric" runat="server" AutoGenerateColumns="false" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound"><Columns>
+    导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" onchange="takeFileName(this, 'hideFileName')" />
+    <tc3:GridViewEx ID="gvItemFabric" runat="server" data-selbox="hidClsNo" data-selcol="0" AutoGenerateColumns="false" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound"><Columns>
         <tc3:HyperLinkFieldEx ColName="place_no" DataTextField="place_no" HeaderText="货位编码" />
         <tc3:BoundFieldEx ColName="place_name" DataField="place_name" HeaderText="货位名称" />
         <tc3:BoundFieldEx ColName="parent_place" DataField="parent_place" HeaderText="上级货位" />

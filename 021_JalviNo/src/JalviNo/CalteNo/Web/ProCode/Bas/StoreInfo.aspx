@@ -17,7 +17,7 @@
     <asp:HiddenField ID="hidTreeSelectedValue" runat="server" />
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
-    <tc3:GridViewEx ID="gvItemFabric" runat="server" AutoGenerateColumns="false" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound"><Columns>
+    <tc3:GridViewEx ID="gvItemFabric" runat="server" data-selbox="hidClsNo" data-selcol="0" AutoGenerateColumns="false" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound"><Columns>
         <tc3:HyperLinkFieldEx ColName="branch_no" DataTextField="branch_no" HeaderText="机构编号" />
         <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="机构名称" />
         <tc3:BoundFieldEx ColName="branch_man" DataField="branch_man" HeaderText="负责人" />

@@ -24,7 +24,8 @@
     <div id="lbItemAll" runat="server">全部商品</div>
     每页行数：<asp:TextBox ID="txtPageSize" runat="server" />
     <div id="labRemark" runat="server"></div>
-    <tc3:GridViewEx ID="gvOrderList" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrderList_RowDataBound" OnBind="gvOrderList_Bind"><Columns>
+    <tc3:GridViewEx ID="gvOrderList" runat="server" data-selbox="hidItemN0" AutoGenerateColumns="false" OnRowDataBound="gvOrderList_RowDataBound" OnBind="gvOrderList_Bind"><Columns>
+        <tc3:CheckBoxFieldEx ColName="chkItem" ColFlag="2" />
         <tc3:TemplateFieldEx ColName="item_no" HeaderText="货号"><ItemTemplate><asp:LinkButton ID="lbItem_no" runat="server" OnClick="lbItem_no_Click" Text='<%# Eval("item_no") %>' /></ItemTemplate></tc3:TemplateFieldEx>
         <tc3:BoundFieldEx ColName="item_subno" DataField="item_subno" HeaderText="自编码" />
         <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
