@@ -128,8 +128,6 @@ namespace JalviNo.CalteNo.Web.Tests
                 Field("txtItemName").SendKeys("删除品" + no);
                 Field("txtSubNo").SendKeys("S" + no);
                 browser.ExecuteScript("_el('txtItemCls_txtNO').value = '0101'; _el('txtSupNo_txtNO').value = '0001'; _el('txtBranch_txtNO').value = '01';");
-                Field("txtPurchaseSpec").SendKeys("1");
-                Field("txtSalePrice").SendKeys("3");
                 Assert.Equal("保存成功!", Press("btnSave"));
             }
             Open(root + "ProCode/Bas/UpdateItemList.aspx?menuId=1312");
