@@ -81,12 +81,13 @@
     <asp:CheckBox ID="chkLimitDate" runat="server" Text="限制使用日期" OnCheckedChanged="chkLimitDate_CheckedChanged" AutoPostBack="True" />
     <div>开始日期：<asp:TextBox ID="txtLimitBeginDate" runat="server" /></div>
     <div>结束日期：<asp:TextBox ID="txtLimitEndDate" runat="server" /></div>
-    <tc3:GridViewEx ID="gvSpec" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvSpec_CellEdit">
+    <tc3:GridViewEx ID="gvSpec" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvSpec_CellEdit" data-selbox="hidDelTypeNo" data-selkey="{1}|{4}">
         <Columns>
             <tc3:BoundFieldEx ColName="check_flag_desc" DataField="check_flag_desc" HeaderText="专项类型" />
             <tc3:BoundFieldEx ColName="check_item_no" DataField="check_item_no" HeaderText="编码" />
             <tc3:BoundFieldEx ColName="check_item_name" DataField="check_item_name" HeaderText="名称" />
             <tc3:EditCellField ColName="pay_rate" DataField="pay_rate" HeaderText="付款比例" />
+            <tc3:TemplateFieldEx ColName="check_flag"><ItemTemplate><span style="display: none"><%# Eval("check_flag") %></span></ItemTemplate></tc3:TemplateFieldEx>
         </Columns>
     </tc3:GridViewEx>
     <asp:Button ID="btnSelectTypeSpec" runat="server" Style="display: none" OnClick="btnSelectTypeSpec_Click" Text="选择方案" />
@@ -108,12 +109,13 @@
     <asp:CheckBox ID="chkLimitDateSend" runat="server" Text="限制使用日期" OnCheckedChanged="chkLimitDateSend_CheckedChanged" AutoPostBack="True" />
     <div>开始日期：<asp:TextBox ID="txtLimitBeginDateSend" runat="server" /></div>
     <div>结束日期：<asp:TextBox ID="txtLimitEndDateSend" runat="server" /></div>
-    <tc3:GridViewEx ID="gvSpecSend" runat="server" AutoGenerateColumns="False">
+    <tc3:GridViewEx ID="gvSpecSend" runat="server" AutoGenerateColumns="False" data-selbox="hidDelTypeNoSend" data-selkey="{1}|{4}">
         <Columns>
             <tc3:BoundFieldEx ColName="check_flag_desc" DataField="check_flag_desc" HeaderText="专项类型" />
             <tc3:BoundFieldEx ColName="check_item_no" DataField="check_item_no" HeaderText="编码" />
             <tc3:BoundFieldEx ColName="check_item_name" DataField="check_item_name" HeaderText="名称" />
             <tc3:BoundFieldEx ColName="pay_rate" DataField="pay_rate" HeaderText="付款比例" />
+            <tc3:TemplateFieldEx ColName="check_flag"><ItemTemplate><span style="display: none"><%# Eval("check_flag") %></span></ItemTemplate></tc3:TemplateFieldEx>
         </Columns>
     </tc3:GridViewEx>
     <asp:Button ID="btnSelectTypeSpecSend" runat="server" Style="display: none" OnClick="btnSelectTypeSpecSend_Click" Text="选择方案" />

@@ -25,7 +25,7 @@
     <asp:HiddenField ID="HCardID" runat="server" />
     <asp:HiddenField ID="HCardNO" runat="server" />
     <div id="Div1">
-    <tc3:GridViewEx ID="gvTendItemList" runat="server" AutoGenerateColumns="False" IsEidt="True" OnBind="gvTendItemList_Bind" OnCellEdit="gvTendItemList_CellEdit">
+    <tc3:GridViewEx ID="gvTendItemList" runat="server" AutoGenerateColumns="False" IsEidt="True" OnBind="gvTendItemList_Bind" OnCellEdit="gvTendItemList_CellEdit" data-rowbox="HItemRow">
         <Columns>
             <tc3:EditClickCellField ColName="item_no" DataField="item_no" HeaderText="项目编码" BtnURL="../../CommonPage/ItemSelect.aspx?mutilFlag=0" />
             <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="项目名称" />

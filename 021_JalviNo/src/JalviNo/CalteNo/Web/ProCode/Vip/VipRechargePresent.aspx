@@ -88,7 +88,7 @@
     <div id="divBlock5" style="display: none">
     <asp:TextBox ID="hidtxtItem" runat="server" Style="display: none" />
     <asp:TextBox ID="hidSendItemCode" runat="server" Style="display: none" />
-    <tc3:GridViewEx ID="gvSendItemList" runat="server" OnRowDataBound="gvSendItemList_OnRowDataBound" OnCellEdit="gvSendItemList_CellEdit" OnBind="gvSendItemList_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvSendItemList" runat="server" data-selbox="hidSendItemCode" data-selcol="0" OnRowDataBound="gvSendItemList_OnRowDataBound" OnCellEdit="gvSendItemList_CellEdit" OnBind="gvSendItemList_Bind"></tc3:GridViewEx>
     <asp:RadioButton ID="rdoDateRange" runat="server" GroupName="rdoSendDays" Text="指定日期" />
     <div>开始日期：<asp:TextBox ID="txtSendIStartDate" runat="server" /></div>
     <div>结束日期：<asp:TextBox ID="txtSendIEndDate" runat="server" /></div>

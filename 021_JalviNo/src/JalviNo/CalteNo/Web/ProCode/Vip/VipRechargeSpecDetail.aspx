@@ -22,7 +22,7 @@
     <asp:Button ID="btnAddSpec" runat="server" OnClick="btnAddSpec_Click" Text="添加" />
     <asp:Button ID="btnDelSpec" runat="server" OnClick="btnDelSpec_Click" Text="删除" />
     <asp:UpdatePanel ID="UpdatePanel2" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <tc3:GridViewEx ID="gvSpec" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvSpec_CellEdit">
+    <tc3:GridViewEx ID="gvSpec" runat="server" AutoGenerateColumns="False" IsEidt="True" OnCellEdit="gvSpec_CellEdit" data-selbox="hidDelTypeNo" data-selkey="{1}|{0}">
         <Columns>
             <tc3:BoundFieldEx ColName="check_flag" DataField="check_flag" HeaderText="专项类型" />
             <tc3:BoundFieldEx ColName="check_item_no" DataField="check_item_no" HeaderText="编码" />
