@@ -124,8 +124,8 @@ public partial class ProCode_Adm_OperatorLog : BasePage
 
     protected void btnDelect_Click(object sender, EventArgs e)
     {
-        // hidFlowId is filled by the client-side check on the delete button; an empty or
-        // non-numeric value throws here.
+        // hidFlowId holds the clicked row's flow_id (the grid's data-selbox); the client check on
+        // the delete button stops an empty one, and a non-numeric value throws here.
         decimal decLOGFlowId = Convert.ToDecimal(this.hidFlowId.Text.Trim());
         int _intReturnedNum = _objOperLogBll.Delete(decLOGFlowId);
         if (_intReturnedNum > 0)

@@ -1165,3 +1165,14 @@ function takeFileName(input, boxId) {
 
 /* $('#branchDiv').OpenDiv() (盘点申请's store search, after its query): the panel shows again, as openDiv. */
 if (window.jQuery) jQuery.fn.OpenDiv = function () { return this.each(function () { openDiv(this.id); }); };
+
+/* A grid with tick boxes and data-clickbox (公告管理's gvMsg: data-selbox HFlowID2 takes the ticked rows' keys for 删除,
+   data-clickbox HFlowID the clicked row's for 修改(查看)): a row's click, not on its box, puts the row's key (the cell
+   data-selcol names) into that box and marks the row. */
+document.addEventListener('click', function (ev) {
+    var r = ev.target.closest ? ev.target.closest('tr') : null, g = r && r.closest('table[data-clickbox]');
+    var box = g && _el(g.getAttribute('data-clickbox')), key = box && _cellText(r, parseInt(g.getAttribute('data-selcol') || '1', 10));
+    if (!box || !key || ev.target.type === 'checkbox') return;
+    box.value = key;
+    Array.prototype.forEach.call(g.rows, function (x) { x.classList.toggle('row-on', x === r); });
+});

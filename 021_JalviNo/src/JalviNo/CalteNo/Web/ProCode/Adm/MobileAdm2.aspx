@@ -34,7 +34,17 @@
         <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
         <div>关键字：<asp:TextBox ID="txtItemNo" runat="server" />
         <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" /></div>
-        <tc3:GridViewEx ID="gvOrderList" runat="server" OnRowDataBound="gvOrderList_RowDataBound" OnBind="gvOrderList_Bind"></tc3:GridViewEx>
+        <tc3:GridViewEx ID="gvOrderList" runat="server" OnRowDataBound="gvOrderList_RowDataBound" OnBind="gvOrderList_Bind" AutoGenerateColumns="False" data-rowbox="hidId">
+        <Columns>
+            <tc3:BoundFieldEx ColName="Id" DataField="Id" HeaderText="编号" />
+            <tc3:BoundFieldEx ColName="name" DataField="name" HeaderText="名称" />
+            <tc3:BoundFieldEx ColName="position" DataField="position" HeaderText="位置" />
+            <tc3:BoundFieldEx ColName="sort" DataField="sort" HeaderText="排序" />
+            <tc3:BoundFieldEx ColName="pitures_path" DataField="pitures_path" HeaderText="图片路径" />
+            <tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="操作日期" />
+            <tc3:BoundFieldEx ColName="oper_id" DataField="oper_id" HeaderText="操作员" />
+        </Columns>
+    </tc3:GridViewEx>
     </div>
     <div data-tab="Srv">
         <asp:Button ID="btnDownload" runat="server" OnClick="btnDownload_Click" Text="生成手机端二维码" />

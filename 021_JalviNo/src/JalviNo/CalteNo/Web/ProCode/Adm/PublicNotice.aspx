@@ -14,7 +14,20 @@
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
     <button type="button" id="btnReturn" runat="server">返回</button>
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
-    <tc3:GridViewEx ID="gvMsg" runat="server" OnBind="gvMsg_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvMsg" runat="server" OnBind="gvMsg_Bind" AutoGenerateColumns="False" data-selbox="HFlowID2" data-selcol="1" data-clickbox="HFlowID">
+        <Columns>
+            <tc3:CheckBoxFieldEx ColName="chk" HeaderText="选择" />
+            <tc3:BoundFieldEx ColName="flow_id" DataField="flow_id" HeaderText="流水号" />
+            <tc3:BoundFieldEx ColName="msg_subject" DataField="msg_subject" HeaderText="主题" />
+            <tc3:BoundFieldEx ColName="msg_from" DataField="msg_from" HeaderText="发布门店编码" />
+            <tc3:BoundFieldEx ColName="msg_from_name" DataField="msg_from_name" HeaderText="发布门店" />
+            <tc3:BoundFieldEx ColName="msg_branch" DataField="msg_branch" HeaderText="收件门店编码" />
+            <tc3:BoundFieldEx ColName="msg_branchName" DataField="msg_branchName" HeaderText="收件门店" />
+            <tc3:BoundFieldEx ColName="oper_id" DataField="oper_id" HeaderText="发布人" />
+            <tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="发布日期" />
+            <tc3:BoundFieldEx ColName="read_flag" DataField="read_flag" HeaderText="已读" />
+        </Columns>
+    </tc3:GridViewEx>
     <asp:HiddenField ID="HFlowID" runat="server" />
     <asp:HiddenField ID="HFlowID2" runat="server" />
 </asp:Content>

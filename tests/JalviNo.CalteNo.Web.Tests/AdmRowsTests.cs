@@ -1,0 +1,141 @@
+using System.IO;
+using System.Linq;
+using OpenQA.Selenium;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>
+    /// Issues 52 and 53.7: the admin lists 公告管理 (A109), 操作日志 (A105), 操作员停用 (A106), 手机管理(新) (A308) and 系统设置's
+    /// 文件管理 (E201) act on the row clicked (or ticked), and their grids have captions, in chromium on the running site.
+    /// </summary>
+    public class AdmRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
+    {
+        public AdmRowsTests(LoggedInBrowser logged) : base(logged)
+        {
+        }
+
+        /// <summary>Into the dialog layer shown.</summary>
+        private void IntoLayer()
+        {
+            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).LastOrDefault()));
+            Wait(() => (string)browser.ExecuteScript("return document.readyState;") == "complete");
+        }
+
+        private IWebElement Row(string grid, string text)
+        {
+            return Wait(() => browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).FirstOrDefault(r => r.Text.Contains(text)));
+        }
+
+        /// <summary>公告管理: 修改(查看) opens the clicked notice, 删除 removes the ticked one and leaves the other.</summary>
+        [Fact]
+        public void PublicNoticeOpensTheClickedAndDeletesTheTickedNotice()
+        {
+            foreach (string subject in new[] { "Notice8A", "Notice8B" })
+            {
+                Open(root + "ProCode/Adm/SystemMsgInput.aspx?menuId=A109&type_id=&type=1");
+                browser.ExecuteScript("_el('txtTo_txtNO').value = '0001';");
+                Type("msg_subject", subject);
+                Type("msg_detail", "Hello");
+                Assert.Equal("发布成功！", Press("btnSave"));
+            }
+            Open(root + "ProCode/Adm/PublicNotice.aspx?menuId=A109");
+            Assert.Contains("主题 发布门店", Rows("gvMsg", "Notice8A"));
+            ChooseRow("gvMsg", "Notice8B");
+            Click(Field("btnModify"));
+            IntoLayer();
+            Assert.Equal("Notice8B", Wait(() => Field("msg_subject").GetAttribute("value")));
+            browser.SwitchTo().DefaultContent();
+            Open(root + "ProCode/Adm/PublicNotice.aspx?menuId=A109");
+            Click(Row("gvMsg", "Notice8A").FindElement(By.CssSelector("input[type=checkbox]")));
+            Assert.Equal("确定要删除吗？", Press("btnDelete"));
+            Assert.Equal("删除成功！", Wait(() => Alert()));
+            Assert.Contains("Notice8B", Rows("gvMsg", "Notice8A", true));
+        }
+
+        /// <summary>操作日志: 删除 removes the clicked entry (one 打印设置's 保存 wrote) and no other.</summary>
+        [Fact]
+        public void OperatorLogDeletesTheClickedEntry()
+        {
+            Open(root + "ProCode/Adm/PrintSetting.aspx?menuId=E201");
+            Assert.Equal("保存成功！", Press("btnSave"));
+            Open(root + "ProCode/Adm/OperatorLog.aspx?menuId=A105");
+            Type("txtDescription", "打印自动换");
+            Click(Field("btnQuery"));
+            Assert.Contains("流水号 操作日期", Rows("gvRpt", "是否启用打印自动换行"));
+            ChooseRow("gvRpt", "是否启用打印自动换行");
+            Assert.Equal("确定要删除吗？", Press("btnDelect"));
+            Assert.Equal("删除成功！", Wait(() => Alert()));
+            Assert.Contains("是否启用打印自动换页", Rows("gvRpt", "是否启用打印自动换行", true));
+        }
+
+        /// <summary>操作员停用: 踢出 ends the clicked login (a till's, issue52_h8.sql) and logs it.</summary>
+        [Fact]
+        public void OperatorStopKicksOutTheClickedLogin()
+        {
+            Open(root + "ProCode/Adm/OperatorStop.aspx?menuId=A106");
+            Click(Field("btnQuery"));
+            Assert.Contains("登录标识 操作员编码", Rows("gvRpt", "POS-H8"));
+            ChooseRow("gvRpt", "POS-H8");
+            Assert.Equal("确定要删除吗？", Press("btnDelect"));
+            Assert.Equal("踢出成功！", Wait(() => Alert()));
+            Rows("gvRpt", "POS-H8", true);
+            Assert.Equal("0", Sql("select count(*) from t_sys_connection where ip_addr = 'POS-H8'"));
+            Assert.Contains("被踢账号分店：0001", Sql("select description from t_sys_operator_log where trans_no = '后台踢账号'"));
+        }
+
+        /// <summary>手机管理(新): 修改 opens the clicked picture, 删除 removes it and leaves the other.</summary>
+        [Fact]
+        public void MobileAdm2OpensAndDeletesTheClickedPicture()
+        {
+            foreach (string name in new[] { "Pic8A", "Pic8B" })
+            {
+                Open(root + "ProCode/Adm/MobileAdmPictureEdit.aspx?menuId=A308&item_no=&supFlag=C&type=1");
+                Type("txtName", name);
+                Assert.Equal("保存成功", Press("btnSave"));
+            }
+            Open(root + "ProCode/Adm/MobileAdm2.aspx?menuId=A308");
+            Click(Field("tabSet"));
+            Assert.Contains("名称 位置", Rows("gvOrderList", "Pic8B"));
+            ChooseRow("gvOrderList", "Pic8B");
+            Click(Field("btnModify"));
+            IntoLayer();
+            Assert.Equal("Pic8B", Wait(() => Field("txtName").GetAttribute("value")));
+            browser.SwitchTo().DefaultContent();
+            Open(root + "ProCode/Adm/MobileAdm2.aspx?menuId=A308");
+            Click(Field("tabSet"));
+            ChooseRow("gvOrderList", "Pic8B");
+            Assert.Equal("删除成功", Press("btnDelete"));
+            Assert.Contains("Pic8A", Rows("gvOrderList", "Pic8B", true));
+        }
+
+        /// <summary>文件管理: a file uploaded with 上传 is listed, and 删除 removes the clicked one.</summary>
+        [Fact]
+        public void ChangeFilesDeletesTheClickedFile()
+        {
+            Open(root + "ProCode/Adm/SystemSetting.aspx?menuId=E201");
+            Click(Field("btnChangeFiles"));
+            string file = Path.Combine(Path.GetTempPath(), "h8file.txt");
+            File.WriteAllText(file, "h8");
+            Click(Wait(() => Field("btnUpload3")));
+            IntoLayer();
+            Wait(() => browser.FindElement(By.CssSelector("input[type=file]"))).SendKeys(file);
+            Assert.Equal("上传成功！", Press("btnUpload"));
+            browser.SwitchTo().DefaultContent();
+
+            Open(root + "ProCode/Adm/ChangeFiles.aspx?menuId=E201&pageType=ChangeFiles&FromFlg=S");
+            Assert.Contains("文件名 修改时间", Rows("gvFileList", "h8file.txt"));
+            ChooseRow("gvFileList", "h8file.txt");
+            Assert.Equal("删除成功!", Press("btnDelete"));
+            Rows("gvFileList", "h8file.txt", true);
+        }
+
+        /// <summary>数据接口查询: the grid shows its captions, not the query's column names.</summary>
+        [Fact]
+        public void DIInformationQueryShowsCaptions()
+        {
+            Open(root + "ProCode/Adm/DIInformationQuery.aspx?menuId=A309");
+            Assert.Contains("单号 凭证号 出货门店编码", Rows("gvRpt", "单号"));
+        }
+    }
+}
