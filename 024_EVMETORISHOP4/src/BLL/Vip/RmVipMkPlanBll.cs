@@ -58,9 +58,18 @@ namespace EVMETOR.ISHOP4.BLL.Vip
             return m;
         }
 
+        /// <summary>
+        /// The plan number as stored: 营销方案查询 shows it split by "-" (SIFunctions.FormatSheetNo), and a row's click
+        /// hands it on so to its delete, approve and stop.
+        /// </summary>
+        private static string StoredPlanNo(string planNo)
+        {
+            return (planNo ?? "").Replace("-", "");
+        }
+
         public string GetApproveFlag(string planNo)
         {
-            return RmSql.Str(RmSql.Scalar("select approve_flag from t_vip_mk_plan_master where plan_no = @p0", planNo));
+            return RmSql.Str(RmSql.Scalar("select approve_flag from t_vip_mk_plan_master where plan_no = @p0", StoredPlanNo(planNo)));
         }
 
         private static List<KeyValuePair<string, SqlParameter[]>> Rows(t_vip_mk_plan_master m)
@@ -109,6 +118,7 @@ namespace EVMETOR.ISHOP4.BLL.Vip
 
         public bool DeleteSheet(string planNo)
         {
+            planNo = StoredPlanNo(planNo);
             if (GetApproveFlag(planNo) != "0") return false;
             string err = "";
             return RmSql.Tran(new[] { "t_vip_mk_plan_vip", "t_vip_mk_plan_item", "t_vip_mk_plan_cert", "t_vip_mk_plan_stored", "t_vip_mk_plan_master" }
@@ -122,7 +132,7 @@ namespace EVMETOR.ISHOP4.BLL.Vip
         /// </summary>
         public bool ApproveSheet(Dictionary<string, string> dic, StringBuilder fail)
         {
-            string planNo = Val(dic, "plan_no"), operId = Val(dic, "oper_id");
+            string planNo = StoredPlanNo(Val(dic, "plan_no")), operId = Val(dic, "oper_id");
             t_vip_mk_plan_master m = GetMaster(planNo);
             if (m == null || m.approve_flag != "0")
             {
@@ -166,7 +176,7 @@ namespace EVMETOR.ISHOP4.BLL.Vip
         /// <summary>Stops an approved plan ("1" to "2").</summary>
         public bool StopSheet(Dictionary<string, string> dic, StringBuilder fail)
         {
-            bool ok = RmSql.Exec("update t_vip_mk_plan_master set approve_flag = '2', stop_man = @p1, stop_date = @p2 where plan_no = @p0 and approve_flag = '1'", Val(dic, "plan_no"), Val(dic, "oper_id"), DateTime.Now) > 0;
+            bool ok = RmSql.Exec("update t_vip_mk_plan_master set approve_flag = '2', stop_man = @p1, stop_date = @p2 where plan_no = @p0 and approve_flag = '1'", StoredPlanNo(Val(dic, "plan_no")), Val(dic, "oper_id"), DateTime.Now) > 0;
             if (!ok) fail.Append("精准营销方案不存在或未审核、已终止！");
             return ok;
         }
@@ -174,14 +184,14 @@ namespace EVMETOR.ISHOP4.BLL.Vip
         /// <summary>The plan was made by this branch (branch_flag).</summary>
         public bool IsOperBranch(string planNo, string branchNo)
         {
-            return RmSql.Any("select 1 from t_vip_mk_plan_master where plan_no = @p0 and branch_flag = @p1", planNo, branchNo);
+            return RmSql.Any("select 1 from t_vip_mk_plan_master where plan_no = @p0 and branch_flag = @p1", StoredPlanNo(planNo), branchNo);
         }
 
         /// <summary>Made by this branch, or (unless <paramref name="onlySelf"/>) by a branch under it.</summary>
         public bool IsOperBranch_BranchLeague(string planNo, string branchNo, bool onlySelf)
         {
             if (IsOperBranch(planNo, branchNo)) return true;
-            return !onlySelf && RmSql.Any("select 1 from t_vip_mk_plan_master m join t_bd_branch_info b on b.branch_no = m.branch_flag where m.plan_no = @p0 and b.branch_up = @p1", planNo, branchNo);
+            return !onlySelf && RmSql.Any("select 1 from t_vip_mk_plan_master m join t_bd_branch_info b on b.branch_no = m.branch_flag where m.plan_no = @p0 and b.branch_up = @p1", StoredPlanNo(planNo), branchNo);
         }
         #endregion
 
@@ -196,7 +206,9 @@ namespace EVMETOR.ISHOP4.BLL.Vip
             var sb = new StringBuilder("select a.card_id, a.card_no, a.vip_name, a.mobile, a.card_type, t.type_name, a.branch_no, a.birthday, a.card_status, isnull(a.acc_num, 0) - isnull(a.dec_num, 0) as now_acc_num, a.consum_amt, a.oper_date, a.vip_date from t_rm_vip_info a left join t_rm_vip_type t on t.type_id = a.card_type where 1 = 1");
             Action<string, string, object> add = (c, n, v) => { sb.Append(c); ps.Add(new SqlParameter(n, v)); };
             if (Val(dic, "PlanFlag") == "1") add(" and a.card_id in (select card_id from t_vip_mk_plan_vip where plan_no = @plan)", "@plan", Val(dic, "plan_no"));
-            if (Val(dic, "cardID") != "") add(" and (a.card_id like @card or a.vip_name like @card)", "@card", "%" + Val(dic, "cardID") + "%");
+            // 导入 hands on the file's members as a quoted list ('V1','V2'), a typed card id as itself
+            if (Val(dic, "cardID").StartsWith("'")) sb.Append(" and a.card_id in (" + RmSql.In("imp", Val(dic, "cardID").Split(',').Select(c => c.Trim().Trim('\'').Replace("''", "'")), ps) + ")");
+            else if (Val(dic, "cardID") != "") add(" and (a.card_id like @card or a.vip_name like @card)", "@card", "%" + Val(dic, "cardID") + "%");
             if (Val(dic, "cardType") != "" && Val(dic, "cardType") != "ALL") add(" and a.card_type = @type", "@type", Val(dic, "cardType"));
             if (Val(dic, "branch_no") != "" && Val(dic, "branch_no") != "ALL") add(" and a.branch_no = @branch", "@branch", Val(dic, "branch_no"));
             if (Val(dic, "vip_tel") != "") add(" and a.mobile like @tel", "@tel", "%" + Val(dic, "vip_tel") + "%");

@@ -39,7 +39,7 @@
     <asp:Button ID="btnImport" runat="server" Text="导入" OnClientClick="_el('hideFileName').value = _el('fileUploadItemNo').value.replace(/^.*[\\\/]/, ''); _el('Button1').click(); return false;" />
     <asp:Button ID="btnVipSearch" runat="server" OnClick="btnVipSearch_Click" Text="查询" />
     <div id="divVipInfo">
-    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind" AutoGenerateColumns="False" data-selbox="hidSelVip" data-selcol="1">
+    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind" AutoGenerateColumns="False" data-selbox="hidSelVip" data-selcol="1" data-selnot="uncheckedVip">
         <Columns>
             <tc3:CheckBoxFieldEx ColName="chk" HeaderText="选择" />
             <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="卡号" />
@@ -55,10 +55,10 @@
     <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="导入" Style="display: none" />
 <script type="text/javascript">
     /* 生成: the certificates through the page's CreateData for the members ticked here and on the pages before
-       (checkedVip); its answer (giftBatchAnswer). */
+       (checkedVip), less those unticked (uncheckedVip); its answer (giftBatchAnswer). */
     function CreateGifts() {
         var v = function (id) { return _el(id).value; };
-        var cards = (v('checkedVip') + ',' + v('hidSelVip')).split(',').filter(function (c, i, a) { return c && a.indexOf(c) == i; });
+        var cards = (v('checkedVip') + ',' + v('hidSelVip')).split(',').filter(function (c, i, a) { return c && a.indexOf(c) == i && v('uncheckedVip').split(',').indexOf(c) < 0; });
         var r = ProCode_Prc_GiftCertificateBatch.CreateData(v('txtCertCodeAll'), v('txtCertValAll'), v('txtDescribleAll'), v('txtPreAll'),
             v('txtGiftBeginNoAll'), cards.join(','), v('txtStepAll'), v('txtQtyAll'), v('txtRandomAll'), v('txtValidDateAll_txtBeginDate'),
             v('txtValidDateAll_txtEndDate'), v('ddlStatusAll'), v('ddlCertTypeAll'), v('txtVipNums'), v('txtMemo'),
@@ -66,6 +66,14 @@
         alert(giftBatchAnswer(r));
         return false;
     }
+    /* The members carried in checkedVip show ticked when the list shows again, so that one can be unticked. */
+    document.addEventListener('DOMContentLoaded', function () {
+        var chosen = _el('checkedVip').value.split(',');
+        Array.prototype.forEach.call(_el('gvVipInfo').rows, function (r) {
+            var c = r.cells[0].querySelector('input[type=checkbox]');
+            if (c && r.cells[1] && chosen.indexOf(trim(r.cells[1].textContent)) >= 0) c.checked = true;
+        });
+    });
 </script>
 </form>
 </body>

@@ -77,8 +77,8 @@
     <br /><asp:CheckBox ID="chkLimitUseBranch" runat="server" Text="限定使用门店" />
     <asp:Button ID="btnUBAdd" runat="server" OnClick="btnUBAdd_Click" Text="新增" />
     <asp:Button ID="btnUBDelete" runat="server" OnClick="btnUBDelete_Click" Text="删除" />
-    <br /><tc3:GridViewEx ID="gvSBList" runat="server" OnBind="gvSBList_Bind" OnCellEdit="gvSBList_CellEdit" AutoGenerateColumns="False"><Columns><tc3:EditCellField ColName="branch_no" DataField="branch_no" HeaderText="门店编码" /><tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" /></Columns></tc3:GridViewEx>
-    <br /><tc3:GridViewEx ID="gvUBList" runat="server" OnBind="gvUBList_Bind" OnCellEdit="gvUBList_CellEdit" AutoGenerateColumns="False"><Columns><tc3:EditCellField ColName="branch_no" DataField="branch_no" HeaderText="门店编码" /><tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" /><tc3:EditCellField ColName="share_rate" DataField="share_rate" HeaderText="分摊值" /></Columns></tc3:GridViewEx>
+    <br /><tc3:GridViewEx ID="gvSBList" runat="server" data-selbox="hidSBSelectRowID" data-selcol="-1" OnBind="gvSBList_Bind" OnCellEdit="gvSBList_CellEdit" AutoGenerateColumns="False"><Columns><tc3:EditCellField ColName="branch_no" DataField="branch_no" HeaderText="门店编码" /><tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" /><asp:TemplateField><ItemTemplate><span style="display: none"><%# ((Control)Container).ClientID %></span></ItemTemplate></asp:TemplateField></Columns></tc3:GridViewEx>
+    <br /><tc3:GridViewEx ID="gvUBList" runat="server" data-selbox="hidUBSelectRowID" data-selcol="-1" OnBind="gvUBList_Bind" OnCellEdit="gvUBList_CellEdit" AutoGenerateColumns="False"><Columns><tc3:EditCellField ColName="branch_no" DataField="branch_no" HeaderText="门店编码" /><tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" /><tc3:EditCellField ColName="share_rate" DataField="share_rate" HeaderText="分摊值" /><asp:TemplateField><ItemTemplate><span style="display: none"><%# ((Control)Container).ClientID %></span></ItemTemplate></asp:TemplateField></Columns></tc3:GridViewEx>
     <br /><asp:CheckBox ID="chkLimitGoods" runat="server" Text="限定使用商品范围" />
     <asp:Label ID="Label1" runat="server"></asp:Label>
     导入商品：<asp:FileUpload ID="fileUploadItemNo" runat="server" />
@@ -87,12 +87,12 @@
     <asp:Button ID="btnGoodsImport" runat="server" OnClick="btnGoodsImport_Click" Text="导入" />
     <asp:Button ID="btnGoodsAdd" runat="server" OnClick="btnGoodsAdd_Click" Text="新增" />
     <asp:Button ID="btnGoodsDelete" runat="server" OnClick="btnGoodsDelete_Click" Text="删除" />
-    <br /><tc3:GridViewEx ID="gvGoodsList" runat="server" OnBind="gvGoodsList_Bind" OnCellEdit="gvGoodsList_CellEdit" AutoGenerateColumns="False"><Columns><tc3:EditCellField ColName="code_id" DataField="code_id" HeaderText="编码" /><tc3:BoundFieldEx ColName="code_name" DataField="code_name" HeaderText="名称" /></Columns></tc3:GridViewEx>
+    <br /><tc3:GridViewEx ID="gvGoodsList" runat="server" data-selbox="hidGoodsSelectRowID" data-selcol="-1" OnBind="gvGoodsList_Bind" OnCellEdit="gvGoodsList_CellEdit" AutoGenerateColumns="False"><Columns><tc3:EditCellField ColName="code_id" DataField="code_id" HeaderText="编码" /><tc3:BoundFieldEx ColName="code_name" DataField="code_name" HeaderText="名称" /><asp:TemplateField><ItemTemplate><span style="display: none"><%# ((Control)Container).ClientID %></span></ItemTemplate></asp:TemplateField></Columns></tc3:GridViewEx>
     <br /><asp:CheckBox ID="chkLimitServiceLimit" runat="server" Text="限定使用项目范围" />
     项目范围：<asp:RadioButtonList ID="rdoLimitService" runat="server" OnSelectedIndexChanged="radLimitService_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="I">计次方案</asp:ListItem><asp:ListItem Value="C">计次方案类型</asp:ListItem></asp:RadioButtonList>
     <asp:Button ID="btnServiceAdd" runat="server" OnClick="btnServiceAdd_Click" Text="新增" />
     <asp:Button ID="btnServiceDel" runat="server" OnClick="btnServiceDel_Click" Text="删除" />
-    <br /><tc3:GridViewEx ID="gvServiceList" runat="server" OnBind="gvServiceList_Bind" OnCellEdit="gvServiceList_CellEdit" AutoGenerateColumns="False"><Columns><tc3:EditCellField ColName="code_id" DataField="code_id" HeaderText="编码" /><tc3:BoundFieldEx ColName="code_name" DataField="code_name" HeaderText="名称" /></Columns></tc3:GridViewEx>
+    <br /><tc3:GridViewEx ID="gvServiceList" runat="server" data-selbox="hidServiceSelectRowID" data-selcol="-1" OnBind="gvServiceList_Bind" OnCellEdit="gvServiceList_CellEdit" AutoGenerateColumns="False"><Columns><tc3:EditCellField ColName="code_id" DataField="code_id" HeaderText="编码" /><tc3:BoundFieldEx ColName="code_name" DataField="code_name" HeaderText="名称" /><asp:TemplateField><ItemTemplate><span style="display: none"><%# ((Control)Container).ClientID %></span></ItemTemplate></asp:TemplateField></Columns></tc3:GridViewEx>
     <br />前台发放设置：<input type="radio" id="rdoHand" runat="server" name="rdoCodeWay" />手工填写券号信息
     <br /><input type="radio" id="rdoRandm" runat="server" name="rdoCodeWay" />系统按【6位日期+随机位数】生成
     随机位数：<asp:TextBox ID="txtRandm" runat="server" />

@@ -19,9 +19,75 @@
     <asp:ImageButton ID="imgBtnItem" runat="server" AlternateText="商品选择" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="rptDetail" runat="server">
-    <tc3:GridViewEx ID="gvRpt1" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvRpt2" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvRpt3" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvRpt4" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvRpt5" runat="server" OnBind="gvRpt_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt1" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind">
+    <Columns>
+        <tc3:BoundFieldEx ColName="plan_no" DataField="plan_no" HeaderText="方案编号" />
+        <tc3:BoundFieldEx ColName="plan_name" DataField="plan_name" HeaderText="方案名称" />
+        <tc3:BoundFieldEx ColName="rule_no" DataField="rule_no" HeaderText="促销规则" />
+        <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+        <tc3:BoundFieldEx ColName="item_subno" DataField="item_subno" HeaderText="自编码" />
+        <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="商品名称" />
+        <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+        <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+        <tc3:BoundFieldEx ColName="sale_qnty" DataField="sale_qnty" HeaderText="销售数量" />
+        <tc3:BoundFieldEx ColName="sale_amt" DataField="sale_amt" HeaderText="销售金额" />
+        <tc3:BoundFieldEx ColName="source_amt" DataField="source_amt" HeaderText="原价金额" />
+        <tc3:BoundFieldEx ColName="pref_amt" DataField="pref_amt" HeaderText="优惠金额" />
+        <tc3:BoundFieldEx ColName="profit_amt" DataField="profit_amt" HeaderText="毛利" />
+    </Columns>
+    </tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt2" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind">
+    <Columns>
+        <tc3:BoundFieldEx ColName="plan_no" DataField="plan_no" HeaderText="方案编号" />
+        <tc3:BoundFieldEx ColName="plan_name" DataField="plan_name" HeaderText="方案名称" />
+        <tc3:BoundFieldEx ColName="rule_no" DataField="rule_no" HeaderText="促销规则" />
+        <tc3:BoundFieldEx ColName="item_clsno" DataField="item_clsno" HeaderText="类别" />
+        <tc3:BoundFieldEx ColName="sale_qnty" DataField="sale_qnty" HeaderText="销售数量" />
+        <tc3:BoundFieldEx ColName="sale_amt" DataField="sale_amt" HeaderText="销售金额" />
+        <tc3:BoundFieldEx ColName="source_amt" DataField="source_amt" HeaderText="原价金额" />
+        <tc3:BoundFieldEx ColName="pref_amt" DataField="pref_amt" HeaderText="优惠金额" />
+        <tc3:BoundFieldEx ColName="profit_amt" DataField="profit_amt" HeaderText="毛利" />
+    </Columns>
+    </tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt3" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind">
+    <Columns>
+        <tc3:BoundFieldEx ColName="plan_no" DataField="plan_no" HeaderText="方案编号" />
+        <tc3:BoundFieldEx ColName="plan_name" DataField="plan_name" HeaderText="方案名称" />
+        <tc3:BoundFieldEx ColName="rule_no" DataField="rule_no" HeaderText="促销规则" />
+        <tc3:BoundFieldEx ColName="item_brand" DataField="item_brand" HeaderText="品牌" />
+        <tc3:BoundFieldEx ColName="sale_qnty" DataField="sale_qnty" HeaderText="销售数量" />
+        <tc3:BoundFieldEx ColName="sale_amt" DataField="sale_amt" HeaderText="销售金额" />
+        <tc3:BoundFieldEx ColName="source_amt" DataField="source_amt" HeaderText="原价金额" />
+        <tc3:BoundFieldEx ColName="pref_amt" DataField="pref_amt" HeaderText="优惠金额" />
+        <tc3:BoundFieldEx ColName="profit_amt" DataField="profit_amt" HeaderText="毛利" />
+    </Columns>
+    </tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt4" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind">
+    <Columns>
+        <tc3:BoundFieldEx ColName="plan_no" DataField="plan_no" HeaderText="方案编号" />
+        <tc3:BoundFieldEx ColName="plan_name" DataField="plan_name" HeaderText="方案名称" />
+        <tc3:BoundFieldEx ColName="rule_no" DataField="rule_no" HeaderText="促销规则" />
+        <tc3:BoundFieldEx ColName="begin_date" DataField="begin_date" HeaderText="开始日期" />
+        <tc3:BoundFieldEx ColName="end_date" DataField="end_date" HeaderText="结束日期" />
+        <tc3:BoundFieldEx ColName="sale_qnty" DataField="sale_qnty" HeaderText="销售数量" />
+        <tc3:BoundFieldEx ColName="sale_amt" DataField="sale_amt" HeaderText="销售金额" />
+        <tc3:BoundFieldEx ColName="source_amt" DataField="source_amt" HeaderText="原价金额" />
+        <tc3:BoundFieldEx ColName="pref_amt" DataField="pref_amt" HeaderText="优惠金额" />
+        <tc3:BoundFieldEx ColName="profit_amt" DataField="profit_amt" HeaderText="毛利" />
+    </Columns>
+    </tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvRpt5" runat="server" AutoGenerateColumns="False" OnBind="gvRpt_Bind">
+    <Columns>
+        <tc3:BoundFieldEx ColName="plan_no" DataField="plan_no" HeaderText="方案编号" />
+        <tc3:BoundFieldEx ColName="plan_name" DataField="plan_name" HeaderText="方案名称" />
+        <tc3:BoundFieldEx ColName="rule_no" DataField="rule_no" HeaderText="促销规则" />
+        <tc3:BoundFieldEx ColName="item_clsno" DataField="item_clsno" HeaderText="类别" />
+        <tc3:BoundFieldEx ColName="item_brand" DataField="item_brand" HeaderText="品牌" />
+        <tc3:BoundFieldEx ColName="sale_qnty" DataField="sale_qnty" HeaderText="销售数量" />
+        <tc3:BoundFieldEx ColName="sale_amt" DataField="sale_amt" HeaderText="销售金额" />
+        <tc3:BoundFieldEx ColName="source_amt" DataField="source_amt" HeaderText="原价金额" />
+        <tc3:BoundFieldEx ColName="pref_amt" DataField="pref_amt" HeaderText="优惠金额" />
+        <tc3:BoundFieldEx ColName="profit_amt" DataField="profit_amt" HeaderText="毛利" />
+    </Columns>
+    </tc3:GridViewEx>
 </asp:Content>

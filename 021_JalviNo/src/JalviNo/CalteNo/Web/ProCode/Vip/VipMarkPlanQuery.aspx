@@ -13,7 +13,7 @@
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <asp:TextBox ID="ctl00_hidSheet_No" runat="server" Style="display: none" />
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvSheetQuery" runat="server" AutoGenerateColumns="False" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound">
+    <tc3:GridViewEx ID="gvSheetQuery" runat="server" AutoGenerateColumns="False" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound" data-selbox="ctl00_hidSheet_No" data-selcol="0">
         <Columns>
             <tc3:HyperLinkFieldEx ColName="plan_no" DataTextField="plan_no" HeaderText="方案编号" />
             <tc3:BoundFieldEx ColName="plan_name" DataField="plan_name" HeaderText="方案名称" />
