@@ -78,6 +78,7 @@ namespace JalviNo.CalteNo.Web.Tests
                 Assert.Contains("丙", Rows(list, "乙", true));
                 Assert.Contains("甲", Rows(list, "乙", true));
             }
+            AssertNoScriptError();
         }
 
         /// <summary>礼券批量生成: a member ticked, carried by 查询 and then unticked gets no certificate; the one still ticked gets his.</summary>
@@ -89,12 +90,13 @@ namespace JalviNo.CalteNo.Web.Tests
             Rows("gvVipInfo", "V0002");
             foreach (string card in new[] { "V0001", "V0002" }) Click(Box(card));
             Click(Field("btnVipSearch"));
-            Rows("gvVipInfo", "V0002");
+            Assert.True(Wait(() => Value("checkedVip") == "V0001,V0002" && Box("V0001").Selected));
             Click(Box("V0001"));
             foreach (string box in new[] { "txtPreAll=B52", "txtGiftBeginNoAll=1", "txtStepAll=1", "txtQtyAll=1", "txtVipNums=1" }) Type(box.Split('=')[0], box.Split('=')[1]);
             Assert.Equal("生成成功！", Press("btnSaveCreate"));
             Assert.Equal("V0002", Sql("select card_id from t_rm_gift_certificate where giftcert_no like 'B52%'"));
             Assert.Equal("0", Sql("select count(*) from t_rm_gift_certificate where card_id = 'V0001' and giftcert_no like 'B52%'"));
+            AssertNoScriptError();
         }
 
         private IWebElement Box(string card)
@@ -110,6 +112,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("商品名称", Field("gvRpt1").Text);
             Assert.DoesNotContain("item_no", Field("gvRpt1").Text);
             Open(root + "ProCode/Vip/RptVipInfoQuery.aspx?menuId=6501");
+            browser.ExecuteScript("arguments[0].value = '2000-01-01';", Field("txtOperDate_txtBeginDate"));
             Click(Field("btnQuery"));
             Assert.Contains("发卡日期", Rows("gvRpt", "V0001"));
             Assert.DoesNotContain("oper_date", Field("gvRpt").Text);
