@@ -27,7 +27,8 @@ namespace EVMETOR.ISHOP4.BLL
 
         public DataTable GetPlanByID1(string serverNo)
         {
-            return RmSql.Query(PlanSql + " where t.server_no = @p0", serverNo);
+            return RmSql.Query("select t.*, c.code_name as type_name, o.oper_name, l.oper_name as last_oper_name, t.oper_lastdate as last_oper_date from t_rm_vip_storedinfo t left join t_bd_base_code c on c.type_no = 'JC' and c.code_id = t.server_id"
+                + " left join t_sys_operator o on o.oper_id = t.oper_id left join t_sys_operator l on l.oper_id = t.oper_lastid where t.server_no = @p0", serverNo);
         }
 
         /// <summary>Plans in use (server_no, server_name, type_id, type_name) whose number or name contains the text, or the one plan of <paramref name="serverNo"/>.</summary>
@@ -79,7 +80,8 @@ namespace EVMETOR.ISHOP4.BLL
         /// <summary>The plan's goods of a kind (0 the plan's, 1 given with it).</summary>
         public DataTable GetPlanItemInfoByID(string serverNo, int kind)
         {
-            return RmSql.Query("select s.item_no, i.item_subno, i.item_name, i.unit_no, i.sale_price, s.real_qty, s.valid_price, s.sub_amt, s.consume_deduct from t_rm_vip_storedinfo_item s left join t_bd_item_info i on i.item_no = s.item_no where s.server_no = @p0 and s.item_kind = @p1 order by s.item_no", serverNo, kind);
+            return RmSql.Query("select s.item_no, i.item_subno, i.item_name, i.unit_no, i.sale_price, s.real_qty, s.valid_price, s.sub_amt, s.consume_deduct, i.item_size, c.item_clsname, b.item_brandname, '' as item_barcode from t_rm_vip_storedinfo_item s left join t_bd_item_info i on i.item_no = s.item_no"
+                + " left join t_bd_item_cls c on c.item_clsno = i.item_clsno left join t_bd_item_brand b on b.item_brand = i.item_brand where s.server_no = @p0 and s.item_kind = @p1 order by s.item_no", serverNo, kind);
         }
 
         private static void InsertItems(string serverNo, DataTable rows, int kind)
@@ -91,7 +93,7 @@ namespace EVMETOR.ISHOP4.BLL
                 Func<string, string> s = c => rows.Columns.Contains(c) ? RmSql.Str(r[c]) : "";
                 if (s("item_no") == "") continue;
                 st.Add(RmSql.St("insert into t_rm_vip_storedinfo_item (server_no, item_kind, item_no, real_qty, valid_price, sub_amt, consume_deduct) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
-                    serverNo, kind, s("item_no"), RmSql.Dec(s("real_qty")), RmSql.Dec(s("valid_price")), RmSql.Dec(s("sub_amt")), RmSql.Dec(s("consume_deduct"))));
+                    serverNo, kind, s("item_no"), RmSql.Dec(s("real_qty")), RmSql.Dec(s("valid_price")), RmSql.Dec(s("sub_amt")), s("consume_deduct") == "True" ? 1 : RmSql.Dec(s("consume_deduct"))));
             }
             DAL.DBHelper.ExecuteSqlTran(st);
         }
@@ -117,11 +119,11 @@ namespace EVMETOR.ISHOP4.BLL
             return RmSql.Query("select s.branch_no, b.branch_name from t_rm_vip_storedinfo_branch s left join t_bd_branch_info b on b.branch_no = s.branch_no where s.server_no = @p0 and s.branch_flag = @p1 order by s.branch_no", serverNo, flag);
         }
 
-        /// <summary>Replaces the plan's branches of the flag with the table's branch_no (with <paramref name="save"/> false, only clears them).</summary>
+        /// <summary>Replaces the plan's branches of the flag with the table's branch_no (null: clears them); save is true for a new plan, false for one saved again.</summary>
         public void UpdateStoredBranch(string serverNo, string flag, DataTable branches, bool save)
         {
             var st = new List<KeyValuePair<string, SqlParameter[]>> { RmSql.St("delete from t_rm_vip_storedinfo_branch where server_no = @p0 and branch_flag = @p1", serverNo, flag) };
-            if (save && branches != null)
+            if (branches != null)
             {
                 foreach (DataRow r in branches.Rows)
                 {

@@ -1165,3 +1165,13 @@ function takeFileName(input, boxId) {
 
 /* $('#branchDiv').OpenDiv() (盘点申请's store search, after its query): the panel shows again, as openDiv. */
 if (window.jQuery) jQuery.fn.OpenDiv = function () { return this.each(function () { openDiv(this.id); }); };
+
+/* A grid with data-rowid="hidSBSelectRowID" (计次方案's stores): a row's click puts the row's client id as ASP.NET names
+   it ("gvSBList_ctl03" for the second row, the header being ctl01), which the code's delete reads, and marks the row. */
+document.addEventListener('click', function (e) {
+    var r = e.target.closest ? e.target.closest('tr') : null, g = r && r.closest('table[data-rowid]');
+    var box = g && _el(g.getAttribute('data-rowid')), n = r && r.rowIndex + 1;
+    if (!box || n < 2 || !r.cells[0] || r.cells[0].tagName !== 'TD') return;
+    box.value = g.id + '_ctl' + (n < 10 ? '0' : '') + n;
+    Array.prototype.forEach.call(r.parentNode.rows, function (x) { x.classList.toggle('row-on', x === r); });
+});

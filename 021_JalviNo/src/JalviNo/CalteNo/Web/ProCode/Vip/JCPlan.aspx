@@ -22,7 +22,7 @@
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <asp:Button ID="btnSelect" runat="server" Text="选择" />
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvItemFabric" runat="server" AutoGenerateColumns="False" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound">
+    <tc3:GridViewEx ID="gvItemFabric" runat="server" AutoGenerateColumns="False" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound" data-selbox="hidClsNo" data-selkey="{0}|{11}">
         <Columns>
             <tc3:HyperLinkFieldEx ColName="server_no" DataTextField="server_no" HeaderText="方案编号" />
             <tc3:BoundFieldEx ColName="server_name" DataField="server_name" HeaderText="方案名称" />
@@ -35,6 +35,7 @@
             <tc3:BoundFieldEx ColName="end_date" DataField="end_date" HeaderText="结束日期" />
             <tc3:BoundFieldEx ColName="stop_flag" DataField="stop_flag" HeaderText="停用" />
             <tc3:BoundFieldEx ColName="memo" DataField="memo" HeaderText="备注" />
+            <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="分店" />
         </Columns>
     </tc3:GridViewEx>
     </div>

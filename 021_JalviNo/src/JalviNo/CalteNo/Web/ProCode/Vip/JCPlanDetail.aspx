@@ -26,13 +26,13 @@
     <div id="divBlock1">
     <div><asp:CheckBox ID="chkLimitSendBranch" runat="server" Text="限制充值门店" /> <asp:Button ID="btnSBDelete" runat="server" OnClick="btnSBDelete_Click" Text="删除" /></div>
     <div><asp:CheckBox ID="chkLimitUseBranch" runat="server" Text="限制使用门店" /> <asp:Button ID="btnUBDelete" runat="server" OnClick="btnUBDelete_Click" Text="删除" /></div>
-    <tc3:GridViewEx ID="gvSBList" runat="server" AutoGenerateColumns="False" OnBind="gvSBList_Bind">
+    <tc3:GridViewEx ID="gvSBList" runat="server" AutoGenerateColumns="False" OnBind="gvSBList_Bind" data-rowid="hidSBSelectRowID">
         <Columns>
             <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="充值门店" />
             <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" />
         </Columns>
     </tc3:GridViewEx>
-    <tc3:GridViewEx ID="gvUBList" runat="server" AutoGenerateColumns="False" OnBind="gvUBList_Bind">
+    <tc3:GridViewEx ID="gvUBList" runat="server" AutoGenerateColumns="False" OnBind="gvUBList_Bind" data-rowid="hidUBSelectRowID">
         <Columns>
             <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="使用门店" />
             <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" />
@@ -92,6 +92,17 @@
     <asp:HiddenField ID="hidNewSelBranchName" runat="server" />
     <asp:Button ID="hidSBBtnSelectNewBranch" runat="server" Style="display: none" OnClick="hidSBBtnSelectNewBranch_Click" Text="添加门店" />
     <asp:Button ID="hidUBBtnSelectNewBranch" runat="server" Style="display: none" OnClick="hidUBBtnSelectNewBranch_Click" Text="添加门店" />
+<script type="text/javascript">
+    /* 扣减次数: the goods whose 扣减次数 is marked (1 or more, True) go into hidtxtDeduct, which 保存 and 选择商品 read. */
+    function takeDeduct() {
+        var g = document.getElementById('gvStandard'), keys = [];
+        var v = function (r, i) { var t = r.cells[i] && r.cells[i].querySelector('input'); return t ? t.value : ''; };
+        Array.prototype.forEach.call(g.rows, function (r) { if (parseFloat(v(r, 3)) > 0 || /^true$/i.test(v(r, 3))) keys.push(v(r, 1)); });
+        document.getElementById('hidtxtDeduct').value = keys.join(',');
+    }
+    takeDeduct();
+    document.addEventListener('input', takeDeduct);
+</script>
 </form>
 </body>
 </html>

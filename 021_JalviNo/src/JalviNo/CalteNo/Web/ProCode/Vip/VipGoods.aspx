@@ -24,7 +24,7 @@
     <div>关键字：<asp:TextBox ID="txtItemNo" runat="server" /></div>
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvItemGift" runat="server" AutoGenerateColumns="False" OnBind="gvItemGift_Bind" OnRowDataBound="gvItemGift_RowDataBound">
+    <tc3:GridViewEx ID="gvItemGift" runat="server" AutoGenerateColumns="False" OnBind="gvItemGift_Bind" OnRowDataBound="gvItemGift_RowDataBound" data-selbox="ctl00_hidSheet_No,hidVgNo,hidBranchNo,hidFlowId" data-selcol="14,0,10,14">
         <Columns>
             <tc3:HyperLinkFieldEx ColName="item_no" DataTextField="item_no" HeaderText="礼品编码" />
             <tc3:BoundFieldEx ColName="item_subno" DataField="item_subno" HeaderText="自编码" />

@@ -1,0 +1,134 @@
+using System.Linq;
+using OpenQA.Selenium;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>
+    /// 计次方案 (6304) and its editor JCPlanDetail, 会员商品 (6302): a row's click chooses the row the buttons act on, in
+    /// chromium on the running site (#52, #53). JC52 and its stores are start rows (db/CalteNo/issue52_h2.sql).
+    /// </summary>
+    public class CountPlanVipGoodsRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
+    {
+        public CountPlanVipGoodsRowsTests(LoggedInBrowser logged) : base(logged)
+        {
+        }
+
+        /// <summary>Goes into the last dialog layer of the page in view.</summary>
+        private void IntoLayer()
+        {
+            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).LastOrDefault(f => f.Displayed)));
+            Wait(() => (string)browser.ExecuteScript("return document.readyState;") == "complete" && browser.FindElements(By.TagName("form")).Any());
+        }
+
+        /// <summary>Closes the layer with its button and waits for the list, refreshed.</summary>
+        private void CloseLayer(string button)
+        {
+            Click(Field(button));
+            browser.SwitchTo().DefaultContent();
+            Wait(() => !browser.FindElements(By.CssSelector(".dlg-box")).Any() && (string)browser.ExecuteScript("return document.readyState;") == "complete");
+        }
+
+        /// <summary>Clicks the row of the grid that holds the text (in a layer, where the row may lie under its edge).</summary>
+        private void Choose(string grid, string text)
+        {
+            Click(browser.FindElements(By.CssSelector("#" + grid + " td")).First(c => c.GetAttribute("textContent") == text));
+        }
+
+        /// <summary>The 扣减次数 box of the item's row in 计次商品.</summary>
+        private IWebElement Deduct(string item)
+        {
+            return Wait(() => browser.FindElements(By.CssSelector("#gvStandard tr")).First(r => r.FindElements(By.TagName("input")).Any(e => e.GetAttribute("value") == item)))
+                .FindElements(By.TagName("td"))[3].FindElement(By.TagName("input"));
+        }
+
+        /// <summary>
+        /// A list row's click: 复制 copies JC52, whose 扣减次数 typed for one item is saved; 修改 opens the copy with it; 删除
+        /// removes the copy from the list.
+        /// </summary>
+        [Fact]
+        public void CountPlanRowIsCopiedModifiedAndDeletedWithItsDeduct()
+        {
+            Open(root + "ProCode/Vip/JCPlan.aspx?menuId=6304");
+            ChooseRow("gvItemFabric", "JC52");
+            Click(Field("btnCopy"));
+            IntoLayer();
+            Type("txtplan_no", "JC53");
+            Click(Field("btnItem"));
+            Deduct("690000000005").Clear();
+            Deduct("690000000005").SendKeys("1");
+            Assert.Equal("保存成功！", Press("btnInsert"));
+            Assert.Equal("690000000005", Sql("select item_no from t_rm_vip_storedinfo_item where server_no = 'JC53' and consume_deduct = 1"));
+            Assert.Equal("2", Sql("select count(*) from t_rm_vip_storedinfo_item where server_no = 'JC53'"));
+            CloseLayer("btnClose");
+
+            ChooseRow("gvItemFabric", "JC53");
+            Click(Field("btnModify"));
+            IntoLayer();
+            Assert.Equal("JC53", Value("txtplan_no"));
+            Assert.Equal(1m, decimal.Parse(Deduct("690000000005").GetAttribute("value")));
+            CloseLayer("btnClose");
+
+            ChooseRow("gvItemFabric", "JC53");
+            Assert.Equal("确认删除本条记录吗?", Press("btnDelete"));
+            Assert.Equal("删除成功！", Wait(() => Alert()));
+            Assert.Contains("JC52", Rows("gvItemFabric", "JC53", true));
+            AssertNoScriptError();
+        }
+
+        /// <summary>
+        /// #53.1: JC52 opens from its number link with its goods, stores and operators; a click on a 充值门店 and a 使用门店 row
+        /// chooses it for its 删除, and the plan saves again with the stores left.
+        /// </summary>
+        [Fact]
+        public void CountPlanReopensFromItsLinkDeletesClickedStoresAndSavesAgain()
+        {
+            Open(root + "ProCode/Vip/JCPlan.aspx?menuId=6304");
+            Click(Wait(() => browser.FindElements(By.LinkText("JC52")).FirstOrDefault()));
+            IntoLayer();
+            Assert.Equal("系统管理员", Field("lblOperName").Text);
+            Assert.Equal("系统管理员", Field("lblLastOperName").Text);
+            Choose("gvSBList", "000101");
+            Click(Field("btnSBDelete"));
+            Assert.DoesNotContain("000101", Rows("gvSBList", "000101", true));
+            Choose("gvUBList", "0001");
+            Click(Field("btnUBDelete"));
+            Assert.Contains("000101", Rows("gvUBList", "0001 一号店", true));
+
+            Assert.Equal("保存成功！", Press("btnInsert"));
+            Assert.Equal("0001", Sql("select group_concat(branch_no) from t_rm_vip_storedinfo_branch where server_no = 'JC52' and branch_flag = '0'"));
+            Assert.Equal("000101", Sql("select group_concat(branch_no) from t_rm_vip_storedinfo_branch where server_no = 'JC52' and branch_flag = '1'"));
+            Assert.Equal("2", Sql("select count(*) from t_rm_vip_storedinfo_item where server_no = 'JC52'"));
+            AssertNoScriptError();
+        }
+
+        /// <summary>
+        /// A gift saved on 会员商品's 新增 beside the gift already listed: a click on its row chooses it for 修改, which opens
+        /// that gift, and for 删除, which removes only that row.
+        /// </summary>
+        [Fact]
+        public void VipGoodsRowIsModifiedAndDeleted()
+        {
+            Open(root + "ProCode/Vip/VipGoods.aspx?menuId=6302");
+            Click(Field("btnInsert"));
+            IntoLayer();
+            Click(Field("rdoItem"));
+            browser.ExecuteScript("_el('txtVg_txtNO').value = '690000000002';");
+            Type("txtAcc", "50");
+            CloseLayer("btnSave");
+
+            Rows("gvItemGift", "牙刷");
+            ChooseRow("gvItemGift", "牙刷");
+            Click(Field("btnModify"));
+            IntoLayer();
+            Assert.Equal("690000000002", Value("txtVg_txtNO"));
+            CloseLayer("btnClose");
+
+            ChooseRow("gvItemGift", "牙刷");
+            Assert.Equal("成功删除1条！", Press("btnDelete"));
+            Assert.Contains("矿泉水", Rows("gvItemGift", "牙刷", true));
+            Assert.Equal("0", Sql("select count(*) from t_rm_vip_good where item_no = '690000000002'"));
+            AssertNoScriptError();
+        }
+    }
+}
