@@ -35,38 +35,48 @@ namespace JalviNo.CalteNo.Web.Tests
             Click(browser.FindElements(By.CssSelector("#" + grid + " td")).First(c => c.GetAttribute("textContent") == text));
         }
 
-        /// <summary>The 扣减次数 box of the item's row in 计次商品.</summary>
-        private IWebElement Deduct(string item)
+        /// <summary>The box in the column of 计次商品's row whose boxes hold the item ("": the blank row).</summary>
+        private IWebElement Box(string item, int column)
         {
             return Wait(() => browser.FindElements(By.CssSelector("#gvStandard tr")).First(r => r.FindElements(By.TagName("input")).Any(e => e.GetAttribute("value") == item)))
-                .FindElements(By.TagName("td"))[3].FindElement(By.TagName("input"));
+                .FindElements(By.TagName("td"))[column].FindElement(By.TagName("input"));
         }
 
         /// <summary>
-        /// A list row's click: 复制 copies JC52, whose 扣减次数 typed for one item is saved; 修改 opens the copy with it; 删除
-        /// removes the copy from the list.
+        /// A plan added under its type with an item typed in 计次商品 saves the item's 扣减次数; a list row's click chooses it for
+        /// 修改, which opens it with the 扣减次数, and for 删除, which removes it from the list.
         /// </summary>
         [Fact]
-        public void CountPlanRowIsCopiedModifiedAndDeletedWithItsDeduct()
+        public void CountPlanKeepsItsDeductAndItsRowIsModifiedAndDeleted()
         {
             Open(root + "ProCode/Vip/JCPlan.aspx?menuId=6304");
-            ChooseRow("gvItemFabric", "JC52");
-            Click(Field("btnCopy"));
+            browser.ExecuteScript("window.notPosted = true; arguments[0].click();", Wait(() => Field("TVItemType").FindElements(By.TagName("a")).FirstOrDefault(a => a.Text == "[52]美容计次")));
+            Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';"));
+            Click(Field("btnInsert"));
             IntoLayer();
             Type("txtplan_no", "JC53");
+            Type("txtplan_name", "美容五次");
+            Type("comsum_amt", "100");
+            Type("cost_amt", "0");
+            Type("single_cost_amt", "0");
+            Type("txtcomsum_count", "5");
+            Type("ddlValidDays", "30");
             Click(Field("btnItem"));
-            Deduct("690000000005").Clear();
-            Deduct("690000000005").SendKeys("1");
+            Box("", 1).SendKeys("690000000002");
+            foreach (int column in new[] { 3, 4 })
+            {
+                Box("690000000002", column).Clear();
+                Box("690000000002", column).SendKeys("1");
+            }
             Assert.Equal("保存成功！", Press("btnInsert"));
-            Assert.Equal("690000000005", Sql("select item_no from t_rm_vip_storedinfo_item where server_no = 'JC53' and consume_deduct = 1"));
-            Assert.Equal("2", Sql("select count(*) from t_rm_vip_storedinfo_item where server_no = 'JC53'"));
+            Assert.Equal("1", Sql("select count(*) from t_rm_vip_storedinfo_item where server_no = 'JC53' and item_no = '690000000002' and consume_deduct = 1"));
             CloseLayer("btnClose");
 
             ChooseRow("gvItemFabric", "JC53");
             Click(Field("btnModify"));
             IntoLayer();
             Assert.Equal("JC53", Value("txtplan_no"));
-            Assert.Equal(1m, decimal.Parse(Deduct("690000000005").GetAttribute("value")));
+            Assert.Equal(1m, decimal.Parse(Box("690000000002", 3).GetAttribute("value")));
             CloseLayer("btnClose");
 
             ChooseRow("gvItemFabric", "JC53");
