@@ -1177,7 +1177,7 @@ document.addEventListener('click', function (ev) {
     Array.prototype.forEach.call(g.rows, function (x) { x.classList.toggle('row-on', x === r); });
 });
 
-/* A grid with data-rowid="hidSBSelectRowID" (计次方案's stores): a row's click puts the row's client id as ASP.NET names
+/* A grid with data-rowid="hidSBSelectRowID" (计次方案's stores, 礼券设置's four grids): a row's click puts the row's client id as ASP.NET names
    it ("gvSBList_ctl03" for the second row, the header being ctl01), which the code's delete reads, and marks the row. */
 document.addEventListener('click', function (e) {
     var r = e.target.closest ? e.target.closest('tr') : null, g = r && r.closest('table[data-rowid]');
