@@ -205,7 +205,7 @@ namespace EVMETOR.ISHOP4.BLL
         #endregion
 
         #region 会员日折扣
-        private const string DayDisSql = "select code_id, code_name, discount from t_rm_vip_day_discount";
+        private const string DayDisSql = "select code_name, code_id, discount from t_rm_vip_day_discount";
 
         public int GetVipDayDisCount()
         {
@@ -233,7 +233,7 @@ namespace EVMETOR.ISHOP4.BLL
                     message = "折扣格式错误：" + pair;
                     return;
                 }
-                statements.Add(RmSql.St("insert into t_rm_vip_day_discount (code_id, code_name, discount) select @p0, isnull((select item_clsname from t_bd_item_cls where item_clsno = @p0), @p0), @p1", v[0], discount));
+                statements.Add(RmSql.St("insert into t_rm_vip_day_discount (code_id, code_name, discount) select @p0, isnull((select item_clsname from t_bd_item_cls where item_clsno = @p0), @p2), @p1", v[0], discount, v[0] == "ALL" ? "全部类别" : v[0]));
             }
             string err = "";
             if (!RmSql.Tran(statements, ref err))

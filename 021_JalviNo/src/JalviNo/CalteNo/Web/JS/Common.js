@@ -1165,3 +1165,13 @@ function takeFileName(input, boxId) {
 
 /* $('#branchDiv').OpenDiv() (盘点申请's store search, after its query): the panel shows again, as openDiv. */
 if (window.jQuery) jQuery.fn.OpenDiv = function () { return this.each(function () { openDiv(this.id); }); };
+
+/* A grid with data-rowid="hidGoodsSelectRowID": a row's click puts the row's client id as the GridView names it ("<grid>_ctlNN",
+   NN 02 for the first row under the header) in that box, whose NN the detail's 删除 reads (会员日设置's class grid). */
+document.addEventListener('click', function (e) {
+    var r = e.target.closest ? e.target.closest('tr') : null, g = r && r.closest('table[data-rowid]');
+    var box = g && _el(g.getAttribute('data-rowid'));
+    if (!box || r.rowIndex < 1 || !r.cells[0] || r.cells[0].tagName !== 'TD') return;
+    box.value = g.id + '_ctl' + ('0' + (r.rowIndex + 1)).slice(-2);
+    Array.prototype.forEach.call(g.rows, function (x) { x.classList.toggle('row-on', x === r); });
+});

@@ -18,7 +18,7 @@
     <button type="button" id="btnReturn" runat="server" onclick="window.close()">返回</button>
     </div>
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvScoreDiscount" runat="server" AutoGenerateColumns="False" OnBind="gvScoreDiscount_Bind" OnRowDataBound="gvScoreDiscount_RowDataBound">
+    <tc3:GridViewEx ID="gvScoreDiscount" runat="server" AutoGenerateColumns="False" OnBind="gvScoreDiscount_Bind" OnRowDataBound="gvScoreDiscount_RowDataBound" data-selbox="hidTypeId,hidAccNum" data-selcol="1,3">
         <Columns>
             <tc3:TemplateFieldEx ColName="row_no" HeaderText="序号"><ItemTemplate><%# Container.DataItemIndex + 1 %></ItemTemplate></tc3:TemplateFieldEx>
             <tc3:HyperLinkFieldEx ColName="vip_type" DataTextField="vip_type" HeaderText="会员类别" />

@@ -7,7 +7,7 @@
     <asp:CheckBox ID="chkSYJF" runat="server" Text="剩余积分大于" />
     <asp:CheckBox ID="chkXFJED" runat="server" Text="消费金额大于" />
     <asp:CheckBox ID="chkXFJEX" runat="server" Text="消费金额小于" />
-    <div>导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" /></div>
+    <div>导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" onchange="takeFileName(this, 'hideFileName')" /></div>
     <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvVip" runat="server" OnBind="gvVip_Bind" AutoGenerateColumns="False" data-selbox="hidVipSheet_No" data-selcol="1">
         <Columns>

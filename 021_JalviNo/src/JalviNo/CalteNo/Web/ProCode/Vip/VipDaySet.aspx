@@ -14,7 +14,7 @@
     <asp:Button ID="btnVipType" runat="server" Text="选择" OnClientClick="PopWindow('../../CommonPage/BaseMoreSelect.aspx?type_no=VipType', 'dialogWidth=600px;dialogHeight=450px;title=会员类别', 'txtVipTypeList'); return false;" />
     <div id="div_RootHeaderGoods">会员类别折扣</div>
     <div id="SheetDetailGoods">
-    <tc3:GridViewEx ID="gvClsList" runat="server" AutoGenerateColumns="False" IsEidt="True" OnBind="gvClsList_Bind" OnCellEdit="gvClsList_CellEditBrand">
+    <tc3:GridViewEx ID="gvClsList" runat="server" AutoGenerateColumns="False" IsEidt="True" OnBind="gvClsList_Bind" OnCellEdit="gvClsList_CellEditBrand" data-rowid="hidGoodsSelectRowID">
         <Columns>
             <tc3:BoundFieldEx ColName="code_id" DataField="code_id" HeaderText="类别编码" />
             <tc3:BoundFieldEx ColName="code_name" DataField="code_name" HeaderText="类别名称" />

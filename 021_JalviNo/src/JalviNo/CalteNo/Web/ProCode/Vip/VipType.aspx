@@ -20,7 +20,7 @@
     <button type="button" id="btnReturn" runat="server" onclick="window.close()">返回</button>
     </div>
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvItemFabric" runat="server" AutoGenerateColumns="False" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound" DataKeyNames="type_id">
+    <tc3:GridViewEx ID="gvItemFabric" runat="server" AutoGenerateColumns="False" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound" DataKeyNames="type_id" data-selbox="hidTypeId" data-selcol="0">
         <Columns>
             <tc3:HyperLinkFieldEx ColName="type_id" DataTextField="type_id" HeaderText="等级编码" />
             <tc3:BoundFieldEx ColName="type_name" DataField="type_name" HeaderText="等级名称" />

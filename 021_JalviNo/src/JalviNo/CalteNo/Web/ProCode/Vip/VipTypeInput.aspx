@@ -40,7 +40,7 @@
             <td><asp:Label ID="lblStoredDiscountTitle" runat="server">储值折扣：</asp:Label></td><td><asp:TextBox ID="txtStoredDiscount" runat="server" /><asp:Label ID="lblPercentMark" runat="server">%</asp:Label></td></tr>
         <tr><td>备注：</td><td colspan="3"><asp:TextBox ID="txtMomo" runat="server" /></td></tr>
     </table>
-    <input type="button" id="btnItemList" runat="server" value="品类列表" />
+    <input type="button" id="btnItemList" runat="server" value="品类列表" onclick="PopWindow('VipTendItemInput.aspx?cardType=' + encodeURIComponent(_el('txtVipTypeId').value) + '&itemNoStr=' + encodeURIComponent(_el('hidItemStr').value), 'dialogWidth=600px;dialogHeight=450px;title=会员专享品类', 'hidItemStr')" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />
