@@ -61,7 +61,7 @@
     <div>消费金额：<asp:TextBox ID="txtProMoney" runat="server" /></div>
     <div>积分：<asp:TextBox ID="txtVipNum" runat="server" /></div>
     <asp:Button ID="btnAdd1" runat="server" OnClientClick="if (!CheckCode(1, 'ProType')) return false;" OnClick="btnAdd_Click" Text="添加" />
-    <asp:Button ID="btnDel1" runat="server" OnClick="btnDel_Click" Text="删除" />
+    <asp:Button ID="btnDel1" runat="server" OnClientClick="ChangeUI('4');" OnClick="btnDel_Click" Text="删除" />
     <tc3:GridViewEx ID="gv1" runat="server" AutoGenerateColumns="False" data-selbox="hidNO1" data-selcol="0"><Columns><tc3:BoundFieldEx ColName="flow_id" DataField="flow_id" HeaderText="流水号" /><tc3:BoundFieldEx ColName="vip_item_cls" DataField="vip_item_cls" HeaderText="类别编码" /><tc3:BoundFieldEx ColName="item_clsname" DataField="item_clsname" HeaderText="类别名称" /><tc3:BoundFieldEx ColName="vip_amt" DataField="vip_amt" HeaderText="消费金额" /><tc3:BoundFieldEx ColName="vip_num" DataField="vip_num" HeaderText="积分" /></Columns></tc3:GridViewEx>
     <input type="radio" id="rd5" runat="server" name="rdRule" onserverchange="rdr5_Change" />按消费金额区间积分（一）
     <input type="radio" id="rd6" runat="server" name="rdRule" onserverchange="rdr5_Change" />按消费金额区间积分（二）
@@ -82,7 +82,7 @@
     <div>消费金额：<asp:TextBox ID="txtPPMoney" runat="server" /></div>
     <div>积分：<asp:TextBox ID="txtPPVipNum" runat="server" /></div>
     <asp:Button ID="btnAdd3" runat="server" OnClientClick="if (!CheckCode(3, 'txtPP')) return false;" OnClick="btnAdd_Click" Text="添加" />
-    <asp:Button ID="btnDel3" runat="server" OnClick="btnDel_Click" Text="删除" />
+    <asp:Button ID="btnDel3" runat="server" OnClientClick="ChangeUI('9');" OnClick="btnDel_Click" Text="删除" />
     <tc3:GridViewEx ID="gv3" runat="server" AutoGenerateColumns="False" data-selbox="hidNO3" data-selcol="0"><Columns><tc3:BoundFieldEx ColName="flow_id" DataField="flow_id" HeaderText="流水号" /><tc3:BoundFieldEx ColName="vip_item_cls" DataField="vip_item_cls" HeaderText="品牌编码" /><tc3:BoundFieldEx ColName="item_brandname" DataField="item_brandname" HeaderText="品牌名称" /><tc3:BoundFieldEx ColName="vip_amt" DataField="vip_amt" HeaderText="消费金额" /><tc3:BoundFieldEx ColName="vip_num" DataField="vip_num" HeaderText="积分" /></Columns></tc3:GridViewEx>
     <div>新会员赠积分：<asp:RadioButton ID="radScoreY" runat="server" GroupName="radScore" OnCheckedChanged="radScore_OnCheckedChaged" AutoPostBack="True" Text="启用" /> <asp:RadioButton ID="radScoreN" runat="server" GroupName="radScore" OnCheckedChanged="radScore_OnCheckedChaged" AutoPostBack="True" Text="不启用" /></div>
     <div>赠送积分：<asp:TextBox ID="txtScoreVal" runat="server" /></div>
