@@ -116,7 +116,7 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
-        /// <summary>积分规则: the class grid's and the brand grid's 删除 remove the clicked row of the two added.</summary>
+        /// <summary>积分规则: the class, band and brand grids' 删除 remove the clicked row of the two added.</summary>
         [Fact]
         public void ScoreRuleDeletesTheClickedClassAndBrandRows()
         {
@@ -135,7 +135,19 @@ namespace JalviNo.CalteNo.Web.Tests
                 Click(Field("btnDel" + del[0]));
                 Assert.Contains(del[2], Rows("gv" + del[0], del[1], true));
             }
-            Assert.Equal("0101,01", Sql("select group_concat(vip_item_cls) from (select vip_item_cls from t_rm_vip_set where jf_type in ('4', '9') order by jf_type)"));
+            Click(Field("rd5"));
+            foreach (string[] band in new[] { new[] { "0", "50" }, new[] { "60", "90" } })
+            {
+                Type("txtCostDown", band[0]);
+                Type("txtCostUp", band[1]);
+                Type("txtCostMoney", "1");
+                Click(Field("btnAdd2"));
+                Rows("gv2", band[1] + ".0000");
+            }
+            Click(Field("gv2").FindElements(By.TagName("tr")).First(r => r.Text.Contains("90.0000")).FindElements(By.TagName("td"))[1]);
+            Click(Field("btnDel2"));
+            Assert.Contains("50.0000", Rows("gv2", "90.0000", true));
+            Assert.Equal("0101,,01", Sql("select group_concat(vip_item_cls) from (select vip_item_cls from t_rm_vip_set where jf_type in ('4', '5', '9') order by jf_type)"));
             AssertNoScriptError();
         }
 

@@ -63,11 +63,11 @@
     <asp:Button ID="btnAdd1" runat="server" OnClientClick="if (!CheckCode(1, 'ProType')) return false;" OnClick="btnAdd_Click" Text="添加" />
     <asp:Button ID="btnDel1" runat="server" OnClientClick="ChangeUI('4');" OnClick="btnDel_Click" Text="删除" />
     <tc3:GridViewEx ID="gv1" runat="server" AutoGenerateColumns="False" data-selbox="hidNO1" data-selcol="-1"><Columns><tc3:BoundFieldEx ColName="vip_item_cls" DataField="vip_item_cls" HeaderText="类别编码" /><tc3:BoundFieldEx ColName="item_clsname" DataField="item_clsname" HeaderText="类别名称" /><tc3:BoundFieldEx ColName="vip_amt" DataField="vip_amt" HeaderText="消费金额" /><tc3:BoundFieldEx ColName="vip_num" DataField="vip_num" HeaderText="积分" /><tc3:TemplateFieldEx ColName="flow_id"><HeaderTemplate><span style="display: none">流水号</span></HeaderTemplate><ItemTemplate><span style="display: none"><%# Eval("flow_id") %></span></ItemTemplate></tc3:TemplateFieldEx></Columns></tc3:GridViewEx>
-    <input type="radio" id="rd5" runat="server" name="rdRule" onserverchange="rdr5_Change" />按消费金额区间积分（一）
-    <input type="radio" id="rd6" runat="server" name="rdRule" onserverchange="rdr5_Change" />按消费金额区间积分（二）
-    <input type="radio" id="rd7" runat="server" name="rdRule" onserverchange="rdr5_Change" />按消费金额区间积分（三）
-    <input type="radio" id="rd8" runat="server" name="rdRule" onserverchange="rdr5_Change" />按消费金额区间积分（四）
-    <asp:Button ID="btnAdd2" runat="server" Text="添加" />
+    <input type="radio" id="rd5" runat="server" name="rdRule" onserverchange="rdr5_Change" onclick="ChangeUI('5')" />按消费金额区间积分（一）
+    <input type="radio" id="rd6" runat="server" name="rdRule" onserverchange="rdr5_Change" onclick="ChangeUI('6')" />按消费金额区间积分（二）
+    <input type="radio" id="rd7" runat="server" name="rdRule" onserverchange="rdr5_Change" onclick="ChangeUI('7')" />按消费金额区间积分（三）
+    <input type="radio" id="rd8" runat="server" name="rdRule" onserverchange="rdr5_Change" onclick="ChangeUI('8')" />按消费金额区间积分（四）
+    <asp:Button ID="btnAdd2" runat="server" OnClick="btnAdd_Click" Text="添加" />
     <asp:Button ID="btnDel2" runat="server" OnClick="btnDel_Click" Text="删除" />
     <div id="mydiv2" runat="server"></div>
     <div>消费金额上限：<asp:TextBox ID="txtCostUp" runat="server" /></div>
