@@ -169,7 +169,7 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
-        /// <summary>会员日设置 (#53.5): 全部类别 saved reads back under its name, as the page named it.</summary>
+        /// <summary>会员日设置 (#53.5): 全部类别 saved reads back under its name, as the page named it, and as the code ALL.</summary>
         [Fact]
         public void MemberDayAllClassesKeepsItsName()
         {
@@ -180,6 +180,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("保存成功！", Press("btnSave"));
             Open(root + "ProCode/Vip/VipDaySet.aspx?menuId=6111");
             Assert.Contains("ALL 全部类别", Rows("gvClsList", "ALL"));
+            Assert.Equal("ALL", Field("hidCls").GetAttribute("value"));
         }
 
         /// <summary>批量积分奖励: the .xlsx chosen (会员ID, 积分) is imported: the member gets the points and is listed.</summary>
