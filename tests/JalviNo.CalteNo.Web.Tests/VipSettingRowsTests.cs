@@ -56,6 +56,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("保存成功！", Press("btnSave"));
         }
 
+        /// <summary>会员类型: the clicked type (beside 01 and 02) opens for 修改, and 删除 removes it.</summary>
         [Fact]
         public void TypeListModifiesAndDeletesTheClickedRow()
         {
@@ -75,6 +76,7 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
+        /// <summary>会员类型's 品类列表: the goods picked are saved with the type and listed when it opens again.</summary>
         [Fact]
         public void TypeItemListIsSavedAndComesBack()
         {
@@ -88,6 +90,7 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
+        /// <summary>积分抵现: the clicked row (type and points) opens for 修改, and 删除 removes it.</summary>
         [Fact]
         public void ScoreDiscountModifiesAndDeletesTheClickedRow()
         {
