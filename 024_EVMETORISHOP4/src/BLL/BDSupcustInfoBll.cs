@@ -189,10 +189,26 @@ namespace EVMETOR.ISHOP4.BLL
             return prefix + next.ToString(new string('0', width));
         }
 
+        /// <summary>
+        /// The supplier's sale way, taken over by the items it supplies (item_sup_flag); for 联营 (C) and 租赁 (D) the items'
+        /// stock rows go, as the log the supplier form writes says.
+        /// </summary>
         public int UpdateSaleWay(string supcustNo, string saleWay)
         {
-            return DBHelper.ExecuteSql("UPDATE t_bd_supcust_info SET sale_way = @sale_way, modify_date = GETDATE() WHERE supcust_no = @no",
-                P("@sale_way", saleWay), P("@no", (supcustNo ?? "").Trim()));
+            string no = (supcustNo ?? "").Trim();
+            var statements = new List<KeyValuePair<string, SqlParameter[]>>
+            {
+                new KeyValuePair<string, SqlParameter[]>("UPDATE t_bd_supcust_info SET sale_way = @sale_way, modify_date = GETDATE() WHERE supcust_no = @no",
+                    new[] { P("@sale_way", saleWay), P("@no", no) }),
+                new KeyValuePair<string, SqlParameter[]>("UPDATE t_bd_item_info SET item_sup_flag = @sale_way WHERE main_supcust = @no",
+                    new[] { P("@sale_way", saleWay), P("@no", no) }),
+            };
+            if (saleWay == "C" || saleWay == "D")
+            {
+                statements.Add(new KeyValuePair<string, SqlParameter[]>(
+                    "DELETE FROM t_im_branch_stock WHERE item_no IN (SELECT item_no FROM t_bd_item_info WHERE main_supcust = @no)", new[] { P("@no", no) }));
+            }
+            return DBHelper.ExecuteSqlTran(statements);
         }
 
         private static KeyValuePair<string, SqlParameter[]> InsertStatement(t_bd_supcust_info m)

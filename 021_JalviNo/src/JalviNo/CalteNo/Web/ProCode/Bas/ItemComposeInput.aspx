@@ -38,7 +38,7 @@
     <asp:Image ID="Image4" runat="server" />
     <asp:Button ID="btnLeft" runat="server" OnClick="btnLeft_Click" Text="添加" />
     <asp:Button ID="ImgDeleteRow" runat="server" Text="ImgDeleteRow" Style="display: none" />
-    <tc3:GridViewEx ID="gvStandard" runat="server" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" OnRowDataBound="gvStandard_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvStandard" runat="server" data-rowbox="HSelectID" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" OnRowDataBound="gvStandard_RowDataBound"></tc3:GridViewEx>
     <asp:HiddenField ID="HSelectID" runat="server" />
     <asp:Button ID="btnDeleteRow" runat="server" OnClick="btnDeleteRow_Click" Text="删除" />
 </form>

@@ -39,7 +39,15 @@
     <asp:Image ID="Image4" runat="server" />
     <asp:Button ID="btnLeft" runat="server" OnClick="btnLeft_Click" Text="添加" />
     <asp:Button ID="ImgDeleteRow" runat="server" Text="ImgDeleteRow" Style="display: none" />
-    <tc3:GridViewEx ID="gvStandard" runat="server" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" OnRowDataBound="gvStandard_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvStandard" runat="server" data-rowbox="HSelectID" AutoGenerateColumns="false" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" OnRowDataBound="gvStandard_RowDataBound"><Columns>
+        <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
+        <tc3:EditClickCellField ColName="item_no" DataField="item_no" HeaderText="货号" AutoPostBack="True" BtnURL="../../CommonPage/ItemSelect.aspx?mutilFlag=0" OpenParam="dialogWidth=800px;dialogHeight=480px;title=商品选择" />
+        <tc3:BoundFieldEx ColName="item_subno" DataField="item_subno" HeaderText="自编码" />
+        <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+        <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+        <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+        <tc3:EditCellField ColName="item_qty" DataField="item_qty" HeaderText="数量" />
+    </Columns></tc3:GridViewEx>
     <asp:HiddenField ID="HSelectID" runat="server" />
     <asp:Button ID="btnDeleteRow" runat="server" OnClick="btnDeleteRow_Click" Text="删除" />
 </form>

@@ -29,7 +29,7 @@
     邮箱：<asp:TextBox ID="txtSupEmail" runat="server" />
     <asp:Label ID="lblSaleWay" runat="server">经营方式：</asp:Label>
     <asp:Label ID="lblCombRate" runat="server">联营扣率：</asp:Label>
-    <asp:DropDownList ID="ddlSaleWay" runat="server" OnSelectedIndexChanged="ddlSaleWay_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:DropDownList ID="ddlSaleWay" runat="server" onchange="_el('hidChange').value = '1';" OnSelectedIndexChanged="ddlSaleWay_SelectedIndexChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtCombRate" runat="server" />
     <asp:TextBox ID="hidChange" runat="server" Style="display: none" />
     业务员：<uc:UCBaseCode ID="txtOperID" runat="server" />
@@ -83,7 +83,7 @@
     <input type="hidden" id="price" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel5" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:TextBox ID="scrollVal" runat="server" Style="display: none" />
-    <tc3:GridViewEx ID="gvItemList" runat="server" OnCellEdit="gvItemList_CellEdit" OnBind="gvItemList_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" data-rowbox="hidCustomerCode" OnCellEdit="gvItemList_CellEdit" OnBind="gvItemList_Bind"></tc3:GridViewEx>
     <asp:CheckBox ID="cbxAdd" runat="server" Text="连续新增" />
     <table><tr><td id="trBranchNo" runat="server"></td></tr></table>
     <asp:Label ID="lblBranchNo" runat="server"></asp:Label>

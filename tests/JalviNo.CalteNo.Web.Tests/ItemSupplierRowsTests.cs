@@ -1,0 +1,74 @@
+using System.Linq;
+using OpenQA.Selenium;
+using Xunit;
+
+namespace JalviNo.CalteNo.Web.Tests
+{
+    /// <summary>
+    /// 组合商品's and 商品成分's component editors and the 供应商 form (#52, #53): a row's click chooses the row that 删除
+    /// removes; a changed 经营方式 reaches the supplier's items on 保存.
+    /// </summary>
+    public class ItemSupplierRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
+    {
+        public ItemSupplierRowsTests(LoggedInBrowser logged) : base(logged)
+        {
+        }
+
+        /// <summary>Clicks the cell of the grid's row holding the text, then the button, and waits for the page to come back.</summary>
+        private void DeleteRow(string grid, string text, int cell, string button)
+        {
+            browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).First(r => r.Text.Contains(text)).FindElements(By.TagName("td"))[cell].Click();
+            browser.ExecuteScript("window.notPosted = true;");
+            Click(Field(button));
+            Assert.True(Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';")));
+        }
+
+        /// <summary>组合商品 690000000005 (矿泉水) takes 牙刷 (选择商品); the 矿泉水 row clicked goes on 删除, 牙刷 stays.</summary>
+        [Fact]
+        public void ComposeComponentClickedIsDeleted()
+        {
+            Open(root + "ProCode/Bas/ItemComposeInput.aspx?menuId=1103&item_no=690000000005");
+            browser.ExecuteScript("_el('hidItems').value = '690000000002'; _el('btnSelectAll').click();");
+            Rows("gvStandard", "牙刷");
+            DeleteRow("gvStandard", "矿泉水", 2, "btnDeleteRow");
+            Assert.DoesNotContain("矿泉水", Rows("gvStandard", "牙刷"));
+            AssertNoScriptError();
+        }
+
+        /// <summary>混售商品编辑: the grid has its captions; the 矿泉水 row clicked goes on 删除 and 保存 keeps 牙刷 alone.</summary>
+        [Fact]
+        public void ElementClickedIsDeletedAndTheGridHasCaptions()
+        {
+            Open(root + "ProCode/Bas/ItemElementSetInput.aspx?menuId=1104&item_no=690000000004");
+            browser.ExecuteScript("_el('hidItems').value = '690000000001,690000000002'; _el('btnSelectAll').click();");
+            Assert.StartsWith("行号 货号 自编码 品名 单位 规格 数量", Rows("gvStandard", "牙刷"));
+            DeleteRow("gvStandard", "矿泉水", 3, "btnDeleteRow");
+            Assert.DoesNotContain("矿泉水", Rows("gvStandard", "牙刷"));
+            Assert.Equal("保存成功！", Press("btnSave"));
+            Assert.Equal("690000000002/1", Sql("select max(item_no) + '/' + cast(count(*) as varchar) from t_bd_item_element where comb_item_no = '690000000004'"));
+        }
+
+        /// <summary>供应商 0001 changed to 代销: 保存 gives its items the sale way and logs it.</summary>
+        [Fact]
+        public void SupplierSaleWayReachesItsItems()
+        {
+            Open(root + "ProCode/Pur/SupplierInput.aspx?menuId=2102&item_no=0001&supFlag=S&type=3&Refreshid=");
+            Field("ddlSaleWay").FindElement(By.CssSelector("option[value='B']")).Click();
+            Wait(() => Field("ddlSaleWay").GetAttribute("value") == "B" && (string)browser.ExecuteScript("return document.readyState;") == "complete");
+            Assert.Equal("保存成功!", Press("btnSave"));
+            Assert.Equal("B", Sql("select item_sup_flag from t_bd_item_info where item_no = '690000000002'"));
+            Assert.Equal("1", Sql("select count(*) from t_sys_operator_log where trans_no = '供应商变更经营方式' and modify_values = '0001'"));
+        }
+
+        /// <summary>供应商's 商品价格: of the two items chosen, the 牙刷 row clicked goes on 删除.</summary>
+        [Fact]
+        public void SupplierPriceRowClickedIsDeleted()
+        {
+            Open(root + "ProCode/Pur/SupplierInput.aspx?menuId=2102&item_no=0001&supFlag=S&type=3&Refreshid=");
+            browser.ExecuteScript("_el('batchSelectGoods').value = '690000000001,690000000002'; _el('btnBatchSelectGoods').click();");
+            Rows("gvItemList", "牙刷");
+            DeleteRow("gvItemList", "牙刷", 2, "btDelCustomerPrice");
+            Assert.DoesNotContain("牙刷", Rows("gvItemList", "矿泉水"));
+        }
+    }
+}
