@@ -14,13 +14,19 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        /// <summary>Clicks the cell of the grid's row holding the text, then the button, and waits for the page to come back.</summary>
+        /// <summary>Clicks the element, which posts the page back, and waits until the page is loaded again.</summary>
+        private void Reloads(IWebElement element)
+        {
+            browser.ExecuteScript("window.notPosted = true;");
+            element.Click();
+            Assert.True(Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';")));
+        }
+
+        /// <summary>Clicks the cell of the grid's row holding the text (the row is chosen), then 删除.</summary>
         private void DeleteRow(string grid, string text, int cell, string button)
         {
             browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).First(r => r.Text.Contains(text)).FindElements(By.TagName("td"))[cell].Click();
-            browser.ExecuteScript("window.notPosted = true;");
-            Click(Field(button));
-            Assert.True(Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';")));
+            Reloads(Field(button));
         }
 
         /// <summary>组合商品 690000000005 (矿泉水) takes 牙刷 (选择商品); the 矿泉水 row clicked goes on 删除, 牙刷 stays.</summary>
@@ -53,22 +59,36 @@ namespace JalviNo.CalteNo.Web.Tests
         public void SupplierSaleWayReachesItsItems()
         {
             Open(root + "ProCode/Pur/SupplierInput.aspx?menuId=2102&item_no=0001&supFlag=S&type=3&Refreshid=");
-            Field("ddlSaleWay").FindElement(By.CssSelector("option[value='B']")).Click();
-            Wait(() => Field("ddlSaleWay").GetAttribute("value") == "B" && (string)browser.ExecuteScript("return document.readyState;") == "complete");
+            Reloads(Field("ddlSaleWay").FindElement(By.CssSelector("option[value='B']")));
+            Reloads(Field("ddlCheckOutFlag").FindElement(By.CssSelector("option[value='2']")));
+            Type("txtCheckOutDay", "30");
             Assert.Equal("保存成功!", Press("btnSave"));
             Assert.Equal("B", Sql("select item_sup_flag from t_bd_item_info where item_no = '690000000002'"));
             Assert.Equal("1", Sql("select count(*) from t_sys_operator_log where trans_no = '供应商变更经营方式' and modify_values = '0001'"));
         }
 
-        /// <summary>供应商's 商品价格: of the two items chosen, the 牙刷 row clicked goes on 删除.</summary>
+        /// <summary>A customer saved on the form: of the two items its 商品价格's 选择商品 picks, the 苹果 row clicked goes on 删除, and 保存 keeps 矿泉水 alone.</summary>
         [Fact]
-        public void SupplierPriceRowClickedIsDeleted()
+        public void CustomerPriceRowClickedIsDeleted()
         {
-            Open(root + "ProCode/Pur/SupplierInput.aspx?menuId=2102&item_no=0001&supFlag=S&type=3&Refreshid=");
-            browser.ExecuteScript("_el('batchSelectGoods').value = '690000000001,690000000002'; _el('btnBatchSelectGoods').click();");
-            Rows("gvItemList", "牙刷");
-            DeleteRow("gvItemList", "牙刷", 2, "btDelCustomerPrice");
-            Assert.DoesNotContain("牙刷", Rows("gvItemList", "矿泉水"));
+            Open(root + "ProCode/Pur/SupplierInput.aspx?menuId=2102&item_no=&saleWay=&supperNo=&supFlag=C&type=1&Refreshid=");
+            Type("txtSupcustNo", "C9101");
+            Type("txtSupName", "客户9101");
+            Assert.Equal("保存成功!", Press("btnSave"));
+            Open(root + "ProCode/Pur/SupplierInput.aspx?menuId=2102&item_no=C9101&supFlag=C&type=3&Refreshid=");
+            Click(Field("btnBatchSelectGoods"));
+            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).FirstOrDefault()));
+            foreach (string item in new[] { "矿泉水", "苹果" })
+            {
+                Click(Wait(() => browser.FindElements(By.CssSelector("#gvItemList tr")).FirstOrDefault(r => r.Text.Contains(item))).FindElement(By.TagName("input")));
+            }
+            Click(browser.FindElement(By.Id("btnOK")));
+            browser.SwitchTo().DefaultContent();
+            Rows("gvItemList", "苹果");
+            DeleteRow("gvItemList", "苹果", 2, "btDelCustomerPrice");
+            Assert.DoesNotContain("苹果", Rows("gvItemList", "矿泉水"));
+            Assert.Equal("保存成功!", Press("btnSave"));
+            Assert.Equal("690000000001/1", Sql("select max(item_no) + '/' + cast(count(*) as varchar) from t_bd_supcust_item where supcust_no = 'C9101'"));
         }
     }
 }

@@ -71,7 +71,7 @@ namespace EVMETOR.ISHOP4.BLL
         public DataTable GetItemListByNos(string[] itemNos)
         {
             var ps = new List<SqlParameter>();
-            return DBHelper.GetData("SELECT item_no, item_subno, item_name, unit_no, item_size, price, sale_price, vip_price FROM t_bd_item_info WHERE item_no IN ("
+            return DBHelper.GetData("SELECT item_no, item_subno, item_name, item_clsno, unit_no, item_size, price, sale_price, vip_price FROM t_bd_item_info WHERE item_no IN ("
                 + In("n", itemNos ?? new string[0], ps) + ") ORDER BY item_no", ps.ToArray());
         }
 

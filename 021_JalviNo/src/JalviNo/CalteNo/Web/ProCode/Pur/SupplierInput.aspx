@@ -29,7 +29,7 @@
     邮箱：<asp:TextBox ID="txtSupEmail" runat="server" />
     <asp:Label ID="lblSaleWay" runat="server">经营方式：</asp:Label>
     <asp:Label ID="lblCombRate" runat="server">联营扣率：</asp:Label>
-    <asp:DropDownList ID="ddlSaleWay" runat="server" onchange="_el('hidChange').value = '1';" OnSelectedIndexChanged="ddlSaleWay_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:DropDownList ID="ddlSaleWay" runat="server" onchange="document.getElementById('hidChange').value = '1';" OnSelectedIndexChanged="ddlSaleWay_SelectedIndexChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtCombRate" runat="server" />
     <asp:TextBox ID="hidChange" runat="server" Style="display: none" />
     业务员：<uc:UCBaseCode ID="txtOperID" runat="server" />
@@ -68,8 +68,8 @@
     <asp:CheckBox ID="chkAsync_Vip" runat="server" Text="同步会员" OnCheckedChanged="Async_VipChange" AutoPostBack="True" />
     会员类型：<asp:DropDownList ID="card_type" runat="server" />
     <asp:Button ID="btn1AddCustomer" runat="server" Text="新增商品" />
-    <input type="text" id="batchSelectGoods" runat="server" style="display: none" />
-    <asp:Button ID="btnBatchSelectGoods" runat="server" OnClick="btnBatchSelectGoods_Click" Text="选择商品" />
+    <input type="text" id="batchSelectGoods" runat="server" style="display: none" onchange="__doPostBack('btnBatchSelectGoods', '')" />
+    <asp:Button ID="btnBatchSelectGoods" runat="server" OnClick="btnBatchSelectGoods_Click" Text="选择商品" OnClientClick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1', 'dialogWidth=800px;dialogHeight=480px;title=商品选择', 'batchSelectGoods'); return false;" />
     导入文件：<input type="file" id="fileUploadItemNo" runat="server" />
     <asp:Button ID="Button1" runat="server" Text="Button1" Style="display: none" />
     <input type="text" id="hideFileName" runat="server" style="display: none" />
