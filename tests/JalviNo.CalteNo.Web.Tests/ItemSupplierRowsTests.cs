@@ -29,15 +29,22 @@ namespace JalviNo.CalteNo.Web.Tests
             Reloads(Field(button));
         }
 
-        /// <summary>组合商品 690000000005 (矿泉水) takes 牙刷 (选择商品); the 矿泉水 row clicked goes on 删除, 牙刷 stays.</summary>
+        /// <summary>
+        /// 组合商品 690000000005 (矿泉水) takes 牙刷 (选择商品); the 矿泉水 row clicked goes on 删除, and 牙刷 is saved with the
+        /// 数量 typed in its row.
+        /// </summary>
         [Fact]
         public void ComposeComponentClickedIsDeleted()
         {
             Open(root + "ProCode/Bas/ItemComposeInput.aspx?menuId=1103&item_no=690000000005");
             browser.ExecuteScript("_el('hidItems').value = '690000000002'; _el('btnSelectAll').click();");
-            Rows("gvStandard", "牙刷");
+            Assert.StartsWith("行号 货号 自编码 品名 单位 规格 数量 进价 零售价", Rows("gvStandard", "牙刷"));
             DeleteRow("gvStandard", "矿泉水", 2, "btnDeleteRow");
             Assert.DoesNotContain("矿泉水", Rows("gvStandard", "牙刷"));
+            browser.FindElements(By.CssSelector("[id$='gvStandard'] input[type=text]")).Last().SendKeys(Keys.Control + "a" + Keys.Null + "2");
+            Reloads(Field("txtItemName"));
+            Assert.Equal("保存成功！", Press("btnSave"));
+            Assert.Equal("690000000002/2", Sql("select max(item_no) + '/' + cast(sum(item_qty) as varchar) from t_bd_item_combsplit where comb_item_no = '690000000005'"));
             AssertNoScriptError();
         }
 

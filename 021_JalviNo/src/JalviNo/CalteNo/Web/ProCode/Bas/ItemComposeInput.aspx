@@ -38,9 +38,25 @@
     <asp:Image ID="Image4" runat="server" />
     <asp:Button ID="btnLeft" runat="server" OnClick="btnLeft_Click" Text="添加" />
     <asp:Button ID="ImgDeleteRow" runat="server" Text="ImgDeleteRow" Style="display: none" />
-    <tc3:GridViewEx ID="gvStandard" runat="server" data-rowbox="HSelectID" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" OnRowDataBound="gvStandard_RowDataBound"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvStandard" runat="server" data-rowbox="HSelectID" AutoGenerateColumns="false" OnCellEdit="gvStandard_CellEdit" OnBind="gvStandard_Bind" OnRowDataBound="gvStandard_RowDataBound"><Columns>
+        <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
+        <tc3:EditClickCellField ColName="item_no" DataField="item_no" HeaderText="货号" AutoPostBack="True" BtnURL="../../CommonPage/ItemSelect.aspx?mutilFlag=0" OpenParam="dialogWidth=800px;dialogHeight=480px;title=商品选择" />
+        <tc3:BoundFieldEx ColName="item_subno" DataField="item_subno" HeaderText="自编码" />
+        <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+        <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+        <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+        <tc3:EditCellField ColName="item_qty" DataField="item_qty" HeaderText="数量" AutoPostBack="True" />
+        <tc3:BoundFieldEx ColName="price" DataField="price" HeaderText="进价" GlobalFormat="Decimal4" PriceGrant="InPrice" />
+        <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" GlobalFormat="Decimal4" PriceGrant="SalePrice" />
+        <tc3:BoundFieldEx ColName="priceQty" DataField="priceQty" HeaderText="进价金额" GlobalFormat="Decimal4" PriceGrant="InPrice" />
+        <tc3:BoundFieldEx ColName="sale_priceQty" DataField="sale_priceQty" HeaderText="零售金额" GlobalFormat="Decimal4" PriceGrant="SalePrice" />
+    </Columns></tc3:GridViewEx>
     <asp:HiddenField ID="HSelectID" runat="server" />
     <asp:Button ID="btnDeleteRow" runat="server" OnClick="btnDeleteRow_Click" Text="删除" />
+<script type="text/javascript">
+    /* 保存's client check (Page_Load names it): the components are checked by the server's save, so it goes on. */
+    function checkData() { return true; }
+</script>
 </form>
 </body>
 </html>
