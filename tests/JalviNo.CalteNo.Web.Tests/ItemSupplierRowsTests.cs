@@ -74,7 +74,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("1", Sql("select count(*) from t_sys_operator_log where trans_no = '供应商变更经营方式' and modify_values = '0001'"));
         }
 
-        /// <summary>A customer saved on the form: of the two items its 商品价格's 选择商品 picks, the 苹果 row clicked goes on 删除, and 保存 keeps 矿泉水 alone.</summary>
+        /// <summary>A customer saved on the form: of the two items its 商品价格's 选择商品 picks, the 苹果 row clicked goes on 删除, and 保存 keeps 矿泉水 alone with the 约定价格 typed.</summary>
         [Fact]
         public void CustomerPriceRowClickedIsDeleted()
         {
@@ -91,11 +91,14 @@ namespace JalviNo.CalteNo.Web.Tests
             }
             Click(browser.FindElement(By.Id("btnOK")));
             browser.SwitchTo().DefaultContent();
-            Rows("gvItemList", "苹果");
+            Assert.StartsWith("行号 货号 品名 单位 规格 进价 约定价格 毛利率", Rows("gvItemList", "苹果"));
             DeleteRow("gvItemList", "苹果", 2, "btDelCustomerPrice");
             Assert.DoesNotContain("苹果", Rows("gvItemList", "矿泉水"));
+            browser.FindElement(By.CssSelector("[id$='gvItemList'] input[type=text]")).SendKeys(Keys.Control + "a" + Keys.Null + "2");
+            Reloads(Field("txtSupName"));
             Assert.Equal("保存成功!", Press("btnSave"));
-            Assert.Equal("690000000001/1", Sql("select max(item_no) + '/' + cast(count(*) as varchar) from t_bd_supcust_item where supcust_no = 'C9101'"));
+            Assert.Equal("690000000001/2", Sql("select max(item_no) + '/' + cast(cast(sum(appointed_price) as int) as varchar) from t_bd_supcust_item where supcust_no = 'C9101'"));
+            AssertNoScriptError();
         }
     }
 }

@@ -83,7 +83,16 @@
     <input type="hidden" id="price" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel5" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:TextBox ID="scrollVal" runat="server" Style="display: none" />
-    <tc3:GridViewEx ID="gvItemList" runat="server" data-rowbox="hidCustomerCode" OnCellEdit="gvItemList_CellEdit" OnBind="gvItemList_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" data-rowbox="hidCustomerCode" AutoGenerateColumns="false" OnCellEdit="gvItemList_CellEdit" OnBind="gvItemList_Bind"><Columns>
+        <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
+        <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+        <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+        <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+        <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+        <tc3:BoundFieldEx ColName="price" DataField="price" HeaderText="进价" GlobalFormat="Decimal4" />
+        <tc3:EditCellField ColName="appointed_price" DataField="appointed_price" HeaderText="约定价格" GlobalFormat="Decimal4" AutoPostBack="True" />
+        <tc3:BoundFieldEx ColName="profit_per" DataField="profit_per" HeaderText="毛利率" GlobalFormat="百分比" />
+    </Columns></tc3:GridViewEx>
     <asp:CheckBox ID="cbxAdd" runat="server" Text="连续新增" />
     <table><tr><td id="trBranchNo" runat="server"></td></tr></table>
     <asp:Label ID="lblBranchNo" runat="server"></asp:Label>
