@@ -30,8 +30,8 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// 组合商品 690000000005 (矿泉水) takes 牙刷 (选择商品); the 矿泉水 row clicked goes on 删除, and 牙刷 is saved with the
-        /// 数量 typed in its row.
+        /// 组合商品 690000000005 (矿泉水) takes 牙刷 (选择商品's box): the grid has its captions; the 矿泉水 row clicked goes on
+        /// 删除, and 牙刷 is saved with the 数量 typed in its row.
         /// </summary>
         [Fact]
         public void ComposeComponentClickedIsDeleted()
@@ -44,11 +44,11 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.FindElements(By.CssSelector("[id$='gvStandard'] input[type=text]")).Last().SendKeys(Keys.Control + "a" + Keys.Null + "2");
             Reloads(Field("txtItemName"));
             Assert.Equal("保存成功！", Press("btnSave"));
-            Assert.Equal("690000000002/2", Sql("select max(item_no) + '/' + cast(sum(item_qty) as varchar) from t_bd_item_combsplit where comb_item_no = '690000000005'"));
+            Assert.Equal("690000000002/2", Sql("select max(item_no) + '/' + cast(cast(sum(item_qty) as int) as varchar) from t_bd_item_combsplit where comb_item_no = '690000000005'"));
             AssertNoScriptError();
         }
 
-        /// <summary>混售商品编辑: the grid has its captions; the 矿泉水 row clicked goes on 删除 and 保存 keeps 牙刷 alone.</summary>
+        /// <summary>混售商品编辑 (选择商品's box): the grid has its captions; the 矿泉水 row clicked goes on 删除 and 保存 keeps 牙刷 alone.</summary>
         [Fact]
         public void ElementClickedIsDeletedAndTheGridHasCaptions()
         {
@@ -74,7 +74,10 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("1", Sql("select count(*) from t_sys_operator_log where trans_no = '供应商变更经营方式' and modify_values = '0001'"));
         }
 
-        /// <summary>A customer saved on the form: of the two items its 商品价格's 选择商品 picks, the 苹果 row clicked goes on 删除, and 保存 keeps 矿泉水 alone with the 约定价格 typed.</summary>
+        /// <summary>
+        /// A customer saved on the form: of the two items its 商品价格's 选择商品 picks, the 苹果 row clicked goes on 删除, and
+        /// 保存 keeps 矿泉水 alone with the 约定价格 typed.
+        /// </summary>
         [Fact]
         public void CustomerPriceRowClickedIsDeleted()
         {
