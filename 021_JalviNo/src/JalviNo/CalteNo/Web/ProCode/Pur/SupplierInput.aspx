@@ -29,7 +29,7 @@
     邮箱：<asp:TextBox ID="txtSupEmail" runat="server" />
     <asp:Label ID="lblSaleWay" runat="server">经营方式：</asp:Label>
     <asp:Label ID="lblCombRate" runat="server">联营扣率：</asp:Label>
-    <asp:DropDownList ID="ddlSaleWay" runat="server" OnSelectedIndexChanged="ddlSaleWay_SelectedIndexChanged" AutoPostBack="True" />
+    <asp:DropDownList ID="ddlSaleWay" runat="server" onchange="document.getElementById('hidChange').value = '1';" OnSelectedIndexChanged="ddlSaleWay_SelectedIndexChanged" AutoPostBack="True" />
     <asp:TextBox ID="txtCombRate" runat="server" />
     <asp:TextBox ID="hidChange" runat="server" Style="display: none" />
     业务员：<uc:UCBaseCode ID="txtOperID" runat="server" />
@@ -68,8 +68,8 @@
     <asp:CheckBox ID="chkAsync_Vip" runat="server" Text="同步会员" OnCheckedChanged="Async_VipChange" AutoPostBack="True" />
     会员类型：<asp:DropDownList ID="card_type" runat="server" />
     <asp:Button ID="btn1AddCustomer" runat="server" Text="新增商品" />
-    <input type="text" id="batchSelectGoods" runat="server" style="display: none" />
-    <asp:Button ID="btnBatchSelectGoods" runat="server" OnClick="btnBatchSelectGoods_Click" Text="选择商品" />
+    <input type="text" id="batchSelectGoods" runat="server" style="display: none" onchange="__doPostBack('btnBatchSelectGoods', '')" />
+    <asp:Button ID="btnBatchSelectGoods" runat="server" OnClick="btnBatchSelectGoods_Click" Text="选择商品" OnClientClick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1', 'dialogWidth=800px;dialogHeight=480px;title=商品选择', 'batchSelectGoods'); return false;" />
     导入文件：<input type="file" id="fileUploadItemNo" runat="server" />
     <asp:Button ID="Button1" runat="server" Text="Button1" Style="display: none" />
     <input type="text" id="hideFileName" runat="server" style="display: none" />
@@ -83,7 +83,16 @@
     <input type="hidden" id="price" runat="server" />
     <asp:UpdatePanel ID="UpdatePanel5" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:TextBox ID="scrollVal" runat="server" Style="display: none" />
-    <tc3:GridViewEx ID="gvItemList" runat="server" OnCellEdit="gvItemList_CellEdit" OnBind="gvItemList_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" data-rowbox="hidCustomerCode" AutoGenerateColumns="false" OnCellEdit="gvItemList_CellEdit" OnBind="gvItemList_Bind"><Columns>
+        <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
+        <tc3:BoundFieldEx ColName="item_no" DataField="item_no" HeaderText="货号" />
+        <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+        <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
+        <tc3:BoundFieldEx ColName="item_size" DataField="item_size" HeaderText="规格" />
+        <tc3:BoundFieldEx ColName="price" DataField="price" HeaderText="进价" GlobalFormat="Decimal4" />
+        <tc3:EditCellField ColName="appointed_price" DataField="appointed_price" HeaderText="约定价格" GlobalFormat="Decimal4" AutoPostBack="True" />
+        <tc3:BoundFieldEx ColName="profit_per" DataField="profit_per" HeaderText="毛利率" GlobalFormat="百分比" />
+    </Columns></tc3:GridViewEx>
     <asp:CheckBox ID="cbxAdd" runat="server" Text="连续新增" />
     <table><tr><td id="trBranchNo" runat="server"></td></tr></table>
     <asp:Label ID="lblBranchNo" runat="server"></asp:Label>
