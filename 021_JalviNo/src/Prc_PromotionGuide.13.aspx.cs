@@ -45,9 +45,12 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
         {
             dtNew.Columns.Add("brand_no");
             dtNew.Columns.Add("brand_name");
-            data = _detailBll.GetDetail(planNo, ruleNo, rangeFlag);
+            // every brand row (BRAND1, BRAND2... under each rule row), each brand once
+            data = _detailBll.GetWOGvListInfo(planNo);
             foreach (DataRow dr in data.Rows)
             {
+                if (!dr["rule_para"].ToString().Trim().ToUpper().StartsWith("BRAND") || dtNew.Select("brand_no = '" + dr["brand_no"].ToString().Replace("'", "''") + "'").Length > 0)
+                    continue;
                 DataRow newRow = dtNew.NewRow();
                 newRow["brand_no"] = dr["brand_no"].ToString();
                 newRow["brand_name"] = dr["brand_name"].ToString();

@@ -418,8 +418,8 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         newRow["item_number"] = "0";
                         detailDataTable.Rows.Add(newRow);
                     }
-                    // A page size of 1 is set just before the data is bound, so the grid shows one
-                    // row per page.
+                    // A page size of 1 is set just before the data is bound; the grid's AllowPaging
+                    // False (markup) still shows every row.
                     GridMItemList.PageSize = 1;
                     GridMItemList.DtSource = detailDataTable;
                     GridMItemList.DataTableBing();

@@ -84,9 +84,9 @@
     会员类型：<uc:UCBaseCode ID="txtVipType" runat="server" UCBaseType="VipType" />
     终止日期：<asp:TextBox ID="txtStopDate" runat="server" />
     <br />区域：<asp:TextBox ID="txtArea" runat="server" />
-    <img id="txtAreaImg" runat="server" alt="区域选择" />
+    <img id="txtAreaImg" runat="server" src="~/Images/BlankImg.jpg" alt="区域选择" />
     <br />门店：<asp:TextBox ID="txtBranchList" runat="server" />
-    <img id="txtBranchImg" runat="server" alt="门店选择" />
+    <img id="txtBranchImg" runat="server" src="~/Images/BlankImg.jpg" alt="门店选择" />
     <br /><table><tr id="trYearSeason" runat="server"><td>
     年份：<asp:DropDownList ID="ddlYearNo" runat="server" />
     季节：<asp:DropDownList ID="ddlSeasonId" runat="server" />
@@ -225,11 +225,11 @@
     <br /><asp:Image ID="Image2" runat="server" />
     <asp:Button ID="ImgSetInsert" runat="server" CommandName="gvSetBCls" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="ImgSetDelete" runat="server" CommandName="gvSetBCls" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="gvSetBCls" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvsetBCls_CellEdit"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvSetBCls" runat="server" AllowPaging="False" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvsetBCls_CellEdit"></tc3:GridViewEx>
     <br /><asp:Image ID="Image7" runat="server" />
     <asp:Button ID="Button6" runat="server" CommandName="GR1" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="Button7" runat="server" CommandName="GR1" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="GR1" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvsetGr1_CellEdit" OnBind="gr1_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="GR1" runat="server" AllowPaging="False" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvsetGr1_CellEdit" OnBind="gr1_Bind"></tc3:GridViewEx>
     <br /><asp:Image ID="Image1" runat="server" />
     导入赠品：<input type="file" id="fileUploadSendItemNo" runat="server" />
     <asp:Button ID="btnUploadSendItemNo" runat="server" OnClick="btnUploadSendItemNo_Click" Text="导入" />
@@ -264,12 +264,12 @@
     <asp:Button ID="Button9" runat="server" CommandName="Gridbatch" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:ImageButton ID="ImageButton3" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="选择" OnClientClick="PopWindow('../../CommonPage/ItemBarcode.aspx?itemno=' + encodeURIComponent(document.getElementById('hiditemo').value) + '&amp;HidButtonID=hidbtnBarcodeSelects','dialogWidth=800px;dialogHeight=480px;title=条码选择','hidBarcodes');return false;" />
     <asp:Button ID="Button10" runat="server" CommandName="Gridbatch" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="Gridbatch" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvsetGridbatch_CellEdit" OnRowDataBound="Gridbatch_RowDataBound" OnBind="Gridbatch_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="Gridbatch" runat="server" AllowPaging="False" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnCellEdit="gvsetGridbatch_CellEdit" OnRowDataBound="Gridbatch_RowDataBound" OnBind="Gridbatch_Bind"></tc3:GridViewEx>
     <br /><asp:Image ID="Image9" runat="server" />
     <asp:ImageButton ID="ImageItem" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="商品选择" OnClientClick="return !!document.getElementById('GridMItemList') && PickInto('4', '0', '0', 'ItemSelect.aspx?mutilFlag=1');" />
     <asp:Button ID="btnAddItem" runat="server" Text="选择" OnClientClick="document.getElementById('hidCurrentPage').value='2';document.getElementById('hidSelectItemOrSend').value='0';PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&HidButtonID=hidbtnSelects','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidtxtSelects');return false;" />
     <asp:Button ID="btrDelItem" runat="server" CommandName="GridMItemList" OnClick="btnRowDelete_Click" Text="删除" />
-    <tc3:GridViewEx ID="GridMItemList" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnBind="GridMItemList_Bind" OnCellEdit="GridMItemList_CellEdit"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="GridMItemList" runat="server" AllowPaging="False" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" OnBind="GridMItemList_Bind" OnCellEdit="GridMItemList_CellEdit"></tc3:GridViewEx>
     <br /><asp:Image ID="Image11" runat="server" />
     导入排除商品：<input type="file" id="fileUploadExecItemNo" runat="server" />
     <asp:Button ID="btnUploadExecItemNo" runat="server" OnClick="UploadAndImportExecFile_Click" Text="导入" />

@@ -18,7 +18,20 @@
     关键字：<asp:TextBox ID="txtQuery" runat="server" />
     <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="查询" />
     <asp:Image ID="Image4" runat="server" />
-    <tc3:GridViewEx ID="gvMsg" runat="server" OnBind="gvMsg_Bind" OnRowDataBound="gvMsg_RowDataBound" data-selbox="Hyearmonth,Hcodeid,Hplantype,Htimetype" data-selcol="0,1,3,4"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvMsg" runat="server" OnBind="gvMsg_Bind" OnRowDataBound="gvMsg_RowDataBound" data-selbox="Hyearmonth,Hcodeid,Hplantype,Htimetype" data-selcol="0,1,3,4" AutoGenerateColumns="False">
+        <Columns>
+            <tc3:BoundFieldEx ColName="year_month" DataField="year_month" HeaderText="日期" />
+            <tc3:BoundFieldEx ColName="code_id" DataField="code_id" HeaderText="编码" />
+            <tc3:BoundFieldEx ColName="code_name" DataField="code_name" HeaderText="名称" />
+            <tc3:BoundFieldEx ColName="plan_type" DataField="plan_type" HeaderText="类型" />
+            <tc3:BoundFieldEx ColName="time_type" DataField="time_type" HeaderText="时间" />
+            <tc3:BoundFieldEx ColName="sale_amt" DataField="sale_amt" HeaderText="销售目标" />
+            <tc3:BoundFieldEx ColName="profit_amt" DataField="profit_amt" HeaderText="销售毛利" />
+            <tc3:BoundFieldEx ColName="memo" DataField="memo" HeaderText="备注" />
+            <tc3:BoundFieldEx ColName="start_date" DataField="start_date" HeaderText="开始日期" />
+            <tc3:BoundFieldEx ColName="end_date" DataField="end_date" HeaderText="结束日期" />
+        </Columns>
+    </tc3:GridViewEx>
     <asp:HiddenField ID="Hyearmonth" runat="server" />
     <asp:HiddenField ID="Hcodeid" runat="server" />
     <asp:HiddenField ID="Htimetype" runat="server" />

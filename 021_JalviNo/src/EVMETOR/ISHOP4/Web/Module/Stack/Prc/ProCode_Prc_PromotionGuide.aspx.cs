@@ -536,6 +536,12 @@ using EVMETOR.Common.Common;
                         if (gvList.DtSource == null)
                             return;
 
+                        // FO's detail holds its tiers only (no brand_no): its brands go into the brand grid, as 品牌选择's do
+                        if (MasterModel.range_flag == "B" && !gvList.DtSource.Columns.Contains("brand_no"))
+                        {
+                            hidbtnSelectsNew_Click(sender, e);
+                            return;
+                        }
                         #region 对品牌类别返回
                         //对品牌类别返回
                         if (MasterModel.range_flag == "B")
