@@ -214,7 +214,7 @@
     <asp:Button ID="ImgGridInsert" runat="server" CommandName="gvList" OnClick="btnRowAdd_Click" Text="新增" />
     <asp:Button ID="ImgGridDelete" runat="server" CommandName="gvList" OnClick="btnRowDelete_Click" Text="删除" />
     <asp:UpdatePanel ID="UpdatePanel5" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-    <tc3:GridViewEx ID="gvList" runat="server" data-rowbox="hidIsDeleteRow" AutoGenerateColumns="False" AllowPaging="False" OnRowDataBound="gvList_RowDataBound" OnCellEdit="gvList_CellEdit" OnSelectedIndexChanging="gvList_SelectedIndexChanged" AutoPostBack="True" OnRowCommand="gvList_RowCommand" OnBind="gvList_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvList" runat="server" AutoGenerateColumns="False" AllowPaging="False" OnRowDataBound="gvList_RowDataBound" OnCellEdit="gvList_CellEdit" OnSelectedIndexChanging="gvList_SelectedIndexChanged" AutoPostBack="True" OnRowCommand="gvList_RowCommand" OnBind="gvList_Bind"></tc3:GridViewEx>
     <table><tr><td id="importRemark" runat="server"></td></tr></table>
     <br /><asp:Image ID="Image5" runat="server" />
     <asp:ImageButton ID="ImgGridMoreBrand" runat="server" ImageUrl="~/Images/BlankImg.jpg" AlternateText="品牌选择" OnClientClick="return !!document.getElementById('gvBrand') && PickInto('2', '0', '1', 'BaseMoreSelect.aspx?type_no=Brand');" />
