@@ -69,7 +69,20 @@
     <div>累计消费次数：<asp:TextBox ID="txtVipSumCntBegin" runat="server" OnTextChanged="txtVipSumCntBegin_TextChanged" AutoPostBack="True" /> 至 <asp:TextBox ID="txtVipSumCntEnd" runat="server" OnTextChanged="txtVipSumCntEnd_TextChanged" AutoPostBack="True" /></div>
     <div>累计消费金额：<asp:TextBox ID="txtVipSumAmtBegin" runat="server" OnTextChanged="txtVipSumAmtBegin_TextChanged" AutoPostBack="True" /> 至 <asp:TextBox ID="txtVipSumAmtEnd" runat="server" OnTextChanged="txtVipSumAmtEnd_TextChanged" AutoPostBack="True" /></div>
     <div><asp:Button ID="btnVipQuery" runat="server" OnClick="btnVipQuery_Click" Text="查询会员" /> <asp:Button ID="btnExport" runat="server" OnClick="btnExport_Click" Text="导出" /> 导入文件：<input type="file" id="fileUploadItemNo" runat="server" onchange="takeFileName(this, 'hideFileName')" /> <asp:Button ID="btnImport" runat="server" OnClick="btnImport_Click" Text="导入" /> 会员ID：<asp:TextBox ID="txtInsert" runat="server" /> <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="添加" /></div>
-    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvVipInfo" runat="server" OnBind="gvVipInfo_Bind" AutoGenerateColumns="False"><Columns>
+        <tc3:CheckBoxFieldEx ColName="chkItem" HeaderText="选择" />
+        <tc3:BoundFieldEx ColName="card_id" DataField="card_id" HeaderText="卡号" />
+        <tc3:BoundFieldEx ColName="vip_name" DataField="vip_name" HeaderText="姓名" />
+        <tc3:BoundFieldEx ColName="mobile" DataField="mobile" HeaderText="手机" />
+        <tc3:BoundFieldEx ColName="type_name" DataField="type_name" HeaderText="会员等级" />
+        <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="发卡门店" />
+        <tc3:BoundFieldEx ColName="birthday" DataField="birthday" HeaderText="生日" />
+        <tc3:BoundFieldEx ColName="card_status" DataField="card_status" HeaderText="卡状态" />
+        <tc3:BoundFieldEx ColName="now_acc_num" DataField="now_acc_num" HeaderText="剩余积分" />
+        <tc3:BoundFieldEx ColName="consum_amt" DataField="consum_amt" HeaderText="消费金额" />
+        <tc3:BoundFieldEx ColName="vip_date" DataField="vip_date" HeaderText="最近消费" />
+        <tc3:BoundFieldEx ColName="oper_date" DataField="oper_date" HeaderText="建档日期" />
+    </Columns></tc3:GridViewEx>
     </div>
     <div id="divTab3" style="display: none">
     <div><asp:RadioButton ID="rdo_gift_item" runat="server" Text="赠送商品" OnCheckedChanged="rdo_gift_item_CheckedChanged" AutoPostBack="True" /> 赠送数量：<asp:TextBox ID="txtNumGiftValidDay" runat="server" /> 商品：<uc:UCBaseCode ID="ucGiftItemNo" runat="server" UCBaseType="ItemNo" /> 类别：<uc:UCBaseCode ID="ucGiftItemCls" runat="server" UCBaseType="ItemCls" /> 品牌：<uc:UCBaseCode ID="ucGiftBrand" runat="server" UCBaseType="TrandMark" /> <asp:Button ID="btnItemQuery" runat="server" OnClick="btnItemQuery_Click" Text="查询商品" /></div>
@@ -151,6 +164,8 @@
         });
     }
     window.addEventListener('load', func_LoadGroups);
+    /* A postback (导入, 查询会员, a condition's tick) reloads the whole page: the step kept in tabsIndex is shown again. */
+    func_NavigationStatus(-1);
     /* 导出: the file written under ExportFiles is downloaded. */
     function func_Export(filePath) {
         window.location.href = '../../' + filePath;
