@@ -548,6 +548,7 @@ CREATE TABLE t_rm_vip_storedinfo_item (
     valid_price     numeric(16, 4) NULL,
     sub_amt         numeric(16, 4) NULL,
     consume_deduct  numeric(16, 4) NULL,
+    item_barcode    varchar(40)    NULL,
     PRIMARY KEY (server_no, item_kind, item_no)
 );
 

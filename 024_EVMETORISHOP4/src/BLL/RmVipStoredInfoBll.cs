@@ -80,7 +80,7 @@ namespace EVMETOR.ISHOP4.BLL
         /// <summary>The plan's goods of a kind (0 the plan's, 1 given with it).</summary>
         public DataTable GetPlanItemInfoByID(string serverNo, int kind)
         {
-            return RmSql.Query("select s.item_no, i.item_subno, i.item_name, i.unit_no, i.sale_price, s.real_qty, s.valid_price, s.sub_amt, s.consume_deduct, i.item_size, c.item_clsname, b.item_brandname, '' as item_barcode from t_rm_vip_storedinfo_item s left join t_bd_item_info i on i.item_no = s.item_no"
+            return RmSql.Query("select s.item_no, i.item_subno, i.item_name, i.unit_no, i.sale_price, s.real_qty, s.valid_price, s.sub_amt, s.consume_deduct, i.item_size, c.item_clsname, b.item_brandname, s.item_barcode from t_rm_vip_storedinfo_item s left join t_bd_item_info i on i.item_no = s.item_no"
                 + " left join t_bd_item_cls c on c.item_clsno = i.item_clsno left join t_bd_item_brand b on b.item_brand = i.item_brand where s.server_no = @p0 and s.item_kind = @p1 order by s.item_no", serverNo, kind);
         }
 
@@ -92,8 +92,8 @@ namespace EVMETOR.ISHOP4.BLL
                 if (r.RowState == DataRowState.Deleted) continue;
                 Func<string, string> s = c => rows.Columns.Contains(c) ? RmSql.Str(r[c]) : "";
                 if (s("item_no") == "") continue;
-                st.Add(RmSql.St("insert into t_rm_vip_storedinfo_item (server_no, item_kind, item_no, real_qty, valid_price, sub_amt, consume_deduct) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
-                    serverNo, kind, s("item_no"), RmSql.Dec(s("real_qty")), RmSql.Dec(s("valid_price")), RmSql.Dec(s("sub_amt")), s("consume_deduct") == "True" ? 1 : RmSql.Dec(s("consume_deduct"))));
+                st.Add(RmSql.St("insert into t_rm_vip_storedinfo_item (server_no, item_kind, item_no, real_qty, valid_price, sub_amt, consume_deduct, item_barcode) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)",
+                    serverNo, kind, s("item_no"), RmSql.Dec(s("real_qty")), RmSql.Dec(s("valid_price")), RmSql.Dec(s("sub_amt")), s("consume_deduct") == "True" ? 1 : RmSql.Dec(s("consume_deduct")), s("item_barcode")));
             }
             DAL.DBHelper.ExecuteSqlTran(st);
         }
