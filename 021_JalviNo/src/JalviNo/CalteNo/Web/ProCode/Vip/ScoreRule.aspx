@@ -73,7 +73,7 @@
     <div>消费金额上限：<asp:TextBox ID="txtCostUp" runat="server" /></div>
     <div>消费金额下限：<asp:TextBox ID="txtCostDown" runat="server" /></div>
     <div>金额：<asp:TextBox ID="txtCostMoney" runat="server" /></div>
-    <tc3:GridViewEx ID="gv2" runat="server" data-selbox="hidNO2" data-selcol="0"></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gv2" runat="server" AutoGenerateColumns="False" data-selbox="hidNO2" data-selcol="-1"><Columns><tc3:BoundFieldEx ColName="low_amt" DataField="low_amt" HeaderText="消费金额下限" /><tc3:BoundFieldEx ColName="high_amt" DataField="high_amt" HeaderText="消费金额上限" /><tc3:BoundFieldEx ColName="vip_amt" DataField="vip_amt" HeaderText="金额" /><tc3:TemplateFieldEx ColName="flow_id"><HeaderTemplate><span style="display: none">流水号</span></HeaderTemplate><ItemTemplate><span style="display: none"><%# Eval("flow_id") %></span></ItemTemplate></tc3:TemplateFieldEx></Columns></tc3:GridViewEx>
     <input type="radio" id="rd9" runat="server" name="rdRule" onserverchange="rdr_Change" />按品牌消费金额积分
     <div>其余品牌消费金额：<asp:TextBox ID="tb9" runat="server" /></div>
     <div>积分：<asp:TextBox ID="tb9j" runat="server" /></div>
