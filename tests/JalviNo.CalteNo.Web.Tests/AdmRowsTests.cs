@@ -15,18 +15,6 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        /// <summary>Into the dialog layer shown.</summary>
-        private void IntoLayer()
-        {
-            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).LastOrDefault()));
-            Wait(() => (string)browser.ExecuteScript("return document.readyState;") == "complete");
-        }
-
-        private IWebElement Row(string grid, string text)
-        {
-            return Wait(() => browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).FirstOrDefault(r => r.Text.Contains(text)));
-        }
-
         /// <summary>公告管理: 修改(查看) opens the clicked notice, 删除 removes the ticked one and leaves the other.</summary>
         [Fact]
         public void PublicNoticeOpensTheClickedAndDeletesTheTickedNotice()

@@ -36,13 +36,6 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.True(Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';")));
         }
 
-        /// <summary>Goes into the page of the dialog layer opened last.</summary>
-        private void IntoLayer()
-        {
-            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).LastOrDefault()));
-            Wait(() => (string)browser.ExecuteScript("return location.href;") != "about:blank" && (string)browser.ExecuteScript("return document.readyState;") == "complete");
-        }
-
         /// <summary>Closes the layer from its opener and waits for the opener's refresh.</summary>
         private void CloseLayer()
         {

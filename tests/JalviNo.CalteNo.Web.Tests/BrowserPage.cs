@@ -171,6 +171,20 @@ namespace JalviNo.CalteNo.Web.Tests
             });
         }
 
+        /// <summary>The grid's first row that holds the text, once there is one.</summary>
+        protected IWebElement Row(string grid, string text)
+        {
+            return Wait(() => browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).FirstOrDefault(r => r.Text.Contains(text)));
+        }
+
+        /// <summary>Into the newest dialog layer shown (of the page, or of the layer it is in), once its page has loaded.</summary>
+        protected void IntoLayer()
+        {
+            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).LastOrDefault(f => f.Displayed)));
+            Wait(() => (string)browser.ExecuteScript("return location.href;") != "about:blank" && (string)browser.ExecuteScript("return document.readyState;") == "complete"
+                && browser.FindElements(By.TagName("form")).Any());
+        }
+
         /// <summary>Clicks the second cell of the grid's row that holds the text, which chooses the row.</summary>
         protected void ChooseRow(string grid, string text)
         {

@@ -11,12 +11,6 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        private void IntoLayer()
-        {
-            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).LastOrDefault(f => f.Displayed)));
-            Wait(() => (string)browser.ExecuteScript("return document.readyState;") == "complete" && browser.FindElements(By.TagName("form")).Any());
-        }
-
         /// <summary>The box in the column of 计次商品's row whose boxes hold the item ("": the blank row).</summary>
         private IWebElement Box(string item, int column)
         {

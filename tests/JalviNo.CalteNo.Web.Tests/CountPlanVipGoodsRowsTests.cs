@@ -14,13 +14,6 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        /// <summary>Goes into the last dialog layer of the page in view.</summary>
-        private void IntoLayer()
-        {
-            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).LastOrDefault(f => f.Displayed)));
-            Wait(() => (string)browser.ExecuteScript("return document.readyState;") == "complete" && browser.FindElements(By.TagName("form")).Any());
-        }
-
         /// <summary>Closes the layer with its button and waits for the list, refreshed.</summary>
         private void CloseLayer(string button)
         {

@@ -15,13 +15,6 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        /// <summary>Goes into the last dialog layer of the page in view.</summary>
-        private void IntoLayer()
-        {
-            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).LastOrDefault(f => f.Displayed)));
-            Wait(() => (string)browser.ExecuteScript("return document.readyState;") == "complete" && browser.FindElements(By.TagName("form")).Any());
-        }
-
         /// <summary>Clicks the picker button (by its own id first: 选择分店 btnNO beside the code boxes' txtVipType_btnNO), ticks the rows of the codes in its layer and gives them back with 确定.</summary>
         private void Pick(string button, params string[] codes)
         {

@@ -16,12 +16,6 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.SwitchTo().DefaultContent();
         }
 
-        private void IntoLayer()
-        {
-            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).LastOrDefault(f => f.Displayed)));
-            Wait(() => (string)browser.ExecuteScript("return document.readyState;") == "complete" && browser.FindElements(By.TagName("form")).Any());
-        }
-
         /// <summary>会员商品: the listed gift opened by 修改 saves with its 数量 (vg_num, the entity's Int16) as read back.</summary>
         [Fact]
         public void VipGoodsModifiedGiftSaves()

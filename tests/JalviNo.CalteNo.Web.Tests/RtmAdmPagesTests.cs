@@ -17,7 +17,7 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        private IWebElement Row(string grid, string text)
+        private new IWebElement Row(string grid, string text)
         {
             return Wait(() => browser.FindElements(By.CssSelector(grid == "" ? "tr" : "[id$='" + grid + "'] tr")).FirstOrDefault(r => r.Text.Contains(text)));
         }

@@ -14,7 +14,7 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        private IWebElement Row(string grid, string text)
+        private new IWebElement Row(string grid, string text)
         {
             return Wait(() => browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).FirstOrDefault(r => r.GetAttribute("textContent").Contains(text)));
         }

@@ -16,18 +16,6 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        private IWebElement Row(string grid, string text)
-        {
-            return Wait(() => browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).FirstOrDefault(r => r.Text.Contains(text)));
-        }
-
-        /// <summary>Into the newest dialog layer shown.</summary>
-        private void IntoLayer()
-        {
-            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).LastOrDefault(f => f.Displayed)));
-            Wait(() => (string)browser.ExecuteScript("return document.readyState;") == "complete");
-        }
-
         /// <summary>A new member type saved in VipTypeInput (retail-price discount, the form's default).</summary>
         private void NewType(string id, string name, bool items = false)
         {

@@ -25,18 +25,6 @@ namespace JalviNo.CalteNo.Web.Tests
             });
         }
 
-        private IWebElement Row(string grid, string text)
-        {
-            return Wait(() => browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).FirstOrDefault(r => r.Text.Contains(text)));
-        }
-
-        /// <summary>Into the newest dialog layer of the page (or of the layer) shown.</summary>
-        private void IntoLayer()
-        {
-            browser.SwitchTo().Frame(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).LastOrDefault()));
-            Wait(() => (string)browser.ExecuteScript("return document.readyState;") == "complete");
-        }
-
         /// <summary>The values of the grid's cell boxes, once they are there.</summary>
         private string[] CellValues(string grid)
         {
