@@ -36,8 +36,9 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// A plan added under its type with an item typed in 计次商品 saves the item's 扣减次数; a list row's click chooses it for
-        /// 修改, which opens it with the 扣减次数, and for 删除, which removes it from the list.
+        /// A plan added under its type with a batch item typed in 计次商品 saves the item's 扣减次数 and 批次; a list row's click
+        /// chooses it for 修改, which opens it with the 扣减次数 and saves it again (the 批次 kept), and for 删除, which removes
+        /// it from the list.
         /// </summary>
         [Fact]
         public void CountPlanKeepsItsDeductAndItsRowIsModifiedAndDeleted()
@@ -55,21 +56,23 @@ namespace JalviNo.CalteNo.Web.Tests
             Type("txtcomsum_count", "5");
             Type("ddlValidDays", "30");
             Click(Field("btnItem"));
-            Box("", 1).SendKeys("690000000002");
-            foreach (int column in new[] { 3, 4 })
+            Box("", 1).SendKeys("690000000001");
+            foreach (string cell in new[] { "3=1", "4=1", "12=B20261201" })
             {
-                Box("690000000002", column).Clear();
-                Box("690000000002", column).SendKeys("1");
+                Box("690000000001", int.Parse(cell.Split('=')[0])).Clear();
+                Box("690000000001", int.Parse(cell.Split('=')[0])).SendKeys(cell.Split('=')[1]);
             }
             Assert.Equal("保存成功！", Press("btnInsert"));
-            Assert.Equal("1", Sql("select count(*) from t_rm_vip_storedinfo_item where server_no = 'JC53' and item_no = '690000000002' and consume_deduct = 1"));
+            Assert.Equal("1", Sql("select count(*) from t_rm_vip_storedinfo_item where server_no = 'JC53' and item_no = '690000000001' and consume_deduct = 1"));
             CloseLayer("btnClose");
 
             ChooseRow("gvItemFabric", "JC53");
             Click(Field("btnModify"));
             IntoLayer();
             Assert.Equal("JC53", Value("txtplan_no"));
-            Assert.Equal(1m, decimal.Parse(Box("690000000002", 3).GetAttribute("value")));
+            Assert.Equal(1m, decimal.Parse(Box("690000000001", 3).GetAttribute("value")));
+            Assert.Equal("保存成功！", Press("btnInsert"));
+            Assert.Equal("B20261201", Sql("select item_barcode from t_rm_vip_storedinfo_item where server_no = 'JC53'"));
             CloseLayer("btnClose");
 
             ChooseRow("gvItemFabric", "JC53");
