@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using OpenQA.Selenium;
 using Xunit;
@@ -6,7 +5,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// 营销方案查询 (6301) with its editor's import, 礼券设置's editor (3201), 礼券批量生成 (3202), and the captions of
+    /// 营销方案查询 (6301), 礼券设置's editor (3201), 礼券批量生成 (3202), and the captions of
     /// 促销商品查询 (3302) and 会员查询 (6501), in chromium on the running site (issues 52 and 53).
     /// </summary>
     public class MarketingCertificateRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
@@ -38,25 +37,6 @@ namespace JalviNo.CalteNo.Web.Tests
             ChooseRow("gvSheetQuery", "新方案");
             Assert.Equal("删除成功！", Press("btnDelete"));
             Assert.Equal("0", Sql("select count(*) from t_vip_mk_plan_master where plan_no = 'MK2612140001'"));
-        }
-
-        /// <summary>
-        /// 营销方案's editor: 导入 takes the chosen file's members, and only them (自定义营销: the first type, 新会员营销,
-        /// lists only members registered lately).
-        /// </summary>
-        [Fact]
-        public void PlanEditorImportsTheChosenFile()
-        {
-            string file = Path.Combine(Path.GetTempPath(), "h4members.txt");
-            File.WriteAllText(file, "V0002\r\n");
-            Open(root + "ProCode/Vip/VipMarkPlanInfo.aspx?operType=1&menuId=6301");
-            Click(Field("market_custom"));
-            Wait(() => !Field("ckRegisterDay").Selected);
-            Field("fileUploadItemNo").SendKeys(file);
-            Assert.Equal("导入完成,无效的会员号会自动舍弃", Press("btnImport"));
-            string members = Wait(() => Field("gvVipInfo").GetAttribute("textContent"));
-            Assert.Contains("王五", members);
-            Assert.DoesNotContain("李四", members);
         }
 
         /// <summary>礼券设置's editor: in each of its four grids, 删除 removes the clicked row.</summary>

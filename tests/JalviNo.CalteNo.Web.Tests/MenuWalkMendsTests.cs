@@ -46,7 +46,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("一号货架一层", Wait(() => Field("txtplace_name").GetAttribute("value")));
         }
 
-        /// <summary>营销方案: after 导入 on step 3 (会员筛选) that step shows, with the members under captions.</summary>
+        /// <summary>营销方案: 导入 on step 3 (会员筛选) takes the chosen file's members, and only them; that step shows again, with them under captions.</summary>
         [Fact]
         public void PlanImportStaysOnItsStep()
         {
@@ -62,6 +62,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("导入完成,无效的会员号会自动舍弃", Press("btnImport"));
             Assert.StartsWith("选择 卡号 姓名", Wait(() => Field("gvVipInfo").Displayed ? Field("gvVipInfo").Text : null));
             Assert.Contains("王五", Field("gvVipInfo").Text);
+            Assert.DoesNotContain("李四", Field("gvVipInfo").Text);
         }
     }
 }
