@@ -24,8 +24,8 @@
     <asp:HiddenField ID="HLastName" runat="server" />
     <div id="divBlocks">
     <div id="divBlock1">
-    <div><asp:CheckBox ID="chkLimitSendBranch" runat="server" Text="限制充值门店" /> <asp:Button ID="btnSBDelete" runat="server" OnClick="btnSBDelete_Click" Text="删除" /></div>
-    <div><asp:CheckBox ID="chkLimitUseBranch" runat="server" Text="限制使用门店" /> <asp:Button ID="btnUBDelete" runat="server" OnClick="btnUBDelete_Click" Text="删除" /></div>
+    <div><asp:CheckBox ID="chkLimitSendBranch" runat="server" Text="限制充值门店" /> <asp:Button ID="btnSBAdd" runat="server" Text="添加" OnClientClick="PopWindow('../../CommonPage/UCBranchNo.aspx?UCBaseType=Branch&amp;BranchCls=AllBranch&amp;PageName=Connect&amp;HidButtonID=hidSBBtnSelectNewBranch&amp;txtNO=hidNewSelBranchNo&amp;txtName=hidNewSelBranchName','dialogHeight=442px;dialogWidth=560px;title=选择机构','hidNewSelBranchNo');return false;" /> <asp:Button ID="btnSBDelete" runat="server" OnClick="btnSBDelete_Click" Text="删除" /></div>
+    <div><asp:CheckBox ID="chkLimitUseBranch" runat="server" Text="限制使用门店" /> <asp:Button ID="btnUBAdd" runat="server" Text="添加" OnClientClick="PopWindow('../../CommonPage/UCBranchNo.aspx?UCBaseType=Branch&amp;BranchCls=AllBranch&amp;PageName=Connect&amp;HidButtonID=hidUBBtnSelectNewBranch&amp;txtNO=hidNewSelBranchNo&amp;txtName=hidNewSelBranchName','dialogHeight=442px;dialogWidth=560px;title=选择机构','hidNewSelBranchNo');return false;" /> <asp:Button ID="btnUBDelete" runat="server" OnClick="btnUBDelete_Click" Text="删除" /></div>
     <tc3:GridViewEx ID="gvSBList" runat="server" AutoGenerateColumns="False" OnBind="gvSBList_Bind" data-rowid="hidSBSelectRowID">
         <Columns>
             <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="充值门店" />
