@@ -190,6 +190,7 @@ public class ProCode_Bas_UpdateItemList : BasePage
     protected void lbItem_no_Click(object sender, System.EventArgs e)
     {
         index = gvOrderList.CurrentPageIndex;
+        OpenItemEditor("修改商品", "type=3&item_no=" + Uri.EscapeDataString(((LinkButton)sender).Text.Trim()));
 
     }
 
@@ -202,6 +203,7 @@ public class ProCode_Bas_UpdateItemList : BasePage
     protected void btnModify_Click(object sender, System.EventArgs e)
     {
         index = gvOrderList.CurrentPageIndex;
+        OpenItemEditor("修改商品", "type=3&item_no=" + Uri.EscapeDataString(hidItemN0.Text.Split(',')[0].Trim()));
     }
 
     protected void btnDelete_Click(object sender, System.EventArgs e)
@@ -220,25 +222,30 @@ public class ProCode_Bas_UpdateItemList : BasePage
 
     protected void btnInsert_Click(object sender, EventArgs e)
     {
+        string query = "type=1";
         if (this.TVItemType.SelectedNode != null)
         {
             if (this.ddlTreeSelect.SelectedValue == "0")
             {
                 string item_clsno = this.TVItemType.SelectedNode.Value.Trim();
                 string item_clsname = this.TVItemType.SelectedNode.Text.Substring(this.TVItemType.SelectedNode.Text.IndexOf("]") + 1).Trim();
+                query += "&item_clsno=" + Uri.EscapeDataString(item_clsno) + "&item_clsname=" + Uri.EscapeDataString(item_clsname);
             }
             else if (this.ddlTreeSelect.SelectedValue == "1")
             {
                 string item_brand = this.TVItemType.SelectedNode.Value.Trim();
                 string item_brandname = this.TVItemType.SelectedNode.Text.Substring(this.TVItemType.SelectedNode.Text.IndexOf("]") + 1).Trim();
+                query += "&item_brand=" + Uri.EscapeDataString(item_brand) + "&brand_name=" + Uri.EscapeDataString(item_brandname);
             }
             else
             {
                 string item_clsno = this.TVItemType.SelectedNode.Value.Trim();
                 string item_clsname = this.TVItemType.SelectedNode.Text.Substring(this.TVItemType.SelectedNode.Text.IndexOf("]") + 1).Trim();
+                query += "&main_supcust=" + Uri.EscapeDataString(item_clsno) + "&supcust_name=" + Uri.EscapeDataString(item_clsname);
             }
         }
         index = gvOrderList.CurrentPageIndex;
+        OpenItemEditor("新增商品", query);
     }
 
     protected void btnQuery_Click(object sender, EventArgs e)
@@ -269,6 +276,16 @@ public class ProCode_Bas_UpdateItemList : BasePage
     protected void btnCopy_Click(object sender, EventArgs e)
     {
         index = gvOrderList.CurrentPageIndex;
+        OpenItemEditor("复制新增商品", "type=2&item_no=" + Uri.EscapeDataString(hidItemN0.Text.Split(',')[0].Trim()));
+    }
+
+    /// <summary>
+    /// Opens the item editor in a layer with the query (its save rights are those of 新增商品, 1106); once the layer
+    /// closes, btnRefresh queries the list again on its page.
+    /// </summary>
+    private void OpenItemEditor(string title, string query)
+    {
+        RegisterJs("OpenInsertWindow3('" + title + "','BasItemImput.aspx?CommPage=1&menuId=1106&" + HttpUtility.JavaScriptStringEncode(query) + "',680,500);document.getElementById('" + btnRefresh.ClientID + "').click();", this.Page);
     }
 
     protected void btnSet_Click(object sender, EventArgs e)
