@@ -195,9 +195,11 @@ namespace EVMETOR.ISHOP4.BLL
                 Val(dic, "cert_code"), Val(dic, "Limit_GoodsType"));
         }
 
+        /// <summary>The goods of the imported numbers (importedItems, "a','b" as the page joins them) that exist and are on sale (sale_flag not 1 停售 / 2 淘汰), as code_id/code_name.</summary>
         public DataTable GetLimitImportedItems(Dictionary<string, string> dic, object dataGrant)
         {
-            return GetLimitGoodsList(dic);
+            var ps = new List<SqlParameter>();
+            return DAL.DBHelper.GetData("select item_no as code_id, item_name as code_name from t_bd_item_info where isnull(sale_flag, '0') not in ('1', '2') and item_no in (" + RmSql.In("i", Val(dic, "importedItems").Split(new[] { "','" }, StringSplitOptions.RemoveEmptyEntries).Select(n => n.Replace("''", "'")), ps) + ") order by item_no", ps.ToArray());
         }
 
         public DataTable GetLimitServerList(Dictionary<string, string> dic)
@@ -205,7 +207,7 @@ namespace EVMETOR.ISHOP4.BLL
             return RmSql.Query("select s.code_id, isnull(i.server_name, s.code_id) as code_name from t_rm_giftcert_server s left join t_rm_vip_storedinfo i on i.server_no = s.code_id where s.cert_code = @p0 order by s.code_id", Val(dic, "cert_code"));
         }
 
-        /// <summary>The goods (I/N), class (C) or brand (B) exists (goods in sale).</summary>
+        /// <summary>The goods (I/N) exists and is on sale (sale_flag not 1 停售 / 2 淘汰); the class (C) or brand (B) exists and is a top one (no parent).</summary>
         public bool ExistGoods(string codeId, string goodsType)
         {
             return GetGoodsClsBrandInfo(codeId, goodsType, "", "").Rows.Count > 0;
@@ -215,9 +217,9 @@ namespace EVMETOR.ISHOP4.BLL
         {
             switch (goodsType)
             {
-                case "C": return RmSql.Query("select item_clsno as code_id, item_clsname as code_name from t_bd_item_cls where item_clsno = @p0", codeId);
-                case "B": return RmSql.Query("select item_brand as code_id, item_brandname as code_name from t_bd_item_brand where item_brand = @p0", codeId);
-                default: return RmSql.Query("select item_no as code_id, item_name as code_name from t_bd_item_info where (item_no = @p0 or item_subno = @p0) and isnull(status, '1') not in ('3', '4')", codeId);
+                case "C": return RmSql.Query("select item_clsno as code_id, item_clsname as code_name from t_bd_item_cls where item_clsno = @p0 and isnull(cls_parent, '') = ''", codeId);
+                case "B": return RmSql.Query("select item_brand as code_id, item_brandname as code_name from t_bd_item_brand where item_brand = @p0 and isnull(brand_parent, '') = ''", codeId);
+                default: return RmSql.Query("select item_no as code_id, item_name as code_name from t_bd_item_info where (item_no = @p0 or item_subno = @p0) and isnull(sale_flag, '0') not in ('1', '2')", codeId);
             }
         }
 

@@ -81,9 +81,9 @@
     <br /><tc3:GridViewEx ID="gvUBList" runat="server" data-rowid="hidUBSelectRowID" OnBind="gvUBList_Bind" OnCellEdit="gvUBList_CellEdit" AutoGenerateColumns="False"><Columns><tc3:EditCellField ColName="branch_no" DataField="branch_no" HeaderText="门店编码" /><tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="门店名称" /><tc3:EditCellField ColName="share_rate" DataField="share_rate" HeaderText="分摊值" /></Columns></tc3:GridViewEx>
     <br /><asp:CheckBox ID="chkLimitGoods" runat="server" Text="限定使用商品范围" />
     <asp:Label ID="Label1" runat="server"></asp:Label>
-    导入商品：<asp:FileUpload ID="fileUploadItemNo" runat="server" />
+    导入商品：<asp:FileUpload ID="fileUploadItemNo" runat="server" onchange="takeFileName(this, 'hideFileName')" />
     <input type="text" id="hideFileName" runat="server" style="display: none" />
-    商品范围：<asp:RadioButtonList ID="radLimitGoods" runat="server" OnSelectedIndexChanged="radLimitGoods_SelectedIndexChanged" AutoPostBack="True" />
+    商品范围：<asp:RadioButtonList ID="radLimitGoods" runat="server" OnSelectedIndexChanged="radLimitGoods_SelectedIndexChanged" AutoPostBack="True"><asp:ListItem Value="I">商品</asp:ListItem><asp:ListItem Value="C">类别</asp:ListItem><asp:ListItem Value="B">品牌</asp:ListItem></asp:RadioButtonList>
     <asp:Button ID="btnGoodsImport" runat="server" OnClick="btnGoodsImport_Click" Text="导入" />
     <asp:Button ID="btnGoodsAdd" runat="server" OnClick="btnGoodsAdd_Click" Text="新增" />
     <asp:Button ID="btnGoodsDelete" runat="server" OnClick="btnGoodsDelete_Click" Text="删除" />
