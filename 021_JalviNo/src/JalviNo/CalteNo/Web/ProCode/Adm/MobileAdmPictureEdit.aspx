@@ -10,15 +10,18 @@
     <asp:Label ID="lblTitle" runat="server"></asp:Label>
     <div>名称：<asp:TextBox ID="txtName" runat="server" /></div>
     <div>排序：<asp:TextBox ID="txtSort" runat="server" /></div>
-    <div>位置：<asp:DropDownList ID="ddlPosition" runat="server" /></div>
+    <div>位置：<asp:DropDownList ID="ddlPosition" runat="server">
+        <asp:ListItem Value="1">图片轮播</asp:ListItem>
+        <asp:ListItem Value="2">Banner</asp:ListItem>
+        <asp:ListItem Value="3">LOGO</asp:ListItem>
+    </asp:DropDownList></div>
     <asp:Label ID="Label1" runat="server"></asp:Label>
     <asp:Image ID="img_UpPic" runat="server" />
     <div>图片路径：<asp:TextBox ID="txtPath" runat="server" /></div>
     <asp:FileUpload ID="fud_UpPic" runat="server" />
-    <asp:Button ID="btnUpPic" runat="server" Text="上传图片" />
+    <asp:Button ID="btnUpPic" runat="server" OnClick="btnUpLogoPic_Click" Text="上传图片" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnClose" runat="server" OnClick="btnClose_Click" Text="关闭" />
-    <asp:Button ID="btnUpLogoPic" runat="server" OnClick="btnUpLogoPic_Click" Text="上传Logo" />
 </form>
 </body>
 </html>
