@@ -115,13 +115,12 @@ namespace EVMETOR.ISHOP4.BLL
                 P("@no", (combItemNo ?? "").Trim()));
         }
 
-        /// <summary>The combinations by component, combined item and kind (each "" for all), one page.</summary>
+        /// <summary>The combined items by component, combined item and kind (each "" for all), one page; the list's item_no is the combined item.</summary>
         public void SelectQurey(string itemNo, string combItemNo, string itemType, PagingBase page)
         {
-            PagingHelper.Fill(page, "SELECT c.comb_item_no, m.item_name AS comb_item_name, m.combine_sta, c.item_no, i.item_name, i.unit_no, c.item_qty, i.sale_price"
-                + " FROM t_bd_item_combsplit c LEFT JOIN t_bd_item_info m ON m.item_no = c.comb_item_no LEFT JOIN t_bd_item_info i ON i.item_no = c.item_no"
-                + " WHERE c.comb_item_no LIKE @comb AND c.item_no LIKE @item AND (@type = '' OR m.combine_sta = @type)",
-                "comb_item_no, item_no", P("@comb", (combItemNo ?? "").Trim() + "%"), P("@item", (itemNo ?? "").Trim() + "%"), P("@type", (itemType ?? "").Trim()));
+            PagingHelper.Fill(page, "SELECT m.item_no, m.item_name, m.combine_sta, m.unit_no, m.sale_price FROM t_bd_item_info m"
+                + " WHERE m.item_no IN (SELECT c.comb_item_no FROM t_bd_item_combsplit c WHERE c.comb_item_no LIKE @comb AND c.item_no LIKE @item) AND (@type = '' OR m.combine_sta = @type)",
+                "item_no", P("@comb", (combItemNo ?? "").Trim() + "%"), P("@item", (itemNo ?? "").Trim() + "%"), P("@type", (itemType ?? "").Trim()));
         }
 
         /// <summary>Replaces the components of a combined item with the grid's rows (item_no, item_qty).</summary>

@@ -322,7 +322,7 @@ namespace EVMETOR.ISHOP4.BLL
             }
             if (!string.IsNullOrEmpty(where.SupcustNo))
             {
-                sql += " and m.supcust_no = @supcust_no";
+                sql += " and m." + (table == "t_fm_recpay_fl_master" ? "customer_no" : "supcust_no") + " = @supcust_no";
                 param.Add(new SqlParameter("@supcust_no", where.SupcustNo));
             }
             if (where.OrderStatus.HasValue)

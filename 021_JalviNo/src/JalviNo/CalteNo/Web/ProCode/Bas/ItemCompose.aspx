@@ -18,13 +18,10 @@
     商品类型：<asp:DropDownList ID="ddlItemType" runat="server"><asp:ListItem Value="">全部</asp:ListItem><asp:ListItem Value="1">捆绑商品</asp:ListItem><asp:ListItem Value="2">制单拆分</asp:ListItem><asp:ListItem Value="3">制单组合</asp:ListItem></asp:DropDownList>
     <asp:Image ID="Image4" runat="server" />
     <tc3:GridViewEx ID="gvSheetQuery" runat="server" AutoGenerateColumns="false" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound" data-selbox="hidSheet_No" data-selcol="0"><Columns>
-        <tc3:BoundFieldEx ColName="comb_item_no" DataField="comb_item_no" HeaderText="组合商品货号" />
-        <tc3:BoundFieldEx ColName="comb_item_name" DataField="comb_item_name" HeaderText="组合商品名称" />
-        <tc3:BoundFieldEx ColName="combine_sta" DataField="combine_sta" HeaderText="商品类型" />
         <tc3:HyperLinkFieldEx ColName="item_no" DataTextField="item_no" HeaderText="货号" />
         <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="品名" />
+        <tc3:BoundFieldEx ColName="combine_sta" DataField="combine_sta" HeaderText="商品类型" />
         <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
-        <tc3:BoundFieldEx ColName="item_qty" DataField="item_qty" HeaderText="数量" />
         <tc3:BoundFieldEx ColName="sale_price" DataField="sale_price" HeaderText="零售价" />
     </Columns></tc3:GridViewEx>
     <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -39,7 +36,7 @@
     </Columns></tc3:GridViewEx>
     <asp:Button ID="btnSelectRow" runat="server" OnClick="btnSelectRow_Click" Text="btnSelectRow" Style="display: none" />
     <script type="text/javascript">
-        /* A row's click (data-selbox puts its comb_item_no in hidSheet_No) shows that combination's items (btnSelectRow). */
+        /* A row's click (data-selbox puts its item_no, the combined item, in hidSheet_No) shows that combination's items (btnSelectRow). */
         document.addEventListener('click', function (ev) {
             var grid = _el('gvSheetQuery');
             if (grid && grid.contains(ev.target) && ev.target.closest('tr.row-on') && ev.target.tagName !== 'A') _el('btnSelectRow').click();
