@@ -125,6 +125,7 @@ namespace JalviNo.CalteNo.Web.Tests
         [Fact]
         public void ItemElementRowLoadsItsComponentsWhichAreSavedAndCopied()
         {
+            Sql("update t_bd_item_info set combine_sta = 'A' where item_no = '690000000004'");
             Open(root + "ProCode/Bas/ItemElementSetInput.aspx?menuId=1104&item_no=690000000004");
             browser.ExecuteScript("_el('hidItems').value = '690000000001,690000000002'; _el('btnSelectAll').click();");
             Rows("gvStandard", "牙刷");

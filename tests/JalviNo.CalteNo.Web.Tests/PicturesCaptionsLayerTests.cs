@@ -41,9 +41,10 @@ namespace JalviNo.CalteNo.Web.Tests
         public void PickerInANarrowerLayerShowsItsLeftEdge()
         {
             Sql("insert into t_bd_item_element (comb_item_no, item_no, branch_no, item_qty) values ('690000000004', '690000000001', 'ALL', 1)");
+            Sql("update t_bd_item_info set combine_sta = 'A' where item_no = '690000000004'");
             Open(root + "ProCode/Bas/ItemElementSet.aspx?menuId=1104");
             Click(Field("btnQuery"));
-            Click(Wait(() => browser.FindElements(OpenQA.Selenium.By.LinkText("690000000001")).FirstOrDefault()));
+            Click(Wait(() => browser.FindElements(OpenQA.Selenium.By.LinkText("690000000004")).FirstOrDefault()));
             browser.SwitchTo().Frame(Wait(() => browser.FindElements(OpenQA.Selenium.By.CssSelector(".dlg-box iframe")).FirstOrDefault()));
             Click(Wait(() => Field("btnItems")));
             Assert.True(Wait(() => (bool)browser.ExecuteScript("var b = document.querySelector('.dlg-box'); return !!b && b.getBoundingClientRect().left >= 0;")));

@@ -41,12 +41,12 @@ namespace EVMETOR.ISHOP4.BLL
             return dt.Rows.Count > 0 || branch == AllBranches ? dt : SelectOrderMessage(combItemNo);
         }
 
-        /// <summary>The mixed-sale items (those holding the text in number or name) with their elements, one page.</summary>
+        /// <summary>The mixed-sale items (combine_sta A, holding the text in number or name), each with its elements where it has them, one page.</summary>
         public void SelectQurey(string itemNo, PagingBase page)
         {
-            PagingHelper.Fill(page, "SELECT e.comb_item_no, m.item_name AS comb_item_name, e.branch_no, e.item_no, i.item_name, i.unit_no, e.item_qty"
-                + " FROM t_bd_item_element e LEFT JOIN t_bd_item_info m ON m.item_no = e.comb_item_no LEFT JOIN t_bd_item_info i ON i.item_no = e.item_no"
-                + " WHERE e.comb_item_no LIKE @text OR m.item_name LIKE @text", "comb_item_no, branch_no, item_no", P("@text", "%" + (itemNo ?? "").Trim() + "%"));
+            PagingHelper.Fill(page, "SELECT m.item_no AS comb_item_no, m.item_name AS comb_item_name, e.branch_no, m.item_no, e.item_no AS element_no, i.item_name, i.unit_no, e.item_qty"
+                + " FROM t_bd_item_info m LEFT JOIN t_bd_item_element e ON e.comb_item_no = m.item_no LEFT JOIN t_bd_item_info i ON i.item_no = e.item_no"
+                + " WHERE m.combine_sta = @sta AND (m.item_no LIKE @text OR m.item_name LIKE @text)", "comb_item_no, branch_no, element_no", P("@text", "%" + (itemNo ?? "").Trim() + "%"), P("@sta", "A"));
         }
 
         private static IEnumerable<KeyValuePair<string, SqlParameter[]>> Replace(string combItemNo, string branchNo, DataTable elements)

@@ -25,10 +25,10 @@
     <asp:Button ID="btnReSet" runat="server" OnClick="btnReSet_Click" Text="重算" />
     <asp:Image ID="Image4" runat="server" />
     <tc3:GridViewEx ID="gvSheetQuery" runat="server" data-selbox="hidSheet_No" data-selcol="0" data-selbtn="btnSelectRow" AutoGenerateColumns="false" OnBind="gvSheetQuery_Bind" OnRowDataBound="gvSheetQuery_RowDataBound"><Columns>
-        <tc3:BoundFieldEx ColName="comb_item_no" DataField="comb_item_no" HeaderText="主商品货号" />
+        <tc3:HyperLinkFieldEx ColName="item_no" DataTextField="item_no" HeaderText="主商品货号" />
         <tc3:BoundFieldEx ColName="comb_item_name" DataField="comb_item_name" HeaderText="主商品名称" />
         <tc3:BoundFieldEx ColName="branch_no" DataField="branch_no" HeaderText="机构编号" />
-        <tc3:HyperLinkFieldEx ColName="item_no" DataTextField="item_no" HeaderText="成分货号" />
+        <tc3:BoundFieldEx ColName="element_no" DataField="element_no" HeaderText="成分货号" />
         <tc3:BoundFieldEx ColName="item_name" DataField="item_name" HeaderText="成分品名" />
         <tc3:BoundFieldEx ColName="unit_no" DataField="unit_no" HeaderText="单位" />
         <tc3:BoundFieldEx ColName="item_qty" DataField="item_qty" HeaderText="数量" />
