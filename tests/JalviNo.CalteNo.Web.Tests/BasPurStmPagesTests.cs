@@ -28,14 +28,6 @@ namespace JalviNo.CalteNo.Web.Tests
             }));
         }
 
-        /// <summary>Runs the step, which posts the page back, and waits until the page is loaded again.</summary>
-        private void Reloads(System.Action step)
-        {
-            browser.ExecuteScript("window.notPosted = true;");
-            step();
-            Assert.True(Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';")));
-        }
-
         /// <summary>Closes the layer from its opener and waits for the opener's refresh.</summary>
         private void CloseLayer()
         {

@@ -154,6 +154,14 @@ namespace JalviNo.CalteNo.Web.Tests
             Field(id).SendKeys(text);
         }
 
+        /// <summary>Runs the step, which posts the page back, and waits until the page is loaded again.</summary>
+        protected void Reloads(System.Action step)
+        {
+            browser.ExecuteScript("window.notPosted = true;");
+            step();
+            Assert.True(Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';")));
+        }
+
         /// <summary>Clicks the button and gives the alert it shows.</summary>
         protected string Press(string id)
         {

@@ -34,8 +34,7 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             Sql("INSERT INTO t_bd_branch_info (branch_no, branch_name, trade_type, branch_clsno, display_flag) VALUES ('0002', '二号店', '1', '0101', '1')");
             Open(root + "ProCode/Vip/JCPlan.aspx?menuId=6304");
-            browser.ExecuteScript("window.notPosted = true; arguments[0].click();", Wait(() => Field("TVItemType").FindElements(By.TagName("a")).FirstOrDefault(a => a.Text == "[01]洗护计次")));
-            Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';"));
+            Reloads(() => Click(Wait(() => Field("TVItemType").FindElements(By.TagName("a")).FirstOrDefault(a => a.Text == "[01]洗护计次"))));
             Click(Field("btnInsert"));
             IntoLayer();
             Type("txtplan_no", "JC56");

@@ -44,8 +44,7 @@ namespace JalviNo.CalteNo.Web.Tests
         public void CountPlanKeepsItsDeductAndItsRowIsModifiedAndDeleted()
         {
             Open(root + "ProCode/Vip/JCPlan.aspx?menuId=6304");
-            browser.ExecuteScript("window.notPosted = true; arguments[0].click();", Wait(() => Field("TVItemType").FindElements(By.TagName("a")).FirstOrDefault(a => a.Text == "[52]美容计次")));
-            Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';"));
+            Reloads(() => Click(Wait(() => Field("TVItemType").FindElements(By.TagName("a")).FirstOrDefault(a => a.Text == "[52]美容计次"))));
             Click(Field("btnInsert"));
             IntoLayer();
             Type("txtplan_no", "JC53");

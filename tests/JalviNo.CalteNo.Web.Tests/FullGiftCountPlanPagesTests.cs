@@ -112,8 +112,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("增加成功!", Wait(() => Alert()));
 
             Open(root + "ProCode/Vip/JCPlan.aspx?menuId=6304");
-            browser.ExecuteScript("window.notPosted = true; arguments[0].click();", Wait(() => Field("TVItemType").FindElements(By.TagName("a")).FirstOrDefault(a => a.Text == "[06]足浴计次")));
-            Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';"));
+            Reloads(() => Click(Wait(() => Field("TVItemType").FindElements(By.TagName("a")).FirstOrDefault(a => a.Text == "[06]足浴计次"))));
             Click(Field("btnInsert"));
             IntoLayer();
             Assert.Equal(new[] { "洗护", "理疗" }, browser.FindElements(By.CssSelector("#ddlServerId option")).Select(o => o.Text).ToArray());

@@ -18,9 +18,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Open(root + "ProCode/Bas/BasItemImput.aspx?type=1&menuId=1106");
             if (mixed)
             {
-                browser.ExecuteScript("window.notPosted = true;");
-                Field("ddlItemType").FindElement(By.CssSelector("option[value='A']")).Click();
-                Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';"));
+                Reloads(Field("ddlItemType").FindElement(By.CssSelector("option[value='A']")).Click);
             }
             Field("txtItemNo").SendKeys(itemNo);
             Field("txtItemName").SendKeys(name);

@@ -14,19 +14,11 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
-        /// <summary>Clicks the element, which posts the page back, and waits until the page is loaded again.</summary>
-        private void Reloads(IWebElement element)
-        {
-            browser.ExecuteScript("window.notPosted = true;");
-            element.Click();
-            Assert.True(Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';")));
-        }
-
         /// <summary>Clicks the cell of the grid's row holding the text (the row is chosen), then 删除.</summary>
         private void DeleteRow(string grid, string text, int cell, string button)
         {
             browser.FindElements(By.CssSelector("[id$='" + grid + "'] tr")).First(r => r.Text.Contains(text)).FindElements(By.TagName("td"))[cell].Click();
-            Reloads(Field(button));
+            Reloads(Field(button).Click);
         }
 
         /// <summary>
@@ -42,7 +34,7 @@ namespace JalviNo.CalteNo.Web.Tests
             DeleteRow("gvStandard", "矿泉水", 2, "btnDeleteRow");
             Assert.DoesNotContain("矿泉水", Rows("gvStandard", "牙刷"));
             browser.FindElements(By.CssSelector("[id$='gvStandard'] input[type=text]")).Last().SendKeys(Keys.Control + "a" + Keys.Null + "2");
-            Reloads(Field("txtItemName"));
+            Reloads(Field("txtItemName").Click);
             Assert.Equal("保存成功！", Press("btnSave"));
             Assert.Equal("690000000002/2", Sql("select max(item_no) + '/' + cast(cast(sum(item_qty) as int) as varchar) from t_bd_item_combsplit where comb_item_no = '690000000005'"));
             AssertNoScriptError();
@@ -66,8 +58,8 @@ namespace JalviNo.CalteNo.Web.Tests
         public void SupplierSaleWayReachesItsItems()
         {
             Open(root + "ProCode/Pur/SupplierInput.aspx?menuId=2102&item_no=0001&supFlag=S&type=3&Refreshid=");
-            Reloads(Field("ddlSaleWay").FindElement(By.CssSelector("option[value='B']")));
-            Reloads(Field("ddlCheckOutFlag").FindElement(By.CssSelector("option[value='2']")));
+            Reloads(Field("ddlSaleWay").FindElement(By.CssSelector("option[value='B']")).Click);
+            Reloads(Field("ddlCheckOutFlag").FindElement(By.CssSelector("option[value='2']")).Click);
             Type("txtCheckOutDay", "30");
             Assert.Equal("保存成功!", Press("btnSave"));
             Assert.Equal("B", Sql("select item_sup_flag from t_bd_item_info where item_no = '690000000002'"));
@@ -98,7 +90,7 @@ namespace JalviNo.CalteNo.Web.Tests
             DeleteRow("gvItemList", "苹果", 2, "btDelCustomerPrice");
             Assert.DoesNotContain("苹果", Rows("gvItemList", "矿泉水"));
             browser.FindElement(By.CssSelector("[id$='gvItemList'] input[type=text]")).SendKeys(Keys.Control + "a" + Keys.Null + "2");
-            Reloads(Field("txtSupName"));
+            Reloads(Field("txtSupName").Click);
             Assert.Equal("保存成功!", Press("btnSave"));
             Assert.Equal("690000000001/2", Sql("select max(item_no) + '/' + cast(cast(sum(appointed_price) as int) as varchar) from t_bd_supcust_item where supcust_no = 'C9101'"));
             AssertNoScriptError();
