@@ -3460,7 +3460,7 @@ public partial class ProCode_SheetDetailPage : System.Web.UI.MasterPage
                 case "SaveAndNewSheet":
                     if (SaveSheet(ref retMsg))
                     {
-                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "NewSheet", "GoToNewSheet('" + retMsg + "')", true);
+                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "NewSheet", "GoToNewSheet('" + retMsg + "');", true);
                     }
                     else
                     {
@@ -3476,7 +3476,7 @@ public partial class ProCode_SheetDetailPage : System.Web.UI.MasterPage
                         }
                         if (SheetModel.TransNO != "CR" && SheetModel.TransNO != "SO" && PubClass.GetSystemValue("Prompt_approve") != "0")
                         {
-                            ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "AlertApprove('" + retMsg + "')", true);
+                            ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "AlertApprove('" + retMsg + "');", true);
                         }
                         else
                         {
@@ -3484,11 +3484,11 @@ public partial class ProCode_SheetDetailPage : System.Web.UI.MasterPage
                             {
                                 if (PubClass.GetSystemValue("Prompt_approve") != "0")
                                 {
-                                    ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "AlertApprove('" + retMsg + "')", true);
+                                    ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "AlertApprove('" + retMsg + "');", true);
                                 }
                                 else
                                 {
-                                    ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "TotSumAmt('" + retMsg + "')", true);
+                                    ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "TotSumAmt('" + retMsg + "');", true);
                                 }
                             }
                             else
@@ -3504,7 +3504,7 @@ public partial class ProCode_SheetDetailPage : System.Web.UI.MasterPage
                     break;
                 case "SaveAndReturn":
                     if (SaveSheet(ref retMsg))
-                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "ReturnHome", "GoToSheetQurey('" + retMsg + "')", true);
+                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "ReturnHome", "GoToSheetQurey('" + retMsg + "');", true);
                     else
                         BasePage.Alert(retMsg, this.Page);
                     break;
@@ -3589,7 +3589,7 @@ public partial class ProCode_SheetDetailPage : System.Web.UI.MasterPage
                     }
                     else if (SheetModel.TransNO == ("SO") || SheetModel.TransNO == ("RI"))
                     {
-                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "SalePayment('" + retMsg + "')", true);
+                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "SalePayment('" + retMsg + "');", true);
                     }
                     else
                     {
@@ -3599,7 +3599,7 @@ public partial class ProCode_SheetDetailPage : System.Web.UI.MasterPage
                 case "SaveAndApproveSheet":
                     retMsg = string.Empty;
                     if (SaveSheet(ref retMsg))
-                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "ReturnHome", "GoToApproveSheet('" + retMsg + "')", true);
+                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "ReturnHome", "GoToApproveSheet('" + retMsg + "');", true);
                     else
                         BasePage.Alert(retMsg, this.Page);
                     break;
