@@ -486,7 +486,8 @@ function WdatePicker(input, format) {
 }
 
 /* A sheet after its save: the message, then the sheet list (hidReturnUrl), a new sheet (hidNewUrl), or its
-   approval (btnApprove; asked first after a plain save). */
+   approval (btnApprove; asked first after a plain save). Without a message: the sheet masters' 新增 and 返回, and
+   返回 of the editors that keep hidReturnUrl (ItemComposeInput). */
 function GoToSheetQurey(msg) {
     if (msg) alert(msg);
     location.href = _el('hidReturnUrl').value;

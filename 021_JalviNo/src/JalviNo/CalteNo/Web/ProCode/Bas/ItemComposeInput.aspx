@@ -12,7 +12,7 @@
     <button type="button" id="btnItems" runat="server" onclick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&amp;HidButtonID=btnSelectAll','dialogWidth=800px;dialogHeight=480px;title=商品选择','hidItems')">选择商品</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="GoToSheetQurey()">返回</button>
     <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">查询</button>
     <asp:Button ID="ctl00_btnGoServer" runat="server" OnClick="ctl00_btnGoServer_click" Text="ctl00_btnGoServer" Style="display: none" />
     <asp:TextBox ID="hidReturnUrl" runat="server" Style="display: none" />
