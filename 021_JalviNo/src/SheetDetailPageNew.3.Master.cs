@@ -61,7 +61,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                     {
                         // strMessage is placed inside single quotes in the script, so it must not
                         // contain an unescaped quote.
-                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "NewSheet", "GoToNewSheet('" + strMessage + "');", true);
+                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "NewSheet", "GoToNewSheet('" + strMessage + "')", true);
                     }
                     else
                     {
@@ -88,7 +88,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                         // the next branch.
                         if (SheetModel.TransNO != "CR" && SheetModel.TransNO != "YP" && SheetModel.TransNO != "SO" && PubClass.GetSystemValue("Prompt_approve") != "0")
                         {                          
-                            ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "AlertApprove('" + strMessage + "');", true);
+                            ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "AlertApprove('" + strMessage + "')", true);
                         }
                         else if (SheetModel.TransNO == "SO")
                         {
@@ -97,11 +97,11 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                             // of AlertApprove.
                             if (PubClass.GetSystemValue("Prompt_approve") != "0")
                             {
-                                ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "AlertApprove('" + strMessage + "');", true);
+                                ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "AlertApprove('" + strMessage + "')", true);
                             }
                             else
                             {
-                               ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "TotSumAmt('" + strMessage + "');", true);
+                               ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "TotSumAmt('" + strMessage + "')", true);
                            }
                         }
                         else
@@ -117,7 +117,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                 case "SaveAndReturn":
                     if (SaveSheet(ref strMessage))
                     {
-                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "ReturnHome", "GoToSheetQurey('" + strMessage + "');", true);
+                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "ReturnHome", "GoToSheetQurey('" + strMessage + "')", true);
                     }
                     else
                     {
@@ -127,7 +127,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                 case "DeleteSheet":
                     if (DeleteSheet(ref strMessage))
                     {
-                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "NewSheet", "GoToNewSheet('" + strMessage + "');", true);
+                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "NewSheet", "GoToNewSheet('" + strMessage + "')", true);
                     }
                     else
                     {
@@ -240,7 +240,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                             mInfo.Invoke(CPHSheetMaster.Page, null);
                         }
                         // SO and RI both continue to SalePayment with the approval message.
-                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "SalePayment('" + strMessage + "');", true);
+                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "SalePayment('" + strMessage + "')", true);
                     }
                     else if (SheetModel.TransNO == "PI" || SheetModel.TransNO == "RO")
                     {
@@ -254,12 +254,12 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                         else
                         {
                             BasePage.Alert(strMessage, Page);
-                            ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "PurchasePayment();", true);
+                            ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "PurchasePayment()", true);
                         }
                     }
                     else if (SheetModel.TransNO == "RI")
                     {
-                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "AddFmRec('" + strMessage + "');", true);
+                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "Prompt_approve", "AddFmRec('" + strMessage + "')", true);
                     }
                     else
                     {
@@ -273,7 +273,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                     strMessage = string.Empty;
                     if (SaveSheet(ref strMessage))
                     {
-                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "ReturnHome", "GoToApproveSheet('" + strMessage + "');", true);
+                        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "ReturnHome", "GoToApproveSheet('" + strMessage + "')", true);
                     }
                     else
                     {
