@@ -2309,6 +2309,11 @@ public partial class ProCode_SheetDetailPage : System.Web.UI.MasterPage
 
             gvSheet.CurrentPageIndex = pageCount - 1;
             gvSheet.DataTableBing();
+            // the grid stand-in (025) shows only the rows it is given: the page gets its blank rows to type into here
+            DataTable pageRows = gvSheet.DtSource;
+            for (int i = pageRows.Rows.Count; i < gvSheet.PageSize; i++)
+                pageRows.Rows.Add(pageRows.NewRow());
+            gvSheet.DtSource = pageRows;
         }
 
         return true;

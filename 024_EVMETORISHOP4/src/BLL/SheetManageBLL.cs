@@ -531,7 +531,7 @@ namespace EVMETOR.ISHOP4.BLL
 
         /// <summary>
         /// Writes the grid's page into the lines being edited: each row's columns that the detail table has,
-        /// by item (by row number where the lines are no items); deleted rows are removed.
+        /// by item (by row number where the lines are no items, else by flow_id, a row without one being added); deleted rows are removed.
         /// </summary>
         public bool PageUpdate(SheetBase sheet, DataTable pageData)
         {
@@ -542,7 +542,8 @@ namespace EVMETOR.ISHOP4.BLL
             }
             string table = DetailTable(sheet.TransNO);
             var all = Columns(table);
-            string key = all.Contains("item_no") ? "item_no" : "row_id";
+            // lines that are no items and have no row number (返利单's t_fm_recpay_fl_detail) are known by their flow_id
+            string key = all.Contains("item_no") ? "item_no" : all.Contains("row_id") ? "row_id" : "flow_id";
             if (!pageData.Columns.Contains(key))
             {
                 return true;
@@ -559,6 +560,12 @@ namespace EVMETOR.ISHOP4.BLL
                 }
                 if (row[key] == DBNull.Value || Convert.ToString(row[key]).Trim().Length == 0 || columns.Count == 0)
                 {
+                    // a line typed into a blank row of lines known by their flow_id is added
+                    if (key == "flow_id" && columns.Any(c => row[c] != DBNull.Value))
+                    {
+                        statements.Add(Statement("insert into " + table + " (sheet_no, " + string.Join(", ", columns) + ") values (@sheet_no, " + string.Join(", ", columns.Select((c, i) => "@v" + i)) + ")",
+                            columns.Select((c, i) => new SqlParameter("@v" + i, row[c])).Concat(new[] { new SqlParameter("@sheet_no", sheet.TempSheetNo) }).ToArray()));
+                    }
                     continue;
                 }
                 var param = columns.Select((c, i) => new SqlParameter("@v" + i, row[c] is string && (string)row[c] == string.Empty && pageData.Columns[c].DataType != typeof(string) ? DBNull.Value : row[c])).ToList();
