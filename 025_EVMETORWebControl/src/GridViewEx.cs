@@ -44,6 +44,8 @@ namespace EVMETOR.WebControl
         private bool _editStopped;
         // DtSource set since the grid last bound (a page's query, sort or paging handler that sets it outside DataTableBing)
         private bool _sourcePending;
+        // BindSource is binding (it sets RowCount itself)
+        private bool _bindingSource;
 
         public GridViewEx()
         {
@@ -66,7 +68,7 @@ namespace EVMETOR.WebControl
             set { ViewState["CurrentPageIndex"] = value; }
         }
 
-        /// <summary>All rows of the result. Set by the page when its query returns one page; else the rows of DtSource.</summary>
+        /// <summary>All rows of the result. Set by the page when its query returns one page; else the rows of DtSource, or of the page's own DataBind.</summary>
         public int RowCount
         {
             get { return DataFieldState.Get(ViewState, "RowCount", 0); }
@@ -246,7 +248,9 @@ namespace EVMETOR.WebControl
                     ShowFooter = true;
             }
             DataSource = rows;
+            _bindingSource = true;
             base.DataBind();
+            _bindingSource = false;
             _sourcePending = false;
         }
 
@@ -294,6 +298,14 @@ namespace EVMETOR.WebControl
             {
                 _inCreateChildControls = false;
             }
+        }
+
+        /// <summary>After the page's own DataSource and DataBind, RowCount is the rows it bound.</summary>
+        protected override void OnDataBound(EventArgs e)
+        {
+            if (!_bindingSource)
+                ViewState["RowCount"] = Rows.Count;
+            base.OnDataBound(e);
         }
 
         protected override void OnRowDataBound(GridViewRowEventArgs e)
