@@ -14,8 +14,8 @@
     <tc3:GridViewEx ID="gvStandard" runat="server" AutoGenerateColumns="false" OnCellEdit="gvStandard_CellEdit">
         <Columns>
             <tc3:TemplateFieldEx ColName="row_number" HeaderText="行号" ColFlag="1" />
-            <tc3:EditCellField ColName="total_amt" DataField="total_amt" HeaderText="超过金额" />
-            <tc3:EditCellField ColName="return_amt" DataField="return_amt" HeaderText="返利金额" />
+            <tc3:EditCellField ColName="total_amt" DataField="total_amt" HeaderText="超过金额" AutoPostBack="True" />
+            <tc3:EditCellField ColName="return_amt" DataField="return_amt" HeaderText="返利金额" AutoPostBack="True" />
         </Columns>
     </tc3:GridViewEx>
 </asp:Content>
