@@ -193,6 +193,15 @@ namespace JalviNo.CalteNo.Web.Tests
                 && browser.FindElements(By.TagName("form")).Any());
         }
 
+        /// <summary>Chooses the code in the picker that the code box's 选择 (box_btnNO) opens in a layer.</summary>
+        protected void PickCode(string box, string code)
+        {
+            Click(Field(box + "_btnNO"));
+            IntoLayer();
+            Wait(() => browser.FindElements(By.CssSelector("#gvBaseCode td:nth-child(2)")).FirstOrDefault(c => c.Text.Trim() == code)).Click();
+            browser.SwitchTo().DefaultContent();
+        }
+
         /// <summary>Clicks the second cell of the grid's row that holds the text, which chooses the row.</summary>
         protected void ChooseRow(string grid, string text)
         {

@@ -20,10 +20,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Sql("INSERT INTO t_fm_recpay_fl_master (sheet_no, trans_no, branch_no, customer_no, approve_flag, order_status, oper_id, oper_date, begin_date, end_date) VALUES "
                 + "('FL2657010001', 'FL', '0000', '0001', '0', '0', '1001', GETDATE(), '2033-01-01', '2033-01-31'), ('FL2657010002', 'FL', '0000', '000101', '0', '0', '1001', GETDATE(), '2033-01-01', '2033-01-31')");
             Open(root + "ProCode/Fim/FLSheetQuery.aspx?menuId=B102");
-            Click(Field("txtBranchNo_btnNO"));
-            IntoLayer();
-            Wait(() => browser.FindElements(By.CssSelector("#gvBaseCode td:nth-child(2)")).FirstOrDefault(c => c.Text.Trim() == "0001")).Click();
-            browser.SwitchTo().DefaultContent();
+            PickCode("txtBranchNo", "0001");
             Click(Field("btnQuery"));
             Assert.DoesNotContain("FL2657010002", Rows("gvSheetQuery", "FL2657010001"));
             AssertNoScriptError();

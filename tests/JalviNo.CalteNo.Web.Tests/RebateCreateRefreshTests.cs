@@ -28,10 +28,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Sql("INSERT INTO t_fm_recpay_fl_detail (sheet_no, branch_no, total_amt, return_amt) VALUES ('FL2660010001', '0001', 1000, 10), ('FL2660010001', '0001', 2000, 25), ('FL2660010001', '0001', 3000, 40)");
             Sql("INSERT INTO t_im_sheet_master (sheet_no, trans_no, branch_no, d_branch_no, approve_flag, sheet_amt, oper_date) VALUES ('DO2660010001', 'DO', '0000', '0001', '1', 500, '2033-01-05')");
             Open(root + "ProCode/Fim/FlSheetCreat.aspx?menuId=4210");
-            Click(Field("txtBranchNo_btnNO"));
-            IntoLayer();
-            Wait(() => browser.FindElements(By.CssSelector("#gvBaseCode td:nth-child(2)")).FirstOrDefault(c => c.Text.Trim() == "0001")).Click();
-            browser.SwitchTo().DefaultContent();
+            PickCode("txtBranchNo", "0001");
             Assert.Equal("该加盟店消费金额未达到返利要求！", Press("btnCreate"));
             Assert.Equal("该加盟店无有效数据，无法保存！", Press("btnSave"));
             Sql("INSERT INTO t_im_sheet_master (sheet_no, trans_no, branch_no, d_branch_no, approve_flag, sheet_amt, oper_date) VALUES ('DO2660010002', 'DO', '0000', '0001', '1', 2000, '2033-01-06')");

@@ -37,10 +37,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Reloads(() => Click(Field("ImgPageInsert")));
             TypeCell(0, "500");
             Assert.Equal("加盟店不能为空,请输入！", Wait(() => Alert()));
-            Click(Field("txtBranchNo_btnNO"));
-            IntoLayer();
-            Wait(() => browser.FindElements(By.CssSelector("#gvBaseCode td:nth-child(2)")).FirstOrDefault(c => c.Text.Trim() == "0001")).Click();
-            browser.SwitchTo().DefaultContent();
+            PickCode("txtBranchNo", "0001");
             string[] typed = { "1000", "10", "2000", "25" };
             for (int i = 0; i < typed.Length; i++)
             {
