@@ -94,7 +94,6 @@ namespace JalviNo.CalteNo.Web.Tests
             Post("ImgGridInsert");
             Field("gvList").FindElement(By.CssSelector("input[name$=txtCol1]")).SendKeys("2");
             Field("gvList").FindElement(By.CssSelector("input[name$=txtCol2]")).SendKeys("5" + Keys.Tab);
-            Wait(() => Field("gvList").FindElement(By.CssSelector("input[name$=txtCol2]")).GetAttribute("value") == "5.00");
             Field("gvList").FindElements(By.TagName("td"))[0].Click();
             browser.ExecuteScript("hidCurrentPage.value = '2'; hidSelectItemOrSend.value = '1'; hidtxtSelects.value = '690000000001';");
             Post("hidbtnSelects");

@@ -82,7 +82,6 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             Open(root + "ProCode/Prc/PromotionGuide.aspx?menuId=3102&operType=1");
             Post("rdoBRAND", "hidCurrentPage.value === '3'");
-            Post("rdoDD", "hidCurrentPage.value === '3'");
             browser.ExecuteScript("arguments[0].click();", Field("ImgGridMoreBrand"));
             Assert.Empty(browser.FindElements(By.CssSelector(".dlg-box iframe")));
             browser.ExecuteScript("hidCurrentPage.value = '2'; hidSelectItemOrSend.value = '0'; hidSelectBrandOrCls.value = '0'; hidtxtSelects.value = '01';");

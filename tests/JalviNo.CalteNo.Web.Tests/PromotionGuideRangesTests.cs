@@ -23,12 +23,18 @@ namespace JalviNo.CalteNo.Web.Tests
             return Wait(() => Alert() ?? ((bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete' && " + ready + ";") ? "" : null));
         }
 
-        /// <summary>A new plan of the range and rule (each radio's change resets the detail, then its class/brand lists: hidCurrentPage 3).</summary>
+        /// <summary>
+        /// A new plan of the range and rule (each radio's change resets the detail, then its class/brand lists: hidCurrentPage 3;
+        /// DD, a new plan's rule, is chosen already and posts nothing).
+        /// </summary>
         private void NewPlan(string range, string rule)
         {
             Open(root + "ProCode/Prc/PromotionGuide.aspx?menuId=3102&operType=1");
             Post(range, "hidCurrentPage.value === '3'");
-            Post(rule, "hidCurrentPage.value === '3'");
+            if (!browser.FindElement(By.Id(rule)).Selected)
+            {
+                Post(rule, "hidCurrentPage.value === '3'");
+            }
         }
 
         /// <summary>Ticks the row of code in the picker the picture button opens and gives its choice back.</summary>

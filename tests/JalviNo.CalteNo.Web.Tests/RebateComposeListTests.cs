@@ -22,7 +22,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Open(root + "ProCode/Fim/FLSheetQuery.aspx?menuId=B102");
             PickCode("txtBranchNo", "0001");
             Click(Field("btnQuery"));
-            Assert.DoesNotContain("FL2657010002", Rows("gvSheetQuery", "FL2657010001"));
+            Assert.DoesNotContain("FL-265701-0002", Rows("gvSheetQuery", "FL-265701-0001"));
             AssertNoScriptError();
         }
 
