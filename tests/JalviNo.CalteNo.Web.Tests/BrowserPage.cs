@@ -113,10 +113,13 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Empty(browser.Manage().Logs.GetLog(LogType.Browser).Where(e => e.Level == LogLevel.Severe && !e.Message.Contains("favicon.ico")));
         }
 
-        /// <summary>Runs sql on the site's database and gives its first value as text.</summary>
+        /// <summary>
+        /// Runs sql on the site's database and gives its first value as text; unpooled, as SqlServerStandIn's connections:
+        /// a later class's stand-in may get this one's port, where a pooled connection to the stopped one would fail.
+        /// </summary>
         protected string Sql(string sql)
         {
-            using (var connection = new SqlConnection(logged.Site.Database))
+            using (var connection = new SqlConnection(logged.Site.Database + ";Pooling=false"))
             {
                 connection.Open();
                 return Convert.ToString(new SqlCommand(sql, connection).ExecuteScalar());
