@@ -14,13 +14,19 @@ namespace JalviNo.CalteNo.Web.Tests
         {
         }
 
+        /// <summary>The address of the 返利单 sheetNo.</summary>
+        private string Sheet(string sheetNo)
+        {
+            return root + "ProCode/Fim/FLSheet.aspx?menuId=B102&SHEET_NO=" + sheetNo + "&general=";
+        }
+
         /// <summary>Opens the 返利单 draft sheetNo, written with one line.</summary>
         private void OpenDraft(string sheetNo)
         {
             Sql("INSERT INTO t_fm_recpay_fl_master (sheet_no, trans_no, branch_no, customer_no, approve_flag, order_status, oper_id, oper_date, begin_date, end_date) "
                 + "VALUES ('" + sheetNo + "', 'FL', '0000', '0001', '0', '0', '1001', GETDATE(), '2033-01-01', '2033-01-31');"
                 + "INSERT INTO t_fm_recpay_fl_detail (sheet_no, branch_no, total_amt, return_amt) VALUES ('" + sheetNo + "', '0001', 1000, 10)");
-            Open(root + "ProCode/Fim/FLSheet.aspx?menuId=B102&SHEET_NO=" + sheetNo + "&general=");
+            Open(Sheet(sheetNo));
         }
 
         /// <summary>保存 on a draft shows its message with the 是否审核 prompt, whose OK approves the sheet.</summary>
@@ -41,10 +47,10 @@ namespace JalviNo.CalteNo.Web.Tests
             OpenDraft("FL000260600002");
             Click(Field("btnReturn"));
             Assert.True(Wait(() => browser.Url.Contains("/ProCode/Fim/FLSheetQuery.aspx?menuId=B102") && browser.FindElements(By.CssSelector("[id$='gvSheetQuery']")).Any()));
-            Open(root + "ProCode/Fim/FLSheet.aspx?menuId=B102&SHEET_NO=FL000260600002&general=");
+            Open(Sheet("FL000260600002"));
             Click(Field("btnInsert"));
             Assert.Equal("", Wait(() => browser.Url.Contains("FLSheet.aspx?menuId=B102&SHEET_NO=&") ? Value("ctl00_txtSheetNo") : null));
-            Open(root + "ProCode/Fim/FLSheet.aspx?menuId=B102&SHEET_NO=FL000260600002&general=");
+            Open(Sheet("FL000260600002"));
             Assert.Equal("删除成功!", Press("btnDeleteSheet"));
             Assert.True(Wait(() => browser.Url.Contains("FLSheet.aspx?menuId=B102&SHEET_NO=&")));
             Assert.Equal("0", Sql("SELECT COUNT(*) FROM t_fm_recpay_fl_master WHERE sheet_no = 'FL000260600002'"));
