@@ -607,7 +607,6 @@ namespace EVMETOR.Common
         添加,
 
         // Members the web pages (021) name; they count on from the last one above.
-        Normal,
         Edit,
         Select,
         Add,
@@ -626,9 +625,11 @@ namespace EVMETOR.Common
         Insert = New,
         Modify = Save,
         Update = Save,
-        // the rebate sheet's names for a saved, unapproved sheet and a new one: the sheet master's Saving and Default
+        // the rebate sheet's names for a saved, unapproved sheet, a new one and an approved one: the sheet master's
+        // Saving, Default and Approved
         Draft = Saving,
         Unknown = Default,
+        Normal = Approved,
         // the item licence pages open their editor with ADD / MODIFY, which reads them as Insert / 1 (load the record)
         ADD = Insert,
         MODIFY = Save,

@@ -29,7 +29,10 @@ namespace JalviNo.CalteNo.Web.Tests
             Open(Sheet(sheetNo));
         }
 
-        /// <summary>保存 on a draft shows its message with the 是否审核 prompt, whose OK approves the sheet.</summary>
+        /// <summary>
+        /// 保存 on a draft shows its message with the 是否审核 prompt, whose OK approves the sheet; opened again from B102's
+        /// list, the approved sheet shows its number, line and 审核人, with 打印 enabled and 保存, 审核 and 删除 disabled (#64).
+        /// </summary>
         [Fact]
         public void SaveShowsItsMessageAndThePromptToApprove()
         {
@@ -37,6 +40,17 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("保存成功!\n是否审核该单据？", Press("btnSave"));
             Assert.Equal("审核成功!", Wait(() => Alert()));
             Assert.Equal("1", Sql("SELECT approve_flag FROM t_fm_recpay_fl_master WHERE sheet_no = 'FL000260600001'"));
+            AssertNoScriptError();
+
+            Open(root + "ProCode/Fim/FLSheetQuery.aspx?menuId=B102");
+            Reloads(() => Click(Field("btnQuery")));
+            // the list shows the number with dashes
+            Wait(() => browser.FindElements(By.CssSelector("[id$='gvSheetQuery'] a")).FirstOrDefault(a => a.Text.Replace("-", "") == "FL000260600001")).Click();
+            Assert.Equal("FL000260600001", Wait(() => browser.Url.Contains("FLSheet.aspx") ? Value("ctl00_txtSheetNo").Replace("-", "") : null));
+            Assert.Contains("1000.0000", browser.FindElement(By.CssSelector("[id$='gvStandard']")).GetAttribute("innerHTML"));
+            Assert.NotEqual("", Value("ctl00_txtConfirmMan"));
+            Assert.True(Field("btnPrint").Enabled);
+            Assert.Empty(new[] { "btnSave", "btnApprove", "btnDeleteSheet" }.Where(b => Field(b).Enabled));
             AssertNoScriptError();
         }
 

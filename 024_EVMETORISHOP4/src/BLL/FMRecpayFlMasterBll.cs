@@ -107,8 +107,9 @@ namespace EVMETOR.ISHOP4.BLL
         }
 
         /// <summary>
-        /// For each approved plan of the branch: sheet_no, fl_amt (the rebate of the highest tier reached; empty when none is),
+        /// For each approved plan of the branch that reached a tier: sheet_no, fl_amt (the rebate of the highest tier reached),
         /// total_amt taken in the period, should_amt, the branch, and voucher_no of the payable already booked ("" when not).
+        /// When no plan reached one, the plans with an empty fl_amt, which the caller reads as 未达到返利要求.
         /// </summary>
         public DataTable GetFlSheetAmt(string branchNo)
         {
@@ -140,6 +141,14 @@ namespace EVMETOR.ISHOP4.BLL
                 decimal amt = rebate == null ? 0 : Convert.ToDecimal(rebate);
                 result.Rows.Add(sheetNo, rebate == null ? "" : amt.ToString("0.00"), (branchNo ?? "").Trim(), plan["begin_date"], plan["end_date"],
                     total, amt, voucher == null ? "" : voucher.ToString().Trim());
+            }
+            DataRow[] unreached = result.Select("fl_amt = ''");
+            if (unreached.Length < result.Rows.Count)
+            {
+                foreach (DataRow row in unreached)
+                {
+                    result.Rows.Remove(row);
+                }
             }
             return result;
         }

@@ -42,7 +42,7 @@
     </td></tr></table>
     <asp:Button ID="btnDefaul" runat="server" OnClick="btnDefaul_Click" Text="恢复默认" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
-    <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
     <asp:Label ID="labelinfo" runat="server"></asp:Label>
 </form>
 </body>

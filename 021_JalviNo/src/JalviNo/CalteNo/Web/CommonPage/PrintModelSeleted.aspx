@@ -11,7 +11,7 @@
     <h3><asp:Literal ID="ltlTitle" runat="server" Text="打印" /></h3>
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Panel ID="Panel1" runat="server"></asp:Panel>
-    <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
     <asp:Label ID="lblTitle" runat="server">打印模板：</asp:Label>
     <asp:DropDownList ID="ddlModel_option" runat="server" OnSelectedIndexChanged="ddlModel_option_SelectedIndexChanged" AutoPostBack="True" />
     <asp:TextBox ID="hidTransNo" runat="server" Style="display: none" />

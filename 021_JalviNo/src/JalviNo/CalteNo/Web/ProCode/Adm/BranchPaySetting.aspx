@@ -8,7 +8,7 @@
     <h3>门店支付设置</h3>
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <div>门店：<uc:UCBaseCode ID="txtBranchNo" runat="server" UCBaseType="Branch" /></div>
-    <asp:Button ID="Button1" runat="server" Text="返回" />
+    <asp:Button ID="Button1" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
     <div>云付Pay商户号：<asp:TextBox ID="txtShopno" runat="server" /></div>
     <asp:CheckBox ID="ckSpayFaceFirst" runat="server" OnCheckedChanged="ckSpayFaceFirst_CheckedChanged" AutoPostBack="True" Text="是否优先启用云付pay刷脸" />
     <div>云付Pay商户名称：<asp:TextBox ID="txtPayName" runat="server" /></div>
@@ -40,7 +40,7 @@
     <asp:CheckBox ID="cbxISYZFPrint" runat="server" Text="翼支付打印" />
     <div>翼支付打印次数：<asp:TextBox ID="txtYZFPrintNum" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" OnClientClick="return CheckShop();" />
-    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:Button ID="Button2" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
 <script type="text/javascript">
     /* 保存: a typed merchant number is looked up with the payment service first: one it does not know is not saved,

@@ -29,7 +29,7 @@
         <button type="button" id="btnInsert" runat="server" OnServerClick="btnInsert_Click">新增</button>
         <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_Click">修改</button>
         <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
-        <button type="button" id="btnReturn" runat="server">返回</button>
+        <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
         <asp:TextBox ID="hidId" runat="server" Style="display: none" />
         <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
         <div>关键字：<asp:TextBox ID="txtItemNo" runat="server" />

@@ -15,7 +15,7 @@
     <asp:Button ID="btnColomnSetCopy" runat="server" OnClick="btnColomnSetCopy_Click" Text="列设置复制" />
     <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="打印" />
     <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="设置" />
-    <asp:Button ID="btnReturn" runat="server" Text="返回" />
+    <asp:Button ID="btnReturn" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
     </div>
     <asp:TextBox ID="hidIsSetClick" runat="server" Style="display: none" />
     <asp:TextBox ID="hidRolesNo" runat="server" Style="display: none" />

@@ -9,7 +9,7 @@
     <button type="button" id="btnDelect" runat="server" OnServerClick="btnDelect_Click">删除</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     <asp:TextBox ID="hidFlowId" runat="server" Style="display: none" />
     <asp:Image ID="Image3" runat="server" />
     <div>操作日期：<uc:UCOperDate ID="ucDate" runat="server" /></div>

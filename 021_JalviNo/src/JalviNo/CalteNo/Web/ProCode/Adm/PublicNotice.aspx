@@ -12,7 +12,7 @@
     <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_Click">修改</button>
     <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <tc3:GridViewEx ID="gvMsg" runat="server" OnBind="gvMsg_Bind" AutoGenerateColumns="False" data-selbox="HFlowID2" data-selcol="1" data-clickbox="HFlowID">
         <Columns>

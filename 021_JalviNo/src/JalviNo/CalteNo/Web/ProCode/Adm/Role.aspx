@@ -11,7 +11,7 @@
     <button type="button" id="btnCopy" runat="server" OnServerClick="btnCopy_Click">复制</button>
     <button type="button" id="btnGrintCoty" runat="server" OnServerClick="btnGrintCoty_Click">权限复制</button>
     <button type="button" id="btnSaves" runat="server" OnServerClick="btnSaves_Click">权限保存</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     </div>
     <asp:TextBox ID="hidRolesNo" runat="server" Style="display: none" />
     <asp:TextBox ID="hidParentRole" runat="server" Style="display: none" />

@@ -8,7 +8,7 @@
     <asp:ScriptManager ID="ScriptManagerMarkup" runat="server" />
     <asp:Label ID="lbSizeTM" runat="server"></asp:Label>
     <asp:Label ID="lbTimeTM" runat="server"></asp:Label>
-    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:Button ID="Button2" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
     <asp:Label ID="Label1" runat="server"></asp:Label>
     <asp:Label ID="lbSize2" runat="server"></asp:Label>
     <asp:Label ID="lbTime2" runat="server"></asp:Label>
@@ -17,7 +17,7 @@
     <asp:Label ID="Label4" runat="server"></asp:Label>
     <asp:Label ID="Label5" runat="server"></asp:Label>
     <asp:Label ID="Label6" runat="server"></asp:Label>
-    <asp:Button ID="Button3" runat="server" Text="返回" />
+    <asp:Button ID="Button3" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
     <asp:Label ID="lbsize" runat="server"></asp:Label>
     <asp:Label ID="lbtime" runat="server"></asp:Label>
     <asp:Button ID="btnDownload" runat="server" OnClick="btnDownload_Click" Text="下载iShopTools2.0" />

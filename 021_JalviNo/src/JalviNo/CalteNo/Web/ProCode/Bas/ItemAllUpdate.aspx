@@ -111,5 +111,5 @@
         <tc3:BoundFieldEx ColName="sale_flag" DataField="sale_flag" HeaderText="商品状态" />
     </Columns></tc3:GridViewEx>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
-    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:Button ID="Button2" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
 </asp:Content>

@@ -7,7 +7,7 @@
     <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">查询</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     <asp:TextBox ID="hidOpenUrl" runat="server" Style="display: none" />
     <asp:TextBox ID="hidSheet_No" runat="server" Style="display: none" />
     <asp:TextBox ID="hidApprove_Flag" runat="server" Style="display: none" />

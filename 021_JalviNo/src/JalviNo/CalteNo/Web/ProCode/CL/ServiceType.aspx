@@ -15,7 +15,7 @@
     <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" Text="删除" />
     <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="打印" />
     <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="设置" />
-    <asp:Button ID="btnReturn" runat="server" Text="返回" />
+    <asp:Button ID="btnReturn" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
     </div>
     <asp:HiddenField ID="hfCurrentServiceNo" runat="server" />
     <div id="divQuery">

@@ -105,7 +105,7 @@
     <asp:CheckBox ID="chkZeroNoChange" runat="server" Text="库存为0或为负时，不自动变更数量" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />
-    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:Button ID="Button2" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
     <asp:TextBox ID="hidDescription" runat="server" Style="display: none" />
     <asp:TextBox ID="hidModifyValue" runat="server" Style="display: none" />
 </form>

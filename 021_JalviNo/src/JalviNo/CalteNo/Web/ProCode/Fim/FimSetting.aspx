@@ -9,5 +9,5 @@
     <div>结算天数：<asp:TextBox ID="txtBalDayNum" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
     <asp:Button ID="btnDefault" runat="server" OnClick="btnDefault_Click" Text="还原默认" />
-    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:Button ID="Button2" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
 </asp:Content>

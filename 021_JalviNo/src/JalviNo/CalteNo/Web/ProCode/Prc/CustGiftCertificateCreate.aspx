@@ -14,7 +14,7 @@
     <button type="button" id="btnModify" runat="server" OnServerClick="btnModify_ServerClick">修改</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     <asp:TextBox ID="hidGiftNo" runat="server" Style="display: none" />
     <asp:TextBox ID="hidCardID" runat="server" Style="display: none" />
     <asp:TextBox ID="hidIsNew" runat="server" Style="display: none" />

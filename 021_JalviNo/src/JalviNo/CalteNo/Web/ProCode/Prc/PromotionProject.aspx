@@ -22,7 +22,7 @@
     <button type="button" id="brnDelay" runat="server" OnServerClick="brnDelay_Click">延期</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     <asp:TextBox ID="ctl00_hidSheet_No" runat="server" Style="display: none" />
     <asp:Image ID="Image3" runat="server" />
     <table>
@@ -86,7 +86,7 @@
     <asp:RadioButton ID="rdoFI" runat="server" Text="FI 满金额加价购" />
     <asp:RadioButton ID="rdoFG" runat="server" Text="FG 满数量赠送" />
     <asp:Button ID="btnScanAdd" runat="server" Text="btnScanAdd" Style="display: none" />
-    <asp:Button ID="btnBack" runat="server" Text="返回" />
+    <asp:Button ID="btnBack" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
 </form>
 </body>
 </html>

@@ -10,7 +10,7 @@
     <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     <asp:TextBox ID="hidCardID" runat="server" Style="display: none" />
     <asp:TextBox ID="hidBranchNo" runat="server" Style="display: none" />
     <asp:TextBox ID="hidPageIndex" runat="server" Style="display: none" />

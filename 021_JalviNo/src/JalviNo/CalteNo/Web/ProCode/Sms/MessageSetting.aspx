@@ -9,5 +9,5 @@
     <table><tr id="trID" runat="server"><td></td></tr></table>
     <div>ID：<asp:TextBox ID="txtID" runat="server" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
-    <asp:Button ID="Button2" runat="server" Text="返回" />
+    <asp:Button ID="Button2" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
 </asp:Content>

@@ -45,7 +45,7 @@
     </div>
     <asp:Button ID="btnSelectAllVip" runat="server" OnClick="btnSelectAllVip_Click" Text="全部选择" Visible="false" />
     <asp:Button ID="btnYes" runat="server" OnClick="btnYes_Click" Text="确定" />
-    <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
     <asp:TextBox ID="hidColorID" runat="server" Style="display: none" />
     <asp:TextBox ID="hidColorName" runat="server" Style="display: none" />
     <asp:TextBox ID="hidflg" runat="server" Style="display: none" />

@@ -10,7 +10,7 @@
     <button type="button" id="btnImport" runat="server" OnServerClick="btnExcelImport_Click">导入</button>
     <button type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_Click">删除</button>
     <button type="button" id="btnSend" runat="server" OnServerClick="btnSend_Click">发送</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     <asp:Button ID="hidBtn" runat="server" OnClick="hidBtn_Click" Text="刷新" Style="display: none" />
     <asp:TextBox ID="hidRowNum" runat="server" Style="display: none" />
     <asp:TextBox ID="hidParentCls" runat="server" Style="display: none" />

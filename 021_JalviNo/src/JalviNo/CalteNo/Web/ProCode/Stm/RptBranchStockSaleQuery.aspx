@@ -10,7 +10,7 @@
     <h3>门店进销存查询</h3>
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <button type="button" id="btnQuery" runat="server" OnServerClick="btnQuery_Click">查询</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     <asp:TextBox ID="ctl00_hidSheet_No" runat="server" Style="display: none" />
     <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <asp:Image ID="Image3" runat="server" />

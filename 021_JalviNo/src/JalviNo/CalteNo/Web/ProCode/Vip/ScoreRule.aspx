@@ -88,7 +88,7 @@
     <div>赠送积分：<asp:TextBox ID="txtScoreVal" runat="server" /></div>
     <div>计次消费记积分：<asp:RadioButton ID="radJcAccY" runat="server" GroupName="radJcAcc" Text="启用" /> <asp:RadioButton ID="radJcAccN" runat="server" GroupName="radJcAcc" Text="不启用" /></div>
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="保存" />
-    <asp:Button ID="Button2" runat="server" Text="关闭" />
+    <asp:Button ID="Button2" runat="server" Text="关闭" OnClientClick="CloseTabPage(); return false;" />
     <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" Text="添加" />
     <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" Text="删除" />
 </div>

@@ -14,7 +14,7 @@
     <button type="button" id="btnOpen" runat="server">打开</button>
     <button type="button" id="btnApprove" runat="server" disabled="true" OnServerClick="btnApprove_Click">审核</button>
     <button type="button" id="btnDelete" runat="server" disabled="true" OnServerClick="btnDelete_Click">删除</button>
-    <button type="button" id="btnExit" runat="server">关闭</button>
+    <button type="button" id="btnExit" runat="server" onclick="CloseTabPage()">关闭</button>
     <asp:Button ID="btnLoad" runat="server" OnClick="btnLoad_Click" Text="刷新" Style="display: none" />
     <asp:HiddenField ID="HIsChange" runat="server" />
     <asp:Image ID="Image3" runat="server" />

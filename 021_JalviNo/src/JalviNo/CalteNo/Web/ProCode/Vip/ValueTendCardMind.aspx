@@ -6,7 +6,7 @@
     <button type="button" id="lbtnDelete" runat="server" OnServerClick="lbtnDelete_Click">删除</button>
     <button type="button" id="btnSave" runat="server" OnServerClick="btnSave_Click">保存</button>
     <button type="button" id="btnItems" runat="server" onclick="PopWindow('../../CommonPage/ItemSelect.aspx?mutilFlag=1&amp;HidButtonID=btnItemSelect','dialogWidth=800px;dialogHeight=480px;title=商品选择','HSelectItems')">选择项目</button>
-    <button type="button" id="btnExit" runat="server">关闭</button>
+    <button type="button" id="btnExit" runat="server" onclick="CloseTabPage()">关闭</button>
     <div><asp:Label ID="lblSearch" runat="server" Text="关键字："></asp:Label><asp:TextBox ID="txtSearchText" runat="server" />
     <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" Text="查询" /></div>
     <asp:Image ID="Image4" runat="server" />

@@ -51,7 +51,7 @@
                                     打印<img src="/Images/Share/Print.png" /></button>
                                 <button type="button" runat="server" id="btnSet" onserverclick="btnSet_Click">
                                     设置<img src="/Images/Share/Print.png" /></button>
-                                <button type="button" class="back_css" runat="server" id="btnReturn">
+                                <button type="button" class="back_css" runat="server" id="btnReturn" onclick="CloseTabPage()">
                                     返回</button>
                                 <asp:TextBox ID="ctl00_hidSheet_No" runat="server" Style="visibility: hidden; height: 4px;
                                     width: 4px"></asp:TextBox>

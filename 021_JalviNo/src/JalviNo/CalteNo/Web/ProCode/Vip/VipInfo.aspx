@@ -13,7 +13,7 @@
     <button type="button" id="btnPrint" runat="server" OnServerClick="btnPrint_Click">打印</button>
     <button type="button" id="btnExport" runat="server" OnServerClick="btnExport_Click">导出</button>
     <button type="button" id="btnSet" runat="server" OnServerClick="btnSet_Click">设置</button>
-    <button type="button" id="btnReturn" runat="server">返回</button>
+    <button type="button" id="btnReturn" runat="server" onclick="CloseTabPage()">返回</button>
     </div>
     <asp:TextBox ID="hidCardID" runat="server" Style="display: none" />
     <asp:TextBox ID="hidVipType" runat="server" Style="display: none" />

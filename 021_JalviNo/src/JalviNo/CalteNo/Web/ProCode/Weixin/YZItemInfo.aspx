@@ -5,7 +5,7 @@
     <div id="divTree"><asp:TreeView ID="TVItemType" runat="server" OnSelectedNodeChanged="TVItem_clsno_SelectedNodeChanged" OnTreeNodePopulate="TVItem_clsno_OnTreeNodePopulate" /></div>
     <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="打印" />
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
-    <asp:Button ID="btnReturn" runat="server" Text="返回" />
+    <asp:Button ID="btnReturn" runat="server" Text="返回" OnClientClick="CloseTabPage(); return false;" />
     <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="设置" />
     <div id="SheetDetailDiv">
     <tc3:GridViewEx ID="gvItemCls" runat="server" data-selbox="hidSheet_No" data-selcol="1" OnCellEdit="gvItemCls_CellEdit" OnBind="gvItemCls_Bind" AutoGenerateColumns="False">
