@@ -50,7 +50,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("1000.0000", browser.FindElement(By.CssSelector("[id$='gvStandard']")).GetAttribute("innerHTML"));
             Assert.NotEqual("", Value("ctl00_txtConfirmMan"));
             Assert.True(Field("btnPrint").Enabled);
-            Assert.Empty(new[] { "btnSave", "btnApprove", "btnDeleteSheet" }.Where(b => Field(b).Enabled));
+            Assert.DoesNotContain(new[] { "btnSave", "btnApprove", "btnDeleteSheet" }, b => Field(b).Enabled);
             AssertNoScriptError();
         }
 
