@@ -11,7 +11,10 @@ namespace JalviNo.CalteNo.Web.Tests
     /// </summary>
     public class ReturnButtonsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
-        /// <summary>Each menu page (under ProCode/), its menu id and its 返回 / 关闭.</summary>
+        /// <summary>
+        /// Each menu page (under ProCode/), its menu id, its 返回 / 关闭 and what it answers on load: A206 asks the apply host,
+        /// which is out of reach here, for its QR code.
+        /// </summary>
         private static readonly string[][] MenuButtons =
         {
             new[] { "Fim/FLSheetQuery.aspx", "B102", "btnReturn" },
@@ -62,7 +65,7 @@ namespace JalviNo.CalteNo.Web.Tests
             new[] { "Adm/BranchPaySetting.aspx", "A202", "Button2" },
             new[] { "Adm/ToolsDownload.aspx", "A305", "Button2" },
             new[] { "Adm/ToolsDownload.aspx", "A305", "Button3" },
-            new[] { "Adm/JalviNoPayApply.aspx", "A206", "Button2" }
+            new[] { "Adm/JalviNoPayApply.aspx", "A206", "Button2", "申请提交失败！" }
         };
 
         public ReturnButtonsTests(LoggedInBrowser logged) : base(logged)
@@ -79,6 +82,10 @@ namespace JalviNo.CalteNo.Web.Tests
             {
                 string page = root + "ProCode/" + button[0] + "?menuId=" + button[1];
                 browser.ExecuteScript("document.getElementById('mainContent').src = arguments[0];", page);
+                if (button.Length > 3)
+                {
+                    Assert.Equal(button[3], Wait(() => Alert()));
+                }
                 Wait(() => content() == page && (string)browser.ExecuteScript("return document.getElementById('mainContent').contentDocument.readyState;") == "complete");
                 browser.SwitchTo().Frame("mainContent");
                 Click(Wait(() => Field(button[2])));
