@@ -30,7 +30,8 @@ CREATE TABLE t_rm_vip_branch_group (
     PRIMARY KEY (group_id, branch_no)
 );
 
--- Member attribute kinds (BasePage.GetProName).
+-- Member attribute kinds: V1-V9 and V0 (annex_property1-10), D1-D3 (vip_spec_date1-3); one in use (use_flag 1) adds
+-- its column to 会员查询 (BasePage.GetVipProColumn).
 CREATE TABLE t_rm_vip_pro (
     type_no    varchar(10)  NOT NULL PRIMARY KEY,
     type_name  varchar(60)  NULL,
@@ -350,7 +351,7 @@ CREATE TABLE t_rm_plan_tozt (
 
 INSERT INTO t_rm_vip_type (type_id, type_name, sale_way, discount, acc_flag, acc_amt, saving_flag, price_type, limit_times, oper_id, oper_date) VALUES ('01', '普通会员', '1', 1, '1', 1, '1', 1, 0, '1001', '2026-01-01');
 INSERT INTO t_rm_vip_type (type_id, type_name, sale_way, discount, acc_flag, acc_amt, saving_flag, price_type, limit_times, oper_id, oper_date) VALUES ('02', '金卡会员', '1', 0.95, '1', 1, '1', 1, 0, '1001', '2026-01-01');
-INSERT INTO t_rm_vip_pro (type_no, type_name, use_flag) VALUES ('01', '会员属性一', '1');
+INSERT INTO t_rm_vip_pro (type_no, type_name, use_flag) VALUES ('V1', '会员属性一', '0');
 INSERT INTO t_rm_cert_cls (cert_clsno, cert_clsname, cert_parent) VALUES ('01', '通用券', '');
 INSERT INTO t_rm_plan_rule (rule_no, range_flag, rule_describe) VALUES ('FG', 'I', '商品满数量赠送');
 INSERT INTO t_rm_plan_rule (rule_no, range_flag, rule_describe) VALUES ('FJ', 'I', '商品特价');

@@ -515,6 +515,19 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// A report's 设置 stores its grid's columns (RptPage.master, here under 会员查询, whose member attribute kinds add
+        /// their columns): the report opens again with them, where a column without its ColName made it answer the error page.
+        /// </summary>
+        [Fact]
+        public void RptPage_opens_again_after_its_columns_are_set()
+        {
+            const string page = "ProCode/Vip/RptVipInfoQuery.aspx";
+            Assert.Contains("CommonPage/ColumnSet.aspx", _site.PostBack(page, "menuId=T904", "__EVENTTARGET=ctl00$btnSetting"));
+            string opened = _site.Get(page, "menuId=T904");
+            Assert.True(opened.StartsWith("200") && !opened.Contains("ErrorPage.aspx"), opened);
+        }
+
+        /// <summary>
         /// BasePage.GVar rebuilds the login from the SessionVar cookie while the TimeOut cookie (the login time)
         /// is within the appSetting TimeOut (30 minutes), and answers no login after that (70 minutes on: the whole span counts, not its minutes part).
         /// </summary>
