@@ -95,6 +95,18 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
+        /// <summary>累计满赠's 设置, inside the page's UpdatePanel, opens the column settings (ColumnSet) in a layer.</summary>
+        [Fact]
+        public void SettingsOpenTheColumnLayer()
+        {
+            Open(root + "ProCode/Vip/VipCumalativeFullGift.aspx?menuId=6218");
+            Click(Field("btnSet"));
+            IntoLayer();
+            Assert.Contains("CommonPage/ColumnSet.aspx?", (string)browser.ExecuteScript("return location.href;"));
+            browser.SwitchTo().DefaultContent();
+            AssertNoScriptError();
+        }
+
         /// <summary>
         /// A count type added on 计次类型 (under its tree's JC) is a type of 计次方案's tree; a plan of it gets a service, two
         /// goods picked, the one with batches deleted again, and saves with the other.

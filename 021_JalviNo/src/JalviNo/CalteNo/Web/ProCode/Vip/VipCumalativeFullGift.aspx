@@ -173,6 +173,13 @@
                 </tc3:GridViewEx>
             </div>
         </ContentTemplate>
+        <%-- 复制, 打印 and 设置 answer scripts with '&' in their addresses, which Mono's partial rendering rejects (it reads
+             them as XML): they post the whole page --%>
+        <Triggers>
+            <asp:PostBackTrigger ControlID="btnCopy" />
+            <asp:PostBackTrigger ControlID="btnPrint" />
+            <asp:PostBackTrigger ControlID="btnSet" />
+        </Triggers>
     </asp:UpdatePanel>
     </form>
 </body>
