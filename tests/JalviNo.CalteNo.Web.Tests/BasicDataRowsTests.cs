@@ -8,7 +8,8 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// 门店信息 (1201), 商品货位 (1108), 门店商品价格 (1205), 商品不打折 (1313) and 商品更新清单 (1312): a row's click chooses
-    /// it for 修改 and 删除, and an .xls chosen in the file box is imported, in chromium on the running site (#52, #53).
+    /// it for 修改 and 删除, and an .xls chosen in the file box is imported, in chromium on the running site (#52, #53);
+    /// 门店配送商品 (5103)'s 新增 opens its editor.
     /// </summary>
     public class BasicDataRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -76,6 +77,23 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("保存成功！", Press("btnSave"));
             ModifyOpensTheRow("ProCode/Bas/StoreInfo.aspx?menuId=1201", "gvItemFabric", "二六号店", "txtbranch_name");
             DeleteRemovesTheRow("ProCode/Bas/StoreInfo.aspx?menuId=1201", "gvItemFabric", "二六号店");
+            AssertNoScriptError();
+        }
+
+        /// <summary>门店配送商品: 新增 opens the editor beside the list in a layer; a store's item saved there with its quantities is listed.</summary>
+        [Fact]
+        public void StoreDeliveryItemIsAddedInItsEditor()
+        {
+            Open(root + "ProCode/Dcm/BranchItemDcmSet.aspx?menuId=5103");
+            Click(Field("btnInsert"));
+            IntoLayer();
+            browser.ExecuteScript("document.getElementById('ucWarehouse_txtNO').value = '0001'; document.getElementById('txtItemNo_txtNO').value = '690000000002';");
+            Type("txtMaxQty", "50");
+            Type("txtMinQty", "5");
+            Assert.Equal("保存成功!", Press("btnSave"));
+            Click(Field("btnClose"));
+            browser.SwitchTo().DefaultContent();
+            Assert.Contains("5.0000 50.0000", Rows("gvVipInfoList", "牙刷"));
             AssertNoScriptError();
         }
 
