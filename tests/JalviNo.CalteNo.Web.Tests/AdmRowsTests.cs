@@ -7,7 +7,8 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// Issues 52 and 53.7: the admin lists 公告管理 (A109), 操作日志 (A105), 操作员停用 (A106), 手机管理(新) (A308) and 系统设置's
-    /// 文件管理 (E201) act on the row clicked (or ticked), and their grids have captions, in chromium on the running site.
+    /// 文件管理 (E201) act on the row clicked (or ticked), and their grids have captions, in chromium on the running site;
+    /// 手机管理's 生成手机端二维码 shows the site's QR code.
     /// </summary>
     public class AdmRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -95,6 +96,16 @@ namespace JalviNo.CalteNo.Web.Tests
             ChooseRow("gvOrderList", "Pic8B");
             Assert.Equal("删除成功", Press("btnDelete"));
             Assert.Contains("Pic8A", Rows("gvOrderList", "Pic8B", true));
+        }
+
+        /// <summary>手机管理: 生成手机端二维码 writes the QR code of the address under PhoneWeb/image and shows it.</summary>
+        [Fact]
+        public void MobileAdmShowsTheQrCodeItMade()
+        {
+            Open(root + "ProCode/Adm/MobileAdm.aspx?menuId=A307");
+            Reloads(() => Click(Field("btnDownload")));
+            Assert.Equal(165L, Wait(() => browser.ExecuteScript("var i = document.getElementById('imgMobile'); return i && i.complete ? i.naturalWidth : null;")));
+            AssertNoScriptError();
         }
 
         /// <summary>文件管理: a file uploaded with 上传 is listed, and 删除 removes the clicked one.</summary>
