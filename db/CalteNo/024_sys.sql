@@ -219,7 +219,7 @@ INSERT INTO mess_t_sys_system (sys_var_id, sys_var_name, sys_var_value) VALUES (
 INSERT INTO mess_t_sys_system (sys_var_id, sys_var_name, sys_var_value) VALUES ('savecard_pay', '储值消费', '');
 INSERT INTO mess_t_sys_system (sys_var_id, sys_var_name, sys_var_value) VALUES ('card_save', '储值充值', '');
 INSERT INTO mess_t_sys_system (sys_var_id, sys_var_name, sys_var_value) VALUES ('card_little', '余额不足', '');
-INSERT INTO mess_t_sys_system (sys_var_id, sys_var_name, sys_var_value) VALUES ('auto_time', '发送间隔', '');
+INSERT INTO mess_t_sys_system (sys_var_id, sys_var_name, sys_var_value) VALUES ('auto_time', '发送间隔', '5');
 
 -- The stores' POS: bound to a computer (pos_mac) at its first login, approved by the head office.
 CREATE TABLE t_sys_pos_status (

@@ -19,6 +19,14 @@ namespace JalviNo.CalteNo.Web.Tests
             _site = site;
         }
 
+        /// <summary>自动短信 (8604): 保存 keeps the interval shown, 5 minutes on a new database as the message program's default.</summary>
+        [Fact]
+        public void AutoMessageIntervalIsSaved()
+        {
+            Assert.Contains("保存成功！", _site.PostBack("ProCode/Sms/AutoSendMessage.aspx", "menuId=8604", "btnSave=保存"));
+            Assert.Equal("5", _site.Scalar("SELECT sys_var_value FROM mess_t_sys_system WHERE sys_var_id = 'auto_time'"));
+        }
+
         /// <summary>
         /// 促销方案 → 新增: range 商品 and rule FF posted with hidbtnResetDetail and hidBtnPubCLSBrand (as the page's script
         /// presses them) give the FF lines; two goods from the goods picker, a rule line and a gift are saved as a PS plan,
