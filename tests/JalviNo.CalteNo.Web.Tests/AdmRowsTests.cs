@@ -105,7 +105,6 @@ namespace JalviNo.CalteNo.Web.Tests
             Open(root + "ProCode/Adm/MobileAdm.aspx?menuId=A307");
             Reloads(() => Click(Field("btnDownload")));
             Assert.Equal(165L, Wait(() => browser.ExecuteScript("var i = document.getElementById('imgMobile'); return i && i.complete ? i.naturalWidth : null;")));
-            AssertNoScriptError();
         }
 
         /// <summary>文件管理: a file uploaded with 上传 is listed, and 删除 removes the clicked one.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using OpenQA.Selenium;
@@ -25,7 +26,9 @@ namespace JalviNo.CalteNo.Web.Tests
             Click(Field("btnModify"));
             IntoLayer();
             Type("txtAcc", "120");
-            browser.ExecuteScript("_el('txtDate_txtBeginDate').value = '2026-12-14'; _el('txtDate_txtEndDate').value = '2027-12-31';");
+            // the page refuses a start before today
+            browser.ExecuteScript("_el('txtDate_txtBeginDate').value = arguments[0]; _el('txtDate_txtEndDate').value = arguments[1];",
+                DateTime.Today.ToString("yyyy-MM-dd"), DateTime.Today.AddYears(1).ToString("yyyy-MM-dd"));
             Click(Field("btnSave"));
             browser.SwitchTo().DefaultContent();
             Assert.Contains("120.0000", Rows("gvItemGift", "120.0000"));
