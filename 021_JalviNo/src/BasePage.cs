@@ -252,6 +252,16 @@ public class BasePage : System.Web.UI.Page
         ScriptManager.RegisterStartupScript(page, page.GetType(), regKey, "<script>" + strJs + "</script>", false);
     }
 
+    /// <summary>
+    /// 单据设置's and 配送设置's 还原默认: their script (SheetSettingLog) calls it after the reset, through the BasePage
+    /// proxy every page registers, and it logs the reset in 操作日志 as their 保存 logs a setting.
+    /// </summary>
+    [AjaxPro.AjaxMethod]
+    public void SheetSettingLog(string title)
+    {
+        PubClass.GetOperLog(title, title + "还原默认", "U", "默认", "t_sys_system", "后台数据库日志");
+    }
+
     public static void OpenColumnsSettingWindow(string frmId, int tableId, string opeId, GridViewEx gvRpt, System.Web.UI.Page page, string btnQueryClientID, string page_id = null)
     {
         ColumnsSetting.CheckSettings(frmId, tableId, opeId, gvRpt);

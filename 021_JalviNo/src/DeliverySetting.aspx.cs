@@ -1388,8 +1388,9 @@ public partial class ProCode_DCM_DeliverySetting : BasePage
 			//直调收货必须按直调出库价格收货
 			_settingConverter.SetSystemValue("di_quote_do_price", "0");
 
-			// Show re-reads the values through the converter, so the controls reflect the defaults
-			// set just above. No SaveSystemValues call appears in this method.
+			// SaveSystemValues stores the defaults set just above and Show re-reads them, so the
+			// controls reflect them.
+			_settingConverter.SaveSystemValues();
 			Show();
 			
 			// This registers the client-side SheetSettingLog script under the key "sheetLog" after

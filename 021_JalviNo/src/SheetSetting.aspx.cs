@@ -590,8 +590,8 @@ public partial class ProCode_Adm_SheetSetting : BasePage
     }
 
     /// <summary>
-    /// Writes defaults for keys beyond those on this page and does not call SaveSystemValues, so
-    /// persistence depends on SetSystemValue itself; Show then re-reads the values.
+    /// Writes defaults for keys beyond those on this page; SaveSystemValues stores them, and Show
+    /// then re-reads the values.
     /// </summary>
     public void SetDefault()
     {
@@ -617,6 +617,7 @@ public partial class ProCode_Adm_SheetSetting : BasePage
             _settingConverter.SetSystemValue("pos_plu_freshamt", "2");//条码金额保留位数，默认2位
             _settingConverter.SetSystemValue("pos_plu_freshqty", "2");//条码重量保留位数，默认2位
             _settingConverter.SetSystemValue("pos_plu_id_format", "0/5");//电子秤条码格式
+            _settingConverter.SaveSystemValues();
             Show();
             // Client-side log call runs after the reset instead of the GetOperLog calls used in
             // Save.

@@ -8,7 +8,7 @@ namespace JalviNo.CalteNo.Web.Tests
     /// <summary>
     /// Issues 52 and 53.7: the admin lists 公告管理 (A109), 操作日志 (A105), 操作员停用 (A106), 手机管理(新) (A308) and 系统设置's
     /// 文件管理 (E201) act on the row clicked (or ticked), and their grids have captions, in chromium on the running site;
-    /// 手机管理's 生成手机端二维码 shows the site's QR code.
+    /// 手机管理's 生成手机端二维码 shows the site's QR code; 单据设置's and 配送设置's 还原默认 (issue 67).
     /// </summary>
     public class AdmRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -134,6 +134,35 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             Open(root + "ProCode/Adm/DIInformationQuery.aspx?menuId=A309");
             Assert.Contains("单号 凭证号 出货门店编码", Rows("gvRpt", "单号"));
+        }
+
+        /// <summary>
+        /// 单据设置's and 配送设置's 还原默认 store the defaults (电子秤条码标识 23 back to 22, 总部可直接为门店完成出入库调货 back
+        /// to 不启用, also on reopening) and log the reset in 操作日志, with no script error (#67.4).
+        /// </summary>
+        [Fact]
+        public void SettingResetsAreKeptAndLogged()
+        {
+            browser.Manage().Logs.GetLog(LogType.Browser); // the class's earlier tests' messages
+            Open(root + "ProCode/Adm/SheetSetting.aspx?menuId=E201&pageType=SheetSetting&FromFlg=S");
+            Type("txtFreshNo", "23");
+            Assert.Equal("保存成功!", Press("btnSave"));
+            Assert.Equal("还原默认成功！", Press("btnDefault"));
+            Open(root + "ProCode/Adm/SheetSetting.aspx?menuId=E201&pageType=SheetSetting&FromFlg=S");
+            Assert.Equal("22", Field("txtFreshNo").GetAttribute("value"));
+
+            Open(root + "ProCode/Dcm/DeliverySetting.aspx?menuId=5102");
+            Click(Field("rdoDcmInOutY"));
+            Assert.Equal("保存成功!", Press("btnSave"));
+            Assert.Equal("还原默认成功！", Press("btnDefault"));
+            Open(root + "ProCode/Dcm/DeliverySetting.aspx?menuId=5102");
+            Assert.True(Field("rdoDcmInOutN").Selected);
+            AssertNoScriptError();
+
+            Open(root + "ProCode/Adm/OperatorLog.aspx?menuId=A105");
+            Type("txtDescription", "还原默认");
+            Click(Field("btnQuery"));
+            Assert.Contains("配送设置还原默认", Rows("gvRpt", "单据设置还原默认"));
         }
     }
 }

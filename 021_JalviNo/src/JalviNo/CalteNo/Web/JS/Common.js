@@ -924,6 +924,10 @@ function _zfbShow(version) {
 function setZfb1() { _zfbShow(1); }
 function setZfb2() { _zfbShow(2); }
 
+/* 单据设置's and 配送设置's 还原默认 (their code calls it after the reset): the reset is logged in 操作日志 under the page's
+   title, through BasePage's [AjaxMethod], as their 保存 logs each setting. */
+function SheetSettingLog() { BasePage.SheetSettingLog(document.title); }
+
 /* A tree's click (ItemPlace, StoreInfo, JCPlan): the node's own postback shows its list; the row chosen in the
    old list (hidClsNo) is let go, so 修改/删除 don't act on a row the new list does not show. */
 function tree_cilck() {
