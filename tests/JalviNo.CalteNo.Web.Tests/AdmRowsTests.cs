@@ -8,7 +8,7 @@ namespace JalviNo.CalteNo.Web.Tests
     /// <summary>
     /// Issues 52 and 53.7: the admin lists 公告管理 (A109), 操作日志 (A105), 操作员停用 (A106), 手机管理(新) (A308) and 系统设置's
     /// 文件管理 (E201) act on the row clicked (or ticked), and their grids have captions, in chromium on the running site;
-    /// 手机管理's 生成手机端二维码 shows the site's QR code; 单据设置's and 配送设置's 还原默认 (issue 67).
+    /// 手机管理's 生成手机端二维码 shows the site's QR code; 单据设置's and 配送设置's 还原默认 and 数据清理's 保存 (issue 67).
     /// </summary>
     public class AdmRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -163,6 +163,19 @@ namespace JalviNo.CalteNo.Web.Tests
             Type("txtDescription", "还原默认");
             Click(Field("btnQuery"));
             Assert.Contains("配送设置还原默认", Rows("gvRpt", "单据设置还原默认"));
+        }
+
+        /// <summary>数据清理's 保存: no script error, and each row's day box is open only while the row is ticked (#67.7).</summary>
+        [Fact]
+        public void CleanDataSaveLeavesTheDayBoxesWithTheirTicks()
+        {
+            browser.Manage().Logs.GetLog(LogType.Browser); // the class's earlier tests' messages
+            Open(root + "ProCode/Adm/CleanData.aspx?menuId=A110");
+            Reloads(() => Click(Field("ckSysLog")));
+            Assert.True(Field("txtDate5").Enabled);
+            Assert.Equal("保存成功！", Press("btnSave"));
+            Assert.False(Field("ckSysLog").Selected || Field("txtDate5").Enabled);
+            AssertNoScriptError();
         }
     }
 }

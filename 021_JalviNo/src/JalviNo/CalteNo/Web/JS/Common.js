@@ -928,6 +928,16 @@ function setZfb2() { _zfbShow(2); }
    title, through BasePage's [AjaxMethod], as their 保存 logs each setting. */
 function SheetSettingLog() { BasePage.SheetSettingLog(document.title); }
 
+/* 数据清理's 保存 (its code calls it after ShowData): each row's day box (txtDateN) is open only while the row is ticked,
+   as CheckBox_CheckedChanged does on the server. */
+var _cleanDays = { ckPosFlow: 1, ckPosLog: 2, ckIcFlow: 3, ckSysLog: 5, ckSheet: 6, ckPay: 7, ckExportFile: 8, ckCmData: 9 };
+function checkItems() {
+    for (var ck in _cleanDays) {
+        var c = _el(ck), d = _el('txtDate' + _cleanDays[ck]);
+        if (c && d) d.disabled = !c.checked;
+    }
+}
+
 /* A tree's click (ItemPlace, StoreInfo, JCPlan): the node's own postback shows its list; the row chosen in the
    old list (hidClsNo) is let go, so 修改/删除 don't act on a row the new list does not show. */
 function tree_cilck() {
