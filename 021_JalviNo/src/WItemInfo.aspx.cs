@@ -315,6 +315,11 @@ public partial class ProCode_Weixin_WItemInfo : BasePage
         {
             //类别新增
             EVMETOR.ISHOP4.MODEL.t_bd_item_cls_weixin model = new EVMETOR.ISHOP4.MODEL.t_bd_item_cls_weixin();
+            if (rdbMode.SelectedValue == "0")
+            {
+                txtClsNO.Text = txtItemCls.objNo.Text.Trim();
+                txtClsName.Text = txtItemCls.objName.Text.Trim();
+            }
 
             if (string.IsNullOrEmpty(txtClsNO.Text))
             {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>营销方案查询's 新增, 微信商品's 添加商品 and 营业员提成 of a 实收价格 rate, in chromium.</summary>
+    /// <summary>营销方案查询's 新增, 微信商品's 添加商品 and 类别新增, and 营业员提成 of a 实收价格 rate, in chromium.</summary>
     public class LeftoverFaultTests2 : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
         public LeftoverFaultTests2(LoggedInBrowser logged) : base(logged)
@@ -44,6 +44,24 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.SwitchTo().ParentFrame();
             Assert.True(Wait(() => browser.FindElement(By.Id("SheetDetailDiv")).Text.Contains("690000000003")));
             Assert.Equal("1", Sql("select count(*) from t_bd_item_info_weixin where item_no = '690000000003'"));
+            AssertNoScriptError();
+        }
+
+        /// <summary>微信商品's 类别新增: a class chosen in the picker is saved, and with 输入类别编号 the typed number and name;
+        /// both are listed, and nothing chosen answers 请输入类别编号！.</summary>
+        [Fact]
+        public void WeixinClassIsAddedPickedOrTyped()
+        {
+            Open(root + "ProCode/Weixin/WItemInfo.aspx?menuId=G101");
+            Reloads(() => Click(Field("btnInsert")));
+            Assert.Equal("请输入类别编号！", Press("btnSave"));
+            PickCode("txtItemCls", "02");
+            Assert.Equal("保存成功！", Press("btnSave"));
+            Click(Field("rdbMode_1"));
+            Type("txtClsNO", "W1");
+            Type("txtClsName", "微信一");
+            Assert.Equal("保存成功！", Press("btnSave"));
+            Assert.True(Wait(() => Field("TVItemType").Text.Contains("[02]日用品") && Field("TVItemType").Text.Contains("[W1]微信一")));
             AssertNoScriptError();
         }
 

@@ -44,7 +44,7 @@
     </div>
     <asp:Panel ID="pnlInsert" runat="server" Style="display: none">
     <asp:Label ID="lblClsTitle" runat="server"></asp:Label>
-    <asp:RadioButtonList ID="rdbMode" runat="server" RepeatDirection="Horizontal">
+    <asp:RadioButtonList ID="rdbMode" runat="server" RepeatDirection="Horizontal" onclick="var typed = _el('rdbMode_1').checked; _el('txtClsNO').disabled = !typed; _el('txtItemCls_btnNO').disabled = typed; _el('txtItemCls_txtShow').readOnly = typed;">
         <asp:ListItem Value="0" Selected="True">选择商品类别</asp:ListItem>
         <asp:ListItem Value="1">输入类别编号</asp:ListItem>
     </asp:RadioButtonList>
