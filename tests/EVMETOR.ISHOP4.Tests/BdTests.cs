@@ -164,7 +164,7 @@ namespace EVMETOR.ISHOP4.Tests
                 Assert.Equal(1, page.RowCount);
 
                 // clearing the price limits keeps the quantity limits; clearing both removes the row
-                limits.DelPriceSet("690000000002", "0001");
+                limits.DelPriceSet("0001", "690000000002");
                 Assert.Null(limits.GetExtendSet("0001", "690000000002").sale_max_price);
                 page = new PagingBase { PageIndex = 0, PageSize = 10 };
                 limits.SelectExtendAll(page, "", "1", "0001", "0", "0000");

@@ -66,7 +66,7 @@ namespace EVMETOR.ISHOP4.BLL
                 P("@branch_no", (model.branch_no ?? "").Trim()), P("@item_no", (model.item_no ?? "").Trim()));
         }
 
-        public int DelPriceSet(string itemNo, string branchNo)
+        public int DelPriceSet(string branchNo, string itemNo)
         {
             int n = DBHelper.ExecuteSql("UPDATE t_pc_branch_price_extend SET sale_min_price = NULL, sale_max_price = NULL, price_memo = NULL WHERE branch_no = @branch_no AND item_no = @item_no",
                 P("@branch_no", (branchNo ?? "").Trim()), P("@item_no", (itemNo ?? "").Trim()));

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
@@ -244,7 +244,7 @@ namespace EVMETOR.ISHOP4.BLL
         {
             var ps = new List<SqlParameter>();
             string sql = "SELECT v.card_id, v.card_no, v.card_type, t.type_name AS card_type_name, v.vip_name, v.vip_sex, v.vip_tel, v.mobile, v.birthday, " +
-                         "v.vip_start_date, v.vip_end_date, v.card_status, v.acc_num, v.residual_amt, v.consum_amt, v.consum_count, v.branch_no, " +
+                         "v.vip_start_date, v.vip_end_date, v.card_status, v.acc_num, dbo.fn_get_residual_amt(v.residual_amt) AS residual_amt, v.consum_amt, v.consum_count, v.branch_no, " +
                          "b.branch_name, v.oper_id, v.oper_date, v.memo FROM t_rm_vip_info v LEFT JOIN t_rm_vip_type t ON t.type_id = v.card_type " +
                          "LEFT JOIN t_bd_branch_info b ON b.branch_no = v.branch_no WHERE 1 = 1" +
                          Cond(c, "branch_no", "v.branch_no", "LIKE", ps, "{0}%") + Cond(c, "beginDate", "v.oper_date", ">=", ps) +

@@ -71,7 +71,7 @@ namespace EVMETOR.ISHOP4.BLL
 
         public bool ExistsRoleByRoleId(string roleId)
         {
-            return Exists(roleId);
+            return Convert.ToInt32(DBHelper.GetSingle("select count(1) from t_sys_oper_roles where role_id = @role_id", new SqlParameter("@role_id", roleId ?? string.Empty))) > 0;
         }
 
         public bool ExistRoleName(string roleName)
@@ -158,7 +158,12 @@ namespace EVMETOR.ISHOP4.BLL
 
         public int DelectRightByRole(string roleId)
         {
-            return DBHelper.ExecuteSql("delete from t_sys_role_grant where role_id = @role_id", new SqlParameter("@role_id", roleId));
+            // the page's 删除 of a role: its rights and the role
+            return DBHelper.ExecuteSqlTran(new[]
+            {
+                Statement("delete from t_sys_role_grant where role_id = @role_id", new SqlParameter("@role_id", roleId)),
+                Statement("delete from t_sys_role where role_id = @role_id", new SqlParameter("@role_id", roleId))
+            });
         }
 
         /// <summary>The target role's rights become those of the source role.</summary>

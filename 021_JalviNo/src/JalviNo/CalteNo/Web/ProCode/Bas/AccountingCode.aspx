@@ -14,7 +14,7 @@
     <asp:TextBox ID="hidPayType" runat="server" Style="display: none" />
     <asp:TextBox ID="hidParentCls" runat="server" Style="display: none" />
     <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
-    <tc3:GridViewEx ID="gvItemFabric" runat="server" AutoGenerateColumns="false" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound"><Columns>
+    <tc3:GridViewEx ID="gvItemFabric" runat="server" AutoGenerateColumns="false" OnBind="gvItemFabric_Bind" OnRowDataBound="gvItemFabric_RowDataBound" data-selbox="hidClsNo" data-selcol="0"><Columns>
         <tc3:HyperLinkFieldEx ColName="pay_way" DataTextField="pay_way" HeaderText="编码" />
         <tc3:BoundFieldEx ColName="pay_name" DataField="pay_name" HeaderText="名称" />
         <tc3:BoundFieldEx ColName="rate" DataField="rate" HeaderText="汇率" />

@@ -9,7 +9,7 @@
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
     导入文件：<asp:FileUpload ID="fileUploadItemNo" runat="server" onchange="takeFileName(this, 'hideFileName')" />
-    <tc3:GridViewEx ID="gvVipInfoList" runat="server" AutoGenerateColumns="false" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound"><Columns>
+    <tc3:GridViewEx ID="gvVipInfoList" runat="server" AutoGenerateColumns="false" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound" data-selbox="hidCardID" data-selkey="{0}&amp;branch_name={1}&amp;item_no={2}&amp;item_name={3}"><Columns>
         <tc3:HyperLinkFieldEx ColName="branch_no" DataTextField="branch_no" HeaderText="机构编号" />
         <tc3:BoundFieldEx ColName="branch_name" DataField="branch_name" HeaderText="机构名称" />
         <tc3:HyperLinkFieldEx ColName="item_no" DataTextField="item_no" HeaderText="货号" />

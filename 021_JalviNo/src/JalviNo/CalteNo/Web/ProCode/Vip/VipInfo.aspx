@@ -26,7 +26,7 @@
     <asp:Button ID="btnQuery" runat="server" OnClick="btnQuery_Click" Text="查询" />
     </div>
     <div id="SheetDetailDiv">
-    <tc3:GridViewEx ID="gvVipInfoList" runat="server" AutoGenerateColumns="False" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound">
+    <tc3:GridViewEx ID="gvVipInfoList" runat="server" AutoGenerateColumns="False" OnBind="gvVipInfoList_Bind" OnRowDataBound="gvVipInfoList_RowDataBound" data-selbox="hidCardID" data-selcol="0">
         <Columns>
             <tc3:HyperLinkFieldEx ColName="card_id" DataTextField="card_id" HeaderText="会员ID" />
             <tc3:HyperLinkFieldEx ColName="card_no" DataTextField="card_no" HeaderText="会员卡号" />
