@@ -192,6 +192,17 @@ namespace JalviNo.CalteNo.Web.Tests
                 _site.PostBack(page, "menuId=A1", "ctl00$MPContent$txtRoleNO=R6", "ctl00$MPContent$txtRoleName=RoleOther", "ctl00$MPContent$radioBranch=3", "ctl00$MPContent$btnSave=btnSave"));
         }
 
+        /// <summary>角色管理 (Role): 删除 deletes a role no operator holds, and refuses 001, which operator 1001 holds.</summary>
+        [Fact]
+        public void RoleDeletesOnlyARoleNoOperatorHolds()
+        {
+            const string page = "ProCode/Adm/Role.aspx";
+            _site.Sql("insert into t_sys_role (role_id, role_name, branch) values ('R67', 'RoleFree', '3')");
+            Assert.Contains("角色删除成功！", _site.PostBack(page, "menuId=A1", "ctl00$MPContent$hidRolesNo=R67", "ctl00$MPContent$btnDelect=删除"));
+            Assert.DoesNotContain("[R67]", _site.Get(page, "menuId=A1"));
+            Assert.Contains("该角色已经分配用户，不允许删除！", _site.PostBack(page, "menuId=A1", "ctl00$MPContent$hidRolesNo=001", "ctl00$MPContent$btnDelect=删除"));
+        }
+
         /// <summary>
         /// 机构 (StoreDetail, StoreInfo): a new store is saved; a warehouse added under it is saved and a second one with
         /// its number is refused with the page's message; StoreInfo's query lists the warehouse.

@@ -56,5 +56,30 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("1", Sql("select count(*) from t_bd_duduct_cls_set where branch_no = '0000' and item_clsno = '01'"));
             AssertNoScriptError();
         }
+
+        /// <summary>会员档案, 门店商品价格, 门店配送商品 and 会计科目: the row clicked is the one 删除 deletes (its key reaches the key box).</summary>
+        [Fact]
+        public void ClickedListRowIsTheOneDeleted()
+        {
+            Sql("insert into t_pc_branch_price_extend (branch_no, item_no, sale_min_price, sale_max_price) values ('0001', '690000000002', 5, 50)");
+            Sql("insert into t_pc_branch_price_extend (branch_no, item_no, dm_min_vol, dm_max_vol) values ('0001', '690000000001', 5, 50)");
+            Sql("insert into t_bd_payment_info (pay_way, pay_flag, pay_name, rate, acc_flag, jf_flag, jk_flag) values ('ZZ', '0', '测试科目', 1, '0', '0', '0')");
+            foreach (string[] list in new[]
+            {
+                new[] { "Vip/VipInfo.aspx?menuId=6101", "gvVipInfoList", "V0048", "select count(*) from t_rm_vip_info where card_id = 'V0048'" },
+                new[] { "Bas/BranchItemPriceSet.aspx?menuId=1205", "gvVipInfoList", "牙刷", "select count(*) from t_pc_branch_price_extend where item_no = '690000000002'" },
+                new[] { "Dcm/BranchItemDcmSet.aspx?menuId=5103", "gvVipInfoList", "矿泉水", "select count(*) from t_pc_branch_price_extend where item_no = '690000000001'" },
+                new[] { "Bas/AccountingCode.aspx?menuId=1102", "gvItemFabric", "测试科目", "select count(*) from t_bd_payment_info where pay_way = 'ZZ'" }
+            })
+            {
+                Open(root + "ProCode/" + list[0]);
+                browser.FindElements(By.Id("ctl00_MPContent_btnQuery")).ToList().ForEach(Click);
+                Row(list[1], list[2]).FindElements(By.TagName("td"))[3].Click();
+                string said = Press("btnDelete");
+                Assert.StartsWith("删除成功", said == "确认删除本条记录吗?" ? Wait(() => Alert()) : said);
+                Assert.Equal("0", Sql(list[3]));
+            }
+            AssertNoScriptError();
+        }
     }
 }

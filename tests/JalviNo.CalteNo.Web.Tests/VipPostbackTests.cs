@@ -137,6 +137,15 @@ namespace JalviNo.CalteNo.Web.Tests
             }
         }
 
+        /// <summary>会员查询 (RptVipInfoQuery): 储值余额 is the card's balance as an amount, not its stored text.</summary>
+        [Fact]
+        public void VipQueryShowsTheBalanceAsAnAmount()
+        {
+            _site.Sql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, branch_no, residual_amt, oper_date) values ('PB675', 'PB675', '01', 'Balance', '0', '0001', dbo.fn_set_residual_amt(75), @date)",
+                new SqlParameter("@date", DateTime.Now));
+            Assert.Matches("PB675</td>.*<td>75.0000</td>", _site.PostBack("ProCode/Vip/RptVipInfoQuery.aspx", "menuId=T905", "__EVENTTARGET=ctl00$btnQuery"));
+        }
+
         /// <summary>
         /// 会员等级 (VipTypeInput, VipType): a type sold at member price with no price level chosen is refused with the page's
         /// message; with 会员价2 it is saved and listed.
