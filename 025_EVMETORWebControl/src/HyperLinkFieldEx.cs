@@ -10,6 +10,11 @@ namespace EVMETOR.WebControl
     /// </summary>
     public class HyperLinkFieldEx : HyperLinkField, IDataField
     {
+        public HyperLinkFieldEx()
+        {
+            HeaderStyle.Width = DataFieldState.DefaultWidth;
+        }
+
         public string ColName { get { return DataFieldState.Get(ViewState, "ColName", string.Empty); } set { ViewState["ColName"] = value; } }
         public bool ColVisible { get { return Visible; } set { Visible = value; } }
         public bool PrtVisible { get { return DataFieldState.Get(ViewState, "PrtVisible", true); } set { ViewState["PrtVisible"] = value; } }

@@ -28,6 +28,12 @@ namespace EVMETOR.WebControl
     /// <summary>The view-state keys and value formatting the column classes share.</summary>
     internal static class DataFieldState
     {
+        /// <summary>
+        /// The width of a column whose markup declares none: what 设置 (ColumnSet) shows, saves and restores for it, as
+        /// ColumnsSetting.GetSettings gives a column stored without a width.
+        /// </summary>
+        public const int DefaultWidth = 100;
+
         public static T Get<T>(StateBag state, string key, T defaultValue)
         {
             object value = state[key];

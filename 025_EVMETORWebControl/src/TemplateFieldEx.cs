@@ -9,6 +9,11 @@ namespace EVMETOR.WebControl
     /// </summary>
     public class TemplateFieldEx : TemplateField, IDataField
     {
+        public TemplateFieldEx()
+        {
+            HeaderStyle.Width = DataFieldState.DefaultWidth;
+        }
+
         public string ColName { get { return DataFieldState.Get(ViewState, "ColName", string.Empty); } set { ViewState["ColName"] = value; } }
         public bool ColVisible { get { return Visible; } set { Visible = value; } }
         public bool PrtVisible { get { return DataFieldState.Get(ViewState, "PrtVisible", true); } set { ViewState["PrtVisible"] = value; } }

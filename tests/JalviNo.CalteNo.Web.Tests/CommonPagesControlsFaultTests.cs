@@ -62,7 +62,7 @@ namespace JalviNo.CalteNo.Web.Tests
     }
 
     /// <summary>
-    /// The code box, the partial-stop window and the chart page in chromium, on the site as 021_JalviNo/run-site.sh starts
+    /// The code box, 设置's column settings, the partial-stop window and the chart page in chromium, on the site as 021_JalviNo/run-site.sh starts
     /// it, logged in as operator 1001.
     /// </summary>
     public class CommonPagesControlsFaultTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
@@ -109,6 +109,39 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.ExecuteScript("SetItemName('690000000001', 'ctl00_rptQuery_txtBranch_txtName');");
             Assert.Equal("矿泉水", Value("ctl00_rptQuery_txtBranch_txtName"));
             AssertNoScriptError();
+        }
+
+        /// <summary>
+        /// 会员查询's 设置 opens its columns at the declared width (100) and saves them so; a hidden, a renamed and a widened
+        /// column stay so when the page is opened again (its load refreshes the declared layout, ColumnsSetting.DefaultSettings),
+        /// and 恢复默认 gives the declared layout back.
+        /// </summary>
+        [Fact]
+        public void ColumnSettingsStayOnReopening()
+        {
+            const string page = "ProCode/Vip/RptVipInfoQuery.aspx?menuId=6501";
+            System.Func<string, string, IWebElement> box = (column, id) => Row("gvCol", column).FindElement(By.CssSelector("input[id*='" + id + "']"));
+            Open(root + page);
+            Click(Field("btnSet"));
+            IntoLayer();
+            Assert.Equal("100", box("mobile", "txtCol4").GetAttribute("value"));
+            box("card_type_name", "chkView").Click();
+            box("vip_name", "txtCol3").Clear();
+            box("vip_name", "txtCol3").SendKeys("会员姓名");
+            box("mobile", "txtCol4").Clear();
+            box("mobile", "txtCol4").SendKeys("150");
+            Assert.Equal("设置成功!", Press("btnSave"));
+            browser.SwitchTo().DefaultContent();
+            Open(root + page);
+            Click(Field("btnSet"));
+            IntoLayer();
+            Assert.False(box("card_type_name", "chkView").Selected);
+            Assert.Equal("会员姓名", box("vip_name", "txtCol3").GetAttribute("value"));
+            Assert.Equal("150", box("mobile", "txtCol4").GetAttribute("value"));
+            Assert.Equal("操作成功", Press("btnDefaul"));
+            browser.SwitchTo().DefaultContent();
+            Open(root + page);
+            Assert.Contains("会员等级", Rows("gvRpt", "姓名"));
         }
 
         /// <summary>部分终止: the ticked class is stopped and the window says so (SaveCallback), listing it as stopped.</summary>

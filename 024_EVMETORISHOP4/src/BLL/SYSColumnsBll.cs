@@ -50,13 +50,13 @@ namespace EVMETOR.ISHOP4.BLL
         }
 
         /// <summary>
-        /// Saves the operator's own layout and keeps the defaults.
+        /// Refreshes the declared defaults (the def columns) and keeps the operator's own layout.
         /// </summary>
         public bool UpDatePart(t_sys_columns model)
         {
-            return DBHelper.ExecuteSql("update t_sys_columns set oper_date = @oper_date, col_id = @col_id, col_name = @col_name, col_visible = @col_visible, "
-                + "col_width = @col_width, col_order = @col_order, col_flag = @col_flag, col_format = @col_format, page_size = @page_size "
-                + "where frm_id = @frm_id and table_id = @table_id and oper_id = @oper_id", Params(model, false)) > 0;
+            return DBHelper.ExecuteSql("update t_sys_columns set oper_date = @oper_date, col_defname = @col_defname, col_defvisible = @col_defvisible, "
+                + "col_defwidth = @col_defwidth, col_flag = @col_flag, col_format = @col_format, def_page_size = @def_page_size "
+                + "where frm_id = @frm_id and table_id = @table_id and oper_id = @oper_id", Params(model, true)) > 0;
         }
 
         private static SqlParameter[] Params(t_sys_columns model, bool withDefaults)
