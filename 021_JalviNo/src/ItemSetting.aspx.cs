@@ -1059,8 +1059,9 @@ public partial class ProCode_Bas_ItemSetting : BasePage
             _settingConverter.SetSystemValue("bi_auto_itemno_set", "0");
             ShowUnEnable1();
             _settingConverter.SetSystemValue("bi_auto_subno_set", "0");
-            // This reloads the page from the converter, so the page displays the defaults that
-            // were just set.
+            // SaveSystemValues stores the defaults set just above and Show re-reads them, so the
+            // page displays them.
+            _settingConverter.SaveSystemValues();
             Show();
             Alert("还原默认成功！", base.Page);
         }

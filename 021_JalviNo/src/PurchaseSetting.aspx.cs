@@ -1301,6 +1301,7 @@ public class ProCode_Pur_PurchaseSetting : BasePage
             //供应商自动编码
             _settingConverter.SetSystemValue("bi_auto_sup_set", "0");
 
+            _settingConverter.SaveSystemValues();
             //刷新显示
             Show();
             Alert("还原默认成功！", this.Page);

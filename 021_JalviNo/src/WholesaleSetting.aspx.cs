@@ -1089,8 +1089,9 @@ public class ProCode_Wsm_WholesaleSetting : BasePage
             // The default is mode 3 (share head-office customers) with the franchise flag off.
             _settingConverter.SetSystemValue("adm_customer_type", "3/0");
             _settingConverter.SetSystemValue("bi_auto_cust_set", "0");
-            // Show reloads the controls from the converter right after the defaults are set. Keys
-            // not listed here keep their current values on screen.
+            // SaveSystemValues stores the defaults set just above and Show reloads the controls
+            // from them. Keys not listed here keep their current values.
+            _settingConverter.SaveSystemValues();
             Show();
             Alert("还原默认成功！",this.Page);
         }

@@ -165,6 +165,24 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("配送设置还原默认", Rows("gvRpt", "单据设置还原默认"));
         }
 
+        /// <summary>
+        /// 采购设置's, 商品设置's and 批发设置's 还原默认 store the defaults: a changed 采购订单有效天数, 商品货号精确查询长度 and
+        /// 批发订单有效天数 are back to 30, 13 and 30 on reopening (#67.4).
+        /// </summary>
+        [Theory]
+        [InlineData("ProCode/Pur/PurchaseSetting.aspx?menuId=3104", "txtSheetDate", "30")]
+        [InlineData("ProCode/Bas/ItemSetting.aspx?menuId=1110", "txtItemNoPreciseLength", "13")]
+        [InlineData("ProCode/Wsm/WholesaleSetting.aspx?menuId=7104", "txtSheetDate", "30")]
+        public void MoreSettingResetsAreKept(string page, string box, string kept)
+        {
+            Open(root + page);
+            Type(box, "12");
+            Press("btnSave");
+            Assert.Equal("还原默认成功！", Press("btnDefault"));
+            Open(root + page);
+            Assert.Equal(kept, Field(box).GetAttribute("value"));
+        }
+
         /// <summary>数据清理's 保存: no script error, and each row's day box is open only while the row is ticked (#67.7).</summary>
         [Fact]
         public void CleanDataSaveLeavesTheDayBoxesWithTheirTicks()
