@@ -619,7 +619,9 @@ public class ProCode_Vip_VipSetting : BasePage
             // The code types are rebuilt from the current control state, so the names and enabled
             // flags match the values set just above.
             UpdateCodeTypes();
-            // The controls are reloaded so that the page shows the values that were just restored.
+            // SaveSystemValues stores the defaults set just above and the controls are reloaded from
+            // them, so the page shows the values that were just restored.
+            _settingConverter.SaveSystemValues();
             showData();
             BasePage.Alert("还原默认成功！", this.Page);
         }

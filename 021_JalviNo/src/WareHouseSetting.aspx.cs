@@ -98,11 +98,12 @@ public partial class ProCode_Stm_WareHouseSetting : BasePage
     /// <param name="e"></param>
     protected void btnDefault_Click(object sender, EventArgs e)
     {
-        // SetDefault resets only isPDorZCbyHead to 0 and yp_linkage_num to 1. Show then reloads
-        // every control from the stored values.
+        // SetDefault resets only isPDorZCbyHead to 0 and yp_linkage_num to 1 and SaveSystemValues
+        // stores them. Show then reloads every control from the stored values.
         try
         {
             SetDefault();
+            _settingConverter.SaveSystemValues();
             Show();
             Alert("还原默认成功！", this.Page);
         }

@@ -166,13 +166,14 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// 采购设置's, 商品设置's and 批发设置's 还原默认 store the defaults: a changed 采购订单有效天数, 商品货号精确查询长度 and
-        /// 批发订单有效天数 are back to 30, 13 and 30 on reopening (#67.4).
+        /// 采购设置's, 商品设置's, 批发设置's and 会员设置's 还原默认 store the defaults: a changed 采购订单有效天数, 商品货号精确查询长度,
+        /// 批发订单有效天数 and 生日会员提醒天数 are back to 30, 13, 30 and 0 on reopening (#67.4).
         /// </summary>
         [Theory]
         [InlineData("ProCode/Pur/PurchaseSetting.aspx?menuId=3104", "txtSheetDate", "30")]
         [InlineData("ProCode/Bas/ItemSetting.aspx?menuId=1110", "txtItemNoPreciseLength", "13")]
         [InlineData("ProCode/Wsm/WholesaleSetting.aspx?menuId=7104", "txtSheetDate", "30")]
+        [InlineData("ProCode/Vip/VipSetting.aspx?menuId=6103", "txtVipBrith", "0")]
         public void MoreSettingResetsAreKept(string page, string box, string kept)
         {
             Open(root + page);
@@ -181,6 +182,18 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("还原默认成功！", Press("btnDefault"));
             Open(root + page);
             Assert.Equal(kept, Field(box).GetAttribute("value"));
+        }
+
+        /// <summary>在库设置's 还原默认 stores the defaults: a saved 盘点单/商品指定库存行数 是 is 否 on reopening (#67.4).</summary>
+        [Fact]
+        public void StockSettingResetIsKept()
+        {
+            Open(root + "ProCode/Stm/StockSetting.aspx?menuId=9101");
+            Click(Field("rdoPDorZCbyHeadY"));
+            Assert.Equal("保存成功!", Press("btnSave"));
+            Assert.Equal("还原默认成功！", Press("btnDefault"));
+            Open(root + "ProCode/Stm/StockSetting.aspx?menuId=9101");
+            Assert.True(Field("rdoPDorZCbyHeadN").Selected);
         }
 
         /// <summary>数据清理's 保存: no script error, and each row's day box is open only while the row is ticked (#67.7).</summary>
