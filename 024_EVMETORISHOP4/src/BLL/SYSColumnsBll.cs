@@ -35,7 +35,7 @@ namespace EVMETOR.ISHOP4.BLL
             return DBHelper.ExecuteSql("insert into t_sys_columns (frm_id, frm_name, table_id, oper_id, oper_date, col_id, col_name, col_defname, col_visible, col_defvisible, prt_visible, "
                 + "col_width, col_defwidth, col_order, col_flag, col_format, page_size, def_page_size) values (@frm_id, @frm_name, @table_id, @oper_id, @oper_date, @col_id, "
                 + "@col_name, @col_defname, @col_visible, @col_defvisible, @prt_visible, @col_width, @col_defwidth, @col_order, @col_flag, @col_format, @page_size, @def_page_size)",
-                Params(model, true)) > 0;
+                Params(model)) > 0;
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace EVMETOR.ISHOP4.BLL
             return DBHelper.ExecuteSql("update t_sys_columns set frm_name = @frm_name, oper_date = @oper_date, col_id = @col_id, col_name = @col_name, col_defname = @col_defname, "
                 + "col_visible = @col_visible, col_defvisible = @col_defvisible, prt_visible = @prt_visible, col_width = @col_width, col_defwidth = @col_defwidth, "
                 + "col_order = @col_order, col_flag = @col_flag, col_format = @col_format, page_size = @page_size, def_page_size = @def_page_size "
-                + "where frm_id = @frm_id and table_id = @table_id and oper_id = @oper_id", Params(model, true)) > 0;
+                + "where frm_id = @frm_id and table_id = @table_id and oper_id = @oper_id", Params(model)) > 0;
         }
 
         /// <summary>
@@ -56,12 +56,12 @@ namespace EVMETOR.ISHOP4.BLL
         {
             return DBHelper.ExecuteSql("update t_sys_columns set oper_date = @oper_date, col_defname = @col_defname, col_defvisible = @col_defvisible, "
                 + "col_defwidth = @col_defwidth, col_flag = @col_flag, col_format = @col_format, def_page_size = @def_page_size "
-                + "where frm_id = @frm_id and table_id = @table_id and oper_id = @oper_id", Params(model, true)) > 0;
+                + "where frm_id = @frm_id and table_id = @table_id and oper_id = @oper_id", Params(model)) > 0;
         }
 
-        private static SqlParameter[] Params(t_sys_columns model, bool withDefaults)
+        private static SqlParameter[] Params(t_sys_columns model)
         {
-            var list = new List<SqlParameter>
+            return new[]
             {
                 new SqlParameter("@frm_id", model.frm_id),
                 new SqlParameter("@table_id", model.table_id),
@@ -75,17 +75,13 @@ namespace EVMETOR.ISHOP4.BLL
                 new SqlParameter("@col_flag", model.col_flag),
                 new SqlParameter("@col_format", model.col_format),
                 new SqlParameter("@page_size", model.page_size),
+                new SqlParameter("@frm_name", model.frm_name),
+                new SqlParameter("@col_defname", model.col_defname),
+                new SqlParameter("@col_defvisible", model.col_defvisible),
+                new SqlParameter("@prt_visible", model.prt_visible ?? model.col_visible),
+                new SqlParameter("@col_defwidth", model.col_defwidth),
+                new SqlParameter("@def_page_size", model.def_page_size),
             };
-            if (withDefaults)
-            {
-                list.Add(new SqlParameter("@frm_name", model.frm_name));
-                list.Add(new SqlParameter("@col_defname", model.col_defname));
-                list.Add(new SqlParameter("@col_defvisible", model.col_defvisible));
-                list.Add(new SqlParameter("@prt_visible", model.prt_visible ?? model.col_visible));
-                list.Add(new SqlParameter("@col_defwidth", model.col_defwidth));
-                list.Add(new SqlParameter("@def_page_size", model.def_page_size));
-            }
-            return list.ToArray();
         }
 
         /// <summary>

@@ -933,8 +933,7 @@ function SheetSettingLog() { BasePage.SheetSettingLog(document.title); }
 var _cleanDays = { ckPosFlow: 1, ckPosLog: 2, ckIcFlow: 3, ckSysLog: 5, ckSheet: 6, ckPay: 7, ckExportFile: 8, ckCmData: 9 };
 function checkItems() {
     for (var ck in _cleanDays) {
-        var c = _el(ck), d = _el('txtDate' + _cleanDays[ck]);
-        if (c && d) d.disabled = !c.checked;
+        _el('txtDate' + _cleanDays[ck]).disabled = !_el(ck).checked;
     }
 }
 
