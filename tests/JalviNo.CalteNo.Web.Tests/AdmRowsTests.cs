@@ -146,16 +146,12 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.Manage().Logs.GetLog(LogType.Browser); // the class's earlier tests' messages
             Open(root + "ProCode/Adm/SheetSetting.aspx?menuId=E201&pageType=SheetSetting&FromFlg=S");
             Type("txtFreshNo", "23");
-            Assert.Equal("保存成功!", Press("btnSave"));
-            Assert.Equal("还原默认成功！", Press("btnDefault"));
-            Open(root + "ProCode/Adm/SheetSetting.aspx?menuId=E201&pageType=SheetSetting&FromFlg=S");
+            Assert.Equal("保存成功!", SaveResetAndReopen("ProCode/Adm/SheetSetting.aspx?menuId=E201&pageType=SheetSetting&FromFlg=S"));
             Assert.Equal("22", Field("txtFreshNo").GetAttribute("value"));
 
             Open(root + "ProCode/Dcm/DeliverySetting.aspx?menuId=5102");
             Click(Field("rdoDcmInOutY"));
-            Assert.Equal("保存成功!", Press("btnSave"));
-            Assert.Equal("还原默认成功！", Press("btnDefault"));
-            Open(root + "ProCode/Dcm/DeliverySetting.aspx?menuId=5102");
+            Assert.Equal("保存成功!", SaveResetAndReopen("ProCode/Dcm/DeliverySetting.aspx?menuId=5102"));
             Assert.True(Field("rdoDcmInOutN").Selected);
             AssertNoScriptError();
 
@@ -178,9 +174,7 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             Open(root + page);
             Type(box, "12");
-            Press("btnSave");
-            Assert.Equal("还原默认成功！", Press("btnDefault"));
-            Open(root + page);
+            SaveResetAndReopen(page);
             Assert.Equal(kept, Field(box).GetAttribute("value"));
         }
 
@@ -190,10 +184,17 @@ namespace JalviNo.CalteNo.Web.Tests
         {
             Open(root + "ProCode/Stm/StockSetting.aspx?menuId=9101");
             Click(Field("rdoPDorZCbyHeadY"));
-            Assert.Equal("保存成功!", Press("btnSave"));
-            Assert.Equal("还原默认成功！", Press("btnDefault"));
-            Open(root + "ProCode/Stm/StockSetting.aspx?menuId=9101");
+            Assert.Equal("保存成功!", SaveResetAndReopen("ProCode/Stm/StockSetting.aspx?menuId=9101"));
             Assert.True(Field("rdoPDorZCbyHeadN").Selected);
+        }
+
+        /// <summary>A settings page's 保存 (its answer is returned), then its 还原默认, then the page opened again.</summary>
+        private string SaveResetAndReopen(string page)
+        {
+            string saved = Press("btnSave");
+            Assert.Equal("还原默认成功！", Press("btnDefault"));
+            Open(root + page);
+            return saved;
         }
 
         /// <summary>数据清理's 保存: no script error, and each row's day box is open only while the row is ticked (#67.7).</summary>
