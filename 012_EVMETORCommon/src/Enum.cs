@@ -598,7 +598,6 @@ namespace EVMETOR.Common
         Approving,
         Agreed1,
         Default,
-        Change,
         Stoped,
         制单,
         查看,
@@ -621,10 +620,11 @@ namespace EVMETOR.Common
         BROWSE,
         Revoke,
         Cancel,
-        // the pages' add and edit: an opener passes Insert / Modify, its editor compares 0 / 1 or reads Update
+        // the pages' add and edit: an opener passes Insert / Modify (or Change), its editor compares 0 / 1 or reads Update
         Insert = New,
         Modify = Save,
         Update = Save,
+        Change = Save,
         // the rebate sheet's names for a saved, unapproved sheet, a new one and an approved one: the sheet master's
         // Saving, Default and Approved
         Draft = Saving,

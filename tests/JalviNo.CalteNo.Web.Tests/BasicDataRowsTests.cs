@@ -121,6 +121,25 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
+        /// <summary>门店商品价格: 修改 of a row shows its stored prices and note; saving one changed price keeps the others.</summary>
+        [Fact]
+        public void BranchPriceModifyKeepsWhatWasNotTyped()
+        {
+            Sql("insert into t_pc_branch_price_extend (branch_no, item_no, sale_max_price, sale_min_price, price_memo) values ('0001', '690000000003', 8, 3, 'z2 1')");
+            Open(root + "ProCode/Bas/BranchItemPriceSet.aspx?menuId=1205");
+            Click(Field("btnQuery"));
+            Rows("gvVipInfoList", "苹果");
+            ChooseRow("gvVipInfoList", "苹果");
+            Click(Field("btnModify"));
+            IntoLayer();
+            Assert.Equal("3.0000 z2 1", Value("txtMinPrice") + " " + Value("txtMomo"));
+            Type("txtMaxPrice", "9.5");
+            Assert.Equal("保存成功!", Press("btnSave"));
+            browser.SwitchTo().DefaultContent();
+            Assert.Equal("1", Sql("select count(1) from t_pc_branch_price_extend where item_no = '690000000003' and sale_max_price = 9.5 and sale_min_price = 3 and price_memo = 'z2 1'"));
+            AssertNoScriptError();
+        }
+
         /// <summary>商品不打折: the list's headers are the Chinese captions; an .xls of 货号 lists those items.</summary>
         [Fact]
         public void ItemOutDisImportsItemsUnderCaptions()
