@@ -109,6 +109,37 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal(operators, browser.Url);
         }
 
+        /// <summary>
+        /// 角色管理 (Role): a new role's 新增 (连续新增 unticked) and then its 修改 each end with the role saved chosen in the
+        /// tree, after the save's message (SelectLastRole, #70.4): its node's click brings the page back with the role and
+        /// its kind (自营店, 3); no script error.
+        /// </summary>
+        [Fact]
+        public void RoleSavedIsChosenInTheTree()
+        {
+            Open(root + "ProCode/Adm/Role.aspx?menuId=A102");
+            browser.Manage().Logs.GetLog(LogType.Browser); // the class's earlier tests' messages
+            Reloads(() => Click(Field("btnInsert")));
+            Type("txtRoleNO", "R70");
+            Type("txtRoleName", "RoleSeventy");
+            browser.ExecuteScript("_el('radioBranch_2').checked = true; _el('chkInsert').checked = false;");
+            Assert.Equal("角色新增成功", Press("btnSave"));
+            AssertRoleChosen("R70");
+            Reloads(() => Click(Field("btnModify")));
+            Type("txtRoleName", "RoleSeventyOne");
+            Assert.Equal("角色修改成功", Press("btnSave"));
+            AssertRoleChosen("R70");
+        }
+
+        /// <summary>The page back from the node's click (the save's page calls SelectLastRole, the click's does not) with the role and its kind.</summary>
+        private void AssertRoleChosen(string role)
+        {
+            Assert.True(Wait(() => (bool)browser.ExecuteScript("return document.readyState == 'complete' && document.body.innerHTML.indexOf('SelectLastRole()') < 0;")));
+            Assert.Equal(role, Field("hidRolesNo").GetAttribute("value"));
+            Assert.Equal("3", Field("hidParentRole").GetAttribute("value"));
+            AssertNoScriptError();
+        }
+
         private string TypeAndLeave(string id, string value)
         {
             IWebElement box = Field(id);

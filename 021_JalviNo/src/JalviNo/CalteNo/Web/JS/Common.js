@@ -946,6 +946,14 @@ function tree_cilck() {
         if (h) h.value = '';
     }
 }
+/* After a role's save (Role's 新增 / 修改, Role and Customize's 权限复制): the role saved (hidRolesNo) is chosen in the
+   role tree, whose nodes read "[number]name", by its node's own click, once the save's message (BasePage.Alert's, 200 ms
+   on) has been shown. */
+function SelectLastRole() {
+    var no = trim(_valueOf('hidRolesNo'));
+    var node = Array.prototype.filter.call(document.querySelectorAll('a[href*="TVRoles"]'), function (a) { return no !== '' && a.textContent.indexOf('[' + no + ']') === 0; })[0];
+    if (node) setTimeout(function () { node.click(); }, 200);
+}
 
 /* ---- The rights tables (Role, Customize; ItemPrintSettings' print ticks): a module's bar row (its box: groupM; a
    box per right: grantGroup), the rows of its pages (name = the module; first box groupM,groupI; a box per right:
