@@ -8,7 +8,8 @@ namespace JalviNo.CalteNo.Web.Tests
     /// <summary>
     /// Issues 52 and 53.7: the admin lists 公告管理 (A109), 操作日志 (A105), 操作员停用 (A106), 手机管理(新) (A308) and 系统设置's
     /// 文件管理 (E201) act on the row clicked (or ticked), and their grids have captions, in chromium on the running site;
-    /// 手机管理's 生成手机端二维码 shows the site's QR code; 单据设置's and 配送设置's 还原默认 and 数据清理's 保存 (issue 67).
+    /// 手机管理's 生成手机端二维码 shows the site's QR code; 单据设置's and 配送设置's 还原默认 and 数据清理's 保存 (issue 67); 操作员管理's
+    /// 新增 (issue 70.3).
     /// </summary>
     public class AdmRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -208,6 +209,28 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("保存成功！", Press("btnSave"));
             Assert.False(Field("ckSysLog").Selected || Field("txtDate5").Enabled);
             AssertNoScriptError();
+        }
+
+        /// <summary>
+        /// 操作员管理's 新增: a role other than 001 picked (the page then sets its store type) and store 0000 picked fill 区域;
+        /// the operator is saved, and 角色管理 then refuses to delete that role (#70.3).
+        /// </summary>
+        [Fact]
+        public void NewOperatorTakesAPickedRoleAndStore()
+        {
+            Sql("insert into t_sys_role (role_id, role_name, branch) values ('R70', 'RoleSeventy', '1')");
+            Open(root + "ProCode/Adm/OperatorDetail.aspx?menuId=A101&OperatorId=&setMess=&type=1");
+            Reloads(() => PickCode("txtRole", "R70"));
+            Reloads(() => PickCode("txtBranchNo", "0000"));
+            Assert.Equal("[01]华东区", Value("txtBranchArea_txtShow"));
+            Type("txtOperatorID", "Z209");
+            Type("txtOperatorName", "OperZ");
+            Type("txtOperatorPwd", "1234");
+            Assert.Equal("保存成功！", Press("btnSave"));
+
+            Open(root + "ProCode/Adm/Role.aspx?menuId=A102");
+            Reloads(() => Click(browser.FindElement(By.PartialLinkText("[R70]"))));
+            Assert.Equal("该角色已经分配用户，不允许删除！", Press("btnDelect"));
         }
     }
 }

@@ -192,10 +192,11 @@ namespace EVMETOR.ISHOP4.BLL
             return DBHelper.GetData("SELECT branch_no, branch_name FROM t_bd_branch_info WHERE LEN(branch_no) > 4 ORDER BY branch_no");
         }
 
-        /// <summary>The branch (one row: branch_no, branch_name, trade_type, branch_clsno, vip flags ...).</summary>
+        /// <summary>The branch (one row: branch_no, branch_name, trade_type, branch_clsno and its area's name, vip flags ...).</summary>
         public DataTable SelectBranchSome(string branchNo)
         {
-            return DBHelper.GetData("SELECT " + Columns + ", vip_flag, acc_flag FROM t_bd_branch_info WHERE branch_no = @branch_no", P("@branch_no", (branchNo ?? "").Trim()));
+            return DBHelper.GetData("SELECT " + Columns + ", vip_flag, acc_flag, (SELECT a.branch_clsname FROM t_bd_branch_area a WHERE a.branch_clsno = t_bd_branch_info.branch_clsno) AS branch_clsname"
+                + " FROM t_bd_branch_info WHERE branch_no = @branch_no", P("@branch_no", (branchNo ?? "").Trim()));
         }
 
         public DataTable SelectBranchByBranchNo(string branchNo)

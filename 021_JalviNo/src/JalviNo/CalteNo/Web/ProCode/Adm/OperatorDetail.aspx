@@ -139,7 +139,7 @@
     <div>手机号：<asp:TextBox ID="txtOperatorMobile" runat="server" /></div>
     <div>名称：<asp:TextBox ID="txtOperatorName" runat="server" /></div>
     <div>密码：<asp:TextBox ID="txtOperatorPwd" runat="server" /></div>
-    <div>角色：<uc:UCBaseCode ID="txtRole" runat="server" UCBaseType="Role" /></div>
+    <div>角色：<uc:UCBaseCode ID="txtRole" runat="server" UCBaseType="Role" HidButtonID="btnHid" /></div>
     <div>储值折扣率：<asp:TextBox ID="txtSaveDiscount" runat="server" /></div>
     <div>营销员：<uc:UCBaseCode ID="ucSaleman" runat="server" UCBaseType="Saleman" /></div>
     <div>技师：<uc:UCBaseCode ID="ucTch" runat="server" /></div>
