@@ -379,8 +379,10 @@ namespace EVMETOR.WebControl
                 return false;
             }
             IsChange = true;
-            // the handler may fill other cells of the row (an item's name for its number): shown at PreRender
-            _sourcePending = true;
+            // the handler may fill other cells of the row (an item's name for its number): shown at PreRender;
+            // without one the posted rows already hold the edit and keep the page's own controls (ticks, moved cells)
+            if (handler != null)
+                _sourcePending = true;
             return true;
         }
 

@@ -144,6 +144,31 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("会员等级", Rows("gvRpt", "姓名"));
         }
 
+        /// <summary>
+        /// 返利单's 设置: a post after a typed cell (the refused width 0, a 名称 before 下移) keeps the ticks and the move,
+        /// so 保存 hides only the unticked column (GridViewEx rebuilt the rows from DtSource, dropping the page's ticks).
+        /// </summary>
+        [Fact]
+        public void ColumnSettingsKeepTheTicksAfterATypedCell()
+        {
+            System.Func<string, string, IWebElement> box = (column, id) => Row("gvCol", column).FindElement(By.CssSelector("[id*='" + id + "']"));
+            Open(root + "ProCode/Fim/FLSheet.aspx?menuId=B102&SHEET_NO=&general=");
+            Click(Field("btnSet"));
+            IntoLayer();
+            box("total_amt", "chkView").Click();
+            box("return_amt", "txtCol4").Clear();
+            box("return_amt", "txtCol4").SendKeys("0");
+            Assert.Equal("宽度值需为大于0的正整数！", Press("btnSave"));
+            Assert.True(Wait(() => box("return_amt", "chkView").Selected));
+            box("return_amt", "txtCol3").SendKeys("1");
+            Reloads(() => Click(box("total_amt", "lnkDown")));
+            box("return_amt", "txtCol4").Clear();
+            box("return_amt", "txtCol4").SendKeys("90");
+            Assert.Equal("设置成功!", Press("btnSave"));
+            // 行号, then the moved 返利金额 ahead of the unticked 超过金额
+            Assert.Equal("1&1&0&", Sql("SELECT col_visible FROM t_sys_columns WHERE frm_id = 'B102'"));
+        }
+
         /// <summary>部分终止: the ticked class is stopped and the window says so (SaveCallback), listing it as stopped.</summary>
         [Fact]
         public void PartialStopStopsTheTickedRowAndSaysSo()
