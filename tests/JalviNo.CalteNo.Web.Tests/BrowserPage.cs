@@ -37,7 +37,9 @@ namespace JalviNo.CalteNo.Web.Tests
                 var options = new ChromeOptions();
                 options.AddArguments("--headless=new", "--no-sandbox", "--disable-gpu", "--disable-background-networking", "--no-first-run");
                 options.SetLoggingPreference(LogType.Browser, LogLevel.All);
-                Browser = new ChromeDriver(ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver"), options);
+                // chromedriver answers a command only once the page load it started has ended (it waits up to its page load timeout,
+                // 300 s): the client waits as long, where its default 60 s gave up on a page the site builds on its first request
+                Browser = new ChromeDriver(ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver"), options, TimeSpan.FromMinutes(5));
                 Browser.Navigate().GoToUrl(Site.Url + "Login.aspx");
                 Browser.FindElement(By.Id("Loginid")).SendKeys("1001");
                 Browser.FindElement(By.Id("PassWord")).SendKeys("1001");
@@ -85,7 +87,9 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// What found gives once it is something (not null, not false), or what it gives after 30 seconds. A page being
-        /// reloaded or a frame still loading makes found throw: it is asked again; an alert nobody expected still fails the test.
+        /// reloaded or a frame still loading makes found throw, as does a cast of the nothing chromedriver answers when an alert
+        /// (BasePage.Alert's, 200 ms after the page) opens while found's script runs: it is asked again; an alert nobody expected
+        /// still fails the test.
         /// </summary>
         protected static T Wait<T>(Func<T> found)
         {
@@ -96,7 +100,7 @@ namespace JalviNo.CalteNo.Web.Tests
                 {
                     value = found();
                 }
-                catch (WebDriverException e) when (!(e is UnhandledAlertException))
+                catch (Exception e) when (e is WebDriverException && !(e is UnhandledAlertException) || e is NullReferenceException)
                 {
                     value = default(T);
                 }

@@ -49,15 +49,17 @@ namespace JalviNo.CalteNo.Web.Tests
             Wait(() => (bool)browser.ExecuteScript("return window.notPosted === undefined && document.readyState === 'complete';"));
         }
 
-        /// <summary>Saves the plan under name and gives its number ("" when it was refused with alert, BasePage.Alert's shown 200 ms late).</summary>
+        /// <summary>
+        /// Saves the plan under name and gives its number once it is stored, or "" with the alert that refused it (BasePage.Alert's,
+        /// shown 200 ms after the page).
+        /// </summary>
         private string Save(string name, out string alert)
         {
             Field("txtPlanName").SendKeys(name);
             browser.ExecuteScript("txtArea.value = hidArea.value = '0000';");
-            alert = Post("btnSave");
-            System.Threading.Thread.Sleep(1000);
-            alert += Alert();
-            return Sql("select plan_no from t_rm_plan_master where plan_name = '" + name + "'");
+            string sql = "select plan_no from t_rm_plan_master where plan_name = '" + name + "'", posted = Post("btnSave");
+            alert = posted + Wait(() => posted != "" || Sql(sql) != "" ? "" : Alert());
+            return Sql(sql);
         }
 
         private string DetailPlan(string range, string button, string code, string name)
