@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.InteropServices;
 using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
 using PosApiStandIn;
@@ -20,18 +19,6 @@ namespace JalviNo.CalteNo.PosUpdate.Tests
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "posupdate-" + Guid.NewGuid().ToString("N"));
         private readonly string _posDir;
         private readonly string _serverDir;
-
-        /// <summary>
-        /// Xvfb resets once its last client leaves and drops a connection made meanwhile, so an updater started while the last
-        /// one's exit reset it could not open the display and died at once, with no log: the tests keep a client on it.
-        /// </summary>
-        static UpdaterTests()
-        {
-            XOpenDisplay(IntPtr.Zero);
-        }
-
-        [DllImport("libX11")]
-        private static extern IntPtr XOpenDisplay(IntPtr display);
 
         public UpdaterTests()
         {
