@@ -108,8 +108,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Field("txtPlanName").SendKeys("CombinedStoreNoCost");
             browser.ExecuteScript("txtArea.value = hidArea.value = '0000';");
             string alert = Post("btnSave");
-            System.Threading.Thread.Sleep(1000);
-            Assert.Equal("商品[690000000002]没有进价，不能组合促销！", alert + Alert());
+            Assert.Equal("商品[690000000002]没有进价，不能组合促销！", alert + Wait(() => alert != "" ? "" : Alert()));
             Assert.Equal("", Sql("select plan_no from t_rm_plan_master where plan_name = 'CombinedStoreNoCost'"));
         }
 
