@@ -116,4 +116,42 @@ namespace JalviNo.CalteNo.Web.Tests
             });
         }
     }
+
+    public class SessionStateBehaviorModuleTests
+    {
+        private class PlainHandler : IHttpHandler
+        {
+            public bool IsReusable { get { return false; } }
+
+            public void ProcessRequest(HttpContext context)
+            {
+                context.Response.Write("done");
+            }
+        }
+
+        /// <summary>
+        /// A plain handler (a script, style or ajaxpro proxy) given a session by the module ends its request within
+        /// BeginProcessRequest, on the pipeline's thread: Mono lost a callback from another thread that came just after
+        /// Begin returned, and the page waited for that request until nginx gave up (#70).
+        /// </summary>
+        [Fact]
+        public void PlainHandlerEndsItsRequestBeforeBeginReturns()
+        {
+            var output = new System.IO.StringWriter();
+            var context = new HttpContext(new HttpRequest("a.js", "http://127.0.0.1/a.js", ""), new HttpResponse(output));
+            var handler = (IHttpAsyncHandler)Activator.CreateInstance(
+                typeof(SessionStateBehaviorModule).GetNestedType("ReadOnlySessionHandler", BindingFlags.NonPublic), new PlainHandler());
+            int? endedOn = null;
+
+            handler.BeginProcessRequest(context, ended =>
+            {
+                endedOn = System.Threading.Thread.CurrentThread.ManagedThreadId;
+                handler.EndProcessRequest(ended);
+            }, handler);
+
+            Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, endedOn);
+            context.Response.Flush();
+            Assert.Equal("done", output.ToString());
+        }
+    }
 }

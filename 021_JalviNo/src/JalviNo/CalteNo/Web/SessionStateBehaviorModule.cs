@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Web;
 using System.Web.SessionState;
 using JalviNo.CalteNo.PublicComponent;
@@ -59,8 +60,14 @@ namespace JalviNo.CalteNo.Web
                 {
                     return async.BeginProcessRequest(context, cb, extraData);
                 }
-                Action run = () => _inner.ProcessRequest(context);
-                return run.BeginInvoke(cb, run);
+                // a plain handler runs here and its request ends before this returns, as Mono's pipeline runs a handler
+                // that is not asynchronous: Mono resumes the pipeline from cb, and a cb from another thread that came just
+                // after this returned found the pipeline still running and was lost, and the request never ended
+                _inner.ProcessRequest(context);
+                var done = new TaskCompletionSource<object>(extraData);
+                done.SetResult(null);
+                cb(done.Task);
+                return done.Task;
             }
 
             public void EndProcessRequest(IAsyncResult result)
@@ -69,10 +76,6 @@ namespace JalviNo.CalteNo.Web
                 if (async != null)
                 {
                     async.EndProcessRequest(result);
-                }
-                else
-                {
-                    ((Action)result.AsyncState).EndInvoke(result);
                 }
             }
         }
