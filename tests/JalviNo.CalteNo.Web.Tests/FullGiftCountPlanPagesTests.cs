@@ -78,15 +78,19 @@ namespace JalviNo.CalteNo.Web.Tests
             browser.SwitchTo().DefaultContent();
             Wait(() => !browser.FindElements(By.CssSelector(".dlg-box")).Any());
 
+            // the link's dialog queries the list (btnQuery, in the page's UpdatePanel) once it closes: its rows are chosen in the
+            // list that query puts in place of this one
             string shown = EVMETOR.Common.SIFunctions.FormatSheetNo(sheetNo);
-            Click(Wait(() => browser.FindElements(By.LinkText(shown)).FirstOrDefault()));
+            IWebElement link = Wait(() => browser.FindElements(By.LinkText(shown)).FirstOrDefault());
+            browser.ExecuteScript("arguments[0].queried = true;", Field("gvSheetQuery"));
+            Click(link);
             IntoLayer();
             Assert.Equal("0001", Value("txtBranchList"));
             Assert.Equal("690000000001", Inputs("gvList"));
             Assert.Equal("690000000005", Inputs("gvListSend"));
             Click(Field("btnCloseSave"));
             browser.SwitchTo().DefaultContent();
-            Wait(() => !browser.FindElements(By.CssSelector(".dlg-box")).Any() && (string)browser.ExecuteScript("return document.readyState;") == "complete");
+            Assert.True(Wait(() => (bool)browser.ExecuteScript("var list = document.querySelector(\"[id$='gvSheetQuery']\"); return list != null && !list.queried;")));
 
             ChooseRow("gvSheetQuery", shown);
             Click(Field("btnApprove"));
