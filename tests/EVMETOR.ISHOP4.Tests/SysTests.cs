@@ -154,5 +154,24 @@ namespace EVMETOR.ISHOP4.Tests
                 Assert.Equal(0, bll.SheetItemExist("PO", sheet.TempSheetNo, "690000000001"));
             });
         }
+
+        /// <summary>
+        /// The code boxes' names (UCBaseCode, UCBranchNo) by the box's type come from the table its picker lists: a store
+        /// area, a warehouse, a store of a store list, a member, a visit subject and a member gift's item (#74.3).
+        /// </summary>
+        [Fact]
+        public void BoxTypesNameTheirCodesFromTheirPickersTables()
+        {
+            _db.Run(() =>
+            {
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_rm_vip_visit_master (visit_subjectno, visit_subject) values ('S74', '回访七四')");
+                Assert.Equal("华东区", PubClass.GetBaseName("01", EVMETOR.Common.BaseType.BranchArea));
+                Assert.Equal("一号店仓库", PubClass.GetBaseName("000101", EVMETOR.Common.BaseType.BranchStm));
+                Assert.Equal("一号店", PubClass.GetBaseName("0001", EVMETOR.Common.BaseType.BranchList));
+                Assert.Equal("李四", PubClass.GetBaseName("V0001", EVMETOR.Common.BaseType.VipInfo));
+                Assert.Equal("回访七四", PubClass.GetBaseName("S74", EVMETOR.Common.BaseType.VisitSubject));
+                Assert.Equal("矿泉水", PubClass.GetBaseName("690000000001", EVMETOR.Common.BaseType.VipItemInfo));
+            });
+        }
     }
 }

@@ -86,6 +86,15 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("value=\"Tester16\" name=\"txtOperatorName\"", edited);
         }
 
+        /// <summary>操作员 (OperatorDetail): opened to edit an operator saved with store 0000 and its 区域, it shows 区域 with its name (#74.3).</summary>
+        [Fact]
+        public void OperatorDetailShowsTheAreaWithItsName()
+        {
+            Assert.Contains("保存成功！", _site.PostBack("ProCode/Adm/OperatorDetail.aspx", "menuId=A101", "txtOperatorID=8174", "txtOperatorName=Tester74",
+                "txtRole$txtNO=001", "txtBranchNo$txtNO=0000", "txtBranchArea$txtNO=01", "btnSave=btnSave"));
+            Assert.Contains("value=\"[01]华东区\" name=\"txtBranchArea$txtShow\"", _site.Get("ProCode/Adm/OperatorDetail.aspx", "menuId=A101&type=3&OperatorId=8174"));
+        }
+
         /// <summary>
         /// 单据设置 (SheetSetting): a scale-barcode prefix that is not two characters is refused with the page's message and
         /// nothing is saved; a good one is saved as the system value and shown when the page is opened again.

@@ -9,7 +9,7 @@ namespace JalviNo.CalteNo.Web.Tests
     /// Issues 52 and 53.7: the admin lists 公告管理 (A109), 操作日志 (A105), 操作员停用 (A106), 手机管理(新) (A308) and 系统设置's
     /// 文件管理 (E201) act on the row clicked (or ticked), and their grids have captions, in chromium on the running site;
     /// 手机管理's 生成手机端二维码 shows the site's QR code; 单据设置's and 配送设置's 还原默认 and 数据清理's 保存 (issue 67); 操作员管理's
-    /// 新增 (issue 70.3).
+    /// 新增 (issue 70.3); 自定义桌面's and 角色管理's 权限复制 (issue 74).
     /// </summary>
     public class AdmRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -231,6 +231,48 @@ namespace JalviNo.CalteNo.Web.Tests
             Open(root + "ProCode/Adm/Role.aspx?menuId=A102");
             Reloads(() => Click(browser.FindElement(By.PartialLinkText("[R70]"))));
             Assert.Equal("该角色已经分配用户，不允许删除！", Press("btnDelect"));
+        }
+
+        /// <summary>
+        /// 自定义桌面's 权限复制: its layer lists the other roles of the kind, a row's click picks one, and a pick goes with the
+        /// layer's 关闭 (保存 then asks for one); 保存 gives the role chosen in the tree the picked role's 自定义 ticks (#74.1).
+        /// </summary>
+        [Fact]
+        public void CustomizeCopiesThePickedRolesTicks()
+        {
+            Sql("insert into t_sys_role (role_id, role_name, branch) values ('R741', 'RoleFrom', '3'); insert into t_sys_role (role_id, role_name, branch) values ('R742', 'RoleTo', '3'); "
+                + "insert into t_sys_role_grant (role_id, menu_id, grant0) values ('R741', '1101', '1'); "
+                + "insert into t_sys_customize_grant (role_id, menu_id, grant0) values ('R741', '1101', '1'); insert into t_sys_customize_grant (role_id, menu_id, grant0) values ('R741', '1102', '0')");
+            Open(root + "ProCode/Adm/Customize.aspx?menuId=A108");
+            Reloads(() => Click(browser.FindElement(By.PartialLinkText("[R742]"))));
+            Reloads(() => Click(Field("btnGrintCoty")));
+            ChooseRow("gvRoleGrant", "R741");
+            Reloads(() => Click(Field("btnCopyClose")));
+            Assert.False(Field("pnlCopy").Displayed);
+            Reloads(() => Click(Field("btnGrintCoty")));
+            Assert.Equal("请先选择一条记录！", Press("btnCopySave"));
+            ChooseRow("gvRoleGrant", "R741");
+            Assert.Equal("复制权限成功", Press("btnCopySave"));
+            Assert.Equal("2", Sql("select count(*) from t_sys_customize_grant where role_id = 'R742'"));
+            Assert.Equal("1", Sql("select grant0 from t_sys_customize_grant where role_id = 'R742' and menu_id = '1101'"));
+        }
+
+        /// <summary>角色管理's 权限复制: the layer's list picks one role, the last clicked, whose rights 保存 gives the role chosen in the tree (#74.2).</summary>
+        [Fact]
+        public void RoleCopyTakesTheOneRolePicked()
+        {
+            Sql("insert into t_sys_role (role_id, role_name, branch) values ('R743', 'RoleOne', '5'); insert into t_sys_role (role_id, role_name, branch) values ('R744', 'RoleTwo', '5'); "
+                + "insert into t_sys_role (role_id, role_name, branch) values ('R745', 'RoleThree', '5'); "
+                + "insert into t_sys_role_grant (role_id, menu_id, grant0) values ('R743', '1101', '1'); insert into t_sys_role_grant (role_id, menu_id, grant0) values ('R744', '1102', '1')");
+            Open(root + "ProCode/Adm/Role.aspx?menuId=A102");
+            Reloads(() => Click(browser.FindElement(By.PartialLinkText("[R745]"))));
+            Reloads(() => Click(Field("btnGrintCoty")));
+            ChooseRow("gvRoleGrant", "R743");
+            ChooseRow("gvRoleGrant", "R744");
+            Assert.Equal("R744", Field("hidSelectRoleId").GetAttribute("value"));
+            Assert.Equal("复制权限成功", Press("btnCopySave"));
+            Assert.Equal("1102", Sql("select menu_id from t_sys_role_grant where role_id = 'R745'"));
+            Assert.Equal("1", Sql("select count(*) from t_sys_role_grant where role_id = 'R745'"));
         }
     }
 }

@@ -221,8 +221,8 @@ namespace EVMETOR.ISHOP4.BLL
         #region 基础资料
 
         /// <summary>
-        /// The name of a base data code: operator, store, item, menu, role, supplier or customer, item class,
-        /// brand or member level. Empty when the code is unknown.
+        /// The name of a base data code: operator, store or warehouse, store area, item, menu, role, supplier or
+        /// customer, item class, brand, member level, member or visit subject. Empty when the code is unknown.
         /// </summary>
         public static string GetBaseName(string code, BaseType baseType)
         {
@@ -241,12 +241,18 @@ namespace EVMETOR.ISHOP4.BLL
                 case BaseType.branch:
                 case BaseType.BRANCH:
                 case BaseType.Yz_Branch:
+                case BaseType.BranchStm:
+                case BaseType.BranchList:
                     sql = "select branch_name from t_bd_branch_info where branch_no = @no";
+                    break;
+                case BaseType.BranchArea:
+                    sql = "select branch_clsname from t_bd_branch_area where branch_clsno = @no";
                     break;
                 case BaseType.Item:
                 case BaseType.ItemNo:
                 case BaseType.ItemAttrName:
                 case BaseType.貨号:
+                case BaseType.VipItemInfo:
                     sql = "select item_name from t_bd_item_info where item_no = @no";
                     break;
                 case BaseType.Menu:
@@ -271,6 +277,13 @@ namespace EVMETOR.ISHOP4.BLL
                     break;
                 case BaseType.VipType:
                     sql = "select type_name from t_rm_vip_type where type_id = @no";
+                    break;
+                case BaseType.VipInfo:
+                case BaseType.MemberName:
+                    sql = "select vip_name from t_rm_vip_info where card_id = @no";
+                    break;
+                case BaseType.VisitSubject:
+                    sql = "select visit_subject from t_rm_vip_visit_master where visit_subjectno = @no";
                     break;
                 default:
                     return string.Empty;

@@ -238,7 +238,17 @@ function _show(id, on) {
     if (e) e.style.display = on ? '' : 'none';
     return e;
 }
-function openDiv(id) { var e = _show(id, true); if (e) e.classList.add('dlg-panel'); }
+/* A layer whose list chooses one row by its click (data-selbox, no tick boxes: Role's and Customize's 权限复制) opens
+   with no row chosen: the boxes that list fills are emptied. */
+function openDiv(id) {
+    var e = _show(id, true);
+    if (!e) return;
+    e.classList.add('dlg-panel');
+    e.querySelectorAll('table[data-selbox]').forEach(function (g) {
+        if (g.querySelector('td:first-child input[type=checkbox]')) return;
+        g.getAttribute('data-selbox').split(',').forEach(function (b) { var box = _el(trim(b)); if (box) box.value = ''; });
+    });
+}
 function closeDiv(id) { _show(id, false); }
 function CloseDiv(id) { _show(id, false); }
 function OpenFrom() { openDiv('divFrom'); }

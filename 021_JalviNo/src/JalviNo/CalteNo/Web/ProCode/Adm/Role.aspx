@@ -39,10 +39,9 @@
     <asp:Button ID="btnBack" runat="server" OnClick="btnBack_Click" Text="取消" />
     </asp:Panel>
     <asp:Panel ID="pnlCopy" runat="server" Style="display: none">
-    <h4><asp:Label ID="Label1" runat="server">权限复制到角色</asp:Label></h4>
-    <tc3:GridViewEx ID="gvRoleGrant" runat="server" AutoGenerateColumns="False" data-selbox="hidSelectRoleId">
+    <h4><asp:Label ID="Label1" runat="server">从角色复制权限</asp:Label></h4>
+    <tc3:GridViewEx ID="gvRoleGrant" runat="server" AutoGenerateColumns="False" data-selbox="hidSelectRoleId" data-selcol="0">
         <Columns>
-            <tc3:TemplateFieldEx ColName="chk" HeaderText="选择"><ItemTemplate><input type="checkbox" /></ItemTemplate></tc3:TemplateFieldEx>
             <tc3:BoundFieldEx ColName="role_id" DataField="role_id" HeaderText="角色编码" />
             <tc3:BoundFieldEx ColName="role_name" DataField="role_name" HeaderText="角色名称" />
         </Columns>
