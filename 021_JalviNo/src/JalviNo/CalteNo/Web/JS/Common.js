@@ -245,7 +245,7 @@ function openDiv(id) {
     if (!e) return;
     e.classList.add('dlg-panel');
     e.querySelectorAll('table[data-selbox]').forEach(function (g) {
-        if (g.querySelector('td:first-child input[type=checkbox]')) return;
+        if (_hasTickBoxes(g)) return;
         g.getAttribute('data-selbox').split(',').forEach(function (b) { var box = _el(trim(b)); if (box) box.value = ''; });
     });
 }
@@ -412,10 +412,14 @@ function _cellText(r, i) {
     var c = r.cells[i < 0 ? r.cells.length + i : i];
     return c && c.tagName === 'TD' ? trim(c.textContent || (c.querySelector('input') || {}).value) : '';
 }
+/* Whether a grid's rows start with a tick box (its own rows, not those of a grid inside it). */
+function _hasTickBoxes(g) {
+    return !!g.querySelector(':scope > tbody > tr > td:first-child input[type=checkbox]');
+}
 document.addEventListener('click', function (ev) {
     var r = ev.target.closest ? ev.target.closest('tr') : null, g = r && r.closest('table');
     if (!g || !g.hasAttribute('data-selbox') || !r.cells[0] || r.cells[0].tagName !== 'TD') return;
-    if (g.querySelector(':scope > tbody > tr > td:first-child input[type=checkbox]')) return;
+    if (_hasTickBoxes(g)) return;
     var cols = (g.getAttribute('data-selcol') || '1').split(','), key = g.getAttribute('data-selkey');
     g.getAttribute('data-selbox').split(',').forEach(function (id, i) {
         var box = _el(trim(id));
