@@ -73,7 +73,7 @@ CREATE TABLE t_rm_vip_info (
     sav_start_date  datetime     NULL,
     sav_end_date    datetime     NULL,
     use_num         int          NULL,
-    save_amt        numeric(16, 4) NULL,
+    save_amt        numeric(16, 4) NULL DEFAULT 0,
     residual_amt    varchar(40)  NULL,
     consum_amt      numeric(16, 4) NULL,
     consum_count    numeric(16, 0) NULL,

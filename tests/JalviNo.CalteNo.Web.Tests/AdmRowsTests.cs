@@ -9,7 +9,7 @@ namespace JalviNo.CalteNo.Web.Tests
     /// Issues 52 and 53.7: the admin lists 公告管理 (A109), 操作日志 (A105), 操作员停用 (A106), 手机管理(新) (A308) and 系统设置's
     /// 文件管理 (E201) act on the row clicked (or ticked), and their grids have captions, in chromium on the running site;
     /// 手机管理's 生成手机端二维码 shows the site's QR code; 单据设置's and 配送设置's 还原默认 and 数据清理's 保存 (issue 67); 操作员管理's
-    /// 新增 (issue 70.3); 自定义桌面's and 角色管理's 权限复制 (issue 74).
+    /// 新增 (issue 70.3); 自定义桌面's and 角色管理's 权限复制 (issue 74); 自定义桌面's 系统 menus (issue 77).
     /// </summary>
     public class AdmRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -255,6 +255,30 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("复制权限成功", Press("btnCopySave"));
             Assert.Equal("2", Sql("select count(*) from t_sys_customize_grant where role_id = 'R742'"));
             Assert.Equal("1", Sql("select grant0 from t_sys_customize_grant where role_id = 'R742' and menu_id = '1101'"));
+        }
+
+        /// <summary>
+        /// 自定义桌面: the module 系统 (A000) opens its menus, whose boxes the page builds anew on each load; a 系统 menu ticked and
+        /// saved with 权限保存 shows ticked when the role is chosen again (#77.1).
+        /// </summary>
+        [Fact]
+        public void CustomizeSavesASystemMenuTicked()
+        {
+            Sql("insert into t_sys_role (role_id, role_name, branch) values ('R771', 'RoleDesk', '3')");
+            System.Action openSystemMenus = () =>
+            {
+                Open(root + "ProCode/Adm/Customize.aspx?menuId=A108");
+                Reloads(() => Click(browser.FindElement(By.PartialLinkText("[R771]"))));
+                Reloads(() => browser.ExecuteScript("arguments[0].value = 'A000'; arguments[0].dispatchEvent(new Event('change'));", Field("ddlMoudle")));
+            };
+            openSystemMenus();
+            IWebElement box = browser.FindElement(By.CssSelector("input[groupI='A101']"));
+            Assert.False(box.Selected);
+            Click(box);
+            Assert.Equal("权限保存成功！", Press("btnSaves"));
+            Assert.Equal("1", Sql("select grant0 from t_sys_customize_grant where role_id = 'R771' and menu_id = 'A101'"));
+            openSystemMenus();
+            Assert.True(browser.FindElement(By.CssSelector("input[groupI='A101']")).Selected);
         }
 
         /// <summary>角色管理's 权限复制: the layer's list picks one role, the last clicked, whose rights 保存 gives the role chosen in the tree (#74.2).</summary>

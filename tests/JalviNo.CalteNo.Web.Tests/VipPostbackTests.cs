@@ -147,6 +147,24 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// 卡操作 (CardOperate): 查询 shows the card of a member stored without its 储值总额 (save_amt), one seeded (V0002) and one
+        /// that 微信会员注册's 审核 made from WX0001, with a balance of 0.00; 挂失 and then 恢复 are taken for it (#77.2).
+        /// </summary>
+        [Fact]
+        public void CardOperateShowsMembersStoredWithoutTheirSavedTotal()
+        {
+            Assert.Contains("审核成功！", _site.PostBack("ProCode/Weixin/WVipInfo.aspx", "menuId=G102", "ctl00$MPContent$hidSheetNo=WX0001",
+                "ctl00$MPContent$txtCardType=01", "ctl00$MPContent$btnApprove=审核"));
+            const string page = "ProCode/Vip/CardOperate.aspx";
+            Assert.Contains("王五", _site.PostBack(page, "menuId=6110", "txtVipInfoNO$txtNO=V0002", "btnQuery=查询"));
+            string shown = _site.PostBack(page, "menuId=6110", "txtVipInfoNO$txtNO=WX0001", "btnQuery=查询");
+            Assert.Contains("微信会员一", shown);
+            Assert.Matches("value=\"0.00\"[^>]*id=\"residual_amt\"|id=\"residual_amt\"[^>]*value=\"0.00\"", shown);
+            Assert.Contains("挂失操作成功！", _site.PostBack(page, "menuId=6110", "txtVipInfoNO$txtNO=WX0001", "btnGS=挂失"));
+            Assert.Contains("恢复操作成功！", _site.PostBack(page, "menuId=6110", "txtVipInfoNO$txtNO=WX0001", "btnHF=恢复"));
+        }
+
+        /// <summary>
         /// 会员等级 (VipTypeInput, VipType): a type sold at member price with no price level chosen is refused with the page's
         /// message; with 会员价2 it is saved and listed.
         /// </summary>

@@ -8,8 +8,8 @@
     <asp:Button ID="btnGrintCoty" runat="server" OnClick="btnGrintCoty_Click" Text="权限复制" />
     <asp:CheckBox ID="cbAll" runat="server" Text="全选" />
     <div>模块：<asp:DropDownList ID="ddlMoudle" runat="server" OnSelectedIndexChanged="ddlMoudle_SelectedIndexChanged" AutoPostBack="True" /></div>
-    <div id="divHead" runat="server"></div>
-    <div id="divRight" runat="server"></div>
+    <div id="divHead" runat="server" enableviewstate="false"></div>
+    <div id="divRight" runat="server" enableviewstate="false"></div>
     <asp:TextBox ID="hidIsSave" runat="server" Style="display: none" />
     <asp:TextBox ID="hidParentRole" runat="server" Style="display: none" />
     <asp:TextBox ID="hidRolesNo" runat="server" Style="display: none" />
