@@ -94,6 +94,8 @@ CREATE TABLE t_rm_vip_info (
     memo            varchar(255) NULL,
     oper_id         varchar(6)   NULL,
     modify_date     datetime     NULL,
+    modify_oper     varchar(6)   NULL,
+    vip_zjm         varchar(40)  NULL,
     openid          varchar(60)  NULL,
     other3          varchar(20)  NULL,
     sale_id         varchar(6)   NULL,

@@ -349,8 +349,8 @@ CREATE TABLE t_rm_plan_tozt (
     oper_date     datetime       NULL
 );
 
-INSERT INTO t_rm_vip_type (type_id, type_name, sale_way, discount, acc_flag, acc_amt, saving_flag, price_type, limit_times, oper_id, oper_date) VALUES ('01', '普通会员', '1', 1, '1', 1, '1', 1, 0, '1001', '2026-01-01');
-INSERT INTO t_rm_vip_type (type_id, type_name, sale_way, discount, acc_flag, acc_amt, saving_flag, price_type, limit_times, oper_id, oper_date) VALUES ('02', '金卡会员', '1', 0.95, '1', 1, '1', 1, 0, '1001', '2026-01-01');
+INSERT INTO t_rm_vip_type (type_id, type_name, sale_way, discount, acc_flag, acc_amt, saving_flag, price_type, limit_times, oper_id, oper_date) VALUES ('01', '普通会员', '1', 1, '1', 1, '1', 1, 99999, '1001', '2026-01-01');
+INSERT INTO t_rm_vip_type (type_id, type_name, sale_way, discount, acc_flag, acc_amt, saving_flag, price_type, limit_times, oper_id, oper_date) VALUES ('02', '金卡会员', '1', 0.95, '1', 1, '1', 1, 99999, '1001', '2026-01-01');
 INSERT INTO t_rm_vip_pro (type_no, type_name, use_flag) VALUES ('V1', '会员属性一', '0');
 INSERT INTO t_rm_cert_cls (cert_clsno, cert_clsname, cert_parent) VALUES ('01', '通用券', '');
 INSERT INTO t_rm_plan_rule (rule_no, range_flag, rule_describe) VALUES ('FG', 'I', '商品满数量赠送');

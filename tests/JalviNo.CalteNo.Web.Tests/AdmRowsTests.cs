@@ -9,7 +9,7 @@ namespace JalviNo.CalteNo.Web.Tests
     /// Issues 52 and 53.7: the admin lists 公告管理 (A109), 操作日志 (A105), 操作员停用 (A106), 手机管理(新) (A308) and 系统设置's
     /// 文件管理 (E201) act on the row clicked (or ticked), and their grids have captions, in chromium on the running site;
     /// 手机管理's 生成手机端二维码 shows the site's QR code; 单据设置's and 配送设置's 还原默认 and 数据清理's 保存 (issue 67); 操作员管理's
-    /// 新增 (issue 70.3); 自定义桌面's and 角色管理's 权限复制 (issue 74); 自定义桌面's 系统 menus (issue 77).
+    /// 新增 (issue 70.3); 自定义桌面's and 角色管理's 权限复制 (issue 74); 自定义桌面's 系统 menus (issue 77); 自定义桌面's and 角色管理's 全选 (issue 80.3).
     /// </summary>
     public class AdmRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -279,6 +279,32 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("1", Sql("select grant0 from t_sys_customize_grant where role_id = 'R771' and menu_id = 'A101'"));
             openSystemMenus();
             Assert.True(browser.FindElement(By.CssSelector("input[groupI='A101']")).Selected);
+        }
+
+        /// <summary>
+        /// 自定义桌面's and 角色管理's 全选 ticks every box of the module shown, and unticked clears them; ticked again, 权限保存
+        /// stores every menu shown (#80.3).
+        /// </summary>
+        [Fact]
+        public void TickAllTicksEveryMenuShownAndSavesThem()
+        {
+            Sql("insert into t_sys_role (role_id, role_name, branch) values ('R801', 'RoleAll', '3')");
+            foreach (var page in new[] { new[] { "Customize.aspx?menuId=A108", "A000", "t_sys_customize_grant" }, new[] { "Role.aspx?menuId=A102", "1000", "t_sys_role_grant" } })
+            {
+                Open(root + "ProCode/Adm/" + page[0]);
+                Reloads(() => Click(browser.FindElement(By.PartialLinkText("[R801]"))));
+                Reloads(() => browser.ExecuteScript("arguments[0].value = arguments[1]; arguments[0].dispatchEvent(new Event('change'));", Field("ddlMoudle"), page[1]));
+                System.Func<bool[]> boxes = () => browser.FindElements(By.CssSelector("[id$='divRight'] input[type=checkbox]:not([disabled])")).Select(b => b.Selected).ToArray();
+                Assert.DoesNotContain(true, boxes());
+                Field("cbAll").Click();
+                Assert.DoesNotContain(false, boxes());
+                Field("cbAll").Click();
+                Assert.DoesNotContain(true, boxes());
+                Field("cbAll").Click();
+                int menus = browser.FindElements(By.CssSelector("[id$='divRight'] input[groupI]:not([rid]):not([disabled])")).Count;
+                Assert.Equal("权限保存成功！", Press("btnSaves"));
+                Assert.Equal(menus.ToString(), Sql("select count(*) from " + page[2] + " where role_id = 'R801' and grant0 = '1' and menu_id <> '" + page[1] + "'"));
+            }
         }
 
         /// <summary>角色管理's 权限复制: the layer's list picks one role, the last clicked, whose rights 保存 gives the role chosen in the tree (#74.2).</summary>

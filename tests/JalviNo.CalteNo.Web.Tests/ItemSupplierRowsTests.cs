@@ -6,7 +6,7 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// 组合商品's and 商品成分's component editors and the 供应商 form (#52, #53): a row's click chooses the row that 删除
-    /// removes; a changed 经营方式 reaches the supplier's items on 保存.
+    /// removes; a changed 经营方式 reaches the supplier's items on 保存; a customer saved with its member card (#80.1).
     /// </summary>
     public class ItemSupplierRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -64,6 +64,34 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("保存成功!", Press("btnSave"));
             Assert.Equal("B", Sql("select item_sup_flag from t_bd_item_info where item_no = '690000000002'"));
             Assert.Equal("1", Sql("select count(*) from t_sys_operator_log where trans_no = '供应商变更经营方式' and modify_values = '0001'"));
+        }
+
+        /// <summary>
+        /// With members kept beside customers (supcust_async_vip 1), a customer saved with 同步会员 ticked gets its member card
+        /// (卡号 = 客户编码, the contact's name), which 卡操作 (6110) finds (#80.1).
+        /// </summary>
+        [Fact]
+        public void CustomerSavedWithItsMemberCard()
+        {
+            Sql("insert into t_sys_system (sys_var_id, sys_var_value) values ('supcust_async_vip', '1')");
+            try
+            {
+                Open(root + "ProCode/Pur/SupplierInput.aspx?menuId=2102&item_no=&saleWay=&supperNo=&supFlag=C&type=1&Refreshid=");
+                Type("txtSupcustNo", "C901");
+                Type("txtSupName", "客户901");
+                Type("txtSupMan", "Member901");
+                Reloads(Field("chkAsync_Vip").Click);
+                Assert.Equal("保存成功!", Press("btnSave"));
+                Open(root + "ProCode/Vip/CardOperate.aspx?menuId=6110");
+                browser.ExecuteScript("_el('txtVipInfoNO_txtNO').value = 'C901';");
+                Reloads(Field("btnQuery").Click);
+                Assert.Equal("C901", Value("card_id"));
+                Assert.Equal("Member901", Sql("select vip_name from t_rm_vip_info where card_id = 'C901'"));
+            }
+            finally
+            {
+                Sql("delete from t_sys_system where sys_var_id = 'supcust_async_vip'");
+            }
         }
 
         /// <summary>

@@ -165,6 +165,21 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// A member that 微信会员注册's 审核 makes with the seeded type 01 takes its limit_times as its use count, so 储值充值
+        /// (6201) takes 100 and 卡操作 shows a balance of 100.00 (#80.2).
+        /// </summary>
+        [Fact]
+        public void MemberOfASeededTypeIsRecharged()
+        {
+            _site.Sql("insert into t_rm_vip_info_weixin (card_id, vip_name, mobile, openid, oper_date, deal_flag) values ('WX0801', 'Wx801', '13900000801', 'oWX0801', '2026-01-05', '0')");
+            Assert.Contains("审核成功！", _site.PostBack("ProCode/Weixin/WVipInfo.aspx", "menuId=G102", "ctl00$MPContent$hidSheetNo=WX0801",
+                "ctl00$MPContent$txtCardType=01", "ctl00$MPContent$btnApprove=审核"));
+            Assert.Contains("充值成功！", _site.PostBack("ProCode/Vip/ValueCardRecharge.aspx", "menuId=6201", "cardid=WX0801", "card_id=WX0801", "recharge_amt=100", "pay_amt=100", "btnAdd=btnAdd"));
+            Assert.Matches("value=\"100.00\"[^>]*id=\"residual_amt\"|id=\"residual_amt\"[^>]*value=\"100.00\"",
+                _site.PostBack("ProCode/Vip/CardOperate.aspx", "menuId=6110", "txtVipInfoNO$txtNO=WX0801", "btnQuery=查询"));
+        }
+
+        /// <summary>
         /// 会员等级 (VipTypeInput, VipType): a type sold at member price with no price level chosen is refused with the page's
         /// message; with 会员价2 it is saved and listed.
         /// </summary>

@@ -1026,6 +1026,15 @@ function CheckMoudle(cb) {
     _rightBoxes('groupM', m).forEach(function (r) { if (!r.disabled) r.checked = cb.checked; });
     _rightsChanged();
 }
+/* 全选 (cbAll, whose click reaches its span): every module's box on the page, as a click on each would (CheckMoudle). */
+function CheckAllRights(cb) {
+    if (!cb || cb.type !== 'checkbox') return;
+    document.querySelectorAll('input[type=checkbox][groupM]:not([groupI]):not([grantGroup])').forEach(function (m) {
+        if (m.disabled) return;
+        m.checked = cb.checked;
+        CheckMoudle(m);
+    });
+}
 /* A right's box in the module's bar: that right of all its pages. */
 function grantGroupClick(cb) {
     var m = cb.getAttribute('groupM'), g = cb.getAttribute('grantGroup');

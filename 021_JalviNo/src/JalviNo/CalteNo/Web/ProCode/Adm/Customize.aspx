@@ -6,7 +6,7 @@
     <asp:TextBox ID="IDSNO" runat="server" Style="display: none" />
     <asp:TreeView ID="TVRoles" runat="server" OnSelectedNodeChanged="TVRoles_SelectedNodeChanged" />
     <asp:Button ID="btnGrintCoty" runat="server" OnClick="btnGrintCoty_Click" Text="权限复制" />
-    <asp:CheckBox ID="cbAll" runat="server" Text="全选" />
+    <asp:CheckBox ID="cbAll" runat="server" Text="全选" onclick="CheckAllRights(event.target)" />
     <div>模块：<asp:DropDownList ID="ddlMoudle" runat="server" OnSelectedIndexChanged="ddlMoudle_SelectedIndexChanged" AutoPostBack="True" /></div>
     <div id="divHead" runat="server" enableviewstate="false"></div>
     <div id="divRight" runat="server" enableviewstate="false"></div>

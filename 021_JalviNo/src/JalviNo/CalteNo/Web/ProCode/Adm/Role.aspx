@@ -20,7 +20,7 @@
     <asp:TextBox ID="hidBtnState" runat="server" Style="display: none" />
     <asp:TextBox ID="hidIsSave" runat="server" Style="display: none" />
     <div>模块：<asp:DropDownList ID="ddlMoudle" runat="server" OnSelectedIndexChanged="ddlMoudle_SelectedIndexChanged" AutoPostBack="True" />
-    <asp:CheckBox ID="cbAll" runat="server" Text="全选" /></div>
+    <asp:CheckBox ID="cbAll" runat="server" Text="全选" onclick="CheckAllRights(event.target)" /></div>
     <div id="divHead" runat="server" enableviewstate="false"></div>
     <div id="divRight" runat="server" enableviewstate="false"></div>
     <asp:TextBox ID="IDS" runat="server" Style="display: none" />
