@@ -257,6 +257,14 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("1", Sql("select grant0 from t_sys_customize_grant where role_id = 'R742' and menu_id = '1101'"));
         }
 
+        /// <summary>Opens the rights page (ProCode/Adm/page), chooses the role in its tree and the module in 模块.</summary>
+        private void OpenRoleModule(string page, string role, string module)
+        {
+            Open(root + "ProCode/Adm/" + page);
+            Reloads(() => Click(browser.FindElement(By.PartialLinkText("[" + role + "]"))));
+            Reloads(() => browser.ExecuteScript("arguments[0].value = arguments[1]; arguments[0].dispatchEvent(new Event('change'));", Field("ddlMoudle"), module));
+        }
+
         /// <summary>
         /// 自定义桌面: the module 系统 (A000) opens its menus, whose boxes the page builds anew on each load; a 系统 menu ticked and
         /// saved with 权限保存 shows ticked when the role is chosen again (#77.1).
@@ -265,12 +273,7 @@ namespace JalviNo.CalteNo.Web.Tests
         public void CustomizeSavesASystemMenuTicked()
         {
             Sql("insert into t_sys_role (role_id, role_name, branch) values ('R771', 'RoleDesk', '3')");
-            System.Action openSystemMenus = () =>
-            {
-                Open(root + "ProCode/Adm/Customize.aspx?menuId=A108");
-                Reloads(() => Click(browser.FindElement(By.PartialLinkText("[R771]"))));
-                Reloads(() => browser.ExecuteScript("arguments[0].value = 'A000'; arguments[0].dispatchEvent(new Event('change'));", Field("ddlMoudle")));
-            };
+            System.Action openSystemMenus = () => OpenRoleModule("Customize.aspx?menuId=A108", "R771", "A000");
             openSystemMenus();
             IWebElement box = browser.FindElement(By.CssSelector("input[groupI='A101']"));
             Assert.False(box.Selected);
@@ -291,9 +294,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Sql("insert into t_sys_role (role_id, role_name, branch) values ('R801', 'RoleAll', '3')");
             foreach (var page in new[] { new[] { "Customize.aspx?menuId=A108", "A000", "t_sys_customize_grant" }, new[] { "Role.aspx?menuId=A102", "1000", "t_sys_role_grant" } })
             {
-                Open(root + "ProCode/Adm/" + page[0]);
-                Reloads(() => Click(browser.FindElement(By.PartialLinkText("[R801]"))));
-                Reloads(() => browser.ExecuteScript("arguments[0].value = arguments[1]; arguments[0].dispatchEvent(new Event('change'));", Field("ddlMoudle"), page[1]));
+                OpenRoleModule(page[0], "R801", page[1]);
                 System.Func<bool[]> boxes = () => browser.FindElements(By.CssSelector("[id$='divRight'] input[type=checkbox]:not([disabled])")).Select(b => b.Selected).ToArray();
                 Assert.DoesNotContain(true, boxes());
                 Field("cbAll").Click();
