@@ -560,14 +560,20 @@ namespace EVMETOR.AutoMess
         {
             if (!(bllDataOfSqlServer.TestConnection(txtIpAdderss.Text.Trim(), txtDbName.Text.Trim())))
             {
-                DialogResult result1 = MessageBox.Show(this, "微信通系统无法连接到指定的数据库，请从新配置数据库连接信息！", GlobalVar.AppName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
-                if (DialogResult.Yes == result1)
-                    groupBox1.Show();
+                this.BeginInvoke(new Action(() =>
+                {
+                    DialogResult result1 = MessageBox.Show(this, "微信通系统无法连接到指定的数据库，请从新配置数据库连接信息！", GlobalVar.AppName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+                    if (DialogResult.Yes == result1)
+                        groupBox1.Show();
+                }));
+                return;
             }
 
             DataTable dt = new DataTable();
 
             dt = bllDataOfSqlServer.GetMessageInfoAuto();
+            if (dt == null || dt.Rows.Count == 0)
+                return;
 
             string strData = dt.Rows[0]["daysum"].ToString();
             string[] sArray = null;
