@@ -278,6 +278,8 @@ namespace EVMETOR.AutoMess
             // This variant stops its timer for the whole run and restarts it at the end, so a slow
             // send cannot overlap the next tick.
             myTimer.Stop();
+            try
+            {
 
             System.Data.DataTable dt = new System.Data.DataTable();
             dt = bllDataOfSqlServer.GetMessageInfoAuto();
@@ -442,7 +444,11 @@ namespace EVMETOR.AutoMess
                     }
 				}
 			}
-            myTimer.Start();
+            }
+            finally
+            {
+                myTimer.Start();
+            }
         }
 
         void SendMessageToDecisionMakerForEbeauty5_5(object sender, ElapsedEventArgs e)
