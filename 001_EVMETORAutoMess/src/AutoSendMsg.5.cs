@@ -750,7 +750,7 @@ namespace EVMETOR.AutoMess {
 
             // The resulting text must consist of digits only, so dots, signs and control keys
             // other than backspace are rejected.
-            Match result = Regex.Match(AllStr, @"^?\d+$");
+            Match result = Regex.Match(AllStr, @"^\d+$");
             if (!result.Success) {
                 e.Handled = true;
             }
@@ -776,7 +776,7 @@ namespace EVMETOR.AutoMess {
             #endregion 限制只能输入大小写字母、数字
 
             // Digits only, as in txt3_KeyPress.
-            Match result = Regex.Match(AllStr, @"^?\d+$");
+            Match result = Regex.Match(AllStr, @"^\d+$");
             if (!result.Success) {
                 e.Handled = true;
             }
@@ -802,7 +802,7 @@ namespace EVMETOR.AutoMess {
             #endregion 限制只能输入大小写字母、数字
 
             // Digits only, as in txt3_KeyPress.
-            Match result = Regex.Match(AllStr, @"^?\d+$");
+            Match result = Regex.Match(AllStr, @"^\d+$");
             if (!result.Success) {
                 e.Handled = true;
             }

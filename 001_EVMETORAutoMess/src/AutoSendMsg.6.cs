@@ -105,7 +105,7 @@ namespace EVMETOR.AutoMess
                 return;
             }
             // After the ASCII check, the whole prospective text must be digits only.
-            Match m = Regex.Match(str, @"^?\d+$");
+            Match m = Regex.Match(str, @"^\d+$");
             if (!m.Success)
             {
                 e.Handled = true;
@@ -120,7 +120,7 @@ namespace EVMETOR.AutoMess
         private void txtInterval_KeyPress(object sender, KeyPressEventArgs e)
         {
             //阿拉伯数字
-            string str = txtMoblie.Text.Substring(0, txtMoblie.SelectionStart) + e.KeyChar.ToString() + txtMoblie.Text.Substring(txtMoblie.SelectionStart + txtMoblie.SelectionLength, txtMoblie.Text.Length - txtMoblie.SelectionStart - txtMoblie.SelectionLength);
+            string str = txtInterval.Text.Substring(0, txtInterval.SelectionStart) + e.KeyChar.ToString() + txtInterval.Text.Substring(txtInterval.SelectionStart + txtInterval.SelectionLength, txtInterval.Text.Length - txtInterval.SelectionStart - txtInterval.SelectionLength);
             // The same byte limit and backspace rule as the other numeric boxes.
             if ((e.KeyChar != ((char)Keys.Back)) && (Encoding.Default.GetByteCount(str) > _byteCount))
             {
@@ -138,7 +138,7 @@ namespace EVMETOR.AutoMess
                 e.Handled = true;
                 return;
             }
-            Match m = Regex.Match(str, @"^?\d+$");
+            Match m = Regex.Match(str, @"^\d+$");
             if (!m.Success)
             {
                 e.Handled = true;
@@ -203,8 +203,8 @@ namespace EVMETOR.AutoMess
         public static bool IsValidMobileNo(String MobileNo)
         {
             // A leading 1, then the second-digit class, then nine digits. For example,
-            // "13812345678" passes. Only the start of the string is anchored.
-            return Regex.IsMatch(MobileNo, @"^[1]+[3,5,7,8,9]+\d{9}");
+            // "13812345678" passes. Both the start and the end of the string are anchored.
+            return Regex.IsMatch(MobileNo, @"^[1]+[3,5,7,8,9]+\d{9}$");
         }
 
         /// <summary>
