@@ -351,13 +351,13 @@ namespace EVMETOR.AutoMess.BLL
                 ob = DBHelper.GetScalar(strSql.ToString(), new SqlParameter[] { NewPara("@sys_var_id", systemId) });
                 if (Convert.ToInt16(ob) == 0)
                 {
-                    strSql = "Insert into t_sys_system (sys_var_id, sys_var_value,sys_var_name) values ('" + systemId + "', '" + varValue + "','')";
+                    strSql = "Insert into t_sys_system (sys_var_id, sys_var_value,sys_var_name) values (@sys_var_id, @sys_var_value,'')";
                 }
                 else
                 {
-                    strSql = "Update t_sys_system set sys_var_value = '" + varValue + "' WHERE sys_var_id ='" + systemId + "'";
+                    strSql = "Update t_sys_system set sys_var_value = @sys_var_value WHERE sys_var_id =@sys_var_id";
                 }
-                DBHelper.UpdateData(strSql);
+                DBHelper.ExecuteCommand(strSql, NewPara("@sys_var_id", systemId), NewPara("@sys_var_value", varValue));
             }
             catch (Exception ex)
             {
@@ -995,7 +995,7 @@ WHERE 1=1     AND a.status='1'
             string[] nowt1s = t1.ToString("yyyy-MM-dd HH:mm:ss").Split('-');
             string nowt2s = t2.ToString("yyyy-MM-dd HH:mm:ss");
             string[] nowt2s1 = nowt2s.Split('-');
-            if (Convert.ToInt32(nowt2s1[0]) < Convert.ToInt32(nowt1s[0]) || ((Convert.ToInt32(nowt2s1[0]) == Convert.ToInt32(nowt1s[0])) && Convert.ToInt32(nowt2s1[1]) < Convert.ToInt32(nowt1s[1])))
+            if (Convert.ToInt32(nowt2s1[0]) != Convert.ToInt32(nowt1s[0]) || ((Convert.ToInt32(nowt2s1[0]) == Convert.ToInt32(nowt1s[0])) && Convert.ToInt32(nowt2s1[1]) < Convert.ToInt32(nowt1s[1])))
             {
                 v_sql.Append(" ( right(convert(char(10),birthday,121),5) between '" + t1.ToString("MM-dd") + "' and '12-31' or right(convert(char(10),birthday,121),5) between '01-01' and '" + t2.ToString("MM-dd") + "')) ");
             }
@@ -1006,9 +1006,9 @@ WHERE 1=1     AND a.status='1'
             string[] starts = start.ToString().Split('-');
             string[] ends = end.ToString().Split('-');
             v_sql.Append(" or (isnull(bth_flag,'0') ='1' and ");
-            if (Convert.ToInt32(ends[0]) < Convert.ToInt32(starts[0]) || ((Convert.ToInt32(ends[0]) == Convert.ToInt32(starts[0])) && Convert.ToInt32(ends[1]) < Convert.ToInt32(starts[1])))
+            if (Convert.ToInt32(ends[0]) != Convert.ToInt32(starts[0]) || ((Convert.ToInt32(ends[0]) == Convert.ToInt32(starts[0])) && Convert.ToInt32(ends[1]) < Convert.ToInt32(starts[1])))
             {
-                v_sql.Append(" ( right(convert(char(10),birthday,121),5) between '" + start.Substring(5, 5) + "' and '12-31' or right(convert(char(10),birthday,121),5) between '01-01' and '" + end.Substring(5, 5) + "')) ");
+                v_sql.Append(" ( right(convert(char(10),birthday,121),5) between '" + start.Substring(5, 5) + "' and '12-31' or right(convert(char(10),birthday,121),5) between '01-01' and '" + end.Substring(5, 5) + "')) )");
 
             }
             else
@@ -1038,7 +1038,7 @@ WHERE 1=1     AND a.status='1'
             string[] nowt1s = t1.ToString("yyyy-MM-dd HH:mm:ss").Split('-');
             string nowt2s = t2.ToString("yyyy-MM-dd HH:mm:ss");
             string[] nowt2s1 = nowt2s.Split('-');
-            if (Convert.ToInt32(nowt2s1[0]) < Convert.ToInt32(nowt1s[0]) || ((Convert.ToInt32(nowt2s1[0]) == Convert.ToInt32(nowt1s[0])) && Convert.ToInt32(nowt2s1[1]) < Convert.ToInt32(nowt1s[1])))
+            if (Convert.ToInt32(nowt2s1[0]) != Convert.ToInt32(nowt1s[0]) || ((Convert.ToInt32(nowt2s1[0]) == Convert.ToInt32(nowt1s[0])) && Convert.ToInt32(nowt2s1[1]) < Convert.ToInt32(nowt1s[1])))
             {
                 v_sql.Append(" ( right(convert(char(10),a.baby_birthday,121),5) between '" + t1.ToString("MM-dd") + "' and '12-31' or right(convert(char(10),a.baby_birthday,121),5) between '01-01' and '" + t2.ToString("MM-dd") + "')) ");
             }
@@ -1049,9 +1049,9 @@ WHERE 1=1     AND a.status='1'
             string[] starts = start.ToString().Split('-');
             string[] ends = end.ToString().Split('-');
             v_sql.Append(" or (isnull(bth_flag,'0') ='1' and ");
-            if (Convert.ToInt32(ends[0]) < Convert.ToInt32(starts[0]) || ((Convert.ToInt32(ends[0]) == Convert.ToInt32(starts[0])) && Convert.ToInt32(ends[1]) < Convert.ToInt32(starts[1])))
+            if (Convert.ToInt32(ends[0]) != Convert.ToInt32(starts[0]) || ((Convert.ToInt32(ends[0]) == Convert.ToInt32(starts[0])) && Convert.ToInt32(ends[1]) < Convert.ToInt32(starts[1])))
             {
-                v_sql.Append(" ( right(convert(char(10),a.baby_birthday,121),5) between '" + start.Substring(5, 5) + "' and '12-31' or right(convert(char(10),a.baby_birthday,121),5) between '01-01' and '" + end.Substring(5, 5) + "')) ");
+                v_sql.Append(" ( right(convert(char(10),a.baby_birthday,121),5) between '" + start.Substring(5, 5) + "' and '12-31' or right(convert(char(10),a.baby_birthday,121),5) between '01-01' and '" + end.Substring(5, 5) + "')) )");
 
             }
             else
