@@ -1826,7 +1826,7 @@ namespace EVMETOR.AutoMess
                 string[] acc_vip_duihuan = vip_duihuan.Split('/');
 
 
-                if (acc_vip_duihuan[0].ToString().Equals("1"))
+                if (acc_vip_duihuan[0].ToString().Equals("1") && GlobalVar.SendType != "1")
                 {
                     dt_list_duihuan = bllDataOfSqlServer.GetVipGift();
 
@@ -1844,8 +1844,7 @@ namespace EVMETOR.AutoMess
                             {
                                 string returnMsg = string.Empty;
 
-                                // There is no SendType test here, so the SMS is sent for every
-                                // SendType, including "1".
+                                // Send type "1" skips the whole section above.
                                 sendMessage.SendMessageByJxt(content, kh_mobile, out returnMsg);
                                 bllDataOfSqlServer.UpdateStatus1(dt_list_duihuan.Rows[v]["card_id"].ToString(), dt_list_duihuan.Rows[v]["flow_id"].ToString());
                                 bllDataOfSqlServer.InsertLog((content + link_net_year).ToString(), kh_mobile,
@@ -2285,7 +2284,7 @@ namespace EVMETOR.AutoMess
 
                 // The return section has no outer try. An error in GetCardThList or in reading a
                 // row ends the handler.
-                if (acc_th_save[0].ToString().Equals("1"))
+                if (acc_th_save[0].ToString().Equals("1") && GlobalVar.SendType != "1")
                 {
                     //退货短信
                     dt_list_th = bllDataOfSqlServer.GetCardThList(begintime.ToString(), endtime.ToString());
@@ -2303,8 +2302,7 @@ namespace EVMETOR.AutoMess
                             try
                             {
                                 string returnMsg = string.Empty;
-                                // There is no SendType test inside this condition, so SendType "1"
-                                // also sends an SMS here unless all three parts hold.
+                                // Send type "1" skips the whole section above.
                                 if (!GlobalVar.OnlySendWx || (GlobalVar.SendType != "2") || !bllDataOfSqlServer.IsOpenID(chz_card_id))
                                 {
                                     if (sendMessage.SendMessageByJxt(content, chz_mobile, out returnMsg))
@@ -2698,7 +2696,7 @@ namespace EVMETOR.AutoMess
                 string[] acc_vip_duihuan = vip_duihuan.Split('/');
 
 
-                if (acc_vip_duihuan[0].ToString().Equals("1"))
+                if (acc_vip_duihuan[0].ToString().Equals("1") && GlobalVar.SendType != "1")
                 {
                     dt_list_duihuan = bllDataOfSqlServer.GetVipGift();
 

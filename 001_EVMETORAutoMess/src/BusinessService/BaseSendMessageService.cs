@@ -518,7 +518,7 @@ namespace EVMETOR.AutoMess.BusinessService
         {
             try
             {
-                if (isOpenFlag.Equals(1))
+                if (isOpenFlag.Equals(1) && GlobalVar.SendType != "1")
                 {
                     DataTable dt = bllDataOfSqlServer.GetCardThList(saveStartSendTiem.ToString(), saveEndSendTiem.ToString());
                     for (int i = 0; i < dt.Rows.Count; i++)
@@ -534,9 +534,8 @@ namespace EVMETOR.AutoMess.BusinessService
                                 try
                                 {
                                     string exs = string.Empty;
-                                    // This method has no send-type check around the SMS call. It
-                                    // sends SMS even when the send type is "1", and it queues no
-                                    // chat entry.
+                                    // Send type "1" skips the whole method above, and this method
+                                    // queues no chat entry.
                                     if (!GlobalVar.OnlySendWx ||
                                         GlobalVar.SendType != "2" ||
                                         !bllDataOfSqlServer.IsOpenID(cardId))
@@ -1371,7 +1370,7 @@ namespace EVMETOR.AutoMess.BusinessService
         {
             try
             {
-                if (isOpenFlag.Equals(1))
+                if (isOpenFlag.Equals(1) && GlobalVar.SendType != "1")
                 {
                     DataTable dt = bllDataOfSqlServer.GetVipGift();
                     for (int i = 0; i < dt.Rows.Count; i++)
@@ -1392,8 +1391,8 @@ namespace EVMETOR.AutoMess.BusinessService
                                     GlobalVar.SendType != "2" ||
                                     !bllDataOfSqlServer.IsOpenID(cardId))
                                 {
-                                    // No send-type check guards the SMS call, so it sends under
-                                    // type "1" as well, with no chat queueing.
+                                    // Type "1" skips the whole method above, and there is no
+                                    // chat queueing.
                                     if (sendMessage.SendMessageByJxt(strParamtes, mobbile, out exs))//发送短信
                                     {
                                         // Status is keyed by flow_id. This log call passes no card

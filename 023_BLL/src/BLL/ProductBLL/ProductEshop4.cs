@@ -624,7 +624,7 @@ namespace BLL.ProductBLL
             DataTable dtde = new DataTable();
             string vip_acc_numde = MessageAutoModel.vip_giv3;
             string[] strArrayde = vip_acc_numde.Split('/');
-            if (strArrayde[0].ToString().Equals("1"))
+            if (strArrayde[0].ToString().Equals("1") && ProductModel.SendType != "1")
             {
                 dtde = DataBll.GetVipGift(MessageAutoModel.allsalehh);
                 for (int i = 0; i < dtde.Rows.Count; i++)
