@@ -55,8 +55,8 @@ namespace EVMETOR.AutoMess.BusinessService.Brinoria
                 return;
             }
 
-            // 开关开启但提醒天数无效时
-            if (array[0] == "1" && SIGfunc.TryInt(array[1]) <= 0)
+            // 开关关闭或提醒天数无效时
+            if (array[0] != "1" || SIGfunc.TryInt(array[1]) <= 0)
             {
                 return;
             }

@@ -1685,8 +1685,8 @@ namespace BLL.ProductBLL
             }
 
 
-            // stored_expire_warn is expected to resolve to at least [flag, days, template]. With
-            // the flag "1", days must be positive, and the template must not be empty.
+            // stored_expire_warn is expected to resolve to at least [flag, days, template]. The
+            // flag must be "1", days must be positive, and the template must not be empty.
             var messParamValue = SIGfunc.GetMessSysParm("stored_expire_warn", string.Empty);
 
             if (string.IsNullOrEmpty(messParamValue))
@@ -1694,7 +1694,7 @@ namespace BLL.ProductBLL
             var messParamValues = SIGfunc.ResolveSysValue(messParamValue);
             if (messParamValues == null || messParamValues.Length < 1)
                 return;
-            if (messParamValues[0] == "1" && SIGfunc.TryInt(messParamValues[1]) <= 0)
+            if (messParamValues[0] != "1" || SIGfunc.TryInt(messParamValues[1]) <= 0)
             {
                 return;
             }
