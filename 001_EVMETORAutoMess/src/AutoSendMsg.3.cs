@@ -1861,8 +1861,8 @@ namespace EVMETOR.AutoMess
                 #endregion
 
                 #region 礼券信息发放时自动发送短信
-                // There is no outer try here either. An error in GetGiftBrantDataList, or in a
-                // date conversion below, ends the handler.
+                // There is no outer try here either. An error in GetGiftBrantDataList ends the
+                // handler.
                 DataTable dt_gift_grant = new DataTable();
                 string gift_grant = dt_taitem.Rows[0]["gift_grant"].ToString();
                 string[] acc_gift_grant = gift_grant.Split('/');
@@ -1893,15 +1893,14 @@ namespace EVMETOR.AutoMess
                                     content = content.Replace("#gift_money", row["gift_money"].ToString());
                                 }
                                 // The Contains guard keeps Convert.ToDateTime from running when
-                                // the template lacks the token. With the token present, a DBNull
-                                // begin_date throws InvalidCastException outside the try.
+                                // the template lacks the token. A DBNull date becomes empty text.
                                 if (content.Contains("#gift_begin_date"))
                                 {
-                                    content = content.Replace("#gift_begin_date", Convert.ToDateTime(row["begin_date"]).ToString("yyyy-MM-dd"));
+                                    content = content.Replace("#gift_begin_date", row["begin_date"].GetType() == typeof(DBNull) ? "" : Convert.ToDateTime(row["begin_date"]).ToString("yyyy-MM-dd"));
                                 }
                                 if (content.Contains("#gift_end_date"))
                                 {
-                                    content = content.Replace("#gift_end_date", Convert.ToDateTime(row["end_date"]).ToString("yyyy-MM-dd"));
+                                    content = content.Replace("#gift_end_date", row["end_date"].GetType() == typeof(DBNull) ? "" : Convert.ToDateTime(row["end_date"]).ToString("yyyy-MM-dd"));
                                 }
                                 try
                                 {
@@ -2758,11 +2757,11 @@ namespace EVMETOR.AutoMess
                                 }
                                 if (content.Contains("#gift_begin_date"))
                                 {
-                                    content = content.Replace("#gift_begin_date", Convert.ToDateTime(row["begin_date"]).ToString("yyyy-MM-dd"));
+                                    content = content.Replace("#gift_begin_date", row["begin_date"].GetType() == typeof(DBNull) ? "" : Convert.ToDateTime(row["begin_date"]).ToString("yyyy-MM-dd"));
                                 }
                                 if (content.Contains("#gift_end_date"))
                                 {
-                                    content = content.Replace("#gift_end_date", Convert.ToDateTime(row["end_date"]).ToString("yyyy-MM-dd"));
+                                    content = content.Replace("#gift_end_date", row["end_date"].GetType() == typeof(DBNull) ? "" : Convert.ToDateTime(row["end_date"]).ToString("yyyy-MM-dd"));
                                 }
                                 // This branch fills three more placeholders than eshop4:
                                 // #gift_type from cert_type, #gift_limit_date from week, and

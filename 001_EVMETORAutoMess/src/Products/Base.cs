@@ -853,13 +853,12 @@ namespace EVMETOR.AutoMess.Products
                             }
                             if (message.Contains("#gift_begin_date"))
                             {
-                                // begin_date and end_date are converted without a DBNull check
-                                // here, and outside the try.
-                                message = message.Replace("#gift_begin_date", Convert.ToDateTime(dr["begin_date"]).ToString("yyyy-MM-dd"));
+                                // A null date becomes empty text instead of throwing.
+                                message = message.Replace("#gift_begin_date", dr["begin_date"].GetType() == typeof(DBNull) ? "" : Convert.ToDateTime(dr["begin_date"]).ToString("yyyy-MM-dd"));
                             }
                             if (message.Contains("#gift_end_date"))
                             {
-                                message = message.Replace("#gift_end_date", Convert.ToDateTime(dr["end_date"]).ToString("yyyy-MM-dd"));
+                                message = message.Replace("#gift_end_date", dr["end_date"].GetType() == typeof(DBNull) ? "" : Convert.ToDateTime(dr["end_date"]).ToString("yyyy-MM-dd"));
                             }
                             try
                             {    

@@ -694,11 +694,11 @@ namespace BLL.ProductBLL
                         }
                         if (strmess.Contains("#gift_begin_date"))
                         {
-                            strmess = strmess.Replace("#gift_begin_date", Convert.ToDateTime(row["begin_date"]).ToString("yyyy-MM-dd"));
+                            strmess = strmess.Replace("#gift_begin_date", row["begin_date"].GetType() == typeof(DBNull) ? "" : Convert.ToDateTime(row["begin_date"]).ToString("yyyy-MM-dd"));
                         }
                         if (strmess.Contains("#gift_end_date"))
                         {
-                            strmess = strmess.Replace("#gift_end_date", Convert.ToDateTime(row["end_date"]).ToString("yyyy-MM-dd"));
+                            strmess = strmess.Replace("#gift_end_date", row["end_date"].GetType() == typeof(DBNull) ? "" : Convert.ToDateTime(row["end_date"]).ToString("yyyy-MM-dd"));
                         }
                         try
                         {
