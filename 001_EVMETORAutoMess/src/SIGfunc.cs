@@ -197,14 +197,16 @@ namespace EVMETOR.AutoMess
 
             if (obj.ToString().Contains("."))
             {
-                // Text with a decimal point goes through float, whose default ToString may use
-                // exponent form for large values and then fail int parsing; float.Parse throws on
-                // input like "1.2.3".
-                obj = float.Parse(obj.ToString());
+                // Text with a decimal point is parsed as decimal and truncated toward zero; text
+                // that does not parse is left as is and falls back to the default below.
+                decimal tmpDec;
+                if (decimal.TryParse(obj.ToString(), out tmpDec))
+                {
+                    obj = decimal.Truncate(tmpDec);
+                }
             }
 
-            // int.TryParse rejects fractional text, so a value such as "12.5" also falls back to
-            // the default.
+            // Text that int.TryParse rejects falls back to the default.
             if (int.TryParse(obj.ToString(), out   tmpInt))
             {
                 return tmpInt;
@@ -236,7 +238,11 @@ namespace EVMETOR.AutoMess
 
             if (obj.ToString().Contains("."))
             {
-                obj = float.Parse(obj.ToString());
+                decimal tmpDec;
+                if (decimal.TryParse(obj.ToString(), out tmpDec))
+                {
+                    obj = decimal.Truncate(tmpDec);
+                }
             }
 
             if (Int64.TryParse(obj.ToString(), out   tmpInt))

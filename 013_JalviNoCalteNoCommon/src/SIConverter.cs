@@ -71,7 +71,11 @@ namespace JalviNo.CalteNo.Common
             obj = obj.ToString().Replace("￥", "").Replace("$", "");
             if (obj.ToString().Contains("."))
             {
-                obj = float.Parse(obj.ToString());
+                decimal tmpDec;
+                if (decimal.TryParse(obj.ToString(), out tmpDec))
+                {
+                    obj = decimal.Truncate(tmpDec);
+                }
             }
             if (int.TryParse(obj.ToString(), out tempInt))
             {
@@ -100,7 +104,11 @@ namespace JalviNo.CalteNo.Common
             obj = obj.ToString().Replace("￥", "").Replace("$", "");
             if (obj.ToString().Contains("."))
             {
-                obj = float.Parse(obj.ToString());
+                decimal tmpDec;
+                if (decimal.TryParse(obj.ToString(), out tmpDec))
+                {
+                    obj = decimal.Truncate(tmpDec);
+                }
             }
             if (long.TryParse(obj.ToString(), out tempInt))
             {
