@@ -254,7 +254,7 @@ namespace EVMETOR.AutoMess {
             // into '' before the comparison.
             string sql = "select 1 from t_rm_vip_info where mobile=@mobile and isnull(openid,'')<>''" +
                 " union " +
-                " select 1 from t_sys_operator where decision_flag='1' and ISNULL(openid,'')<>''"; 
+                " select 1 from t_sys_operator where mobile=@mobile and decision_flag='1' and ISNULL(openid,'')<>''"; 
             // A null mobile is sent as '', so the call does not fail on a missing value.
             DataTable dt = SqlHelper.GetData(sql, new SqlParameter[] { new SqlParameter("@mobile", mobile ?? "") });
             return dt.Rows.Count > 0;
