@@ -226,9 +226,10 @@ namespace EVMETOR.AutoMess
             //Title => mess_title
             //Content => mess_content
             //Type => mess_type
+            if (this.dgvDetail.CurrentRow == null) return;
             frmEditMsg frm = new frmEditMsg();
-            // Reads CurrentRow rather than the clicked row index. The empty-grid and selection
-            // checks of btnEdit_Click are not made here.
+            // Reads CurrentRow rather than the clicked row index. With no current row (an empty
+            // grid) nothing opens; the selection check of btnEdit_Click is not made here.
             frm.Id = Convert.ToString(this.dgvDetail.CurrentRow.Cells["id"].Value).Trim();
             frm.Titel = Convert.ToString(this.dgvDetail.CurrentRow.Cells["mess_title"].Value).Trim();
             frm.Type = Convert.ToString(this.dgvDetail.CurrentRow.Cells["mess_type"].Value).Trim(); ;
