@@ -508,6 +508,7 @@ namespace GarriVio.AccessDal
                                 return 0;
                             }
                             // Check steps do not add to the returned row total.
+                            cmd.Parameters.Clear();
                             continue;
                         }
                         int val = cmd.ExecuteNonQuery();
