@@ -65,6 +65,7 @@ namespace GarriVio.AccessDal
                 if (showProcessMethod != null) showProcessMethod(j);
             }
             Gfunc.accessDb.ExecuteOleDbTran(cmdList);
+            result = true;
             return result;
         }
 
