@@ -788,9 +788,8 @@ namespace GarriVio.Bll
                 {
                     if (TransPDDetail(sheetNo, plNo, cbill, nsubtype, listCom, checkModel))
                     {
-                        BillDal.CommitListCom(listCom);
+                        if (BillDal.CommitListCom(listCom)) BillAccessBll.UpdateBuseFlag(cbill, nsubtype);
                     }
-                    BillAccessBll.UpdateBuseFlag(cbill, nsubtype);
                     continue;
                 }
 
@@ -1126,9 +1125,9 @@ namespace GarriVio.Bll
         public static string getItemCls(string itemNo)
         {
             // The item number is placed into the SQL text with single quotes doubled. With no
-            // matching row, GetSingle's result is turned straight into a string.
+            // matching row, an empty string is returned.
             string strSql = " select item_clsno from t_bd_item_info where item_no='" + (itemNo ?? "").Replace("'", "''") + "'";
-            return Gfunc.db.GetSingle(strSql).ToString();
+            return Convert.ToString(Gfunc.db.GetSingle(strSql));
         }
         public static string getItemsub(string val)
         {
@@ -1142,14 +1141,14 @@ namespace GarriVio.Bll
         {
             // This follows the same quoting and no-row handling as getItemCls.
             string strSql = " select item_brand from t_bd_item_info where item_no='" + (itemNo ?? "").Replace("'", "''") + "'";
-            return Gfunc.db.GetSingle(strSql).ToString();
+            return Convert.ToString(Gfunc.db.GetSingle(strSql));
         }
         //取商品专柜
         public static string getItemCounter(string itemNo)
         {
             // This follows the same quoting and no-row handling as getItemCls.
             string strSql = " select item_counter from t_bd_item_info where item_no='" + (itemNo ?? "").Replace("'", "''") + "'";
-            return Gfunc.db.GetSingle(strSql).ToString();
+            return Convert.ToString(Gfunc.db.GetSingle(strSql));
         }
         #endregion
 
@@ -1213,8 +1212,7 @@ namespace GarriVio.Bll
                 {
                     if (TransPmDetail(sheetNo, cbill, nsubtype, listCom))
                     {
-                        BillDal.CommitListCom(listCom);
-                        BillAccessBll.UpdateBuseFlag(cbill, nsubtype);
+                        if (BillDal.CommitListCom(listCom)) BillAccessBll.UpdateBuseFlag(cbill, nsubtype);
                     }
                     continue;
                 }
