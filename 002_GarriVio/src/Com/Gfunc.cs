@@ -376,13 +376,13 @@ namespace GarriVio.Com
         public static int ParseInt(object obj, int defaultInt)
         {
             int iVal = defaultInt;
-            // Null or empty text returns the default, but other unparsable text gives 0 because
-            // TryParse overwrites iVal.
+            // Null, empty or unparsable text returns the default.
             if (obj == null || string.IsNullOrEmpty(obj.ToString()))
             {
                 return iVal;
             }
-            int.TryParse(obj.ToString(), out iVal);
+            if (!int.TryParse(obj.ToString(), out iVal))
+                iVal = defaultInt;
             return iVal;
         }
 
