@@ -193,7 +193,7 @@ namespace GarriVio
                         // updated to match. For example, if the max is ...0507 the new number ends
                         // in 0508. When sheetId has no table mapping, tableName stays empty.
                         string strSql3 = "select count(1) from " + tableName + " where " + field + " = @sheet_no_rule";
-                        if (Gfunc.ParseInt(QuerySheetScalar(strSql3, new SqlParameter("@sheet_no_rule", (object)sheetnoRule ?? string.Empty))) != 0)
+                        if (tableName != "" && Gfunc.ParseInt(QuerySheetScalar(strSql3, new SqlParameter("@sheet_no_rule", (object)sheetnoRule ?? string.Empty))) != 0)
                         {
                             string strSql4 = "select max(" + field + ") from " + tableName + " where " + field + " like @sheet_no_prefix";
                             string NoMax = QuerySheetScalar(strSql4, new SqlParameter("@sheet_no_prefix", sheetId + branchID + System.DateTime.Now.ToString("yyMMdd") + "%")).ToString().Trim();
