@@ -25,9 +25,10 @@ namespace GarriVio
                     string strLine = string.Empty;
                     while ((strLine = sr.ReadLine()) != null)
                     {
-                        // The delimiter is matched as a whole string and empty fields are kept, so
-                        // "a,,b" with "," gives three fields and column positions stay aligned.
-                        string[] value = strLine.Split(new string[] { splitflag }, StringSplitOptions.None);
+                        // The delimiter is matched as a whole string, except inside a quoted field,
+                        // and empty fields are kept, so "a,,b" with "," gives three fields and column
+                        // positions stay aligned.
+                        string[] value = SplitOutsideQuotes(strLine, splitflag);
                         // A line with fewer fields than the table has columns is silently skipped,
                         // which drops blank lines and short or broken records. Extra fields beyond
                         // the column count are ignored.
@@ -66,6 +67,38 @@ namespace GarriVio
                     }
                 }
             }
+        }
+        private static string[] SplitOutsideQuotes(string line, string splitflag)
+        {
+            List<string> fields = new List<string>();
+            StringBuilder sb = new StringBuilder();
+            bool inQuotes = false;
+            int i = 0;
+            while (i < line.Length)
+            {
+                // A quote opens a field only at its start and closes it only before the delimiter
+                // or the line end, so a quote inside a name (12" TV) stays text.
+                if (line[i] == '"' && (inQuotes ? (i + 1 == line.Length || string.CompareOrdinal(line, i + 1, splitflag, 0, splitflag.Length) == 0) : sb.Length == 0))
+                {
+                    inQuotes = !inQuotes;
+                    sb.Append(line[i]);
+                    i++;
+                }
+                else if (!inQuotes && !string.IsNullOrEmpty(splitflag) && i + splitflag.Length <= line.Length
+                    && string.CompareOrdinal(line, i, splitflag, 0, splitflag.Length) == 0)
+                {
+                    fields.Add(sb.ToString());
+                    sb.Length = 0;
+                    i += splitflag.Length;
+                }
+                else
+                {
+                    sb.Append(line[i]);
+                    i++;
+                }
+            }
+            fields.Add(sb.ToString());
+            return fields.ToArray();
         }
         /// <summary>
         /// 文本添加记录 
