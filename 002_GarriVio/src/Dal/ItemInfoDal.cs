@@ -731,13 +731,12 @@ namespace GarriVio.Dal
             try
             {
                 drR = Gfunc.db.RunProcedure("pr_pda_bat_bill_sheet", marParms);
+                drR.Close();
+                drR.Dispose();
                 ref_code = Convert.ToInt16(marParms[5].Value);
                 if (marParms[6].Value == null) marParms[6].Value = "";
 
                 ref_sheet_no = marParms[6].Value.ToString();
-
-                drR.Close();
-                drR.Dispose();
             }
             catch (System.Exception E)
             {
@@ -942,7 +941,7 @@ namespace GarriVio.Dal
                 if (GlobalVar.AppVersion.Equals("思迅eShop服装管理系统4"))
                 {
                     sql_detail += "  BEGIN ";
-                    sql_detail += "   IF NOT EXISTS(select item_no from t_im_sheet_barcode_qty where sheet_no = '{0}' and item_barcode = '{1}') ";
+                    sql_detail += "   IF NOT EXISTS(select item_no from t_im_sheet_barcode_qty where sheet_no = '{0}' and item_barcode = '{4}') ";
                     sql_detail += "        BEGIN ";
                     sql_detail += "        insert into t_im_sheet_barcode_qty([trans_no],[sheet_no],[line_no],[item_no],[item_barcode],[qty],[qty3])  ";
                     sql_detail += "        select '" + SqlText(sheetType) + "','{0}',0,'{1}','{4}',{2},0 ";
