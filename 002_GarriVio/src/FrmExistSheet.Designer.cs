@@ -93,7 +93,7 @@ namespace GarriVio
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(411, 250);
+            this.ClientSize = new System.Drawing.Size(411, 285);
             this.Controls.Add(this.btnAll);
             this.Controls.Add(this.btnEsc);
             this.Controls.Add(this.btnOk);
