@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 
 using GarriVio.Com;
@@ -232,7 +233,7 @@ namespace GarriVio
                 // A saved branch is restored only when it is non-empty and the combo reports it as
                 // contained. The saved warehouse is applied after the branch change has rebound
                 // the warehouse list.
-                if (!string.IsNullOrEmpty(lastBranchNo) && cmbBranch.Items.Contains(lastBranchNo))
+                if (!string.IsNullOrEmpty(lastBranchNo) && cmbBranch.Items.Cast<BranchInfo>().Any(b => Convert.ToString(b.Branch_no) == lastBranchNo))
                 {
                     cmbBranch.SelectedValue = lastBranchNo;
                     if (!string.IsNullOrEmpty(lastStockNo))
@@ -741,7 +742,9 @@ namespace GarriVio
 
         private void cmbStoreBranch_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // This throws if the selection is cleared while SelectedValue is null.
+            // A cleared selection, where SelectedValue is null, is ignored.
+            if (cmbStoreBranch.SelectedValue == null)
+                return;
             branch_no = cmbStoreBranch.SelectedValue.ToString();
             GlobalVar.Stock_no = branch_no.ToString();
         }
@@ -920,12 +923,8 @@ namespace GarriVio
                 }
                 p.StartInfo.Arguments = a;
                 p.Start();
-                // The external tool gets two seconds before its exit state is checked.
+                // The external tool gets two seconds to start; it stays open until the user closes it.
                 System.Threading.Thread.Sleep(2000);
-                if (p.HasExited)
-                {
-                    p.Kill();
-                }
             }
         }
 
