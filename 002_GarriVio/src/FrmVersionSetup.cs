@@ -442,8 +442,7 @@ namespace GarriVio
 
             string connstr = "";
             // Runs only when the name is exactly "iShopFS". The check uses a fixed login against
-            // master, not the user's credentials. It sits outside the try below, so a failure here
-            // is not caught by that handler.
+            // master, not the user's credentials. A failure here is shown and ends the click.
             if (db == "iShopFS")
             {
                 if (serverport != "1433")
@@ -454,16 +453,24 @@ namespace GarriVio
                 {
                     connstr = "server=" + serverip + ";database=master;uid=starishop;pwd=DB_PASSWORD";
                 }
-                SqlConnection conn1 = new SqlConnection(connstr);
-                conn1.Open();
-                string query1 = "select 1 from master.dbo.sysdatabases where [name]='iShopFS'";
-                SqlCommand cmd1 = new SqlCommand(query1, conn1);
-                // ExecuteScalar returns null when no row matches, meaning no database with that
-                // name exists. Only then is the name switched to eShopFS.
-                if (cmd1.ExecuteScalar() == null)
+                try
                 {
-                    db = txtDbName.Text = "eShopFS";
-                    MessageBox.Show("数据库已更为eShopFS", GlobalVar.AppTitle);
+                    SqlConnection conn1 = new SqlConnection(connstr);
+                    conn1.Open();
+                    string query1 = "select 1 from master.dbo.sysdatabases where [name]='iShopFS'";
+                    SqlCommand cmd1 = new SqlCommand(query1, conn1);
+                    // ExecuteScalar returns null when no row matches, meaning no database with that
+                    // name exists. Only then is the name switched to eShopFS.
+                    if (cmd1.ExecuteScalar() == null)
+                    {
+                        db = txtDbName.Text = "eShopFS";
+                        MessageBox.Show("数据库已更为eShopFS", GlobalVar.AppTitle);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, GlobalVar.AppTitle);
+                    return;
                 }
             }
             #endregion
@@ -544,14 +551,22 @@ namespace GarriVio
                 {
                     connstr = "server=" + serverip + ";database=master;uid=starishop;pwd=DB_PASSWORD";
                 }
-                SqlConnection conn1 = new SqlConnection(connstr);
-                conn1.Open();
-                string query1 = "select 1 from master.dbo.sysdatabases where [name]='iShopFS'";
-                SqlCommand cmd1 = new SqlCommand(query1, conn1);
-                if (cmd1.ExecuteScalar() == null)
+                try
                 {
-                    db = txtDbName.Text = "eShopFS";
-                    MessageBox.Show("数据库已更为eShopFS", GlobalVar.AppTitle);
+                    SqlConnection conn1 = new SqlConnection(connstr);
+                    conn1.Open();
+                    string query1 = "select 1 from master.dbo.sysdatabases where [name]='iShopFS'";
+                    SqlCommand cmd1 = new SqlCommand(query1, conn1);
+                    if (cmd1.ExecuteScalar() == null)
+                    {
+                        db = txtDbName.Text = "eShopFS";
+                        MessageBox.Show("数据库已更为eShopFS", GlobalVar.AppTitle);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, GlobalVar.AppTitle);
+                    return;
                 }
             }
             #endregion
