@@ -20,8 +20,8 @@ namespace FaceRecognition.Func.ReadSense
 
             try
             {
-                // Signs in only when no token is cached; a rejected or expired cached token is not
-                // refreshed here.
+                // Signs in only when no token is cached; a rejected token is cleared below, so the
+                // next call signs in again.
                 if (param.FaceSettingData.RsLigSignData == null)
                 {
                     var signInResult = SignIn(param);
@@ -101,6 +101,7 @@ namespace FaceRecognition.Func.ReadSense
                 if (!string.IsNullOrEmpty(ex.Message) && ex.Message.Contains("未经授权"))
                 {
                     result.Msg = "平台授权码错误";
+                    param.FaceSettingData.RsLigSignData = null;
                 }
                 else if (!string.IsNullOrEmpty(ex.Message) && ex.Message.Contains("404"))
                 {

@@ -81,6 +81,7 @@ namespace FaceRecognition.Func.ReadSense
                 if (!string.IsNullOrEmpty(e.Message) && e.Message.Contains("未经授权"))
                 {
                     r.Msg = "平台授权码错误";
+                    param.FaceSettingData.RsLigSignData = null;
                 }
                 else if (!string.IsNullOrEmpty(e.Message) && e.Message.Contains("404"))
                 {

@@ -119,6 +119,7 @@ namespace FaceRecognition.Func.ReadSense
                 if (!string.IsNullOrEmpty(ex.Message) && ex.Message.Contains("未经授权"))
                 {
                     result.Msg = "平台授权码错误";
+                    param.FaceSettingData.RsSignData = null;
                 }
                 else if (!string.IsNullOrEmpty(ex.Message) && ex.Message.Contains("404"))
                 {
