@@ -80,13 +80,13 @@ namespace FaceRecognition
                 {
                     request.Method = "GET";
                 }
-                // This Reconova content type is overwritten by the else branch below, so only
-                // FormData keeps a different content type.
+                // Reconova and FormData keep their own content types; all others send JSON.
                 if (modelType == ModelType.Reconova)
                 {
                     request.ContentType = "application/x-www-form-urlencoded";
+                    request.Accept = "application/json";
                 }
-                if (modelType == ModelType.FormData)
+                else if (modelType == ModelType.FormData)
                 {
                     request.ContentType = " multipart/form-data";
                     request.Accept = "application/json";
@@ -258,6 +258,7 @@ namespace FaceRecognition
                     while (n > 0);
                 }
             }
+            picStream.Position = 0;
             return System.Drawing.Image.FromStream(picStream);
         }
 
