@@ -1063,11 +1063,11 @@ namespace EVMETOR.eShop.Monitor
                             parm[1].Value = card_id;
                             parm[2].Value = inflow_no;
                             parm[3].Value = num;
-                            parm[3].Direction = ParameterDirection.ReturnValue;
+                            parm[3].Direction = ParameterDirection.Output;
 
                             LogDal.SaveLog("开始计算门店为" + branch_no + "会员为" + card_id + "会员消费返利充值:", LogType.Introduction, "许可证服务检查", "U", "", "计算会员消费返利充值");
 
-                            DBCommon.dbService.ExecuteSql("exec pr_vip_rebate_plan_save_one @branch_no,@card_id,@inflow_no,'1001'", parm);
+                            DBCommon.dbService.ExecuteSql("exec @num = pr_vip_rebate_plan_save_one @branch_no,@card_id,@inflow_no,'1001'", parm);
                             // The procedure's return value 0 stops the whole run at this member.
                             // Later members are handled on a later matching tick.
                             if (parm[3].Value.ToString() == "0")
