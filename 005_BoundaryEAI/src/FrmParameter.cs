@@ -298,6 +298,11 @@ namespace Boundary.EAI
 
         private void btnSetDBString_Click(object sender, EventArgs e)
         {
+            if (this.cmbdefaultUsedSoftware.SelectedIndex < 0)
+            {
+                return;
+            }
+
             string ss = cmbdefaultUsedSoftwareFlag.Items[this.cmbdefaultUsedSoftware.SelectedIndex].ToString();
             // Flag values must be at least three characters long, or Substring throws.
             if (ss.Substring(0, 3).Equals("WEB"))
@@ -398,7 +403,13 @@ namespace Boundary.EAI
 
         private void cmbdefaultComPort_Enter(object sender, EventArgs e)
         {
+            string sOldPort = this.cmbdefaultComPort.Text;
             this.FillComPort();
+            int iOldIndex = this.cmbdefaultComPort.Items.IndexOf(sOldPort);
+            if (iOldIndex >= 0)
+            {
+                this.cmbdefaultComPort.SelectedIndex = iOldIndex;
+            }
         }
 
         private void cmbBarcodeSeparate_SelectedIndexChanged(object sender, EventArgs e)
