@@ -17,6 +17,8 @@ namespace iShopFSMini.EPricePrint
     #region 窗体
     public partial class MainForm : Form, IMainForm
     {
+        private static readonly Random _randomSuffix = new Random();
+
         #region 方法
         #region 填充打印数据集
         /// <summary>
@@ -204,7 +206,7 @@ namespace iShopFSMini.EPricePrint
                                 if (cbxRandomNum.Checked && i2 > 0)
                                 {
                                     dr["item_barcode"] = (p.item_barcode ?? "").Trim()
-                                        + new Random().Next(1000, 99999999)
+                                        + _randomSuffix.Next(1000, 99999999)
                                         .ToString().PadRight(i2, '0').Substring(0, i2);
                                 }
                                 else
@@ -352,7 +354,7 @@ namespace iShopFSMini.EPricePrint
                             // When present, the text quantity is replaced by its rounded number.
                             // decimal.Round uses banker's rounding, so "2.5" gives 2 and "3.5"
                             // gives 4. The text is parsed in the current culture.
-                            if (p.min_qty.Trim() != "")
+                            if ((p.min_qty ?? "").Trim() != "")
                             {
                                 decimal mindate = decimal.Round(Convert.ToDecimal(p.min_qty));
                                 dr["min_qty"] = mindate;
