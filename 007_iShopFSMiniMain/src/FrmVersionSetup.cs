@@ -61,9 +61,7 @@ namespace iShopFSMini.Main
 				txtServerIP.Text = indexIP != -1 ? txtServerIP.Text.Substring(0, indexIP) : txtServerIP.Text;
 				if (txtServerIP.Text == "." || txtServerIP.Text.ToUpper() == ConnSB.WorkstationID.ToUpper() || txtServerIP.Text == "127.0.0.1")
 				{
-					txtServerIP.Text = this.txtServerURL.Text.Substring(this.txtServerURL.Text.IndexOf("//") + 2,
-						this.txtServerURL.Text.IndexOf(":", this.txtServerURL.Text.IndexOf("//"))
-						- this.txtServerURL.Text.IndexOf("//") - 2);
+					txtServerIP.Text = new Uri(this.txtServerURL.Text.Trim()).Host;
 				}
 				txtPwd.Text = ConnSB.Password;
 				txtUser.Text = ConnSB.UserID;
@@ -133,6 +131,7 @@ namespace iShopFSMini.Main
 				return;
 			}
 
+			if (this.rdoURL.Checked && !this.CheckURL()) return;
 			string ServerUrl = this.txtServerURL.Text.Trim();
 			string svr = this.txtServerIP.Text.Trim();
 			string port = this.txtServerPort.Text.Trim();
@@ -146,8 +145,6 @@ namespace iShopFSMini.Main
 
 			try
 			{
-				if (this.rdoURL.Checked && !this.CheckURL()) return;
-
 				DbHelper db2 = new DbHelper();
 				connStatus = db2.dbConnect(svr, port, db, uid, pwd, AppInfo.ProductID);
 				if (!connStatus && version == "思迅eShop服装管理系统4")
