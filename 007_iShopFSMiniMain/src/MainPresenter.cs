@@ -107,6 +107,10 @@ namespace iShopFSMini.Main
             }
 
             // The view receives only the plugin keys. The values stay here for LoadModuleByName.
+            if (_plugins == null)
+            {
+                _plugins = new Dictionary<string, string>();
+            }
             List<string> ss = new List<string>();
             foreach (KeyValuePair<string, string> kvp in _plugins)
             {
