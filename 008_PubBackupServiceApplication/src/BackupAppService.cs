@@ -96,7 +96,7 @@ values (@flow_no,@card_no,@card_id,@flow_id,@branch_no,@item_no,@limit_qty,@real
                 ,new SqlParameter("@limit_qty", request.limit_qty) 
                 ,new SqlParameter("@real_qty", DBNull.Value) 
                 ,new SqlParameter("@oper_date", request.oper_date) 
-                ,new SqlParameter("@sell_way", request.sell_way) 
+                ,new SqlParameter("@sell_way", request.sell_way.ToString()) 
                 ,new SqlParameter("@oper_id", request.oper_id) 
                 ,new SqlParameter("@cust_name", request.cust_name??(object) DBNull.Value) 
                 ,new SqlParameter("@cust_tel", request.cust_tel ?? (object)DBNull.Value) 
