@@ -40,7 +40,11 @@ namespace PubBackupService.Application
             // including failures and timeouts, is not seen here.
             Task.Run(async () =>
             {
-                await client.PostAsync(url, content);
+                using (client)
+                using (content)
+                using (var response = await client.PostAsync(url, content))
+                {
+                }
             });
         }
 
