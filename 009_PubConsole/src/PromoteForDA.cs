@@ -83,7 +83,7 @@ namespace PubConsole
                     }
                     else if (master.range_flag == "I")
                     {
-                        if (!pp.item_no.ToUpper().Equals(master.Buy_Item.ToUpper()))
+                        if (!pp.item_no.Trim().ToUpper().Equals(master.Buy_Item.ToUpper()))
                         {
                             continue;
 

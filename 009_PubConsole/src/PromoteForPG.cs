@@ -39,7 +39,7 @@ namespace PubConsole
                     bool isThesamePlan = true;
                     foreach (var CheckItem in promotionGp.LstSameItemGp)
                     {
-                        List<t_rm_saleflow> thesaleFlow = tmpLstSaleflow.FindAll(a => a.item_no == CheckItem && a.sell_way != "C" && a.Is_Select == false && !a.promote_flag.Equals("N"));
+                        List<t_rm_saleflow> thesaleFlow = tmpLstSaleflow.FindAll(a => a.item_no.Trim() == CheckItem && a.sell_way != "C" && a.Is_Select == false && !a.promote_flag.Equals("N"));
                         if (thesaleFlow == null || thesaleFlow.Count == 0)
                         {
                             isThesamePlan = false;
@@ -88,7 +88,7 @@ namespace PubConsole
                         // fails.
                         if (planMaster.vip_limit > 0 && !CheckVipusetime(cardId, "0", planMaster.plan_no, planMaster.Buy_Item, planMaster.vip_limit)) continue;
                         if (planMaster.limit > 0 && !CheckVipusetime(cardId, "1", planMaster.plan_no, planMaster.Buy_Item, planMaster.limit)) continue;
-                        if (saleFlow.item_no.ToUpper().Equals(planMaster.Buy_Item.ToUpper()))
+                        if (saleFlow.item_no.Trim().ToUpper().Equals(planMaster.Buy_Item.ToUpper()))
                         {
                             if (saleFlow.promote_flag.Equals("N"))
                             {
@@ -161,7 +161,7 @@ namespace PubConsole
                             {
                                 continue;
                             }
-                            if (saleFlow.item_no.ToUpper().Equals(planMaster.Buy_Item.ToUpper()) && !saleFlow.Is_Select)
+                            if (saleFlow.item_no.Trim().ToUpper().Equals(planMaster.Buy_Item.ToUpper()) && !saleFlow.Is_Select)
                             {
                                 if (planMaster.vip_limit > 0 && !CheckVipusetime(cardId, "0", planMaster.plan_no, planMaster.Buy_Item, planMaster.vip_limit)) continue;
                                 if (planMaster.limit > 0 && !CheckVipusetime(cardId, "1", planMaster.plan_no, planMaster.Buy_Item, planMaster.limit)) continue;
@@ -236,7 +236,7 @@ namespace PubConsole
                     bool isThesamePlan = true;
                     foreach (var CheckItem in promotionGp.LstSameItemGp)
                     {
-                        List<t_rm_saleflow> thesaleFlow = listSaleflow.FindAll(a => a.item_no == CheckItem && a.sell_way != "C" && a.Is_Select == false && !a.promote_flag.Equals("N"));
+                        List<t_rm_saleflow> thesaleFlow = listSaleflow.FindAll(a => a.item_no.Trim() == CheckItem && a.sell_way != "C" && a.Is_Select == false && !a.promote_flag.Equals("N"));
                         if (thesaleFlow == null || thesaleFlow.Count == 0)
                         {
                             isThesamePlan = false;
@@ -277,7 +277,7 @@ namespace PubConsole
                         }
                         if (planMaster.vip_limit > 0 && !CheckVipusetime(cardId, "0", planMaster.plan_no, planMaster.Buy_Item, planMaster.vip_limit)) continue;
                         if (planMaster.limit > 0 && !CheckVipusetime(cardId, "1", planMaster.plan_no, planMaster.Buy_Item, planMaster.limit)) continue;
-                        if (saleFlow.item_no.ToUpper().Equals(planMaster.Buy_Item.ToUpper()))
+                        if (saleFlow.item_no.Trim().ToUpper().Equals(planMaster.Buy_Item.ToUpper()))
                         {
                             if (saleFlow.promote_flag.Equals("N"))
                             {
@@ -340,7 +340,7 @@ namespace PubConsole
                             {
                                 continue;
                             }
-                            if (saleFlow.item_no.ToUpper().Equals(planMaster.Buy_Item.ToUpper()) && !saleFlow.Is_Select)
+                            if (saleFlow.item_no.Trim().ToUpper().Equals(planMaster.Buy_Item.ToUpper()) && !saleFlow.Is_Select)
                             {
                                 if (planMaster.vip_limit > 0 && !CheckVipusetime(cardId, "0", planMaster.plan_no, planMaster.Buy_Item, planMaster.vip_limit)) continue;
                                 if (planMaster.limit > 0 && !CheckVipusetime(cardId, "1", planMaster.plan_no, planMaster.Buy_Item, planMaster.limit)) continue;
