@@ -103,6 +103,7 @@ namespace PubConsole
                     }
                     if (!isAllSatisfy)
                     {
+                        nMaxQuantity = 0;
                         break;
                     }
                     // Example: 7 units with Buy_Qty_Money 3 give 2 applications. A Buy_Qty_Money
@@ -292,6 +293,7 @@ namespace PubConsole
                     }
                     if (!isAllSatisfy)
                     {
+                        nMaxQuantity = 0;
                         break;
                     }
                     nQuantity = (int)(saleFlowCurQty / planMaster.Buy_Qty_Money);
