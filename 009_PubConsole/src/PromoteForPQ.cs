@@ -44,7 +44,7 @@ namespace PubConsole
                     // PQ prices of this item are reset first so that a changed quantity is
                     // recalculated from scratch.
                     saleQty += saleflow.sale_qnty;
-                    if (lstPlan.Exists(a => a.range_flag == "I" && a.Buy_Item.ToUpper() == curSale.item_no.ToUpper() && a.rule_no.Equals("PQ") && a.plan_no.Equals(saleflow.plan_no)))
+                    if (lstPlan.Exists(a => a.range_flag == "I" && a.Buy_Item.ToUpper() == curSale.item_no.ToUpper().Trim() && a.rule_no.Equals("PQ") && a.plan_no.Equals(saleflow.plan_no)))
                     {
                         PromotionHelper.ResetSaleflow(saleflow, true);
                     }
@@ -53,8 +53,8 @@ namespace PubConsole
             #endregion
 
             // Plans are chosen by absolute total quantity, so returns can still qualify. This
-            // filter does not check rule_no, unlike the reset above.
-            List<t_rm_plan_master> lstCurPQPlan = lstPlan.FindAll(a => a.range_flag == "I" && a.Buy_Item.ToUpper() == curSale.item_no.ToUpper() && a.Buy_Qty_Money <= Math.Abs(saleQty));
+            // filter checks rule_no, like the reset above.
+            List<t_rm_plan_master> lstCurPQPlan = lstPlan.FindAll(a => a.range_flag == "I" && a.Buy_Item.ToUpper() == curSale.item_no.ToUpper().Trim() && a.rule_no.Equals("PQ") && a.Buy_Qty_Money <= Math.Abs(saleQty));
             foreach (t_rm_plan_master plan in lstCurPQPlan)
             {
                 decimal strQty = 0;
