@@ -304,7 +304,7 @@ namespace PubPosFileUpdate
                 obj = obj.ToString().Replace("￥", "").Replace("$", "");
                 if (obj.ToString().Contains("."))
                 {
-                    obj = short.Parse(obj.ToString());
+                    obj = obj.ToString().Substring(0, obj.ToString().IndexOf("."));
                 }
                 if (short.TryParse(obj.ToString(), out dec))
                 {
@@ -381,8 +381,8 @@ namespace PubPosFileUpdate
             /// <summary>
             /// Blank text gives dtDef with its time removed, while unreadable text gives dtDef
             /// unchanged. Text containing "-" must match yyyy-MM-dd exactly, or the default is
-            /// returned. The returned value always comes from DateTime.Parse under the current
-            /// culture.
+            /// returned. Eight-digit text is read as yyyyMMdd; any other returned value comes from
+            /// DateTime.Parse under the current culture.
             /// </summary>
             public static DateTime TryDate(string str, DateTime dtDef)
             {
@@ -399,7 +399,7 @@ namespace PubPosFileUpdate
                     }
                     else if (str.Length == 8)
                     {
-                        DateTime.ParseExact(str, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+                        return DateTime.ParseExact(str, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
                     }
                     return DateTime.Parse(str);
                 }
