@@ -49,7 +49,10 @@ namespace PubPosFileUpdate.lib.model
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                return ((Name == null ? 0 : Name.GetHashCode()) * 397) ^ (LastVer == null ? 0 : LastVer.GetHashCode());
+            }
         }
     }
 }
