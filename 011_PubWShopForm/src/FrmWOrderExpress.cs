@@ -58,7 +58,7 @@ namespace PubWShopForm
                 slDeliveryType.Text = "配送方式：";
             }
 
-            this.labOrder.Text = string.Format("订单编号：{0} ", this._orderParam.orderno);
+            this.labOrder.Text = string.Format("订单编号：{0} ", this._orderParam != null ? (object)this._orderParam.orderno : string.Empty);
 
             // The lists must be bound before the saved courier or staff is selected below, because
             // SelectedValue only matches items already in the DataSource.
@@ -153,7 +153,7 @@ namespace PubWShopForm
                     this._showMsg.Invoke("配送员列表没有获取到，请在微商城添加配送员信息。");
                 }
 
-                if (!string.IsNullOrEmpty(_branchNo))
+                if (!string.IsNullOrEmpty(_branchNo) && lstStaff != null)
                 {
                     // Staff with no branchNos are kept for every branch; otherwise Contains is a
                     // plain substring test, e.g. branchNos "001,002" matches branch "002".
