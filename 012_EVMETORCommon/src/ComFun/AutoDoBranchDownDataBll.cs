@@ -122,7 +122,7 @@ namespace EVMETOR.Common.ComFun
         public void DoBranchDownDataZip(string branch_no, long minFlowId)
         {
             // Terminal rows are read once and reused for every table's breakpoint record below.
-            DataTable dt_pos = _dal.GetPosStatusInfo(branch_no);
+            DataTable dt_pos;
 
             string installDir = Gfunc.GetConfigValue("InstallLocation", "");
             // With no install path there is nowhere to write the files. The method returns without
@@ -144,6 +144,7 @@ namespace EVMETOR.Common.ComFun
             
             try
             {
+                dt_pos = _dal.GetPosStatusInfo(branch_no);
                 // Old output is removed first, so the zip never mixes a stale database with new
                 // tables.
                 if (File.Exists(zipFile))
