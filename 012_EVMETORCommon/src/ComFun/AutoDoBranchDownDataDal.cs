@@ -1658,9 +1658,9 @@ namespace EVMETOR.Common.ComFun
                            new SQLiteParameter("@vip_type",SIString.TryStr(dr["vip_type"]).Trim()) , 
                            new SQLiteParameter("@oper_date",SIString.TryDateTime(dr["oper_date"],DateTime.Now)) ,
                            new SQLiteParameter("@oper_man",SIString.TryStr(dr["oper_man"]).Trim()) , 
-                           new SQLiteParameter("@confirm_date",SIString.TryDateTime(dr["confirm_date"],DateTime.Now)) , 
+                           new SQLiteParameter("@confirm_date",dr["confirm_date"] == DBNull.Value ? (object)DBNull.Value : SIString.TryDateTime(dr["confirm_date"],DateTime.Now)) , 
                            new SQLiteParameter("@confirm_man",SIString.TryStr(dr["confirm_man"]).Trim()) , 
-                           new SQLiteParameter("@stop_date",SIString.TryDateTime(dr["stop_date"],DateTime.Now)) , 
+                           new SQLiteParameter("@stop_date",dr["stop_date"] == DBNull.Value ? (object)DBNull.Value : SIString.TryDateTime(dr["stop_date"],DateTime.Now)) , 
                            new SQLiteParameter("@stop_man",SIString.TryStr(dr["stop_man"]).Trim()) , 
                            new SQLiteParameter("@approve_flag",SIString.TryStr(dr["approve_flag"]).Trim()) , 
                            new SQLiteParameter("@rule_no",SIString.TryStr(dr["rule_no"]).Trim()) , 
@@ -2221,7 +2221,7 @@ namespace EVMETOR.Common.ComFun
             if (branch_no != "0000")
             {
                 if (isViponly == "0")
-                    sql.Append(" and c.isviponly<>'1' ");
+                    sql.Append(" and isnull(c.isviponly,'0')<>'1' ");
                 else
                     sql.Append(" and c.isviponly='1' and t_rm_vip_info.branch_no=@branch_no ");
             }
