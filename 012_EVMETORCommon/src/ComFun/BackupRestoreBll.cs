@@ -25,7 +25,14 @@ namespace EVMETOR.Common.ComFun
             {
                 // One "kill <spid>" per session row; an empty table issues nothing. The spid comes
                 // from sysprocesses, not from caller text.
-                _dal.KillDBConnect("kill " + dr["spid"]);
+                // A session that has already ended or cannot be killed is skipped so the rest still close.
+                try
+                {
+                    _dal.KillDBConnect("kill " + dr["spid"]);
+                }
+                catch
+                {
+                }
             }
         }
         public DataTable GetConnectInfo(string dbName)
