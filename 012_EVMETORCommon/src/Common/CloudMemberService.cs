@@ -328,7 +328,7 @@ namespace EVMETOR.Common.Common
                         string sql = string.Empty;
                         // Accounts are searched linearly, twice per card. When several accounts
                         // share a card number the first one wins, and a card with no account gets
-                        // an empty openid.
+                        // an empty openid; the UPDATE below then keeps the stored one.
                         string openid1 = listAccount.Exists(t => t.memberCardNo == dto.cardNo) == false ? "" : listAccount.Find(t => t.memberCardNo == dto.cardNo).appAccount;
                         // deleted == 2 removes the local row. Any other value inserts or updates
                         // it.
@@ -347,7 +347,7 @@ namespace EVMETOR.Common.Common
                                         INSERT INTO t_rm_vip_info(card_id,card_no,card_type,vip_name,vip_sex,vip_tel,mobile,vip_email,social_id,bth_flag,birthday,vip_add,vip_tax,vip_start_date,vip_end_date,sav_start_date,sav_end_date,use_num,save_amt,residual_amt,consum_amt,consum_count,card_status,branch_no,oper_date,father_card,marriage,homeplace,reg_place,live_place,company,duty,degree,favor,memo,oper_id,modify_date,openid,other3,sale_id,pass)
                                         VALUES(@card_id,@card_no,@card_type,@vip_name,@vip_sex,@vip_tel,@mobile,@vip_email,@social_id,@bth_flag,@birthday,@vip_add,@vip_tax,@vip_start_date,@vip_end_date,@sav_start_date,@sav_end_date,@use_num,@save_amt,@residual_amt,@consum_amt,@consum_count,@card_status,@branch_no,@oper_date,@father_card,@marriage,@homeplace,@reg_place,@live_place,@company,@duty,@degree,@favor,@memo,@oper_id,@modify_date,@openid,@other3,@sale_id,@pass)
                                     ELSE
-                                        UPDATE t_rm_vip_info SET card_no=@card_no,card_type=@card_type,vip_sex=@vip_sex,vip_add=@vip_add,vip_tel=@vip_tel,vip_email=@vip_email,card_status=@card_status,oper_id=@oper_id,oper_date=@oper_date,vip_start_date=@vip_start_date,vip_end_date=@vip_end_date,use_num=@use_num,birthday=@birthday,social_id=@social_id,residual_amt=@residual_amt,consum_amt=@consum_amt,consum_count=@consum_count,mobile=@mobile,favor=@favor,memo=@memo,other3=@other3,modify_date=@modify_date,bth_flag=@bth_flag,save_amt=@save_amt,father_card=@father_card,sav_start_date=@sav_start_date,sav_end_date=@sav_end_date,branch_no=@branch_no,openid=@openid,sale_id=@sale_id,pass=@pass,live_place=@live_place  
+                                        UPDATE t_rm_vip_info SET card_no=@card_no,card_type=@card_type,vip_sex=@vip_sex,vip_add=@vip_add,vip_tel=@vip_tel,vip_email=@vip_email,card_status=@card_status,oper_id=@oper_id,oper_date=@oper_date,vip_start_date=@vip_start_date,vip_end_date=@vip_end_date,use_num=@use_num,birthday=@birthday,social_id=@social_id,residual_amt=@residual_amt,consum_amt=@consum_amt,consum_count=@consum_count,mobile=@mobile,favor=@favor,memo=@memo,other3=@other3,modify_date=@modify_date,bth_flag=@bth_flag,save_amt=@save_amt,father_card=@father_card,sav_start_date=@sav_start_date,sav_end_date=@sav_end_date,branch_no=@branch_no,openid=ISNULL(NULLIF(@openid,''),openid),sale_id=@sale_id,pass=@pass,live_place=@live_place  
                                         WHERE card_id=@card_id
                                     ";
                         }
