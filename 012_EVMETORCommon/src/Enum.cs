@@ -248,11 +248,11 @@ namespace EVMETOR.Common
         /// <summary>
         /// 门店(不含代议)
         /// </summary>
-        AllBranchNoDY = 9,
+        AllBranchNoDY = 23,
         /// <summary>
         /// 门店仓库不含加盟
         /// </summary>
-        AllStoreNoJm,
+        AllStoreNoJm = 10,
         /// <summary>
         /// 门店仓库(不含总中心)
         /// </summary>
