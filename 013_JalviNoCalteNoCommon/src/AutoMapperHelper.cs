@@ -90,9 +90,9 @@ namespace JalviNo.CalteNo.Common
                         {
                             try
                             {
-                                // The cell value is converted to the property's declared type
-                                // before it is assigned.
-                                value = Convert.ChangeType(value, pi.PropertyType);
+                                // The cell value is converted to the property's declared type,
+                                // or its underlying type when nullable, before it is assigned.
+                                value = Convert.ChangeType(value, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
 
                                 pi.SetValue(t, value, null);
                             }
