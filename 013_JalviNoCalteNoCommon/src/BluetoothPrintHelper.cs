@@ -154,9 +154,9 @@ namespace JalviNo.CalteNo.Common
         //单列文本打印位置设置
         public byte[] SetLocation(int offset)
         {
-            // ESC $ nL nH sets the absolute position nL + 256 × nH. The high byte is always 1, so
-            // e.g. 300 gives 44 + 256 = 300.
-            byte[] bLoc = new byte[] { 27, 36, (byte)(offset % 256), (byte)1 };
+            // ESC $ nL nH sets the absolute position nL + 256 × nH, so e.g. 300 gives 44 + 256 × 1
+            // = 300.
+            byte[] bLoc = new byte[] { 27, 36, (byte)(offset % 256), (byte)(offset / 256) };
             return bLoc;
         }
 
