@@ -145,13 +145,12 @@ namespace JalviNo.CalteNo.Common
 
         public static bool IsProcessing(string operFlag, int seconds = 10)
         {
-            if (Exist(operFlag))
+            if (HttpRuntime.Cache.Add(operFlag, "Processing", null, System.DateTime.Now.AddSeconds(seconds), Cache.NoSlidingExpiration, System.Web.Caching.CacheItemPriority.Normal, null) != null)
             {
                 return true;
             }
             else
             {
-                Set(operFlag, "Processing", System.DateTime.Now.AddSeconds(seconds));
                 return false;
             }
 
