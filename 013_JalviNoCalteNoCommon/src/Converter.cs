@@ -21,9 +21,16 @@ namespace JalviNo.CalteNo.Common
                     return (T)Convert.ChangeType("1970-01-01 00:00:00", typeof(T));
                 }
 
-                if ((DateTime)Convert.ChangeType(obj, typeof(DateTime)) == DateTime.MinValue)
+                try
                 {
-                    return (T)Convert.ChangeType("1970-01-01 00:00:00", typeof(T));
+                    if ((DateTime)Convert.ChangeType(obj, typeof(DateTime)) == DateTime.MinValue)
+                    {
+                        return (T)Convert.ChangeType("1970-01-01 00:00:00", typeof(T));
+                    }
+                }
+                catch
+                {
+                    return defaultValue;
                 }
             }
             if (typeof(T).ToString() == "System.String")
@@ -78,7 +85,7 @@ namespace JalviNo.CalteNo.Common
                         }
                         else
                         {
-                            p.SetValue(t, Convert.ChangeType(value, p.PropertyType, null), null);
+                            p.SetValue(t, Convert.ChangeType(value, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType, null), null);
                         }
                     }
                 }
