@@ -208,18 +208,20 @@ namespace JalviNo.CalteNo.Common
             }
             else
             {
-                // With an unknown content type, .xls is tried first and then .xlsx. The second
-                // attempt reads from wherever the failed first one left the stream, so it only
-                // succeeds if the stream is back at the start.
+                // With an unknown content type, .xls is tried first and then .xlsx. Each attempt
+                // reads its own copy of the uploaded bytes from the start.
+                MemoryStream buffer = new MemoryStream();
+                file.CopyTo(buffer);
+                byte[] content = buffer.ToArray();
                 try
                 {
-                    workbook = new HSSFWorkbook(file);
+                    workbook = new HSSFWorkbook(new MemoryStream(content));
                 }
                 catch
                 {
                     try
                     {
-                        workbook = new XSSFWorkbook(file);
+                        workbook = new XSSFWorkbook(new MemoryStream(content));
                     }
                     catch
                     {
@@ -243,9 +245,8 @@ namespace JalviNo.CalteNo.Common
         public static void GenerateExcel(DataTable data, string path)
         {
             IWorkbook workbook = GenerateExcelData(data);
-            // File.OpenWrite does not truncate, so writing over a longer existing file leaves its
-            // old trailing bytes.
-            using (FileStream fs = File.OpenWrite(path))
+            // File.Create truncates any existing file, so no old trailing bytes remain.
+            using (FileStream fs = File.Create(path))
             {
                 workbook.Write(fs);
             }
@@ -254,7 +255,7 @@ namespace JalviNo.CalteNo.Common
         public static void GenerateExcel<TEntity>(List<TEntity> data, List<ExcelColumn> columns, Dictionary<string, ExcelColumnFormatter> formatters, Dictionary<string, string> styles, string path, bool isDynamic = false)
         {
             IWorkbook workbook = GenerateExcelData<TEntity>(data, columns, formatters, styles, isDynamic);
-            using (FileStream fs = File.OpenWrite(path))
+            using (FileStream fs = File.Create(path))
             {
                 workbook.Write(fs);
             }
@@ -263,7 +264,7 @@ namespace JalviNo.CalteNo.Common
         public static void GenerateExcel(Dictionary<string, string> dataMaster, DataTable dateDetails, List<ExcelColumn> columns, Dictionary<string, string> styles, string path)
         {
             IWorkbook workbook = GenerateExcelData(dataMaster, dateDetails, columns, styles, path);
-            using (FileStream fs = File.OpenWrite(path))
+            using (FileStream fs = File.Create(path))
             {
                 workbook.Write(fs);
             }
@@ -640,6 +641,7 @@ namespace JalviNo.CalteNo.Common
                                 }
                             }
                         }
+                        rowStartIndex += dtd.Rows.Count + 1;
                     }
                 }
                 #endregion
@@ -1217,7 +1219,7 @@ namespace JalviNo.CalteNo.Common
         public static void GenerateExcelXLSX(DataTable data, string path)
         {
             IWorkbook workbook = GenerateExcelDataXLSX(data);
-            using (FileStream fs = File.OpenWrite(path))
+            using (FileStream fs = File.Create(path))
             {
                 workbook.Write(fs);
             }
@@ -1236,7 +1238,7 @@ namespace JalviNo.CalteNo.Common
         public static void GenerateExcelXLSX<TEntity>(List<TEntity> data, List<ExcelColumn> columns, Dictionary<string, ExcelColumnFormatter> formatters, Dictionary<string, string> styles, string path)
         {
             IWorkbook workbook = GenerateExcelDataXLSX<TEntity>(data, columns, formatters, styles);
-            using (FileStream fs = File.OpenWrite(path))
+            using (FileStream fs = File.Create(path))
             {
                 workbook.Write(fs);
             }
@@ -1245,7 +1247,7 @@ namespace JalviNo.CalteNo.Common
         public static void GenerateExcelXLSX(Dictionary<string, string> dataMaster, DataTable dateDetails, string path)
         {
             IWorkbook workbook = GenerateExcelDataXLSX(dataMaster, dateDetails, path);
-            using (FileStream fs = File.OpenWrite(path))
+            using (FileStream fs = File.Create(path))
             {
                 workbook.Write(fs);
             }
@@ -1649,7 +1651,7 @@ namespace JalviNo.CalteNo.Common
         public static void GenerateExcel(List<string> lstInvalidItemNo, List<int> lstInvalidNum, string path, string colName = "货号")
         {
             IWorkbook workbook = GenerateExcelData(lstInvalidItemNo, lstInvalidNum, colName);
-            using (FileStream fs = File.OpenWrite(path))
+            using (FileStream fs = File.Create(path))
             {
                 workbook.Write(fs);
             }
@@ -1663,7 +1665,7 @@ namespace JalviNo.CalteNo.Common
         public static void GenerateExcel<T>(List<T> lstInvalidItemNo, string path)
         {
             IWorkbook workbook = GenerateExcelData<T>(lstInvalidItemNo);
-            using (FileStream fs = File.OpenWrite(path))
+            using (FileStream fs = File.Create(path))
             {
                 workbook.Write(fs);
             }
@@ -2102,7 +2104,7 @@ namespace JalviNo.CalteNo.Common
                     }
                 }
                 #endregion
-                using (FileStream fs = File.OpenWrite(path))
+                using (FileStream fs = File.Create(path))
                 {
                     workbook.Write(fs);
                 }
@@ -2258,7 +2260,7 @@ namespace JalviNo.CalteNo.Common
                     }
                 }
                 #endregion
-                using (FileStream fs = File.OpenWrite(path))
+                using (FileStream fs = File.Create(path))
                 {
                     workbook.Write(fs);
                 }
@@ -2502,7 +2504,7 @@ namespace JalviNo.CalteNo.Common
                     }
                 }
 
-                using (FileStream fsWrite = File.OpenWrite(filePath))
+                using (FileStream fsWrite = File.Create(filePath))
                 {
                     workbook.Write(fsWrite);
                 }
@@ -2706,7 +2708,7 @@ namespace JalviNo.CalteNo.Common
                 fromIndex++;
             }
 
-            using (FileStream fileStream = File.OpenWrite(filePath))
+            using (FileStream fileStream = File.Create(filePath))
             {
                 workbook.Write(fileStream);
                 return (true);
@@ -2833,7 +2835,7 @@ namespace JalviNo.CalteNo.Common
                 fromIndex++;
             }
 
-            using (FileStream fileStream = File.OpenWrite(filePath))
+            using (FileStream fileStream = File.Create(filePath))
             {
                 workbook.Write(fileStream);
                 return (true);
@@ -3022,7 +3024,7 @@ namespace JalviNo.CalteNo.Common
                 fromIndex++;
             }
 
-            using (FileStream fileStream = File.OpenWrite(filePath))
+            using (FileStream fileStream = File.Create(filePath))
             {
                 workbook.Write(fileStream);
                 return (true);

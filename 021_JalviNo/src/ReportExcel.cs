@@ -248,18 +248,20 @@ public partial class ReportExcel
         }
         else
         {
-            // An unknown content type first tries the .xls reader and then the .xlsx reader on the
-            // same stream. After the first attempt fails, the stream is no longer at its start, so
-            // the second attempt works only if the stream can still be read from where it is.
+            // An unknown content type first tries the .xls reader and then the .xlsx reader, each
+            // on its own copy of the uploaded bytes from the start.
+            MemoryStream buffer = new MemoryStream();
+            file.CopyTo(buffer);
+            byte[] content = buffer.ToArray();
             try
             {
-                workbook = new HSSFWorkbook(file);
+                workbook = new HSSFWorkbook(new MemoryStream(content));
             }
             catch
             {
                 try
                 {
-                    workbook = new XSSFWorkbook(file);
+                    workbook = new XSSFWorkbook(new MemoryStream(content));
                 }
                 catch
                 {
@@ -286,9 +288,8 @@ public partial class ReportExcel
     {
         IWorkbook workBook = GenerateExcelData(data);
 
-        // OpenWrite does not truncate. Writing over a larger existing file can leave trailing
-        // bytes from the old file.
-        using (FileStream fs = File.OpenWrite(path))
+        // File.Create truncates any existing file, so no old trailing bytes remain.
+        using (FileStream fs = File.Create(path))
         {
             workBook.Write(fs);
         }
@@ -298,7 +299,7 @@ public partial class ReportExcel
     {
         IWorkbook workBook = GenerateExcelData(dataMaster, dateDetails, path);
 
-        using (FileStream fs = File.OpenWrite(path))
+        using (FileStream fs = File.Create(path))
         {
             workBook.Write(fs);
         }
