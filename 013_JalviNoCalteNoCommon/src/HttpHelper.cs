@@ -124,9 +124,9 @@ namespace JalviNo.CalteNo.Common
             var list = new List<string>();
             foreach (var item in data)
             {
-                // Pairs are joined as given: {a:1, b:"x"} becomes "a=1&b=x". A null value throws,
+                // Pairs are URL-encoded and joined: {a:1, b:"x"} becomes "a=1&b=x". A null value throws,
                 // and Post turns that into an empty string.
-                list.Add(string.Format("{0}={1}", item.Key, item.Value.ToString()));
+                list.Add(string.Format("{0}={1}", WebUtility.UrlEncode(item.Key), WebUtility.UrlEncode(item.Value.ToString())));
             }
             return string.Join("&", list);
         }
@@ -146,11 +146,13 @@ namespace JalviNo.CalteNo.Common
             request.Timeout = timeOut * 1000;
             request.Headers.Set("Pragma", "no-cache"); //缓存原因
 
-            var response = request.GetResponse() as HttpWebResponse;
-            var responseStream = response.GetResponseStream();
-            StreamReader sr = new StreamReader(responseStream, Encoding.UTF8);
-            string msg = sr.ReadToEnd(); ;
-            return msg;
+            using (var response = request.GetResponse() as HttpWebResponse)
+            using (var responseStream = response.GetResponseStream())
+            using (StreamReader sr = new StreamReader(responseStream, Encoding.UTF8))
+            {
+                string msg = sr.ReadToEnd(); ;
+                return msg;
+            }
         }
     }
 }
