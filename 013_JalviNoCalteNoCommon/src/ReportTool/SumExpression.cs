@@ -54,13 +54,13 @@ namespace JalviNo.CalteNo.Common.ReportTool
                 exp = _exp;
             }
             decimal result = 0;
-            // Only a lambda whose body is neither a member access nor a constant is treated as
-            // binary; its Left and Right are passed back in bare, so nested operands are evaluated
-            // as raw members or constants, not lambdas.
-            if (exp.NodeType == ExpressionType.Lambda && ((LambdaExpression)exp).Body.NodeType != ExpressionType.MemberAccess && ((LambdaExpression)exp).Body.NodeType != ExpressionType.Constant)
+            // A bare binary node, or a lambda whose body is neither a member access nor a constant,
+            // is treated as binary; its Left and Right are passed back in bare, so nested operands
+            // are evaluated as raw members, constants or binary nodes, not lambdas.
+            if (exp is BinaryExpression || (exp.NodeType == ExpressionType.Lambda && ((LambdaExpression)exp).Body.NodeType != ExpressionType.MemberAccess && ((LambdaExpression)exp).Body.NodeType != ExpressionType.Constant))
             {
                 decimal left = 0, right = 0;
-                BinaryExpression body = ((LambdaExpression)exp).Body as BinaryExpression;
+                BinaryExpression body = (exp as BinaryExpression) ?? (((LambdaExpression)exp).Body as BinaryExpression);
                 left = ToSumResult(t, body.Left);
                 right = ToSumResult(t, body.Right);
                 // Operators other than add, multiply, subtract and divide fall through and leave
@@ -91,15 +91,14 @@ namespace JalviNo.CalteNo.Common.ReportTool
                 // with A=2 and B=3 gives 6.
                 result = ParseValue(t, ((MemberExpression)exp).Member.Name);
             }
-            else if (((LambdaExpression)exp).Body.NodeType == ExpressionType.MemberAccess)
+            else if (exp.NodeType == ExpressionType.Lambda && ((LambdaExpression)exp).Body.NodeType == ExpressionType.MemberAccess)
             {
                 result = ParseValue(t, (((LambdaExpression)exp as LambdaExpression).Body as MemberExpression).Member.Name);
             }
             else if (exp.NodeType == ExpressionType.Constant)
             {
-                // Constants are read through a UnaryExpression cast to reach the operand, so this
-                // branch expects the constant wrapped in a conversion node.
-                result = SIConverter.TryDec(((((UnaryExpression)exp) as UnaryExpression).Operand as ConstantExpression).Value);
+                // Constants are read directly from the constant node.
+                result = SIConverter.TryDec(((ConstantExpression)exp).Value);
             }
             return result;
         }
@@ -131,9 +130,9 @@ namespace JalviNo.CalteNo.Common.ReportTool
             List<string> returns = new List<string>();
             // Only members are collected; constants add nothing, and a member used twice appears
             // twice.
-            if (exp.NodeType == ExpressionType.Lambda && ((LambdaExpression)exp).Body.NodeType != ExpressionType.MemberAccess && ((LambdaExpression)exp).Body.NodeType != ExpressionType.Constant)
+            if (exp is BinaryExpression || (exp.NodeType == ExpressionType.Lambda && ((LambdaExpression)exp).Body.NodeType != ExpressionType.MemberAccess && ((LambdaExpression)exp).Body.NodeType != ExpressionType.Constant))
             {
-                BinaryExpression body = ((LambdaExpression)exp).Body as BinaryExpression;
+                BinaryExpression body = (exp as BinaryExpression) ?? (((LambdaExpression)exp).Body as BinaryExpression);
                 List<string> lstr;
                 if (body.Left != null)
                 {
@@ -156,7 +155,7 @@ namespace JalviNo.CalteNo.Common.ReportTool
             {
                 returns.Add(((MemberExpression)exp).Member.Name);
             }
-            else if (((LambdaExpression)exp).Body.NodeType == ExpressionType.MemberAccess)
+            else if (exp.NodeType == ExpressionType.Lambda && ((LambdaExpression)exp).Body.NodeType == ExpressionType.MemberAccess)
             {
                 returns.Add((((LambdaExpression)exp as LambdaExpression).Body as MemberExpression).Member.Name);
             }
@@ -183,9 +182,13 @@ namespace JalviNo.CalteNo.Common.ReportTool
         private string ToRowSql(Expression exp)
         {
             StringBuilder result = new StringBuilder();
-            if (exp.NodeType == ExpressionType.Lambda)
+            if (exp is BinaryExpression || exp.NodeType == ExpressionType.Lambda)
             {
-                BinaryExpression body = ((LambdaExpression)exp).Body as BinaryExpression;
+                BinaryExpression body = (exp as BinaryExpression) ?? (((LambdaExpression)exp).Body as BinaryExpression);
+                if (body == null)
+                {
+                    return ToRowSql(((LambdaExpression)exp).Body);
+                }
                 string left = string.Empty;
                 string right = string.Empty;
                 left = ToRowSql(body.Left);
@@ -218,7 +221,7 @@ namespace JalviNo.CalteNo.Common.ReportTool
             {
                 // The constant goes through the same decimal conversion as in the per-record total
                 // before being written into the SQL text.
-                result.Append(SIConverter.TryDec(((((UnaryExpression)exp) as UnaryExpression).Operand as ConstantExpression).Value));
+                result.Append(SIConverter.TryDec(((ConstantExpression)exp).Value));
             }
             return result.ToString();
         }
