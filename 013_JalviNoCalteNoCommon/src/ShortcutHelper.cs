@@ -53,10 +53,8 @@ namespace JalviNo.CalteNo.Common
         /// <param name="iconLocation">图片路径，为空时取目标文件路径</param>
         public static void CreateShortcutOnDesktop(string shortcutName, string targetPath, string description = null, string iconLocation = null)
         {
-            //获取客户端机器名；
-            string clientId = System.Environment.MachineName;
-            //客户端桌面路径
-            string clientDeskTopPath = @"C:\Users\" + clientId + @"\Desktop";
+            //当前用户桌面路径
+            string clientDeskTopPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory);
             FileOper.WriteLog(@"c:\ShortcutHelper.txt", clientDeskTopPath);
             //创建快捷方式
             CreateShortcut(clientDeskTopPath, shortcutName, targetPath, description, iconLocation);
