@@ -45,9 +45,9 @@ namespace JalviNo.CalteNo.Common
                         msg = "账号密码错误\t"; break;
                     case "-04":
                         msg = "参数个数不对或者参数类型错误\t"; break;
-                    case "-110\t":
+                    case "-110":
                         msg = "IP被限制\t"; break;
-                    case "-12\t":
+                    case "-12":
                         msg = "其他错误\t"; break;
                 }
                 if (String.IsNullOrEmpty(msg))
