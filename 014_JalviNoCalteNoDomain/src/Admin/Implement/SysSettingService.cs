@@ -312,6 +312,10 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
             //更新缓存
             _cache.Remove(CACHE_ITEM_PREFIX + varId);
             _cache.Remove(CACHE_PREFIX + varId);
+            if (SystemKeyConstants.DateMask == varId)
+            {
+                _cache.Remove(CACHE_PREFIX + SystemKeyConstants.DateMaskHidden);
+            }
         }
 
         /// <summary>
@@ -341,6 +345,10 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
             //更新缓存
             _cache.Remove(CACHE_ITEM_PREFIX + s.sys_var_id);
             _cache.Remove(CACHE_PREFIX + s.sys_var_id);
+            if (SystemKeyConstants.DateMask == s.sys_var_id)
+            {
+                _cache.Remove(CACHE_PREFIX + SystemKeyConstants.DateMaskHidden);
+            }
         }
         /// <summary>
         /// 根据分店号查询微信参数值
@@ -391,10 +399,14 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
             }
             if (isSuccess)
             {
-                // Only the item cache ("Model_Item_") gets the new value. The entity cache
-                // ("Model_") keeps the old row, so the QueryByVarId-based getters can go on
-                // returning the previous value until that key is removed or cleared.
+                // The item cache ("Model_Item_") gets the new value, and the entity cache
+                // ("Model_") entry is removed so the QueryByVarId-based getters reload the row.
                 _cache.Add(CACHE_ITEM_PREFIX + varId, value);
+                _cache.Remove(CACHE_PREFIX + varId);
+                if (SystemKeyConstants.DateMask == varId)
+                {
+                    _cache.Remove(CACHE_PREFIX + SystemKeyConstants.DateMaskHidden);
+                }
             }
             return isSuccess;
         }
@@ -429,10 +441,15 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
             }
             if (isSuccess)
             {
-                // As in SetSystemValByVarId, only the item cache key is refreshed here. Also,
-                // branch_no is written only when a new row is inserted. An existing row is matched
-                // by varId alone and its branch is not looked at.
+                // As in SetSystemValByVarId, the item cache gets the new value and the entity cache
+                // entry is removed. Also, branch_no is written only when a new row is inserted. An
+                // existing row is matched by varId alone and its branch is not looked at.
                 _cache.Add(CACHE_ITEM_PREFIX + varId, value);
+                _cache.Remove(CACHE_PREFIX + varId);
+                if (SystemKeyConstants.DateMask == varId)
+                {
+                    _cache.Remove(CACHE_PREFIX + SystemKeyConstants.DateMaskHidden);
+                }
             }
             return isSuccess;
         }
