@@ -22,7 +22,7 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
         /// <returns></returns>
         public List<TipModData> GetUnApproveSheetTip(string operId, string branch,string tradeType,string dataGrant, string dataItemClsv, string dataItemBrandv, bool isArea, string branchAreav)
         {
-            string branchArea = string.Empty;
+            string branchArea = isArea ? branchAreav : string.Empty;
 
             // Branch rights are resolved first, because builderWhere comes from them and most
             // count queries below are limited by it.
@@ -217,6 +217,7 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
                     tipData.ShowType = "2";
                     tipData.MenuID = "A102";
                     tipData.MenuName = "店间直调审批提醒";
+                    rightData = GetGrantMenuByoperId(operId, tradeType, tipData.MenuID);
                     if (IsGrantMenuByoperId(rightData))
                     {
                         // Area managers are counted with the area setting and everyone else with
