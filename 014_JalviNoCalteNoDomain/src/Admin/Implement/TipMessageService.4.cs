@@ -67,6 +67,7 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
             var expireDay = DateTime.Now.AddDays(countDay);
             var re = from t in _rep.t_im_barcode_stock
                      where t.stock_qty != null && t.stock_qty > 0 && t.valid_date < expireDay
+                           && (string.IsNullOrEmpty(branch) || t.branch_no.StartsWith(branch))
                      select t;
             return re.Count();
         }
