@@ -89,7 +89,7 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
             }
             else if (appr == "1")
             {
-                tmp = tmp.Where(t => t.other_appr_flag == null || t.other_appr_flag == "0" || string.IsNullOrEmpty(t.area_appr_flag));
+                tmp = tmp.Where(t => t.other_appr_flag == null || t.other_appr_flag == "0" || string.IsNullOrEmpty(t.other_appr_flag));
             }
             var datas = tmp.ToList();
 
