@@ -179,7 +179,7 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
                                 if (sys != null && sys.sys_var_value.Trim() == "1")//周一做周结
                                 {
                                     if (DateTime.Now.DayOfWeek != DayOfWeek.Monday)
-                                        countday = 7 - (int)DateTime.Now.DayOfWeek + 1;//距离做周结的时间
+                                        countday = (7 - (int)DateTime.Now.DayOfWeek + 1) % 7;//距离做周结的时间
                                 }
                                 else//周日做周结
                                 {
