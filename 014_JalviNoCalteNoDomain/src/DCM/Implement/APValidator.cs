@@ -424,8 +424,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                                 return false;
                             }
                             // Component rows must have status "1", item_stock "1" and, when
-                            // main-supplier sync is on, a main_supcust equal to the trimmed
-                            // supcust_no; the first failure ends the check.
+                            // main-supplier sync is on and a supplier is set, a main_supcust equal
+                            // to the trimmed supcust_no; the first failure ends the check.
                             if (!dlist[j].combsplit.status.Equals("1"))
                             {
                                 err = string.Format("捆绑商品[{0}]的成分商品[{1}]不允许采购!", item.item_no, dlist[j].combsplit.item_no);
@@ -437,7 +437,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                                 return false;
                             }
                             //开启采购单供应商同步 成分商品的主供应商  和  选中的主供应商 不一致不能保存！
-                            if (IsMainSupplyRefresh)
+                            if (IsMainSupplyRefresh && !string.IsNullOrWhiteSpace(master.supcust_no))
                             {
                                 // main_supcust is not null-checked, so a component with no main
                                 // supplier throws here when the sync setting is on.
@@ -535,7 +535,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                                 return false;
                             }
                             //开启采购单供应商同步 成分商品的主供应商  和  选中的主供应商 不一致不能保存！
-                            if (IsMainSupplyRefresh)
+                            if (IsMainSupplyRefresh && !string.IsNullOrWhiteSpace(master.supcust_no))
                             {
                                 if (!dlist[j].combsplit.main_supcust.Equals(master.supcust_no.Trim()))
                                 {
