@@ -142,9 +142,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// <param name="err"></param>
         protected virtual bool ValidateItemBarcode(t_im_sheet_master master, IList<t_im_sheet_detail> details, ref string err)
         {
-            // voucher_no is trimmed without a null check, so a null value throws here rather than
-            // reaching the "no source sheet" message.
-            string voucherNo = master.voucher_no.Trim();
+            // A null voucher_no is treated as empty, so it reaches the "no source sheet" message.
+            string voucherNo = (master.voucher_no ?? "").Trim();
             if (!string.IsNullOrEmpty(voucherNo))
             {
                 // Pairs each detail with its item master row of stock type "P". Details with no
@@ -279,7 +278,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                         var infoList = (from d in addList
                                         join o in orgList on new { item_no = d.item_no, item_barcode = d.item_barcode == null ? "" : d.item_barcode } equals new { item_no = o.item_no.Trim(), item_barcode = o.item_barcode == null ? "" : o.item_barcode } into left
                                         from o1 in left.DefaultIfEmpty()
-                                        where o1 == null || d.real_qty > o1.real_qty
+                                        where o1 == null || d.real_qty > o1.real_qty || d.send_qty > o1.send_qty
                                         select new
                                         {
                                             item_no = d.item_no,
@@ -400,7 +399,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                     errMsg.AppendLine(tmpMsg);
                 }
             }
-            // order_man must be non-null, because CheckOrderMan trims it before testing for empty.
+            // A null or empty order_man is accepted by CheckOrderMan.
             if (!CheckOrderMan(model.order_man, ref tmpMsg))
             {
                 errMsg.AppendLine(tmpMsg);
@@ -474,9 +473,9 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                 var ilist = cond1.ToList();
                 //验证
                 bool isPass = true;
-                // Only items that already have a stock row at the branch are checked. An item with
-                // no stock row is never compared with its ceiling.
-                foreach (var i in ilist)
+                // Every item with a ceiling row is checked. An item with no stock row counts as
+                // zero stock.
+                foreach (var i in tlist)
                 {
 
                     // The incoming amount counts both real_qty and send_qty, summed over all lines
@@ -484,9 +483,10 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                     // > 15.
                     var sendQty = details.Where(c => c.item_no == i.item_no).Sum(c => c.real_qty + (c.send_qty ?? 0));
                     //库存上限
-                    var target = tlist.FirstOrDefault(a => a.item_no == i.item_no);
+                    var target = i;
                     //当前库存
-                    var stockQty = i.stock_qty == null ? 0 : i.stock_qty;
+                    var stock = ilist.FirstOrDefault(a => a.item_no == i.item_no);
+                    var stockQty = stock == null || stock.stock_qty == null ? 0 : stock.stock_qty;
                     //出库数
                     var qty = sendQty == null ? 0 : sendQty;
                     //控制库存
@@ -1061,12 +1061,11 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             return true;
         }
         /// <summary>
-        /// An empty receiver is allowed. A given one must exist and must not be blocked up. manNo
-        /// must not be null because Trim runs first.
+        /// An empty receiver is allowed. A given one must exist and must not be blocked up.
         /// </summary>
         private bool CheckOrderMan(string manNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            if (string.IsNullOrWhiteSpace(manNo))
             {
                 return true;
             }

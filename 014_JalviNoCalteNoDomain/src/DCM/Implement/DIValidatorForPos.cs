@@ -124,9 +124,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// <returns></returns>
         protected virtual bool ValidateItemBarcode(t_im_sheet_master master, IList<t_im_sheet_detail> details, ref string err)
         {
-            // A voucher number made only of spaces becomes empty after Trim and is treated as
-            // missing.
-            string voucherNo = master.voucher_no.Trim();
+            // A null voucher number, or one made only of spaces, is treated as missing.
+            string voucherNo = (master.voucher_no ?? "").Trim();
             if (!string.IsNullOrEmpty(voucherNo))
             {
                 // Only items whose stock_type is "P" are checked against the original outbound
@@ -481,7 +480,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             #region 逻辑
             // A blank receiver is allowed. Only a receiver that is filled in must exist and must
             // not be disabled.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            if (string.IsNullOrWhiteSpace(manNo))
             {
                 return true;
             }

@@ -378,17 +378,17 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
 				var stockLst = bstock.ToList();
 				//是否验证成功
 				var isVal = true;
-				// Only items that have a branch stock row are checked. An item with a floor but no
-				// stock row is not flagged.
-				foreach (var i in stockLst)
+				// Every item with a floor row is checked. An item with no stock row counts as zero
+				// stock.
+				foreach (var i in lst)
 				{
 					//在单据的和
 					var didQty = details.Where(c => c.item_no == i.item_no).Sum(c => c.real_qty + (c.send_qty == null ? 0 : c.send_qty));
 
-					var tmp = lst.FirstOrDefault(c => c.item_no == i.item_no);
-					var a = i.stock_qty == null ? 0 : i.stock_qty;
+					var tmp = stockLst.FirstOrDefault(c => c.item_no == i.item_no);
+					var a = tmp == null || tmp.stock_qty == null ? 0 : tmp.stock_qty;
 					var a1 = didQty == null ? 0 : didQty;
-					var a2 = tmp == null ? 0 : (tmp.min_qty == null ? 0 : tmp.min_qty);
+					var a2 = i.min_qty == null ? 0 : i.min_qty;
 
 					// Stock left after this sheet is compared with the floor. For example, stock
 					// 10 minus 4 on the sheet leaves 6, which is below a floor of 8 and is

@@ -154,21 +154,20 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                              select new { item_no = d.item_no, stock_qty = d.stock_qty } ).ToList();
 
                 var pass = true;
-                // The loop runs over stock rows, not detail lines. An item with a target but no
-                // t_im_branch_stock row is never checked, even though its stock is effectively
-                // zero.
-                foreach (var i in lst2)
+                // The loop runs over target rows. An item with a target but no t_im_branch_stock
+                // row counts as zero stock.
+                foreach (var i in lst)
                 {
                     // Several detail lines for the same item are summed before the comparison.
                     // Example: stock 10, lines 4 and 3, min 5 gives 10 - 7 = 3, which is below 5
                     // and is flagged.
                     var batchqty = details.Where(c => c.item_no == i.item_no).Sum(c => c.real_qty);
-                    var s = lst.FirstOrDefault(c => c.item_no == i.item_no);
-                    decimal stqty = (i.stock_qty ?? 0);
+                    var s = lst2.FirstOrDefault(c => c.item_no == i.item_no);
+                    decimal stqty = (s == null ? 0 : (s.stock_qty ?? 0));
                     decimal fq = (batchqty ?? 0);
-                    // A null min_qty, or a missing target row, counts as a minimum of 0. The item
-                    // then fails only if the sheet would take stock below zero.
-                    decimal minqty = (s == null ? 0 : (s.min_qty ?? 0));
+                    // A null min_qty counts as a minimum of 0. The item then fails only if the
+                    // sheet would take stock below zero.
+                    decimal minqty = (i.min_qty ?? 0);
                     if (stqty - fq < minqty)
                     {
                         errorMsg.AppendFormat("商品[{0}]", i.item_no);

@@ -140,18 +140,18 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
 
                 var queryBranch = _rep.t_im_branch_stock.Where(d => d.branch_no == branchNo && itemNos.Contains(d.item_no)).Select(d => new { d.item_no, d.stock_qty }).ToList();
                 bool Check = true; ;
-                // The loop only runs over items that have a branch stock row. An item with a lower
-                // limit but no stock row is never checked.
-                foreach (var i in queryBranch)
+                // Every item with a lower limit is checked. An item with no stock row counts as
+                // zero stock.
+                foreach (var i in query)
                 {
                     // Several detail lines can share the same item_no, so their real_qty values
                     // are added together before the comparison.
                     decimal? doQty = details.Where(c => c.item_no == i.item_no).Sum(c => c.real_qty);
-                    var stockTarget = query.FirstOrDefault(c => c.item_no == i.item_no);
+                    var stock = queryBranch.FirstOrDefault(c => c.item_no == i.item_no);
 
-                    decimal minQty = i.stock_qty ?? 0;
+                    decimal minQty = stock == null ? 0 : (stock.stock_qty ?? 0);
                     decimal maxQty = doQty ?? 0;
-                    decimal targetQty = stockTarget == null ? 0 : (stockTarget.min_qty ?? 0);
+                    decimal targetQty = i.min_qty ?? 0;
 
                     // The check fails when current stock minus the quantity shipped on this
                     // document is less than the lower limit. For example, stock 10, delivery 8 and

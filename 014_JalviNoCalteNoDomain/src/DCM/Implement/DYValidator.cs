@@ -959,10 +959,10 @@ where info.branch_no in (@d_branch_no,@branch_no) and i.item_no in ({0})
                                      into left
                                  select new { d, left };
 
-                // The nested from acts like an inner join. An item with no stock row in this
-                // branch yields no group and drops out of the check.
+                // An item with no stock row in this branch keeps a null stock group and counts as
+                // zero stock.
                 var grps = from a in detailGrps
-                           from l in a.left.GroupBy(p => new { p.item_no, branch_no = p.branch_no.Substring(0, 4) })
+                           from l in a.left.GroupBy(p => new { p.item_no, branch_no = p.branch_no.Substring(0, 4) }).DefaultIfEmpty()
                            select new { a.d, l };
 
 
@@ -978,12 +978,12 @@ where info.branch_no in (@d_branch_no,@branch_no) and i.item_no in ({0})
                                 select new { a.d, a.l, l1 };
 
 
-                // An item is flagged only when both stock rows and target rows exist for it. The
-                // test is current stock plus the requested quantity against the summed max_qty.
+                // An item is flagged only when target rows exist for it. The test is current stock
+                // plus the requested quantity against the summed max_qty.
                 // Example: stock 40, requested 15, max 50 gives 55 > 50, so the item is flagged.
-                // Items with no stock row or no target row never appear here.
+                // Items with no target row never appear here.
                 var items = from a in leftItems
-                            where a.l1 != null && a.l != null && (a.l == null ? 0 : a.l.Sum(p => p.stock_qty ?? 0)) + a.d.Sum(p => p.real_qty ?? 0) > a.l1.Sum(p => p.max_qty ?? 0)
+                            where a.l1 != null && (a.l == null ? 0 : a.l.Sum(p => p.stock_qty ?? 0)) + a.d.Sum(p => p.real_qty ?? 0) > a.l1.Sum(p => p.max_qty ?? 0)
                             select new { item_no = a.d.Key };
 
                 StringBuilder sb = new StringBuilder();

@@ -204,18 +204,18 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                 var isOk = true;
                 StringBuilder sb = new StringBuilder();
 
-                // Only items that have a branch stock row are checked. An item on the sheet with
-                // no stock row in the warehouse is skipped here, even if it has a minimum set.
-                foreach (var i in lstStock)
+                // Every item with a minimum set is checked. An item with no stock row in the
+                // warehouse counts as zero stock.
+                foreach (var i in lstStockTarget)
                 {
                     // Sums real_qty plus send_qty over every detail line that has the same item,
                     // so an item split across several lines is checked once against its total.
                     var ssum = details.Where(c => c.item_no == i.item_no).Sum(c => c.real_qty + (c.send_qty ?? 0));
-                    var target = lstStockTarget.FirstOrDefault(c => c.item_no == i.item_no);
+                    var stock = lstStock.FirstOrDefault(c => c.item_no == i.item_no);
 
-                    decimal stock_qty=i.stock_qty == null ? 0 : (decimal)i.stock_qty;
+                    decimal stock_qty=stock == null || stock.stock_qty == null ? 0 : (decimal)stock.stock_qty;
                     decimal sum_qty=ssum == null ? 0 : (decimal)ssum;
-                    decimal min_qty=target == null ? 0 : target.min_qty == null ? 0 : (decimal)target.min_qty;
+                    decimal min_qty=i.min_qty == null ? 0 : (decimal)i.min_qty;
                     // Projected stock is the current stock minus this sheet's outgoing quantity.
                     // For example, stock 50, with real 30 and sent 15 on the sheet, gives 5.
                     // Against a minimum of 10 that fails; against a minimum of 5 it passes,
