@@ -579,6 +579,11 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                 return false;
             }
             var branch22 = _branchSrv.GetOnlyBranch(dstStockNo.Trim(), 4);
+            if (branch22 == null)
+            {
+                msg = string.Format("调入仓库【{0}】所在分店不存在!", dstStockNo.Trim());
+                return false;
+            }
             //是否门店之间调货,是:允许/否:不允许
             bool TransferInChainStores = _doSetSrv.TransferInChainStores();
             //当发货分店面积等于调入仓所在门店面积时,并且允许门店之间调货为:否时不允许保存
@@ -614,8 +619,6 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             //当发货分店为加盟商时不允许调入非调入仓对应分店的仓库
             if (branch1.trade_type == "1")
             {
-                // branch22 is dereferenced without a null check from here on, so a warehouse whose
-                // first 4 characters name no branch throws instead of returning a message.
                 if ((branch22.branch_header == "0000" && branch22.trade_type != "0" && branch22.trade_type != "2" && (!_diSetSrv.JoinHeadAllocation() || branch22.trade_type != "1")) || (branch22.branch_header != "0000" && branch22.branch_header.Trim() != branch1.branch_no.Trim()))
                 {
                     msg = "调入仓库只能为总部、配送中心或该加盟总部/加盟商下属门店!";
@@ -762,9 +765,13 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                 msg = string.Format("调入仓库【{0}】不存在!", dstStockNo.Trim());
                 return false;
             }
-            // branch2 is the receiver's owning branch and stock2 the warehouse record. The
-            // franchise rules below read branch2 without a null check.
+            // branch2 is the receiver's owning branch and stock2 the warehouse record.
             var branch2 = _branchSrv.GetOnlyBranch(dstStockNo.Trim(), 4);
+            if (branch2 == null)
+            {
+                msg = string.Format("调入仓库【{0}】所在分店不存在!", dstStockNo.Trim());
+                return false;
+            }
 
             //是否门店之间调货,是:允许/否:不允许
             bool TransferInChainStores = _doSetSrv.TransferInChainStores();
@@ -945,6 +952,11 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                 return false;
             }
             var branch22 = _branchSrv.GetOnlyBranch(dstStockNo.Trim(), 4);
+            if (branch22 == null)
+            {
+                msg = string.Format("调入仓库【{0}】所在分店不存在!", dstStockNo.Trim());
+                return false;
+            }
 
             //是否门店之间调货,是:允许/否:不允许
             bool TransferInChainStores = _doSetSrv.TransferInChainStores();
@@ -980,7 +992,6 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             //当发货分店为加盟商时不允许调入非调入仓对应分店的仓库
             if (branch1.trade_type == "1")
             {
-                // branch22 is dereferenced without a null check from here on.
                 if ((branch22.branch_header == "0000" && branch22.trade_type != "0" && branch22.trade_type != "2" && (!_diSetSrv.JoinHeadAllocation() || branch22.trade_type != "1")) || (branch22.branch_header != "0000" && branch22.branch_header.Trim() != branch1.branch_no.Trim()))
                 {
                     msg = "调入仓库只能为总部、配送中心或该加盟总部/加盟商下属门店!";

@@ -372,6 +372,11 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             }
 
             t_bd_branch_info toBranchInfo = _branchSrv.GetOnlyBranch(toBranchNo.Trim(), 4);
+            if (toBranchInfo == null)
+            {
+                msg = string.Format("调入仓库【{0}】所在分店不存在!", toBranchNo.Trim());
+                return false;
+            }
             bool isChainStores = _doSetSrv.TransferInChainStores();//转仓库提供加盟商之间调货 .2014.7.11
 
 
