@@ -154,7 +154,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         private bool CheckOrderMan(string manNo, ref string msg)
         {
             //1.发货人为空，不校验
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            if (string.IsNullOrWhiteSpace(manNo))
             {
                 return true;
             }

@@ -1425,7 +1425,7 @@ GROUP BY s.stock_qty, s.item_no, m.sheet_no
 		private bool CheckOrderMan(string manNo, ref string msg)
 		{
 			// An empty shipper is allowed. Only a shipper who was entered is checked.
-			if (string.IsNullOrEmpty(manNo.Trim()))
+			if (string.IsNullOrWhiteSpace(manNo))
 			{
 				return true;
 			}
@@ -1589,7 +1589,7 @@ inner join t_pc_branch_price info with(nolock) on info.item_no=i.item_no
 where info.branch_no in (@d_branch_no,@branch_no) and i.item_no in ({0})
             ";
 			List<System.Data.SqlClient.SqlParameter> Para = new List<System.Data.SqlClient.SqlParameter>();
-			Para.Add(new SqlParameter("@branch_no", master.d_branch_no));
+			Para.Add(new SqlParameter("@branch_no", master.branch_no));
 			Para.Add(new SqlParameter("@d_branch_no", master.d_branch_no));
 			var itemParams = new List<string>();
 			// One parameter per item keeps item numbers out of the SQL text. An empty list becomes

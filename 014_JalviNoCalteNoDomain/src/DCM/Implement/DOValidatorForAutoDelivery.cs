@@ -467,8 +467,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// <returns></returns>
         private bool CheckOrderMan(string manNo, ref string msg)
         {
-            // An empty dispatcher is allowed. A null manNo throws, because Trim is called first.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            // A null or empty dispatcher is allowed.
+            if (string.IsNullOrWhiteSpace(manNo))
             {
                 return true;
             }
