@@ -394,9 +394,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// </summary>
         private bool CheckOrderMan(string manNo, ref string msg)
         {
-            // A null order_man throws at Trim. Only an empty or whitespace value is accepted as
-            // "no shipper".
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            // A null, empty or whitespace order_man is accepted as "no shipper".
+            if (manNo == null || string.IsNullOrEmpty(manNo.Trim()))
             {
                 //发货人可为空
                 return true;
