@@ -409,7 +409,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             }
 
             //加盟店之间不能互相要货
-            if (trBranch.trade_type == DTrBranch.trade_type && branchMaster.trade_type == "8")
+            if (trBranch.trade_type == DTrBranch.trade_type && trBranch.trade_type == "8")
             {
                 msg = "加盟店之间不能进行店间要货!";
                 return false;
@@ -532,9 +532,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                 msg = string.Format("分店【{0}】是试用品分店，禁止发生业务!", branchMaster.branch_no);
                 return false;
             }
-            // The lookup level is the untrimmed length of dBranchNo, while the length checks above
-            // used the trimmed value.
-            t_bd_branch_info DBranchMaster = _branchSrv.GetOnlyBranch(dBranchNo.Trim(), dBranchNo.Length);
+            // The lookup level is the trimmed length of dBranchNo, as in the length checks above.
+            t_bd_branch_info DBranchMaster = _branchSrv.GetOnlyBranch(dBranchNo.Trim(), dBranchNo.Trim().Length);
             if (DBranchMaster == null)
             {
                 msg = string.Format("{0}【{1}】不存在!", model == 0 ? "分店" : "机构", dBranchNo.Trim());
