@@ -261,7 +261,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         private bool CheckVoucherSheet(t_im_sheet_master master, ref string msg)
         {
             //1.原单单号
-            var voucher_sheet = master.voucher_no.Trim();
+            var voucher_sheet = (master.voucher_no ?? "").Trim();
             if (!string.IsNullOrEmpty(voucher_sheet))
             {
                 //原单类型

@@ -231,9 +231,9 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                 if (!isOk)
                 {
                     err = sb.ToString().TrimEnd('，') + "超出库存下限控制，请处理！";
-                    // Returns true when StockageBoundOut is greater than 1, so the breach stays a
-                    // warning: err is filled but approval goes on. Only a setting of exactly 1
-                    // blocks the approval.
+                    // Returns true when StockageBoundOut is exactly 1, so the breach stays a
+                    // warning: err is filled but approval goes on. A setting above 1 blocks the
+                    // approval, as in DOValidator.
                     return hasSBO == 1;
                 }
             }
@@ -320,7 +320,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             string stockNo = master.branch_no;
             string branchNo = master.d_branch_no;
             // Trim is called before the empty check, so a null branch_no or d_branch_no throws
-            // instead of giving this message. The same holds for order_man and voucher_no below.
+            // instead of giving this message. A null order_man or voucher_no below is treated as blank.
             if (string.IsNullOrEmpty(stockNo.Trim()))
             {
                 msg = "调出仓库编号为空!";
@@ -393,7 +393,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         {
             // The shipper is optional. A blank value passes, and only a shipper that is filled in
             // must exist and be active.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            if (manNo == null || string.IsNullOrEmpty(manNo.Trim()))
             {
                 return true;
             }
@@ -419,7 +419,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// <returns>检查结果，成功返回true,失败返回false</returns>
         private bool CheckVoucherSheet(t_im_sheet_master master, ref string msg)
         {
-            string voucherSheet = master.voucher_no.Trim();
+            string voucherSheet = (master.voucher_no ?? "").Trim();
             if (!string.IsNullOrEmpty(voucherSheet))
             {
                 // The first two characters of the reference number choose the source table. A
