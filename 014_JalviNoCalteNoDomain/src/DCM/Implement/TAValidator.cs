@@ -314,9 +314,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// <returns>成功返回true 失败返回false</returns>
         private bool CheckOrderMan(string manNo, ref string msg)
         {
-            // An empty or blank applicant is allowed and skips the checks; a null one is not,
-            // because Trim is called first.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            // A null, empty or blank applicant is allowed and skips the checks.
+            if (manNo == null || string.IsNullOrEmpty(manNo.Trim()))
             {
                 return true;
             }
