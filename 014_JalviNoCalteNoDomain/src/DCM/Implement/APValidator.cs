@@ -159,14 +159,12 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         {
             string fBranchNo = master.branch_no;//发货分店
             string tBranchNo = master.d_branch_no;//接收分店
-            // Trim is called before the empty check, so a null branch_no or d_branch_no throws
-            // instead of producing this message.
-            if (string.IsNullOrEmpty(fBranchNo.Trim())) { msg = "发货分店编号为空!"; return false; }
+            if (string.IsNullOrWhiteSpace(fBranchNo)) { msg = "发货分店编号为空!"; return false; }
             // Numbers of up to six characters are accepted because the shipping side is looked up
             // as a base warehouse, while its parent store is looked up by the first four
             // characters.
             if (fBranchNo.Trim().Length > 6) { msg = "发货分店不对!"; return false; }
-            if (string.IsNullOrEmpty(tBranchNo.Trim())) { msg = "申请分店编号为空!"; return false; }
+            if (string.IsNullOrWhiteSpace(tBranchNo)) { msg = "申请分店编号为空!"; return false; }
             if (tBranchNo.Trim() == fBranchNo.Trim()) { msg = "申请分店和发货分店不能相同!"; return false; }
             //也判断发货分店是否存在以及是否关闭
             t_bd_branch_info fbranchInfo = _branchSrv.GetOnlyBranch(fBranchNo.Trim(), (int)BranchType.加盟基础仓);
@@ -245,9 +243,9 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         {
             string fBranchNo = master.branch_no;//发货仓库
             string tBranchNo = master.d_branch_no;//申请仓库
-            if (string.IsNullOrEmpty(fBranchNo.Trim())) { msg = "发货仓库编号为空!"; return false; }
+            if (string.IsNullOrWhiteSpace(fBranchNo)) { msg = "发货仓库编号为空!"; return false; }
             if (fBranchNo.Trim().Length != 6) { msg = "发货仓库不对!"; return false; }
-            if (string.IsNullOrEmpty(tBranchNo.Trim())) { msg = "申请仓库编号为空!"; return false; }
+            if (string.IsNullOrWhiteSpace(tBranchNo)) { msg = "申请仓库编号为空!"; return false; }
             if (tBranchNo.Trim() == fBranchNo.Trim()) { msg = "申请仓库和发货仓库不能相同!"; return false; }
 
             //也判断发货分店是否存在以及是否关闭
@@ -314,11 +312,11 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         {
             string fBranchNo = master.branch_no;//发货分店
             string tBranchNo = master.d_branch_no;//接收分店
-            if (string.IsNullOrEmpty(fBranchNo.Trim())) { msg = "发货分店编号为空!"; return false; }
+            if (string.IsNullOrWhiteSpace(fBranchNo)) { msg = "发货分店编号为空!"; return false; }
             // In store mode the shipping number may be at most four characters, which matches the
             // store-level lookup below.
             if (fBranchNo.Trim().Length > 4) { msg = "发货分店不对!"; return false; }
-            if (string.IsNullOrEmpty(tBranchNo.Trim())) { msg = "申请分店编号为空!"; return false; }
+            if (string.IsNullOrWhiteSpace(tBranchNo)) { msg = "申请分店编号为空!"; return false; }
             if (tBranchNo.Trim() == fBranchNo.Trim()) { msg = "申请分店和发货分店不能相同!"; return false; }
             t_bd_branch_info fbranchInfo = _branchSrv.GetOnlyBranch(fBranchNo.Trim(), (int)BranchType.分店);//发放分店
             if (fbranchInfo == null) { msg = string.Format("分店【{0}】不存在!", fBranchNo.Trim()); return false; }

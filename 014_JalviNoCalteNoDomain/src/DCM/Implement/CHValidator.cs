@@ -67,11 +67,9 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
 
         private bool CheckStock(t_im_sheet_master master, ref string msg)
         {
-            // branch_no is trimmed without a null check, so a null branch number throws rather
-            // than producing the empty-warehouse message.
             string branchNo = master.branch_no;
             //1.仓库编码为空
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(branchNo))
             {
                 msg = "调出仓库编号为空!";
                 return false;

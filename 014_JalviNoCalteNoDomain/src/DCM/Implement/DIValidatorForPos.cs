@@ -319,7 +319,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             //--调入分店为当前分店；
             //--发出分店（总-总，总-加盟商，加盟商-总，省-省，加盟商-加盟商）
             string fromBranchNo = master.branch_no, toBranchNo = master.d_branch_no;
-            if (string.IsNullOrEmpty(fromBranchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(fromBranchNo))
             {
                 msg = "发货分店编号为空!";
                 return false;
@@ -331,7 +331,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                 msg = "发货分店不对!";
                 return false;
             }
-            if (string.IsNullOrEmpty(toBranchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(toBranchNo))
             {
                 msg = "调入仓库编号为空!";
                 return false;

@@ -816,14 +816,14 @@ GROUP BY s.stock_qty, s.item_no, m.sheet_no
 			var dbranchNo = master.d_branch_no;//收货仓库
 
 			//验证调出仓库编号
-			if (string.IsNullOrEmpty(branchNo.Trim()))
+			if (string.IsNullOrWhiteSpace(branchNo))
 			{
 				msg = "调出仓库编号为空!";
 				return false;
 			}
 
             //验证收货仓库编号
-            if (string.IsNullOrEmpty(dbranchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(dbranchNo))
             {
                 msg = "收货仓库编号为空!";
                 return false;
@@ -1130,14 +1130,14 @@ GROUP BY s.stock_qty, s.item_no, m.sheet_no
 			var dbranchNo = master.d_branch_no;//收货仓库
 
 			//验证调出仓库编号
-			if (string.IsNullOrEmpty(branchNo.Trim()))
+			if (string.IsNullOrWhiteSpace(branchNo))
 			{
 				msg = "调出仓库编号为空!";
 				return false;
 			}
 
 			//验证收货分店编号
-			if (string.IsNullOrEmpty(dbranchNo.Trim()))
+			if (string.IsNullOrWhiteSpace(dbranchNo))
 			{
 				msg = "收货分店编号为空!";
 				return false;

@@ -286,14 +286,12 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
 
             #region 验证单据头的字段
 
-            // Trim is called before the null test, so a null branch_no or d_branch_no throws
-            // instead of producing the message.
-            if (String.IsNullOrEmpty(stock.Trim()))
+            if (String.IsNullOrWhiteSpace(stock))
             {
                 msg = "调出仓库编号为空!";
                 return false;
             }
-            if (String.IsNullOrEmpty(dbhno.Trim()))
+            if (String.IsNullOrWhiteSpace(dbhno))
             {
                 msg = "收货分店编号为空!";
                 return false;

@@ -259,13 +259,11 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             var branchNo = master.branch_no;
             var dBranchNo = master.d_branch_no;
 
-            // Trim is called before the empty check, so a null branch_no or d_branch_no throws
-            // here instead of producing a message.
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(branchNo))
             {
                 msg = "调出仓库编号为空!"; return false;
             }
-            if (string.IsNullOrEmpty(dBranchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(dBranchNo))
             {
                 msg = "收货分店编号为空!"; return false;
             }

@@ -208,12 +208,12 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         {
             string branchNo = master.branch_no;
             string dBranchNo = master.d_branch_no;
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(branchNo))
             {
                 msg = string.Format("要货{0}编号为空!", isOpenWareHouse ? "仓库" : "分店");
                 return false;
             }
-            if (string.IsNullOrEmpty(dBranchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(dBranchNo))
             {
                 msg = string.Format("到货{0}编号为空!", isOpenWareHouse ? "仓库" : "分店");
                 return false;
@@ -335,12 +335,12 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         {
             string branchNo = master.branch_no;
             string dBranchNo = master.d_branch_no;
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(branchNo))
             {
                 msg = "要货仓库编号为空!";
                 return false;
             }
-            if (string.IsNullOrEmpty(dBranchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(dBranchNo))
             {
                 msg = "到货仓库编号为空!";
                 return false;
@@ -484,12 +484,12 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         {
             string branchNo = master.branch_no;
             string dBranchNo = master.d_branch_no;
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(branchNo))
             {
                 msg = "要货分店编号为空!";
                 return false;
             }
-            if (string.IsNullOrEmpty(dBranchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(dBranchNo))
             {
                 msg = string.Format("发货{0}编号为空!", model == 0 ? "分店" : "机构");
                 return false;

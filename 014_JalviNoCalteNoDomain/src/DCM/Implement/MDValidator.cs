@@ -319,14 +319,13 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         {
             string stockNo = master.branch_no;
             string branchNo = master.d_branch_no;
-            // Trim is called before the empty check, so a null branch_no or d_branch_no throws
-            // instead of giving this message. A null order_man or voucher_no below is treated as blank.
-            if (string.IsNullOrEmpty(stockNo.Trim()))
+            // A null branch_no, d_branch_no, order_man or voucher_no is treated as blank.
+            if (string.IsNullOrWhiteSpace(stockNo))
             {
                 msg = "调出仓库编号为空!";
                 return false;
             }
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(branchNo))
             {
                 msg = "收货分店编号为空!";
                 return false;

@@ -225,17 +225,16 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             // Here branch_no is the regular-stock warehouse and d_branch_no is the trial
             // warehouse, and each must pass its own kind check.
             string branchNo = master.branch_no;
-            // Neither field may be null, because Trim is called on both before the empty checks.
             string d_branch_no = master.d_branch_no;
 
             //判断正品仓库编码
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(branchNo))
             {
                 msg = "正品仓库编号为空!";
                 return false;
             }
             //判断正品试用品仓编码
-            if (string.IsNullOrEmpty(d_branch_no.Trim()))
+            if (string.IsNullOrWhiteSpace(d_branch_no))
             {
                 msg = "试用品仓编号为空!";
                 return false;

@@ -233,11 +233,11 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// <returns>成功返回true 失败返回false</returns>
         private bool CheckStock(t_im_sheet_master master, ref string msg)
         {
-            // branch_no must not be null, because Trim is called on it before the empty check.
+            // A null or blank branch_no is reported as an empty warehouse.
             string branchNo = master.branch_no;
 
             //判断仓库编码
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrEmpty(branchNo) || string.IsNullOrEmpty(branchNo.Trim()))
             {
                 msg = "仓库编号为空!";
                 return false;
@@ -280,9 +280,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// <returns>成功返回true 失败返回false</returns>
         private bool CheckOrderMan(string manNo, ref string msg)
         {
-            // An empty or blank registering operator is allowed and skips the checks; a null one
-            // is not, because Trim is called first.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            // A null, empty or blank registering operator is allowed and skips the checks.
+            if (string.IsNullOrEmpty(manNo) || string.IsNullOrEmpty(manNo.Trim()))
             {
                 return true;
             }

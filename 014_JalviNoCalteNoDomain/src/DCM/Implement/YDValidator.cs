@@ -169,13 +169,13 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             var StrDBranchNo = master.d_branch_no;
 
             //验证分店输入不能为空
-            if (string.IsNullOrEmpty(StrBranchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(StrBranchNo))
             {
                 msg = "要货分店编号为空!";
                 return false;
             }
             //验证到货分店输入不能为空
-            if (string.IsNullOrEmpty(StrDBranchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(StrDBranchNo))
             {
                 msg = "到货分店编号为空!";
                 return false;
