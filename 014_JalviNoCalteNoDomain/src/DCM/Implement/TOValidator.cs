@@ -139,13 +139,13 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
 
             // Branch numbers are trimmed here and before every lookup below, so padded codes still
             // match.
-            if (string.IsNullOrEmpty(iBranchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(iBranchNo))
             {
                 msg = "发放仓库编号为空!";
                 return false;
             }
 
-            if (string.IsNullOrEmpty(oBranchNo.Trim()))
+            if (string.IsNullOrWhiteSpace(oBranchNo))
             {
                 msg = "领用分店编号为空!";
                 return false;
@@ -188,7 +188,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         {
             // A blank handler is accepted. Only a non-blank code must exist and must not be
             // blocked.
-            if (string.IsNullOrEmpty(manNo.Trim())) return true;
+            if (string.IsNullOrWhiteSpace(manNo)) return true;
 
             t_sys_operator oper = _operSrv.GetOperator(manNo.Trim());
             if (oper == null)
