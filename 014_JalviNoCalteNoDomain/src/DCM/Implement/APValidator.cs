@@ -368,8 +368,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// <returns></returns>
         private bool CheckOrderMan(string manNo, ref string msg)
         {
-            // An empty applicant is allowed, but a null order_man throws on Trim.
-            if (string.IsNullOrEmpty(manNo.Trim())) return true;
+            // A null or empty applicant is allowed.
+            if (string.IsNullOrWhiteSpace(manNo)) return true;
             t_sys_operator oper = _operSrv.GetOperator(manNo.Trim());
             if (oper == null) { msg = string.Format("申请人【{0}】不存在!", manNo.Trim()); return false; }
             // An applicant who exists but is blocked fails, so the sheet cannot be saved under a

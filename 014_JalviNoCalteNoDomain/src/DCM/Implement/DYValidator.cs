@@ -67,8 +67,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             }
             var result = base.ValidateBeforeNewSave(master, details, ref err, focus);
 
-            // The package-ratio check runs only for new sheets and only after the base validation
-            // succeeds, because the && short-circuits. Updates skip this check.
+            // The package-ratio check runs only after the base validation succeeds, because the
+            // && short-circuits. Updates run it the same way.
             result = result && CheckPackageRatio(details, ref err);
 
             return result;
@@ -92,6 +92,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                 return false;
             }
             var result = base.ValidateBeforeUpdateSave(master, details, addedDetails, updatedDetails, deletedDetails, ref err, focus);
+            result = result && CheckPackageRatio(details, ref err);
 
             return result;
         }
@@ -167,7 +168,11 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                 sb.AppendLine(tmp);
             }
             //检查有效期限
-            if (!CheckPayDate(model.valid_date.Value, ref tmp))
+            if (!model.valid_date.HasValue)
+            {
+                sb.AppendLine("有效期限不能为空！");
+            }
+            else if (!CheckPayDate(model.valid_date.Value, ref tmp))
             {
                 sb.AppendLine(tmp);
             }
@@ -629,9 +634,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         /// <returns></returns>
         bool CheckOrderMan(string manNo, ref string msg)
         {
-            // A blank applicant is allowed; only a non-blank number must exist and be active. A
-            // null manNo throws on Trim.
-            if (string.IsNullOrEmpty(manNo.Trim())) return true;
+            // A null or blank applicant is allowed; only a non-blank number must exist and be active.
+            if (string.IsNullOrWhiteSpace(manNo)) return true;
             var man = _operSrv.GetOperator(manNo.Trim());
             if (man == null)
             {

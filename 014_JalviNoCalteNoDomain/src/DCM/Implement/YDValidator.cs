@@ -89,6 +89,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             }
             var hr = base.ValidateBeforeUpdateSave(master, details, addedDetails, updatedDetails, deletedDetails,
                 ref err, focus);
+            //校验包装率
+            hr = hr && CheckPackageRatio(details, ref err);
             return hr;
         }
 
@@ -128,7 +130,11 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
             }
 
             //验证支付日期
-            if (!CheckPayDate(model.valid_date.Value, ref tempMsg))
+            if (!model.valid_date.HasValue)
+            {
+                sb.AppendLine("有效期限不能为空！");
+            }
+            else if (!CheckPayDate(model.valid_date.Value, ref tempMsg))
             {
                 sb.AppendLine(tempMsg);
             }
@@ -248,8 +254,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
         private bool CheckOrderMan(string manNo, ref string msg)
         {
             // An empty requester is allowed; a requester given must exist and not be disabled. A
-            // null value throws on Trim.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            // null value counts as empty.
+            if (string.IsNullOrWhiteSpace(manNo))
             {
                 return true;
             }
