@@ -58,7 +58,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
 
         private bool CheckSupply(string supplyNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
@@ -80,7 +80,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         public bool CheckSupply(t_fm_charge_master master, ref string msg)
         {
             string supplyNo = master.supcust_no;
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
@@ -112,7 +112,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         {
             string stockNo = master.branch_no;
 
-            if (string.IsNullOrEmpty(stockNo.Trim()))
+            if (string.IsNullOrEmpty(stockNo?.Trim()))
             {
                 msg = "分店编号为空!";
                 return false;
@@ -150,6 +150,11 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
                     if (master_branch.trade_type == "1")
                     {
                         master_code = master_branch.branch_no;
+                    }
+                    if (oper_branch == null)
+                    {
+                        msg = string.Format("机构【{0}】不存在或无效！", master.branch_flag);
+                        return false;
                     }
                     string oper_code = oper_branch.branch_header;
                     if (oper_branch.trade_type == "1")
