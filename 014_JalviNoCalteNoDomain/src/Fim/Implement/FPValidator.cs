@@ -87,8 +87,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         /// <returns></returns>
         private bool CheckSupply(string supplyNo, ref string msg)
         {
-            // supplyNo must not be null, because Trim runs before the empty test.
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            // A null supplyNo counts as empty.
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
@@ -114,7 +114,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         public bool CheckSupply(t_fm_supcyclecost_master master, ref string msg)
         {
             string supplyNo = master.supcust_no;
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (supplyNo == null || string.IsNullOrEmpty(supplyNo.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
