@@ -21,7 +21,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
             {
                 err = string.Empty;
 
-                if (string.IsNullOrEmpty(branchNo.Trim()))
+                if (string.IsNullOrEmpty(branchNo?.Trim()))
                 {
                     err = "分店编号为空!";
                     return false;
@@ -59,9 +59,9 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
                     }
                     else
                     {
-                        // A branch whose number starts with the login branch number is rejected on
-                        // this path.
-                        if (branch.branch_no.StartsWith(gl.LoginBranchNo))
+                        // Outside head office "0000", a branch whose number does not start with
+                        // the login branch number is rejected on this path.
+                        if (gl.LoginBranchNo != "0000" && !branch.branch_no.StartsWith(gl.LoginBranchNo))
                         {
                             err = string.Format("分店【{0}】不存在或没有权限！", branch.branch_no);
                             return false;
@@ -83,8 +83,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
                     if (isAreaOper && !string.IsNullOrEmpty(AreaNo))
                     {
                         // Area operators must have a branch class number beginning with their area
-                        // number; a class number shorter than that makes Substring throw.
-                        if (branch.branch_clsno.Trim().Substring(0, AreaNo.Trim().Length) != AreaNo)
+                        // number; a class number shorter than that is refused.
+                        if (branch.branch_clsno.Trim().Length < AreaNo.Trim().Length || branch.branch_clsno.Trim().Substring(0, AreaNo.Trim().Length) != AreaNo.Trim())
                         {
                             err = string.Format("分店【{0}】不存在或没有权限！", branch.branch_no);
                             return false;
