@@ -267,11 +267,10 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
             string loginAreaNo = GlobalContext.Gvar.CBranchAearNo;
             // A region operator is limited by the branch class prefix, and the store-prefix rule
             // below does not apply to them. For example, with area "01", branch_clsno "0103"
-            // passes. A branch_clsno shorter than the area code makes Substring throw.
+            // passes. A branch_clsno shorter than the area code is refused.
             if (isAreaOper && !string.IsNullOrEmpty(loginAreaNo))
             {
-                String _t = model.branch_clsno.Trim().Substring(0, loginAreaNo.Trim().Length);
-                if (_t != loginAreaNo)
+                if (model.branch_clsno.Trim().Length < loginAreaNo.Trim().Length || model.branch_clsno.Trim().Substring(0, loginAreaNo.Trim().Length) != loginAreaNo.Trim())
                 {
                     err = string.Format("分店【{0}】不存在或没有权限！", model.branch_no);
                     return false;
