@@ -99,8 +99,9 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
 
             if (!this.CheckStock(model.supcust_no, ref message)) sb.AppendLine(message);
 
-            // The cast throws if pay_date is null.
-            if (!this.CheckPayDate((DateTime)model.pay_date, ref message)) sb.AppendLine(message);
+            // A missing pay_date is reported as a message before the date is checked.
+            if (model.pay_date == null) sb.AppendLine("付款日期为空!");
+            else if (!this.CheckPayDate((DateTime)model.pay_date, ref message)) sb.AppendLine(message);
 
             if (sb.Length > 0)
             {
