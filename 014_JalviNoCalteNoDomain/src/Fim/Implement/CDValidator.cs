@@ -129,8 +129,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         //check：分店
         private bool CheckBranch(string branchNo, ref string msg)
         {
-            // A null branchNo throws here; "ALL" passes without any lookup.
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            // A null branchNo counts as empty; "ALL" passes without any lookup.
+            if (string.IsNullOrEmpty(branchNo?.Trim()))
             {
                 msg = "分店编号为空!";
                 return false;
@@ -168,9 +168,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         //check：客户
         private bool checkCustomer(string supcust_no, ref string err)
         {
-            // A null supcust_no throws here rather than returning a message, because Trim is
-            // called before the emptiness test.
-            if (string.IsNullOrEmpty(supcust_no.Trim()))
+            // A null supcust_no counts as empty and returns the message.
+            if (string.IsNullOrEmpty(supcust_no?.Trim()))
             {
                 err = "客户编号为空!";
                 return false;
@@ -200,8 +199,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         {
             msg = string.Empty;
 
-            // A null payway throws on Trim instead of yielding a message.
-            if (string.IsNullOrEmpty(payway.Trim()))
+            // A null payway counts as empty and yields the message.
+            if (string.IsNullOrEmpty(payway?.Trim()))
             {
                 msg = "付款方式为空！";
                 return false;

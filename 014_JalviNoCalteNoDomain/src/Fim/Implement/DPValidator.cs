@@ -95,9 +95,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
 
         private bool CheckBranch(string branchNo, ref string msg)
         {
-            // Trim is called without a null guard, so a null branch number throws rather than
-            // returning this message.
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            // A null branch number also returns this message.
+            if (string.IsNullOrEmpty(branchNo?.Trim()))
             {
                 msg = "分店编号为空!";
                 return false;
@@ -137,7 +136,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         {
             msg = string.Empty;
 
-            if (string.IsNullOrEmpty(payway.Trim()))
+            if (string.IsNullOrEmpty(payway?.Trim()))
             {
                 msg = "付款方式为空！";
                 return false;
@@ -161,7 +160,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
 
         private bool CheckSupply(string supplyNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;

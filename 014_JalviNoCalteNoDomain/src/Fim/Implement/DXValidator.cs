@@ -89,7 +89,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
 
         private bool CheckSupply(string supplyNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
@@ -110,7 +110,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
 
         private bool CheckBranch(string branchNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrEmpty(branchNo?.Trim()))
             {
                 msg = "分店编号为空!";
                 return false;

@@ -108,8 +108,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
 
         private bool CheckSupply(string supplyNo, ref string msg)
         {
-            // A null supplier number throws on Trim rather than producing this message.
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            // A null supplier number gets this message too.
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
@@ -133,7 +133,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
 
         private bool CheckBranch(string branchNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrEmpty(branchNo?.Trim()))
             {
                 msg = "分店编号为空!";
                 return false;

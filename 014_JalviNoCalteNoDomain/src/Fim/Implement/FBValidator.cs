@@ -126,9 +126,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         {
             msg = string.Empty;
 
-            // payway must not be null, because Trim is called before the empty test. A value of
-            // only spaces counts as empty.
-            if (string.IsNullOrEmpty(payway.Trim()))
+            // A null payway, or a value of only spaces, counts as empty.
+            if (string.IsNullOrEmpty(payway?.Trim()))
             {
                 msg = "付款方式为空！";
                 return false;

@@ -44,8 +44,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         }
 
         private bool checkCustomer(string supcust_no,ref string err) {
-            // A null customer number throws here; an empty or blank one gets this message.
-            if (string.IsNullOrEmpty(supcust_no.Trim()))
+            // A null, empty or blank customer number gets this message.
+            if (string.IsNullOrEmpty(supcust_no?.Trim()))
             {
                 err = "客户编号为空!";
                 return false;

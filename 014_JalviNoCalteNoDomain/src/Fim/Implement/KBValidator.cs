@@ -146,9 +146,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         /// <returns></returns>
         private bool CheckStock(string stockNo, ref string msg)
         {
-            // Trim is called before the empty check, so a null stockNo throws instead of returning
-            // a message.
-            if (string.IsNullOrEmpty(stockNo.Trim()))
+            // A null, empty or blank stockNo returns a message.
+            if (string.IsNullOrWhiteSpace(stockNo))
             {
                 msg = "机构为空!";
                 return false;
@@ -198,8 +197,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         /// <returns></returns>
         private bool CheckSupply(string supplyNo, ref string msg)
         {
-            // A null supplier code throws on Trim; only empty or blank codes get the message.
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            // Null, empty or blank supplier codes get the message.
+            if (string.IsNullOrWhiteSpace(supplyNo))
             {
                 msg = "供应商编号为空!";
                 return false;

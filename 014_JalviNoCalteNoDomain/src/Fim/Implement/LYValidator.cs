@@ -94,7 +94,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         /// <returns></returns>
         private bool CheckSupply(string supplyNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
@@ -122,7 +122,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         /// <returns></returns>
         private bool CheckBranch(string branchNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrEmpty(branchNo?.Trim()))
             {
                 msg = "分店编号为空!";
                 return false;

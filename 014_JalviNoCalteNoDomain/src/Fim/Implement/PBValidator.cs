@@ -86,7 +86,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         /// <returns></returns>
         private bool CheckSupply(string supplyNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;

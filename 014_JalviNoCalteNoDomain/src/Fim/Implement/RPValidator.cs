@@ -89,9 +89,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         ///</summary>	
         private bool checkCustomer(string supcust_no, ref string err)
         {
-            // A null customer number throws here instead of giving the empty message;
-            // whitespace-only input counts as empty.
-            if (string.IsNullOrEmpty(supcust_no.Trim()))
+            // A null or whitespace-only customer number counts as empty.
+            if (string.IsNullOrEmpty(supcust_no?.Trim()))
             {
                 err = "客户编号为空!";
                 return false;
@@ -117,8 +116,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         private bool CheckPayWay(string payway, ref string msg)
         {
             msg = string.Empty;
-            // A null payment method throws here; whitespace-only input counts as empty.
-            if (string.IsNullOrEmpty(payway.Trim()))
+            // A null or whitespace-only payment method counts as empty.
+            if (string.IsNullOrEmpty(payway?.Trim()))
             {
                 msg = "付款方式为空！";
                 return false;

@@ -90,9 +90,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         /// <returns></returns>
         private bool CheckVip(string vipId, ref string err)
         {
-            // Trim throws on a null vipId, so a null member number fails with an exception rather
-            // than this message.
-            if (string.IsNullOrEmpty(vipId.Trim()))
+            // A null member number gets this message too.
+            if (string.IsNullOrEmpty(vipId?.Trim()))
             {
                 err = "会员ID为空!";
                 return false;
@@ -123,7 +122,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         private bool CheckPayWay(string payway, ref string msg)
         {
             msg = string.Empty;
-            if (string.IsNullOrEmpty(payway.Trim()))
+            if (string.IsNullOrEmpty(payway?.Trim()))
             {
                 msg = "付款方式为空！";
                 return false;

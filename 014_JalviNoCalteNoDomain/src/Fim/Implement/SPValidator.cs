@@ -95,7 +95,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
 
         private bool CheckStock(string stockNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(stockNo.Trim()))
+            if (string.IsNullOrEmpty(stockNo?.Trim()))
             {
                 msg = "机构为空!";
                 return false;

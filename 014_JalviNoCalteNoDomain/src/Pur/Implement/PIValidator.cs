@@ -380,7 +380,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         private bool CheckSupply(string supplyNo, ref string msg)
         {
 
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
@@ -412,7 +412,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
 
         private bool CheckStock(string stockNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(stockNo.Trim()))
+            if (string.IsNullOrEmpty(stockNo?.Trim()))
             {
                 msg = "仓库编号为空!";
                 return false;
@@ -480,7 +480,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         private bool CheckOrderMan(string manNo, ref string msg)
         {
             // A blank buyer is allowed; a buyer is checked only when one is given.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            if (string.IsNullOrEmpty(manNo?.Trim()))
             {
                 return true;
             }

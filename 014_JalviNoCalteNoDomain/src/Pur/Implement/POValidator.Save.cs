@@ -435,9 +435,8 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         /// <returns></returns>
         private bool CheckSupply(string supplyNo, ref string msg)
         {
-            // Trim is called before the empty check, so a null number throws here instead of
-            // failing with the message.
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            // A null number fails with the message, as an empty one does.
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
@@ -470,7 +469,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         /// <returns></returns>
         private bool CheckStock(string stockNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(stockNo.Trim()))
+            if (string.IsNullOrEmpty(stockNo?.Trim()))
             {
                 msg = "仓库编号为空!";
                 return false;
@@ -506,7 +505,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         private bool CheckOrderMan(string manNo, ref string msg)
         {
             // No buyer is allowed; only a buyer who is entered must exist and be active.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            if (string.IsNullOrEmpty(manNo?.Trim()))
             {
                 return true;
             }

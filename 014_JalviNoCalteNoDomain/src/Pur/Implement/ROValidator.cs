@@ -466,9 +466,8 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         ///</summary>
         private bool CheckSupply(string supplyNo, ref string msg)
         {
-            // A null number throws here rather than being reported as empty; only empty or blank
-            // text gets the message.
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            // A null, empty or blank number gets the message.
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
@@ -497,7 +496,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         ///</summary>
         private bool CheckStock(string stockNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(stockNo.Trim()))
+            if (string.IsNullOrEmpty(stockNo?.Trim()))
             {
                 msg = "仓库编号为空!";
                 return false;
@@ -567,7 +566,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         private bool CheckOrderMan(string manNo, ref string msg)
         {
             // A blank buyer is allowed; only a given buyer must exist and be active.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            if (string.IsNullOrEmpty(manNo?.Trim()))
             {
                 //采购员可以为空
                 return true;

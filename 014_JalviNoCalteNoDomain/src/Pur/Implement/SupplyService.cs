@@ -18,10 +18,10 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         /// <returns>供应商基础信息</returns>
         public t_bd_supcust_info GetSupply(string supplyNo)
         {
-            // A null code throws from Trim() before the check. A blank code returns null rather
+            // A null or blank code returns null rather
             // than an empty result. The trimmed code must match supcust_no exactly, and only
             // suppliers (flag "S") are returned.
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
                 return null;
             var info = _rep.t_bd_supcust_info
                 .Where(x => x.supcust_no == supplyNo.Trim() && x.supcust_flag == "S")
@@ -38,7 +38,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         {
             // Same lookup as GetSupply but without the supplier flag, so customers are returned
             // too.
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
                 return null;
             var info = _rep.t_bd_supcust_info
                 .Where(x => x.supcust_no == supplyNo.Trim())
@@ -53,7 +53,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         /// <returns></returns>
         public List<t_bd_supcust_info> GetSupplies(string supplyNo)
         {
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
                 return null;
             var info = _rep.t_bd_supcust_info.Where(x => x.supcust_no.Contains(supplyNo.Trim()) && x.supcust_flag == "S").ToList();
             // Mnemonic (sub_no) matches are searched only when no code matches, so the two sets
@@ -70,7 +70,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         /// <returns></returns>
         public List<t_bd_supcust_info> GetSuppliesLike(string supplyN)
         {
-            if (string.IsNullOrEmpty(supplyN.Trim()))
+            if (string.IsNullOrEmpty(supplyN?.Trim()))
                 return null;
             var info = _rep.t_bd_supcust_info
                 .Where(x => (x.supcust_no.Contains(supplyN.Trim()) || x.sup_name.Contains(supplyN.Trim())) && x.supcust_flag == "S").ToList();
@@ -89,7 +89,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         /// <returns></returns>
         public List<t_bd_supcust_info> GetSuppliesCustomers(string supplyNo)
         {
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
                 return null;
             // Substring match on the code only, with no supplier flag, so suppliers and customers
             // both come back.

@@ -163,8 +163,8 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
         /// </summary>
         private bool checkCustomer(string branch_no, ref string err)
         {
-            // A null branch_no throws here rather than returning an error.
-            if (string.IsNullOrEmpty(branch_no.Trim()))
+            // A null branch_no returns the error, as an empty one does.
+            if (string.IsNullOrEmpty(branch_no?.Trim()))
             {
                 err = "分店编号为空!";
                 return false;

@@ -11,9 +11,8 @@ namespace JalviNo.CalteNo.Domain.Vip.Implement
 
         public t_rm_saleman QuerySaleManById(string id)
         {
-            // Throws on a null id. An id that is blank after trimming returns null without
-            // querying.
-            if (string.IsNullOrEmpty(id.Trim()))
+            // A null id, or one that is blank after trimming, returns null without querying.
+            if (string.IsNullOrEmpty(id?.Trim()))
             {
                 return null;
             }

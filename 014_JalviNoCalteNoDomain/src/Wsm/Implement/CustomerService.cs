@@ -18,7 +18,7 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
         /// </summary>
         public t_bd_supcust_info GetCustomer(string supplyNo)
         {
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
                 return null;
             return _rep.t_bd_supcust_info
                 .Where(x => x.supcust_no == supplyNo.Trim() && x.supcust_flag == "C")
@@ -30,7 +30,7 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
         /// </summary>
         public List<t_bd_supcust_info> GetCustomers(string supplyNo)
         {
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
                 return null;
             return _rep.t_bd_supcust_info.Where(x => x.supcust_no.Contains(supplyNo.Trim()) && x.supcust_flag == "C").ToList();
         }
@@ -40,7 +40,7 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
         /// </summary>
         public List<t_bd_supcust_info> GetCustomersLike(string supplyN)
         {
-            if (string.IsNullOrEmpty(supplyN.Trim()))
+            if (string.IsNullOrEmpty(supplyN?.Trim()))
                 return null;
             return _rep.t_bd_supcust_info
                 .Where(x => (x.supcust_no.Contains(supplyN.Trim()) || x.sup_name.Contains(supplyN.Trim())) && x.supcust_flag == "C").ToList();

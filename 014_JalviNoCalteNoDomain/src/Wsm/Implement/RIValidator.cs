@@ -88,9 +88,8 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
                 return false;
             }
 
-            // car_id must not be null, because Trim is called before the emptiness test. A blank
-            // or whitespace-only member number skips the member check.
-            if (!string.IsNullOrEmpty(master.car_id.Trim()))
+            // A null, blank or whitespace-only member number skips the member check.
+            if (!string.IsNullOrEmpty(master.car_id?.Trim()))
             {
                 var isValidMember = new VipMemberValidator().IsExisits(master.car_id.Trim());
                 if (!isValidMember)
@@ -155,7 +154,7 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
                 return false;
             }
 
-            if (!string.IsNullOrEmpty(master.car_id.Trim()))
+            if (!string.IsNullOrEmpty(master.car_id?.Trim()))
             {
                 var isValidMember = new VipMemberValidator().IsExisits(master.car_id.Trim());
                 if (!isValidMember)
