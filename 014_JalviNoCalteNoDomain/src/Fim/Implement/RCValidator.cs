@@ -76,7 +76,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         protected override bool CheckBranch(string branchNo, out string err)
         {
             err = string.Empty;
-            if (string.IsNullOrEmpty(branchNo.Trim()))
+            if (string.IsNullOrEmpty(branchNo?.Trim()))
             {
                 err = "分店编号为空!";
                 return false;
@@ -112,7 +112,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
             if (isAreaBranch && !string.IsNullOrEmpty(cBranchAearNo))
             {
                 //如果当前机构的【区域编码】不等于区域分店的【分类编号】则证明当前机构不是区域分店的管辖范围内的分店
-                if (branchModel.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo)
+                if (branchModel.branch_clsno.Trim().Length < cBranchAearNo.Trim().Length || branchModel.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo.Trim())
                 {
                     err = string.Format("分店【{0}】不存在或没有权限！", branchModel.branch_no);
                     return false;
@@ -139,7 +139,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         /// <returns></returns>
         private bool checkCustomer(string supcust_no, ref string err)
         {
-            if (string.IsNullOrEmpty(supcust_no.Trim()))
+            if (string.IsNullOrEmpty(supcust_no?.Trim()))
             {
                 err = "客户编号为空!";
                 return false;

@@ -449,7 +449,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
             // starts with that area number. For area "01", class "0102" passes and "0201" fails.
             if (isAreaOperator && !string.IsNullOrEmpty(loginAreaNo)) //是否地区操作员
             {
-                if (branch.branch_clsno.Trim().Substring(0, loginAreaNo.Trim().Length) != loginAreaNo)  //不是自己管理范围内的门店
+                if (branch.branch_clsno.Trim().Length < loginAreaNo.Trim().Length || branch.branch_clsno.Trim().Substring(0, loginAreaNo.Trim().Length) != loginAreaNo.Trim())  //不是自己管理范围内的门店
                 {
                     msg = string.Format("仓库【{0}】不存在或没有权限！", stockNo);
                     return false;

@@ -536,7 +536,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
             {
                 // An area operator may use only warehouses whose class code starts with the area
                 // code. The class code must be at least as long as the area code.
-                if (branch.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo)
+                if (branch.branch_clsno.Trim().Length < cBranchAearNo.Trim().Length || branch.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo.Trim())
                 {
                     msg = string.Format("仓库【{0}】不存在或没有权限！", stockNo);
                     return false;

@@ -427,9 +427,8 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             if (isAreaOper && !string.IsNullOrEmpty(cBarnchAearNo))
             {
                 // An area operator may use only warehouses whose branch_clsno starts with the
-                // operator's area code. Substring throws when branch_clsno is shorter than the
-                // code.
-                if (branchInfo.branch_clsno.Trim().Substring(0, cBarnchAearNo.Trim().Length) != cBarnchAearNo)
+                // operator's area code. A branch_clsno shorter than the code is refused.
+                if (branchInfo.branch_clsno.Trim().Length < cBarnchAearNo.Trim().Length || branchInfo.branch_clsno.Trim().Substring(0, cBarnchAearNo.Trim().Length) != cBarnchAearNo.Trim())
                 {
                     msg = string.Format("仓库【{0}】不存在或没有权限！", branchNo);
                     return false;

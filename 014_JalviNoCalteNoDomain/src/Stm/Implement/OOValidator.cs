@@ -464,11 +464,11 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             }
 
             // An area account may only use branches whose class code starts with its area code; a
-            // class code shorter than the area code makes Substring throw.
+            // class code shorter than the area code is refused.
             if (isAreaOper && !string.IsNullOrEmpty(bbranchAearNo))
             {
                 //验证地区账号
-                if (branch.branch_clsno.Trim().Substring(0, bbranchAearNo.Trim().Length) != bbranchAearNo)
+                if (branch.branch_clsno.Trim().Length < bbranchAearNo.Trim().Length || branch.branch_clsno.Trim().Substring(0, bbranchAearNo.Trim().Length) != bbranchAearNo.Trim())
                 {
                     msg = string.Format("仓库【{0}】不存在或没有权限！", branchNo);
                     return false;

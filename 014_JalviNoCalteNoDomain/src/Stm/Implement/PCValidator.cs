@@ -198,8 +198,8 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             // e.g. area "01" admits class "0103".
             if (isAreaOper && !string.IsNullOrEmpty(cBranchAearNo))
             {
-                // Throws when the class number is shorter than the area number.
-                if (cur.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo)
+                // A class number shorter than the area number is refused.
+                if (cur.branch_clsno.Trim().Length < cBranchAearNo.Trim().Length || cur.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo.Trim())
                 {
                     err = string.Format("分店【{0}】不存在或没有权限！", cur.branch_no);
                     return false;

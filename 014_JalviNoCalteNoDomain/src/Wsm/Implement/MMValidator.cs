@@ -671,8 +671,8 @@ WHERE   d.sheet_no = @sheet_no ";
             // branch, so the login branch number needs at least four characters.
             if (isAreaOper && !string.IsNullOrEmpty(branchAreaNo))
             {
-                // Substring throws if the trimmed class number is shorter than the area number.
-                if (defBranch.branch_clsno.Trim().Substring(0, branchAreaNo.Trim().Length) != branchAreaNo)
+                // A trimmed class number shorter than the area number is refused.
+                if (defBranch.branch_clsno.Trim().Length < branchAreaNo.Trim().Length || defBranch.branch_clsno.Trim().Substring(0, branchAreaNo.Trim().Length) != branchAreaNo.Trim())
                 {
                     err = string.Format("仓库【{0}】不存在或没有权限！", defBranch.branch_no);
                     return false;

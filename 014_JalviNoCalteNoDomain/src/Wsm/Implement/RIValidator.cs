@@ -244,7 +244,7 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
             {
                 //区域人员只能操作区域内数据
                 //其他只能操作当前区域数据
-                if (invBranchBean.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo)
+                if (invBranchBean.branch_clsno.Trim().Length < cBranchAearNo.Trim().Length || invBranchBean.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo.Trim())
                 {
                     err = string.Format("仓库【{0}】不存在或没有权限！", invBranchBean.branch_no);
                     return false;
