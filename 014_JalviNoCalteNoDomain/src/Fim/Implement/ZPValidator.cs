@@ -89,9 +89,8 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         private bool checkCustomer(string supcust_no, ref string err)
         {
 
-            // Trim throws on a null store number, so a null value fails with an exception rather
-            // than this message.
-            if (string.IsNullOrEmpty(supcust_no.Trim()))
+            // A null or blank store number fails with this message.
+            if (string.IsNullOrEmpty((supcust_no ?? "").Trim()))
             {
                 err = "加盟店编号为空!";
                 return false;
@@ -126,7 +125,7 @@ namespace JalviNo.CalteNo.Domain.Fim.Implement
         private bool CheckPayWay(string payway, ref string msg)
         {
             msg = string.Empty;
-            if (string.IsNullOrEmpty(payway.Trim()))
+            if (string.IsNullOrEmpty(payway?.Trim()))
             {
                 msg = "付款方式为空！";
                 return false;
