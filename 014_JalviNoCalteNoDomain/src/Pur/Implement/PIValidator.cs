@@ -561,7 +561,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
                 //查询单据中商品的自采供应商
                 var result = dtail.Where(e => itemNos.Contains(e.item_no)).Select(i => new { itemNo = i.item_no, supply = i.supcust_no }).ToList();
                 //查询不一致的商品
-                var diffItems = result.Where(e => e.supply.Trim() != master.supcust_no.Trim()).ToList();
+                var diffItems = result.Where(e => (e.supply ?? "").Trim() != master.supcust_no.Trim()).ToList();
                 if (diffItems != null && diffItems.Count > 0)
                 {
                     // Only the first mismatching item is named, together with the total count of
@@ -577,7 +577,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
 
                 var result = _rep.t_bd_item_info.Where(e => itemNos.Contains(e.item_no)).Select(e => new { itemNo = e.item_no, supply = e.main_supcust }).ToList();
                 //查询不一致的商品
-                var diffItems = result.Where(e => e.supply.Trim() != master.supcust_no.Trim()).ToList();
+                var diffItems = result.Where(e => (e.supply ?? "").Trim() != master.supcust_no.Trim()).ToList();
 
                 if (diffItems != null && diffItems.Count > 0)
                 {

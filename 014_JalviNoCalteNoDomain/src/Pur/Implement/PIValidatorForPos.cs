@@ -98,16 +98,17 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
                 List<string> itemNos = details.Select(p => p.item_no).ToList();
                 List<PriceDTO> infoList = _priceSrv.GetValidPriceList(itemNos, master.supcust_no, master.branch_no);
                 List<PriceDTO> costList = _priceSrv.GetAvgCost(itemNos, master.branch_no);
-                // These are inner joins, so an item lacking either a valid supplier price or an
-                // average cost drops out and escapes both price checks. Only items present in both
-                // price lists are compared.
+                // The price join is an inner join, so an item lacking a valid supplier price drops
+                // out of both price checks; an item lacking an average cost drops out of the cost
+                // check only.
                 var joinList = details.Join(infoList, p => p.item_no, i => i.item_no, (p, i) => new { p = p, i = i })
-                                      .Join(costList, a => a.p.item_no, s => s.item_no, (a, s) => new
+                                      .GroupJoin(costList, a => a.p.item_no, s => s.item_no, (a, ss) => new { a, ss })
+                                      .SelectMany(x => x.ss.DefaultIfEmpty(), (x, s) => new
                                       {
-                                          item_no = a.p.item_no,
-                                          infoPri = a.i.price,
-                                          costPri = s.price,
-                                          valid_price = a.p.valid_price,
+                                          item_no = x.a.p.item_no,
+                                          infoPri = x.a.i.price,
+                                          costPri = s == null ? (decimal?)null : s.price,
+                                          valid_price = x.a.p.valid_price,
                                       });
                 if (inp)
                 {
@@ -338,7 +339,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         {
             // Existence is checked before the joint-venture and frozen rules, because those rules
             // need the loaded supplier record. Every message uses the trimmed number.
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
@@ -372,7 +373,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         {
             // The order mirrors CheckSupply: blank, then missing, then closed, then sample
             // warehouse. The later messages show the stored branch_no, not the input.
-            if (string.IsNullOrEmpty(stockNo.Trim()))
+            if (string.IsNullOrEmpty(stockNo?.Trim()))
             {
                 msg = "仓库编号为空!";
                 return false;
@@ -406,7 +407,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         {
             // A purchaser is optional, so a blank number passes. A filled-in number must exist and
             // must not be blocked.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            if (manNo == null || string.IsNullOrEmpty(manNo.Trim()))
             {
                 return true;
             }
@@ -496,7 +497,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
                              supply = item.main_supcust,
                          };
             var deleteList = delete.ToList();
-            var errList = deleteList.Where(e => e.supply.Trim() != master.supcust_no.Trim()).ToList();
+            var errList = deleteList.Where(e => (e.supply ?? "").Trim() != master.supcust_no.Trim()).ToList();
             if (errList != null && errList.Count > 0)
             {
                 // Only the first mismatching item is named, together with the total count. For

@@ -597,7 +597,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
                         .ToList();
                 // Items with no active self-supply row for the organisation produce no entry and
                 // therefore pass this check.
-                var errList = branchPrices.Where(e => e.supply.Trim() != master.supcust_no.Trim()).ToList();
+                var errList = branchPrices.Where(e => (e.supply ?? "").Trim() != master.supcust_no.Trim()).ToList();
                 if (errList != null && errList.Count > 0)
                 {
                     // Only the first mismatching item is named, together with the total count, to

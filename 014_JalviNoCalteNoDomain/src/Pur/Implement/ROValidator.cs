@@ -726,7 +726,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
             {
                 var se = this._rep.t_bd_item_self.Join(this._rep.t_pc_branch_price, its => new { branch_no = its.branch_no, item_no = its.item_no }, ibs => new { branch_no = ibs.branch_no, item_no = ibs.item_no }, (its, ibs) => new { its, ibs }).Where(x => (x.its.status == "1" && x.its.branch_no == master.branch_no.Substring(0, 4))).Select(x => x.ibs);
                 var list = se.Where(e => itemNos.Contains(e.item_no)).Select(e => new { itemNo = e.item_no, supply = e.supcust_no }).ToList();
-                var ex = list.Where(e => e.supply.Trim() != master.supcust_no.Trim()).ToList();
+                var ex = list.Where(e => (e.supply ?? "").Trim() != master.supcust_no.Trim()).ToList();
                 if (ex != null && ex.Count() > 0)
                 {
                     err = string.Format("【{0}……】等{1}个商品的自采供应商与选择的供应商不一致!", ex.First().itemNo, ex.Count());
