@@ -107,17 +107,18 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
                 //获取成本
                 var avgcst = _priceSrv.GetAvgCost(itemNos, master.branch_no);
 
-                // Inner joins keep only items that have both a valid purchase price for this
-                // supplier and branch and an average cost at this branch. Lines missing from
-                // either list are never compared and so cannot fail here.
+                // The price join is an inner join, so a line with no valid purchase price for this
+                // supplier and branch is never compared; a line with no average cost at this
+                // branch is left out of the cost check only.
                 var prilist = from p in details
                               join i in pridefine on p.item_no equals i.item_no
-                              join s in avgcst on p.item_no equals s.item_no
+                              join s in avgcst on p.item_no equals s.item_no into costs
+                              from s in costs.DefaultIfEmpty()
                               select new
                               {
                                   item_no = p.item_no,
                                   item_price = i.price,
-                                  cost_price = s.price,
+                                  cost_price = s == null ? (decimal?)null : s.price,
                                   price = p.valid_price,
                               };
 

@@ -175,10 +175,12 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
                 var itemNos = details.Select(p => p.item_no).ToList();
                 var prices = this._priceSrv.GetValidPriceList(itemNos, master.supcust_no,master.branch_no);
                 var costs = this._priceSrv.GetAvgCost(itemNos, master.branch_no);
-                // Inner joins: an item with no valid purchase price or no average cost for this
-                // branch drops out of both price checks and is never rejected here.
+                // The price join is an inner join: an item with no valid purchase price drops out
+                // of both price checks; an item with no average cost for this branch drops out of
+                // the cost check only.
                 var ps = details.Join(prices, p => p.item_no, i => i.item_no, (p, i) => new {p, i })
-                    .Join(costs,a=>a.p.item_no,s=>s.item_no,(a,s)=>new { a.p.item_no,item_price=a.i.price,cost_price=s.price,price = a.p.valid_price});
+                    .GroupJoin(costs,a=>a.p.item_no,s=>s.item_no,(a,ss)=>new { a, ss })
+                    .SelectMany(x=>x.ss.DefaultIfEmpty(),(x,s)=>new { x.a.p.item_no,item_price=x.a.i.price,cost_price=s == null ? (decimal?)null : s.price,price = x.a.p.valid_price});
                 if (noallowInp)
                 {
                     // The sheet's valid_price is compared against the price-list price; equal

@@ -102,16 +102,17 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
                 var validPriceList = _priceSrv.GetValidPriceList(itemNos, master.supcust_no, master.branch_no);
                 var avgCostList = _priceSrv.GetAvgCost(itemNos, master.branch_no);
 
-                // Both joins are inner joins, so an item with no valid price or no average cost
-                // row is left out of both checks instead of failing the sheet.
+                // The price join is an inner join, so an item with no valid price is left out of
+                // both checks; an item with no average cost row is left out of the cost check only.
                 var result = from p in details
                              join i in validPriceList on p.item_no equals i.item_no
-                             join s in avgCostList on p.item_no equals s.item_no
+                             join s in avgCostList on p.item_no equals s.item_no into costs
+                             from s in costs.DefaultIfEmpty()
                              select new
                                         {
                                             item_no = p.item_no,
                                             item_price = i.price,
-                                            cost_price = s.price,
+                                            cost_price = s == null ? (decimal?)null : s.price,
                                             price = p.valid_price,
                                         };
                 if (isNoallowInp)
@@ -290,9 +291,8 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
 
         private bool CheckSupply(string supplyNo, ref string msg)
         {
-            // Trim is called before the emptiness test, so a null number throws; only empty or
-            // blank strings get the message.
-            if (string.IsNullOrEmpty(supplyNo.Trim()))
+            // Null, empty or blank strings get the message.
+            if (string.IsNullOrEmpty(supplyNo?.Trim()))
             {
                 msg = "供应商编号为空!";
                 return false;
@@ -321,7 +321,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
 
         private bool CheckStock(string stockNo, ref string msg)
         {
-            if (string.IsNullOrEmpty(stockNo.Trim()))
+            if (string.IsNullOrEmpty(stockNo?.Trim()))
             {
                 msg = "仓库编号为空!";
                 return false;
@@ -350,7 +350,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         {
             // A buyer is optional: a blank number passes without a lookup, while a number that is
             // given must exist and must not be blocked.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            if (string.IsNullOrEmpty(manNo?.Trim()))
             {
                 return true;
             }
@@ -434,7 +434,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
                 // Supplier numbers are trimmed on both sides here, but in the main-supplier branch
                 // only the sheet's number is trimmed, so trailing blanks in main_supcust count as
                 // a mismatch.
-                var errList = rst.Where(e => e.supply.Trim() != master.supcust_no.Trim()).ToList();
+                var errList = rst.Where(e => (e.supply ?? "").Trim() != master.supcust_no.Trim()).ToList();
                 if (errList != null && errList.Count > 0)
                 {
                     // The message names only the first mismatching item and gives the total count,
