@@ -151,6 +151,7 @@ produce_date=(select top 1 produce_date from t_im_barcode_stock s where s.item_n
 valid_date=(select top 1 valid_date from t_im_barcode_stock s where s.item_no=si.item_no and s.branch_no=@branch_no and s.item_barcode=si.item_barcode),
 '' from t_rm_vip_stored_iteminfo si
 where server_no =@server_no  and isnull(si.stock_type,0)=0 
+	and exists (select 1 from t_rm_vip_stored h where h.sheet_no=@sheet_no)
 ");
 
 						//单据编号
@@ -165,9 +166,9 @@ where server_no =@server_no  and isnull(si.stock_type,0)=0
 						sqlParameter.Add(new SqlParameter("@oper_id", t.OperId));
 						sqlParameter.Add(new SqlParameter("@card_id", t.CardId));
 
-						sqlParameter.Add(new SqlParameter("@vip_name", vipCardInfoSummary.vip_name));
-						sqlParameter.Add(new SqlParameter("@vip_tel", vipCardInfoSummary.vip_mobile));
-						sqlParameter.Add(new SqlParameter("@pay_way", paywayCode));
+						sqlParameter.Add(new SqlParameter("@vip_name", (object)vipCardInfoSummary.vip_name ?? DBNull.Value));
+						sqlParameter.Add(new SqlParameter("@vip_tel", (object)vipCardInfoSummary.vip_mobile ?? DBNull.Value));
+						sqlParameter.Add(new SqlParameter("@pay_way", (object)paywayCode ?? DBNull.Value));
 
 						sqlParameter.Add(new SqlParameter("@flow_no", t.SendFlowNo));
 						sqlParameter.Add(new SqlParameter("@server_no", serverNo));
@@ -177,9 +178,9 @@ where server_no =@server_no  and isnull(si.stock_type,0)=0
 
 						//执行
 						var result = this.db.Database.ExecuteSqlCommand(sql.ToString(), sqlParameter.ToArray());
-						// The count covers both inserts, so only a package with no header row and
-						// no detail rows gives zero. This also happens when the branch may not
-						// grant the package; then the whole grant is rolled back.
+						// The count covers both inserts, and detail rows are written only under a
+						// header row, so a package with no header row gives zero. This also happens
+						// when the branch may not grant the package; then the whole grant is rolled back.
 						if (result <= 0)
 						{
 							dbtrans.Rollback();
