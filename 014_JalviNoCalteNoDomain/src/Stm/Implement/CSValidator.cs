@@ -333,10 +333,10 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             var isAreaOper = PublicComponent.GlobalContext.Gvar.IsAreaOper;//操安区操作权限
             var cBranchAearNo = PublicComponent.GlobalContext.Gvar.CBranchAearNo;//操安区编码
             // An area operator may only use branches whose class number begins with the operator's
-            // area code. Substring throws when branch_clsno is shorter than the code.
+            // area code. A branch_clsno shorter than the code is refused.
             if (isAreaOper && !string.IsNullOrEmpty(cBranchAearNo))
             {
-                if (branch.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo)
+                if (branch.branch_clsno.Trim().Length < cBranchAearNo.Trim().Length || branch.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo.Trim())
                 {
                     msg = string.Format("仓库【{0}】不存在或没有权限！", branch.branch_no);
                     return false;
@@ -670,8 +670,8 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                         master = q_1.FirstOrDefault();
                     }
                     // For "-" (split) the combined item itself leaves stock, so only master.qty is
-                    // compared; for "+" (combine) each component line leaves stock and is compared
-                    // separately.
+                    // compared; for "+" (combine) each component leaves stock and the total of its
+                    // lines is compared.
                     if (master.db_no.Equals("-"))
                     {
                         var itemNo = master.item_no;
@@ -744,9 +744,9 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                         foreach (var item in details)
                         {
                             var itemNo = item.item_no;
-                            decimal? qty = item.qty;
-                            // Each detail line is checked on its own, so two lines of the same
-                            // item at 6 each against a stock of 10 both pass even though 12 leave.
+                            decimal? qty = details.Where(d => d.item_no == itemNo).Sum(d => d.qty);
+                            // All lines of the same item are totalled, so two lines at 6 each
+                            // against a stock of 10 are compared as 12.
                             var q_3 = _rep.t_im_branch_stock.Where(a => a.item_no == itemNo && a.branch_no == master.branch_no);
                             var info = q_3.FirstOrDefault();
                             if (info != null)

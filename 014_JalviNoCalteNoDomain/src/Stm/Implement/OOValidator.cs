@@ -159,6 +159,9 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             var batchCode = _poSetSrv.PromptZero();
             if (batchCode != "0")
             {
+                // Lines of the same item (and batch) are added up, so together they are compared
+                // with the stock.
+                details = details.GroupBy(d => new { d.item_no, d.item_barcode }).Select(g => new t_im_sheet_detail { item_no = g.Key.item_no, item_barcode = g.Key.item_barcode, real_qty = g.Sum(d => d.real_qty) }).ToList();
                 var itemNos = details.Select(p => p.item_no);
                 var itemBarcodes = details.Select(p => p.item_barcode);
                 var isItemBatch = _poSetSrv.ItemBatch();
