@@ -193,8 +193,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             // has. For example, area "01" accepts class "0103" but not "0201".
             if (isAreaOper && !string.IsNullOrEmpty(cBranchAearNo))
             {
-                var aBranchNo = branch.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length);
-                if (aBranchNo != cBranchAearNo)
+                if (branch.branch_clsno.Trim().Length < cBranchAearNo.Trim().Length || branch.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo.Trim())
                 {
                     msg = $"仓库【{branchNo}】不存在或没有权限！";
                     return false;
@@ -243,7 +242,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
         private bool CheckOrderMan(string manNo, ref string msg)
         {
             // An empty or blank handler is accepted, since the handler is optional on the sheet.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            if (string.IsNullOrEmpty(manNo?.Trim()))
             {
                 return true;
             }
@@ -331,7 +330,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                             }
                             // The supplier must match the component's main supplier only when the
                             // purchase setting says main suppliers are used.
-                            if (isMainSupply && !infos[i].combsplit.main_supcust.Equals(master.supcust_no.Trim()))
+                            if (isMainSupply && !string.Equals(infos[i].combsplit.main_supcust, master.supcust_no.Trim()))
                             {
                                 err = $"捆绑商品[{item.item_no}]的成分商品[{infos[i].combsplit.item_no}]的主供应商与选择的供应商不一致!"; ;
                                 return false;
@@ -387,7 +386,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             // An item counts as discontinued when any branch price in the sheet branch's
             // four-character group has sale flag "2". The branch being validated does not need to
             // be that exact branch.
-            var discontinueds=_rep.t_pc_branch_price.Where(c => c.sale_flag == "2" && c.branch_no.Substring(0, 4) == master.branch_no.Substring(0, 4) && itemNos.Contains(c.item_no)).Select(c => new t_pc_branch_price()
+            var discontinueds=_rep.t_pc_branch_price.Where(c => c.sale_flag == "2" && c.branch_no.Substring(0, 4) == master.branch_no.Substring(0, 4) && itemNos.Contains(c.item_no)).Select(c => new
             {
                 item_no = c.item_no
             }).ToList();

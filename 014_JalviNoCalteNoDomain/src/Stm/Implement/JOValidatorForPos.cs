@@ -578,7 +578,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             // checked here; "3" is not.
             var temp = from c in _rep.t_pc_branch_price
                        where c.sale_flag == "2" && c.branch_no.Substring(0, 4) == branchNo.Substring(0, 4) && itemNos.Contains(c.item_no)
-                       select new t_pc_branch_price { item_no = c.item_no };
+                       select new { item_no = c.item_no };
             var list = temp.ToList();
             if (list != null && list.Count > 0)
             {
