@@ -663,7 +663,7 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
                                 err = string.Format("捆绑商品[{0}]的成分商品[{1}]不管理库存!", item.item_no, list[i].combsplit.item_no);
                                 return false;
                             }
-                            else if (useMain && !list[i].combsplit.main_supcust.Equals(master.supcust_no.Trim()))
+                            else if (useMain && !string.Equals(list[i].combsplit.main_supcust, master.supcust_no.Trim()))
                             {
                                 err = string.Format("捆绑商品[{0}]的成分商品[{1}]的主供应商与选择的供应商不一致!", item.item_no, list[i].combsplit.item_no);
                                 return false;

@@ -122,6 +122,9 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             // fills err and the detail errors but still passes. "2" blocks the sheet. Any other
             // non-"0" value reports the shortage and then falls through to the final true.
             string branch_no = master.branch_no;
+            // Lines of the same item (and batch) are added up, so together they are compared
+            // with the stock.
+            details = details.GroupBy(d => new { d.item_no, d.item_barcode }).Select(g => new t_im_sheet_detail { item_no = g.Key.item_no, item_barcode = g.Key.item_barcode, real_qty = g.Sum(d => d.real_qty) }).ToList();
             //获取提示库存不足的样式 0：不提示 1：提示但可以保存 2：提示且不允许保存
             string promptZero = _poSetSrv.PromptZero();
             //如果不是不提示
@@ -305,7 +308,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             // comparison takes a prefix of branch_clsno as long as the trimmed area code.
             if (bIsAreaOper && !string.IsNullOrEmpty(mBranchAear))
             {
-                if (branch.branch_clsno.Trim().Substring(0, mBranchAear.Trim().Length) != mBranchAear)
+                if (branch.branch_clsno.Trim().Length < mBranchAear.Trim().Length || branch.branch_clsno.Trim().Substring(0, mBranchAear.Trim().Length) != mBranchAear.Trim())
                 {
                     msg = string.Format("{0}【{1}】不存在或没有权限！", txt, branch.branch_no);
                     return false;
@@ -471,7 +474,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                             // setting is on. It must equal the sheet's trimmed supcust_no.
                             if (supply)
                             {
-                                if (!combsplitinfolist[c].combsplit.main_supcust.Equals(master.supcust_no.Trim()))
+                                if (!string.Equals(combsplitinfolist[c].combsplit.main_supcust ?? "", (master.supcust_no ?? "").Trim()))
                                 {
                                     err = string.Format("捆绑商品[{0}]的成分商品[{1}]的主供应商与选择的供应商不一致!", item.item_no, combsplitinfolist[c].combsplit.item_no);
                                     return false;

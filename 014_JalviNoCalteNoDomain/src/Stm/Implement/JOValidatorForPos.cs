@@ -515,7 +515,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                         }
                         // supcust_no is trimmed but main_supcust is not, so trailing spaces in the
                         // item data cause a mismatch.
-                        if (isMainSupply && !(combs[i].combsplit.main_supcust.Equals(master.supcust_no.Trim())))
+                        if (isMainSupply && !(string.Equals(combs[i].combsplit.main_supcust, master.supcust_no.Trim())))
                         {
                             err = string.Format("捆绑商品[{0}]的成分商品[{1}]的主供应商与选择的供应商不一致!", item.item_no,
                                 combs[i].combsplit.item_no);

@@ -575,7 +575,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                                 return false;
                             }
                             //主供应商 
-                            if (useOlySupply && !data[i].combsplit.main_supcust.Equals(master.supcust_no.Trim()))
+                            if (useOlySupply && !string.Equals(data[i].combsplit.main_supcust, master.supcust_no.Trim()))
                             {
                                 err = string.Format("捆绑商品[{0}]的成分商品[{1}]的主供应商与选择的供应商不一致!", item.item_no, data[i].combsplit.item_no);
                                 return false;
