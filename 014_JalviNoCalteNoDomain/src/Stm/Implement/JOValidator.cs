@@ -60,7 +60,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
         {
             // Each call builds a new DetailErrors, so per-line errors do not carry over from
             // earlier validations.
-            return base.ValidateBeforeNewSave(master, details, ref err, focus, new DetailErrors());
+            return ValidateBeforeNewSave(master, details, ref err, focus, new DetailErrors());
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
         /// <returns>是否通过验证</returns>
         public override bool ValidateBeforeUpdateSave(t_im_sheet_master master, IList<t_im_sheet_detail> details, IList<t_im_sheet_detail> addedDetails, IList<t_im_sheet_detail> updatedDetails, IList<t_im_sheet_detail> deletedDetails, ref string err, FocusHelper focus)
         {
-            return base.ValidateBeforeUpdateSave(master, details, addedDetails, updatedDetails, deletedDetails, ref err, focus, new DetailErrors());
+            return ValidateBeforeUpdateSave(master, details, addedDetails, updatedDetails, deletedDetails, ref err, focus, new DetailErrors());
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
         /// <returns>是否通过验证</returns>
         public override bool ValidateBeforeApprove(t_im_sheet_master master, IList<t_im_sheet_detail> details, ref string err, FocusHelper focus)
         {
-            return base.ValidateBeforeApprove(master, details, ref err, focus, new DetailErrors());
+            return ValidateBeforeApprove(master, details, ref err, focus, new DetailErrors());
         }
         /// <summary>
         /// 保存前验证
@@ -223,6 +223,9 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             // "2" are handled after the shortage scan, and any other non-zero value also runs the
             // scan.
             string prompt = _poSetSrv.PromptZero();
+            // Lines of the same item (and batch) are added up, so together they are compared
+            // with the stock.
+            details = details.GroupBy(d => new { d.item_no, d.item_barcode }).Select(g => new t_im_sheet_detail { item_no = g.Key.item_no, item_barcode = g.Key.item_barcode, real_qty = g.Sum(d => d.real_qty) }).ToList();
             var itemNos = details.Select(e => e.item_no).ToList();
             if (prompt != "0")//开启负库存控制
             {
@@ -321,8 +324,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
 
                     foreach (var tempT in tempDic)
                     {
-                        // When several lines share an item number, only the first line's real_qty
-                        // is compared against the stock.
+                        // Lines sharing an item number were added up above, so this is their total.
                         var d = details.FirstOrDefault(t => t.item_no == tempT.item_no);
                         // A null real_qty or stock_qty counts as 0. For example, real_qty 5
                         // against stock_qty null gives 5 > 0, so the item is short.
@@ -475,10 +477,10 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                 return false;
             }
             // Area operators with an area number may use only branches whose class number starts
-            // with that area number. Substring needs branch_clsno to be at least that long.
+            // with that area number; a shorter branch_clsno is refused.
             if (IsAreaOper && !string.IsNullOrEmpty(cAreaNo))
             {
-                if (branch.branch_clsno.Trim().Substring(0, cAreaNo.Trim().Length) != cAreaNo)
+                if (branch.branch_clsno.Trim().Length < cAreaNo.Trim().Length || branch.branch_clsno.Trim().Substring(0, cAreaNo.Trim().Length) != cAreaNo.Trim())
                 {
                     msg = string.Format("仓库【{0}】不存在或没有权限！", branchNo);
                     return false;
@@ -528,7 +530,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
         private bool CheckOrderMan(string manNo, ref string msg)
         {
             // A blank or whitespace-only handler number passes, so the handler is optional.
-            if (string.IsNullOrEmpty(manNo.Trim())) return true;
+            if (manNo == null || string.IsNullOrEmpty(manNo.Trim())) return true;
             t_sys_operator @operator = _operSrv.GetOperator(manNo.Trim());
             if (@operator == null)
             {
@@ -617,7 +619,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                                 // The supplier check applies only when UseMainSupply is on. The
                                 // master's supplier is trimmed and must equal main_supcust
                                 // exactly.
-                                if (!details1[i].combsplit.main_supcust.Equals(master.supcust_no.Trim()))
+                                if (!string.Equals(details1[i].combsplit.main_supcust, master.supcust_no.Trim()))
                                 {
                                     err = string.Format("捆绑商品[{0}]的成分商品[{1}]的主供应商与选择的供应商不一致!", item.item_no, details1[i].combsplit.item_no);
                                     return false;
