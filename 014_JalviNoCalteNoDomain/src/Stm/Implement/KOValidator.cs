@@ -150,6 +150,9 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
 					return true;
 				}
 				
+            // Lines of the same item (and batch) are added up, so together they are compared
+            // with the stock.
+            details = details.GroupBy(d => new { d.item_no, d.item_barcode }).Select(g => new t_im_sheet_detail { item_no = g.Key.item_no, item_barcode = g.Key.item_barcode, real_qty = g.Sum(d => d.real_qty) }).ToList();
 				var isPc = _poSetSrv.ItemBatch();
             var strbErr = new StringBuilder();
             var strbReport = new StringBuilder(); //为了报表考虑的
@@ -343,10 +346,10 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                 return false;
             }
             // Area operators are limited by prefix: the branch_clsno must start with their area
-            // number. Substring throws if branch_clsno is shorter than the area number.
+            // number. A branch_clsno shorter than the area number is refused.
             if (isAearOper && !string.IsNullOrEmpty(areaNo))
             {
-                if (model.branch_clsno.Trim().Substring(0, areaNo.Trim().Length) != areaNo)
+                if (model.branch_clsno.Trim().Length < areaNo.Trim().Length || model.branch_clsno.Trim().Substring(0, areaNo.Trim().Length) != areaNo.Trim())
                 {
                     msg = string.Format("仓库【{0}】不存在或没有权限！", branchNo);
                     return false;
@@ -387,9 +390,8 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
 
         private bool CheckOrderMan(string manNo, ref string msg)
         {
-            // An empty or blank handler is allowed. manNo must not be null, because Trim is called
-            // on it before the check.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            // A null, empty or blank handler is allowed.
+            if (string.IsNullOrEmpty(manNo?.Trim()))
             {
                 return true;
             }
@@ -469,7 +471,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                                 err = string.Format("捆绑商品[{0}]的成分商品[{1}]不管理库存!", item.item_no, result[i].combsplit.item_no);
                                 return false;
                             }
-                            if (useMainSupply && !result[i].combsplit.main_supcust.Equals(master.supcust_no.Trim()))
+                            if (useMainSupply && !string.Equals(result[i].combsplit.main_supcust, master.supcust_no.Trim()))
                             {
                                 err = string.Format("捆绑商品[{0}]的成分商品[{1}]的主供应商与选择的供应商不一致!", item.item_no, result[i].combsplit.item_no);
                                 return false;
