@@ -265,6 +265,10 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                 return true;
             }
             var entity = _rep.t_im_check_init.AsNoTracking().Where(x => x.sheet_no == model.sheet_no).FirstOrDefault();
+            if (entity == null)
+            {
+                return true;
+            }
             // Counts rows already stored under this sheet, not the submitted details. Codes are
             // compared after trimming and upper-casing, so "w01 " and "W01" count as the same
             // warehouse.
