@@ -129,6 +129,9 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             if (val != "0")
             {
                 details = details.Where(a => a.db_no == "-").ToList();
+                // Lines of the same item (and batch) are added up, so together they are compared
+                // with the stock.
+                details = details.GroupBy(d => new { d.item_no, d.item_barcode }).Select(g => new t_im_sheet_detail { item_no = g.Key.item_no, item_barcode = g.Key.item_barcode, real_qty = g.Sum(d => d.real_qty) }).ToList();
                 var isPc = _poSetSrv.ItemBatch();
                 StringBuilder sb = new StringBuilder();
                 StringBuilder sbIsPc = new StringBuilder();
@@ -337,8 +340,8 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
 
         /// <summary>
         /// The outgoing and incoming totals must agree after rounding to 2 decimals, away from
-        /// zero. For example, 10.005 and 10.01 both round to 10.01 and pass. A null sub_amt makes
-        /// its total null, and .Value then throws.
+        /// zero. For example, 10.005 and 10.01 both round to 10.01 and pass. A null sub_amt counts
+        /// as 0.
         /// </summary>
         public bool ValidateBeforeAmt(IList<t_im_sheet_detail> details, ref string err)
         {
@@ -349,12 +352,12 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
 
             foreach (var a in outDetail)
             {
-                outAmt += a.sub_amt;
+                outAmt += a.sub_amt ?? 0;
             }
 
             foreach (var a in inDetail)
             {
-                inAmt += a.sub_amt;
+                inAmt += a.sub_amt ?? 0;
             }
 
             if (Math.Round(outAmt.Value, 2, MidpointRounding.AwayFromZero) != Math.Round(inAmt.Value, 2, MidpointRounding.AwayFromZero))
@@ -403,9 +406,9 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
             if (isAreaOper && !string.IsNullOrEmpty(cBranchAearNo))
             {
                 // For an area operator, the warehouse's class number must begin with the
-                // operator's area number. A class number shorter than the area number makes
-                // Substring throw.
-                if (branchModel.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo)
+                // operator's area number. A class number shorter than the area number is
+                // refused.
+                if (branchModel.branch_clsno.Trim().Length < cBranchAearNo.Trim().Length || branchModel.branch_clsno.Trim().Substring(0, cBranchAearNo.Trim().Length) != cBranchAearNo.Trim())
                 {
                     msg = string.Format("仓库【{0}】不存在或没有权限！", branchNo);
                     return false;
@@ -476,8 +479,8 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
         /// <returns></returns>
         private bool CheckOrderMan(string manNo, ref string msg)
         {
-            // A blank handler is allowed. A null manNo would throw on Trim.
-            if (string.IsNullOrEmpty(manNo.Trim()))
+            // A blank or null handler is allowed.
+            if (manNo == null || string.IsNullOrEmpty(manNo.Trim()))
             {
                 return true;
             }
@@ -575,7 +578,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                                 err = string.Format("捆绑商品[{0}]的成分商品[{1}]不管理库存!", item.item_no, combitemlist[j].combsplit.item_no);
                                 return false;
                             }
-                            if (mainsupply && !combitemlist[j].combsplit.main_supcust.Equals(master.supcust_no.Trim()))
+                            if (mainsupply && !string.Equals(combitemlist[j].combsplit.main_supcust, master.supcust_no.Trim()))
                             {
                                 err = string.Format("捆绑商品[{0}]的成分商品[{1}]的主供应商与选择的供应商不一致!", item.item_no, combitemlist[j].combsplit.item_no);
                                 return false;
