@@ -107,9 +107,8 @@ namespace JalviNo.CalteNo.Domain.Vip.Implement
         /// <returns></returns>
         private bool checkSaleman(string sale_id, ref string err)
         {
-            // sale_id must not be null, since it is trimmed before the empty test; a value of only
-            // spaces counts as empty.
-            if (string.IsNullOrEmpty(sale_id.Trim()))
+            // A null sale_id, or a value of only spaces, counts as empty.
+            if (sale_id == null || string.IsNullOrEmpty(sale_id.Trim()))
             {
                 err = "营业员为空!";
                 return false;
