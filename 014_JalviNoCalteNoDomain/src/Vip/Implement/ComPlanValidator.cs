@@ -22,10 +22,10 @@ namespace JalviNo.CalteNo.Domain.Vip.Implement
                 return false;
             }
 
-            // The base check runs only after the header has passed. This method returns true
-            // whatever the base call reports.
-            base.ValidateBeforeNewSave(master, details, ref err, focus);
-            return true;
+            // The base check runs only after the header has passed. This method returns
+            // what the base call reports.
+            bool ret = base.ValidateBeforeNewSave(master, details, ref err, focus);
+            return ret;
         }
         public override bool ValidateBeforeUpdateSave(t_vip_gt_plan_master master, IList<t_vip_gt_plan_detail> details, IList<t_vip_gt_plan_detail> addedDetails, IList<t_vip_gt_plan_detail> updatedDetails, IList<t_vip_gt_plan_detail> deletedDetails, ref string err, FocusHelper focus)
         {
