@@ -23,8 +23,8 @@ namespace JalviNo.CalteNo.Domain.Vip.Implement
                 return false;
             }
 
-            base.ValidateBeforeNewSave(master, details, ref err, focus);
-            return true;
+            bool ret = base.ValidateBeforeNewSave(master, details, ref err, focus);
+            return ret;
         }
         public override bool ValidateBeforeUpdateSave(t_vip_ta_flow_master master, IList<t_vip_ta_flow_detail> details, IList<t_vip_ta_flow_detail> addedDetails, IList<t_vip_ta_flow_detail> updatedDetails, IList<t_vip_ta_flow_detail> deletedDetails, ref string err, FocusHelper focus)
         {
