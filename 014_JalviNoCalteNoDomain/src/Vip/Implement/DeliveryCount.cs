@@ -140,7 +140,7 @@ namespace JalviNo.CalteNo.Domain.Vip.Implement
         {
             // Walks back one day at a time while each day has exactly one delivered entry. This
             // gives the length of the run ending on the given date.
-            if (deliveryDates.Count(u => u.Date.Date == lastDeliveryDate && u.IsDelivery == true) == 1)
+            if (deliveryDates.Count(u => u.Date.Date == lastDeliveryDate.Date && u.IsDelivery == true) == 1)
             {
                 return 1 + CountDaysOfContinuousDelivery(deliveryDates, lastDeliveryDate.AddDays(-1));
             }
