@@ -30,8 +30,8 @@ namespace JalviNo.CalteNo.Domain.Vip.Implement
 					and (ISNULL(@card_id,'')='' or viptype_list='ALL' 
 					or exists (select 1 from t_rm_vip_info with(nolock) where card_id=@card_id and CHARINDEX(card_type,t_rm_vip_saveset.viptype_list)>0))");
             List<System.Data.SqlClient.SqlParameter> pm = new List<System.Data.SqlClient.SqlParameter>();
-            pm.Add(new System.Data.SqlClient.SqlParameter("@branch_no", rechargeInfo.branch_no));
-            pm.Add(new System.Data.SqlClient.SqlParameter("@card_id", rechargeInfo.card_id));
+            pm.Add(new System.Data.SqlClient.SqlParameter("@branch_no", (object)rechargeInfo.branch_no ?? DBNull.Value));
+            pm.Add(new System.Data.SqlClient.SqlParameter("@card_id", (object)rechargeInfo.card_id ?? DBNull.Value));
             pm.Add(new System.Data.SqlClient.SqlParameter("@flow_id", arg.SendPlanId));
             // Count() runs the query and counts the rows; no value is read.
             int rs = db.Database.SqlQuery<int>(sql.ToString(), pm.ToArray()).Count();
