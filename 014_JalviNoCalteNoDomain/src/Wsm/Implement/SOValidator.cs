@@ -143,7 +143,7 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
 
             // A blank member number skips the member check. Only a non-blank, trimmed number must
             // exist.
-            if (!string.IsNullOrEmpty(master.car_id.Trim()))
+            if (master.car_id != null && !string.IsNullOrEmpty(master.car_id.Trim()))
             {
                 var v = new VipMemberValidator();
                 bool isExisits = v.IsExisits(master.car_id.Trim());
@@ -232,7 +232,7 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
                 return false;
             }
 
-            if (!string.IsNullOrEmpty(master.car_id.Trim()))
+            if (master.car_id != null && !string.IsNullOrEmpty(master.car_id.Trim()))
             {
                 var v = new VipMemberValidator();
                 bool isExisits = v.IsExisits(master.car_id.Trim());
@@ -409,8 +409,9 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
             {
                 // Area operators may only use warehouses whose class number starts with the
                 // operator's area number. For example, area "01" allows class "0103" but not
-                // "0203". The comparison is made against the untrimmed area value.
-                if (branch.branch_clsno.Trim().Substring(0, clsno.Trim().Length) != clsno)
+                // "0203". The comparison is made against the trimmed area value.
+                if (branch.branch_clsno.Trim().Length < clsno.Trim().Length
+                    || branch.branch_clsno.Trim().Substring(0, clsno.Trim().Length) != clsno.Trim())
                 {
                     err = string.Format("仓库【{0}】不存在或没有权限！", branch.branch_no);
                     return false;
