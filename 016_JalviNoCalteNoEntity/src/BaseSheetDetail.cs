@@ -59,5 +59,10 @@ namespace JalviNo.CalteNo.Entity
 
             return false;
         }
+
+        public override int GetHashCode()
+        {
+            return this.flow_id.GetHashCode();
+        }
     }
 }

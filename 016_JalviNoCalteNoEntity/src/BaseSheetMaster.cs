@@ -72,5 +72,10 @@ namespace JalviNo.CalteNo.Entity
 
             return false;
         }
+
+        public override int GetHashCode()
+        {
+            return this.sheet_no == null ? 0 : this.sheet_no.GetHashCode();
+        }
     }
 }

@@ -76,5 +76,10 @@ namespace JalviNo.CalteNo.Entity
             }
             return false;
         }
+
+        public override int GetHashCode()
+        {
+            return this.id == null ? 0 : this.id.GetHashCode();
+        }
     }
 }
