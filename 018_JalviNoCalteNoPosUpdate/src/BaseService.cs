@@ -134,6 +134,7 @@ namespace JalviNo.CalteNo.PosUpdate
                     //将base64编码的内容转换成dataTable
                     byte[] bdata = Convert.FromBase64String(msg);
                     BinaryFormatter bm = new BinaryFormatter();
+                    bm.Binder = new JalviNo.eShop.Pos.ApiServiceClient.DataTypeBinder();
 
                     using (Stream strem = new MemoryStream(bdata))
                     {

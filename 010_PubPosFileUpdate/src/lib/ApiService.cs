@@ -150,7 +150,7 @@ namespace JalviNo.eShop.Pos.ApiServiceClient
                 }
                 using (Stream stream = new MemoryStream(Convert.FromBase64String(msg)))
                 {
-                    return (T)new BinaryFormatter().Deserialize(stream);
+                    return (T)new BinaryFormatter { Binder = new DataTypeBinder() }.Deserialize(stream);
                 }
             }
             return (T)_serializer.Deserialize(rst, typeof(T));
