@@ -219,7 +219,7 @@ namespace JalviNo.CalteNo.PosUpdate
                 //返回POS目录下的Application.xml配置文件的节点值
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
-                xmlDoc.Load("Application.xml");
+                xmlDoc.Load(_startParth + "\\Application.xml");
                 XmlNamespaceManager nsMger = new XmlNamespaceManager(xmlDoc.NameTable);
                 XmlNode serverUrlXmlnode = xmlDoc.SelectSingleNode("applicationConfig/ServerUrl", nsMger);
                 if (serverUrlXmlnode != null)
@@ -646,7 +646,7 @@ namespace JalviNo.CalteNo.PosUpdate
                 //返回POS目录下的Application.xml配置文件的节点值
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
-                xmlDoc.Load("Application.xml");
+                xmlDoc.Load(_startParth + "\\Application.xml");
                 XmlNamespaceManager nsMger = new XmlNamespaceManager(xmlDoc.NameTable);
                 XmlNode xmlnodePosid = xmlDoc.SelectSingleNode("applicationConfig/PosId", nsMger);
                 if (xmlnodePosid != null)
