@@ -228,7 +228,7 @@ namespace JalviNo.CalteNo.PublicComponent
         {
             HttpContext context = HttpContext.Current;
             HttpCookieCollection cookies = context.Request.Cookies;
-            return cookies[CookieKey] != null && cookies[CookieKey].Values["OperId"] != operId.Trim();
+            return cookies[CookieKey] != null && cookies[CookieKey].Values["OperId"] == operId.Trim();
         }
 
         /// <summary>
