@@ -37,6 +37,9 @@ namespace JalviNo.CalteNo.Transfer
         //判断程序是否正在运行
         private bool _isWorking = false;
 
+        //工作线程是否正在执行一轮上传
+        private volatile bool _isUploading = false;
+
         //当点击关闭按钮时，判断是否是按Exit按钮发出的关闭
         private bool _isCancel = false;
 
@@ -136,7 +139,7 @@ namespace JalviNo.CalteNo.Transfer
 
                 if (!File.Exists(Application.StartupPath + "\\databak\\" + "sale" + DateTime.Today.ToString("yyyyMMdd") + ".db"))
                 {
-                    File.Create(Application.StartupPath + "\\databak\\" + "sale" + DateTime.Today.ToString("yyyyMMdd") + ".db");
+                    File.Create(Application.StartupPath + "\\databak\\" + "sale" + DateTime.Today.ToString("yyyyMMdd") + ".db").Close();
                 }
                 string destFile = Application.StartupPath + "\\" + "databak\\" + "sale" + DateTime.Today.ToString("yyyyMMdd") + ".db";
                 bool bOverWrite = true;
@@ -244,6 +247,7 @@ namespace JalviNo.CalteNo.Transfer
             _isWorking = true;
             while (_isWorking)
             {
+                _isUploading = true;
                 bool result = false;
                 try
                 {
@@ -251,6 +255,7 @@ namespace JalviNo.CalteNo.Transfer
                     {
                         // An offline pass waits the full interval before retrying (1.0 minute
                         // gives 60000 ms), and none of the later stages run.
+                        _isUploading = false;
                         int sleep = Convert.ToInt32(nudTimes.Value) * 1000 * 60;
                         Thread.Sleep(sleep);
                         continue;
@@ -564,9 +569,11 @@ namespace JalviNo.CalteNo.Transfer
                 // The interval is read from nudTimes again on every pass, so a saved change
                 // applies at the next sleep. Convert.ToInt32 rounds half to even: 1.5 minutes
                 // becomes 2 (120000 ms), and 2.5 also becomes 2.
+                _isUploading = false;
                 int sleep1 = Convert.ToInt32(nudTimes.Value) * 1000 * 60; //转换为分钟
                 Thread.Sleep(sleep1);
             }
+            _isUploading = false;
         }
 
         /// <summary>
@@ -604,7 +611,7 @@ namespace JalviNo.CalteNo.Transfer
                 // With no resolver, external DTDs and entities referenced by the file are not
                 // fetched.
                 xDoc.XmlResolver = null;
-                xDoc.Load("Application.xml");               //加载xml文档
+                xDoc.Load(Application.StartupPath + "\\Application.xml");               //加载xml文档
                 //创建xml命名空间管理
                 //参数是和xml关联的nametable
                 XmlNamespaceManager nsMgr = new XmlNamespaceManager(xDoc.NameTable);
@@ -628,6 +635,7 @@ namespace JalviNo.CalteNo.Transfer
             catch (Exception ex)
             {
                 WriteLog(ex.Message);
+                return false;
             }
             return true;
         }
@@ -1089,10 +1097,11 @@ namespace JalviNo.CalteNo.Transfer
             {
                 // A sleeping worker is not Running, so only a pass in progress prevents the
                 // immediate run.
-                if (_threadWork.ThreadState == System.Threading.ThreadState.Running)
+                if (_threadWork.ThreadState == System.Threading.ThreadState.Running || _isUploading)
                 {
                     MessageBox.Show("当前程序正在上传数据，请耐心等待1至2分钟再处理！", _appTitle);
                     btnExec.Enabled = true;
+                    _isWorking = true;
                     return;
                 }
             }
