@@ -399,7 +399,9 @@ namespace JalviNo.CalteNo.Transfer
                 }
                 // The log file is opened in append mode, so entries accumulate. Each call writes a
                 // title line and then a timestamped message line.
-                FileStream fileStream = new FileStream(strPath, FileMode.Append, FileAccess.Write);
+                // Entries go to a .log file beside the given path, never into a database file.
+                string logPath = Path.ChangeExtension(strPath, ".log");
+                FileStream fileStream = new FileStream(logPath, FileMode.Append, FileAccess.Write);
                 StreamWriter streamWriter = new StreamWriter(fileStream);
                 streamWriter.WriteLine(strLogTitle);
                 streamWriter.WriteLine((DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + strLog));
