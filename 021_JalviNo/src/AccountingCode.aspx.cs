@@ -67,8 +67,8 @@ public partial class ProCode_Bas_AccountingCode : BasePage
 
     CommReport objprint = new CommReport();
     /// <summary>
-    /// Static, so it is shared by every user and request in the application domain. GetPrintObj
-    /// returns whatever the most recent print stored, whoever printed it.
+    /// Static, so it is shared by every user and request in the application domain. The print
+    /// data is kept per session instead, and GetPrintObj reads it from there.
     /// </summary>
     static object PrintObj;
 
@@ -946,18 +946,18 @@ public partial class ProCode_Bas_AccountingCode : BasePage
         objprint.dtdata = GetAllCode(page).ResultDt;
         //传值至Session
         Session["pintQryData"] = objprint;
-        // Session gets the CommReport object, while the static field gets the rows as JSON for the
-        // client-side Print() to fetch through GetPrintObj.
-        PrintObj = objprint.dtdata.ToJson();
+        // Session gets the CommReport object, and also the rows as JSON for the client-side
+        // Print() to fetch through GetPrintObj.
+        Session["AccountingCodePrintObj"] = objprint.dtdata.ToJson();
 
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint",
                   "<script>Print()</script>", false);
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["AccountingCodePrintObj"];
     }
     #endregion
 }

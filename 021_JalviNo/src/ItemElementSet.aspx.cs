@@ -74,7 +74,6 @@ public class ProCode_Bas_ItemElementSet : BasePage
     /// 打印报表
     /// </summary>
     private CommReport objprint = new CommReport();
-    private static object PrintObj = null;
     /// <summary>
     /// 初始化加载
     /// </summary>
@@ -578,17 +577,17 @@ public class ProCode_Bas_ItemElementSet : BasePage
         pagePrintModel.GeAllData = true;
         report.dtdata = DataBindGridView(pagePrintModel).ResultDt;
         Session["pintQryData"] = report;
-        PrintObj = ExtensonMethod.ToJson(report.dtdata);
+        Session["ProCode_Bas_ItemElementSet.PrintObj"] = ExtensonMethod.ToJson(report.dtdata);
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>Print()</script>", false);
     }
     /// <summary>
     /// JS获取结果集
     /// </summary>
     /// <returns></returns>
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Bas_ItemElementSet.PrintObj"];
     }
 
     #region 表格数据

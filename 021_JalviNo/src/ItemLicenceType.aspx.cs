@@ -74,8 +74,6 @@ public class ProCode_Bas_ItemLicenceType : BasePage
         }
     }
 
-    private static object PrintObj;//打印对象
-
     private static string ScriptUrlValue(string value)
     {
         return HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(value ?? string.Empty));
@@ -242,14 +240,14 @@ public class ProCode_Bas_ItemLicenceType : BasePage
         rpt.rptParam = rptParams;
         rpt.dtdata = this._bdLicence.GetGoodsList(page, GVar.LoginBranchNo,"").ResultDt;
         Session["pintQryData"] = rpt;
-        PrintObj = rpt.dtdata.ToJson();
+        Session["ProCode_Bas_ItemLicenceType.PrintObj"] = rpt.dtdata.ToJson();
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>Print()</script>", false);
     }
 
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Bas_ItemLicenceType.PrintObj"];
     }
 
 }

@@ -464,19 +464,17 @@ public partial class ProCode_Bas_ItemOutDis : BasePage
         export.dtdata = DataBindGridView(pageModel).ResultDt;
 
         Session["pintQryData"] = export;
-        PrintObj = export.dtdata.ToJson();
+        Session["ProCode_Bas_ItemOutDis.PrintObj"] = export.dtdata.ToJson();
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>Print()</script>", false);
     }
-
-    static Object PrintObj;
 
     /// <summary>
     /// 获取打印数据
     /// </summary>
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public static Object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Bas_ItemOutDis.PrintObj"];
     }
 
 

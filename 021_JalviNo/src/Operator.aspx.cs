@@ -397,16 +397,14 @@ public partial class ProCode_Adm_Operator : BasePage
         rpt.rptParam = parmList;
         rpt.dtdata = DataBindGridView(pageModel).ResultDt;
         Session["pintQryData"] = rpt;
-        PrintObj = rpt.dtdata.ToJson();
+        Session["ProCode_Adm_Operator.PrintObj"] = rpt.dtdata.ToJson();
         ScriptManager.RegisterStartupScript(Page, this.Page.GetType(), "onrptprint", "<script>Print();</script>", false);
     }
 
-    private static object PrintObj;
-
-    [System.Web.Services.WebMethod()]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Adm_Operator.PrintObj"];
     }
 
     /// <summary>

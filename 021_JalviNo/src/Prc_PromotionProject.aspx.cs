@@ -13,7 +13,6 @@ using JalviNo.CalteNo.Common;
 
 public partial class ProCode_Prc_PromotionProject : BasePage
 {
-    static object PrintObj;
     private RMPlanMasterBll _planMasterBll = new RMPlanMasterBll();
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -562,7 +561,7 @@ public partial class ProCode_Prc_PromotionProject : BasePage
 
 
         Session["pintQryData"] = PrintM;
-        PrintObj = PrintM.dtdata.ToJson();
+        Session["ProCode_Prc_PromotionProject.PrintObj"] = PrintM.dtdata.ToJson();
         ScriptManager.RegisterStartupScript(this.Page,
            this.Page.GetType(),
            "onrptprint",
@@ -574,10 +573,10 @@ public partial class ProCode_Prc_PromotionProject : BasePage
         return HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(value));
     }
 
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Prc_PromotionProject.PrintObj"];
 
     }
 }

@@ -25,11 +25,6 @@ public partial class ProCode_Bas_ItemPlace : BasePage
     BDItemPlaceBLL itemPlaceBll = new BDItemPlaceBLL();
     PCBranchPriceBll _pcb = new PCBranchPriceBll();
     CommReport objprint = new CommReport();
-    /// <summary>
-    /// Holds the JSON from the last print request so that GetPrintObj, a static page method, can
-    /// return it to the client Print() script.
-    /// </summary>
-    private static object PrintObj;
 
     /// <summary>
     /// These statics are shared by every user and request in the application domain. One user's
@@ -415,16 +410,16 @@ public partial class ProCode_Bas_ItemPlace : BasePage
         bll.listDf = ((GridView)gvItemFabric).Columns;
         bll.rptParam = arrParam;
         bll.dtdata = FabricDataBind(_pasing).ResultDt;
-        PrintObj = bll.dtdata.ToJson();
+        Session["ProCode_Bas_ItemPlace.PrintObj"] = bll.dtdata.ToJson();
         ScriptManager.RegisterStartupScript(Page, Page.GetType(), "onrptprint", "<script>Print()</script>", false);
 
 
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static Object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Bas_ItemPlace.PrintObj"];
     }
 
 

@@ -42,10 +42,10 @@ public class ProCode_Bas_StoreInfo : BasePage
     /// 获取打印信息
     /// </summary>
     /// <returns></returns>
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Bas_StoreInfo.PrintObj"];
     }
 
     private static string strQurey = string.Empty;
@@ -53,8 +53,6 @@ public class ProCode_Bas_StoreInfo : BasePage
     private static string branchNo = "";
 
     private static int index = 0;
-
-    private static Object PrintObj;
 
     private string EncodedMenuId()
     {
@@ -395,7 +393,7 @@ public class ProCode_Bas_StoreInfo : BasePage
         objprint.listDf = gvItemFabric.Columns;
         objprint.rptParam = reportParam;
         objprint.dtdata = this.FabricDataBind(pageModel).ResultDt;
-        PrintObj = objprint.dtdata.ToJson();
+        Session["ProCode_Bas_StoreInfo.PrintObj"] = objprint.dtdata.ToJson();
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>Print()</script>", false);
     }
 

@@ -23,7 +23,6 @@ public partial class ProCode_Vip_JCPlan : BasePage
     RmVipStoredInfoBll _storedInfoBll = new RmVipStoredInfoBll();
     RmVipStoredBll _sBll = new RmVipStoredBll();
     private PCBranchPriceBll _pcb = new PCBranchPriceBll();
-    static Object PrintObj;
     private CommReport objprint = new CommReport();
     static int index = 0;
     private SYSColumnsBll _objColumnBll = new SYSColumnsBll();
@@ -426,14 +425,14 @@ public partial class ProCode_Vip_JCPlan : BasePage
         objprint.rptParam = p;
         objprint.dtdata = FabricDataBind(pb).ResultDt;
 
-        PrintObj = objprint.dtdata.ToJson();
+        Session["ProCode_Vip_JCPlan.PrintObj"] = objprint.dtdata.ToJson();
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>Print()</script>", false);
     }
 
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public static Object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Vip_JCPlan.PrintObj"];
     }
 
 }

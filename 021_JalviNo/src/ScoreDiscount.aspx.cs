@@ -252,11 +252,6 @@ public class ProCode_Vip_ScoreDiscount : BasePage
     }
 
     /// <summary>
-    /// 定义打印数据对象
-    /// </summary>
-    private static object PrintObj;
-
-    /// <summary>
     /// 打印
     /// </summary>
     /// <param name="sender"></param>
@@ -296,15 +291,15 @@ public class ProCode_Vip_ScoreDiscount : BasePage
         // call.
         Session["pintQryData"] = rpt;
 
-        PrintObj = rpt.dtdata.ToJson();
+        Session["ProCode_Vip_ScoreDiscount.PrintObj"] = rpt.dtdata.ToJson();
         System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint",
                  "<script>Print()</script>", false);
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Vip_ScoreDiscount.PrintObj"];
     }
     #endregion
 }

@@ -12,7 +12,6 @@ using Microsoft.Reporting.WebForms;
 
 public partial class ProCode_Vip_VipGoods : BasePage
 {
-    static object PrintObj;
     private RMVipGoodBll _rmVipGoodBll = new RMVipGoodBll();
     private BDItemInfoBll _bdItemInfoBll = new BDItemInfoBll();
     private BDBranchInfoBll _dbBranchInfoBll = new BDBranchInfoBll();
@@ -275,14 +274,14 @@ public partial class ProCode_Vip_VipGoods : BasePage
         rpt.dtdata = _rmVipGoodBll.GetGoodsList(printModel, GVar.LoginBranchNo, GVar.TradeType, itemnobranchno).ResultDt;//数据源
         Session["pintQryData"] = rpt;  //数据copy到sesssion
 
-        PrintObj = rpt.dtdata.ToJson();
+        Session["ProCode_Vip_VipGoods.PrintObj"] = rpt.dtdata.ToJson();
 
         ScriptManager.RegisterStartupScript(Page, this.Page.GetType(), "onrptprint", "<script>Print()</script>", false);
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Vip_VipGoods.PrintObj"];
     }
 }

@@ -418,7 +418,6 @@ public partial class ProCode_Vip_VipInfo : BasePage
         }
     }
 
-    private static object PrintObj;
     /// <summary>
     /// 打印
     /// </summary>
@@ -452,7 +451,7 @@ public partial class ProCode_Vip_VipInfo : BasePage
         model.rptParam = reportParms;
         model.dtdata = DataBindGridView(pageModel).ResultDt;
         Session["pintQryData"] = model;
-        PrintObj = model.dtdata.ToJson();
+        Session["ProCode_Vip_VipInfo.PrintObj"] = model.dtdata.ToJson();
 
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>Print();</script>", false);
         #endregion
@@ -637,10 +636,10 @@ public partial class ProCode_Vip_VipInfo : BasePage
         return dt;
     }
 
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Vip_VipInfo.PrintObj"];
     }
 
     #region 查询

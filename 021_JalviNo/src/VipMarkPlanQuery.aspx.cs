@@ -471,7 +471,7 @@ public partial class ProCode_Vip_VipMarkPlanQuery :BasePage
             myReport.rptParam = new[] { param1, param2, param3 };
             myReport.dtdata = _planMasterBll.GetList(pb, this.GetConditions()).ResultDt;
             Session["pintQryData"] = myReport;
-            PrintObj = myReport.dtdata.ToJson();
+            Session["ProCode_Vip_VipMarkPlanQuery.PrintObj"] = myReport.dtdata.ToJson();
 
             ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + printType + "&menuId=" + EncodeUrlValueForScript(menuId) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
         }
@@ -482,11 +482,10 @@ public partial class ProCode_Vip_VipMarkPlanQuery :BasePage
         return HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(value ?? string.Empty));
     }
 
-    private static Object PrintObj;
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static object  GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["ProCode_Vip_VipMarkPlanQuery.PrintObj"];
     }
 
     #endregion

@@ -1039,19 +1039,14 @@ namespace Web.SSReport
             vfrm.dtdata = gvStandard.DtSource;
             // The report data is passed to the print view through this session key.
             Session["pintQryData"] = vfrm;
-            PrintObj = vfrm.dtdata.ToJson();
+            Session["ProCode_Bas_StockageInput.PrintObj"] = vfrm.dtdata.ToJson();
             System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>Print()</script>", false);
 
         }
-        /// <summary>
-        /// PrintObj is static, so the last print data prepared by any user is what GetPrintObj
-        /// returns.
-        /// </summary>
-        static object PrintObj;
-        [System.Web.Services.WebMethod]
+        [System.Web.Services.WebMethod(EnableSession = true)]
         public static object GetPrintObj()
         {
-            return PrintObj;
+            return System.Web.HttpContext.Current.Session["ProCode_Bas_StockageInput.PrintObj"];
         }
 
         /// <summary>
@@ -1098,7 +1093,7 @@ namespace Web.SSReport
             vfrm.rptParam = rptParam;
             vfrm.dtdata = gvStandard.DtSource;
             Session["pintQryData"] = vfrm;
-            PrintObj = vfrm.dtdata.ToJson();
+            Session["ProCode_Bas_StockageInput.PrintObj"] = vfrm.dtdata.ToJson();
             System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>Print()</script>", false);
 
         }
