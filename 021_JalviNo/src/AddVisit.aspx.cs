@@ -274,7 +274,7 @@ public partial class ProCode_Visit_AddVisit : BasePage
         // Every tab whose grid has been bound adds its picks to the same dtSel, in the order tab
         // 1, 2, 3. The empty check after each tab sees the running total, so a later tab raises
         // the alert only when nothing has been chosen in any tab so far.
-        string Refreshid = Request.QueryString["Refreshid"].ToString();
+        string Refreshid = Request.QueryString["Refreshid"];
         DataTable dtSel = new DataTable();
         DataColumn col_card_id = new DataColumn();
         DataColumn col_card_no = new DataColumn();
