@@ -27,16 +27,18 @@ public partial class ProCode_Sms_AutoSendMessage : BasePage
     /// <param name="e"></param>
     protected void btnSave_Click(object sender, EventArgs e)
     {
-        string supcust_no = "";
-        string supcust_no1 = "";
-        string supcust_no2 = "";
-        string card_name = "";
-        string card_name1 = "";
-        string consumer_auto = "";
-        string sum_num1 = "";
+        DataTable dtSet = _mub.SelectMessSet();
+        string supcust_no = dtSet.Rows[0]["consumer_auto"].ToString();
+        string supcust_no1 = dtSet.Rows[0]["vip"].ToString();
+        string supcust_no2 = dtSet.Rows[0]["savecard_pay"].ToString();
+        string card_name = dtSet.Rows[0]["acc_num"].ToString();
+        string card_name1 = dtSet.Rows[0]["card_save"].ToString();
+        string consumer_auto = dtSet.Rows[0]["card_little"].ToString();
+        string sum_num1 = dtSet.Rows[0]["daysum"].ToString();
         string stime = "";
 
-        if (Convert.ToInt32(txtSendTime.Text) != 0)
+        int sendTime;
+        if (int.TryParse(txtSendTime.Text.Trim(), out sendTime) && sendTime != 0)
         {
 
             stime = txtSendTime.Text.Trim();
