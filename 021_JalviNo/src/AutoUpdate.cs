@@ -118,9 +118,10 @@ public class UpdateFile
     /// <returns>当前对象内存中的HashCode值</returns>
     public override int GetHashCode()
     {
-        // The hash stays per-instance while Equals compares values, so two equal entries can hash
-        // differently and hash-based lookups may not find a match.
-        return base.GetHashCode();
+        // The hash is built from Name and LastVer, the same fields Equals compares, so equal entries
+        // hash alike.
+        int hash = (Name == null) ? 0 : Name.GetHashCode();
+        return unchecked(hash * 31 + ((LastVer == null) ? 0 : LastVer.GetHashCode()));
     }
 
 
