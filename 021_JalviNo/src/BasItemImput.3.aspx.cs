@@ -316,13 +316,13 @@ public partial class ProCode_Bas_BasItemImput : BasePage
             DataRow[] dr = dt.Select(" item_no='default'");
             if (dr != null && dr.Length > 0)
             {
-                // A template class fills in only when the calling page passed no item_clsno. The
-                // same rule applies to brand and supplier below.
-                if (!string.IsNullOrEmpty(dr[0]["item_clsno"].ToString().Trim()) && string.IsNullOrEmpty(Request.QueryString["item_clsno"]))
+                // A template class fills in only when the calling page passed no item_clsno and no
+                // class through typeid 0. The same rule applies to brand and supplier below.
+                if (!string.IsNullOrEmpty(dr[0]["item_clsno"].ToString().Trim()) && string.IsNullOrEmpty(Request.QueryString["item_clsno"]) && Request.QueryString["typeid"] != "0")
                 {
                     txtItemCls.objNo.Text = dr[0]["item_clsno"].ToString().Trim();
                 }
-                if (!string.IsNullOrEmpty(dr[0]["item_brand"].ToString().Trim()) && string.IsNullOrEmpty(Request.QueryString["item_brand"]))
+                if (!string.IsNullOrEmpty(dr[0]["item_brand"].ToString().Trim()) && string.IsNullOrEmpty(Request.QueryString["item_brand"]) && Request.QueryString["typeid"] != "1")
                 {
                     txtBranch.objNo.Text = dr[0]["item_brand"].ToString().Trim();
                 }
@@ -365,7 +365,7 @@ public partial class ProCode_Bas_BasItemImput : BasePage
 
                 // The template supplier is used only when none came in the query string. Its
                 // contract type is then applied the same way as in NewToControl.
-                if (!string.IsNullOrEmpty(dr[0]["main_supcust"].ToString().Trim()) && string.IsNullOrEmpty(Request.QueryString["main_supcust"]))
+                if (!string.IsNullOrEmpty(dr[0]["main_supcust"].ToString().Trim()) && string.IsNullOrEmpty(Request.QueryString["main_supcust"]) && Request.QueryString["typeid"] != "2")
                 {
                     //供应商
                     txtSupNo.objNo.Text = dr[0]["main_supcust"].ToString().Trim();
