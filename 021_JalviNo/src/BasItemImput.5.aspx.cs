@@ -74,10 +74,10 @@ public partial class ProCode_Bas_BasItemImput : BasePage
 
         string strAutoItemNoSet = PubClass.GetSystemValue("bi_auto_itemno_set").Trim();
         // For joint-operation or rate-consignment suppliers, a zero rate only warns and does not
-        // stop the save. Convert.ToDecimal throws on text that is not a number.
+        // stop the save. Empty or non-numeric text counts as a zero rate.
         if (txtSupFlag.Text.Trim() == "联营" || txtSupFlag.Text.Trim() == "扣率代销")
         {
-            if (Convert.ToDecimal(txtCombRate.Text.Trim()) == 0)
+            if (SIString.TryDec(txtCombRate.Text.Trim(), 0) == 0)
             {
                 System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "popscript1",
                     "<script>alert('联营或扣率代销的商品,扣率等于0');</script>", false);
@@ -645,6 +645,40 @@ public partial class ProCode_Bas_BasItemImput : BasePage
                     Alert(string.Format("商品零售价不允许超过进价{0}倍！", times.ToString()), this.Page);
                     return;
                 }
+            }
+            #endregion
+
+            #region 20170613 增加商品保质期预警天数检查
+            // These expiry checks run before the item is inserted or updated, so a failure stops
+            // the save.
+            // Example: first 30, second 10, third 5 passes. First 30, second 10, third 10 fails on
+            // the third check.
+            if (model.second_remind > 0 || model.third_remind > 0)
+            {
+                if (model.first_remind < 0)
+                {
+                    Alert("请设置正确的日期数，到期预警提醒：一级>二级>三级！", this.Page);
+                    txtFirst_remind.Focus();
+                    return;
+                }
+                if (model.second_remind > 0)
+                {
+                    if (model.second_remind >= model.first_remind)
+                    {
+                        Alert("请设置正确的日期数，到期预警提醒：一级>二级>三级！", this.Page);
+                        txtSecond_remind.Focus();
+                        return;
+                    }
+                }
+                // When only third_remind is set, second_remind is 0, so any positive third value
+                // fails this check. Example: first 30, second 0, third 5 is rejected.
+                if (model.third_remind >= model.second_remind)
+                {
+                    Alert("请设置正确的日期数，到期预警提醒：一级>二级>三级！", this.Page);
+                    txtThird_remind.Focus();
+                    return;
+                }
+
             }
             #endregion
 
@@ -1310,39 +1344,6 @@ public partial class ProCode_Bas_BasItemImput : BasePage
             }
             #endregion
 
-            #region 20170613 增加商品保质期预警天数检查
-            // These expiry checks run after the item has already been inserted or updated. A
-            // failure here only shows an alert; the record stays saved with the bad values.
-            // Example: first 30, second 10, third 5 passes. First 30, second 10, third 10 fails on
-            // the third check.
-            if (model.second_remind > 0 || model.third_remind > 0)
-            {
-                if (model.first_remind < 0)
-                {
-                    Alert("请设置正确的日期数，到期预警提醒：一级>二级>三级！", this.Page);
-                    txtFirst_remind.Focus();
-                    return;
-                }
-                if (model.second_remind > 0)
-                {
-                    if (model.second_remind >= model.first_remind)
-                    {
-                        Alert("请设置正确的日期数，到期预警提醒：一级>二级>三级！", this.Page);
-                        txtSecond_remind.Focus();
-                        return;
-                    }
-                }
-                // When only third_remind is set, second_remind is 0, so any positive third value
-                // fails this check. Example: first 30, second 0, third 5 is rejected.
-                if (model.third_remind >= model.second_remind)
-                {
-                    Alert("请设置正确的日期数，到期预警提醒：一级>二级>三级！", this.Page);
-                    txtThird_remind.Focus();
-                    return;
-                }
-
-            }
-            #endregion
             #region 20160930
             //代销、促销、联营把折扣商品的子商品状态进行修改
 
