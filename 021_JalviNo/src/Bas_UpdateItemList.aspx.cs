@@ -26,7 +26,7 @@ public class ProCode_Bas_UpdateItemList : BasePage
     BDItemBrandBll _objItembrandBll = new BDItemBrandBll();
     SYSColumnsBll _objColumnBll = new SYSColumnsBll();
     CommReport objprint = new CommReport();
-    private static string strQurey = string.Empty;
+    private string strQurey = string.Empty;
     private static int index = 0;
     private bool isImport = false;
     private string importCardId = "";
@@ -59,6 +59,10 @@ public class ProCode_Bas_UpdateItemList : BasePage
 
     protected void Page_Load(object sender, System.EventArgs e)
     {
+        if (this.ViewState["strQurey"] != null)
+        {
+            strQurey = this.ViewState["strQurey"].ToString();
+        }
         // The hint text is grey and real input is black. The comparison is exact, so changing the
         // hint string here means changing it in btnQuery_Click and DataBindGridView too.
         if (this.txtItemNo.Text == "关键字可输入货号、品名、自编码、助记码、附加条码进行查询")
@@ -267,6 +271,7 @@ public class ProCode_Bas_UpdateItemList : BasePage
         {
             strQurey = "1";
         }
+        this.ViewState["strQurey"] = strQurey;
         this.gvOrderList.CurrentPageIndex = 0;
         index = 0;
         gvOrderList.DataTableBing();
@@ -357,7 +362,7 @@ public class ProCode_Bas_UpdateItemList : BasePage
         // The report data is handed to the popup through the session, so ReportShow.aspx must run
         // in the same session before another print overwrites this entry.
         Session["pintQryData"] = objprint;
-        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + ReportName + "&menuId=" + menuId + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + ReportName + "&menuId=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(menuId)) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
 
     }
 
@@ -573,6 +578,7 @@ public class ProCode_Bas_UpdateItemList : BasePage
         // An empty strQurey is neither "0" nor "1", so DataBindGridView sends an empty keyword
         // until the next query click sets it again.
         strQurey = string.Empty;
+        this.ViewState["strQurey"] = strQurey;
         // ChildNodes is a collection that is always created, so in practice this branch runs for
         // every node and the Parent branch is not reached.
         if (this.TVItemType.SelectedNode.ChildNodes != null)
