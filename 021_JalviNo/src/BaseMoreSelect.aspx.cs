@@ -85,7 +85,9 @@ public partial class CommonPage_BaseMoreSelect : BasePage
             this.gvList.DataTableBing();
 
             #region 将已经被选中的行选中
-            string val = CommonPage_BaseMoreSelect.getVal;
+            string val = "";
+            if (pageType == "Zone")
+                val = string.IsNullOrEmpty(Request.QueryString["id"]) ? "-100" : Request.QueryString["id"].Trim();
             //找到分割当前值的分割符
             string[] text = val.Split(new char[] { '|' });
             //声明一个变量为一行的数据ID
@@ -150,7 +152,7 @@ public partial class CommonPage_BaseMoreSelect : BasePage
         else if (pageType == "Zone")//区域
         {
             BDSupcustClsBll bll = new BDSupcustClsBll();
-            string deliveryID = CommonPage_BaseMoreSelect.getDeliveryID;
+            string deliveryID = string.IsNullOrEmpty(Request.QueryString["deliveryId"]) ? "%" : Request.QueryString["deliveryId"];
            // 页面类型 0/1/2 分别表示 生成/修补配送单/配送排单
             int operType = Convert.ToInt32(Request.QueryString["operType"]); 
             dt = bll.SelectTable2(this.txtQuery.Text.Trim(), deliveryID.Trim(), operType);
@@ -218,7 +220,7 @@ public partial class CommonPage_BaseMoreSelect : BasePage
                 {
                     dt = bllbusi.SelectBranch2(strText, "'1','3','8'");
                     DataTable dtNew = dt.Clone();
-                    DataRow[] drOpenedBranch = dt.Select(" IsClose='0' or IsClose='' or IsClose=null");
+                    DataRow[] drOpenedBranch = dt.Select(" isnull(IsClose,'0')='0' or IsClose=''");
                     foreach (DataRow drBranch in drOpenedBranch)
                     {
                         dtNew.ImportRow(drBranch);
