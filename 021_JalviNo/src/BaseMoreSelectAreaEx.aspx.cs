@@ -22,8 +22,8 @@ public class CommonPage_BaseMoreSelectAreaEx : BasePage
     protected HiddenField hidShowColorCol;
     #endregion
     #region 变量
-    public static string getVal = "";
-    public static string getDeliveryID = "";
+    public string getVal = "";
+    public string getDeliveryID = "";
     #endregion
     #region 页面加载
     /// <summary>
@@ -143,6 +143,8 @@ public class CommonPage_BaseMoreSelectAreaEx : BasePage
         {
             BDSupcustClsBll ib = new BDSupcustClsBll();
             int intoper = Convert.ToInt32(Request.QueryString["operType"]);
+            if (string.IsNullOrEmpty(getDeliveryID))
+                getDeliveryID = string.IsNullOrEmpty(Request.QueryString["deliveryId"]) ? "%" : Request.QueryString["deliveryId"];
             dt = ib.SelectTable2(txtQuery.Text.Trim(),getDeliveryID.Trim(),intoper);
             dt.Columns["supcust_clsno"].ColumnName = "code_id";
             dt.Columns["supcust_clsname"].ColumnName = "code_name";
@@ -190,7 +192,7 @@ public class CommonPage_BaseMoreSelectAreaEx : BasePage
             {
                 dt = bibll.SelectBranch2(strkeyWord, "'1','3','8'");
                 DataTable tmp = dt.Clone();
-                DataRow[] drsTmp = dt.Select(" IsClose='0' or IsClose='' or IsClose=null");
+                DataRow[] drsTmp = dt.Select(" IsClose='0' or IsClose='' or IsClose is null");
                 foreach (DataRow dr in drsTmp)
                 {
                     tmp.ImportRow(dr);
@@ -207,7 +209,7 @@ public class CommonPage_BaseMoreSelectAreaEx : BasePage
                 }
                 dt = bibll.SelectBranch2(strkeyWord, inStoreCond);
                 DataTable tmp = dt.Clone();
-                DataRow[] drsTmp = dt.Select(" IsClose='0' or IsClose='' or IsClose=null");
+                DataRow[] drsTmp = dt.Select(" IsClose='0' or IsClose='' or IsClose is null");
                 foreach (DataRow dr in drsTmp)
                 {
                     tmp.ImportRow(dr);
