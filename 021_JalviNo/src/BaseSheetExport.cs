@@ -155,7 +155,7 @@ public class BaseSheetExport : System.Web.UI.Page
             // Exactly five print-setting rows are expected: row 0 holds the title, row 1 controls
             // the uppercase total, and rows 2 to 4 hold the three footer captions. Any other count
             // yields empty strings for all four parameters.
-            if (dtPrn.Rows.Count == 5)
+            if (dtPrn != null && dtPrn.Rows.Count == 5)
             {
                 int totalParamCount = parms.Length;
                 ReportParameter[] newParams = new ReportParameter[parms.Length + 4];
@@ -294,9 +294,9 @@ public class BaseSheetExport : System.Web.UI.Page
                     {
 
                         // For reports whose first two letters are PB, HB or RC the total is read
-                        // from the first data row instead of the column's summed value, so those
-                        // reports need at least one row.
-                        if ("PB/HB/RC".Contains(ReportName.Substring(0, 2).ToUpper()))
+                        // from the first data row instead of the column's summed value, when
+                        // there is at least one row.
+                        if ("PB/HB/RC".Contains(ReportName.Substring(0, 2).ToUpper()) && _printModel.dtdata.Rows.Count > 0)
                         {
                             _totalValue = SIString.TryDec(_printModel.dtdata.Rows[0][df1.ColName.Trim()]);
                         }
