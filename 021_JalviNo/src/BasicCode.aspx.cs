@@ -602,7 +602,7 @@ public partial class ProCode_Bas_BasicCode : BasePage
         objprint.rptParam = rptParams;
         objprint.dtdata = GetAllCode(pageModelp).ResultDt;
         Session["pintQryData"] = objprint;
-        PrintObj = objprint.dtdata.ToJson();
+        Session["BasicCodePrintObj"] = objprint.dtdata.ToJson();
         #endregion
 
         #region 打印弹出窗体
@@ -610,10 +610,10 @@ public partial class ProCode_Bas_BasicCode : BasePage
         #endregion
     }
 
-    [System.Web.Services.WebMethod] //标识为WebMethod方法
+    [System.Web.Services.WebMethod(EnableSession = true)] //标识为WebMethod方法
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["BasicCodePrintObj"];
     }
 
     #endregion
