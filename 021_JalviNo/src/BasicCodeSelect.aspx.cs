@@ -140,7 +140,8 @@ public class CommonPage_BasicCodeSelect : BasePage
             btnInsert.Visible = true;
             chkInsert.Enabled = true;
             txtCodeID.Enabled = true;
-            lbItemCls.Text = TVItemType.SelectedNode.Text;
+            if (TVItemType.SelectedNode != null)
+                lbItemCls.Text = TVItemType.SelectedNode.Text;
             foreach (TreeNode pnode in TVItemType.Nodes[0].ChildNodes)
             {
                 if (pnode.Value == basicCodeType)
@@ -358,7 +359,7 @@ public class CommonPage_BasicCodeSelect : BasePage
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
             UCType uc = (UCType)Enum.Parse(typeof(UCType), txtUCType.Text.Trim(), false);
-            string cid = TVItemType.SelectedNode.Value.Trim();
+            string cid = TVItemType.SelectedNode != null ? TVItemType.SelectedNode.Value.Trim() : "";
             string strJs = " ";
             strJs += " if('" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "'!='') ";
             strJs += " {";
@@ -382,7 +383,7 @@ public class CommonPage_BasicCodeSelect : BasePage
                 strJs += "   try{Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtName"]) + "').value='" + e.Row.Cells[2].Text.Trim() + "';Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtName"]) + "').focus();}catch(e){}";
             }
 
-            if (Request.QueryString["HidButtonID"].ToString().Trim() != "")
+            if (Request.QueryString["HidButtonID"] != null && Request.QueryString["HidButtonID"].ToString().Trim() != "")
             {
                 strJs = strJs + " try{ Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click();}catch(e){}";
             }
