@@ -28,13 +28,14 @@ public partial class ProCode_CL_BeauticianInfoEdit : BasePage
 
     /// <summary>
     /// Add or edit mode is read from the query string on every request, postbacks included. A
-    /// missing beauticianNo means add mode. Controls are filled only on the first GET so posted
+    /// missing beauticianNo means add mode, until a record added on this page has been saved
+    /// without continuous entry. Controls are filled only on the first GET so posted
     /// input is not overwritten.
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
         string beauticianNo = Request["beauticianNo"];
-        _isAdd         = string.IsNullOrWhiteSpace(beauticianNo);
+        _isAdd         = string.IsNullOrWhiteSpace(beauticianNo) && ViewState["SavedAsEdit"] == null;
         _refreshId     = Request["refreshid"];
 
         if (!IsPostBack)
@@ -79,6 +80,7 @@ public partial class ProCode_CL_BeauticianInfoEdit : BasePage
         txtBeauticianNo.Enabled = false;
         chkContinue.Enabled     = false;
         _isAdd = false;
+        ViewState["SavedAsEdit"] = true;
     }
 
     protected void btnClose_Click(object sender, EventArgs e)
