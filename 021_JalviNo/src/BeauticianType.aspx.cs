@@ -52,6 +52,7 @@ public partial class ProCode_CL_BeauticianType : BasePage
         txtTypeNO.Focus();
         txtTypeName.Text        = string.Empty;
         lbInfo.Text             = string.Empty;
+        hfCurrentTypeNo.Value   = string.Empty;
         chkInsert.Checked       = chkInsert.Enabled = true;
         RegisterJs2("clsInsertopenDiv", "openDiv('" + pnlInsert.ClientID + "');", this.Page);
     }
