@@ -578,13 +578,13 @@ public partial class ProCode_Bas_BranchArea : BasePage
         report.rptParam = para;
         report.dtdata = this.FabricDataBind(pModel).ResultDt;//打印数据
 
-        PrintObj = report.dtdata.ToJson();
+        Session["BranchArea_PrintObj"] = report.dtdata.ToJson();
         ScriptManager.RegisterStartupScript(this.Page, Page.GetType(), "onrptprint", "<script>Print();</script>", false);
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["BranchArea_PrintObj"];
     }
 }
