@@ -199,7 +199,7 @@ public partial class ProCode_Bas_BranchCostType : BasePage
         }
         else
         {
-            string _TypeID = txtCodeID.Text;
+            string _TypeID = hidClsNo.Text;
             string _TypeName = txtCodeName.Text;
             string _Memo = this.txtMemo.Text;
             t_bd_base_code model = new t_bd_base_code();
