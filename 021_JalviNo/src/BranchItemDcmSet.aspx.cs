@@ -76,11 +76,14 @@ public partial class ProCode_Dcm_BranchItemDcmSet : BasePage
     }
     #endregion //
     /// <summary>
-    /// These are static, so one value is shared by every user and request of this page in the
-    /// application, not kept per session.
+    /// The search state is kept in this page's view state, so each user's page keeps its own value.
     /// </summary>
-    private static string strQurey = string.Empty;
-    private static int index = 0;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
+    private int index = 0;
 
     /// <summary>
     /// 页载入
@@ -394,6 +397,10 @@ public partial class ProCode_Dcm_BranchItemDcmSet : BasePage
                 int nColItemName = gvVipInfoList.GetColIndex("item_name");
 
                 string strItemName = e.Row.Cells[nColItemName].Text.Trim();
+                strCardID = EncodeJsParam(strCardID);
+                strCardName = EncodeJsParam(HttpUtility.HtmlDecode(strCardName));
+                strItemNo = EncodeJsParam(strItemNo);
+                strItemName = EncodeJsParam(HttpUtility.HtmlDecode(strItemName));
 
                 string param = string.Format("&branch_no={0}&branch_name={1}&item_no={2}&item_name={3}", strCardID, strCardName, strItemNo, strItemName);
                 string url = string.Format(Url, this.MenuID, Convert.ToInt16(SheetState.Modify), param, gvVipInfoList.RowCount);
@@ -423,6 +430,10 @@ public partial class ProCode_Dcm_BranchItemDcmSet : BasePage
 
             }
         }
+    }
+    private static string EncodeJsParam(string value)
+    {
+        return HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(value ?? string.Empty));
     }
     //打印按钮
     protected void btnPrint_Click(object sender, EventArgs e)
@@ -649,15 +660,19 @@ public partial class ProCode_Dcm_BranchItemDcmSet : BasePage
                 {
                     HSSFWorkbook xssfworkbook = new HSSFWorkbook(excelfile);
                     ISheet sheet = xssfworkbook.GetSheetAt(0);
-                    // Every row from FirstRowNum is read, header included. A blank row makes
-                    // GetRow return null and the NullReferenceException ends the whole import
-                    // through the outer catch.
+                    // Every row from FirstRowNum is read, header included. Blank rows are
+                    // skipped and empty cells read as empty text.
                     for (int j = sheet.FirstRowNum; j <= sheet.LastRowNum; j++)//行号
                     {
+                        IRow row = sheet.GetRow(j);
+                        if (row == null)
+                        {
+                            continue;
+                        }
                         structImportData it = new structImportData();
-                        it.item_no = sheet.GetRow(j).GetCell(0).ToString();
-                        it.dpfm_type = sheet.GetRow(j).GetCell(1).ToString() == "按比率" ? "0" : "1";
-                        it.item_rate = sheet.GetRow(j).GetCell(2).ToString().TryDec();
+                        it.item_no = Convert.ToString(row.GetCell(0));
+                        it.dpfm_type = Convert.ToString(row.GetCell(1)) == "按比率" ? "0" : "1";
+                        it.item_rate = Convert.ToString(row.GetCell(2)).TryDec();
                         lstData.Add(it);
 
 
@@ -675,10 +690,15 @@ public partial class ProCode_Dcm_BranchItemDcmSet : BasePage
                     // rate.
                     for (int j = sheet.FirstRowNum; j <= sheet.LastRowNum; j++)//行号
                     {
+                        IRow row = sheet.GetRow(j);
+                        if (row == null)
+                        {
+                            continue;
+                        }
                         structImportData it = new structImportData();
-                        it.item_no = sheet.GetRow(j).GetCell(0).ToString();
-                        it.dpfm_type = sheet.GetRow(j).GetCell(1).ToString() == "按比率" ? "0" : "1";
-                        it.item_rate = sheet.GetRow(j).GetCell(2).ToString().TryDec();
+                        it.item_no = Convert.ToString(row.GetCell(0));
+                        it.dpfm_type = Convert.ToString(row.GetCell(1)) == "按比率" ? "0" : "1";
+                        it.item_rate = Convert.ToString(row.GetCell(2)).TryDec();
                         lstData.Add(it);
 
 
