@@ -93,7 +93,11 @@ public partial class ProCode_Bas_BranchItemPriceSet : BasePage
         }
     }
 
-    static string strQurey = string.Empty;
+    string strQurey
+    {
+        get { return this.ViewState["strQurey"] == null ? string.Empty : this.ViewState["strQurey"].ToString(); }
+        set { this.ViewState["strQurey"] = value; }
+    }
     /// <summary>
     /// 页面装入
     /// </summary>

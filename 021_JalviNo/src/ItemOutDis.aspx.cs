@@ -1348,6 +1348,10 @@ public partial class ProCode_Bas_ItemOutDis : BasePage
     }
 
 
-    private static string strQurey = string.Empty;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     private List<string> lstImportItemNos = new List<string>();
 }

@@ -24,11 +24,11 @@ public partial class ProCode_Bas_ItemTaxNo : BasePage
     private BDItemInfoBll _objItemInfoBll = new BDItemInfoBll();
     private BDBaseCodeBll _objBasecode = new BDBaseCodeBll();
     //添加查询条件参数
-    private static string strQurey = string.Empty;
-    /// <summary>
-    /// Shared across all requests and users because it is static, so one user's query mode can leak
-    /// into another's grid.
-    /// </summary>
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     private static int index = 0;
     CommReport objprint = new CommReport();
     /// <summary>
@@ -147,7 +147,7 @@ public partial class ProCode_Bas_ItemTaxNo : BasePage
         if (this.txtItemNo.Text == "关键字可输入货号进行查询" || this.txtItemNo.Text.Trim() == "")
         {
             txtItemNo.Text = "";
-            // The static query mode is set: "0" means list everything, "1" means filter by the
+            // The query mode is set: "0" means list everything, "1" means filter by the
             // textbox.
             strQurey = "0";
         }

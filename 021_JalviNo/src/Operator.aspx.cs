@@ -37,7 +37,11 @@ public partial class ProCode_Adm_Operator : BasePage
     /// <summary>
     /// 是否查询。
     /// </summary>
-    static string strQurey = string.Empty;
+    string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     /// <summary>
     /// 查看页数。   
     /// </summary>

@@ -27,11 +27,15 @@ public partial class ProCode_Bas_ItemPlace : BasePage
     CommReport objprint = new CommReport();
 
     /// <summary>
-    /// These statics are shared by every user and request in the application domain. One user's
-    /// search mode, selected branch, page index or print data can therefore be replaced by another
-    /// user's request between postbacks.
+    /// The search mode is kept in this page's view state. The statics below are shared by every
+    /// user and request in the application domain, so one user's selected branch or page index can
+    /// be replaced by another user's request between postbacks.
     /// </summary>
-    private static string strQurey = string.Empty;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     private static string branchNo = "";
     private static int index = 0;
 

@@ -48,7 +48,11 @@ public class ProCode_Bas_StoreInfo : BasePage
         return HttpContext.Current.Session["ProCode_Bas_StoreInfo.PrintObj"];
     }
 
-    private static string strQurey = string.Empty;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
 
     private static string branchNo = "";
 

@@ -16,7 +16,11 @@ using EVMETOR.ISHOP4.MODEL;
 
 public partial class ProCode_Vip_JCPlan : BasePage
 {
-    static string strQurey = string.Empty;
+    string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     BDBranchInfoBll _bif = new BDBranchInfoBll();
     BDBaseCodeBll _baseCodeBll = new BDBaseCodeBll();
     static string server_id = "";

@@ -16,7 +16,11 @@ using System.Collections.Generic;
 
 public partial class ProCode_Vip_VipInfo : BasePage
 {
-    static string strQurey = string.Empty;
+    string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     static int index = 0;
     private RMVipTypeBll _objVipTypeBll = new RMVipTypeBll();
     private RMVipInfoBll _objVipInfoBll = new RMVipInfoBll();

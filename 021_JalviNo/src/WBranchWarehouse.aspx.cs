@@ -12,7 +12,11 @@ using EVMETOR.WebControl;
 public class ProCode_Weixin_WBranchWarehouse : BasePage
 {
     EVMETOR.ISHOP4.BLL.t_bd_branch_info_weixin _bif = new EVMETOR.ISHOP4.BLL.t_bd_branch_info_weixin();
-    static string strQurey = string.Empty;
+    string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     CommReport objprint = new CommReport();
     SYSColumnsBll _objColumnBll = new SYSColumnsBll();
 

@@ -706,7 +706,11 @@ public partial class ProCode_Weixin_WItemInfo : BasePage
 
     }
 
-    private static string strQurey = string.Empty;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     private static int index = 0;
 
     protected void btnGroup_Click(object sender, EventArgs e)

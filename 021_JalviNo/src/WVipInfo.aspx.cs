@@ -22,10 +22,14 @@ public partial class ProCode_Weixin_WVipInfo : BasePage
 
 
     /// <summary>
-    /// These fields are static and shared by all users and requests of the application, not kept
-    /// per page.
+    /// The search mode is kept in this page's view state; the fields below it are static and shared
+    /// by all users and requests of the application, not kept per page.
     /// </summary>
-    private static string strQurey = string.Empty;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     private static string branchNo = "";
     private static int index = 0;
     #region Page_Load

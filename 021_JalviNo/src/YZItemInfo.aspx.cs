@@ -22,7 +22,11 @@ public partial class ProCode_Weixin_YZItemInfo : BasePage
 
     private EVMETOR.ISHOP4.BLL.SYSColumnsBll _objColumnBll = new EVMETOR.ISHOP4.BLL.SYSColumnsBll();
 
-    private static string strQurey = string.Empty;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     private static int index = 0;
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -24,7 +24,11 @@ public partial class ProCode_Weixin_YZItemInfoNew : BasePage
 
     private BDItemClsBll _objItemClsBll = new BDItemClsBll();
     private SYSColumnsBll _objColumnBll = new SYSColumnsBll();
-    private static string strQurey = string.Empty;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     private static int index = 0;
 
     #region 系统事件.

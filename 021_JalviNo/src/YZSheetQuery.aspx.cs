@@ -374,7 +374,11 @@ public partial class ProCode_Weixin_YZSheetQuery : BasePage
 
     private CommReport objprint = new CommReport();
     SYSColumnsBll _objColumnBll = new SYSColumnsBll();
-    private static string strQurey = string.Empty;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     private static string branchNo = "";
     private static int index = 0;
 }
