@@ -15,8 +15,16 @@ public partial class ProCode_Bas_BranchWarehouseDetail : BasePage
     BDBranchInfoBll _bif = new BDBranchInfoBll();
     BDBranchAreaBll _bab = new BDBranchAreaBll();
 
-    private static string strTitle;
-    public static string Refreshid = "noRefreshid";
+    private string strTitle
+    {
+        get { return Convert.ToString(ViewState["strTitle"] ?? ""); }
+        set { ViewState["strTitle"] = value; }
+    }
+    public string Refreshid
+    {
+        get { return Convert.ToString(ViewState["Refreshid"] ?? "noRefreshid"); }
+        set { ViewState["Refreshid"] = value; }
+    }
     public string _branch_header = "";
     public bool _blWareHouse;
 
@@ -36,12 +44,12 @@ public partial class ProCode_Bas_BranchWarehouseDetail : BasePage
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        _sav_chain_flag = PubClass.GetSystemValue("sav_chain_flag").Trim().Equals("1");
         if (!IsPostBack)
         {
             isJmPrice = PubClass.GetSystemValue("jm_add_cost_price").Trim().Equals("1");
             _blWareHouse = PubClass.GetSystemValue("systrialwarehouse").Trim().Equals("1");
             TradeVerions = PubClass.GetSystemValue("TradeVersions").Trim();
-            _sav_chain_flag = PubClass.GetSystemValue("sav_chain_flag").Trim().Equals("1");
 
             btnSave.Attributes.Add("onkeydown", "if(event.keyCode==13){$('#" + btnSave.ClientID + "').click();}");
             if (Request.QueryString["Refreshid"] != null)
