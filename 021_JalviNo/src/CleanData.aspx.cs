@@ -27,7 +27,7 @@ public partial class ProCode_Adm_CleanData : BasePage
     /// </summary>
     protected void txtDate1_TextChanged(object sender, EventArgs e)
     {
-        txtDates1.Value = DateTime.Now.AddDays(-Convert.ToDouble(txtDate1.Text)).ToString("yyyy-MM-dd");
+        txtDates1.Value = DateTime.Now.AddDays(-SIString.TryDou(txtDate1.Text, 0d)).ToString("yyyy-MM-dd");
         // The counts and sizes are recalculated for the new cutoff so the row always reflects the
         // date shown next to it.
         DataSpace ds = _objCleanDataBll.GetPostFlowInfo(txtDates1.Value);
@@ -45,7 +45,7 @@ public partial class ProCode_Adm_CleanData : BasePage
     /// </summary>
     protected void txtDate2_TextChanged(object sender, EventArgs e)
     {
-        txtDates2.Value = DateTime.Now.AddDays(-Convert.ToDouble(txtDate2.Text)).ToString("yyyy-MM-dd");
+        txtDates2.Value = DateTime.Now.AddDays(-SIString.TryDou(txtDate2.Text, 0d)).ToString("yyyy-MM-dd");
         DataSpace ds = _objCleanDataBll.GetPosLogInfo(txtDates2.Value);
         txtNum2.Text = ds.DeleteRow.ToString();
         txtTotalNum2.Text = ds.TotalRow.ToString();
@@ -59,7 +59,7 @@ public partial class ProCode_Adm_CleanData : BasePage
     /// </summary>
     protected void txtDate8_TextChanged(object sender, EventArgs e)
     {
-        txtDates8.Value = DateTime.Now.AddDays(-Convert.ToDouble(txtDate8.Text)).ToString("yyyy-MM-dd");
+        txtDates8.Value = DateTime.Now.AddDays(-SIString.TryDou(txtDate8.Text, 0d)).ToString("yyyy-MM-dd");
         DataSpace ds = _objCleanDataBll.GetExportFilesInfo(txtDates8.Value);
         txtNum8.Text = ds.DeleteRow.ToString();
         txtTotalNum8.Text = ds.TotalRow.ToString();
@@ -73,7 +73,7 @@ public partial class ProCode_Adm_CleanData : BasePage
     /// </summary>
     protected void txtDate9_TextChanged(object sender, EventArgs e)
     {
-        txtDates9.Value = DateTime.Now.AddDays(-Convert.ToDouble(txtDate9.Text)).ToString("yyyy-MM-dd");
+        txtDates9.Value = DateTime.Now.AddDays(-SIString.TryDou(txtDate9.Text, 0d)).ToString("yyyy-MM-dd");
         DataSpace ds = _objCleanDataBll.GetCmDataInfo(txtDates9.Value);
         txtNum9.Text = ds.DeleteRow.ToString();
         txtTotalNum9.Text = ds.TotalRow.ToString();
@@ -89,7 +89,7 @@ public partial class ProCode_Adm_CleanData : BasePage
     /// </summary>
     protected void txtDate3_TextChanged(object sender, EventArgs e)
     {
-        txtDates3.Value = DateTime.Now.AddDays(-Convert.ToDouble(txtDate3.Text)).ToString("yyyy-MM-dd");
+        txtDates3.Value = DateTime.Now.AddDays(-SIString.TryDou(txtDate3.Text, 0d)).ToString("yyyy-MM-dd");
         DataSpace ds = _objCleanDataBll.GetImFlowInfo(txtDates3.Value);
         txtNum3.Text = ds.DeleteRow.ToString();
         txtTotalNum3.Text = ds.TotalRow.ToString();
@@ -102,7 +102,7 @@ public partial class ProCode_Adm_CleanData : BasePage
     /// </summary>
     protected void txtDate5_TextChanged(object sender, EventArgs e)
     {
-        txtDates5.Value = DateTime.Now.AddDays(-Convert.ToDouble(txtDate5.Text)).ToString("yyyy-MM-dd");
+        txtDates5.Value = DateTime.Now.AddDays(-SIString.TryDou(txtDate5.Text, 0d)).ToString("yyyy-MM-dd");
         DataSpace ds = _objCleanDataBll.GetSysOperLogInfo(txtDates5.Value);
         txtNum5.Text = ds.DeleteRow.ToString();
         txtTotalNum5.Text = ds.TotalRow.ToString();
@@ -116,7 +116,7 @@ public partial class ProCode_Adm_CleanData : BasePage
     /// </summary>
     protected void txtDate6_TextChanged(object sender, EventArgs e)
     {
-        txtDates6.Value = DateTime.Now.AddDays(-Convert.ToDouble(txtDate6.Text)).ToString("yyyy-MM-dd");
+        txtDates6.Value = DateTime.Now.AddDays(-SIString.TryDou(txtDate6.Text, 0d)).ToString("yyyy-MM-dd");
         DataSpace ds = _objCleanDataBll.GetSheetDataInfo(txtDates6.Value);
         txtNum6.Text = ds.DeleteRow.ToString();
         txtTotalNum6.Text = ds.TotalRow.ToString();
@@ -129,7 +129,7 @@ public partial class ProCode_Adm_CleanData : BasePage
     /// </summary>
     protected void txtDate7_TextChanged(object sender, EventArgs e)
     {
-        txtDates7.Value = DateTime.Now.AddDays(-Convert.ToDouble(txtDate7.Text)).ToString("yyyy-MM-dd");
+        txtDates7.Value = DateTime.Now.AddDays(-SIString.TryDou(txtDate7.Text, 0d)).ToString("yyyy-MM-dd");
         DataSpace ds = _objCleanDataBll.GetAccountDataInfo(txtDates7.Value);
         txtNum7.Text = ds.DeleteRow.ToString();
         txtTotalNum7.Text = ds.TotalRow.ToString();
