@@ -605,7 +605,7 @@ public partial class CommonPage_ColumnSet : BasePage
         sValue = sValue + "1$报表名称$" + this.txtPrintName.Text.Trim() + "$" + t_id;
         if (trOther.Visible == true)
         {
-            sValue = sValue + "1$报表名称$" + this.txtPrintName.Text.Trim() + "$" + t_id;
+            sValue = "1$报表名称$" + this.txtPrintName.Text.Trim() + "$" + t_id;
             sValue = sValue + "#" + (chkSummary.Checked == true ? "1" : "0") + "$大写金额栏$大写金额栏$" + t_id;
             sValue = sValue + "#" + (chkFooter1.Checked == true ? "1" : "0") + "$页脚1$" + this.txtFooter1.Text.Trim() + "$" + t_id;
             sValue = sValue + "#" + (chkFooter2.Checked == true ? "1" : "0") + "$页脚2$" + this.txtFooter2.Text.Trim() + "$" + t_id;
