@@ -138,7 +138,7 @@ public static class ColumnsSetting
         string strOrder = string.Empty;
         if (table == null)
         {
-            return;
+            isCreateColumn = true;
         }
         if (!isCreateColumn)
         {
