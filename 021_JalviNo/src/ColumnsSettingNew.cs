@@ -481,6 +481,7 @@ public static class ColumnsSettingNew
             model.col_id = cId;
             model.col_visible = cVisible;
             model.col_defvisible = cVisible;
+            model.prt_visible = cVisible;
 
             model.col_name = cName;
             model.col_defname = cName;
