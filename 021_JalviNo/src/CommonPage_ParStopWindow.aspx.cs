@@ -297,7 +297,7 @@ public partial class CommonPage_ParStopWindow : BasePage
                 this.GridView_Bind();
             }
           
-            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "", "<script> SaveCallback('" + resultValue + "','" + errmsg + "');</script>", false);
+            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "", "<script> SaveCallback('" + resultValue + "','" + System.Web.HttpUtility.JavaScriptStringEncode(errmsg) + "');</script>", false);
         }
         else
         {
