@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Web;
+using System.Text.RegularExpressions;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -181,8 +182,13 @@ public partial class CommonPage_PayWaySelect : BasePage
                 e.Row.Attributes.Add("onclick", sClientScript);
             }
 
+            string callbackScript = string.Empty;
+            if (Regex.IsMatch(hidCallback.Value, @"^[A-Za-z_$][\w$]*$") && Regex.IsMatch(hidCallbackArgs.Value, @"^[\w\s,.'""-]*$"))
+            {
+                callbackScript = "if (typeof " + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);";
+            }
             e.Row.Attributes.Add("onclick", "try{var returnVal='" + e.Row.Cells[1].Text.Trim().Replace("&nbsp;", "") + "';"
-                + "if (typeof " + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);"
+                + callbackScript
                 + "if(trim(returnVal)!='')parent.close();}catch(e){}");
         }
     }
