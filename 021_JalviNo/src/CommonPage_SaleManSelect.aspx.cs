@@ -3,6 +3,7 @@ using System.Data;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
+using System.Text.RegularExpressions;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.WebControl;
 using EVMETOR.ISHOP4.COMMON;
@@ -85,8 +86,15 @@ public partial class CommonPage_SaleManSelect : BasePage
                 e.Row.Attributes.Add("onclick", sClientScript);
             }
 
+            string strCallback = hidCallback.Value;
+            string strCallbackArgs = hidCallbackArgs.Value;
+            if (!Regex.IsMatch(strCallback, @"^[A-Za-z_$][\w$]*$") || !Regex.IsMatch(strCallbackArgs, @"^[\w\s,.'""\-]*$"))
+            {
+                strCallback = "undefined";
+                strCallbackArgs = "null";
+            }
             e.Row.Attributes.Add("onclick", "try{var returnVal='" + e.Row.Cells[1].Text.Trim().Replace("&nbsp;", "") + "';"
-                + "if (typeof " + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);"
+                + "if (typeof " + strCallback + " === 'function') Doc.parentModalDialog()." + strCallback + "(" + strCallbackArgs + ",returnVal);"
                 + "if(trim(returnVal)!='')parent.close();}catch(e){}");
         }
     }
