@@ -153,7 +153,7 @@ public partial class CommonPage_SpyPay : BasePage
                     logPay(_flowNo, str);
                     str = string.Format("聚合PAY支付已完成！");
                     this.lblTips.Text = str;
-                    string returnstr = string.Format("{0}&{1}&{2}", 1, _flowNo, frt.out_trade_no);
+                    string returnstr = HttpUtility.JavaScriptStringEncode(string.Format("{0}&{1}&{2}", 1, _flowNo, frt.out_trade_no));
                     Session["payWay"] = null;
                     if (_isBatch == "1")
                     {
@@ -182,7 +182,7 @@ public partial class CommonPage_SpyPay : BasePage
                     str = string.Format("支付失败，[{0}]！", frt.msg);
                     logPay(_flowNo, str);
                     msg = "支付失败，失败原因:" + frt.msg;
-                    string returnstr = string.Format("{0}&{1}", 0, msg);
+                    string returnstr = HttpUtility.JavaScriptStringEncode(string.Format("{0}&{1}", 0, msg));
                     if (_isBatch == "1")
                     {
                         RegisterJs2("clo", @"retToParentBatch('" + returnstr + "');", this.Page);
@@ -202,7 +202,7 @@ public partial class CommonPage_SpyPay : BasePage
             var str = string.Format("启动支付异常：[{0}]", ex.Message);
             logPay(_flowNo, str);
             msg = "付款异常：" + ex.Message;
-            string returnstr = string.Format("{0}&{1}", 0, msg);
+            string returnstr = HttpUtility.JavaScriptStringEncode(string.Format("{0}&{1}", 0, msg));
             if (_isBatch == "1")
             {
                 RegisterJs2("clo", @"retToParentBatch('" + returnstr + "');", this.Page);
@@ -222,6 +222,7 @@ public partial class CommonPage_SpyPay : BasePage
             var str = string.Format("Session丢失");
             logPay(_flowNo, str);
             timmer1.Enabled = false;
+            return;
         }
         string payWay = (string)Session["payWay"];//交易类型
         string outTrade_No = (string)Session["out_trade_no"];//订单号
