@@ -251,7 +251,7 @@ public partial class CommonPage_SupcustSelect : BasePage
                 e.Row.Attributes.Add("onclick",
                        "try{var returnVal='" + e.Row.Cells[1].Text.Trim().Replace("&nbsp;", "") + "';" +
 
-                       @"if (typeof " + this.hidCallback.Value + @" === 'function') Doc.parentModalDialog()." + this.hidCallback.Value + "(" + this.hidCallbackArgs.Value + @",returnVal);" +
+                       @"if (typeof Doc.parentModalDialog()[" + HttpUtility.JavaScriptStringEncode(this.hidCallback.Value, true) + @"] === 'function') Doc.parentModalDialog()[" + HttpUtility.JavaScriptStringEncode(this.hidCallback.Value, true) + "](" + (this.hidCallbackArgs.Value.Trim() != "" && System.Text.RegularExpressions.Regex.IsMatch(this.hidCallbackArgs.Value, @"^[\w\s,.'""-]*$") ? this.hidCallbackArgs.Value : "null") + @",returnVal);" +
                        "if(trim(returnVal)!='')parent.close();}catch(e){}");
             }
             else
@@ -278,7 +278,7 @@ public partial class CommonPage_SupcustSelect : BasePage
                 }
 
                 string pageType;
-                if (Request.QueryString["HidButtonID"].ToString().Trim() != "")
+                if ((Request.QueryString["HidButtonID"] ?? "").Trim() != "")
                 {
                     pageType = txtPageName.Text.ToString().Trim();
                     var tempPageList = new List<string>() { "BasItem", "SupplierByItemApp" };
