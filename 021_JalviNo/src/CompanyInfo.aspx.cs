@@ -212,13 +212,13 @@ public partial class ProCode_Adm_CompanyInfo : BasePage
         string loginlog = PubClass.GetSystemValue("SysLoginPageLogo", "");
         if (loginlog != "")
         {
-            RegisterJs2("1", "document.getElementById('imgUpPic1').src = '" + loginlog.Replace("~", "../..") + "';", this.Page);
+            RegisterJs2("1", "document.getElementById('imgUpPic1').src = '" + HttpUtility.JavaScriptStringEncode(loginlog.Replace("~", "../..")) + "';", this.Page);
         }
 
         string pagelog = PubClass.GetSystemValue("SysMainPageLogo", "");
         if (pagelog != "")
         {
-            RegisterJs2("2", "document.getElementById('imgUpPic2').src = '" + pagelog.Replace("~", "../..") + "';", this.Page);
+            RegisterJs2("2", "document.getElementById('imgUpPic2').src = '" + HttpUtility.JavaScriptStringEncode(pagelog.Replace("~", "../..")) + "';", this.Page);
         }
 
 
