@@ -62,6 +62,13 @@ public partial class ProCode_Adm_CompanyLogoUpFile : BasePage
                             Alert("上传文件大小不能超过50M，请重新选择！", this.Page);
                             return;
                         }
+                        string ext = Path.GetExtension(fileName.TrimEnd('.', ' ')).ToUpper();
+                        List<string> deniedFiles = new List<string>() { ".ASPX", ".ASP", ".ASHX", ".ASMX", ".ASCX", ".ASAX", ".AXD", ".SVC", ".CSHTML", ".VBHTML", ".MASTER", ".CER", ".SOAP", ".REM", ".SHTML", ".SHTM", ".STM", ".PHP", ".JSP", ".CS", ".VB", ".HTA", ".HTM", ".HTML", ".SVG", ".XAMLX", ".XOML", ".RULES" };
+                        if (deniedFiles.Contains(ext) || fileName.TrimEnd('.', ' ').ToUpper() == "WEB.CONFIG")
+                        {
+                            Alert("不允许上传该类型的文件，请重新选择！", this.Page);
+                            return;
+                        }
                         FileUpload1.SaveAs(tempSavePath + "/" + fileName);
                         Alert("上传成功！", this.Page);
                     }
