@@ -318,13 +318,14 @@ public partial class Controls_UCItemPlace : System.Web.UI.UserControl
                 {
                     string stID = txtNoID;
                     txtNoID = txtNoID.Replace("txtShow", "txtNO");
-                    string textShow = string.Format("[{0}]{1}", dtNo.Rows[0][1].ToString().Trim(), dtNo.Rows[0][2].ToString());
+                    string textShow = HttpUtility.JavaScriptStringEncode(string.Format("[{0}]{1}", dtNo.Rows[0][1].ToString().Trim(), dtNo.Rows[0][2].ToString()));
                     judgeCode += "document.all." + stID + ".value='" + textShow + "';";
                 }
-                judgeCode = "document.all." + txtNoID + ".value='" + dtNo.Rows[0][1].ToString().Trim() + "';";
+                judgeCode += "document.all." + txtNoID + ".value='" + dtNo.Rows[0][1].ToString().Trim() + "';";
+                b = judgeCode;
                 if (txtNameID.Trim() != "")
                 {
-                    b = judgeCode + " document.all." + txtNameID + ".value='" + dtNo.Rows[0][2].ToString() + "';try{document.getElementById('" + txtNameID + "').focus();}catch(e){}";
+                    b = judgeCode + " document.all." + txtNameID + ".value='" + HttpUtility.JavaScriptStringEncode(dtNo.Rows[0][2].ToString()) + "';try{document.getElementById('" + txtNameID + "').focus();}catch(e){}";
                 }
                 if (hidbuttonid.Trim() != "")
                 {
@@ -373,13 +374,14 @@ public partial class Controls_UCItemPlace : System.Web.UI.UserControl
                             {
                                 string stID = txtNoID;
                                 txtNoID = txtNoID.Replace("txtShow", "txtNO");
-                                string textShow = string.Format("[{0}]{1}", dtNo.Rows[1][1].ToString().Trim(), dtNo.Rows[1][2].ToString());
+                                string textShow = HttpUtility.JavaScriptStringEncode(string.Format("[{0}]{1}", dtNo.Rows[1][1].ToString().Trim(), dtNo.Rows[1][2].ToString()));
                                 juge += "document.all." + stID + ".value='" + textShow + "';";
                             }
-                            juge = "document.all." + txtNoID + ".value='" + dtNo.Rows[1][1].ToString().Trim() + "';";
+                            juge += "document.all." + txtNoID + ".value='" + dtNo.Rows[1][1].ToString().Trim() + "';";
+                            b = juge;
                             if (txtNameID.Trim() != "")
                             {
-                                b = juge + " document.all." + txtNameID + ".value='" + dtNo.Rows[1][2].ToString() + "';try{document.getElementById('" + txtNameID + "').focus();}catch(e){}";
+                                b = juge + " document.all." + txtNameID + ".value='" + HttpUtility.JavaScriptStringEncode(dtNo.Rows[1][2].ToString()) + "';try{document.getElementById('" + txtNameID + "').focus();}catch(e){}";
                             }
                             if (hidbuttonid.Trim() != "")
                             {
@@ -393,13 +395,14 @@ public partial class Controls_UCItemPlace : System.Web.UI.UserControl
                             {
                                 string stID = txtNoID;
                                 txtNoID = txtNoID.Replace("txtShow", "txtNO");
-                                string textShow = string.Format("[{0}]{1}", dtNo.Rows[0][1].ToString().Trim(), dtNo.Rows[0][2].ToString());
+                                string textShow = HttpUtility.JavaScriptStringEncode(string.Format("[{0}]{1}", dtNo.Rows[0][1].ToString().Trim(), dtNo.Rows[0][2].ToString()));
                                 juge += "document.all." + stID + ".value='" + textShow + "';";
                             }
-                            juge = "document.all." + txtNoID + ".value='" + dtNo.Rows[0][1].ToString().Trim() + "';";
+                            juge += "document.all." + txtNoID + ".value='" + dtNo.Rows[0][1].ToString().Trim() + "';";
+                            b = juge;
                             if (txtNameID.Trim() != "")
                             {
-                                b = juge + " document.all." + txtNameID + ".value='" + dtNo.Rows[0][2].ToString() + "';try{document.getElementById('" + txtNameID + "').focus();}catch(e){}";
+                                b = juge + " document.all." + txtNameID + ".value='" + HttpUtility.JavaScriptStringEncode(dtNo.Rows[0][2].ToString()) + "';try{document.getElementById('" + txtNameID + "').focus();}catch(e){}";
                             }
                             if (hidbuttonid.Trim() != "")
                             {
