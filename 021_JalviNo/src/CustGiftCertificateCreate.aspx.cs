@@ -169,7 +169,7 @@ public partial class ProCode_Prc_CustGiftCertificateCreate : BasePage
     {
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
-            string script = " ModifyModel('" + SIString.TryStr((e.Row.DataItem as DataRowView)["giftcert_no"]).Trim()
+            string script = " ModifyModel('" + Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(SIString.TryStr((e.Row.DataItem as DataRowView)["giftcert_no"]).Trim()))
             + "');";
             int index = gvList.GetColIndex("giftcert_no");
             if (index >= 0)
@@ -290,13 +290,13 @@ public partial class ProCode_Prc_CustGiftCertificateCreate : BasePage
 
         //报表
         Session["pintQryData"] = commReport;
-        PrintObj = commReport.dtdata.ToJson();
+        Session["CustGiftCertPrintObj"] = commReport.dtdata.ToJson();
         ScriptManager.RegisterStartupScript(Page, this.Page.GetType(), "onrptprint", "<script>Print()</script>", false);
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public static object GetPrintObj()
     {
-        return PrintObj;
+        return HttpContext.Current.Session["CustGiftCertPrintObj"];
     }
     #endregion
     /// <summary>
