@@ -270,6 +270,7 @@ public partial class CommonPage_CustomSelect : BasePage
             {
                 strScript += " if('" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "'!='') ";
                 strScript += " {";
+                int checkPos = strScript.Length;
 
                 strScript += "   Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtNO"]) + "').value='" + e.Row.Cells[1].Text.Trim() + "';";
                 //显示文本
@@ -290,7 +291,7 @@ public partial class CommonPage_CustomSelect : BasePage
                 {
                     strScript += "   try{Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtName"]) + "').value='" + e.Row.Cells[2].Text.Trim() + "';}catch(e){}";
                 }
-                if (Request.QueryString["HidButtonID"].ToString().Trim() != "")
+                if (Request.QueryString["HidButtonID"] != null && Request.QueryString["HidButtonID"].ToString().Trim() != "")
                 {
                     if (txtPageName.Text == "BasItem")
                     {
@@ -319,6 +320,8 @@ public partial class CommonPage_CustomSelect : BasePage
                 #region 选中客户时检查是否属于当前机构管理
                 if (ucType == UCType.WholesaleSaleCust && BasePage.GVar.IsAreaOper && strSupplier=="2" && BasePage.GVar.LoginBranchNo == "0000")
                 {
+                    string strTail = strScript.Substring(checkPos);
+                    strScript = strScript.Substring(0, checkPos);
                     strScript += "var transNo = Doc.parentModalDialog().document.getElementById('ctl00_hidTransNO').value;";
                     strScript += "if(transNo == 'SS' || transNo == 'SO' || transNo == 'RI'){";
                     strScript += "  var branchNo = trim(Doc.parentModalDialog().document.getElementById('ctl00_CPHSheetMaster_txtBranchNo_txtNO').value);";
@@ -330,6 +333,7 @@ public partial class CommonPage_CustomSelect : BasePage
                     strScript += "   try{Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtName"]) + "').value='';}catch(e){}";
                     strScript += "   return;";
                     strScript += "}}} ";
+                    strScript += strTail;
                 }
                 
                 #endregion 选中客户时检查是否属于当前机构管理
