@@ -450,7 +450,7 @@ public partial class ProCode_Dcm_DYGuide : BasePage
                 sub_amt = (tempDataTable.Rows[0]["sub_amt"].ToString().Trim() == "") ? "0" : tempDataTable.Rows[0]["sub_amt"].ToString().Trim();
                 item_no = tempDataTable.Rows[0]["item_no"].ToString().Trim();
                 order_qty = System.Convert.ToDecimal(tempDataTable.Rows[0]["real_qty"].ToString().Trim() == "" ? "0" : tempDataTable.Rows[0]["real_qty"].ToString().Trim());
-                bluser_no = (tempDataTable.Rows[0]["item_spec"].ToString() == "") ? "0" : (System.Convert.ToDecimal(tempDataTable.Rows[0]["real_qty"].ToString().Trim())/ System.Convert.ToDecimal(tempDataTable.Rows[0]["item_spec"].ToString())).ToString();
+                bluser_no = (tempDataTable.Rows[0]["item_spec"].ToString() == "" || System.Convert.ToDecimal(tempDataTable.Rows[0]["item_spec"].ToString()) == 0) ? "0" : (System.Convert.ToDecimal(real_qty)/ System.Convert.ToDecimal(tempDataTable.Rows[0]["item_spec"].ToString())).ToString();
                 item_branchno = tempDataTable.Rows[0]["branch_no"].ToString().Trim();
                 str_buffer[0] = item_no + "^" + sheet_no + "^" + order_qty + "^" + bluser_no + "^" + main_supcust + "^" + real_qty + "^" + item_size + "^" +
                     tag_price + "^" + sub_amt + "^" + tax + "^" + sale_price + "^" + main_supcusts + "^" + item_branchno;
@@ -464,7 +464,7 @@ public partial class ProCode_Dcm_DYGuide : BasePage
                 {
                     selectCount = selectCount + 1;
                     main_supcust = tempDataTable.Rows[i]["main_supcust"].ToString().Trim();
-                    main_supcusts = tempDataTable.Rows[0]["main_supcusts"].ToString().Trim();
+                    main_supcusts = tempDataTable.Rows[i]["main_supcusts"].ToString().Trim();
                     real_qty = (tempDataTable.Rows[i]["real_qty"].ToString().Trim() == "") ? "0" : tempDataTable.Rows[i]["real_qty"].ToString().Trim();
                     tag_price = (tempDataTable.Rows[i]["valid_price"].ToString().Trim() == "") ? "0" : tempDataTable.Rows[i]["valid_price"].ToString().Trim();
                     tax = (tempDataTable.Rows[i]["tax"].ToString().Trim() == "") ? "1" : tempDataTable.Rows[i]["tax"].ToString().Trim();
@@ -472,7 +472,7 @@ public partial class ProCode_Dcm_DYGuide : BasePage
                     sub_amt = (tempDataTable.Rows[i]["sub_amt"].ToString().Trim() == "") ? "0" : tempDataTable.Rows[i]["sub_amt"].ToString().Trim();
                     item_no = tempDataTable.Rows[i]["item_no"].ToString().Trim();
                     order_qty = System.Convert.ToDecimal(tempDataTable.Rows[i]["real_qty"].ToString().Trim() == "" ? "0" : tempDataTable.Rows[i]["real_qty"].ToString().Trim());
-                    bluser_no = (tempDataTable.Rows[i]["item_spec"].ToString() == "") ? "0" : (System.Convert.ToDecimal(tempDataTable.Rows[i]["real_qty"].ToString().Trim()) / System.Convert.ToDecimal(tempDataTable.Rows[i]["item_spec"].ToString())).ToString();
+                    bluser_no = (tempDataTable.Rows[i]["item_spec"].ToString() == "" || System.Convert.ToDecimal(tempDataTable.Rows[i]["item_spec"].ToString()) == 0) ? "0" : (System.Convert.ToDecimal(real_qty) / System.Convert.ToDecimal(tempDataTable.Rows[i]["item_spec"].ToString())).ToString();
                     
                     item_branchno = tempDataTable.Rows[i]["branch_no"].ToString().Trim();
                     str_buffer[i] = item_no + "^" + sheet_no + "^" + order_qty + "^" + bluser_no + "^" + main_supcust + "^" + real_qty + "^" + item_size + "^" +
