@@ -1378,7 +1378,7 @@ public partial class ProCode_DCM_DeliverySetting : BasePage
 			//调拨差异单：0不启用，1启用
 			_settingConverter.SetSystemValue("di_difference", "0");
 			//内部调拨申请单、分店要货单、总部和门店直调时只显示当前门店所在区域的分店
-			_settingConverter.SetSystemValue("only_area_branch", "0");
+			_settingConverter.SetSystemValue("only_show_areabranch", "0/0/0/0/0/0");
 			//直调出库单库存不足时自动更改数量为最大库存量
 			_settingConverter.SetSystemValue("do_remove_stockout", "0");
 			//库存为0或为负时，不自动变更数量
