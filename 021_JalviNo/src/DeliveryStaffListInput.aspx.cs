@@ -138,6 +138,24 @@ public class ProCode_Rtm_DeliveryStaffListInput : BasePage
                 }
             }
 
+            if (txtBranchList.Text.Trim() != "")
+            {
+                foreach (string idValue in txtBranchList.Text.Trim().Split('|'))
+                {
+                    if (!_supBll.Exists(idValue, "C"))
+                    {
+                        BasePage.Alert("区域不存在，请输入！", this.Page);
+                        txtBranchList.Focus();
+                        return;
+                    }
+                    if (_bll2.Exists(idValue))
+                    {
+                        BasePage.Alert("区域:" + idValue + "有其他送奶员，不允许保存！", this.Page);
+                        return;
+                    }
+                }
+            }
+
             int intFlag = rmSalemanBll.InsertPart(model);
 
             if (intFlag > 0)
