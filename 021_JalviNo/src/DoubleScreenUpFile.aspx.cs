@@ -16,7 +16,7 @@ public class ProCode_Rtm_DoubleScreenUpFile : BasePage
     protected TextBox hidIsModify;
     protected System.Web.UI.HtmlControls.HtmlInputButton btnUpload;
     protected Button btnBFClose;
-    static string rowid = "";
+    private string rowid { get { return ViewState["rowid"] as string ?? ""; } set { ViewState["rowid"] = value; } }
     private string _savePath = "~/DoubleScreenFiles";
     protected void Page_Load(object sender, EventArgs e)
     {
