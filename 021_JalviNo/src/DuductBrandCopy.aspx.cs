@@ -85,7 +85,7 @@ public partial class ProCode_Rtm_DuductBrandCopy : BasePage
             string strRtn = string.Empty;
             foreach (string strBranch in strBranchArr)
             {
-                if (strBranch == objModel.branch_no)
+                if (string.IsNullOrEmpty(strBranch) || strBranch == objModel.branch_no)
                     continue;
                 int _nRetRow = _objDuductBrandBll.ItemSetCopy(objModel, strBranch, stritem_brand);
                 if (_nRetRow <= 0)

@@ -87,7 +87,7 @@ public partial class ProCode_Rtm_DuductClsCopy : BasePage
             string strRtn = string.Empty;
             foreach (string strBranch in strBranchArr)
             {
-                if (strBranch == objModel.branch_no)
+                if (string.IsNullOrEmpty(strBranch) || strBranch == objModel.branch_no)
                     continue;
                 int _nRetRow = _objDuductClsBll.ItemSetCopy(objModel, strBranch, stritem_clsno);
                 if (_nRetRow <= 0)
