@@ -40,7 +40,8 @@ public partial class ProCode_Rtm_DuductBrandSet : BasePage
     {
         get { return "var iWidth=380;var iHeight=220;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;"; }
     }
-    private static string strQurey = string.Empty;
+    private string strQurey { get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); } set { ViewState["strQurey"] = value; } }
+    private static string JsArg(string s) { return HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(s)); }
     private static int index = 0;
 
     protected void Page_Load(object sender, EventArgs e)
@@ -176,7 +177,7 @@ public partial class ProCode_Rtm_DuductBrandSet : BasePage
             _strbranchName = TVVipType.SelectedNode.Text.Trim();
         }
         string _strParam = "&card_id=" + "" + "&branch_no=" + _strbranchNo + "&branch_name=" + _strbranchName;
-        string _strUrl = string.Format(Url, this.MenuID, (int)SheetState.Add, _strParam, this.gvVipInfoList.RowCount);
+        string _strUrl = string.Format(Url, JsArg(this.MenuID), (int)SheetState.Add, _strParam, this.gvVipInfoList.RowCount);
         string _strUrlParam = string.Format(UrlParam, "新增");
         string _strPageSize = PageSize;
         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", string.Format("<script>{0}window.showModalDialog({1}, window, {2});</script>", _strPageSize, _strUrl, _strUrlParam), false);
@@ -247,20 +248,20 @@ public partial class ProCode_Rtm_DuductBrandSet : BasePage
             if (_index >= 0)
             {
                 int _index1 = gvVipInfoList.GetColIndex("item_brand");
-                string _strbranchNo = ((HyperLink)e.Row.Cells[_index].Controls[0]).Text.Trim();
+                string _strbranchNo = JsArg(((HyperLink)e.Row.Cells[_index].Controls[0]).Text.Trim());
                 int _index2 = gvVipInfoList.GetColIndex("branch_name");
-                string _strbranchName = e.Row.Cells[_index2].Text.Trim();
-                string _stritemBrand = ((HyperLink)e.Row.Cells[_index1].Controls[0]).Text.Trim();
+                string _strbranchName = JsArg(e.Row.Cells[_index2].Text.Trim());
+                string _stritemBrand = JsArg(((HyperLink)e.Row.Cells[_index1].Controls[0]).Text.Trim());
                 int _index3 = gvVipInfoList.GetColIndex("item_brandname");
-                string _stritemBrandName = e.Row.Cells[_index3].Text.Trim();
+                string _stritemBrandName = JsArg(e.Row.Cells[_index3].Text.Trim());
                 #region 门店列
                 string _strParam = "&branch_no=" + _strbranchNo + "&branch_name=" + _strbranchName + "&item_brand=" + _stritemBrand + "&item_brandname=" + _stritemBrandName;
-                string _strUrl = string.Format(Url, this.MenuID, (int)SheetState.Modify, _strParam, this.gvVipInfoList.RowCount);
+                string _strUrl = string.Format(Url, JsArg(this.MenuID), (int)SheetState.Modify, _strParam, this.gvVipInfoList.RowCount);
                 string _strUrlParam = string.Format(UrlParam, "修改");
                 string _strPageSize = PageSize;
                 string _js = string.Format("{0}window.showModalDialog({1}, window, {2});", _strPageSize, _strUrl, _strUrlParam);
 
-                ((HyperLink)e.Row.Cells[_index].Controls[0]).NavigateUrl = "javascript:" + _js;
+                ((HyperLink)e.Row.Cells[_index].Controls[0]).NavigateUrl = "javascript:" + _js.Replace("%", "%25");
                 ((HyperLink)e.Row.Cells[_index].Controls[0]).Style.Add("TEXT-DECORATION", "underline");
                 ((HyperLink)e.Row.Cells[_index].Controls[0]).Attributes.Add("onmouseover", "this.style.color='red';");
                 ((HyperLink)e.Row.Cells[_index].Controls[0]).Attributes.Add("onmouseout", "this.style.color='black';");
@@ -268,12 +269,12 @@ public partial class ProCode_Rtm_DuductBrandSet : BasePage
                 #endregion
                 #region 品牌列
                 _strParam = "&branch_no=" + _strbranchNo + "&branch_name=" + _strbranchName + "&item_brand=" + _stritemBrand + "&item_brandname=" + _stritemBrandName;
-                _strUrl = string.Format(Url, this.MenuID, (int)SheetState.Modify, _strParam, this.gvVipInfoList.RowCount);
+                _strUrl = string.Format(Url, JsArg(this.MenuID), (int)SheetState.Modify, _strParam, this.gvVipInfoList.RowCount);
                 _strUrlParam = string.Format(UrlParam, "修改");
                 _strPageSize = PageSize;
                 _js = string.Format("{0}window.showModalDialog({1}, window, {2});", _strPageSize, _strUrl, _strUrlParam);
 
-                ((HyperLink)e.Row.Cells[_index1].Controls[0]).NavigateUrl = "javascript:" + _js;
+                ((HyperLink)e.Row.Cells[_index1].Controls[0]).NavigateUrl = "javascript:" + _js.Replace("%", "%25");
                 ((HyperLink)e.Row.Cells[_index1].Controls[0]).Style.Add("TEXT-DECORATION", "underline");
                 ((HyperLink)e.Row.Cells[_index1].Controls[0]).Attributes.Add("onmouseover", "this.style.color='red';");
                 ((HyperLink)e.Row.Cells[_index1].Controls[0]).Attributes.Add("onmouseout", "this.style.color='black';");
@@ -331,7 +332,7 @@ public partial class ProCode_Rtm_DuductBrandSet : BasePage
 
         Session["pintQryData"] = _report;
 
-        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + rdlc + "&menuId=" + strmenuId + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + rdlc + "&menuId=" + JsArg(strmenuId) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
     }
     protected void btnQuery_Click(object sender, EventArgs e)
     {
