@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using EVMETOR.ISHOP4.BLL;
@@ -15,7 +16,11 @@ public partial class ProCode_Rtm_DuductClsSet : BasePage
     private EVMETOR.ISHOP4.BLL.BDBranchInfoBll _objBranchBll = new EVMETOR.ISHOP4.BLL.BDBranchInfoBll();
     private RMDuductClsBll _objDuductItemBll = new RMDuductClsBll();
 
-    private static string strQurey = string.Empty;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     private static int index = 0;
 
     public string MenuID
@@ -231,7 +236,7 @@ public partial class ProCode_Rtm_DuductClsSet : BasePage
             branchName = TVVipType.SelectedNode.Text.Trim();
         }
         string urlParm = string.Format("&card_id={0}&branch_no={1}&branch_name={2}", "", branchNo, branchName);
-        string url = string.Format(Url, MenuID, Convert.ToInt16(SheetState.New), urlParm, gvVipInfoList.RowCount);//menuId={0}&gvCount={3}&type={1}
+        string url = string.Format(Url, HttpUtility.JavaScriptStringEncode(Server.UrlEncode(MenuID)), Convert.ToInt16(SheetState.New), urlParm, gvVipInfoList.RowCount);//menuId={0}&gvCount={3}&type={1}
         string str = string.Format(UrlParam, "新增");
         string page_Size = PageSize;
         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW",
@@ -256,7 +261,7 @@ public partial class ProCode_Rtm_DuductClsSet : BasePage
     protected void btnModify_Click(object sender, EventArgs e)
     {
         string urlParm = string.Format("&branch_no={0}", hidCardID.Text.Trim());
-        string url = string.Format(Url, MenuID, Convert.ToInt16(SheetState.Modify), urlParm, gvVipInfoList.RowCount);
+        string url = string.Format(Url, HttpUtility.JavaScriptStringEncode(Server.UrlEncode(MenuID)), Convert.ToInt16(SheetState.Modify), urlParm, gvVipInfoList.RowCount);
         string str = string.Format(UrlParam, "修改");
         string page_Size = PageSize;
         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW",
@@ -285,7 +290,7 @@ public partial class ProCode_Rtm_DuductClsSet : BasePage
         }
 
         string urlParm = string.Format("&branch_no={0}", branchNo);
-        string url = string.Format(CopyUrl, MenuID, Convert.ToInt16(SheetState.Modify), urlParm, gvVipInfoList.RowCount);
+        string url = string.Format(CopyUrl, HttpUtility.JavaScriptStringEncode(Server.UrlEncode(MenuID)), Convert.ToInt16(SheetState.Modify), urlParm, gvVipInfoList.RowCount);
         string str = string.Format(UrlParam, "复制");
         string page_Size = PageSizeCopy;
         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW",
@@ -426,7 +431,7 @@ public partial class ProCode_Rtm_DuductClsSet : BasePage
 
         Session["pintQryData"] = commReport;
 
-        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + ReportName + "&menuId=" + menuId + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + ReportName + "&menuId=" + HttpUtility.JavaScriptStringEncode(Server.UrlEncode(menuId)) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
 
     }
 
