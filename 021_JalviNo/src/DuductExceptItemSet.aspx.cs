@@ -417,11 +417,15 @@ public partial class ProCode_Rtm_DuductExceptItemSet : BasePage
         // The report page reads its data from this session key, so the key must match the one the
         // report page reads.
         Session["pintQryData"] = cr;
-        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + reportname + "&menuId=" + iMenuID + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + reportname + "&menuId=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(iMenuID)) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
     }
 
-    private static string strQurey = string.Empty;
-    private static int index = 0;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] as string ?? string.Empty; }
+        set { ViewState["strQurey"] = value; }
+    }
+    private int index = 0;
 
     /// <summary>
     /// 模糊查询操作
@@ -612,10 +616,15 @@ public partial class ProCode_Rtm_DuductExceptItemSet : BasePage
                     // existence check.
                     for (var i = sheet.FirstRowNum; i <= sheet.LastRowNum; i++)
                     {
+                        var row = sheet.GetRow(i);
+                        if (row == null)
+                        {
+                            continue;
+                        }
                         structImportData a = new structImportData();
-                        a.item_no = sheet.GetRow(i).GetCell(0).ToString();
-                        a.dpfm_type = sheet.GetRow(i).GetCell(1).ToString() == "按比率" ? "0" : "1";
-                        a.item_rate = sheet.GetRow(i).GetCell(2).ToString().TryDec();
+                        a.item_no = Convert.ToString(row.GetCell(0));
+                        a.dpfm_type = Convert.ToString(row.GetCell(1)) == "按比率" ? "0" : "1";
+                        a.item_rate = Convert.ToString(row.GetCell(2)).TryDec();
                         
 
                         arrList.Add(a);
@@ -632,10 +641,15 @@ public partial class ProCode_Rtm_DuductExceptItemSet : BasePage
 
                     for (var i = sheet.FirstRowNum; i <= sheet.LastRowNum; i++)
                     {
+                        var row = sheet.GetRow(i);
+                        if (row == null)
+                        {
+                            continue;
+                        }
                         structImportData a = new structImportData();
-                        a.item_no = sheet.GetRow(i).GetCell(0).ToString();
-                        a.dpfm_type = sheet.GetRow(i).GetCell(1).ToString() == "按比率" ? "0" : "1";
-                        a.item_rate = sheet.GetRow(i).GetCell(2).ToString().TryDec();
+                        a.item_no = Convert.ToString(row.GetCell(0));
+                        a.dpfm_type = Convert.ToString(row.GetCell(1)) == "按比率" ? "0" : "1";
+                        a.item_rate = Convert.ToString(row.GetCell(2)).TryDec();
                         
                         arrList.Add(a);
                     }
@@ -676,20 +690,22 @@ public partial class ProCode_Rtm_DuductExceptItemSet : BasePage
                     }
 
                     iList.Add(obj);
-
-                    try
+                }
+            }
+            if (iList.Count > 0)
+            {
+                try
+                {
+                    int iRet = _objDuductItemBll.AddImport(iList);
+                    if (iRet < 0)
                     {
-                        int iRet = _objDuductItemBll.AddImport(iList);
-                        if (iRet < 0)
-                        {
-                            BasePage.Alert("导入失败，请检查导入文件数据!", this.Page);
-                        }
+                        BasePage.Alert("导入失败，请检查导入文件数据!", this.Page);
                     }
+                }
 
-                    catch (Exception ex)
-                    {
-                        BasePage.Alert("导入失败!原因：" + ex.Message, this.Page);
-                    }
+                catch (Exception ex)
+                {
+                    BasePage.Alert("导入失败!原因：" + ex.Message, this.Page);
                 }
             }
             gvVipInfoList.DataTableBing();
