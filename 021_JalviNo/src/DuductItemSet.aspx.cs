@@ -281,7 +281,7 @@ public partial class ProCode_Rtm_DuductItemSet : BasePage
         }
         string strPram = HttpUtility.JavaScriptStringEncode(string.Format("&card_id={0}&branch_no={1}&branch_name={2}", "", branch_no, branch_name));
 
-        string strUrl = string.Format(this.Url, this.MenuID, Convert.ToInt16(SheetState.Insert), strPram, gvVipInfoList.RowCount);
+        string strUrl = string.Format(this.Url, HttpUtility.JavaScriptStringEncode(this.MenuID), Convert.ToInt16(SheetState.Insert), strPram, gvVipInfoList.RowCount);
         string strParam = string.Format(UrlParam, "新增");
         string strSize = PageSize;
 
@@ -301,7 +301,7 @@ public partial class ProCode_Rtm_DuductItemSet : BasePage
     protected void btnModify_Click(object sender, EventArgs e)
     {
         string cardID = HttpUtility.JavaScriptStringEncode(string.Format("&branch_no={0}", hidCardID.Text.Trim()));
-        string strUrl = string.Format(this.Url, this.MenuID, Convert.ToInt16(SheetState.Modify), cardID, gvVipInfoList.RowCount);
+        string strUrl = string.Format(this.Url, HttpUtility.JavaScriptStringEncode(this.MenuID), Convert.ToInt16(SheetState.Modify), cardID, gvVipInfoList.RowCount);
         string strParam = string.Format(UrlParam, "修改");
         string strSize = PageSize;
 
@@ -325,7 +325,7 @@ public partial class ProCode_Rtm_DuductItemSet : BasePage
         }
 
         string cardID = HttpUtility.JavaScriptStringEncode(string.Format("&branch_no={0}", branch_no));
-        string strUrl = string.Format(this.CopyUrl, this.MenuID, Convert.ToInt16(SheetState.Modify), cardID, gvVipInfoList.RowCount);
+        string strUrl = string.Format(this.CopyUrl, HttpUtility.JavaScriptStringEncode(this.MenuID), Convert.ToInt16(SheetState.Modify), cardID, gvVipInfoList.RowCount);
         string strParam = string.Format(UrlParam, "复制");
         string strSize = PageSizeCopy;
 
@@ -379,7 +379,7 @@ public partial class ProCode_Rtm_DuductItemSet : BasePage
                 string item_name = e.Row.Cells[ComItemNameIndex].Text.Trim();
 
                 string prm = HttpUtility.JavaScriptStringEncode(string.Format("&branch_no={0}&branch_name={1}&item_no={2}&item_name={3}", branch_no, branch_name, item_no, item_name));
-                string strUrl = string.Format(Url, this.MenuID, Convert.ToInt16(SheetState.Modify), prm, gvVipInfoList.RowCount);
+                string strUrl = string.Format(Url, HttpUtility.JavaScriptStringEncode(this.MenuID), Convert.ToInt16(SheetState.Modify), prm, gvVipInfoList.RowCount);
                 string strParam = string.Format(UrlParam, "修改");
                 string strSize = PageSize;
                 string strFeature = string.Format("{0}window.showModalDialog({1}, window, {2});", strSize, strUrl, strParam);
@@ -390,7 +390,7 @@ public partial class ProCode_Rtm_DuductItemSet : BasePage
                 ((HyperLink)e.Row.Cells[colBranchIndex].Controls[0]).Attributes.Add("onmouseout", "this.style.color='black';");
 
                 prm = HttpUtility.JavaScriptStringEncode(string.Format("&branch_no={0}&branch_name={1}&item_no={2}&item_name={3}", branch_no, branch_name, item_no, item_name));
-                strUrl = string.Format(Url, this.MenuID, Convert.ToInt16(SheetState.Modify), prm, gvVipInfoList.RowCount);
+                strUrl = string.Format(Url, HttpUtility.JavaScriptStringEncode(this.MenuID), Convert.ToInt16(SheetState.Modify), prm, gvVipInfoList.RowCount);
                 strParam = string.Format(UrlParam, "修改");
                 strSize = PageSize;
                 strFeature = string.Format("{0}window.showModalDialog({1}, window, {2});", strSize, strUrl, strParam);
@@ -442,7 +442,7 @@ public partial class ProCode_Rtm_DuductItemSet : BasePage
         rpt.rptParam = parameters;
         rpt.dtdata = this.DataBindGridView(printModel).ResultDt;
         base.Session["pintQryData"] = rpt;
-        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + reportName + "&menuId=" + menuId + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + reportName + "&menuId=" + HttpUtility.JavaScriptStringEncode(menuId) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
     }
 
     /// <summary>
@@ -477,7 +477,11 @@ public partial class ProCode_Rtm_DuductItemSet : BasePage
         BasePage.OpenColumnsSettingWindow(strMenuID, tableType, GVar.OperId, gvVipInfoList, this.Page, btnRefresh.ClientID, null);
     }
 
-    private static string strQurey = string.Empty;
+    private string strQurey
+    {
+        get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
+        set { ViewState["strQurey"] = value; }
+    }
     private static int index = 0;
 
     /// <summary>
@@ -615,12 +619,15 @@ public partial class ProCode_Rtm_DuductItemSet : BasePage
 
                     for (int i = sheet.FirstRowNum; i <= sheet.LastRowNum; i++)
                     {
+                        var sheetRow = sheet.GetRow(i);
+                        if (sheetRow == null)
+                            continue;
                         structImportData row = new structImportData();
 
-                        row.item_no = sheet.GetRow(i).GetCell(0).ToString();
+                        row.item_no = Convert.ToString(sheetRow.GetCell(0));
 
-                        row.dpfm_type = sheet.GetRow(i).GetCell(1).ToString() == "按比率" ? "0" : "1";
-                        row.item_rate = SIString.TryDec(sheet.GetRow(i).GetCell(2).ToString());
+                        row.dpfm_type = Convert.ToString(sheetRow.GetCell(1)) == "按比率" ? "0" : "1";
+                        row.item_rate = SIString.TryDec(Convert.ToString(sheetRow.GetCell(2)));
                         arrStrLst.Add(row);
                     }
                 }
@@ -635,12 +642,15 @@ public partial class ProCode_Rtm_DuductItemSet : BasePage
 
                     for (int i = sheet.FirstRowNum; i <= sheet.LastRowNum; i++)
                     {
+                        var sheetRow = sheet.GetRow(i);
+                        if (sheetRow == null)
+                            continue;
                         structImportData row = new structImportData();
 
-                        row.item_no = sheet.GetRow(i).GetCell(0).ToString();
+                        row.item_no = Convert.ToString(sheetRow.GetCell(0));
 
-                        row.dpfm_type = sheet.GetRow(i).GetCell(1).ToString() == "按比率" ? "0" : "1";
-                        row.item_rate = SIString.TryDec(sheet.GetRow(i).GetCell(2).ToString());
+                        row.dpfm_type = Convert.ToString(sheetRow.GetCell(1)) == "按比率" ? "0" : "1";
+                        row.item_rate = SIString.TryDec(Convert.ToString(sheetRow.GetCell(2)));
 
                         arrStrLst.Add(row);
                     }
@@ -676,6 +686,7 @@ public partial class ProCode_Rtm_DuductItemSet : BasePage
                         if (sp_price < model.item_rate)
                             continue;
                     }
+                    items.Clear();
                     items.Add(model);
                     try
                     {
