@@ -10,7 +10,7 @@ public partial class ErrorPage : System.Web.UI.Page
         if (!IsPostBack)
         {
             var url = Request["LastUrl"];
-            if (!string.IsNullOrEmpty(url))
+            if (!string.IsNullOrEmpty(url) && IsLocalUrl(url))
             {
                 this.Page.ClientScript.RegisterClientScriptBlock(GetType(), "keys", string.Format("alert('该单据已被删除'); window.location.href = '{0}'; ", HttpUtility.JavaScriptStringEncode(url)), true);
                 return;
@@ -26,5 +26,17 @@ public partial class ErrorPage : System.Web.UI.Page
             ltlPage.Text = Request.Url.ToString();
             ltlStack.Text = Server.GetLastError().StackTrace;
         }
+    }
+
+    private static bool IsLocalUrl(string url)
+    {
+        foreach (char c in url)
+        {
+            if (char.IsControl(c)) return false;
+        }
+        var path = url.Trim().Replace('\\', '/');
+        if (path.StartsWith("//")) return false;
+        int end = path.IndexOfAny(new[] { '/', '?', '#' });
+        return path.IndexOf(':', 0, end < 0 ? path.Length : end) < 0;
     }
 }
