@@ -67,6 +67,9 @@ public partial class ProCode_Fim_FlSheetCreat : BasePage
         //判断该加盟店是否存在有效的返利方案未生成返利账款
         if (_objFlMaster.ExistsFlSheetNo(branchJM.Trim()))
         {
+            gvStandard.DtSource.Clear();
+            gvStandard.DataSource = gvStandard.DtSource;
+            gvStandard.DataBind();
             BasePage.Alert("该加盟店存在有效的返利方案未生成！请先处理加盟店结算中，\\r\\n加盟店[" 
                                 + branchJM + "] 保存但未审核的结算单，或删除该结算单中返利账款 ！", this.Page);
             return;
