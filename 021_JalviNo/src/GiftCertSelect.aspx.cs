@@ -475,7 +475,7 @@ public class CommonPage_GiftCertSelect : BasePage
                             continue;
                         }
                         rowStr.Append(string.Format("{0}:'{1}',", gvItemList.DtSource.Columns[i].ColumnName,
-                            gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim()));
+                            HttpUtility.JavaScriptStringEncode(gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim())));
                     }
                     if (rowStr.Length > 0)
                     {
@@ -495,9 +495,9 @@ public class CommonPage_GiftCertSelect : BasePage
                             "Doc.parentModalDialog().document.getElementById('{2}').value='{3}';" +
                             "Doc.parentModalDialog().document.getElementById('{4}').value='{5}';" +
                             "parent.close();",
-                            TxtNoClient, Utils.Escape(e.Row.Cells[2].Text.Trim()),
-                            TxtNameClient, Utils.Escape(e.Row.Cells[4].Text.Trim()),
-                            TxtShowClient, string.IsNullOrEmpty(Utils.Escape(e.Row.Cells[2].Text.Trim())) ? string.Empty : ("[" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "]" + Utils.Escape(e.Row.Cells[4].Text.Trim()))));
+                            HttpUtility.JavaScriptStringEncode(TxtNoClient), Utils.Escape(e.Row.Cells[2].Text.Trim()),
+                            HttpUtility.JavaScriptStringEncode(TxtNameClient), Utils.Escape(e.Row.Cells[4].Text.Trim()),
+                            HttpUtility.JavaScriptStringEncode(TxtShowClient), string.IsNullOrEmpty(Utils.Escape(e.Row.Cells[2].Text.Trim())) ? string.Empty : ("[" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "]" + Utils.Escape(e.Row.Cells[4].Text.Trim()))));
                         return;
                     }
                     // MasterSel==2，直接带编码
@@ -507,8 +507,8 @@ public class CommonPage_GiftCertSelect : BasePage
                             "Doc.parentModalDialog().document.getElementById('{0}').value='{1}';" +
                             "Doc.parentModalDialog().document.getElementById('{2}').value='{3}';" +
                             "parent.close();",
-                            TxtNoClient, Utils.Escape(e.Row.Cells[2].Text.Trim()),
-                            TxtShowClient, string.IsNullOrEmpty(Utils.Escape(e.Row.Cells[2].Text.Trim())) ? string.Empty : ("[" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "]")));
+                            HttpUtility.JavaScriptStringEncode(TxtNoClient), Utils.Escape(e.Row.Cells[2].Text.Trim()),
+                            HttpUtility.JavaScriptStringEncode(TxtShowClient), string.IsNullOrEmpty(Utils.Escape(e.Row.Cells[2].Text.Trim())) ? string.Empty : ("[" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "]")));
                         return;
                     }
                     //返回整行数据
@@ -522,7 +522,7 @@ public class CommonPage_GiftCertSelect : BasePage
                                 continue;
                             }
                             rowStr.Append(string.Format("{0}:'{1}',", gvItemList.DtSource.Columns[i].ColumnName,
-                                gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim()));
+                                HttpUtility.JavaScriptStringEncode(gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim())));
                         }
                         if (rowStr.Length > 0)
                         {
