@@ -300,7 +300,6 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
     }
 
 
-    [AjaxPro.AjaxMethod]
     public string CreateData1(string certCode, string certAmt, string certDescirbe, string strPre,
         string strBeginNo, string selCardIDs, string strStep, string strQty, string strRandom,
         string strbeginDt, string strendDt, string giftStatus, string giftType, string perVipNums, string memo,string ucBranchNo)
@@ -479,6 +478,9 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
         int sendGiftIndex = 0;
 
         string noInPart2 = "";
+        HashSet<string> generatedNos = new HashSet<string>();
+        string chkPart = "";
+        int chkCount = 0;
         #region 生成礼券单号和礼券信息
         for (int i = 0; i < iQty; i++)
         {
@@ -565,6 +567,21 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
             gift.memo = memo;
             sendGifts.Add(gift);
             noInPart2 += (noInPart2 == "" ? "" : ",") + "'" + gift.giftcert_no.ToString().Trim().Replace("'", "''") + "'";
+            if (!generatedNos.Add(gift.giftcert_no))
+            {
+                return selCardIDs == "" ? "5" : "8";
+            }
+            chkPart += (chkPart == "" ? "" : ",") + "'" + gift.giftcert_no.Replace("'", "''") + "'";
+            chkCount += 1;
+            if (chkCount >= 2000 || i == iQty - 1)
+            {
+                if (_giftBll.BatchCheckGiftNo(chkPart))
+                {
+                    return selCardIDs == "" ? "5" : "8";
+                }
+                chkCount = 0;
+                chkPart = "";
+            }
         }
 
         #endregion

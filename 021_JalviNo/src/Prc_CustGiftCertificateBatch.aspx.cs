@@ -324,7 +324,6 @@ public partial class ProCode_Prc_CustGiftCertificateBatch : BasePage
     /// Ajax
     /// </summary>
     /// <returns></returns>
-    [AjaxMethod()]
     public string CreateData1(string certCode, string certAmt, string certDescirbe, string strPre, string strBeginNo, string selCardIDs, string strStep,
         string strQty, string strRandom, string strbeginDt, string strendDt,
         string giftStatus, string giftType, string perVipNums)
@@ -364,6 +363,9 @@ public partial class ProCode_Prc_CustGiftCertificateBatch : BasePage
 
         //生成的票号
         string sCerNo = "";
+        HashSet<string> generatedNos = new HashSet<string>();
+        string chkPart = "";
+        int chkCount = 0;
         for (int i = 0; i < iQty; i++)
         {
 
@@ -450,6 +452,21 @@ public partial class ProCode_Prc_CustGiftCertificateBatch : BasePage
 
             //收集条件，准备批量验证
             strCond = strCond + (strCond == "" ? "" : ",") + "'" + gcModel.giftcert_no.ToString().Trim().Replace("'", "''") + "'";
+            if (!generatedNos.Add(gcModel.giftcert_no))
+            {
+                return selCardIDs == "" ? "5" : "8";
+            }
+            chkPart += (chkPart == "" ? "" : ",") + "'" + gcModel.giftcert_no.Replace("'", "''") + "'";
+            chkCount += 1;
+            if (chkCount >= 2000 || i == iQty - 1)
+            {
+                if (_giftBll.BatchCheckGiftNo(chkPart))
+                {
+                    return selCardIDs == "" ? "5" : "8";
+                }
+                chkCount = 0;
+                chkPart = "";
+            }
 
         }
 

@@ -438,7 +438,6 @@ public partial class ProCode_Prc_GiftProject : BasePage
 
     }
 
-    [AjaxPro.AjaxMethodAttribute()]
     public string CreateData1(string giftStatus, string strgiftAmt, string strbeginDt, string strendDt,
         string strBeginNo, string strStep, string strQty, string strRandom, string strPre,
         string gift_type, string branchlist, string datatype, string datalist)
@@ -526,6 +525,10 @@ public partial class ProCode_Prc_GiftProject : BasePage
             else
             {
                 giftNo = prefix + calNo.ToString().PadLeft(giftNoLenth, '0') + RandData;
+            }
+            if (_giftBll.CheckGiftNo(giftNo))
+            {
+                return "5";
             }
           
             t_rm_gift_certificate gift = new t_rm_gift_certificate();
