@@ -185,7 +185,7 @@ public partial class CommonPage_PayWaySelect : BasePage
             string callbackScript = string.Empty;
             if (Regex.IsMatch(hidCallback.Value, @"^[A-Za-z_$][\w$]*$") && Regex.IsMatch(hidCallbackArgs.Value, @"^[\w\s,.'""-]*$"))
             {
-                callbackScript = "if (typeof " + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);";
+                callbackScript = "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);";
             }
             e.Row.Attributes.Add("onclick", "try{var returnVal='" + e.Row.Cells[1].Text.Trim().Replace("&nbsp;", "") + "';"
                 + callbackScript

@@ -94,7 +94,7 @@ public partial class CommonPage_SaleManSelect : BasePage
                 strCallbackArgs = "null";
             }
             e.Row.Attributes.Add("onclick", "try{var returnVal='" + e.Row.Cells[1].Text.Trim().Replace("&nbsp;", "") + "';"
-                + "if (typeof " + strCallback + " === 'function') Doc.parentModalDialog()." + strCallback + "(" + strCallbackArgs + ",returnVal);"
+                + "if (typeof Doc.parentModalDialog()." + strCallback + " === 'function') Doc.parentModalDialog()." + strCallback + "(" + strCallbackArgs + ",returnVal);"
                 + "if(trim(returnVal)!='')parent.close();}catch(e){}");
         }
     }

@@ -262,7 +262,7 @@ public partial class CommonPage_CustomSelect : BasePage
             if (Request.QueryString["SupFlag"] != null)//采购订货使用
             {
                 e.Row.Attributes.Add("onclick", "try{var returnVal='" + e.Row.Cells[1].Text.Trim().Replace("&nbsp;", "") + "';" +
-                                                "if (typeof " + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);" +
+                                                "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);" +
                                                 "if(trim(returnVal)!='')parent.close();}catch(e){}");
                 return;
             }

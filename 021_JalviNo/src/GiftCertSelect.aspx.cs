@@ -537,14 +537,14 @@ public class CommonPage_GiftCertSelect : BasePage
                         e.Row.Attributes.Add("onclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';" +
                         "document.getElementById('hidPreItem').value=returnVal;" +
 
-                        "if (typeof " + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
+                        "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
                         return;
                     }
                 }
             }
             else // 复选,回调
             {
-                e.Row.Attributes.Add("ondbclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';if (typeof " + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
+                e.Row.Attributes.Add("ondbclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
             }
         }
     }

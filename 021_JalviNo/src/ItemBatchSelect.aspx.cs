@@ -274,7 +274,7 @@ public partial class CommonPage_ItemBatchSelect : BasePage
                     for (int i = 0; i < gvItemList.DtSource.Columns.Count; i++)
                     {
                         if (!this.gvItemList.DtSource.Columns[i].ColumnName.Equals("item_color_json"))
-                            strBuilder.Append(string.Format("{0}:'{1}',", gvItemList.DtSource.Columns[i].ColumnName, this.gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim()));
+                            strBuilder.Append(string.Format("{0}:'{1}',", gvItemList.DtSource.Columns[i].ColumnName, System.Web.HttpUtility.JavaScriptStringEncode(this.gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim())));
                     }
                     if (strBuilder.Length > 0)
                     {
@@ -300,7 +300,7 @@ public partial class CommonPage_ItemBatchSelect : BasePage
                     for (int i = 0; i < gvItemList.DtSource.Columns.Count; i++)
                     {
                         if (!this.gvItemList.DtSource.Columns[i].ColumnName.Equals("item_color_json"))
-                            strBuilder.Append(string.Format("{0}:'{1}',", gvItemList.DtSource.Columns[i].ColumnName, this.gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim()));
+                            strBuilder.Append(string.Format("{0}:'{1}',", gvItemList.DtSource.Columns[i].ColumnName, System.Web.HttpUtility.JavaScriptStringEncode(this.gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim())));
                     }
                     if (strBuilder.Length > 0)
                     {
@@ -314,7 +314,7 @@ public partial class CommonPage_ItemBatchSelect : BasePage
                     e.Row.Attributes.Add("onclick", "try{var returnVal='" +
                         Utils.Escape(e.Row.Cells[3].Text.Trim()) + "';" +
                         "document.getElementById('hidPreItem').value=returnVal;" +
-                        "if (typeof " + this.hidCallback.Value + " === 'function') Doc.parentModalDialog()." + this.hidCallback.Value + "(" + this.hidCallbackArgs.Value + ",returnVal);" +
+                        "if (typeof Doc.parentModalDialog()." + this.hidCallback.Value + " === 'function') Doc.parentModalDialog()." + this.hidCallback.Value + "(" + this.hidCallbackArgs.Value + ",returnVal);" +
                         "if(trim(returnVal)!='')parent.close();" +
                     "}catch(e){alert(e);}");
 
@@ -324,7 +324,7 @@ public partial class CommonPage_ItemBatchSelect : BasePage
             {
                 e.Row.Attributes.Add("ondbclick", "try{var returnVal='" +
                     Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';" +
-                    "if (typeof " + this.hidCallback.Value + " === 'function') Doc.parentModalDialog()." + this.hidCallback.Value + "(" + this.hidCallbackArgs.Value + ",returnVal);" +
+                    "if (typeof Doc.parentModalDialog()." + this.hidCallback.Value + " === 'function') Doc.parentModalDialog()." + this.hidCallback.Value + "(" + this.hidCallbackArgs.Value + ",returnVal);" +
                     "if(trim(returnVal)!='')parent.close();" +
                 "}catch(e){alert(e);}");
             }

@@ -1036,13 +1036,13 @@ public partial class CommonPage_ItemSelect : BasePage
                     }
                     else
                     {
-                        e.Row.Attributes.Add("onclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';document.getElementById('hidPreItem').value=returnVal;" + (hidCallback.Value == "" ? "" : "if (typeof " + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);") + "if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
+                        e.Row.Attributes.Add("onclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';document.getElementById('hidPreItem').value=returnVal;" + (hidCallback.Value == "" ? "" : "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);") + "if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
                     }
                 }
             }
             else
             {
-                e.Row.Attributes.Add("ondbclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';" + (hidCallback.Value == "" ? "" : "if (typeof " + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);") + "if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
+                e.Row.Attributes.Add("ondbclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';" + (hidCallback.Value == "" ? "" : "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);") + "if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
             }
         }
     }

@@ -86,7 +86,7 @@ public class CommonPage_UCINCode : BasePage
 
             // 回调，传递参数
             e.Row.Attributes.Add("onclick", "try{" + "var returnVal='" + e.Row.Cells[1].Text.Trim().Replace("&nbsp;", "") + "';" +
-               "if (typeof " + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);" +
+               "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);" +
                "if(trim(returnVal)!='')parent.close();" +
                "}catch(e){}");
         }

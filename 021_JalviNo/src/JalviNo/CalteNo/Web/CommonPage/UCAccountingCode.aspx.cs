@@ -115,7 +115,7 @@ namespace JalviNo.CalteNo.Web.CommonPage
                     string callbackArgs = ToScriptArgs(this.hidCallbackArgs.Value);
                     e.Row.Attributes.Add("onclick", "try{"
                     + "var returnVal='" + e.Row.Cells[2].Text.Trim().Replace("&nbsp;", "") + "';"
-                      + "if (typeof " + callbackName + " == 'function') Doc.parentModalDialog()." + callbackName + "(" + callbackArgs + ",returnVal);"
+                      + "if (typeof Doc.parentModalDialog()." + callbackName + " == 'function') Doc.parentModalDialog()." + callbackName + "(" + callbackArgs + ",returnVal);"
                            + "if(trim(returnVal)!='')parent.close();"
                           + "}catch(e){}");
                 }
