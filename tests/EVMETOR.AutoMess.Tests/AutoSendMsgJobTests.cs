@@ -151,6 +151,28 @@ namespace EVMETOR.AutoMess.Tests
         }
 
         [Fact]
+        public void IntervalField_RefusesALetterTypedBeforeItsDigits()
+        {
+            using (var frm = new AutoSendMsg())
+            {
+                Field<TextBox>(frm, "txtMoblie").Text = "5";
+                var interval = Field<TextBox>(frm, "txtInterval");
+                interval.Text = "12";
+                interval.SelectionStart = 0;
+                var e = new KeyPressEventArgs('a');
+                Call(frm, "txtInterval_KeyPress", interval, e);
+                Assert.True(e.Handled);
+            }
+        }
+
+        [Fact]
+        public void TryInt_BadOrLargeDecimalText()
+        {
+            Assert.Equal(7, SIGfunc.TryInt("1.2.3", 7));
+            Assert.Equal(12345678901L, SIGfunc.TryLong("12345678901.0"));
+        }
+
+        [Fact]
         public void TestSms_WrongPhoneNumber_IsRefusedBeforeSending()
         {
             using (var frm = new AutoSendMsg())

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using Enterprise.Tests.Shared;
 using EVMETOR.AutoMess.BLL;
+using EVMETOR.AutoMess.BusinessService.Brinoria;
 using JalviNo.CalteNo.Common;
 using Xunit;
 
@@ -88,6 +89,27 @@ namespace EVMETOR.AutoMess.Tests
                 Assert.Equal("1", r["status"]);
                 Assert.Equal(DateTime.Today.AddDays(30), Convert.ToDateTime(r["end_date"]).Date.AddDays(1));
             });
+        }
+
+        [Fact]
+        public void StoredPlanExpiryReminder_SwitchedOff_QueuesNothing()
+        {
+            Member("SE01", "13800000401");
+            SqlHelper.ExecuteSql("INSERT INTO t_rm_vip_storedinfo (server_no, server_name, stored_flag, begin_flag) VALUES ('SEP1', '洗车10次', '1', '0')");
+            SqlHelper.ExecuteSql("INSERT INTO t_rm_vip_stored (sheet_no, card_id, server_no, tot_num, ret_num, valid_date) VALUES ('SES1', 'SE01', 'SEP1', 10, 5, DATEADD(day, 1, GETDATE()))");
+            Assert.True(SIGfunc.SetMessSysParm("stored_expire_warn", "0/3/您的#stored_name即将到期"));
+            string sendType = GlobalVar.SendType;
+            GlobalVar.SendType = "1";
+            try
+            {
+                new SendMessageServiceImpl().VipStoredExpireWarn();
+            }
+            finally
+            {
+                GlobalVar.SendType = sendType;
+                SIGfunc.SetMessSysParm("stored_expire_warn", "");
+            }
+            Assert.Equal(0, SqlHelper.Query2("SELECT flow_no FROM mess_t_vip_message WHERE flow_no = 'SES1'").Rows.Count);
         }
 
         [Fact]
