@@ -136,6 +136,40 @@ namespace GarriVio.Tests
             Assert.Equal("1001", GlobalVar.OperId);
         }
 
+        // A stock-take limited to classes looks up the class of each scanned item; an item not
+        // on file has none.
+        [Fact]
+        public void ItemClass_OfAnItemNotOnFile_IsEmpty()
+        {
+            Connect();
+            Assert.Equal("", BillBll.getItemCls("UT9999"));
+        }
+
+        // The scanner file quotes its text fields: a comma inside a quoted name stays in the name,
+        // and a quote inside one (12" TV) does not swallow the fields after it.
+        [Fact]
+        public void ScannerFile_KeepsQuotedNamesInTheirColumn()
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "quoted-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(file, "\"UT0002\",\"甲,乙\",3\r\n\"UT0003\",\"12\" TV\",2\r\n", Encoding.GetEncoding("GB2312"));
+            var dt = new DataTable();
+            dt.Columns.Add("商品编码", typeof(string));
+            dt.Columns.Add("商品名称", typeof(string));
+            dt.Columns.Add("盘点数量", typeof(decimal));
+            try
+            {
+                DBFUility.GetTextData(dt, file, ",");
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            Assert.Equal(2, dt.Rows.Count);
+            Assert.Equal("甲,乙", dt.Rows[0]["商品名称"]);
+            Assert.Equal(new[] { 3m, 2m }, new[] { (decimal)dt.Rows[0]["盘点数量"], (decimal)dt.Rows[1]["盘点数量"] });
+        }
+
         /// <summary>FrmUpload with its protected read step open to the test.</summary>
         private class Upload : FrmUpload
         {
