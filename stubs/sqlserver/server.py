@@ -13,7 +13,7 @@ GO lines, run through the same rewrite as the clients' SQL); a name without a fo
 prints "READY <port>" once listening. --check loads every db/ folder, prints the errors and exits.
 With SQLSTANDIN_LOG=<file> in the environment, every batch and error is appended to that file.
 
-Served: SQL batches, RPC sp_executesql with typed parameters, transaction-manager requests (begin,
+Served: SQL batches, RPC sp_executesql with typed parameters (OUTPUT ones answered with their values), transaction-manager requests (begin,
 commit, rollback, save) and BEGIN TRAN/COMMIT/ROLLBACK in batches, result sets typed from the declared
 column types (int, bigint, smallint, tinyint, bit, decimal, numeric, money, float, real, char, varchar,
 nchar, nvarchar, text, ntext, datetime, smalldatetime, date, uniqueidentifier, varbinary, image), row
@@ -1698,13 +1698,21 @@ class Connection:
             proc = re.sub(r'[\[\]]', '', name).split('.')[-1]
             if proc.lower() in s.db.procs: return self.rpc_procedure(proc, r, out)
             if name.lower() != 'sp_executesql': raise SqlError(2812, "Could not find stored procedure '%s'." % name)
-            while r.i < len(r.b) and r.b[r.i] not in (0x80, 0xff, 0xfe): params.append(read_param(r))
+            outs = []
+            while r.i < len(r.b) and r.b[r.i] not in (0x80, 0xff, 0xfe):
+                status = r.b[r.i + 1 + 2 * r.b[r.i]]
+                raw = bytes(r.b[r.i + 1:r.i + 1 + 2 * r.b[r.i]]).decode('utf-16-le')
+                params.append(read_param(r))
+                if status & 1: outs.append((len(params) - 1, params[-1][0], raw))
             s.vars, s.strvars, s.numvars = {}, set(), {}
             for pname, v, isstr in params[2:]:
                 s.vars[pname] = v
                 if isstr: s.strvars.add(pname)
             s.batch(params[0][1] or '', out)
             out.add(b'\x79' + struct.pack('<i', 0))
+            for ordinal, pname, raw in outs:                # OUTPUT parameters of the batch, as an RPC call's
+                ti, enc, v = infer_column([to_sqlite(s.vars.get(pname))])
+                out.add(b'\xac' + struct.pack('<H', ordinal) + b_varchar('@' + raw.lstrip('@')) + b'\x01' + struct.pack('<IH', 0, 0) + ti + enc(v[0]))
             final = [0, 0, 0, DONEPROC]
         except Exception as e:
             out.error(e if isinstance(e, SqlError) else internal(e))

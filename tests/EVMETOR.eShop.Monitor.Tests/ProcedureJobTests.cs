@@ -112,6 +112,24 @@ namespace EVMETOR.eShop.Monitor.Tests
         }
 
         [Fact]
+        public void SaleRebates_ArePutOnTheCardsOfEveryWaitingMember()
+        {
+            string hour = DateTime.Now.Hour.ToString();
+            SetRebate("rebate_time", "1");
+            SetRebate("compute_date", hour);
+            Exec("delete from t_vip_rebate_sale_compute where rebate_status = '0'");
+            foreach (string card in new[] { "RV01", "RV02" })
+            {
+                Member(card, "01", 0);
+                Exec("insert into t_vip_rebate_sale_compute(flow_no, branch_no, card_id, rebate_amt, rebate_status, oper_date) values(@p0, '0000', @p0, 5, '0', @p1)", card, DateTime.Now);
+            }
+
+            Call(Service("_vipSaleRebateComputTime", hour), "VipReateSave");
+
+            Assert.Equal(0, Convert.ToInt32(DBCommon.db.GetSingle("select count(*) from t_vip_rebate_sale_compute where card_id in ('RV01', 'RV02') and rebate_status = '0'")));
+        }
+
+        [Fact]
         public void SalesmenCommission_IsComputedOnYesterdaysSales()
         {
             Exec("insert into t_bd_deduct_item_set(branch_no, item_no, item_rate) values('0000', 'DDI1', 3)");
