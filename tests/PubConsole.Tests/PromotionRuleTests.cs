@@ -87,6 +87,20 @@ public class PromotionRuleTests
     }
 
     [Fact]
+    public void PG_GroupWhoseLaterItemIsBarredFromPromotion_IsNotApplied()
+    {
+        var a = Plan("PG1", "PG", "1002", 4, 1); a.Group_NO = 1;
+        var b = Plan("PG1", "PG", "1004", 3, 1); b.Group_NO = 2;
+        var gp = new t_rm_promotion_gp { Plan_No = "PG1", LstPromoteItem = { a, b } };
+        var sale = new List<t_rm_saleflow> { Line("1002", 1, 6), Line("1004", 1, 5) };
+        sale[1].promote_flag = "N";
+
+        new PromoteForPG().ExecResultPG(sale, new List<t_rm_promotion_gp> { gp });
+
+        Assert.Equal(new[] { ("1002", 6m, ""), ("1004", 5m, "") }, sale.Select(s => (s.item_no, s.sale_price, s.spec_flag)));
+    }
+
+    [Fact]
     public void SaleThatQualifiesForNoPlan_IsLeftAsItWas()
     {
         var sale = new List<t_rm_saleflow> { Line("2001", 3, 7, "05", "B9") };
