@@ -125,5 +125,26 @@ namespace EVMETOR.Common.Tests
             Assert.Equal("4", c3["card_status"].ToString().Trim());
             Assert.Equal(stamp, CloudMemberService.GetStartTime());
         }
+
+        [Fact]
+        public void VipInfoDownload_KeepsTheStoredOpenidWhenNoChangedAccountCame()
+        {
+            DBCommon.db.ExecuteSql("delete from t_rm_vip_info");
+            DBCommon.db.ExecuteSql("insert into t_rm_vip_info(card_id, card_no, vip_name, openid) values('C4', 'C4', 'Wang', 'wx-openid-4')");
+            using (var cloud = new CloudMemberStandIn())
+            {
+                cloud.Replies[CloudConfig.VIP_LOCAL_BATCH_CREATE_COUNT] = "{\"returnCode\":1000,\"dataInfo\":1}";
+                cloud.Replies[CloudConfig.ACCOUNT_LOCAL_BATCH_CREATE_COUNT] = "{\"returnCode\":1000,\"dataInfo\":0}";
+                cloud.Replies[CloudConfig.ACCOUNT_LOCAL_BATCH_CREATE] = "{\"returnCode\":1000,\"dataInfo\":[]}";
+                cloud.Replies[CloudConfig.VIP_LOCAL_BATCH_CREATE] = "{\"returnCode\":1000,\"dataInfo\":["
+                    + "{\"cardNo\":\"C4\",\"memberMobile\":\"13900000000\",\"status\":2,\"updatedTime\":\"" + CloudMemberService.GetTimeStamp(new DateTime(2022, 2, 3)) + "\"}]}";
+
+                Assert.True(CloudMemberService.VipInfoDownload(MerchantId, Key, Iv));
+            }
+
+            DataRow c4 = DBCommon.db.GetData("select mobile, openid from t_rm_vip_info where card_id = 'C4'").Rows[0];
+            Assert.Equal("13900000000", c4["mobile"]);
+            Assert.Equal("wx-openid-4", c4["openid"]);
+        }
     }
 }
