@@ -43,5 +43,28 @@ namespace JalviNo.CalteNo.Common.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void Uploaded_xlsx_with_an_unknown_content_type_is_read()
+        {
+            var table = new DataTable();
+            table.Columns.Add("item_no", typeof(string));
+            table.Rows.Add("0001");
+
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            try
+            {
+                ExcelHelper.GenerateExcelXLSX(table, path);
+                using (FileStream upload = File.OpenRead(path))
+                {
+                    DataTable read = ExcelHelper.GetDataTable(upload, "application/octet-stream");
+                    Assert.Equal("0001", read.Rows[0]["item_no"]);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
