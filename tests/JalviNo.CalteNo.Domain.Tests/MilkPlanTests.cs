@@ -43,6 +43,19 @@ namespace JalviNo.CalteNo.Domain.Tests
             Assert.Equal(new[] { true, true, true }, Schedule(DeliveryType.DeliveryCycle, 6, 2, 0));
             Assert.Equal(new[] { false, true, false, true }, Schedule(DeliveryType.DeliveryCycle, 4, 2, 1));
         }
+
+        [Fact]
+        public void CyclePlanStartingDuringTheDayKeepsItsDeliveryRuns()
+        {
+            // Runs of two days after a one-day gap, the plan entered at 09:30.
+            var plan = new t_rm_vip_reserve_milk_plan
+            {
+                id = 8, card_id = "V001", item_no = "MILK", begin_date = Monday.AddHours(9.5), delivery_type = DeliveryType.DeliveryCycle,
+                item_quantity = 8, delivery_once_quantity = 2, interval_days = 1, continuity_delivery_days = 2
+            };
+            var detail = new DeliveryCount().CountForDeliveryDate(plan, new List<DayOfWeek>(), new List<DeliveryTime> { DeliveryTime.Morning });
+            Assert.Equal(new[] { false, true, true, false, true, true }, detail.DeliveryDate.Select(d => d.IsDelivery).ToArray());
+        }
     }
 
     /// <summary>

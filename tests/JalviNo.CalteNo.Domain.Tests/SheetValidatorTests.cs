@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using Enterprise.Tests.Shared;
+using JalviNo.CalteNo.Domain.Fim.Implement;
+using JalviNo.CalteNo.Domain.Stm.Implement;
+using JalviNo.CalteNo.Entity;
+using JalviNo.CalteNo.Infrastructure.Repositories;
+using JalviNo.CalteNo.PublicComponent;
+using Xunit;
+
+namespace JalviNo.CalteNo.Domain.Tests
+{
+    /// <summary>
+    /// Sheet validators: the branch reach of the finance sheets, and the stock check of outgoing and combine sheets.
+    /// </summary>
+    [Collection(SiteCollection.Name)]
+    public class SheetValidatorTests
+    {
+        private readonly CalteNoSite _site;
+
+        public SheetValidatorTests(CalteNoSite site)
+        {
+            _site = site;
+        }
+
+        private class FimBranchCheck : FimBaseSheetValidator<t_fm_charge_master, t_fm_charge_detail>
+        {
+            public bool Check(string branchNo, out string err)
+            {
+                return CheckBranch(branchNo, out err);
+            }
+        }
+
+        [Fact]
+        public void FinanceSheetBranchUnderAnotherHeaderIsOpenToHeadOfficeAndToItself()
+        {
+            _site.Run(() =>
+            {
+                using (var rep = new EvmetorRepository())
+                {
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_bd_branch_info (branch_no, branch_name, trade_type, branch_clsno, display_flag, IsClose, isBranchPay, branch_header) VALUES ('0092', '加盟店', '2', '0101', '1', '0', '0', '0001')");
+                }
+                string err;
+                Assert.True(new FimBranchCheck().Check("0092", out err), err);
+                GlobalContext.Gvar.LoginBranchNo = "0092";
+                Assert.True(new FimBranchCheck().Check("0092", out err), err);
+            });
+        }
+
+        private class JOStockCheck : JOValidator
+        {
+            public bool Check(t_im_sheet_master master, IList<t_im_sheet_detail> details, ref string err)
+            {
+                return ValidateWhenStockZero(master, details, ref err, new DetailErrors());
+            }
+        }
+
+        [Fact]
+        public void OutgoingSheetsCompareAllLinesOfAnItemWithItsStock()
+        {
+            _site.Run(() =>
+            {
+                using (var rep = new EvmetorRepository())
+                {
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_sys_system (sys_var_id, sys_var_value) VALUES ('prompt_zero', '2')");
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_im_branch_stock (item_no, branch_no, stock_qty) VALUES ('CS01', '000001', 10)");
+                }
+                var master = new t_im_comb_split_master { sheet_no = "CS0001", branch_no = "000001", db_no = "+", item_no = "CS99", qty = 1 };
+                var details = new List<t_im_comb_split_detail>
+                {
+                    new t_im_comb_split_detail { item_no = "CS01", qty = 6 },
+                    new t_im_comb_split_detail { item_no = "CS01", qty = 6 },
+                };
+                string err = "";
+                Assert.False(new CSValidator().ValidateItemStockQty(master, details, ref err));
+                Assert.StartsWith("商品[CS01]库存不足!", err);
+
+                var outSheet = new t_im_sheet_master { sheet_no = "JO0001", branch_no = "000001", db_no = "-" };
+                var outLines = new List<t_im_sheet_detail>
+                {
+                    new t_im_sheet_detail { item_no = "CS01", real_qty = 6 },
+                    new t_im_sheet_detail { item_no = "CS01", real_qty = 6 },
+                };
+                err = "";
+                Assert.False(new JOStockCheck().Check(outSheet, outLines, ref err));
+                Assert.Equal("商品[CS01]\r\n库存不足！", err);
+            });
+        }
+    }
+}
