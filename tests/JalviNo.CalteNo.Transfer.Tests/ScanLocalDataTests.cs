@@ -102,5 +102,24 @@ namespace JalviNo.CalteNo.Transfer.Tests
             Assert.Equal((int)CavUploadType.CurrentHasPayFlow, list[1].cav_type);
             Assert.Equal(new DateTime(2024, 3, 15, 11, 0, 0), list[1].oper_date);
         }
+
+        [Fact]
+        public void UploadLog_GoesBesideTheDatabase_NotIntoIt()
+        {
+            // The form passes its database path, as Application.StartupPath + "\\sale.db" (MONO_IOMAP=all maps the backslash).
+            byte[] before = File.ReadAllBytes(_path);
+            string log = Path.ChangeExtension(_path, ".log");
+            try
+            {
+                new ScanLocalData().WriteUploadLog(Path.GetDirectoryName(_path) + "\\" + Path.GetFileName(_path), "获取销售流水号", "no such table");
+
+                Assert.Equal(before, File.ReadAllBytes(_path));
+                Assert.Contains("no such table", File.ReadAllText(log));
+            }
+            finally
+            {
+                File.Delete(log);
+            }
+        }
     }
 }
