@@ -83,6 +83,23 @@ namespace JalviNo.CalteNo.PosUpdate.Tests
             Assert.Contains("POS机启动...", log);
         }
 
+        [Fact]
+        public void Server_table_is_read_from_its_base64_binary_form()
+        {
+            // The server sends a table as 022's DataTableConvertor writes it: base64 of its binary form, as a JSON string.
+            var table = new System.Data.DataTable("Table") { RemotingFormat = System.Data.SerializationFormat.Binary };
+            table.Columns.Add("branch_no");
+            table.Columns.Add("qty", typeof(decimal));
+            table.Rows.Add("0001", 2.5m);
+            var stream = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, table);
+
+            var read = new BaseService().Deserialize<System.Data.DataTable>("\"" + Convert.ToBase64String(stream.ToArray()) + "\"");
+
+            Assert.Equal("0001", read.Rows[0]["branch_no"]);
+            Assert.Equal(2.5m, read.Rows[0]["qty"]);
+        }
+
         /// <summary>
         /// The till program's stand-in built again with another version (its file Comments).
         /// </summary>
