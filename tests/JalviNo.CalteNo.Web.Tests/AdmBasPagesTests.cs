@@ -1,5 +1,8 @@
 using System.Data;
+using System.IO;
 using System.Text.RegularExpressions;
+using System.Web;
+using System.Web.SessionState;
 using Enterprise.Tests.Shared;
 using Xunit;
 
@@ -359,6 +362,33 @@ namespace JalviNo.CalteNo.Web.Tests
             string flow = "ctl00$MPContent$hidFlowId=" + rows.Rows[0][0];
             Assert.Contains("删除成功！", _site.PostBack("ProCode/Adm/OperatorLog.aspx", "menuId=A1", "__EVENTTARGET=ctl00$MPContent$btnDelect", flow));
             Assert.Contains("删除失败！", _site.PostBack("ProCode/Adm/OperatorLog.aspx", "menuId=A1", "__EVENTTARGET=ctl00$MPContent$btnDelect", flow));
+        }
+
+        /// <summary>
+        /// 会计科目 (AccountingCode): the rows an operator prints are kept for that operator's session; GetPrintObj in
+        /// another operator's session finds none of them.
+        /// </summary>
+        [Fact]
+        public void AccountingCodePrintIsNotHandedToAnotherSession()
+        {
+            string printed = _site.PostBack("ProCode/Bas/AccountingCode.aspx", "menuId=B3", "__EVENTTARGET=ctl00$MPContent$btnPrint");
+            Assert.Contains("<script>Print()</script>", printed);
+
+            _site.Run(() =>
+            {
+                var context = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
+                SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("other", new SessionStateItemCollection(),
+                    new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+                HttpContext.Current = context;
+                try
+                {
+                    Assert.Null(ProCode_Bas_AccountingCode.GetPrintObj());
+                }
+                finally
+                {
+                    HttpContext.Current = null;
+                }
+            });
         }
     }
 }
