@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -92,6 +93,16 @@ namespace JalviNo.CalteNo.Web.Tests
             string opened = _site.Get(page, "menuId=E220");
             Assert.Contains("value=\"2088001\" name=\"" + P + "txtPartnerID\"", opened);
             Assert.Contains("value=\"rdoZfb1\" checked=\"checked\"", opened);
+        }
+
+        /// <summary>配送设置's 还原默认 turns 调拨时只显示当前区域门店 (only_show_areabranch, the setting the page shows) off.</summary>
+        [Fact]
+        public void DeliverySettingResetTurnsTheAreaRuleOff()
+        {
+            _site.Sql("DELETE FROM t_sys_system WHERE upper(sys_var_id) = 'ONLY_SHOW_AREABRANCH'");
+            _site.Sql("INSERT INTO t_sys_system (sys_var_id, sys_var_value) VALUES ('only_show_areabranch', '1/1/1/0/0/0')");
+            _site.PostBack("ProCode/Dcm/DeliverySetting.aspx", "menuId=5102", "btnDefault=btnDefault");
+            Assert.Equal("0/0/0/0/0/0", Convert.ToString(_site.Scalar("SELECT sys_var_value FROM t_sys_system WHERE upper(sys_var_id) = 'ONLY_SHOW_AREABRANCH'")));
         }
     }
 }

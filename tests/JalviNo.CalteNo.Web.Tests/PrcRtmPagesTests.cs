@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using Enterprise.Tests.Shared;
 using Xunit;
@@ -314,6 +315,15 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("value=\"1\" name=\"hidIsSave\"", saved);
             string listed = _site.PostBack("ProCode/Prc/PromotionProject.aspx", "menuId=P18", "__EVENTTARGET=btnQuery");
             Assert.Contains("<td>PromoEighteen</td>", listed);
+        }
+
+        /// <summary>送货员 新增 with an area that does not exist is refused before the staff is saved.</summary>
+        [Fact]
+        public void NewDeliveryStaffWithAnUnknownAreaIsNotSaved()
+        {
+            Assert.Contains("区域不存在", _site.PostBack("ProCode/Rtm/DeliveryStaffListInput.aspx", "menuId=4208&type=0&id=",
+                "txtCodeID=D71", "txtName=StaffSeventyOne", "txtBranchNo$txtNO=0001", "txtRate=0.1", "txtBranchList=Z71", "btnSave=btnSave"));
+            Assert.Equal(0, Convert.ToInt32(_site.Scalar("SELECT COUNT(*) FROM t_rm_delivery_staff WHERE id = 'D71'")));
         }
     }
 }
