@@ -66,11 +66,6 @@ public partial class ProCode_Bas_AccountingCode : BasePage
     EVMETOR.ISHOP4.BLL.SYSColumnsBll _objColumnBll = new EVMETOR.ISHOP4.BLL.SYSColumnsBll();
 
     CommReport objprint = new CommReport();
-    /// <summary>
-    /// Static, so it is shared by every user and request in the application domain. The print
-    /// data is kept per session instead, and GetPrintObj reads it from there.
-    /// </summary>
-    static object PrintObj;
 
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -24,7 +24,6 @@ public partial class ProCode_Bas_BasicCode : BasePage
     CommReport objprint = new CommReport();
     private BDBaseCodeBll _bcb = new BDBaseCodeBll();    // 基础档布类
     SYSColumnsBll _objColumnBll = new SYSColumnsBll();
-    private static object PrintObj;
 
     protected void Page_Load(object sender, EventArgs e)
     {

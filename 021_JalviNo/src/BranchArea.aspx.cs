@@ -21,7 +21,6 @@ public partial class ProCode_Bas_BranchArea : BasePage
     private BDBaseCodeBll _bcb = new BDBaseCodeBll();
     private BDBranchAreaBll _bab = new BDBranchAreaBll();
     private CommReport objprint = new CommReport();
-    private static object PrintObj;
     private SYSColumnsBll _objColumnBll = new SYSColumnsBll();
 
     #region 页面方法

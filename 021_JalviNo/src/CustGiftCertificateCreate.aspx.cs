@@ -19,7 +19,6 @@ public partial class ProCode_Prc_CustGiftCertificateCreate : BasePage
 {
     RMGiftCertificateBll _giftBll = new RMGiftCertificateBll();
     RMGiftCertClsBll _giftCertClsBll = new RMGiftCertClsBll();
-    static object PrintObj;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (txtCertNo.Text == "关键字可输入礼券号码、客户ID进行查询")
