@@ -55,7 +55,7 @@ public class CommonPage_BasicCodeSelect : BasePage
 
             if (Request.QueryString["HidButtonID"] != null && Request.QueryString["HidButtonID"].ToString() != "")
             {
-                btnOK.Attributes.Add("onclick", " try{ Doc.parentModalDialog().getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click();}catch(e){} parent.close();return false; ");
+                btnOK.Attributes.Add("onclick", " try{ Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click();}catch(e){} parent.close();return false; ");
             }
             if (Request.QueryString["PageName"] != null)
             {

@@ -32,7 +32,7 @@ public partial class CommonPage_SupcustSelect : BasePage
 
             if (Request.QueryString["HidButtonID"] != null && Request.QueryString["HidButtonID"].ToString() != "")
             {
-                btnOK1.Attributes.Add("onclick", " try{ Doc.parentModalDialog().getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click();}catch(e){} parent.close();return false; ");
+                btnOK1.Attributes.Add("onclick", " try{ Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click();}catch(e){} parent.close();return false; ");
             }
 
             if (Request.QueryString["PageName"] != null)

@@ -42,7 +42,7 @@ public partial class CommonPage_CustomSelect : BasePage
             //回车选中
             if (Request.QueryString["HidButtonID"] != null && Request.QueryString["HidButtonID"].ToString() != "")
             {
-                btnOK1.Attributes.Add("onclick", " try{ Doc.parentModalDialog().getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click();}catch(e){} parent.close();return false; ");
+                btnOK1.Attributes.Add("onclick", " try{ Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click();}catch(e){} parent.close();return false; ");
             }
             //页面类型
             if (Request.QueryString["PageName"] != null)

@@ -22,7 +22,7 @@ public partial class CommonPage_ItemClsSelect : BasePage
             txtQuery.Attributes.Add("onkeydown", "if (event.keyCode == 13){ document.getElementById('" + hidQuery.ClientID + "').click(); }");
             if (Request.QueryString["HidButtonID"] != null && Request.QueryString["HidButtonID"].ToString() != "")
             {
-                btnOK1.Attributes.Add("onclick", " try{ Doc.parentModalDialog().document.getElementById['" + System.Web.HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "'].click();}catch(e){} parent.close();return false; ");
+                btnOK1.Attributes.Add("onclick", " try{ Doc.parentModalDialog().document.getElementById('" + System.Web.HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click();}catch(e){} parent.close();return false; ");
             }
             if (Request.QueryString["PageName"] != null)
             {
@@ -262,7 +262,7 @@ public partial class CommonPage_ItemClsSelect : BasePage
             {
                 script = script + "   try{Doc.parentModalDialog().document.getElementById('" + System.Web.HttpUtility.JavaScriptStringEncode(Request.QueryString["txtName"]) + "').value='" + e.Row.Cells[2].Text.Trim() + "';Doc.parentModalDialog().document.getElementById('" + System.Web.HttpUtility.JavaScriptStringEncode(Request.QueryString["txtName"]) + "').focus();}catch(e){}";
             }
-            if (Request.QueryString["HidButtonID"].ToString().Trim() != "")
+            if (Request.QueryString["HidButtonID"] != null && Request.QueryString["HidButtonID"].ToString().Trim() != "")
             {
                 script = script + " try{ Doc.parentModalDialog().document.getElementById('" + System.Web.HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click();}catch(e){}";
             }
