@@ -27,10 +27,10 @@ public partial class ProCode_Bas_ItemComposeInput : BasePage
     SIFunctions _comFun = new SIFunctions();
 
     /// <summary>
-    /// Being static, this field is shared by every request to this page type rather than kept per
-    /// user. It holds whatever the last first load or item-number cell edit assigned to it.
+    /// This field belongs to the current request only. It holds whatever the first load or an
+    /// item-number cell edit of this request assigned to it.
     /// </summary>
-    static string itemNo = string.Empty;
+    string itemNo = string.Empty;
 
     string _tradeversions = "";
 
@@ -219,7 +219,7 @@ public partial class ProCode_Bas_ItemComposeInput : BasePage
                             return;
                         }
                         #region 自动加工拆分比例库管
-                        DataTable dtItem = _objItemInfoBll.SelectOrderMessage(itemNo.Trim());
+                        DataTable dtItem = _objItemInfoBll.SelectOrderMessage(gvStandard.DtSource.Rows[rowIndex]["item_no"].ToString().Trim());
                         if (dtItem.Rows.Count > 0 && dtItem.Rows != null)
                         {
                             DataRow dr = dtItem.Rows[0];
@@ -229,7 +229,7 @@ public partial class ProCode_Bas_ItemComposeInput : BasePage
                                 if (txtItemType.Text.Trim() == "捆绑商品" && dr["stock_type"].ToString().ToLower() == "p")
                                 {
                                     Alert("捆绑商品的成分商品只能选择非批次库管商品，" + gvStandard.DtSource.Rows[rowIndex]["item_no"].ToString() + "不能为成分商品！", Page);
-                                    continue;
+                                    return;
                                 }
 
                                 //自动加工(只能是非批次库管)
@@ -237,7 +237,7 @@ public partial class ProCode_Bas_ItemComposeInput : BasePage
                                     && (dr["stock_type"].ToString().ToLower() == "p"))
                                 {
                                     Alert("自动加工商品的成分商品只能选择非批次库管商品，" + gvStandard.DtSource.Rows[rowIndex]["item_no"].ToString() + "不能为成分商品！", Page);
-                                    continue;
+                                    return;
                                 }
                             }
 
@@ -249,7 +249,7 @@ public partial class ProCode_Bas_ItemComposeInput : BasePage
 
                         if (Check == 0)
                         {
-                            Alert("商品[" + itemNo.Trim() + "]不存在，请重新输入！", Page);
+                            Alert("商品[" + gvStandard.DtSource.Rows[rowIndex]["item_no"].ToString().Trim() + "]不存在，请重新输入！", Page);
                             return;
                         }
                     }
@@ -685,7 +685,7 @@ public partial class ProCode_Bas_ItemComposeInput : BasePage
                 else
                 {
                     // Typed input may be a barcode, so it is first resolved to an item number.
-                    // That result also overwrites the shared itemNo field.
+                    // That result is also stored in the itemNo field.
                     itemNo = _objItemInfoBll.GetItemNoByBarcode(oValue.ToString().Trim());
                     DataTable tbSource = _objItemInfoBll.SelectOrderMessage(itemNo.Trim());
   
@@ -763,9 +763,9 @@ public partial class ProCode_Bas_ItemComposeInput : BasePage
 
                         //成分商品不能重复
                         DataRow[] drsItem = gvStandard.DtSource.Select(" item_no = '" + itemNo.Trim().Replace("'", "''") + "'");
-                        // More than one match means another row already holds this item, so the
-                        // edit is rejected.
-                        if (drsItem.Length > 1)
+                        // A match in any row other than the current one means another row
+                        // already holds this item, so the edit is rejected.
+                        if (drsItem.Length > 1 || (drsItem.Length == 1 && drsItem[0] != dr))
                         {
                             Alert("页面已经存在[" + itemNo.Trim() + "]商品，请重新输入！", Page);
                             e.Cancel = true;
@@ -834,7 +834,7 @@ public partial class ProCode_Bas_ItemComposeInput : BasePage
                     decimal compositeQty = SIString.TryDec(dr["item_qty"]);
                     if (compositeQty <= 0)
                     {
-                        Alert("商品[" + itemNo.Trim() + "]的成分数量必须大于0，请重新输入！", Page);
+                        Alert("商品[" + dr["item_no"].ToString().Trim() + "]的成分数量必须大于0，请重新输入！", Page);
                         e.Cancel = true;
                         return;
                     }

@@ -362,7 +362,7 @@ public class ProCode_Bas_ItemElementSetInput : BasePage
                 {
                     itemNo = _objItemInfoBll.GetItemNoByBarcode(oldValue.ToString().Trim());
                     DataRow[] drs = this.gvStandard.DtSource.Select(" item_no = '" + itemNo.Trim().Replace("'", "''") + "'");
-                    if (drs.Length > 1)
+                    if (drs.Length > 1 || (drs.Length == 1 && drs[0] != row))
                     {
                         Alert("页面已经存在[" + itemNo.Trim()+ "]商品，请重新输入！", this.Page);
                         e.Cancel = true;

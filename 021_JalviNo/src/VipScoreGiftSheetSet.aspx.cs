@@ -1196,7 +1196,7 @@ public partial class ProCode_Vip_VipScoreGiftSheetSet : BasePage
                         return;
                     }
                     DataRow[] itemRows = gvList.DtSource.Select(" item_no = '" + itemNo.Trim() + "'");
-                    if (itemRows.Length > 1)
+                    if (itemRows.Length > 1 || (itemRows.Length == 1 && itemRows[0] != e.CurrentRow))
                     {
                         Alert("页面已经存在[" + itemNo.Trim() + "]商品，请重新输入！", Page);
                         e.Cancel = true;

@@ -1118,7 +1118,7 @@ public partial class ProCode_Vip_VipScoreRuleSheetSet : BasePage
 
             string _branchNo = this.txtBranchList.Text.Split('|')[0];
             DataRow[] row = gvList.DtSource.Select(" item_no = '" + _sourcItemNo.Trim() + "'");
-            if (row.Length > 1)
+            if (row.Length > 1 || (row.Length == 1 && row[0] != e.CurrentRow))
             {
                 Alert("页面已经存在[" + _sourcItemNo.Trim() + "]商品，请重新输入！", this.Page);
                 e.Cancel = true;

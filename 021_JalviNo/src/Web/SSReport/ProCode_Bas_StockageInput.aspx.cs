@@ -479,7 +479,7 @@ namespace Web.SSReport
 
                     //判断货号是否存在
                     DataRow[] sm = gvStandard.DtSource.Select(" item_no = '" + barCode.Trim() + "'");
-                    if (sm.Length > 1)
+                    if (sm.Length > 1 || (sm.Length == 1 && sm[0] != dr))
                     {
                         Alert("页面已经存在[" + barCode.Trim() + "]商品，请重新输入！", this.Page);
                         e.Cancel = true;
