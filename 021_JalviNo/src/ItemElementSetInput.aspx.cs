@@ -90,7 +90,7 @@ public class ProCode_Bas_ItemElementSetInput : BasePage
     }
 
     //查询订单信息
-    private static string itemNo = string.Empty;
+    private string itemNo = string.Empty;
     private void setOrderMessage(string strItemNO)
     {
 
