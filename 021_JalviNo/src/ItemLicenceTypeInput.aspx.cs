@@ -81,9 +81,9 @@ public partial class ProCode_Bas_ItemLicenceTypeInput : BasePage
                 if (dt != null && dt.Rows.Count > 0)
                 {
                     DataRow dr = dt.Rows[0];
-                    txtTypeNo.Text = Utils.Escape(dr["type_no"].ToString().Trim());
-                    txtTypeName.Text = Utils.Escape(dr["type_name"].ToString().Trim());
-                    txtMemo.Text = Utils.Escape(dr["memo"].ToString().Trim());
+                    txtTypeNo.Text = dr["type_no"].ToString().Trim();
+                    txtTypeName.Text = dr["type_name"].ToString().Trim();
+                    txtMemo.Text = dr["memo"].ToString().Trim();
                 }
             }
 

@@ -125,15 +125,15 @@ public partial class ProCode_Vip_VipGoodsInput : BasePage
         {
             if (dtVipGoods.Rows[0]["vg_type"].ToString() == "0")
             {
-                txtVg.objNo.Text = Utils.Escape(dtVipGoods.Rows[0]["item_no"].ToString().Trim());
-                txtVg.objName.Text = Utils.Escape(dtVipGoods.Rows[0]["item_name"].ToString());
+                txtVg.objNo.Text = dtVipGoods.Rows[0]["item_no"].ToString().Trim();
+                txtVg.objName.Text = dtVipGoods.Rows[0]["item_name"].ToString();
                 rdoItem.Checked = true;
                 rdoCert.Checked = false;
             }
             else
             {
-                txtGiftCert.objNo.Text = Utils.Escape(dtVipGoods.Rows[0]["item_no"].ToString().Trim());
-                txtGiftCert.objName.Text = Utils.Escape(dtVipGoods.Rows[0]["cert_type"].ToString().Trim());
+                txtGiftCert.objNo.Text = dtVipGoods.Rows[0]["item_no"].ToString().Trim();
+                txtGiftCert.objName.Text = dtVipGoods.Rows[0]["cert_type"].ToString().Trim();
                 txtCertAmt.Value = PubClass.FormatAmount(dtVipGoods.Rows[0]["cert_amt"].ToString());
                 rdoCert.Checked = true;
                 rdoItem.Checked = false;
