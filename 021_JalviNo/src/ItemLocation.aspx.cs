@@ -15,11 +15,6 @@ public partial class ProCode_Bas_Itemlocation : BasePage
 {
     ItemOutBll _sio = new ItemOutBll();
     BDBaseCodeBll _bcb = new BDBaseCodeBll();
-    /// <summary>
-    /// This is static, so it is shared by every request and user of the application; each handler
-    /// rebuilds it just before use.
-    /// </summary>
-    public static string str = "";
     protected void Page_Load(object sender, EventArgs e)
     {
 
@@ -73,7 +68,7 @@ public partial class ProCode_Bas_Itemlocation : BasePage
 
         // The result has the form index/begin/end/total, e.g. "0/2024-01-01/2024-02-01/30"; the
         // opener splits it on "/".
-        str = rblLocation.SelectedIndex + "/" + txtBegin_DATE.Value + "/" + txtEnd_DATE.Value + "/" + total.ToString();
+        string str = rblLocation.SelectedIndex + "/" + txtBegin_DATE.Value + "/" + txtEnd_DATE.Value + "/" + total.ToString();
         
         // The query values and the result are JavaScript-encoded before being placed inside the
         // quoted script strings.
@@ -86,7 +81,7 @@ public partial class ProCode_Bas_Itemlocation : BasePage
 
         // The purchase variant sends only index/days, e.g. "3/15", so the opener tells the two
         // forms apart by field count.
-        str = rblLocation.SelectedIndex + "/" + total;
+        string str = rblLocation.SelectedIndex + "/" + total;
 
         RegisterJs("window.dialogArguments.document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["id"]) + "').value='" + HttpUtility.JavaScriptStringEncode(str) + "';window.close();try{window.dialogArguments.document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["btnId"]) + "').click();}catch(e){};", this.Page);
     }
