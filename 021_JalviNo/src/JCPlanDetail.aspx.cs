@@ -25,7 +25,11 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
     private const string BRANCH_FLAG_RECHARGE = "0";
     private const string BRANCH_FLAG_USE = "1";
 
-    private static string strTitle;
+    private string strTitle
+    {
+        get { return Convert.ToString(ViewState["strTitle"] ?? ""); }
+        set { ViewState["strTitle"] = value; }
+    }
 
     public static string Refreshid = "noRefreshid";
 
@@ -153,8 +157,8 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
                 dropIsSyncOnLine.SelectedValue = dataTable.Columns.Contains("is_sync_online")
                    ? SIString.TryStr(dataTable.Rows[0]["is_sync_online"], "1")
                    : "1";
+                txtGiftPackage.objNo.Text = dataTable.Rows[0]["gift_sheet_no"].ToString();
             }
-            txtGiftPackage.objNo.Text = dataTable.Rows[0]["gift_sheet_no"].ToString();
             //方案商品
             DataTable dataTable2 = _storedInfoBll.GetPlanItemInfoByID(server_no, 0);
             if (dataTable2 == null || dataTable2.Rows.Count == 0)
@@ -335,10 +339,10 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
             service_id = ddlServerId.SelectedValue.Trim(),
             branch_no = GVar.LoginBranchNo,
             stored_flag = Ddljcstoredflag_option.SelectedValue.Trim(),
-            consum_amt = string.IsNullOrEmpty(comsum_amt.Text.Trim()) ? 0 : Convert.ToDecimal(comsum_amt.Text.Trim()),
-            cost_amt = string.IsNullOrEmpty(cost_amt.Text.Trim()) ? 0 : Convert.ToDecimal(cost_amt.Text.Trim()),
-            single_cost_amt = string.IsNullOrEmpty(single_cost_amt.Text.Trim()) ? 0 : Convert.ToDecimal(single_cost_amt.Text.Trim()),
-            valid_days = string.IsNullOrEmpty(ddlValidDays.Text.Trim()) ? 0 : Convert.ToInt32(ddlValidDays.Text.Trim()),
+            consum_amt = string.IsNullOrEmpty(comsum_amt.Text.Trim()) ? 0 : SIString.TryDec(comsum_amt.Text.Trim(), 0),
+            cost_amt = string.IsNullOrEmpty(cost_amt.Text.Trim()) ? 0 : SIString.TryDec(cost_amt.Text.Trim(), 0),
+            single_cost_amt = string.IsNullOrEmpty(single_cost_amt.Text.Trim()) ? 0 : SIString.TryDec(single_cost_amt.Text.Trim(), 0),
+            valid_days = string.IsNullOrEmpty(ddlValidDays.Text.Trim()) ? 0 : SIString.TryInt(ddlValidDays.Text.Trim(), -1),
             stop_flag = txtplan_flag.SelectedValue.Trim(),
             memo = txtMemo.Text.Trim(),
             begin_flag = ckBeginFlag.Checked ? "1" : "0",
