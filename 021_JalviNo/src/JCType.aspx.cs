@@ -93,11 +93,11 @@ public partial class ProCode_Vip_JCType : BasePage
         if (e.Row.RowType == DataControlRowType.DataRow)
         {            
 
-            string code_id = "  document.getElementById('" + this.hidClsNo.ClientID + "').value='" + ((DataRowView)(e.Row.DataItem))["code_id"].ToString() + "';";
+            string code_id = "  document.getElementById('" + this.hidClsNo.ClientID + "').value='" + JsText(((DataRowView)(e.Row.DataItem))["code_id"]) + "';";
 
-            code_id += " document.getElementById('" + this.txtCodeID.ClientID + "').value='" + ((DataRowView)(e.Row.DataItem))["code_id"].ToString() + "'; ";
-            code_id += " document.getElementById('" + txtCodeName.ClientID + "').value='" + ((DataRowView)(e.Row.DataItem))["code_name"].ToString() + "'; ";
-            code_id += " document.getElementById('" + txtMemo.ClientID + "').value='" + ((DataRowView)(e.Row.DataItem))["memo"].ToString() + "'; ";
+            code_id += " document.getElementById('" + this.txtCodeID.ClientID + "').value='" + JsText(((DataRowView)(e.Row.DataItem))["code_id"]) + "'; ";
+            code_id += " document.getElementById('" + txtCodeName.ClientID + "').value='" + JsText(((DataRowView)(e.Row.DataItem))["code_name"]) + "'; ";
+            code_id += " document.getElementById('" + txtMemo.ClientID + "').value='" + JsText(((DataRowView)(e.Row.DataItem))["memo"]) + "'; ";
             code_id += " document.all." + btnModify.ClientID + ".click();";
             int colIndex = gvItemFabric.GetColIndex("code_id");
             if (colIndex >= 0)
@@ -108,6 +108,14 @@ public partial class ProCode_Vip_JCType : BasePage
                 ((HyperLink)e.Row.Cells[colIndex].Controls[0]).Attributes.Add("onmouseout", "this.style.color='black';");
             }
         }
+    }
+
+    //************************************
+    // description: 行链接脚本中的文本转义(引号、脚本字符及 %)
+    //************************************
+    private static string JsText(object value)
+    {
+        return HttpUtility.JavaScriptStringEncode(value.ToString()).Replace("%", "\\u0025");
     }
 
     //************************************
