@@ -240,7 +240,23 @@ namespace JalviNo.CalteNo.Web
 
         private void ResponesProceed(IAsyncResult asyncResult)
         {
-
+            try
+            {
+                HttpWebRequest req = asyncResult.AsyncState as HttpWebRequest;
+                using (WebResponse resp = req.EndGetResponse(asyncResult))
+                {
+                }
+            }
+            catch (WebException ex)
+            {
+                if (ex.Response != null)
+                {
+                    ex.Response.Close();
+                }
+            }
+            catch (Exception)
+            {
+            }
         }
 
         /// <summary>
