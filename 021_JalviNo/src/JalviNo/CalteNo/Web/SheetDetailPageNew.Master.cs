@@ -614,11 +614,14 @@
                         {
                             if (gvSheet.DtSource.Columns[dtInfoDetails.Columns[k].ColumnName].DataType.Name.Equals("DateTime"))
                             {
-                                // A date cell is set only when empty (to DBNull). A non-empty date
-                                // is never copied, so it stays at the column default.
+                                // An empty date cell is set to DBNull; a non-empty date is copied.
                                 if (string.IsNullOrEmpty(dtInfoDetails.Rows[i][dtInfoDetails.Columns[k].ColumnName].ToString()))
                                 {
                                     _nrow[dtInfoDetails.Columns[k].ColumnName] = DBNull.Value;
+                                }
+                                else
+                                {
+                                    _nrow[dtInfoDetails.Columns[k].ColumnName] = dtInfoDetails.Rows[i][dtInfoDetails.Columns[k].ColumnName];
                                 }
                             }
 
@@ -853,30 +856,29 @@
                                         break;
                                     case GlobalFormatType.Money:
                                         {
-                                            // decimal.Parse throws on an empty or DBNull value,
-                                            // which ToString gives as "". Unlike the date cases
-                                            // there is no blank check.
-                                            stringWrite.Write(decimal.Parse(dt.Rows[i][dcx.ColName].ToString()).ToString(dcx.GlobalFormatString) + "\t");
+                                            // An empty or DBNull value, which ToString gives as
+                                            // "", is written as a blank cell, as in the date cases.
+                                            stringWrite.Write((string.IsNullOrEmpty(dt.Rows[i][dcx.ColName].ToString()) ? "" : decimal.Parse(dt.Rows[i][dcx.ColName].ToString()).ToString(dcx.GlobalFormatString)) + "\t");
                                             break;
                                         }
                                     case GlobalFormatType.Integer1:
                                         {
-                                            stringWrite.Write(decimal.Parse(dt.Rows[i][dcx.ColName].ToString()).ToString(dcx.GlobalFormatString) + "\t");
+                                            stringWrite.Write((string.IsNullOrEmpty(dt.Rows[i][dcx.ColName].ToString()) ? "" : decimal.Parse(dt.Rows[i][dcx.ColName].ToString()).ToString(dcx.GlobalFormatString)) + "\t");
                                             break;
                                         }
                                     case GlobalFormatType.Integer2:
                                         {
-                                            stringWrite.Write(decimal.Parse(dt.Rows[i][dcx.ColName].ToString()).ToString(dcx.GlobalFormatString) + "\t");
+                                            stringWrite.Write((string.IsNullOrEmpty(dt.Rows[i][dcx.ColName].ToString()) ? "" : decimal.Parse(dt.Rows[i][dcx.ColName].ToString()).ToString(dcx.GlobalFormatString)) + "\t");
                                             break;
                                         }
                                     case GlobalFormatType.Decimal5n2:
                                         {
-                                            stringWrite.Write(decimal.Parse(dt.Rows[i][dcx.ColName].ToString()).ToString(dcx.GlobalFormatString) + "\t");
+                                            stringWrite.Write((string.IsNullOrEmpty(dt.Rows[i][dcx.ColName].ToString()) ? "" : decimal.Parse(dt.Rows[i][dcx.ColName].ToString()).ToString(dcx.GlobalFormatString)) + "\t");
                                             break;
                                         }
                                     case GlobalFormatType.Decimal6n2:
                                         {
-                                            stringWrite.Write(decimal.Parse(dt.Rows[i][dcx.ColName].ToString()).ToString(dcx.GlobalFormatString) + "\t");
+                                            stringWrite.Write((string.IsNullOrEmpty(dt.Rows[i][dcx.ColName].ToString()) ? "" : decimal.Parse(dt.Rows[i][dcx.ColName].ToString()).ToString(dcx.GlobalFormatString)) + "\t");
                                             break;
                                         }
                                     default:
