@@ -31,7 +31,12 @@ namespace JalviNo.CalteNo.Web.WebPages.Adm
             }
 
             // Only a 200 redirects; any other outcome renders this page normally.
-            if (myResponse != null && myResponse.StatusCode == HttpStatusCode.OK)
+            bool isOk = myResponse != null && myResponse.StatusCode == HttpStatusCode.OK;
+            if (myResponse != null)
+            {
+                myResponse.Close();
+            }
+            if (isOk)
             {
                 HttpContext.Current.Response.Redirect(strURL);
             }
