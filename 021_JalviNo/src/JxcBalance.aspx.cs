@@ -85,7 +85,7 @@ public partial class ProCode_Rpt_JxcBalance : BasePage
         if (ddrbranch_no.SelectedValue != "" && this.hidNOCode.Text.Trim() == "1")
         {
             string rerundate = PubClass.GetSystemValue(ddrbranch_no.SelectedValue.Trim() + "_rerundate");
-            if (Convert.ToDateTime(this.txtRERUN_DATE.Value) <= Convert.ToDateTime(rerundate))
+            if (rerundate.Trim() != "" && Convert.ToDateTime(this.txtRERUN_DATE.Value) <= Convert.ToDateTime(rerundate))
             {
                 if (PubClass.GetSystemValue("imflow_rerun") != "1")
                 {
