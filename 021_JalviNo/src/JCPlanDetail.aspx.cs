@@ -31,7 +31,11 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
         set { ViewState["strTitle"] = value; }
     }
 
-    public static string Refreshid = "noRefreshid";
+    public string Refreshid
+    {
+        get { return Convert.ToString(ViewState["Refreshid"] ?? "noRefreshid"); }
+        set { ViewState["Refreshid"] = value; }
+    }
 
     protected void Page_Load(object sender, EventArgs e)
     {

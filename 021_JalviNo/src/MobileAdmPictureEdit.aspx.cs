@@ -29,7 +29,11 @@ public partial class ProCode_Adm_MobileAdmPictureEdit : BasePage
     /// <summary>
     /// 子页面输出Js--》刷新父窗口的控件Id
     /// </summary>
-    public static string Refreshid = "noRefreshid";
+    public string Refreshid
+    {
+        get { return Convert.ToString(ViewState["Refreshid"] ?? "noRefreshid"); }
+        set { ViewState["Refreshid"] = value; }
+    }
 
     #region Page_Load
     protected void Page_Load(object sender, EventArgs e)
@@ -131,7 +135,7 @@ public partial class ProCode_Adm_MobileAdmPictureEdit : BasePage
                 }
             }
             Alert("保存成功", Page);
-            System.Web.UI.ScriptManager.RegisterStartupScript(Page, this.GetType(), "SHOW", "<script>parent.close();parent.document.getElementById('" + Refreshid + "').click();</script>", false);
+            System.Web.UI.ScriptManager.RegisterStartupScript(Page, this.GetType(), "SHOW", "<script>parent.close();parent.document.getElementById('" + HttpUtility.JavaScriptStringEncode(Refreshid) + "').click();</script>", false);
         }
         catch (Exception ex)
         {
@@ -170,6 +174,7 @@ public partial class ProCode_Adm_MobileAdmPictureEdit : BasePage
                 return;
             }
             //图片格式 
+            fud_UpPic.PostedFile.InputStream.Position = 0;
             System.Drawing.Image tupian = System.Drawing.Image.FromStream(fud_UpPic.PostedFile.InputStream);
             string extension = GetImageExtension(tupian, Path.GetExtension(fud_UpPic.PostedFile.FileName).ToLower());
             if (extension == null)
@@ -342,6 +347,7 @@ public partial class ProCode_Adm_MobileAdmPictureEdit : BasePage
     }
     private void Thumbnail(string path)
     {
+        fud_UpPic.PostedFile.InputStream.Position = 0;
         System.Drawing.Image tupian = System.Drawing.Image.FromStream(fud_UpPic.PostedFile.InputStream);
 
         System.Drawing.Bitmap bt = new System.Drawing.Bitmap(tupian, tupian.Width, tupian.Height);
