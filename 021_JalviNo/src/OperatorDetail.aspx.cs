@@ -248,7 +248,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
                 this.lblConfirmPwd.Visible = this.txtConfirmPwd.Visible = false;
             #endregion
         }
-        ScriptManager.RegisterStartupScript(Page, this.Page.GetType(), "setpasswold", "<script>document.getElementById('" + txtOperatorPwd.ClientID + "').value='" + txtOperatorPwd.Text + "';$('#" + this.txtConfirmPwd.ClientID + "').val('" + this.txtConfirmPwd.Text + "');</script>", false);
+        ScriptManager.RegisterStartupScript(Page, this.Page.GetType(), "setpasswold", "<script>document.getElementById('" + txtOperatorPwd.ClientID + "').value='" + HttpUtility.JavaScriptStringEncode(txtOperatorPwd.Text) + "';$('#" + this.txtConfirmPwd.ClientID + "').val('" + HttpUtility.JavaScriptStringEncode(this.txtConfirmPwd.Text) + "');</script>", false);
         RegisterJs2("tabClk", "activeThisTab();", this.Page);
 
         if (PubClass.GetSystemValue("TradeVersions") != "A")
@@ -652,7 +652,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
         {
             string sql = SIString.Decrypt(dtSaved.Rows[0]["oper_pw"].ToString());
 
-            if (sql != decSt)
+            if (sql != (decSt.Trim() == "" ? this.txtOperatorID.Text.Trim() : decSt))
             {
                 txtOperatorPwd.Text = this.ViewState["oldPwd"].ToString();//将界面上的密码项还原
                 if (this.OPSTATE.Text.Equals("ADD"))//增加操作员
