@@ -429,10 +429,13 @@ public partial class PosService : System.Web.Services.WebService
                 url = SIString.TryStr(ConfigurationManager.AppSettings["TakeOutUrl"]);
             }
             var model = new { online_billno = online_billno, branchNo = branchNo, businessType = businessType, funcName = funcName, reason = reason };
-            HttpWebResponse response = CreatePostHttpResponse(url, JsonConvert.SerializeObject(model));
-            Stream myResponseStream = response.GetResponseStream();
-            StreamReader myStreamReader = new StreamReader(myResponseStream, Encoding.UTF8);
-            string retString = myStreamReader.ReadToEnd();
+            string retString;
+            using (HttpWebResponse response = CreatePostHttpResponse(url, JsonConvert.SerializeObject(model)))
+            using (Stream myResponseStream = response.GetResponseStream())
+            using (StreamReader myStreamReader = new StreamReader(myResponseStream, Encoding.UTF8))
+            {
+                retString = myStreamReader.ReadToEnd();
+            }
             ReturnMsg msg = JsonConvert.DeserializeObject<ReturnMsg>(retString);
             if (msg != null)
             {
@@ -514,10 +517,13 @@ public partial class PosService : System.Web.Services.WebService
                 url = SIString.TryStr(ConfigurationManager.AppSettings["TakeOutUrl"]);
             }
             var model = new { online_billno = online_billno, branchNo = branchNo, businessType = businessType, funcName = funcName, reason = reason };
-            HttpWebResponse response = CreatePostHttpResponse(url, JsonConvert.SerializeObject(model));
-            Stream myResponseStream = response.GetResponseStream();
-            StreamReader myStreamReader = new StreamReader(myResponseStream, Encoding.UTF8);
-            string retString = myStreamReader.ReadToEnd();
+            string retString;
+            using (HttpWebResponse response = CreatePostHttpResponse(url, JsonConvert.SerializeObject(model)))
+            using (Stream myResponseStream = response.GetResponseStream())
+            using (StreamReader myStreamReader = new StreamReader(myResponseStream, Encoding.UTF8))
+            {
+                retString = myStreamReader.ReadToEnd();
+            }
             retMsg = JsonConvert.DeserializeObject<RetReturnMsg>(retString);
             if (retMsg != null)
             {
