@@ -63,9 +63,9 @@ public partial class ProCode_Prc_GiftCertificateSet : BasePage
     {
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
-            // The certificate code is placed directly inside a JavaScript string literal, so
+            // The certificate code is escaped for a JavaScript string literal inside a javascript: URL, so
             // ModifyModel receives it as written.
-            string sMY = " ModifyModel('" + SIString.TryStr((e.Row.DataItem as DataRowView)["cert_code"]).Trim() + "');";
+            string sMY = " ModifyModel('" + HttpUtility.JavaScriptStringEncode(SIString.TryStr((e.Row.DataItem as DataRowView)["cert_code"]).Trim()).Replace("%", "\\u0025") + "');";
             // GetColIndex returns a negative value when the column is hidden by the column
             // settings; the link is then skipped.
             int iColumn = gvList.GetColIndex("cert_code");
