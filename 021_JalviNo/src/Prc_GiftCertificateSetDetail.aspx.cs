@@ -1360,6 +1360,7 @@ public partial class ProCode_Prc_GiftCertificateSetDetail : BasePage
                 Alert("保存成功！", this.Page);
                 // After the first save, later saves on this page become updates of the same code.
                 this.hidCertCode.Value = model.cert_code;
+                this.hidAction.Value = "";
                 this.txtCertCode.Enabled = false;
                 this.HisSave.Value = "0";
 
