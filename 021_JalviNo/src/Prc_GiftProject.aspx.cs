@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Data;
+using System.Web;
 using System.Security.Cryptography;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -83,7 +84,7 @@ public partial class ProCode_Prc_GiftProject : BasePage
 
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
-            string strModifyFn = " ModifyModel('" + SIString.TryStr((e.Row.DataItem as DataRowView)["giftcert_no"]).Trim() + "');";
+            string strModifyFn = " ModifyModel('" + Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(SIString.TryStr((e.Row.DataItem as DataRowView)["giftcert_no"]).Trim())) + "');";
             int iColIndex = gvList.GetColIndex("giftcert_no");
             if (iColIndex >= 0)
             {
@@ -408,7 +409,7 @@ public partial class ProCode_Prc_GiftProject : BasePage
         {
             if (random > 0)
             {
-                RandData = NextSecureInt(int.Parse(Math.Pow(10, random).ToString())).ToString();
+                RandData = string.Concat(Enumerable.Range(0, random).Select(d => NextSecureInt(10).ToString()).ToArray());
                 if (RandData.Length >= random)
                 {
                     RandData = RandData.Substring(0, random);
@@ -506,7 +507,7 @@ public partial class ProCode_Prc_GiftProject : BasePage
         {
             if (random > 0)
             {
-                RandData = NextSecureInt(int.Parse(Math.Pow(10, random).ToString())).ToString();
+                RandData = string.Concat(Enumerable.Range(0, random).Select(d => NextSecureInt(10).ToString()).ToArray());
                 if (RandData.Length >= random)
                 {
                     RandData = RandData.Substring(0, random);
@@ -642,7 +643,7 @@ public partial class ProCode_Prc_GiftProject : BasePage
         Session["pintQryData"] = commRpt;
 
         //将信息加入报表中
-        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + strRptName + "&menuId=" + menuName + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
+        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + strRptName + "&menuId=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(menuName)) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
 
 
     }
@@ -797,10 +798,10 @@ public partial class ProCode_Prc_GiftProject : BasePage
                     }
                 }
             }
-            result = "giftcert_no:'" + SIString.TryStr(objTable.Rows[0]["giftcert_no"]).Trim() + "',";
+            result = "giftcert_no:'" + HttpUtility.JavaScriptStringEncode(SIString.TryStr(objTable.Rows[0]["giftcert_no"]).Trim()) + "',";
          
            
-            result = result + "status:'" + SIString.TryStr(objTable.Rows[0]["status"], "0").Trim() + "',";
+            result = result + "status:'" + HttpUtility.JavaScriptStringEncode(SIString.TryStr(objTable.Rows[0]["status"], "0").Trim()) + "',";
           
             result = result + "gift_money:'" + SIString.TryDec(objTable.Rows[0]["gift_money"]).ToString("0.00") + "',";
           
@@ -808,23 +809,23 @@ public partial class ProCode_Prc_GiftProject : BasePage
            
             result = result + "end_date:'" + PubClass.FormatDate(SIString.TryDateTime(objTable.Rows[0]["end_date"], DateTime.Today)) + "',";
            
-            result = result + "send_branch:'" + PubClass.GetBaseName(SIString.TryStr(objTable.Rows[0]["send_branch"]), BaseType.branch) + "',";
+            result = result + "send_branch:'" + HttpUtility.JavaScriptStringEncode(PubClass.GetBaseName(SIString.TryStr(objTable.Rows[0]["send_branch"]), BaseType.branch)) + "',";
            
-            result = result + "oper_id:'" + PubClass.GetBaseName(SIString.TryStr(objTable.Rows[0]["oper_id"]), BaseType.employee) + "',";
+            result = result + "oper_id:'" + HttpUtility.JavaScriptStringEncode(PubClass.GetBaseName(SIString.TryStr(objTable.Rows[0]["oper_id"]), BaseType.employee)) + "',";
            
             result = result + "oper_date:'" + PubClass.FormatDate(SIString.TryDateTime(objTable.Rows[0]["oper_date"], DateTime.Today)) + "',";
            
-            result = result + "gift_type:'" + SIString.TryStr(objTable.Rows[0]["gift_type"]).Trim() + "',";
+            result = result + "gift_type:'" + HttpUtility.JavaScriptStringEncode(SIString.TryStr(objTable.Rows[0]["gift_type"]).Trim()) + "',";
            
-            result = result + "branchlist:'" + strbranchNo + "',";
+            result = result + "branchlist:'" + HttpUtility.JavaScriptStringEncode(strbranchNo) + "',";
           
-            result = result + "branchNamelist:'" + strbranchName + "',";
+            result = result + "branchNamelist:'" + HttpUtility.JavaScriptStringEncode(strbranchName) + "',";
            
-            result = result + "datatype:'" + strdatatype + "',";
+            result = result + "datatype:'" + HttpUtility.JavaScriptStringEncode(strdatatype) + "',";
            
-            result = result + "datalist:'" + strdataNo + "',";
+            result = result + "datalist:'" + HttpUtility.JavaScriptStringEncode(strdataNo) + "',";
            
-            result = result + "dataNamelist:'" + strdataName + "'";
+            result = result + "dataNamelist:'" + HttpUtility.JavaScriptStringEncode(strdataName) + "'";
           
 
             result = "{" + result + "}";
