@@ -761,15 +761,16 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         return;
                     }
 
+                    string item_nos = "";
                     if (this.Gridbatch.DtSource.Rows.Count > rowIndex)
                     {
+                        item_nos = this.Gridbatch.DtSource.Rows[rowIndex]["item_no"].ToString();
                         this.Gridbatch.DtSource.Rows.RemoveAt(rowIndex);
                         this.Gridbatch.DataTableBing();
                         this.hidIsDeleteRow.Text = string.Empty;
                     }
 
                     List<barcodemodel> lists = new List<barcodemodel>();
-                    string item_nos = "";
                     foreach (DataRow dr in Gridbatch.DtSource.Rows)
                     {
                         barcodemodel barcodemodel = new barcodemodel();
