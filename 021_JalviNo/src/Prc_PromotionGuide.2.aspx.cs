@@ -55,7 +55,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                     MasterModel.rule_no != "DQ" && MasterModel.rule_no != "DA" && MasterModel.rule_no != "FI"
                     && MasterModel.rule_no != "FN" && MasterModel.rule_no != "FS" && MasterModel.rule_no != "FG"
                     && MasterModel.rule_no != "FA" &&
-                    gvList.DtSource.Select("brand_no='" + value + "' and brand_name<>''").Length >= 1)
+                    gvList.DtSource.Select("brand_no='" + value + "' and brand_name<>''").Any(r => !ReferenceEquals(r, e.CurrentRow)))
                 {
                     Alert("该品牌[" + value + "]已存在，请重新输入！", this.Page);
                     CellEnd();
@@ -116,7 +116,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                     && MasterModel.rule_no != "FO" && MasterModel.rule_no != "DA" && MasterModel.rule_no != "FI"
                     && MasterModel.rule_no != "FN" && MasterModel.rule_no != "FS" && MasterModel.rule_no != "FA"
                     && MasterModel.rule_no != "FG" &&
-                    gvList.DtSource.Select("cls_no='" + value + "' and cls_name<>''").Length >= 1)
+                    gvList.DtSource.Select("cls_no='" + value + "' and cls_name<>''").Any(r => !ReferenceEquals(r, e.CurrentRow)))
                 {
                     Alert("该类别[" + value + "]已存在，请重新输入！", this.Page);
                     CellEnd();
