@@ -807,8 +807,8 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 {
                     break;//退出循环
                 }
-                // For every n that has Rn, a second row with the same row_id is also added. Only
-                // DF fills a value in it. For example, T1 and R1 give two rows with row_id 1.
+                // For DF, every n that has Rn also adds a row with that row_id carrying the
+                // discount.
                 DataRow dr3 = dt.NewRow();
                 dr3["row_id"] = SIString.TryStr(row);
                 if (ruleNo == "DF")
@@ -817,7 +817,8 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 }
 
                 ///添加这一数据到GRIDVIEW的数据源里来
-                dt.Rows.Add(dr3);
+                if (ruleNo == "DF")
+                    dt.Rows.Add(dr3);
 
                 row++;
             }
