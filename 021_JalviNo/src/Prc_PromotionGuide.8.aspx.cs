@@ -1717,12 +1717,12 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
             {
                 bool checkSet = true;
                 // The JSON in hidrowdata.Text must be a non-null array. If it is an empty string
-                // or "null", DeserializeObject returns null and Count throws, which sends control
-                // to the catch block instead of producing a message.
+                // or "null", DeserializeObject returns null, which is reported the same way as
+                // an empty list.
                 List<ProCode_Prc_PromotionGuide.barcodemodel> cardnos = new List<barcodemodel>();
                 cardnos = JsonConvert.DeserializeObject<List<barcodemodel>>(hidrowdata.Text);
 
-                if (cardnos.Count <= 0)
+                if (cardnos == null || cardnos.Count <= 0)
                 {
                     retMsg = "不存在有效批次号！请输入！";
                     return false;
@@ -1741,12 +1741,12 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
             {
                 bool checkSet = true;
                 // The JSON in hidrowdata.Text must be a non-null array. If it is an empty string
-                // or "null", DeserializeObject returns null and Count throws, which sends control
-                // to the catch block instead of producing a message.
+                // or "null", DeserializeObject returns null, which is reported the same way as
+                // an empty list.
                 List<ProCode_Prc_PromotionGuide.barcodemodel> cardnos = new List<barcodemodel>();
                 cardnos = JsonConvert.DeserializeObject<List<barcodemodel>>(hidrowdata.Text);
 
-                if (cardnos.Count <= 0)
+                if (cardnos == null || cardnos.Count <= 0)
                 {
                     retMsg = "不存在有效批次号！请输入！";
                     return false;
