@@ -127,7 +127,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
             if (branch_no != null)
             {
                 //根据数据权限取门店
-                if (branch_nos.IndexOf(branch_no.ToString().Trim()) > -1)
+                if (branch_nos.Split('|').Contains(branch_no.ToString().Trim()))
                     strBranch += dr["branch_no"] + "|";
 
             }
