@@ -90,7 +90,7 @@ public partial class ProCode_Prc_RptGiftQury : BasePage,EVMETOR.Common.ICommPrin
         bll.GetGiftSum(paging, conditions);
 
         (printModel as CommReport).dtdata = paging.ResultDt;
-        (printModel as CommReport).OtherShowInfo = "日期:" + conditions["oper_date_start"] + " 至 " + conditions["oper_date_end"];
+        (printModel as CommReport).OtherShowInfo = "日期:" + txtOperDate.Text.Trim() + " 至 " + txtOperDate.Text2.Trim();
     }
     #endregion
 }
