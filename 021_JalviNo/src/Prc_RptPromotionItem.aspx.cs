@@ -68,10 +68,9 @@ public partial class ProCode_Prc_RptPromotionItem : BasePage, ICommPrint
             ColumnsSetting.SetPagingModel(paging3, gvRpt4);
             gvRpt4.ResetEmptyData();
 
-            // gvRpt5 takes its defaults from slot 4 and reads saved settings into gvRpt4, while
-            // gvRpt_Bind reads slot 5 for it. Slot numbers here are not one per grid.
-            ColumnsSetting.DefaultSettings(Request["menuId"].Trim(), 4, GVar.OperId, gvRpt5);
-            ColumnsSetting.GetSettings(Request["menuId"].Trim(), 4, GVar.OperId, gvRpt4);
+            // gvRpt5 uses slot 5, matching what gvRpt_Bind reads for it.
+            ColumnsSetting.DefaultSettings(Request["menuId"].Trim(), 5, GVar.OperId, gvRpt5);
+            ColumnsSetting.GetSettings(Request["menuId"].Trim(), 5, GVar.OperId, gvRpt5);
             PagingBase paging4 = ColumnsSetting.GetPagingModel(gvRpt5);
             ColumnsSetting.SetPagingModel(paging4, gvRpt5);
             gvRpt5.ResetEmptyData();
@@ -120,15 +119,15 @@ public partial class ProCode_Prc_RptPromotionItem : BasePage, ICommPrint
         }
 
 
-        if (!string.IsNullOrEmpty(this.txtItemNo.Text.Trim()))
+        if (this.txtItemNo.Enabled && !string.IsNullOrEmpty(this.txtItemNo.Text.Trim()))
         {
             Conditions.Add("itemNo", this.txtItemNo.Text.Trim());
         }
-        if (!string.IsNullOrEmpty(this.ucClsNo.objNo.Text.Trim()))
+        if (this.ucClsNo.objNo.Enabled && !string.IsNullOrEmpty(this.ucClsNo.objNo.Text.Trim()))
         {
             Conditions.Add("itemclsNo", this.ucClsNo.objNo.Text.Trim());
         }
-        if (!string.IsNullOrEmpty(this.ucBrand.objNo.Text.Trim()))
+        if (this.ucBrand.objNo.Enabled && !string.IsNullOrEmpty(this.ucBrand.objNo.Text.Trim()))
         {
             Conditions.Add("itemBrand", this.ucBrand.objNo.Text.Trim());
         }
@@ -260,7 +259,7 @@ public partial class ProCode_Prc_RptPromotionItem : BasePage, ICommPrint
             gvRpt4.Visible = false;
             gvRpt5.Visible = false;
             // When grouping by category, the item and brand inputs are disabled. Any text still in
-            // them is still read by GetConditions and filters the result.
+            // them is skipped by GetConditions and does not filter the result.
             txtItemNo.Enabled = false;
             imgBtnItem.Enabled = false;
             ucBrand.objNo.Enabled = false;
