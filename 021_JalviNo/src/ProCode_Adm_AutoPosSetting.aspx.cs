@@ -149,11 +149,17 @@ public partial class ProCode_Adm_AutoPosSetting : BasePage
     {
         try
         {
-            // Restoring defaults resets the three sisspay keys only; the receipt title and footer
-            // settings are left unchanged.
-            PubClass.SetSystemValue("sisspay_shopno", "");
-            PubClass.SetSystemValue("sisspay_sisspayapi", "payapi.example");
-            PubClass.SetSystemValue("sisspay_shopname", "");
+            // Restoring defaults resets the receipt title and footer settings to the values Show
+            // falls back to, then reloads them onto the page.
+            PubClass.SetSystemValue("autopos_prn_title", JalviNo.CalteNo.PublicComponent.Constants.ProductSubFullName);
+            PubClass.SetSystemValue("autopos_prn_title1", "");
+            PubClass.SetSystemValue("autopos_prn_footer", "谢谢惠顾！");
+            PubClass.SetSystemValue("autopos_prn_footer2", "欢迎下次光临！");
+            PubClass.SetSystemValue("autopos_prn_footer3", "");
+            PubClass.SetSystemValue("autopos_prn_footer4", "");
+            PubClass.SetSystemValue("autopos_prn_footer5", "");
+            PubClass.SetSystemValue("autopos_prn_footer6", "");
+            Show();
             BasePage.Alert("还原默认成功！", this.Page);
         }
         catch (Exception ex)
