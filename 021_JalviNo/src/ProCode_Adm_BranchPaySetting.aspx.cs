@@ -428,6 +428,10 @@ public partial class ProCode_Adm_BranchPaySetting : BasePage
             txtPublicKey.Text = GetBranchPaySystemValue("alipay_public_key");
             #endregion
             #region 微支付
+            txtWGZH.Text = GetBranchPaySystemValue("wzf_appid");
+            txtWSHH.Text = GetBranchPaySystemValue("wzf_mch_id");
+            txtWAPI.Text = GetBranchPaySystemValue("wzf_paternerkey");
+            txtWAddr.Text = GetBranchPaySystemValue("wzf_wxpay_serverip");
             txtWZSHH.Text = GetBranchPaySystemValue("wzf_sub_mch_id");
             txtFaceAppId.Text = GetBranchPaySystemValue("wzf_sub_appid");
             #endregion

@@ -60,6 +60,10 @@ public partial class ProCode_Adm_MobilePaySetting : BasePage
             this.txtPrivateKey.Text = PubClass.GetSystemValue("alipay_key", "");
             this.txtPublicKey.Text = PubClass.GetSystemValue("alipay_public_key", "");
 
+            this.txtWGZH.Text = PubClass.GetSystemValue("wzf_appid", "");
+            this.txtWSHH.Text = PubClass.GetSystemValue("wzf_mch_id", "");
+            this.txtWAPI.Text = PubClass.GetSystemValue("wzf_paternerkey", "");
+            this.txtWAddr.Text = PubClass.GetSystemValue("wzf_wxpay_serverip", "");
             this.txtWZSHH.Text = PubClass.GetSystemValue("wzf_sub_mch_id", "");
             this.txtFaceAppId.Text = PubClass.GetSystemValue("wzf_sub_appid", "");
 
