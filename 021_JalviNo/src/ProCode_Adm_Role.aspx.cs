@@ -611,6 +611,12 @@ public partial class ProCode_Adm_Role : BasePage
                 }
             }
         }
+        if (dt == null)
+        {
+            dt = new DataTable();
+            dt.Columns.Add("menu_id");
+            dt.Columns.Add("menu_name");
+        }
         DataRow blankRow = dt.NewRow();
         blankRow["menu_id"] = "%%";
         blankRow["menu_name"] = "全部";
