@@ -16,7 +16,7 @@ public partial class ProCode_Bas_ItemPlaceDetail : BasePage
     /// <summary>
     ///title
     /// </summary>
-    static string strTitle;
+    string strTitle;
 
     private EVMETOR.ISHOP4.BLL.BDBranchInfoBll _bif = new BDBranchInfoBll();
 
@@ -225,7 +225,7 @@ public partial class ProCode_Bas_ItemPlaceDetail : BasePage
                     // In continuous-add mode the inputs are cleared for the next entry. Otherwise
                     // the code is locked and hidPlaceNo is filled, so the next save on this page
                     // goes down the edit branch.
-                    if (strTitle.Equals("货架货位新增") && cbxAdd.Checked == true)
+                    if (Request.QueryString["place_no"] == null && cbxAdd.Checked == true)
                     {
                         GetData();
                         SetNew();
@@ -233,7 +233,8 @@ public partial class ProCode_Bas_ItemPlaceDetail : BasePage
                     else
                     {
                         txtplace_no.Enabled = false;
-                        hidPlaceNo.Text = txtplace_no.Text.Trim();
+                        txtplace_no.Text = model.place_no;
+                        hidPlaceNo.Text = model.place_no;
                     }
                     Alert("保存成功！", this.Page);
 
