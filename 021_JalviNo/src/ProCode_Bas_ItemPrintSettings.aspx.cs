@@ -56,7 +56,8 @@ public partial class ProCode_Bas_ItemPrintSettings : BasePage
             }
             // The header row is drawn even before anything is selected, so the column titles show
             // on an empty page.
-            this.InitGridTable(new DataTable());
+            if (TVItemType.SelectedNode == null)
+                this.InitGridTable(new DataTable());
         }
         else
         {
@@ -333,7 +334,7 @@ public partial class ProCode_Bas_ItemPrintSettings : BasePage
         hTableCell.Attributes.Add("width", "70");
         hTableCell.Attributes.Add("align", "center");
         Literal literal = new Literal();
-        literal.Text = value;
+        literal.Text = HttpUtility.HtmlEncode(value);
         hTableCell.Controls.Add(literal);
         return hTableCell;
     }
@@ -575,7 +576,7 @@ public partial class ProCode_Bas_ItemPrintSettings : BasePage
         hCheckBox.Checked = defaultCheck;
         cell.Controls.Add(hCheckBox);
         Literal literal = new Literal();
-        literal.Text = value;
+        literal.Text = HttpUtility.HtmlEncode(value);
         cell.Controls.Add(literal);
         return cell;
     }
