@@ -644,8 +644,11 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
             }
             UploadAndImportFile(fileName, PromUploadType.协议价格);
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            string s = JsonConvert.SerializeObject(ex);
+            EVMETOR.Common.Common.LogHelper.WriteLog("Promotion", s);
+            Alert("导入失败！", this.Page);
         }
     }
 
