@@ -460,9 +460,9 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                     }
                     //check 赠送券和已有的不能重复
                     DataRow[] dtFindRows = gvGiftCert.DtSource.Select("cert_code" + "='" + barCode.Replace("'", "''") + "' and " + "memo" + "<>''");
-                    // The edited row already holds the typed code, so it matches itself; a count
-                    // above one means another row with a filled memo carries the same coupon type.
-                    if (dtFindRows.Length > 1)
+                    // The edited row is not counted; any other row with a filled memo that
+                    // carries the same coupon type is a duplicate.
+                    if (dtFindRows.Any(r => r != dr))
                     {
                         BasePage.Alert("该礼券[" + barCode + "]已存在，请重新输入！", this.Page);
                         CellEnd();
@@ -545,9 +545,9 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                     //检查赠送商品和表中已有的不能重复
                     var arrays = gvGiftCert.DtSource.Select(" " + "cert_code" + " = '" + barCode.Trim().Replace("'", "''") + "' and " + "memo" + "<>''");
                     // Checked again with the resolved code, because the lookup by bar code can
-                    // return a code that differs from what was typed; the edited row counts as one
-                    // match, so only more than one is a duplicate.
-                    if (arrays.Length > 1)
+                    // return a code that differs from what was typed; the edited row is not
+                    // counted, so any other match is a duplicate.
+                    if (arrays.Any(r => r != dr))
                     {
                         BasePage.Alert("页面已经存在[" + barCode.Trim() + "]券类型，请重新输入！", this.Page);
                         e.Cancel = true;
