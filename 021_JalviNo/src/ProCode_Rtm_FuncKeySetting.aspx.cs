@@ -176,27 +176,27 @@ public partial class ProCode_Rtm_FuncKeySetting : BasePage
             string keyValue = (e.Row.DataItem as DataRowView)["func_id"].ToString();
             string strscript_Fill = "  document.getElementById('"
                                     + hidClsNo.ClientID + "').value='"
-                                    + (e.Row.DataItem as DataRowView)["func_id"].ToString()
+                                    + JsEncode((e.Row.DataItem as DataRowView)["func_id"])
                                     + "';";
             strscript_Fill += " document.getElementById('"
                                       + txtFunId.ClientID + "').value='"
-                                      + (e.Row.DataItem as DataRowView)["func_id"].ToString()
+                                      + JsEncode((e.Row.DataItem as DataRowView)["func_id"])
                                       + "'; ";
             strscript_Fill += " document.getElementById('"
                                       + txtFunName.ClientID + "').value='"
-                                      + (e.Row.DataItem as DataRowView)["func_name"].ToString()
+                                      + JsEncode((e.Row.DataItem as DataRowView)["func_name"])
                                       + "'; ";
             strscript_Fill += " document.getElementById('"
                                       + txtFunUName.ClientID + "').value='"
-                                      + (e.Row.DataItem as DataRowView)["func_udname"].ToString()
+                                      + JsEncode((e.Row.DataItem as DataRowView)["func_udname"])
                                       + "'; ";
             strscript_Fill += " document.getElementById('"
                           + hidPayType.ClientID + "').value='"
-                          + (e.Row.DataItem as DataRowView)["func_udname"].ToString()
+                          + JsEncode((e.Row.DataItem as DataRowView)["func_udname"])
                           + "'; ";
             strscript_Fill += " document.getElementById('"
                           + txtPosKey.ClientID + "').value='"
-                          + (e.Row.DataItem as DataRowView)["pos_key"].ToString()
+                          + JsEncode((e.Row.DataItem as DataRowView)["pos_key"])
                           + "'; ";
             strscript_Fill += " document.all." + btnModify.ClientID + ".click();";
             int colindex = gvItemFabric.GetColIndex("func_id");
@@ -209,6 +209,11 @@ public partial class ProCode_Rtm_FuncKeySetting : BasePage
             }
         }
 
+    }
+
+    private static string JsEncode(object value)
+    {
+        return HttpUtility.JavaScriptStringEncode(value.ToString()).Replace("%", "\\x25");
     }
     /// <summary>
     /// 打印
