@@ -198,6 +198,7 @@ public partial class ProCode_Rtm_GoodSaleSetting : BasePage
                     if (!_SMBll.GetItemDataGrantBranch(selectItem, GVar.ItemClsDataGrant, GVar.ItemBrandDataGrant, GVar.DataGrantType, GVar.LoginBranchNo, "GD"))
                     {
                         sb.AppendLine(_SMBll.AlterMessage);
+                        continue;
                     }
 
                     dr["item_no"] = selectItem;
