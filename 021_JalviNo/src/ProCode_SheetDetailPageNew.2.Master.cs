@@ -36,9 +36,10 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
             // quantity columns to the pattern #,###,###,##0.00.
             logo= PubClass.GetSystemValue("sheet_print_fomat_2", "0").Equals("1") ? true : false;
         }
-        // When PrtAfterApprove is "1", only approved sheets can print. This repeats the button
-        // rule in MasterControlState on the server side.
-        if (PubClass.GetSystemValue("PrtAfterApprove").Equals("1") && CurSheetState != SheetState.审核)
+        // When PrtAfterApprove is "1", only approved sheets can print, except new sheets on menu
+        // 9207. This repeats the button rule in MasterControlState on the server side.
+        if (PubClass.GetSystemValue("PrtAfterApprove").Equals("1") && CurSheetState != SheetState.审核
+            && !(CurSheetState == SheetState.新建 && this.Request.QueryString["MenuId"] == "9207"))
         {
             BasePage.Alert("单据必须为审核状态才能打印！", this.Page);
             return "";
