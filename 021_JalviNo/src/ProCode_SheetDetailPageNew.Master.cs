@@ -336,6 +336,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
         Response.AddHeader("content-disposition", "attachment; filename=" + HttpUtility.UrlEncode(string.IsNullOrEmpty(SheetModel.SheetNo) ? "Export" : SheetModel.SheetNo + "." + extension, System.Text.Encoding.UTF8));
         Response.BinaryWrite(ExcelContent);
         Response.Flush();
+        Response.End();
     }
 
     /// <summary>
@@ -518,7 +519,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
             }
 
             //判断该商品是否停购
-            itemInfoBLL.GetItemStatus(itemNo, tPMaster.branch_no);
+            _itemState = itemInfoBLL.GetItemStatus(itemNo, tPMaster.branch_no);
             string s_saleFlag = _itemState.Rows[0]["sale_flag"].ToString().Trim();
 
             // sale_flag "3" blocks the item on purchase sheets.
