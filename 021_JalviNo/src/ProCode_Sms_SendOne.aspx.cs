@@ -91,11 +91,10 @@ public class ProCode_Sms_SendOne : BasePage
         // by btnSend_Click, so no log row is written for them.
         WebRequest webRequest = WebRequest.Create(url);
 
-        WebResponse webResponse = webRequest.GetResponse();
-
-        Stream stream = webResponse.GetResponseStream();
-
-        StreamReader sr = new StreamReader(stream);
+        using (WebResponse webResponse = webRequest.GetResponse())
+        using (Stream stream = webResponse.GetResponseStream())
+        using (StreamReader sr = new StreamReader(stream))
+        {
 
         // For this provider the reply is XML, and the text of the top-level "string" element is
         // the result code. If several top-level elements match, the last one wins.
@@ -114,8 +113,8 @@ public class ProCode_Sms_SendOne : BasePage
                     }
                 }
             }
-            // The reader and stream are closed only on this branch. The other branch never closes
-            // them.
+            // The reader and stream are closed early on this branch. The using blocks close them on
+            // every path.
             stream.Close();
             sr.Close();
             // An empty message from getErrMsg counts as success.
@@ -175,6 +174,7 @@ public class ProCode_Sms_SendOne : BasePage
                 InsertNewLog("0");
                 Alert("发送失败：" + msg + "\\r\\n此短信将会写到短信发送队列，由短信自动发送工具发送！", Page);
             }
+        }
         }
         // Only the shared-result path reaches this line. Both success and a non-empty getErrMsg
         // message clear the form here.
