@@ -90,8 +90,11 @@ public class ProCode_Stm_CheckNoApply : BasePage
             txtSheetNo.Text = dt.Rows[0]["sheet_no"].ToString().Trim();
             txtStatus.Text = "录入";
             // If the stored oper_range is not in the list (for example 0 when the whole-store
-            // option was withheld), this assignment throws.
-            ddlOperRange.SelectedValue = dt.Rows[0]["oper_range"].ToString();
+            // option was withheld), the placeholder stays selected.
+            if (ddlOperRange.Items.FindByValue(dt.Rows[0]["oper_range"].ToString()) != null)
+            {
+                ddlOperRange.SelectedValue = dt.Rows[0]["oper_range"].ToString();
+            }
             txtBranchNo.Text = dt.Rows[0]["branch_no"].ToString();
             txtBranchName.Text = dt.Rows[0]["branch_name"].ToString();
             txtBranchMsg.Text = string.Format("{0}[{1}]", dt.Rows[0]["branch_no"].ToString(), dt.Rows[0]["branch_name"].ToString());
