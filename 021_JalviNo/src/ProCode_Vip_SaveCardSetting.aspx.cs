@@ -259,9 +259,10 @@ public partial class ProCode_Vip_SaveCardSetting : BasePage
         }
         catch (Exception ex)
         {
-            // ex.Message is placed inside the script string as it is.
+            // ex.Message is encoded for the script string, so its quotes and line breaks cannot
+            // break the alert.
             System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW16",
-                "<script>alert('保存失败!\n" + ex.Message + "');</script>", false);
+                "<script>alert('保存失败!\\n" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>", false);
         }
     }
 
@@ -591,7 +592,7 @@ public partial class ProCode_Vip_SaveCardSetting : BasePage
         ColumnsSetting.SetGeneralColunms(gv1);
         var dt = _rmVipSaveBll.GetAcctoAmtList();
         // Adds one blank row when the table has no rows, so the grid still renders its header.
-        if (dt == null || dt.Rows.Count < 1)
+        if (dt != null && dt.Rows.Count < 1)
         {
             dt.Rows.Add(dt.NewRow());
         }
