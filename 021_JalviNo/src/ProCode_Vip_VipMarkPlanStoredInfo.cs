@@ -185,7 +185,7 @@ public class ProCode_Vip_VipMarkPlanStoredInfo : BasePage
 
     protected void linkCerts_Click(object sender, EventArgs e)
     {
-        t_vip_mk_plan_master curModel = MasterModel;
+        t_vip_mk_plan_master curModel = MasterModel ?? new t_vip_mk_plan_master();
         curModel.storeds = StoredModel;
         MasterModel = curModel;
     }
