@@ -475,7 +475,8 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 System.IO.Directory.CreateDirectory(path);
             }
 
-            fileName = string.Format("促销方案{0}_ItemDetail_{1}", entity.baseInfo.planNo, DateTime.Now.ToString("yyyy-MM-dd_HHmmss"));
+            var safePlanNo = string.Join("_", (entity.baseInfo.planNo ?? string.Empty).Replace('\\', '/').Split(Path.GetInvalidFileNameChars()));
+            fileName = string.Format("促销方案{0}_ItemDetail_{1}", safePlanNo, DateTime.Now.ToString("yyyy-MM-dd_HHmmss"));
 
             string newFilePath = string.Format(@"{0}\{1}.xls", path, fileName);
 
