@@ -494,9 +494,10 @@ public partial class RdlcDoc_ReportShow : System.Web.UI.Page
                         && _totalValue == null)
                     {
                         // For these three codes the total comes from the first data row's value in
-                        // that column, which needs dtdata with at least one row. Other codes use
-                        // the field's SumDec.
-                        if ("PB/HB/RC".Contains(Request.QueryString["ReportName"].ToString().Substring(0, 2).ToUpper()))
+                        // that column when dtdata has at least one row. Otherwise the field's
+                        // SumDec is used.
+                        if ("PB/HB/RC".Contains(Request.QueryString["ReportName"].ToString().Substring(0, 2).ToUpper())
+                            && _printModel.dtdata != null && _printModel.dtdata.Rows.Count > 0)
                         {
                             _totalValue = SIString.TryDec(_printModel.dtdata.Rows[0][se.ColName.Trim()]);
                         }
@@ -1464,6 +1465,7 @@ public partial class RdlcDoc_ReportShow : System.Web.UI.Page
             HttpUtility.UrlEncode(titleName + DateTime.Now.ToString("yyyyMMddHHmmss") + "." + extension, System.Text.Encoding.UTF8));
         Response.BinaryWrite(bytesExcel);
         Response.Flush();
+        Response.End();
     }
 
 

@@ -709,6 +709,7 @@ public partial class ProCode_RptPage : System.Web.UI.MasterPage
             this.Response.AddHeader("content-disposition", "attachment; filename=" + System.Web.HttpUtility.UrlEncode(printtitle + DateTime.Now.ToString("yyyyMMddHHmmss") + "." + extension, System.Text.Encoding.UTF8));
             this.Response.BinaryWrite(bytes);
             this.Response.Flush();
+            this.Response.End();
             return;
         }
         Dictionary<string, string> headersDict = new Dictionary<string, string>()
