@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Collections.Generic;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -265,7 +266,7 @@ public class ProCode_Rtm_RegisteKLKLShop : BasePage
         {
             IsNew = true;
             RefreshForm();
-            ClearForm(true);
+            ClearForm(GVar.LoginBranchNo == "0000");
             ModalPopupExtender.Show();
         }
         else
@@ -417,7 +418,7 @@ public class ProCode_Rtm_RegisteKLKLShop : BasePage
         Session["pintQryData"] = commReport;
 
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>" +
-                                               "var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + strReport_name_mc + "&menuId=" + menuId + "'," +
+                                               "var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + strReport_name_mc + "&menuId=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(menuId)) + "'," +
                                                   "'newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');" +
                                                "var h = screen.availHeight;" +
                                                "var w = screen.availWidth;" +
