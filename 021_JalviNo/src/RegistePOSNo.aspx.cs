@@ -673,7 +673,7 @@ public partial class ProCode_Rtm_RegistePOSNo : BasePage
         // window opens.
         Session["pintQryData"] = iReport;
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + sReportName + "&menuId="
-            + sMenuId + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');"
+            + System.Web.HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(sMenuId)) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');"
             + "var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
     }
 	#endregion
