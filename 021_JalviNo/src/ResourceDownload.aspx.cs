@@ -54,8 +54,9 @@ public partial class ProCode_Adm_ResourceDownload : BasePage
                 lbtime.Text = "获取版本号出错!";
                 // The version comes from the POS program inside POSUpdate4.0, not from the
                 // installer, so the two files can drift apart without notice.
-                FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Server.MapPath(_dicPath + "POSUpdate4.0//"+ _posVersion));
-                if (SIString.TryStr(versionInfo.Comments).Trim() != string.Empty)
+                string versionPath = Server.MapPath(_dicPath + "POSUpdate4.0//"+ _posVersion);
+                FileVersionInfo versionInfo = File.Exists(versionPath) ? FileVersionInfo.GetVersionInfo(versionPath) : null;
+                if (versionInfo != null && SIString.TryStr(versionInfo.Comments).Trim() != string.Empty)
                 {
                     lbtime.Text = SIString.TryStr(versionInfo.Comments).Trim();
                 }
