@@ -332,10 +332,21 @@ public partial class ProCode_Sms_RptMessageQuery : BasePage
                         // and phone number use the default encoding.
                         url = "http://service.winic.org:8009/sys_port/gateway/?id=" + HttpUtility.UrlEncode(userId) + "&pwd=" + HttpUtility.UrlEncode(userPwd) + "&to=" + HttpUtility.UrlEncode(phone) + "&content=" + HttpUtility.UrlEncode(msg, System.Text.Encoding.GetEncoding("gb2312")) + "&time=";
                         // The status is marked as sent only when SendMessage reports success.
-                        if (SendMessage(url, out errMsg))
+                        try
                         {
-                            _mfb.UpdateSendStatus(flowId);
-                            sendGoodNum++;//成功条数
+                            if (SendMessage(url, out errMsg))
+                            {
+                                _mfb.UpdateSendStatus(flowId);
+                                sendGoodNum++;//成功条数
+                            }
+                        }
+                        catch (System.Net.WebException ex)
+                        {
+                            errMsg = ex.Message;
+                        }
+                        catch (IOException ex)
+                        {
+                            errMsg = ex.Message;
                         }
                     }
                 }
@@ -388,7 +399,7 @@ public partial class ProCode_Sms_RptMessageQuery : BasePage
     /// <returns></returns>
     public bool SendMessage(string url, out string errMsg)
     {
-        // The call is synchronous. Network or HTTP errors throw out of the send loop instead of
+        // The call is synchronous. Network or HTTP errors throw to the caller instead of
         // returning false.
         System.Net.WebRequest request = System.Net.WebRequest.Create(url);
         System.Net.WebResponse rep = request.GetResponse();
