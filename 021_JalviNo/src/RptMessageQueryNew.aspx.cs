@@ -319,7 +319,22 @@ public partial class ProCode_Sms_RptMessageQueryNew : BasePage
                         // default encoding.
                         url = "http://service.winic.org:8009/sys_port/gateway/?id=" + HttpUtility.UrlEncode(userId) + "&pwd=" + HttpUtility.UrlEncode(userPwd) + "&to=" + HttpUtility.UrlEncode(phone) + "&content=" + HttpUtility.UrlEncode(msg, System.Text.Encoding.GetEncoding("gb2312")) + "&time=";
                         // The row is marked as sent only after a successful reply.
-                        if (SendMessage(url, out errMsg))
+                        bool sent;
+                        try
+                        {
+                            sent = SendMessage(url, out errMsg);
+                        }
+                        catch (System.Net.WebException ex)
+                        {
+                            errMsg = ex.Message;
+                            sent = false;
+                        }
+                        catch (IOException ex)
+                        {
+                            errMsg = ex.Message;
+                            sent = false;
+                        }
+                        if (sent)
                         {
                             _mfb.UpdateSendStatus(flowId);
                             sendGoodNum++;//成功条数
