@@ -51,10 +51,11 @@ public partial class ProCode_RptPage : System.Web.UI.MasterPage
             // The grid control's ID is "gvRpt" plus the hidden table number, so every grid lookup
             // on this page depends on hdTableID being set before this point.
             GridViewEx gvRpt = rptDetail.FindControl("gvRpt" + hdTableID.Value) as GridViewEx;
-            ColumnsSetting.DefaultSettings(Request["menuId"].Trim(), 1, BasePage.GVar.OperId, gvRpt);
-            // Stored settings for this menu, table 1 and operator are read after the defaults are
+            int tableId = hdTableID.Value != "" ? Convert.ToInt32(hdTableID.Value) : 1;
+            ColumnsSetting.DefaultSettings(Request["menuId"].Trim(), tableId, BasePage.GVar.OperId, gvRpt);
+            // Stored settings for this menu, table and operator are read after the defaults are
             // prepared on the same grid.
-            ColumnsSetting.GetSettings(Request["menuId"].Trim(), 1, BasePage.GVar.OperId, gvRpt);
+            ColumnsSetting.GetSettings(Request["menuId"].Trim(), tableId, BasePage.GVar.OperId, gvRpt);
             PagingBase paging = ColumnsSetting.GetPagingModel(gvRpt);
             ColumnsSetting.SetPagingModel(paging, gvRpt);
             gvRpt.ResetEmptyData();
