@@ -134,6 +134,6 @@ using Microsoft.Reporting.WebForms;
 
             (printModel as CommReport).dtdata = queryList.ResultDt;
             (printModel as CommReport).rptParam[1].Values[0] = "会员查询";
-            (printModel as CommReport).OtherShowInfo = "日期:" + conditions["beginDate"] + " 至 " + conditions["endDate"];
+            (printModel as CommReport).OtherShowInfo = "日期:" + this.txtOperDate.Text.Trim() + " 至 " + this.txtOperDate.Text2.Trim();
         }
     }
