@@ -99,7 +99,7 @@ public partial class ProCode_Rpt_WeekBalance : BasePage
     {
         string weekTag = txtweek.Text.Trim();
         // Expects at least five characters, a four-digit year then the week; a shorter value
-        // throws. The year part is never used below.
+        // throws.
         string weekyear = weekTag.Substring(0, 4);
         int weekNum = Convert.ToInt32(weekTag.Substring(4, weekTag.Length - 4));//输入的暝
         // A missing setting falls back to "2", the Sunday-to-Saturday week.
@@ -114,16 +114,16 @@ public partial class ProCode_Rpt_WeekBalance : BasePage
         int now_week = new GregorianCalendar().GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstDay, DayOfWeek.Sunday);
         DateTime dLeft;
         int option;
-        // Weeks are offset from today's week number only; the year typed is ignored, so a period
-        // in another year gets a date in the current year's range.
-        if (weekNum == now_week)
+        // The current week of the current year is taken from today; any other period is located
+        // from the first day of the typed year.
+        if (weekNum == now_week && weekyear == DateTime.Now.Year.ToString())
         {
             if (tag != "2")//周一-周日
             {
-                // DayOfWeek counts Sunday as 0, so on a Sunday this begin is the next day, e.g.
-                // Sunday 2024-03-10 gives begin 2024-03-11 and end 2024-03-17.
-                begin = DateTime.Now.AddDays(1 - Convert.ToDouble(DateTime.Now.DayOfWeek)).Date;
-                end = DateTime.Now.AddDays(7 - ((int)Convert.ToDouble(DateTime.Now.DayOfWeek))).Date;
+                // DayOfWeek counts Sunday as 0, so it is shifted to count Monday as 0, e.g.
+                // Sunday 2024-03-10 gives begin 2024-03-04 and end 2024-03-10.
+                begin = DateTime.Now.AddDays(0 - (((int)DateTime.Now.DayOfWeek + 6) % 7)).Date;
+                end = DateTime.Now.AddDays(6 - (((int)DateTime.Now.DayOfWeek + 6) % 7)).Date;
             }
             else//周日-周六
             {
@@ -133,21 +133,21 @@ public partial class ProCode_Rpt_WeekBalance : BasePage
         }
         else
         {
-            // Each week of difference moves the reference date by seven days, e.g. week 10 against
-            // current week 12 moves back 14 days.
+            // The reference date is today's weekday within the typed week of the typed year, each
+            // week being seven days from the week holding the first of January.
             option = weekNum - now_week;
             if (option > 0)
             {
-                dLeft = DateTime.Now.AddDays(option * 7).Date;
+                dLeft = new DateTime(Convert.ToInt32(weekyear), 1, 1).AddDays((weekNum - 1) * 7 - (int)new DateTime(Convert.ToInt32(weekyear), 1, 1).DayOfWeek + (int)DateTime.Now.DayOfWeek).Date;
             }
             else
             {
-                dLeft = DateTime.Now.AddDays(option * 7).Date;
+                dLeft = new DateTime(Convert.ToInt32(weekyear), 1, 1).AddDays((weekNum - 1) * 7 - (int)new DateTime(Convert.ToInt32(weekyear), 1, 1).DayOfWeek + (int)DateTime.Now.DayOfWeek).Date;
             }
             if (tag != "2")//周一-周日
             {
-                begin = dLeft.AddDays(1 - Convert.ToDouble(dLeft.DayOfWeek)).Date;
-                end = dLeft.AddDays(7 - ((int)Convert.ToDouble(dLeft.DayOfWeek))).Date;
+                begin = dLeft.AddDays(0 - (((int)dLeft.DayOfWeek + 6) % 7)).Date;
+                end = dLeft.AddDays(6 - (((int)dLeft.DayOfWeek + 6) % 7)).Date;
             }
             else//周日-周六
             {
