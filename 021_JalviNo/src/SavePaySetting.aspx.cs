@@ -201,10 +201,10 @@ public class ProCode_Vip_SavePaySetting : BasePage
         }
         string strPayRate = txtPayRate.Text.Trim();
         decimal decPayRate = new decimal(0);
-        // Text that does not parse leaves the rate at 0, which passes the range check, so blank
-        // input is stored as 0. The check accepts 0 through 100 inclusive.
+        // Text that does not parse leaves the rate at 0, which the range check rejects, so blank
+        // input is not stored. The check accepts above 0 through 100 inclusive.
         decimal.TryParse(strPayRate, out decPayRate);
-        if ( decPayRate < new decimal(0) || decPayRate > new decimal(100))
+        if ( decPayRate <= new decimal(0) || decPayRate > new decimal(100))
         {
             Alert("付款比例必须大于0且小于等于100，请重新输入！", this.Page);
             return;
