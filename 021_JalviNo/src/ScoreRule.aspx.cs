@@ -156,9 +156,9 @@ public partial class ProCode_Vip_ScoreRule : BasePage
        
     }
     /// <summary>
-    /// This checks only two things: the day list in tb2 must have no empty entries, and when the
-    /// item rule is on its rate must lie in 1 to 100. For example "1,,15" or "5," is rejected, and
-    /// a rate of 0 or 101 is rejected.
+    /// This checks three things: the day list in tb2 must have no empty entries, when the item
+    /// rule is on its rate must lie in 1 to 100, and the parent card ratio in tbfk, when given,
+    /// must be numeric. For example "1,,15" or "5," is rejected, and a rate of 0 or 101 is rejected.
     /// </summary>
     public bool CheckScoreRule()
     {
@@ -215,6 +215,13 @@ public partial class ProCode_Vip_ScoreRule : BasePage
                     return false;
                 }
             }
+        }
+
+        decimal fatherJf;
+        if (!string.IsNullOrEmpty(this.tbfk.Text) && !decimal.TryParse(tbfk.Text.Trim(), out fatherJf))
+        {
+            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "myshow", "<script>alert('父卡积分比率必须是数值，请重新设置！');</script>", false);
+            return false;
         }
 
         return bresult;
@@ -391,9 +398,8 @@ public partial class ProCode_Vip_ScoreRule : BasePage
 
         if (!string.IsNullOrEmpty(this.tbfk.Text))
         {
-            // Convert.ToDecimal throws on non-numeric text. Unlike the other fields this one does
-            // not go through TryDec, so bad input surfaces as an exception instead of a default
-            // value.
+            // Unlike the other fields this one does not go through TryDec; CheckScoreRule has
+            // already refused non-numeric text, so Convert.ToDecimal gets a number here.
             htable.Add("pos_father_jf", Convert.ToDecimal(tbfk.Text.Trim()));
         }
 
@@ -872,7 +878,16 @@ public partial class ProCode_Vip_ScoreRule : BasePage
         }
         string vipid = ddlviptype.SelectedValue.Trim();
         
-        t_rm_vip_set model = GetModel(flag,vipid);
+        t_rm_vip_set model;
+        try
+        {
+            model = GetModel(flag,vipid);
+        }
+        catch (FormatException)
+        {
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "myshow", "<script>alert('添加失败！金额必须是数值！');document.getElementById('divQuery').scrollTop=652;</script>", false);
+            return;
+        }
         // Category and brand rows pass 0 here and must have a nonzero amount of at most 10,000,000
         // and a non-negative point count. Band rows pass 1 and skip these checks.
         int issaveprolist = 1;
@@ -976,11 +991,11 @@ public partial class ProCode_Vip_ScoreRule : BasePage
     {
         string vipid = ddlviptype.SelectedValue.Trim();
         DataTable dt = _rmVipSetBll.GetVipSetList(vipid, jf);
-        if (dt == null || dt.Rows.Count < 1)
+        if (dt != null && dt.Rows.Count < 1)
         {
             // When GetVipSetList returns no rows, one blank row is appended so the grid still
-            // renders its header and an empty line; a null table is not covered here, since the
-            // null test only short-circuits into this dereference.
+            // renders its header and an empty line; a null table is bound as is, leaving the
+            // grid empty.
             dt.Rows.Add(dt.NewRow());
         }
         if (jf.Equals("4"))
