@@ -210,7 +210,8 @@ public partial class ProCode_VIP_ScoreToSave : BasePage
             }
             DataTable rules = _objVipSaveSetBll.GetAcctoAmtList(); 
             var res_amt_dic = parseAcc2Amt(rules, new List<string>(){this.use_accnum.Text});
-            this.res_amt.Text = res_amt_dic[(SIString.TryDec(this.use_accnum.Text, 0))];
+            string resAmtText;
+            this.res_amt.Text = res_amt_dic.TryGetValue(SIString.TryDec(this.use_accnum.Text, 0), out resAmtText) ? resAmtText : PubClass.FormatAmount(0);
             this.hidAcc2Amt.Text = vip_acc + "|" + vip_amt;
         }
 
@@ -381,7 +382,13 @@ public partial class ProCode_VIP_ScoreToSave : BasePage
             use_accnum.Focus();
             return;
         }
-        decimal dec_num = Convert.ToDecimal(use_accnum.Text.Trim());
+        decimal dec_num;
+        if (!decimal.TryParse(use_accnum.Text.Trim(), out dec_num) || dec_num <= 0)
+        {
+            BasePage.RegisterJs2("SHOW", "alert('本次使用积分必须为大于零的数字，请重新输入！')", Page);
+            use_accnum.Focus();
+            return;
+        }
         bool result = false;
 
         //按多档兑换规则计算本次使用积分可兑换的储值金额
