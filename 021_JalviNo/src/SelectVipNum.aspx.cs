@@ -44,8 +44,9 @@ public partial class ProCode_Sms_SelectVipNum : BasePage
         }
         if (!IsPostBack)
         {
-            // The setting is read once per page visit and kept in ViewState so postbacks and Ajax
-            // calls reuse the same value; VipManageByArea falls back to "0" while it is unset.
+            // The setting is read once per page visit and kept in ViewState so postbacks reuse
+            // the same value (Ajax calls, which have no ViewState, read the setting themselves);
+            // VipManageByArea falls back to "0" while it is unset.
             ViewState["vip_manage_by_area"] = PubClass.GetSystemValue(SystemKeyConstants.vip_manage_by_area, "0");//是否开启vip按区域管理
             gvNum.PageSize= EVMETOR.Common.SIString.TryInt(PubClass.GetSystemValue("pop_pagesize_set", "10"));
             // This overrides the configured size on purpose, so the popup grid always shows 10
@@ -273,7 +274,7 @@ public partial class ProCode_Sms_SelectVipNum : BasePage
         dic.Add("branchNo", branchNo);
         dic.Add("loginBranchNo", GVar.LoginBranchNo);
         dic.Add("isVipOnly", GVar.IsVipOnly);
-        dic.Add("vipManageByArea", VipManageByArea);
+        dic.Add("vipManageByArea", PubClass.GetSystemValue(SystemKeyConstants.vip_manage_by_area, "0"));
         dic.Add("isAreaLogin", GVar.IsAreaOper + "");
         dic.Add("areaNo", GVar.CBranchAearNo);
         dic.Add("currentBranchTradeType", GVar.TradeType);
@@ -315,7 +316,7 @@ public partial class ProCode_Sms_SelectVipNum : BasePage
     /// </summary>
     /// <param name="strMess"></param>
     /// <returns></returns>
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string IsExistsPhone(string strMess, string semail)
     {
         // success codes: 1 means strMess was empty, 0 means no overlap or no saved list, and 2
@@ -407,6 +408,9 @@ public partial class ProCode_Sms_SelectVipNum : BasePage
         dic.Add("oper_id", GVar.OperId);
         dic.Add("accMin", acc_min.ToString());
         dic.Add("accMax", acc_max.ToString());
+        dic.Add("itemClsno", txtItemCls.objNo.Text.Trim());
+        dic.Add("itemBrand", txtTranMark.objNo.Text);
+        dic.Add("vipTel", txtTel.Text.Trim());
         dt = _rib.SelectAllVipNum(dic);
         if (dt.Rows.Count > 0)
         {
