@@ -220,8 +220,8 @@ public partial class ProCode_Sms_SendGroup : BaseController
             {
                 phonesArray = MyMobilephoneNum.Split(',');
             }
-            // phonesArray stays null when the phone string has no comma, and Count() on null
-            // throws; that lands in the catch below and shows the network failure alert.
+            // GetPhoneNum ends every row with a comma, so a list that passed the empty check above
+            // always splits here.
             for (int i = 0; i < phonesArray.Count(); i++)
             {
                 // Each entry has the form name+mobile+card, so index 1 of the split is the mobile
@@ -232,6 +232,8 @@ public partial class ProCode_Sms_SendGroup : BaseController
                     toMobles += phonearr[1] + ",";
                 }
             }
+            if (toMobles.Replace(",", "").Trim().Length == 0)
+            { BasePage.Alert("请选择联系人!", this.Page); return; }
             //检测数组中是否包含逗号(英文)
             if (toMobles.Contains(","))
             {
@@ -253,9 +255,12 @@ public partial class ProCode_Sms_SendGroup : BaseController
                     }
                     else
                     {
-                        // A duplicate skips the send check for this index, so if the last number
-                        // is a duplicate the final batch is never posted.
-                        continue;
+                        // A duplicate skips the send check for this index unless it is the last
+                        // number, so the final batch is still posted.
+                        if (j + 2 != stretch.Count())
+                        {
+                            continue;
+                        }
                     }
                 }
             
@@ -542,6 +547,8 @@ public partial class ProCode_Sms_SendGroup : BaseController
                 // when it isn't a number the method returns "0", which the caller counts as a
                 // failure.
                 string[] item = str.ReadToEnd().Split('/');
+                str.Close();
+                httpResponse.Close();
                 if (!int.TryParse(item[0], out returnNumber))
                 {
                     return "0";
@@ -569,18 +576,13 @@ public partial class ProCode_Sms_SendGroup : BaseController
                 st.Close();
                 str.Close();
                 //发送失败：返回错误原因
+                // The log and alert are left to the caller, which handles all batches at once.
                 if (String.IsNullOrEmpty(_mfb.getErrMsg(str1, sendSucpust)))
                 {
-                    //写入发送日志信息
-                    InsertNewLog("1");
-                    BasePage.Alert("发送成功！", this.Page);
                     return "1";
                 }
                 else
                 {
-                    BasePage.Alert("短信发送失败：" + _mfb.getErrMsg(str1, sendSucpust) + ",检测到服务器无法访问公网，此短信将会写到短信发送队列，由短信自动发送工具发送！", this.Page);
-                    //写入发送日志信息
-                    InsertNewLog("0");
                     return "0";
                 }
             }
@@ -659,8 +661,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
     public string GetPhoneNum()
     {
         // Each grid row is written as name+mobile+card followed by a comma. When the card cell is
-        // empty a '+' is written instead of the comma, so that row merges with the next one when
-        // split on commas.
+        // empty the card part is left blank.
         string strNum = "";
         for (int i = 0; i < this.gvPhoneNum.Rows.Count; i++)
         {    //获取联系人姓名
@@ -692,7 +693,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
             }
             else
             {
-                strNum += "+";
+                strNum += ",";
             }
         }
         return strNum;

@@ -62,8 +62,8 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// 群发短信 (SendGroup) with no contact: its failure message, which has a line break, shows (BasePage's alert
-        /// writes it as a proper script string).
+        /// 群发短信 (SendGroup) with no contact (only the list's blank row): its message asking for a contact shows, not a
+        /// network failure.
         /// </summary>
         [Fact]
         public void SendGroupWithNoContactShowsItsMessage()
@@ -72,7 +72,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Field("txtMemo").SendKeys("subject");
             Field("txtContent").SendKeys("content");
             Click(Field("btnSend"));
-            Assert.StartsWith("发送失败，请检查网络连接是否通畅！\n", Wait(Alert));
+            Assert.Equal("请选择联系人!", Wait(Alert));
             AssertNoScriptError();
         }
 
