@@ -70,6 +70,11 @@ public partial class ProCode_CL_BeauticianType : BasePage
             return;
         }
         var result        = _beauticianTypeAppService.Find(typeNo);
+        if (!result.IsSuccess || result.Data == null)
+        {
+            Alert(result.Message, this.Page);
+            return;
+        }
 
         lbInfo.Text       = string.Empty;
         txtTypeNO.Text    = result.Data.type_no;

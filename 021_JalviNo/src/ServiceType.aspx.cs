@@ -51,6 +51,7 @@ public partial class ProCode_CL_ServiceType : BasePage
         txtTypeNo.Focus();
         txtTypeName.Text        = string.Empty;
         lbInfo.Text             = string.Empty;
+        hfCurrentServiceNo.Value = string.Empty;
         chkInsert.Checked       = chkInsert.Enabled = true;
         RegisterJs2("clsInsertopenDiv", "openDiv('" + pnlInsert.ClientID + "');", this.Page);
     }
@@ -68,6 +69,11 @@ public partial class ProCode_CL_ServiceType : BasePage
             return;
         }
         var result        = _serviceTypeAppService.Find(typeNo);
+        if (!result.IsSuccess || result.Data == null)
+        {
+            Alert(result.Message, this.Page);
+            return;
+        }
 
         lbInfo.Text       = string.Empty;
         txtTypeNo.Text    = result.Data.type_no;
