@@ -272,6 +272,7 @@ public partial class ProCode_SettingPage : System.Web.UI.MasterPage
                 btnItem.Visible = true;
                 btnNewItemDefault.Visible = true;
                 break;
+            case "1309":
             case "1310":
                 btnUpItem.Visible = true;
                 break;
