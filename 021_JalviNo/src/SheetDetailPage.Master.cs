@@ -983,7 +983,7 @@ public partial class ProCode_SheetDetailPage : System.Web.UI.MasterPage
                     bool isHasHBPBRC = false;
                     decimal rpAmt = 0, hbpbrcAmt = 0;
                     string TransNO = string.Empty;
-                    foreach (DataRow row in gvSheet.DtSource.Rows)
+                    foreach (DataRow row in dt.Rows)
                     {
                         decimal.TryParse(row["sheet_amt"].ToString(), out saleAmt);
                         TransNO = row["voucher_no"].ToString();
@@ -1631,7 +1631,7 @@ public partial class ProCode_SheetDetailPage : System.Web.UI.MasterPage
     {
         if (CurSheetState == EVMETOR.Common.SheetState.Approved)
         {
-            if (_commSheetBll.IsApprove(SheetModel))
+            if (!_commSheetBll.IsApprove(SheetModel))
             {
                 BasePage.Alert("审核状态下才可以终止单据或该单据已被删除!", Page);
                 return false;

@@ -771,9 +771,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
     {
         if (this.CurSheetState == SheetState.PASSED)
         {
-            // Stopping is refused when IsApprove returns true, even though the sheet state is
-            // already passed.
-            if (_commSheetBll.IsApprove(this.SheetModel))
+            if (!_commSheetBll.IsApprove(this.SheetModel))
             {
                 BasePage.Alert("审核状态下才可以终止单据或该单据已被删除!", this.Page);
                 return false;
