@@ -643,11 +643,15 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                 // The temporary number marks the sheet as unsaved so the shared approval path
                 // handles it like a new sheet.
                 newModel.TempSheetNo = "TEMP";//目的是复用Approve这个方法
-                _commSheetBll.ApproveDIQuick(newModel, BasePage.GVar.OperId);//执行审核操作
-
-                // The result of the quick receipt approval is not checked, so this success note is
-                // added even if that approval fails.
-                retMsg = (retMsg == "" ? "" : retMsg) + "，且机构[" + newModel.d_branch_no + "]已进行快速审核收货处理,单号为[" + newModel.SheetNo + "]！";
+                if (_commSheetBll.ApproveDIQuick(newModel, BasePage.GVar.OperId))//执行审核操作
+                {
+                    // The success note is added only when the quick receipt approval succeeds.
+                    retMsg = (retMsg == "" ? "" : retMsg) + "，且机构[" + newModel.d_branch_no + "]已进行快速审核收货处理,单号为[" + newModel.SheetNo + "]！";
+                }
+                else
+                {
+                    retMsg = (retMsg == "" ? "" : retMsg + "\\r\\n") + _commSheetBll.AlterMessage;
+                }
                 //弹出执行成功的单号！
             }
 
