@@ -9,8 +9,16 @@ public partial class ProCode_Bas_StoreDetail : BasePage
 {
     BDStoreBll _bif = new BDStoreBll();
     BDBranchAreaBll _bab = new BDBranchAreaBll();
-    private static string strTitle;
-    public static string Refreshid = "noRefreshid";
+    private string strTitle
+    {
+        get { return Convert.ToString(ViewState["strTitle"] ?? ""); }
+        set { ViewState["strTitle"] = value; }
+    }
+    public string Refreshid
+    {
+        get { return Convert.ToString(ViewState["Refreshid"] ?? "noRefreshid"); }
+        set { ViewState["Refreshid"] = value; }
+    }
     public bool _blWareHouse;
     public string _branch_header = "";
 
@@ -1137,7 +1145,7 @@ public partial class ProCode_Bas_StoreDetail : BasePage
         else if (_otypes != "" && _otypes == "3")
         {
             //门店值过滤加盟总部
-            string xx = this._branch_header;
+            string xx = string.IsNullOrEmpty(this._branch_header) ? this.DDLBranchHeader.SelectedValue : this._branch_header;
             // A store under the head office may be supplied by type 0 or 2 branches. A store under
             // a franchise HQ may only be supplied by that HQ.
             if (xx == "0000")
