@@ -231,7 +231,7 @@ public class ProCode_Vip_StoredSetting : BasePage
         {
             // Any exception raised while staging, logging or saving ends up here. Its message is
             // appended to the alert text.
-            System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW16", "<script>alert('保存失败!\n" + ex.Message + "');</script>", false);
+            System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW16", "<script>alert('保存失败!\\n" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>", false);
         }
     }
 
