@@ -25,7 +25,7 @@ public partial class ProCode_Bas_BasItemImput : BasePage
     
     public string operation = "";
 
-    public static string Refreshid = "noRefreshid";
+    public string Refreshid = "noRefreshid";
 
     private static DataTable dtSupStar = new DataTable();
     private static DataTable dtCustomerStar = new DataTable();

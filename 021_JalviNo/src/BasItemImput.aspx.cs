@@ -156,7 +156,7 @@ public partial class ProCode_Bas_BasItemImput : BasePage
             #endregion
 
 
-            // Keeps the existing Refreshid unless the query string supplies one, which then
+            // Keeps the default Refreshid unless the query string supplies one, which then
             // overrides it.
             hidRefreshid.Value = Refreshid;
             if (Request.QueryString["Refreshid"] != null)

@@ -37,15 +37,19 @@ public partial class ProCode_Pur_SupplierInput : BasePage
     BDBranchInfoBll _objBranchBll = new BDBranchInfoBll();
     RMVipTypeBll _objVipTypeBll = new RMVipTypeBll();
     /// <summary>
-    /// Static, so every request in the application shares it. The value from the most recent page
-    /// load carrying Refreshid is the one later redirects and close scripts use.
+    /// Kept in the page's view state, so each user's page keeps its own value from the first
+    /// load carrying Refreshid. Later redirects and close scripts use it.
     /// </summary>
-    public static string Refreshid = "noRefreshid";
+    public string Refreshid
+    {
+        get { return Convert.ToString(ViewState["Refreshid"] ?? "noRefreshid"); }
+        set { ViewState["Refreshid"] = value; }
+    }
     /// <summary>
-    /// Static like Refreshid. It is only written when supFlag is present and is read later for the
-    /// read-only check on suppliers from another branch.
+    /// Held per page instance. It is only written when supFlag is present and is read later on the
+    /// same first load for the read-only check on suppliers from another branch.
     /// </summary>
-    private static string supcustFlag = string.Empty;
+    private string supcustFlag = string.Empty;
     //合作伙伴是否同步到会员
     private bool supcust_async_vip
     {
@@ -838,17 +842,17 @@ public partial class ProCode_Pur_SupplierInput : BasePage
         txtSupcustNo.Focus();
     }
     /// <summary>
-    /// Redirects to the copy URL using the sub number as item_no. The customer branch builds
-    /// type=1, so for customers this opens a new record instead of a copy.
+    /// Redirects to the copy URL using the record number as item_no, with type=2 for both
+    /// suppliers and customers.
     /// </summary>
     protected void btnCopy_Click()
     {
 
-        string url = "SupplierInput.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&item_no=" + txtSubNo.Text.Trim() + "&saleWay=" + ddlSaleWay.SelectedValue + "&supperNo=" + ddlRegionNo.SelectedValue + "&supFlag=S&type=2&Refreshid=" + Refreshid + "&filter='+Math.random()";
+        string url = "SupplierInput.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&item_no=" + txtSupcustNo.Text.Trim() + "&saleWay=" + ddlSaleWay.SelectedValue + "&supperNo=" + ddlRegionNo.SelectedValue + "&supFlag=S&type=2&Refreshid=" + Refreshid + "&filter='+Math.random()";
 
         if (Request.QueryString["supFlag"].ToString() == "C")
         {
-            url = "SupplierInput.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&item_no=" + txtSubNo.Text.Trim() + "&saleWay=" + ddlSaleWay.SelectedValue + "&supperNo=" + ddlRegionNo.SelectedValue + "&supFlag=C&type=1&Refreshid=" + Refreshid + "&filter='+Math.random()";
+            url = "SupplierInput.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&item_no=" + txtSupcustNo.Text.Trim() + "&saleWay=" + ddlSaleWay.SelectedValue + "&supperNo=" + ddlRegionNo.SelectedValue + "&supFlag=C&type=2&Refreshid=" + Refreshid + "&filter='+Math.random()";
         }
         Response.Redirect(url, true);
     }
