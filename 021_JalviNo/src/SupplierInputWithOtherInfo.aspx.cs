@@ -24,7 +24,11 @@ public partial class ProCode_Pur_SupplierInputWithOtherInfo : BasePage
     #region
     t_bd_supcust_info model = new t_bd_supcust_info();
     #endregion
-    public static string Refreshid = "noRefreshid";
+    public string Refreshid
+    {
+        get { return Convert.ToString(ViewState["Refreshid"] ?? "noRefreshid"); }
+        set { ViewState["Refreshid"] = value; }
+    }
     private static string supcustFlag = string.Empty;
     private static bool saveBl = false;
     BDPaymentInfoBll _objPaymentInfoBll = new BDPaymentInfoBll();
@@ -1178,7 +1182,7 @@ public partial class ProCode_Pur_SupplierInputWithOtherInfo : BasePage
             //此页面是从供应商界面进入的,刷新
             if (EVMETOR.Common.SIString.TryStr(Request.QueryString["ComPage"]).Trim() == "1")
             {
-                RegisterJs("try{Doc.parentModalDialog().document.getElementById('" + Request.QueryString["Refreshid"].ToString() + "').click();}catch(e){}", Page);
+                RegisterJs("try{Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["Refreshid"].ToString()) + "').click();}catch(e){}", Page);
             }
             txtSupcustNo.Enabled = false;
             //添加一方法刷新
@@ -1228,7 +1232,7 @@ public partial class ProCode_Pur_SupplierInputWithOtherInfo : BasePage
     //彻底关闭模态对话框
     protected void btnClose_Click(object sender, EventArgs e)
     {
-        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script>parent.close();try{parent.document.getElementById('" + Refreshid + "').click();}catch(e){parent.location.href = parent.location.href  + '?filter='+Math.random();}</script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script>parent.close();try{parent.document.getElementById('" + HttpUtility.JavaScriptStringEncode(Refreshid) + "').click();}catch(e){parent.location.href = parent.location.href  + '?filter='+Math.random();}</script>", false);
     }
     #endregion
 
