@@ -11,23 +11,6 @@ using EVMETOR.ISHOP4.MODEL;
 
 public partial class ProCode_Adm_SysTool : System.Web.UI.Page
 {
-    /// <summary>
-    /// These fields are static, so every request to GetToolMenu shares them; DataGrant,
-    /// DataItemType and DataItemBrand are only assigned on some branches and otherwise keep
-    /// whatever an earlier call left.
-    /// </summary>
-    private static string OperatorID = string.Empty;    //操作员ID
-    private static string Branch = string.Empty;    //当前门店
-    private static string TradeType = string.Empty; //当前门店性质
-    private static string GrantBranch = string.Empty;  //数据权限门店
-    private static string DataItemType = string.Empty;  //数据权限类型
-    private static string DataItemBrand = string.Empty; //数据权限品牌
-    private static string DataGrant = string.Empty; //款式、品牌转换
-    private static bool IsArea = false; //是否区域操作员
-    private static string ApprHq = string.Empty;    //总部审批权限方式
-    private static string ApprOther = string.Empty; //区域审批权限方式
-    private static string BranchArea = string.Empty;    //当前操作员区域门店
-
     protected void Page_Load(object sender, EventArgs e)
     {
 
@@ -42,25 +25,28 @@ public partial class ProCode_Adm_SysTool : System.Web.UI.Page
     {
         // All state is copied from BasePage.GVar on each call before the menu query runs, so the
         // order of the assignments below is what feeds SysToolBll.GetToolList.
-        OperatorID = BasePage.GVar.OperId;
-        Branch = BasePage.GVar.LoginBranchNo;
-        TradeType = BasePage.GVar.TradeType;
-        GrantBranch = BasePage.GetDataGrantBranch();
-        IsArea = BasePage.GVar.IsAreaOper;
+        string OperatorID = BasePage.GVar.OperId;
+        string Branch = BasePage.GVar.LoginBranchNo;
+        string TradeType = BasePage.GVar.TradeType;
+        string GrantBranch = BasePage.GetDataGrantBranch();
+        bool IsArea = BasePage.GVar.IsAreaOper;
+        string BranchArea = string.Empty;
+        string DataGrant = string.Empty;
+        string DataItemType = string.Empty;
+        string DataItemBrand = string.Empty;
         if (IsArea)
         {
-            // BranchArea is only refreshed for area operators; for others it keeps its previous
-            // value.
+            // BranchArea is only set for area operators; for others it stays empty.
             BranchArea = BasePage.GVar.CBranchAearNo;
         }
         //根据系统参数查询配置审批权限
-        ApprHq = PubClass.GetSystemValue("trans_appr_hq");
+        string ApprHq = PubClass.GetSystemValue("trans_appr_hq");
         // An empty system value falls back to "1" so GetToolList always receives a mode.
         if (ApprHq == "")
         {
             ApprHq = "1";
         }
-        ApprOther = PubClass.GetSystemValue("trans_appr_area");
+        string ApprOther = PubClass.GetSystemValue("trans_appr_area");
         if (ApprOther == "")
         {
             ApprOther = "1";
