@@ -59,6 +59,8 @@ public partial class ProCode_Adm_SystemSetting : BasePage
         "ITEMSELECT_ITEMNAME",
         "ITEMSELECT_ITEMSIZE",
         "ALIPAY_VERSION",
+        "ZFB_PARTNER",
+        "ZFB_MD5KEY",
         "ALIPAY_APPID",
         "ALIPAY_USEAUTHORIZA",
         "ALIPAY_KEY",
@@ -529,7 +531,11 @@ public partial class ProCode_Adm_SystemSetting : BasePage
             txtPrivateKey.Text = _settingConverter.GetSystemValue("alipay_key", "");
             txtPublicKey.Text = _settingConverter.GetSystemValue("alipay_public_key", "");
 
+            txtWGZH.Text = _settingConverter.GetSystemValue("wzf_appid", "");
+            txtWSHH.Text = _settingConverter.GetSystemValue("wzf_mch_id", "");
             txtWZSHH.Text = _settingConverter.GetSystemValue("wzf_sub_mch_id", "");
+            txtWAPI.Text = _settingConverter.GetSystemValue("wzf_paternerkey", "");
+            txtWAddr.Text = _settingConverter.GetSystemValue("wzf_wxpay_serverip", "");
             #endregion 扫码支付
 
             //系统月结时间设置
@@ -785,9 +791,8 @@ public partial class ProCode_Adm_SystemSetting : BasePage
                 Alert("现有品牌编码存在6位情况，无法恢复多级品牌！[品牌编码采用一级六位]设置将不进行调整！", this.Page);
                 isDeal = false;
             }
-            // This alert fires when the helper returns true, even though the message says the
-            // level-1 codes are not all two digits.
-            if (_brandBLL.IsOnlyHave2bitBrandNo()) //2bitBrand
+            // This alert fires when the level-1 codes are not all two digits.
+            if (!_brandBLL.IsOnlyHave2bitBrandNo()) //2bitBrand
             {
                 Alert("一级品牌编码只能2位编码，才可以恢复多级品牌；现有一级品牌编码不仅仅有2位情况，无法恢复多级品牌！[品牌编码采用一级六位]设置将不进行调整！", this.Page);
                 isDeal = false;
@@ -1326,8 +1331,8 @@ public partial class ProCode_Adm_SystemSetting : BasePage
     {
         try
         {
-            // Each value is staged through SetSystemValue and Show is called next, without
-            // SaveSystemValues being called here.
+            // Each value is staged through SetSystemValue and stored by SaveSystemValues before
+            // Show is called.
             _settingConverter.SetSystemValue("connect_sissweb", "1");//启用会员平台在线机制
             _settingConverter.SetSystemValue("price_data_grant", "0");//价格权限/数据权限
             _settingConverter.SetSystemValue("item_batch", "0");//商品批次管理
@@ -1349,6 +1354,13 @@ public partial class ProCode_Adm_SystemSetting : BasePage
             _settingConverter.SetSystemValue("NumberMask", "#########0.00");
             _settingConverter.SetSystemValue(SystemKeyConstants.PriceMask, "#########0.00");
             _settingConverter.SetSystemValue("RateMask", "#########0.0000");
+
+            ResultResponse<bool> rr = _settingConverter.SaveSystemValues();
+            if (!rr.IsSuccess)
+            {
+                Alert(rr.Message, this.Page);
+                return;
+            }
 
             // Show runs before the shared formats are copied, so the dropdowns reflect the new
             // defaults, or stay at their old values if Show failed.

@@ -112,11 +112,10 @@ namespace EVMETOR.ISHOP4.BLL
             return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_brand WHERE ISNULL(brand_parent, '') <> ''")) > 0;
         }
 
-        /// <summary>True when there are brands and every brand number has 2 characters.</summary>
+        /// <summary>True when every top brand number has 2 characters.</summary>
         public bool IsOnlyHave2bitBrandNo()
         {
-            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_brand")) > 0
-                && Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_brand WHERE LEN(item_brand) <> 2")) == 0;
+            return Convert.ToInt32(DBHelper.GetSingle("SELECT COUNT(1) FROM t_bd_item_brand WHERE ISNULL(brand_parent, '') = '' AND LEN(item_brand) <> 2")) == 0;
         }
 
         /// <summary>
