@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Configuration;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
@@ -117,7 +118,7 @@ public partial class ProCode_Rpt_TargetSetting : BasePage
         string dig = "AddTarget.aspx?t=" + DateTime.Now.Ticks + "&frm_id=" + this.Request["menuId"].Trim() + "&oper_id=" + GVar.OperId + "&action=0&Type=" + this.Hplantype.Value + "&yearmonth=" + this.Hyearmonth.Value + "&codeid=" + this.Hcodeid.Value + "&timetype=" + this.Htimetype.Value + "&plantype=" + this.Hplantype.Value + "&targettype=" + this.Htargettype.Value;
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "add", "var iWidth=350;var iHeight=300;var iTop = (window.screen.availHeight-30-iHeight)/2;\r\n" +
             "              var iLeft = (window.screen.availWidth-10-iWidth)/2; \r\n" +
-            "              var val=window.showModalDialog('" + dig + "', window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=销售目标 - 新增; center=yes; scroll=no; resizable=no; status=no'); var OpenTargetCallback = function(val){if(val){  alert('添加成功'); document.getElementById('"+btnSearch.ClientID+"').click();} };", true);
+            "              var val=window.showModalDialog('" + HttpUtility.JavaScriptStringEncode(dig) + "', window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=销售目标 - 新增; center=yes; scroll=no; resizable=no; status=no'); var OpenTargetCallback = function(val){if(val){  alert('添加成功'); document.getElementById('"+btnSearch.ClientID+"').click();} };", true);
         Hyearmonth.Value = "";
         Hcodeid.Value = "";
         Hplantype.Value = "";
@@ -134,7 +135,7 @@ public partial class ProCode_Rpt_TargetSetting : BasePage
         string dig = "AddTarget.aspx?t=" + DateTime.Now.Ticks + "&frm_id=" + this.Request["menuId"].Trim() + "&oper_id=" + GVar.OperId + "&action=1&Type=" + this.Hplantype.Value + "&yearmonth=" + this.Hyearmonth.Value + "&codeid=" + this.Hcodeid.Value + "&timetype=" + this.Htimetype.Value + "&plantype=" + this.Hplantype.Value + "&targettype=" + this.Hplantype.Value;
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "add", "var iWidth=350;var iHeight=300;var iTop = (window.screen.availHeight-30-iHeight)/2;\r\n" +
             "              var iLeft = (window.screen.availWidth-10-iWidth)/2; \r\n" +
-            "              var val=window.showModalDialog('" + dig + "', window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=销售目标 - 修改; center=yes; scroll=no; resizable=no; status=no'); var OpenTargetCallback = function(val){if(val){  alert('保存成功');$('#Hbranchno').val('');$('#Hyearmonth').val(''); document.getElementById('" + btnSearch.ClientID + "').click();} };", true);
+            "              var val=window.showModalDialog('" + HttpUtility.JavaScriptStringEncode(dig) + "', window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=销售目标 - 修改; center=yes; scroll=no; resizable=no; status=no'); var OpenTargetCallback = function(val){if(val){  alert('保存成功');$('#Hbranchno').val('');$('#Hyearmonth').val(''); document.getElementById('" + btnSearch.ClientID + "').click();} };", true);
 
         Hyearmonth.Value = "";
         Hcodeid.Value = "";
