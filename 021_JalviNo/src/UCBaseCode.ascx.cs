@@ -273,8 +273,8 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
             string strOpenQuery = "var nameID='';if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}  OpenQueryWindow('" + this.txtNO.ClientID + "','" + Settings.Path + "/CommonPage/UCBaseCode.aspx?UCBaseType=" + this._ucBaseType.ToString().Trim() + "&BtnID=" + hidQuery.ClientID + "&PageName=" + this.PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&FilterCondition=" + this.FilterCondition.ToString() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtOtherID=" + this._txtOtherID + "&txtName='+nameID); return false;";
             if (this.UCBaseType == UCType.Control_WebControlBaseCode_MemEmployBase)
             {
-                txtNO.Attributes.Add("onblur", "if(trim(this.value)==''){ if(document.getElementById('" + this.txtName.ClientID + "')!=null){document.getElementById('" + this.txtName.ClientID + "').value='';} }}");
-                txtShow.Attributes.Add("onblur", "if(trim(this.value)==''){document.getElementById('" + this.txtNO.ClientID + "').value=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){document.getElementById('" + this.txtName.ClientID + "').value='';} }}");
+                txtNO.Attributes.Add("onblur", "if(trim(this.value)==''){ if(document.getElementById('" + this.txtName.ClientID + "')!=null){document.getElementById('" + this.txtName.ClientID + "').value='';} }");
+                txtShow.Attributes.Add("onblur", "if(trim(this.value)==''){document.getElementById('" + this.txtNO.ClientID + "').value=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){document.getElementById('" + this.txtName.ClientID + "').value='';} }");
             }
             else if (this.UCBaseType == UCType.Control_WebControlBaseCode_Item)
             {
@@ -386,8 +386,11 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
                         btnNO.Attributes.Add("onclick", "if(document.getElementById('" + this.txtNO.ClientID + "').value!='') {if(!confirm('变动客户,将变动所选商品的单价,请确认是否变更?')) {return false;}} var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow('','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID);return false;");
 
                     }
-                    imgNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow2('','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID);return false;");
-                    btnNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow2('','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID);return false;");
+                    else
+                    {
+                        imgNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow2('','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID);return false;");
+                        btnNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow2('','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID);return false;");
+                    }
                     btnOpen.Attributes.Add("onclick", "var nameID='';if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}  OpenQueryWindow2('" + this.txtNO.ClientID + "','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + hidQuery.ClientID + "&PageName=" + this.PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID); return false;");
                     break;
                 case UCType.ALLCustom:
@@ -399,8 +402,11 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
                         btnNO.Attributes.Add("onclick", "if(document.getElementById('" + this.txtNO.ClientID + "').value!='') {if(!confirm('变动客户,将变动所选商品的单价,请确认是否变更?')) {return false;}} var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow('','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID);return false;");
 
                     }
-                    imgNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow2('','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID); return false;");
-                    btnNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow2('','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID); return false;");
+                    else
+                    {
+                        imgNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow2('','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID); return false;");
+                        btnNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow2('','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID); return false;");
+                    }
                     btnOpen.Attributes.Add("onclick", "var nameID='';if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}  OpenQueryWindow2('" + this.txtNO.ClientID + "','" + Settings.Path + "/CommonPage/CustomSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + hidQuery.ClientID + "&PageName=" + this.PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID); return false;");
                     break;
                 case UCType.Control_WebControlBaseCode_Vendor:
@@ -412,8 +418,11 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
                         btnNO.Attributes.Add("onclick", "if(document.getElementById('" + this.txtNO.ClientID + "').value!='') {if(!confirm('变动供应商,将变动所选商品的价格,请确认是否变更?')) {return false;}} var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow5('','" + Settings.Path + "/CommonPage/SupcustSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + " &txtNO=" + this.txtNO.ClientID + "&txtName='+nameID); return false;");
 
                     }
-                    imgNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow5('','" + Settings.Path + "/CommonPage/SupcustSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID); return false;");
-                    btnNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow5('','" + Settings.Path + "/CommonPage/SupcustSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID);  return false;");
+                    else
+                    {
+                        imgNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow5('','" + Settings.Path + "/CommonPage/SupcustSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID); return false;");
+                        btnNO.Attributes.Add("onclick", "var nameID=''; if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}   OpenQueryWindow5('','" + Settings.Path + "/CommonPage/SupcustSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + this.hidQuery.ClientID + "&PageName=" + PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID);  return false;");
+                    }
                     // For vendors, btnOpen passes the display box ID rather than the code box ID
                     // as the first argument.
                     btnOpen.Attributes.Add("onclick", "var nameID='';if(document.getElementById('" + this.txtName.ClientID + "')!=null){ nameID='" + this.txtName.ClientID + "';}  OpenQueryWindow5('" + txtShow.ClientID + "','" + Settings.Path + "/CommonPage/SupcustSelect.aspx?UCBaseType=" + _ucBaseType.ToString().Trim() + "&BtnID=" + hidQuery.ClientID + "&PageName=" + this.PageName.ToString().Trim() + "&HidButtonID=" + this.HidButtonID.ToString().Trim() + "&txtShow=" + this.txtShow.ClientID + "&txtNO=" + this.txtNO.ClientID + "&txtName='+nameID); return false;");
@@ -934,20 +943,18 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
                     dtResult.Rows.Add(new object[] { 1, "ALL", "不再限制", string.Empty });
                 }
             }
-            // Unlike the MemberTypeAll block above, this check reads the control's own fields
-            // rather than the method arguments. Inside an AJAX call these reflect a fresh control
-            // instance, not the caller's page.
-            if (_ucBaseType == UCType.ControlSPMemberType && dtResult.Rows.Count == 0)
+            // Like the MemberTypeAll block above, this check reads the method arguments.
+            if (uCType == UCType.ControlSPMemberType && dtResult.Rows.Count == 0)
             {
-                if (txtNO.Text.Trim().ToUpper() == "Y")
+                if (strNo.Trim().ToUpper() == "Y")
                 {
                     dtResult.Rows.Add(new object[] { 1, "Y", "所有会员", string.Empty });
                 }
-                else if (txtNO.Text.Trim().ToUpper() == "N")
+                else if (strNo.Trim().ToUpper() == "N")
                 {
                     dtResult.Rows.Add(new object[] { 1, "N", "非会员", string.Empty });
                 }
-                else if (txtNO.Text.Trim().ToUpper() == "ALL")
+                else if (strNo.Trim().ToUpper() == "ALL")
                 {
                     dtResult.Rows.Add(new object[] { 1, "ALL", "不再限制", string.Empty });
                 }
