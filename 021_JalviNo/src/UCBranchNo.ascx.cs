@@ -304,7 +304,7 @@ public class Controls_UCBranchNo : System.Web.UI.UserControl
     }
     /// <summary>
     /// Server-side lookup behind the hidden query button. It is the postback counterpart of
-    /// SelectNoWin, but it does not apply the area-operator scope change.
+    /// SelectNoWin and applies the same area-operator scope change.
     /// </summary>
     protected void hidQuery_OnClick(object sender, EventArgs e)
     {
@@ -319,6 +319,12 @@ public class Controls_UCBranchNo : System.Web.UI.UserControl
             string branchNo = BasePage.GVar.LoginBranchNo;
             string operId = BasePage.GVar.OperId;
             string tradeType = BasePage.GVar.TradeType;
+            //如果登录门店是总部 并且是经营权在门店范围的操作员 那么只能针对门店范围进行权限控制
+            if (branchNo == "0000" && BasePage.GVar.IsAreaOper)
+            {
+                branchNo = BasePage.GVar.CBranchAearNo;
+                tradeType = "99";
+            }
 
             objPb = UCBranchNoBLL.GetBranchNo(_ucBaseType, PageName.ToString().Trim(), BranchCls, branchNo, txtNO.Text, "G", "", operId, tradeType, gridPageInfo);
             DataTable dt = objPb.ResultDt;
@@ -440,12 +446,12 @@ public class Controls_UCBranchNo : System.Web.UI.UserControl
                 }
 
                 sScript += JsElem(txtNoID) + ".value='" + JsText(dt.Rows[0][1].ToString().Trim()) + "';";
+                retVal = sScript;
                 if (txtNameID.Trim() != "")
                 {
-                    // The returned script is only assigned here, when a name box id is given. With
-                    // an empty txtNameID, the code and display assignments in sScript are never
-                    // returned, and only the later appended parts reach the client.
-                    retVal = sScript + " " + JsElem(txtNameID) + ".value='" + JsText(dt.Rows[0][2].ToString()) + "';try{document.getElementById('" + JsText(txtNameID) + "').focus();}catch(e){}";
+                    // The name assignment and focus are added only when a name box id is given.
+                    // The code and display assignments in sScript are always returned.
+                    retVal += " " + JsElem(txtNameID) + ".value='" + JsText(dt.Rows[0][2].ToString()) + "';try{document.getElementById('" + JsText(txtNameID) + "').focus();}catch(e){}";
                 }
 
                 //二维ABC门店查询拆出来的问题 因为目前门店加载用这个方法 所以如果是其他参照 希望谨慎操作吧
@@ -511,9 +517,10 @@ public class Controls_UCBranchNo : System.Web.UI.UserControl
                             }
 
                             sScript += JsElem(txtNoID) + ".value='" + JsText(dt.Rows[1][1].ToString().Trim()) + "';";
+                            retVal = sScript;
                             if (txtNameID.Trim() != "")
                             {
-                                retVal = sScript + " " + JsElem(txtNameID) + ".value='" + JsText(dt.Rows[1][2].ToString()) + "';try{document.getElementById('" + JsText(txtNameID) + "').focus();}catch(e){}";
+                                retVal += " " + JsElem(txtNameID) + ".value='" + JsText(dt.Rows[1][2].ToString()) + "';try{document.getElementById('" + JsText(txtNameID) + "').focus();}catch(e){}";
                             }
 
                             //二维ABC门店查询拆出来的问题 因为目前门店加载用这个方法 所以如果是其他参照 希望谨慎操作吧
@@ -536,9 +543,10 @@ public class Controls_UCBranchNo : System.Web.UI.UserControl
                             }
 
                             sScript += JsElem(txtNoID) + ".value='" + JsText(dt.Rows[0][1].ToString().Trim()) + "';";
+                            retVal = sScript;
                             if (txtNameID.Trim() != "")
                             {
-                                retVal = sScript + " " + JsElem(txtNameID) + ".value='" + JsText(dt.Rows[0][2].ToString()) + "';try{document.getElementById('" + JsText(txtNameID) + "').focus();}catch(e){}";
+                                retVal += " " + JsElem(txtNameID) + ".value='" + JsText(dt.Rows[0][2].ToString()) + "';try{document.getElementById('" + JsText(txtNameID) + "').focus();}catch(e){}";
                             }
 
                             //二维ABC门店查询拆出来的问题 因为目前门店加载用这个方法 所以如果是其他参照 希望谨慎操作吧
