@@ -279,7 +279,7 @@ public class CommonPage_UCBranchNo : BasePage
 
             string str = " ";
 
-            if (Request.QueryString["PageName"].ToString().Trim() == "Role")
+            if (SIString.TryStr(Request.QueryString["PageName"]).Trim() == "Role")
             {
                 str += " if('" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "'!='') ";
                 str += " {";
