@@ -173,7 +173,7 @@ public class Controls_UCCalendar : System.Web.UI.UserControl
                 this.txtEndDate.Attributes.Add("onPropertyChange", "CheckDate('" + txtBeginDate.ClientID + "',this.id)");
 
             }
-            if (ShowTime)
+            if (ShowTime && _ctlEnabled)
             {
                 // Replaces the date-only onfocus set by ctlEnabled with a picker that includes
                 // hours and minutes.
