@@ -282,28 +282,28 @@ public class CommonPage_UCItemPlaceSelect : BasePage
             string clickJs = " ";
 
 
-            if (Request.QueryString["PageName"].ToString().Trim() == "Role")
+            if (SIString.TryStr(Request.QueryString["PageName"]).Trim() == "Role")
             {
                 clickJs += " if('" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "'!='') ";
                 clickJs += " {";
-                clickJs += "Doc.parentModalDialog().document.getElementById('" + Request.QueryString["txtNO"] + "').value='" + e.Row.Cells[1].Text.Trim() + "';";
+                clickJs += "Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtNO"]) + "').value='" + e.Row.Cells[1].Text.Trim() + "';";
                 if (Request.QueryString["txtShow"] != null
                     && Request.QueryString["txtShow"].ToString().Trim() != "")
                 {
                     clickJs += "var retStr='[" + e.Row.Cells[1].Text.Trim() + "]'; ";
                     clickJs += "try{ retStr+='" + e.Row.Cells[2].Text.Trim() + "';} catch(e){}";
-                    clickJs += "Doc.parentModalDialog().document.getElementById('" + Request.QueryString["txtShow"] + "').value=retStr; ";
+                    clickJs += "Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtShow"]) + "').value=retStr; ";
                 }
 
                 if (SIString.TryStr(Request.QueryString["txtName"]).Trim() != "")
                 {
-                    clickJs += " try{Doc.parentModalDialog().document.getElementById('" + Request.QueryString["txtName"] + "').value='" + e.Row.Cells[2].Text.Trim() + "';}catch(e){}";
+                    clickJs += " try{Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtName"]) + "').value='" + e.Row.Cells[2].Text.Trim() + "';}catch(e){}";
                 }
                 if (txtPageName.Text != ""
                     && txtPageName.Text != "BranchArea" && txtPageName.Text != "NULL"
                     && SIString.TryStr(Request.QueryString["HidButtonID"]).Trim() != "")
                 {
-                    clickJs += " try{ Doc.parentModalDialog().document.getElementById('" + Request.QueryString["HidButtonID"] + "').click();}catch(e){};";
+                    clickJs += " try{ Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click();}catch(e){};";
                 }
 
                 clickJs += "parent.close();";
@@ -314,17 +314,17 @@ public class CommonPage_UCItemPlaceSelect : BasePage
                 clickJs += " if('" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "'!='') ";
                 clickJs += " {";
 
-                clickJs += "Doc.parentModalDialog().document.getElementById('" + Request.QueryString["txtNO"] + "').value='" + e.Row.Cells[1].Text.Trim() + "';";
+                clickJs += "Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtNO"]) + "').value='" + e.Row.Cells[1].Text.Trim() + "';";
                 if (Request.QueryString["txtShow"] != null
                     && Request.QueryString["txtShow"].ToString().Trim() != "")
                 {
                     clickJs += "var retStr='[" + e.Row.Cells[1].Text.Trim() + "]'; ";
                     clickJs += "try{ retStr+='" + e.Row.Cells[2].Text.Trim() + "';} catch(e){}";
-                    clickJs += "Doc.parentModalDialog().document.getElementById('" + Request.QueryString["txtShow"] + "').value=retStr; ";
+                    clickJs += "Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtShow"]) + "').value=retStr; ";
                 }
                 if (SIString.TryStr(Request.QueryString["txtName"]).Trim() != "")
                 {
-                    clickJs += " try{var el=Doc.parentModalDialog().document.getElementById('" + Request.QueryString["txtName"] + "');if(el.nodeName.toLowerCase() == 'input'){el.value='" +
+                    clickJs += " try{var el=Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtName"]) + "');if(el.nodeName.toLowerCase() == 'input'){el.value='" +
                         e.Row.Cells[2].Text.Trim() + "';}else{el.innerText='" + e.Row.Cells[2].Text.Trim() + "';}}catch(e){}";
                 }
                 if (txtPageName.Text != ""
@@ -332,7 +332,7 @@ public class CommonPage_UCItemPlaceSelect : BasePage
                 {
                     if (SIString.TryStr(Request.QueryString["HidButtonID"]).Trim() != "")
                     {
-                        clickJs += "parent.close(function(){Doc.parentModalDialog().document.getElementById('" + Request.QueryString["HidButtonID"] + "').click()});";
+                        clickJs += "parent.close(function(){Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["HidButtonID"]) + "').click()});";
                     }
                     else
                     {
@@ -364,8 +364,8 @@ public class CommonPage_UCItemPlaceSelect : BasePage
                     clickJs += "  var result = CommonPage_UCBranchNo.CheckCustomIsBranch(supcustNo, '" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "').value;";
                     clickJs += "if (result == '0') {";
                     clickJs += "   alert('['+supcustNo+']不是[" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "]仓库所管理的客户！');";
-                    clickJs += "   Doc.parentModalDialog().document.getElementById('" + Request.QueryString["txtNO"] + "').value='';";
-                    clickJs += "   Doc.parentModalDialog().document.getElementById('" + Request.QueryString["txtName"] + "').value='';";
+                    clickJs += "   Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtNO"]) + "').value='';";
+                    clickJs += "   Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtName"]) + "').value='';";
                     clickJs += "}}} ";
                 }
 
