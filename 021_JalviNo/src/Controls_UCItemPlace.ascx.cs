@@ -348,7 +348,7 @@ public partial class Controls_UCItemPlace : System.Web.UI.UserControl
                         b += "if(transNo == 'SS' || transNo == 'SO' || transNo == 'RI'){";
                         b += "  var supcustNo = trim(document.all.ctl00_CPHSheetMaster_txtSupcustNo_txtNO.value);";
                         b += "if(supcustNo != ''){";
-                        b += "  var result = Controls_UCBranchNo.CheckCustomIsBranch(supcustNo, '" + dtNo.Rows[0][1].ToString().Trim() + "').value;";
+                        b += "  var result = Controls_UCItemPlace.CheckCustomIsBranch(supcustNo, '" + dtNo.Rows[0][1].ToString().Trim() + "').value;";
                         b += "if (result == '0') {";
                         b += "   alert('['+supcustNo+']不是[" + dtNo.Rows[0][1].ToString().Trim() + "]仓库所管理的客户！');";
                         b += "   document.all." + txtNoID + ".value='';";

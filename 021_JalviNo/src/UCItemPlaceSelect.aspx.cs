@@ -37,6 +37,7 @@ public class CommonPage_UCItemPlaceSelect : BasePage
     protected void Page_Load(object sender, EventArgs e)
     {         
         AjaxPro.Utility.RegisterTypeForAjax(typeof(CommonPage_UCItemPlaceSelect), this.Page);
+        AjaxPro.Utility.RegisterTypeForAjax(typeof(CommonPage_UCBranchNo), this.Page);
         if (!IsPostBack)
         {
             gvBaseCode.Attributes.Add("style", "word-break:keep-all;word-wrap:normal;white-space:nowrap;text-overflow:clip;");

@@ -289,7 +289,7 @@ public partial class CommonPage_UCMultipleBranchNo : BasePage
             pstrOnclick += " if('" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "'!='') ";
             pstrOnclick += " {";
 
-            if (Request.QueryString["PageName"].ToString().Trim() == "Role")
+            if (SIString.TryStr(Request.QueryString["PageName"]).Trim() == "Role")
             {
                 pstrOnclick += "Doc.parentModalDialog().document.getElementById('" + jsTxtNO + "').value='" + e.Row.Cells[1].Text.Trim() + "';";
                 if (Request.QueryString["txtShow"] != null && Request.QueryString["txtShow"].ToString().Trim() != "")
@@ -353,7 +353,7 @@ public partial class CommonPage_UCMultipleBranchNo : BasePage
                     pstrOnclick += "if(transNo == 'SS' || transNo == 'SO' || transNo == 'RI'){";
                     pstrOnclick += "  var supcustNo = trim(Doc.parentModalDialog().document.getElementById('ctl00_CPHSheetMaster_txtSupcustNo_txtNO').value);";
                     pstrOnclick += "if(supcustNo != ''){";
-                    pstrOnclick += "  var result = CommonPage_UCBranchNo.CheckCustomIsBranch(supcustNo, '" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "').value;";
+                    pstrOnclick += "  var result = CommonPage_UCMultipleBranchNo.CheckCustomIsBranch(supcustNo, '" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "').value;";
                     pstrOnclick += "if (result == '0') {";
                     pstrOnclick += "   alert('['+supcustNo+']不是[" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "]仓库所管理的客户！');";
                     pstrOnclick += "   Doc.parentModalDialog().document.getElementById('" + jsTxtNO + "').value='';";
