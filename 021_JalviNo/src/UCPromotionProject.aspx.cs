@@ -67,12 +67,12 @@ public partial class CommonPage_UCPromotionProject : BasePage
         {
             //选择行动作
             string pstrOnclick = " ";
-            pstrOnclick += " if('" + e.Row.Cells[1].Text.Replace("&nbsp;", "") + "'!='') ";
+            pstrOnclick += " if('" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlDecode(e.Row.Cells[1].Text.Replace("&nbsp;", ""))) + "'!='') ";
             pstrOnclick += " {";
-            pstrOnclick += "Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtNO"]) + "').value='" + e.Row.Cells[1].Text.Trim() + "';";
+            pstrOnclick += "Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtNO"]) + "').value='" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlDecode(e.Row.Cells[1].Text.Trim())) + "';";
             if (Request.QueryString["txtShow"] != null && Request.QueryString["txtShow"].ToString().Trim() != "")
             {
-                pstrOnclick += "var retStr='" + e.Row.Cells[1].Text.Trim() + "'; ";
+                pstrOnclick += "var retStr='" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlDecode(e.Row.Cells[1].Text.Trim())) + "'; ";
                 pstrOnclick += "Doc.parentModalDialog().document.getElementById('" + HttpUtility.JavaScriptStringEncode(Request.QueryString["txtShow"]) + "').value=retStr; ";
             }
             pstrOnclick += "parent.close();";
