@@ -12,11 +12,19 @@ public partial class ProCode_Pur_UploadImage : BasePage
 {
     public string imgUrl = string.Empty;
     /// <summary>
-    /// Static, so one value is shared by every request and user of the application, and is set only
+    /// Kept in the page's view state, so each user's page keeps its own values; they are set only
     /// on a first, non-postback load.
     /// </summary>
-    public static string controlParam = string.Empty;
-    public static string closeBtn = string.Empty;
+    public string controlParam
+    {
+        get { return Convert.ToString(ViewState["controlParam"] ?? ""); }
+        set { ViewState["controlParam"] = value; }
+    }
+    public string closeBtn
+    {
+        get { return Convert.ToString(ViewState["closeBtn"] ?? ""); }
+        set { ViewState["closeBtn"] = value; }
+    }
     protected void Page_Load(object sender, EventArgs e)
     {
         AjaxPro.Utility.RegisterTypeForAjax(typeof(ProCode_Pur_UploadImage), this.Page);
