@@ -1877,7 +1877,7 @@ public partial class ProCode_VIP_ValueCardRecharge : BasePage
                     this.txtSendCert.Value = "[" + item.Send_Cert_code + "]" + item.Send_Cert_Name;
                     this.txtSendCertQty.Value = item.Send_cert_perqty.ToString();
                     this.txtSendCertCnt.Value = item.Send_cert_cnt.ToString();
-                    this.txtSendCertAmt.Value = item.memo.ToString();
+                    this.txtSendCertAmt.Value = item.memo ?? string.Empty;
                     this.hideCardType.Text = item.card_type; //卡类别：1：证书卡 0：代金券
                 }
                 else
@@ -2610,7 +2610,7 @@ public partial class ProCode_VIP_ValueCardRecharge : BasePage
                 this.txtSendCert.Value = "[" + item.Send_Cert_code + "]" + item.Send_Cert_Name;
                 this.txtSendCertQty.Value = item.Send_cert_perqty.ToString();
                 this.txtSendCertCnt.Value = item.Send_cert_cnt.ToString();
-                this.txtSendCertAmt.Value = item.memo.ToString();
+                this.txtSendCertAmt.Value = item.memo ?? string.Empty;
                 this.hideCardType.Text = item.card_type; //卡类别：1：证书卡 0：代金券
             }
             else
