@@ -522,9 +522,12 @@ public partial class ProCode_VIP_ValueCardRecharge : BasePage
         decimal realAmt = new decimal(0);
         //获取现金充值负数参数
         string pos_sav_plus = CommonBLL.GetSystemValue("pos_sav_plus").Trim();
-        recharge = Convert.ToDecimal(recharge_amt.Text.Trim());
-
-        realAmt = decimal.Parse(pay_amt.Text.Trim());
+        if (!decimal.TryParse(recharge_amt.Text.Trim(), out recharge) || !decimal.TryParse(pay_amt.Text.Trim(), out realAmt))
+        {
+            this.recharge_amt.Focus();
+            BasePage.RegisterJs2("SHOW3", "alert('请输入有效的充值金额和实付金额！')", this.Page);
+            return;
+        }
         /***判断现金充值负数***/
 
         //pos_sav_plus 为是否允许充负数金额 1为允许  0为不允许

@@ -241,8 +241,12 @@ public partial class ProCode_VIP_ValueCardRefund : BasePage
     {
         decimal pay_amtDecimal = new decimal(0);
         decimal recharge_amtDecimal = new decimal(0);
-        recharge_amtDecimal = Convert.ToDecimal(recharge_amt.Text.Trim());
-        pay_amtDecimal = decimal.Parse(pay_amt.Text.Trim());
+        if (!decimal.TryParse(recharge_amt.Text.Trim(), out recharge_amtDecimal) || !decimal.TryParse(pay_amt.Text.Trim(), out pay_amtDecimal))
+        {
+            recharge_amt.Focus();
+            RegisterJs2("SHOW3", "alert('请输入有效的反充金额和实退金额！')", this.Page);
+            return;
+        }
         if (recharge_amtDecimal < 0)
         {
             recharge_amt.Focus();
@@ -283,7 +287,7 @@ public partial class ProCode_VIP_ValueCardRefund : BasePage
             }
         }
 
-        if (_isSelfSav && !string.IsNullOrEmpty(hidVipMakeBranch.Text.Trim()) && !hidVipMakeBranch.Text.Trim().Equals(GVar.LoginBranchNo))
+        if (_isSelfSav && !string.IsNullOrEmpty(hidVipMakeBranch.Text.Trim()) && !hidVipMakeBranch.Text.Trim().Equals(GVar.LoginBranchNo) && !HasCheckedSpecificCharge())
         {
             RegisterJs2("SHOW3", "alert('本门店已开启储值连锁，该会员发卡门店非本门店，不允许充值！')", this.Page);
             return;
@@ -485,6 +489,21 @@ public partial class ProCode_VIP_ValueCardRefund : BasePage
         string _wpa = vsc.Encrypt((new decimal(-1) * payAmt).ToString());
         string _scriptStr = @"var iWidth=400;var iHeight=180;var iTop = (window.screen.availHeight-70-iHeight)/2;var iLeft = (window.screen.availWidth-210-iWidth)/2;";
         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", @"<script> " + _scriptStr + @" window.showModalDialog('../../CommonPage/WzfPay.aspx?menuId=" + EncodeScriptUrlValue(Request.QueryString["menuId"].ToString()) + "&wpa=" + _wpa + "&flow=" + flowNo + "&vip=" + EncodeScriptUrlValue(vip) + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=微信支付退款; center=yes; scroll=no; resizable=no; status=no');</script>", false);
+    }
+
+    private bool HasCheckedSpecificCharge()
+    {
+        if (gvList != null && gvList.Rows != null)
+        {
+            foreach (GridViewRow gr in gvList.Rows)
+            {
+                if (gr.Cells.Count > 10 && gr.Cells[0].Controls.Count > 0 && gr.Cells[0].Controls[0] is CheckBox && (gr.Cells[0].Controls[0] as CheckBox).Checked)
+                {
+                    return "1".Equals(gr.Cells[10].Text);
+                }
+            }
+        }
+        return false;
     }
 
     private static string EncodeScriptUrlValue(string value)
