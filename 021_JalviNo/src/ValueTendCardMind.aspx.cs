@@ -320,11 +320,12 @@ public partial class ProCode_Vip_ValueTendCardMind : BasePage
                 }
                 if (masterTable != null)
                 {
-                    // If the branch data grant fails, only a message is collected. The row is
-                    // still added below.
+                    // If the branch data grant fails, a message is collected and the row is
+                    // not added.
                     if (!_SMBll.GetItemDataGrantBranch(itemNoSelect, GVar.ItemClsDataGrant, GVar.ItemBrandDataGrant, GVar.DataGrantType, GVar.LoginBranchNo, ""))
                     {
                         committedMsg.AppendLine(_SMBll.AlterMessage);
+                        continue;
                     }
                     row["item_no"] = itemNoSelect;
                     row["item_name"] = masterTable["item_name"].ToString();
@@ -503,6 +504,19 @@ public partial class ProCode_Vip_ValueTendCardMind : BasePage
                         if (!_SMBll.GetItemDataGrantBranch(masterTable["item_no"].ToString(), GVar.ItemClsDataGrant, GVar.ItemBrandDataGrant, GVar.DataGrantType, GVar.LoginBranchNo, ""))
                         {
                             Alert(_SMBll.AlterMessage.Replace(masterTable["item_no"].ToString(), itemNotNull), this.Page);
+                            e.Cancel = true;
+                            return;
+                        }
+                        string resolvedNo = masterTable["item_no"].ToString();
+                        if (gvTendItemList.DtSource.Select(string.Format(" item_no = '{0}'", resolvedNo.Replace("'", "''"))).Any(r => r != rowItemList))
+                        {
+                            Alert("已经存在相同项目编号！", this.Page);
+                            e.Cancel = true;
+                            return;
+                        }
+                        if (!_itemBll.IsSaleflag(resolvedNo, GVar.LoginBranchNo))
+                        {
+                            Alert("[" + itemNotNull + "]为停售或淘汰商品不允许设置为储值项目！", this.Page);
                             e.Cancel = true;
                             return;
                         }
