@@ -20,7 +20,7 @@ public partial class ProCode_Vip_VipAcc2SavAmtRules : BasePage
     private void BindingGv()
     {
         DataTable dt = _objVipSaveSetBll.GetAcctoAmtList();
-        if (dt == null || dt.Rows.Count < 1)
+        if (dt != null && dt.Rows.Count < 1)
         {
             dt.Rows.Add(dt.NewRow());
         }
