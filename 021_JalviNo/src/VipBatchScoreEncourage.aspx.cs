@@ -12,7 +12,7 @@ public partial class ProCode_Vip_VipBatchScoreEncourage : BasePage
 {
     private RMVipInfoBll _bll = new RMVipInfoBll();
 
-    private static string Card_Ids = string.Empty;
+    private string Card_Ids = string.Empty;
 
     /// <summary>
     /// 积分返款奖励继承  批量赠送积分修改
@@ -470,7 +470,7 @@ public partial class ProCode_Vip_VipBatchScoreEncourage : BasePage
         rPrint.dtdata = VipDataBind(pageModel).ResultDt;
 
         Session["pintQryData"] = rPrint;
-        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + rptName + "&menuId=" + menuID + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + rptName + "&menuId=" + System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(menuID)) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
 
         #endregion
 
