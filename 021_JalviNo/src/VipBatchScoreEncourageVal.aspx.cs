@@ -17,7 +17,14 @@ public partial class ProCode_Vip_VipBatchScoreEncourageVal : BasePage
             return;
         }
 
-        if (Convert.ToDecimal(pNum) == 0)
+        decimal pVal;
+        if (!decimal.TryParse(pNum, out pVal))
+        {
+            Alert("需输入相应的积分奖励值！", this.Page);
+            return;
+        }
+
+        if (pVal == 0)
         {
             Alert("积分奖励值不能等于0！", this.Page);
             return;
