@@ -129,6 +129,7 @@ public class ProCode_Vip_VipCumalativeFullGiftSet : BasePage
             txtBranchList.Attributes.Add("readonly", "readonly");
             string strSheetNo = Request.QueryString["sheet_no"];
             string strOperType = Request.QueryString["operType"];
+            bool bBrowseOnly = false;
             if (!String.IsNullOrEmpty(strSheetNo))
             {
                 MasterModel = _masterBll.GetMaster(strSheetNo);
@@ -161,7 +162,7 @@ public class ProCode_Vip_VipCumalativeFullGiftSet : BasePage
                     if (MasterModel.oper_branch != GVar.LoginBranchNo)
                     {
                         //不能编辑
-                        MasterModel.approve_flag = "1";
+                        bBrowseOnly = true;
                         lbInfo.Text = "本会员累积买满赠单据涉及多个分店，必须由总部进行编辑，分店只有浏览权限！";
                     }
                 }
@@ -173,7 +174,7 @@ public class ProCode_Vip_VipCumalativeFullGiftSet : BasePage
             }
 
             //单据已审批,状态控制
-            if ((MasterModel.approve_flag == "1" || MasterModel.approve_flag == "2") && strOperType == "3")//从单据查询过来
+            if (((MasterModel.approve_flag == "1" || MasterModel.approve_flag == "2") && strOperType == "3") || (bBrowseOnly && strOperType != "2"))//从单据查询过来
             {
                 IsRightToUpdate = false;
                 gvList.IsEidt = false;
@@ -662,8 +663,9 @@ public class ProCode_Vip_VipCumalativeFullGiftSet : BasePage
         string[] addItems = { "cls_no", "item_no", "brand_no", "full_amt", "var_value" };
         DataRow row = null;
 
-        if (lable.ToLower().Equals("gvlist")) row = gvList.DtSource.Rows[gvList.DtSource.Rows.Count - 1];
-        if (lable.ToLower().Equals("gvlistsend")) row = gvListSend.DtSource.Rows[gvListSend.DtSource.Rows.Count - 1];
+        if (lable.ToLower().Equals("gvlist") && gvList.DtSource.Rows.Count > 0) row = gvList.DtSource.Rows[gvList.DtSource.Rows.Count - 1];
+        if (lable.ToLower().Equals("gvlistsend") && gvListSend.DtSource.Rows.Count > 0) row = gvListSend.DtSource.Rows[gvListSend.DtSource.Rows.Count - 1];
+        if (row == null) return true;
 
 
         foreach (string addItem in addItems)
@@ -1286,7 +1288,7 @@ public class ProCode_Vip_VipCumalativeFullGiftSet : BasePage
         master.vip_type = txtVipType.objNo.Text;
         master.branch_list = txtBranchList.Text;
         master.buy_qty = Convert.ToDecimal(txtBuyQty.Text);
-        master.gift_qty = Convert.ToDecimal(txtGiftQty.Text);
+        master.gift_qty = SIString.TryDec(txtGiftQty.Text);
         master.plus_no = txtPlusNo.objNo.Text.Trim();
 
         if (rdoBrand.Checked)

@@ -553,10 +553,11 @@ public partial class ProCode_Vip_VipScoreGiftSheetSet : BasePage
     {
         string[] checkCols = { "cls_no", "item_no", "brand_no", "full_amt" };
         DataRow row = null;
-        if (lable.ToLower().Equals("gvlist"))
+        if (lable.ToLower().Equals("gvlist") && gvList.DtSource.Rows.Count > 0)
         {
             row = gvList.DtSource.Rows[gvList.DtSource.Rows.Count - 1];
         }
+        if (row == null) return true;
         foreach (string colValue in checkCols)
         {
             int col = row.Table.Columns.IndexOf(colValue);

@@ -116,6 +116,7 @@ public partial class ProCode_Vip_VipScoreRuleSheetSet : BasePage
 
             string sheetNoInQuery = Request.QueryString["sheet_no"];
             string operType = Request.QueryString["operType"];
+            bool bBrowseOnly = false;
 
             if (!string.IsNullOrEmpty(sheetNoInQuery))
             {
@@ -140,7 +141,7 @@ public partial class ProCode_Vip_VipScoreRuleSheetSet : BasePage
             {
                 if (MasterModel.oper_branch != GVar.LoginBranchNo)
                 {
-                    MasterModel.approve_flag = "1";
+                    bBrowseOnly = true;
                     lbInfo.Text = "本积分规则单涉及多个分店，必须由总部或加盟总部进行编辑，分店只有浏览权限！";
                 }
             }
@@ -148,9 +149,9 @@ public partial class ProCode_Vip_VipScoreRuleSheetSet : BasePage
             if (MasterModel.range_flag.Trim() == string.Empty) throw new Exception("单据数据残缺！");
 
             //检查是否可修改标志位
-            if (MasterModel.approve_flag == "1" || MasterModel.approve_flag == "2")
+            if (MasterModel.approve_flag == "1" || MasterModel.approve_flag == "2" || bBrowseOnly)
             {
-                if (operType == "3")
+                if (operType == "3" || (bBrowseOnly && operType != "2"))
                 {
                     IsRightToUpdate = false;
                     gvList.IsEidt = false;
@@ -553,10 +554,11 @@ public partial class ProCode_Vip_VipScoreRuleSheetSet : BasePage
     {
         string[] _items = new string[] { "cls_no", "item_no", "brand_no", "full_amt", "var_value" };
         DataRow row = null; ;
-        if (lable.ToLower().Equals("gvlist"))
+        if (lable.ToLower().Equals("gvlist") && gvList.DtSource.Rows.Count > 0)
         {
             row = gvList.DtSource.Rows[gvList.DtSource.Rows.Count - 1];
         }
+        if (row == null) return true;
 
         foreach (string _itemNo in _items)
         {
