@@ -400,7 +400,12 @@ public partial class ProCode_Vip_VipDaySet : BasePage
                     e.CurrentRow["discount"] = 1;
                 }
                 // Blank input becomes 1 (no discount) before formatting with GVar.RateFormat.
-                e.CurrentRow["discount"] = Convert.ToDecimal((e.CurrentRow["discount"].ToString().Trim())).ToString(GVar.RateFormat);
+                decimal parsedDiscount;
+                if (!decimal.TryParse(e.CurrentRow["discount"].ToString().Trim(), out parsedDiscount))
+                {
+                    parsedDiscount = 1;
+                }
+                e.CurrentRow["discount"] = parsedDiscount.ToString(GVar.RateFormat);
             }
             if (e.ColumnName == "discount" && e.CurrentRow["discount"].ToString().Trim() != "")
             {
