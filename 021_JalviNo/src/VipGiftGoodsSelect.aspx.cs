@@ -86,10 +86,17 @@ public partial class ProCode_Vip_VipGiftGoodsSelect : BasePage
             Alert("需选择相应的赠送数量！", Page);
             return;
         }
-        // Convert.ToDecimal throws on non-numeric text and is not caught here.
-        if (Convert.ToDecimal(qty) <= 0)
+        // Non-numeric text is rejected with the same alert as a non-positive quantity.
+        decimal qtyValue;
+        if (!decimal.TryParse(qty, out qtyValue) || qtyValue <= 0)
         {
             Alert("赠送数量需大于0！", Page);
+            return;
+        }
+        DateTime startValue, endValue;
+        if (!DateTime.TryParse(startdate, out startValue) || !DateTime.TryParse(enddate, out endValue))
+        {
+            Alert("赠送有效日期格式不正确！", Page);
             return;
         }
         // A start date earlier than today is rejected; today itself is allowed.
