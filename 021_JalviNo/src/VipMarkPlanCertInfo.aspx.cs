@@ -378,9 +378,9 @@ public partial class ProCode_Vip_VipMarkPlanCertInfo : BasePage
 
     protected void linkCerts_Click(object sender, EventArgs e)
     {
-        t_vip_mk_plan_master newModel = MasterModel;
-        // Copies the current grid list onto the master model; MasterModel must already be set,
-        // which only happens on the session branch of the first load.
+        t_vip_mk_plan_master newModel = MasterModel ?? new t_vip_mk_plan_master();
+        // Copies the current grid list onto the master model; a blank model is used when
+        // MasterModel was never set.
         newModel.certs = CertsModel;
         MasterModel = newModel;
     }
