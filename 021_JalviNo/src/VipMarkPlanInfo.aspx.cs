@@ -2472,7 +2472,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
         parms.Add("ucBeginAndEnd_BirthDay", $"{ucBeginAndEnd_BirthDay.Text}|{ucBeginAndEnd_BirthDay.Text2}");
         if (ckBirthDay.Checked)
         {
-            if (this.dropBirthDayType.SelectedValue == "指定年月日" || this.dropBirthDayType.SelectedValue == "指定月日")
+            if (this.dropBirthDayType.SelectedValue == "指定年月日")
             {
                 DateTime bbeginDate = DateTime.Parse(ucBeginAndEnd_BirthDay.Text);
                 DateTime bendDate = DateTime.Parse(ucBeginAndEnd_BirthDay.Text2);
@@ -2495,7 +2495,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
 
         if (ckBabyBirthDay.Checked && dropSectionOrDay.SelectedValue == "指定日期")
         {
-            if (this.dropBabyBirthDayType.SelectedValue == "指定年月日" || this.dropBabyBirthDayType.SelectedValue == "指定月日")
+            if (this.dropBabyBirthDayType.SelectedValue == "指定年月日")
             {
                 DateTime bbeginDate = DateTime.Parse(ucBeginAndEnd_BabyBirthDay.Text);
                 DateTime bendDate = DateTime.Parse(ucBeginAndEnd_BabyBirthDay.Text2);
@@ -3470,6 +3470,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
         #endregion
         //1.需要导出的设置列
         List<string> lstExpColumns = new List<string>();
+        List<string> lstKeepColumns = new List<string>();
         lstExpColumns.Add("chkItem");
         DataTable dt = _planMasterBll.GetGiftVipInfoData(parms);
         for (int i = 0; i < gvVipInfo.Columns.Count; i++)
@@ -3483,6 +3484,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
                     // grid column 3 becomes table column 2. Headers replace field names.
                     dt.Columns[field.DataField].SetOrdinal(i - 1);
                     dt.Columns[field.DataField].ColumnName = field.HeaderText;
+                    lstKeepColumns.Add(field.HeaderText);
                 }
                 else
                 {
@@ -3491,9 +3493,19 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
             }
         }
 
+        foreach (DataColumn col in dt.Columns)
+        {
+            if (!lstKeepColumns.Contains(col.ColumnName) && !lstExpColumns.Contains(col.ColumnName))
+            {
+                lstExpColumns.Add(col.ColumnName);
+            }
+        }
         foreach (string item in lstExpColumns)
         {
-            dt.Columns.Remove(item);
+            if (dt.Columns.Contains(item))
+            {
+                dt.Columns.Remove(item);
+            }
         }
         // Rows whose cells are all blank or "&nbsp;" are removed before the file is written.
         ClearNullOrWhiteSpace(dt);
@@ -3594,7 +3606,12 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
                     // Only the first cell of each row on the first sheet is read.
                     for (int i = sheet.FirstRowNum; i <= sheet.LastRowNum; i++)
                     {
-                        string strLine = sheet.GetRow(i).GetCell(0).ToString();
+                        IRow row = sheet.GetRow(i);
+                        if (row == null || row.GetCell(0) == null)
+                        {
+                            continue;
+                        }
+                        string strLine = row.GetCell(0).ToString();
                         importCardId = importCardId + "'" + strLine.Replace("'", "''") + "',";
                     }
                     importCardId = importCardId.TrimEnd(',');
@@ -3610,7 +3627,12 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
                     ISheet sheet = hssfworkbook.GetSheetAt(0);
                     for (int i = sheet.FirstRowNum; i <= sheet.LastRowNum; i++)
                     {
-                        string strLine = sheet.GetRow(i).GetCell(0).ToString();
+                        IRow row = sheet.GetRow(i);
+                        if (row == null || row.GetCell(0) == null)
+                        {
+                            continue;
+                        }
+                        string strLine = row.GetCell(0).ToString();
                         importCardId = importCardId + "'" + strLine.Replace("'", "''") + "',";
                     }
                     importCardId = importCardId.TrimEnd(',');
