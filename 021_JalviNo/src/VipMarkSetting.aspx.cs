@@ -104,6 +104,21 @@ public class ProCode_Vip_VipMarkSetting : BasePage
                     txtAllocateNum.Focus();
                     return;
                 }
+                DateTime dBegin, dEnd;
+                if (!DateTime.TryParse(txtAllocateBegin.Text.Trim(), out dBegin))
+                {
+                    Alert("自动分配营销员启用后，开始日期格式不正确！", this.Page);
+                    txtAllocateBegin.Focus();
+                    return;
+                }
+                if (!DateTime.TryParse(txtAllocateEnd.Text.Trim(), out dEnd))
+                {
+                    Alert("自动分配营销员启用后，结束日期格式不正确！", this.Page);
+                    txtAllocateEnd.Focus();
+                    return;
+                }
+                txtAllocateBegin.Text = dBegin.ToString("yyyy-MM-dd");
+                txtAllocateEnd.Text = dEnd.ToString("yyyy-MM-dd");
                 // Stored format is "1/begin/end/count/containsDefault", where the last field is
                 // "1" or "0". For example, "1/2024-01-01/2024-01-31/3/1". ShowData splits this
                 // string by position, so the field order must stay the same.
