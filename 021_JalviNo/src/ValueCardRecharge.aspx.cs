@@ -1131,19 +1131,19 @@ public partial class ProCode_VIP_ValueCardRecharge : BasePage
         }
         string spa = _objVipInfoBll.Encrypt(payAmt.ToString());
         string sizeset = "var iWidth=400;var iHeight=180;var iTop = (window.screen.availHeight-70-iHeight)/2;var iLeft = (window.screen.availWidth-210-iWidth)/2;";
-        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('../../CommonPage/SpyPay.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&zpa=" + spa + "&flow=" + flowNo + "&vip=" + vip + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=云汇PAY付款; center=yes; scroll=no; resizable=no; status=no');</script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('../../CommonPage/SpyPay.aspx?menuId=" + HttpUtility.JavaScriptStringEncode(Request.QueryString["menuId"].ToString()) + "&zpa=" + spa + "&flow=" + flowNo + "&vip=" + vip + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=云汇PAY付款; center=yes; scroll=no; resizable=no; status=no');</script>", false);
     }
     protected void OpenZFB(decimal payAmt, string flowNo, string vip)
     {
         string spa = _objVipInfoBll.Encrypt(payAmt.ToString());
         string sizeset = "var iWidth=400;var iHeight=180;var iTop = (window.screen.availHeight-70-iHeight)/2;var iLeft = (window.screen.availWidth-210-iWidth)/2;";
-        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('../../CommonPage/ZfbPay.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&zpa=" + spa + "&flow=" + flowNo + "&vip=" + vip + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=支付宝付款; center=yes; scroll=no; resizable=no; status=no');</script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('../../CommonPage/ZfbPay.aspx?menuId=" + HttpUtility.JavaScriptStringEncode(Request.QueryString["menuId"].ToString()) + "&zpa=" + spa + "&flow=" + flowNo + "&vip=" + vip + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=支付宝付款; center=yes; scroll=no; resizable=no; status=no');</script>", false);
     }
     protected void OpenWZF(decimal payAmt, string flowNo, string vip)
     {
         string spa = _objVipInfoBll.Encrypt(payAmt.ToString());
         string sizeset = "var iWidth=400;var iHeight=180;var iTop = (window.screen.availHeight-70-iHeight)/2;var iLeft = (window.screen.availWidth-210-iWidth)/2;";
-        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('../../CommonPage/WzfPay.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&wpa=" + spa + "&flow=" + flowNo + "&vip=" + vip + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=微信支付付款; center=yes; scroll=no; resizable=no; status=no');</script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('../../CommonPage/WzfPay.aspx?menuId=" + HttpUtility.JavaScriptStringEncode(Request.QueryString["menuId"].ToString()) + "&wpa=" + spa + "&flow=" + flowNo + "&vip=" + vip + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=微信支付付款; center=yes; scroll=no; resizable=no; status=no');</script>", false);
     }
 
     protected void UpdateResidualAmt(string flow_no, string tradeNo = "")
@@ -2705,7 +2705,7 @@ public partial class ProCode_VIP_ValueCardRecharge : BasePage
     private void openSelectPlan()
     {
         string sizeset = "var iWidth=700;var iHeight=530;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
-        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('VipRechargePresent.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&type=1&recharge_amt=" + this.recharge_amt.Text.Trim() + "&vip_type=" + this.txtvip_type.Value + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=充值优惠选择; center=yes; scroll=yes; resizable=no; status=no');</script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('VipRechargePresent.aspx?menuId=" + HttpUtility.JavaScriptStringEncode(Request.QueryString["menuId"].ToString()) + "&type=1&recharge_amt=" + this.recharge_amt.Text.Trim() + "&vip_type=" + this.txtvip_type.Value + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=充值优惠选择; center=yes; scroll=yes; resizable=no; status=no');</script>", false);
     }
     #endregion
 
@@ -3191,7 +3191,7 @@ public partial class ProCode_VIP_ValueCardRecharge : BasePage
     protected void btnSelectSpec_Click(object sender, EventArgs e)
     {
         string sizeset = "var iWidth=700;var iHeight=530;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
-        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('VipRechargeSpec.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&type=1&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=专项储值方案选择; center=yes; scroll=yes; resizable=no; status=no');</script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + sizeset + " window.showModalDialog('VipRechargeSpec.aspx?menuId=" + HttpUtility.JavaScriptStringEncode(Request.QueryString["menuId"].ToString()) + "&type=1&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=专项储值方案选择; center=yes; scroll=yes; resizable=no; status=no');</script>", false);
     }
     /// <summary>
     /// 选择专项储值方案选中后触发

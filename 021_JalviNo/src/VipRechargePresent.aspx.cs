@@ -9,6 +9,7 @@ using EVMETOR.WebControl;
 using AjaxPro;
 using EVMETOR.Common;
 using System.Linq;
+using System.Collections.Generic;
 
 public partial class ProCode_Vip_VipRechargePresent : BasePage
 {
@@ -237,6 +238,7 @@ public partial class ProCode_Vip_VipRechargePresent : BasePage
 
            
 
+            List<t_rm_vip_saveset> models = new List<t_rm_vip_saveset>();
             for (int i = 0; i < branch_nos.Length; i++)
             {
                 t_rm_vip_saveset model = new t_rm_vip_saveset();
@@ -273,9 +275,13 @@ public partial class ProCode_Vip_VipRechargePresent : BasePage
                 }
                 else
                 {
-                    bll.Insert(model, null);
+                    models.Add(model);
                 
                 }
+            }
+            foreach (t_rm_vip_saveset m in models)
+            {
+                bll.Insert(m, null);
             }
             return "0";
         }
@@ -412,6 +418,10 @@ public partial class ProCode_Vip_VipRechargePresent : BasePage
         }
         else
         {
+            if (GVar.LoginBranchNo.Trim() != "0000" && !_dbBranchInfoBll.Exists(retModel.branch_no, GVar.LoginBranchNo, GVar.TradeType, GVar.IsAreaOper, GVar.OperId))
+            {
+                return "分店无权限删除该充值优惠!";
+            }
             try
             {
                 t_rm_vip_saveset crModel = new t_rm_vip_saveset();
@@ -491,7 +501,7 @@ public partial class ProCode_Vip_VipRechargePresent : BasePage
 
         string dlgScript = "var iWidth=495;var iHeight=480;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
                
-        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + dlgScript + "window.showModalDialog('../Prc/PromotionItemFilter.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "',window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=商品选择;center=yes; scroll=no; resizable=no; status=no');</script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + dlgScript + "window.showModalDialog('../Prc/PromotionItemFilter.aspx?menuId=" + HttpUtility.JavaScriptStringEncode(Request.QueryString["menuId"].ToString()) + "',window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=商品选择;center=yes; scroll=no; resizable=no; status=no');</script>", false);
     }
 
     protected void btnItemDel_Click(object sender, EventArgs e)

@@ -328,6 +328,10 @@ public class ProCode_Vip_VipRechargePresentNew : BasePage
 
         else
         {
+            if (GVar.LoginBranchNo.Trim() != "0000" && !_dbBranchInfoBll.Exists(item.branch_no, GVar.LoginBranchNo, GVar.TradeType, GVar.IsAreaOper, GVar.OperId))
+            {
+                return "分店无权限删除该充值优惠!";
+            }
             try
             {
                 item = new t_rm_vip_saveset();
