@@ -228,7 +228,7 @@ public class ProCode_Vip_VipRechargePresentDetail : BasePage
                     return;
                 }
 
-                if (!Regex.IsMatch(iGiftBagCnt.ToString(), regex) || Convert.ToDecimal(iGiftBagCnt) < 1)
+                if (strGiftBag.Length > 0 && (!Regex.IsMatch(iGiftBagCnt.ToString(), regex) || Convert.ToDecimal(iGiftBagCnt) < 1))
                 {
                     Alert("券包赠送总期数必须为大于等于1的整数！", this.Page);
                     return;
