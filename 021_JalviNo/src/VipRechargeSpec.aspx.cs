@@ -82,7 +82,7 @@ public class ProCode_Vip_VipRechargeSpec : BasePage
             return "分店无权限删除该充值优惠!";
         }
         //如果是总部分店，则全部删除、如果是非总部分店则提示无法更改其他分店的专项储值配置。
-        if (item.branch_no != "ALL" || GVar.LoginBranchNo.Trim() == "0000")
+        if (GVar.LoginBranchNo.Trim() == "0000" || item.branch_no == GVar.LoginBranchNo.Trim())
         {
             try
             {
@@ -98,7 +98,7 @@ public class ProCode_Vip_VipRechargeSpec : BasePage
         }
         else
         {
-            return "0";
+            return "分店无权限删除该充值优惠!";
         }
         return strFlag;
     }
