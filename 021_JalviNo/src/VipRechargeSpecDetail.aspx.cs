@@ -119,7 +119,7 @@ public class ProCode_Vip_VipRechargeSpecDetail : BasePage
         curMaster.plan_no = planNo;
         curMaster.plan_name = planName;
         curMaster.branch_no = strBranchNo;
-        DataTable dtSpec = this.gvSpec.DtSource;
+        DataTable dtSpec = this.gvSpec.DtSource == null ? null : this.gvSpec.DtSource.Copy();
         if (dtSpec != null && dtSpec.Rows.Count > 0)
         {
             // 验证指定列数据
@@ -386,7 +386,10 @@ public class ProCode_Vip_VipRechargeSpecDetail : BasePage
             // Keeps only codes that are not a longer-prefix child of another selected code, so a
             // parent and its children are not both stored. For example, "01,0101,02" becomes
             // "01,02".
-            strTypeNo = string.Join(",", arrTypeNo.Where(x => !arrTypeNo.Any(y => x.StartsWith(y) && !x.Equals(y))));
+            string[] arrTypeName = strTypeName.Split(',');
+            List<int> keptIndexes = Enumerable.Range(0, arrTypeNo.Length).Where(i => !arrTypeNo.Any(y => arrTypeNo[i].StartsWith(y) && !arrTypeNo[i].Equals(y))).ToList();
+            strTypeNo = string.Join(",", keptIndexes.Select(i => arrTypeNo[i]));
+            strTypeName = string.Join(",", keptIndexes.Where(i => i < arrTypeName.Length).Select(i => arrTypeName[i]));
         }
         // 付款比例
         string payRate = this.txtPayRate.Text.Trim();
