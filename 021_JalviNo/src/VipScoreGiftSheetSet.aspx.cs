@@ -41,7 +41,7 @@ public partial class ProCode_Vip_VipScoreGiftSheetSet : BasePage
     {
         get
         {
-            if (hidRightToUpdate.Text == "1")
+            if (ViewState["RightToUpdate"] as string == "1")
             {
                 return true;
             }
@@ -50,6 +50,7 @@ public partial class ProCode_Vip_VipScoreGiftSheetSet : BasePage
         set
         {
             hidRightToUpdate.Text = (value) ? "1" : "0";
+            ViewState["RightToUpdate"] = (value) ? "1" : "0";
         }
     }
 
@@ -80,6 +81,7 @@ public partial class ProCode_Vip_VipScoreGiftSheetSet : BasePage
             //明确查看数据
             string planNo = Request.QueryString["sheet_no"];
             string operType = Request.QueryString["operType"];
+            bool browseOnly = false;
             if (!string.IsNullOrEmpty(planNo))
             {
                 MasterModel = _masterBll.GetMaster(planNo);
@@ -108,6 +110,7 @@ public partial class ProCode_Vip_VipScoreGiftSheetSet : BasePage
                     if (MasterModel.oper_branch != GVar.LoginBranchNo)
                     {
                         MasterModel.approve_flag = "1";
+                        browseOnly = true;
                         lbInfo.Text = "本积分赠送单涉及多个分店，必须由总部或加盟总部进行编辑，分店只有浏览权限！";
                     }
                 }
@@ -118,7 +121,7 @@ public partial class ProCode_Vip_VipScoreGiftSheetSet : BasePage
             }
             if (MasterModel.approve_flag == "1" || MasterModel.approve_flag == "2")
             {
-                if (operType == "3")
+                if (operType == "3" || (browseOnly && operType != "2"))
                 {
                     IsRightToUpdate = false;
                     gvList.IsEidt = false;
@@ -820,6 +823,11 @@ public partial class ProCode_Vip_VipScoreGiftSheetSet : BasePage
     /// </summary>
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        if (!IsRightToUpdate)
+        {
+            Alert("当前状态下不能保存单据！", Page);
+            return;
+        }
         DateTime bDate = System.DateTime.Now;
         DateTime eDate = System.DateTime.Now;
         if (!DateTime.TryParse(this.txtBeginAndEnd.Text, out bDate))
