@@ -158,6 +158,7 @@ public class ProCode_Vip_VipTendItemInput : BasePage
                     if (!_SMBll.GetItemDataGrantBranch(item_no, GVar.ItemClsDataGrant, GVar.ItemBrandDataGrant, GVar.DataGrantType, GVar.LoginBranchNo, ""))
                     {
                         sbMsg.AppendLine(_SMBll.AlterMessage);
+                        continue;
                     }
                     drNew["item_no"] = item_no;
                     drNew["item_name"] = drItem["item_name"].ToString();
