@@ -135,8 +135,8 @@ public partial class ProCode_Vip_VipUpgrade : BasePage
             PubClass.SetSystemValue("pos_plus_downtype", plusdown);
             PubClass.SetSystemValue("pos_jc_downtype", jcdownstyle);
         }
-        // The downgrade flag is written only for modes 1 and 2.
-        if (upgradestyle == "1" || upgradestyle == "2")
+        // The downgrade flag is written only for modes 1, 2 and 3.
+        if (upgradestyle == "1" || upgradestyle == "2" || upgradestyle == "3")
         {
             PubClass.SetSystemValue("pos_vip_downtype", downstyle);
         }
