@@ -180,6 +180,7 @@ public partial class ProCode_Visit_VisitDetail : BasePage
         }
         else  
         {
+            isUpdate = ViewState["isUpdate"] != null && (bool)ViewState["isUpdate"];
             if (_rmVipVisitBll.UpdateVisitReview(visit_id, entityVisit, acc, iGift, isUpdate) > 0)//更新
             {
                 ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(),
@@ -524,6 +525,7 @@ public partial class ProCode_Visit_VisitDetail : BasePage
             ucGift.objNo.Text = dtA.Rows[0]["gif_no"].ToString();
             ucGift.objName.Text = dtA.Rows[0]["memo"].ToString();
             isUpdate = !dtA.Rows[0]["visit_status"].ToString().Equals("1");
+            ViewState["isUpdate"] = isUpdate;
             flow_no = dtA.Rows[0]["flow_no"].ToString();
             this.hidFlowNo.Text = flow_no;
             if (Radostate.SelectedValue == "2")
@@ -695,7 +697,7 @@ public partial class ProCode_Visit_VisitDetail : BasePage
                 rdoAdvice7.SelectedIndex = 3;
             }
             txtConent.Text = visit_content;
-            txtShow.InnerHtml = vip_name + " (" + card_id + ")";
+            txtShow.InnerHtml = HttpUtility.HtmlEncode(vip_name) + " (" + HttpUtility.HtmlEncode(card_id) + ")";
         }
     }
 
@@ -723,7 +725,7 @@ public partial class ProCode_Visit_VisitDetail : BasePage
 
     #region 查询
 
-    private static string Refreshid = "noRefreshid";
+    private string Refreshid = "noRefreshid";
     /// <summary>
     /// 绑定列表
     /// </summary>

@@ -63,7 +63,7 @@ namespace EVMETOR.ISHOP4.BLL
         /// </summary>
         public DataTable GetVisitInfos(decimal flowNo)
         {
-            DataTable dt = RmSql.Query("select x.*, a.vip_sex, a.birthday, a.consum_amt, a.vip_date, a.memo, isnull(a.acc_num, 0) - isnull(a.dec_num, 0) as acc_num, s.sale_name, x.review_gift as gif_no from (" + VisitSql + ") x left join t_rm_vip_info a on a.card_id = x.card_id left join t_rm_saleman s on s.sale_id = a.sale_id where x.flow_no = @p0", flowNo);
+            DataTable dt = RmSql.Query("select x.*, a.vip_sex, a.birthday, a.consum_amt, a.vip_date, a.memo, isnull(x.review_acc, 0) as acc_num, s.sale_name, x.review_gift as gif_no from (" + VisitSql + ") x left join t_rm_vip_info a on a.card_id = x.card_id left join t_rm_saleman s on s.sale_id = a.sale_id where x.flow_no = @p0", flowNo);
             return SplitMarks(dt);
         }
 
