@@ -650,7 +650,7 @@ public partial class ProCode_Visit_VisitSubject : BasePage
         Label1.Text = "回访明细修改";
         if (this.hidstdt.Value != "")
         {
-            this.Dwsdt.SelectedValue = this.hidstdt.Value.Substring(0, 1);
+            this.Dwsdt.SelectedValue = this.hidstdt.Value.Trim();
         }
         //针对回访主题包含“店回访”的明细内容都不可编辑 
         if (txtSubjectNo.Text.Trim() != "" && txtSubjectNo.Text.Trim().Substring(0,2)=="99")
