@@ -478,7 +478,7 @@ public partial class ProCode_Dcm_BranchItemDcmSet : BasePage
         Session["pintQryData"] = rpt;
 
         ScriptManager.RegisterStartupScript((System.Web.UI.Page)this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName="
-               + strReportName + "&menuId=" + strMenuID + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');"
+               + strReportName + "&menuId=" + HttpUtility.UrlEncode(strMenuID) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');"
         + "var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
     }
 

@@ -478,7 +478,7 @@ public partial class ProCode_Visit_VisitSubject : BasePage
         Session["pintQryData"] = objprint;
 
         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName="
-             + rp + "&menuId=" + menuId + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');" +
+             + rp + "&menuId=" + HttpUtility.UrlEncode(menuId) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');" +
              "var h = screen.availHeight;" +
              "var w = screen.availWidth;" +
                   "win.resizeTo(w,h);" +

@@ -106,6 +106,7 @@ public partial class ProCode_Visit_VisitType : BasePage
         lblClsTitle.Text = "回访类型新增";
         hidClsNo.Text = "";
         txtCodeID.Enabled = true;
+        txtCodeName.Enabled = true;
         chkInsert.Checked = true;
         chkInsert.Enabled = true;
         txtCodeID.Focus();
@@ -313,7 +314,7 @@ public partial class ProCode_Visit_VisitType : BasePage
         Session["pintQryData"] = objPrint;
         ScriptManager.RegisterStartupScript(Page, Page.GetType(), "onrptprint", "<script>var win=" +
             "window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" +
-            reportName + "&menuId=" + strMenuId + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');" +
+            reportName + "&menuId=" + HttpUtility.UrlEncode(strMenuId) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');" +
             "var h = screen.availHeight;var w = screen.availWidth;" +
             "win.resizeTo(w,h);" +
             "window.opener=null;window.open('','_self');  </script>", false);
