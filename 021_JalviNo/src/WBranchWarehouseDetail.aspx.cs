@@ -28,7 +28,11 @@ public class ProCode_Weixin_WBranchWarehouseDetail : BasePage
 
     //定义一个全局变量，用于返回父页面刷新行使用
     public static string Refreshid = "noRefreshid";
-    static string strTitle;
+    private string strTitle
+    {
+        get { return Convert.ToString(ViewState["strTitle"] ?? ""); }
+        set { ViewState["strTitle"] = value; }
+    }
 
     protected void Page_Load(object sender, EventArgs e)
     {
