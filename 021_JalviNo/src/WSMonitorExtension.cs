@@ -199,7 +199,7 @@ public class WSMonitorExtension : SoapExtension
                         else
                         {
 
-                            datas.Add("\"" + paraInfo.Name + "\": " + JObject.FromObject(paraValue).ToString());
+                            datas.Add("\"" + paraInfo.Name + "\": " + JToken.FromObject(paraValue).ToString());
                         }
 
                     }
