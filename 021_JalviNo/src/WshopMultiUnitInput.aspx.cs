@@ -20,7 +20,11 @@ public partial class ProCode_Bas_WshopMultiUnitInput : BasePage
     private EVMETOR.ISHOP4.BLL.BDBaseCodeBll _baseCodeBll = new EVMETOR.ISHOP4.BLL.BDBaseCodeBll();
     private EVMETOR.ISHOP4.BLL.BDItemMultiUnitBll _itemMultiUnitBll = new EVMETOR.ISHOP4.BLL.BDItemMultiUnitBll();
     private EVMETOR.ISHOP4.BLL.BDItemInfoBll _objItemInfoBll = new EVMETOR.ISHOP4.BLL.BDItemInfoBll();
-    private static string itemNo = string.Empty;
+    private string itemNo
+    {
+        get { return ViewState["itemNo"] as string ?? string.Empty; }
+        set { ViewState["itemNo"] = value; }
+    }
     
     protected void Page_Load(object sender, EventArgs e)
     {
