@@ -446,8 +446,8 @@ public partial class ProCode_Weixin_YZItemInfoNew : BasePage
                 itemparameters.Add("is_virtual", "0");
                 itemparameters.Add("post_fee", "0");
                 itemparameters.Add("outer_id", dr["item_no"].ToString().Trim());
-                // The update passes the local item_no as item_id, alongside outer_id and item_no.
-                itemparameters.Add("item_id", dr["item_no"].ToString().Trim());
+                // The update passes the stored num_iid as item_id, alongside outer_id and item_no.
+                itemparameters.Add("item_id", dr["num_iid"].ToString().Trim());
                 itemparameters.Add("item_no", dr["item_no"].ToString().Trim());
                 itemparameters.Add("fields", "num_iid");
                 itemparameters.Add("image_ids", img_date.response.image_id);
