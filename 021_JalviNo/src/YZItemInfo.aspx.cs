@@ -932,7 +932,7 @@ public partial class ProCode_Weixin_YZItemInfo : BasePage
         qryControl.dtdata = ClsDataBind(Model1).ResultDt;
         HttpContext.Current.Session["pintQryData"] = qryControl;
 
-        ScriptManager.RegisterStartupScript(this.Page, Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + reportname + "&menuId=" + menuid + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
+        ScriptManager.RegisterStartupScript(this.Page, Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + reportname + "&menuId=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(menuid)) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
 
     }
     #endregion
