@@ -274,7 +274,7 @@ public partial class ProCode_CL_BeauticianInfo : BasePage
 
     private static void AddChildNode(IEnumerable<BeauticianTypeDTO> types, TreeNode parentNode)
     {
-        foreach (var type in types.Where(type => type.type_no.Substring(0, 2) == parentNode.Value))
+        foreach (var type in types.Where(type => type.type_no.Substring(0, 2) == parentNode.Value && type.type_no.Trim() != parentNode.Value))
         {
             var node = new TreeNode
             {
