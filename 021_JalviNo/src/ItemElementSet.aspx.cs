@@ -49,8 +49,8 @@ public class ProCode_Bas_ItemElementSet : BasePage
     /// <summary>
     /// 查询条件
     /// </summary>
-    private static string BranchNo = "";
-    private static string itemNo = "";
+    private string BranchNo { get { return (string)ViewState["BranchNo"] ?? ""; } set { ViewState["BranchNo"] = value; } }
+    private string itemNo { get { return (string)ViewState["itemNo"] ?? ""; } set { ViewState["itemNo"] = value; } }
 
     public string NumFomater
     {
@@ -239,6 +239,11 @@ public class ProCode_Bas_ItemElementSet : BasePage
                     gvStandard.DtSource.Rows.RemoveAt(i);
                     i--;
                 }
+            }
+            if (!flag)
+            {
+                BasePage.Alert("选择主商品的成分商品不存在！", Page);
+                return false;
             }
             if (gvStandard.DtSource.Rows.Count > 0)
             {
