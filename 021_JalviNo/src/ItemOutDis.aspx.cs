@@ -366,6 +366,10 @@ public partial class ProCode_Bas_ItemOutDis : BasePage
 
             foreach (DataControlField col in formatCols)
             {
+                if (!targetDt.Columns.Contains(col.HeaderText))
+                {
+                    continue;
+                }
                 BoundFieldEx field = col as BoundFieldEx;
                 if (field != null && PriceGrant(col) && field.GlobalFormat != GlobalFormatType.None &&
                     !string.IsNullOrEmpty(row[col.HeaderText].ToString()))
@@ -1320,7 +1324,12 @@ public partial class ProCode_Bas_ItemOutDis : BasePage
                         }
                         for (int i = sheet.FirstRowNum; i <= totalcount; i++)
                         {
-                            string barCode = sheet.GetRow(i).GetCell(0).ToString();
+                            IRow row = sheet.GetRow(i);
+                            if (row == null || row.GetCell(0) == null)
+                            {
+                                continue;
+                            }
+                            string barCode = row.GetCell(0).ToString();
                             if (!lstImportItemNos.Contains(barCode))
                             {
                                 lstImportItemNos.Add(barCode);
