@@ -110,12 +110,13 @@ namespace JalviNo.CalteNo.Web.CommonPage
                 if (!this.hidMutilSelectFlag.Value.Equals("1"))
                 {
                     // Callback names from the query string are placed into script only if they
-                    // match a dotted identifier such as "a.b_c". Otherwise the name is left empty.
+                    // match a dotted identifier such as "a.b_c". Otherwise the name is left empty and
+                    // no callback is called.
                     string callbackName = IsCallbackName(this.hidCallback.Value) ? this.hidCallback.Value : string.Empty;
                     string callbackArgs = ToScriptArgs(this.hidCallbackArgs.Value);
                     e.Row.Attributes.Add("onclick", "try{"
                     + "var returnVal='" + e.Row.Cells[2].Text.Trim().Replace("&nbsp;", "") + "';"
-                      + "if (typeof Doc.parentModalDialog()." + callbackName + " == 'function') Doc.parentModalDialog()." + callbackName + "(" + callbackArgs + ",returnVal);"
+                      + (callbackName == string.Empty ? string.Empty : "if (typeof Doc.parentModalDialog()." + callbackName + " == 'function') Doc.parentModalDialog()." + callbackName + "(" + (callbackArgs == string.Empty ? string.Empty : callbackArgs + ",") + "returnVal);")
                            + "if(trim(returnVal)!='')parent.close();"
                           + "}catch(e){}");
                 }
