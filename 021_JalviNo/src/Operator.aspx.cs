@@ -655,7 +655,7 @@ public partial class ProCode_Adm_Operator : BasePage
     /// <param name="e"></param>
     protected void select_OnClick(object sender, EventArgs e)
     {
-        OpenCopyDialog("1");
+        OpenCopyDialog(hidCopyType.Text.Trim());
     }
 
     /// <summary>
