@@ -40,6 +40,24 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
+        /// <summary>
+        /// 组合商品 T5301 (捆绑商品) whose component T5302 has since become 批次库管 (stock_type P): 保存 is refused with the
+        /// page's message naming the component, and the 数量 typed in its row is not saved.
+        /// </summary>
+        [Fact]
+        public void BundleWithABatchComponentIsNotSaved()
+        {
+            Sql("INSERT INTO t_bd_item_info (item_no, item_name, item_subno, item_clsno, combine_sta, main_supcust) VALUES ('T5301', 'BundleFiftyThree', 'S5301', '0101', '1', '0001')");
+            Sql("INSERT INTO t_bd_item_info (item_no, item_name, item_subno, item_clsno, combine_sta, stock_type, main_supcust) VALUES ('T5302', 'BatchFiftyThree', 'S5302', '0101', '0', 'P', '0001')");
+            Sql("INSERT INTO t_bd_item_combsplit (comb_item_no, item_no, item_qty, memo) VALUES ('T5301', 'T5302', 1, '')");
+            Open(root + "ProCode/Bas/ItemComposeInput.aspx?menuId=1103&item_no=T5301");
+            Rows("gvStandard", "BatchFiftyThree");
+            browser.FindElements(By.CssSelector("[id$='gvStandard'] input[type=text]")).Last().SendKeys(Keys.Control + "a" + Keys.Null + "2");
+            Reloads(Field("txtItemName").Click);
+            Assert.Equal("捆绑商品的成分商品只能选择非批次库管商品，T5302不能为成分商品！", Press("btnSave"));
+            Assert.Equal("1", Sql("select cast(cast(sum(item_qty) as int) as varchar) from t_bd_item_combsplit where comb_item_no = 'T5301'"));
+        }
+
         /// <summary>混售商品编辑 (选择商品's box): the grid has its captions; the 矿泉水 row clicked goes on 删除 and 保存 keeps 牙刷 alone.</summary>
         [Fact]
         public void ElementClickedIsDeletedAndTheGridHasCaptions()
