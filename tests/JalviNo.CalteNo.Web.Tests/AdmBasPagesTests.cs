@@ -277,6 +277,15 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("LicenceSix", _site.PostBack("ProCode/Bas/ItemLicenceType.aspx", "menuId=B1", "ctl00$MPContent$btnQuery=btnQuery"));
         }
 
+        /// <summary>证照类型 (ItemLicenceTypeInput): a kind whose name holds a quote is opened and saved again unchanged.</summary>
+        [Fact]
+        public void ItemLicenceTypeKeepsAQuotedNameWhenSavedAgain()
+        {
+            _site.Sql("INSERT INTO t_bd_licence_type (type_no, type_name, memo) VALUES ('L7', 'Licence''Seven', '')");
+            Assert.Contains("保存成功!", _site.PostBack("ProCode/Bas/ItemLicenceTypeInput.aspx", "menuId=B1&type=1&type_no=L7", "btnSave=btnSave"));
+            Assert.Equal("Licence'Seven", _site.Scalar("select type_name from t_bd_licence_type where type_no = 'L7'"));
+        }
+
         /// <summary>
         /// 货号修改 (ItemNoUpdate): an item with sheets keeps its number, with the page's message; a new item's number is
         /// changed.
