@@ -97,5 +97,24 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("CopyTo12", list);
             Assert.DoesNotContain("CopyFrom12", list);
         }
+
+        /// <summary>
+        /// 操作员管理: 列设置复制's list searched with its 查询 stays a column copy, so 保存 copies the column settings and
+        /// leaves the target's roles.
+        /// </summary>
+        [Fact]
+        public void OperatorColumnCopySearchedStaysAColumnCopy()
+        {
+            const string page = "ProCode/Adm/Operator.aspx";
+            _site.Sql("INSERT INTO t_sys_operator (oper_id, oper_name, oper_pw, oper_status, branch_no) VALUES ('8131', 'CopyFrom13', 'x', '1', '0000')");
+            _site.Sql("INSERT INTO t_sys_operator (oper_id, oper_name, oper_pw, oper_status, branch_no) VALUES ('8132', 'CopyTo13', 'x', '1', '0000')");
+            _site.Sql("INSERT INTO t_sys_oper_roles (oper_id, role_id) VALUES ('8132', 'R13')");
+            string opened = _site.PostBack(page, "menuId=A101", "ctl00$MPContent$hidOperatorID=8131", "ctl00$MPContent$btnColomnSetCopy=列设置复制");
+            string searched = _site.PostBackFrom(opened, page, "menuId=A101", "ctl00$MPContent$keyWord=CopyTo13", "ctl00$MPContent$select=查询");
+
+            string saved = _site.PostBackFrom(searched, page, "menuId=A101", "ctl00$MPContent$hidCheckedOper=8132", "ctl00$MPContent$btnCopySave=保存");
+            Assert.Contains("复制列设置成功", saved);
+            Assert.Equal(1, System.Convert.ToInt32(_site.Scalar("select count(*) from t_sys_oper_roles where oper_id = '8132'")));
+        }
     }
 }
