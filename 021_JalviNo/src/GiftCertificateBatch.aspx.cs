@@ -257,7 +257,7 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
         {
             if (iRandom > 0)
             {
-                randomPart = GetRandomNumber(int.Parse(Math.Pow(10, iRandom).ToString())).ToString();
+                randomPart = string.Concat(Enumerable.Range(0, iRandom).Select(d => GetRandomNumber(10).ToString()).ToArray());
                 if (randomPart.Length >= iRandom)
                 {
                     randomPart = randomPart.Substring(0, iRandom);
@@ -486,7 +486,7 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
         {
             if (iRandom > 0)
             {
-                randomPart = GetRandomNumber(int.Parse(Math.Pow(10, iRandom).ToString())).ToString();
+                randomPart = string.Concat(Enumerable.Range(0, iRandom).Select(d => GetRandomNumber(10).ToString()).ToArray());
                 if (randomPart.Length >= iRandom)
                 {
                     randomPart = randomPart.Substring(0, iRandom);

@@ -5,6 +5,7 @@ using EVMETOR.ISHOP4.BLL;
 using EVMETOR.ISHOP4.MODEL;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Web.UI;
 using AjaxPro;
 using System.Drawing;
@@ -268,7 +269,7 @@ public partial class ProCode_Prc_CustGiftCertificateBatch : BasePage
 
             if (iRandom > 0)
             {
-                strCardRandom = (GetRandomNumber(Int32.Parse(Math.Pow(10, iRandom).ToString()))).ToString();
+                strCardRandom = string.Concat(Enumerable.Range(0, iRandom).Select(d => GetRandomNumber(10).ToString()).ToArray());
                 //判断是否达到要求，如果随机生成的随机因子小
                 if (strCardRandom.Length >= iRandom)
                 {
@@ -372,7 +373,7 @@ public partial class ProCode_Prc_CustGiftCertificateBatch : BasePage
             //判断随机位数生成是什么样的
             if (iRandom > 0)
             {
-                strCardRandom = (GetRandomNumber(Int32.Parse(Math.Pow(10, iRandom).ToString()))).ToString();
+                strCardRandom = string.Concat(Enumerable.Range(0, iRandom).Select(d => GetRandomNumber(10).ToString()).ToArray());
                 //判断是否达到要求，如果随机生成的随机因子小
                 if (strCardRandom.Length >= iRandom)
                 {
