@@ -77,7 +77,7 @@ public partial class ProCode_Prc_PromotionProject : BasePage
 
         //营销方案列表查询
         string str_plan_no = Request.QueryString["sheetNo"];
-        if (!(string.IsNullOrEmpty(str_plan_no)))
+        if (!IsPostBack && !(string.IsNullOrEmpty(str_plan_no)))
         {
             txtSheetNo.objNo.Text = str_plan_no;
             this.rblApproveFlag.SelectedValue = "";
