@@ -314,6 +314,11 @@ public partial class ProCode_Bas_ItemPlace : BasePage
     protected void btnDelete_Click(object sender, EventArgs e)
     {
         string placeNo = hidClsNo.Text.Trim();
+        if (!isOrNotRightWithItemPlace(placeNo))
+        {
+            Alert("当前登录用户只有对登录所在的门店有删除功能！", Page);
+            return;
+        }
         #region 再次检验删除的货架货位如果是上层货位，则必须确保该货位已无下级货位或该货位已无陈列信息，否则，不允许删除
         // Deletion is refused when the slot still has child slots or stock display records, so no
         // orphan levels or display rows remain.
