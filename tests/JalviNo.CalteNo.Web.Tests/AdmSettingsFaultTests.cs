@@ -104,5 +104,35 @@ namespace JalviNo.CalteNo.Web.Tests
             _site.PostBack("ProCode/Dcm/DeliverySetting.aspx", "menuId=5102", "btnDefault=btnDefault");
             Assert.Equal("0/0/0/0/0/0", Convert.ToString(_site.Scalar("SELECT sys_var_value FROM t_sys_system WHERE upper(sys_var_id) = 'ONLY_SHOW_AREABRANCH'")));
         }
+
+        /// <summary>
+        /// 自动POS设置's 还原默认 puts the receipt's footer back to its default and leaves the Pay merchant number
+        /// (sisspay_shopno, 云付Pay's setting) as it was.
+        /// </summary>
+        [Fact]
+        public void AutoPosSettingResetKeepsThePayMerchantNumber()
+        {
+            _site.Sql("DELETE FROM t_sys_system WHERE upper(sys_var_id) IN ('SISSPAY_SHOPNO', 'AUTOPOS_PRN_FOOTER')");
+            _site.Sql("INSERT INTO t_sys_system (sys_var_id, sys_var_value) VALUES ('sisspay_shopno', 'SHOP85'), ('autopos_prn_footer', 'Footer85')");
+            Assert.Contains("还原默认成功！", _site.PostBack("ProCode/Adm/AutoPosSetting.aspx", "menuId=A204", "btnDefault=btnDefault"));
+            Assert.Equal("SHOP85", Convert.ToString(_site.Scalar("SELECT sys_var_value FROM t_sys_system WHERE upper(sys_var_id) = 'SISSPAY_SHOPNO'")).Trim());
+            Assert.Equal("谢谢惠顾！", Convert.ToString(_site.Scalar("SELECT sys_var_value FROM t_sys_system WHERE upper(sys_var_id) = 'AUTOPOS_PRN_FOOTER'")).Trim());
+        }
+
+        /// <summary>
+        /// 门店支付设置: a store's WeChat Pay merchant number is shown when the store is queried, so a save that does not
+        /// retype it keeps it.
+        /// </summary>
+        [Fact]
+        public void BranchPaySettingKeepsTheWeChatMerchantNumber()
+        {
+            const string page = "ProCode/Adm/BranchPaySetting.aspx";
+            _site.Sql("INSERT INTO t_bd_branch_info (branch_no, branch_name, trade_type, branch_clsno, display_flag, IsClose, isBranchPay, branch_header) "
+                + "VALUES ('0985', '八五店', '1', '0101', '1', '0', '1', '0000')");
+            _site.Sql("INSERT INTO t_sys_branch_option (branch_no, var_id, var_value) VALUES ('0985', 'wzf_mch_id', '1230085')");
+            string shown = _site.PostBack(page, "menuId=A202", "txtBranchNo$txtNO=0985", "btnQuery=btnQuery");
+            Assert.Contains("保存成功！", _site.PostBackFrom(shown, page, "menuId=A202", "btnSave=btnSave"));
+            Assert.Equal("1230085", Convert.ToString(_site.Scalar("SELECT var_value FROM t_sys_branch_option WHERE branch_no = '0985' AND var_id = 'wzf_mch_id'")).Trim());
+        }
     }
 }
