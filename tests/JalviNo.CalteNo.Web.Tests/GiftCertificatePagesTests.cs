@@ -88,6 +88,27 @@ namespace JalviNo.CalteNo.Web.Tests
             });
         }
 
+        /// <summary>
+        /// 客户礼券批量生成, 礼券批量生成 and 赠品方案's 批量生成 with a random suffix of ten digits (within the 20 characters a
+        /// number may have): each makes its two certificates, numbered by prefix, one-digit number and ten random digits.
+        /// </summary>
+        [Fact]
+        public void BatchesWithATenDigitRandomSuffixAreMade()
+        {
+            _site.Run(() =>
+            {
+                Login();
+                string today = System.DateTime.Today.ToString("yyyy-MM-dd"), end = System.DateTime.Today.AddMonths(1).ToString("yyyy-MM-dd");
+                Assert.Equal("生成成功！", new ProCode_Prc_CustGiftCertificateBatch().CreateData("0001", "10", "", "RC", "1", "V0001", "1", "2", "10", today, end, "1", "0", "2"));
+                Assert.Equal("生成成功！", new ProCode_Prc_GiftCertificateBatch().CreateData("0001", "10", "", "RB", "1", "V0001", "1", "2", "10", today, end, "1", "0", "2", "", ""));
+                Assert.Equal("生成成功！", new ProCode_Prc_GiftProject().CreateData("1", "10", today, end, "1", "1", "2", "10", "RP", "0", "", "", ""));
+                foreach (string prefix in new[] { "RC", "RB", "RP" })
+                {
+                    Assert.Equal("2", Scalar("select count(*) from t_rm_gift_certificate where giftcert_no like '" + prefix + "___________'"));
+                }
+            });
+        }
+
         /// <summary>礼券状态: the certificates chosen in the session take the new status, each with its record, and the choice is cleared.</summary>
         [Fact]
         public void StatusChangesTheChosenCertificates()
