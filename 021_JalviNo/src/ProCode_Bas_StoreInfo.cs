@@ -246,7 +246,7 @@ public class ProCode_Bas_StoreInfo : BasePage
 
         string url = "var iWidth=620;var iHeight=470;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
         ScriptManager.RegisterStartupScript(this, this.GetType(), "SHOW",
-            "<script> " + url + " window.showModalDialog('StoreDetail.aspx?menuId=" + EncodedMenuId() + "&type=" + TVItemType.SelectedValue + "&Refreshid=" + btnRefresh.ClientID + "&value=" + TVItemType.SelectedNode.Text + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=机构新增; center=yes; scroll=no; resizable=no; status=no');</script>", false);
+            "<script> " + url + " window.showModalDialog('StoreDetail.aspx?menuId=" + EncodedMenuId() + "&type=" + HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(TVItemType.SelectedValue)) + "&Refreshid=" + btnRefresh.ClientID + "&value=" + HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(TVItemType.SelectedNode.Text)) + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=机构新增; center=yes; scroll=no; resizable=no; status=no');</script>", false);
     }
 
     protected void btnModify_Click(object sender, EventArgs e)
