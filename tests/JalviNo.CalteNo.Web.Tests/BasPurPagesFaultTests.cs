@@ -40,6 +40,17 @@ namespace JalviNo.CalteNo.Web.Tests
                 "ctl00$MPContent$btnQuery=btnQuery"));
         }
 
+        /// <summary>货架货位 (ItemPlaceDetail): a place saved without 连续新增 is saved again, as an edit of that place, by a second 保存.</summary>
+        [Fact]
+        public void ItemPlaceDetailSavesAgainAfterAnAdd()
+        {
+            const string page = "ProCode/Bas/ItemPlaceDetail.aspx", query = "menuId=1108&type=000101";
+            string added = _site.PostBack(page, query, "txtplace_no=S9", "txtplace_name=ShelfNine", "btnSave=btnSave");
+            Assert.Contains("保存成功！", added);
+            Assert.Contains("保存成功！", _site.PostBackFrom(added, page, query, "txtplace_name=ShelfNineEdited", "btnSave=btnSave"));
+            Assert.Equal("ShelfNineEdited", System.Convert.ToString(_site.Scalar("select place_name from t_bd_item_place where place_no = '000101S9'")).Trim());
+        }
+
         /// <summary>多规格商品 (WshopMultiUnitInput): a new group MU2 given an item through the item picker's return is saved with it.</summary>
         [Fact]
         public void NewMultiUnitGroupWithAnItemIsSaved()
