@@ -22,5 +22,12 @@ namespace JalviNo.CalteNo.Web.Tests
             string tree = _site.PostBack("ProCode/Bas/ItemPrintSettings.aspx", "menuId=B1", "__EVENTTARGET=ctl00$MPContent$ddlTreeSelect", "ctl00$MPContent$ddlTreeSelect=2");
             Assert.Contains("[0001]默认供应商", tree);
         }
+
+        /// <summary>商品打印设置 (ItemPrintSettings): opened with isTip=1, the root class is chosen and its items are listed.</summary>
+        [Fact]
+        public void OpenedWithIsTipListsTheItems()
+        {
+            Assert.Contains("690000000001", _site.Get("ProCode/Bas/ItemPrintSettings.aspx", "menuId=B1&isTip=1"));
+        }
     }
 }
