@@ -51,6 +51,18 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
+        /// <summary>储值设置 (6106): a 储值最高限制 that is not a number is refused by 保存 with its failure alert.</summary>
+        [Fact]
+        public void StoredValueSettingWithAnUnreadableLimitAlertsTheFailure()
+        {
+            Open(root + "ProCode/Vip/SaveCardSetting.aspx?menuId=6106");
+            Type("txtDayLimit", "100");
+            Type("txtMonthLimit", "1000");
+            Type("txtSavLimitAmt", "abc");
+            Assert.StartsWith("保存失败!", Press("btnSave"));
+            AssertNoScriptError();
+        }
+
         [Fact]
         public void LevelChosenInTheGridIsSavedAndTheOtherLevelKeepsItsThreshold()
         {
