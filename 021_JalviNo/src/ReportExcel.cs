@@ -336,11 +336,11 @@ public partial class ReportExcel
                 if (rowMaster != null)
                 {
                     // A template cell whose text equals a dataMaster key is replaced by that
-                    // value. Only the first Cells.Count column indexes are checked, so sparse rows
-                    // can pass null cells to GetCell(j).ToString().
-                    for (int j = 0; j < rowMaster.Cells.Count; j++)
+                    // value. Every column index up to LastCellNum is checked, and missing cells
+                    // are skipped.
+                    for (int j = 0; j < rowMaster.LastCellNum; j++)
                     {
-                        if (dataMaster.ContainsKey(rowMaster.GetCell(j).ToString()))
+                        if (rowMaster.GetCell(j) != null && dataMaster.ContainsKey(rowMaster.GetCell(j).ToString()))
                         {
                             rowMaster.GetCell(j).SetCellValue(dataMaster[rowMaster.GetCell(j).ToString()].ToString());
                         }
@@ -348,9 +348,9 @@ public partial class ReportExcel
                 }
             }
 
-            // The detail header overwrites the template's last row, because it uses LastRowNum and
-            // not LastRowNum + 1.
-            int iDetailRowStart = sheet.LastRowNum;
+            // Details start on the row after the template's last row, so the template content is
+            // kept.
+            int iDetailRowStart = sheet.LastRowNum + 1;
 
             //设置报表明细数据:先写入标题
             if (dataDetail != null && dataDetail.Columns.Count > 0)
@@ -435,9 +435,9 @@ public partial class ReportExcel
                 IRow rowMaster = sheet.GetRow(i);
                 if (rowMaster != null)
                 {
-                    for (int j = 0; j < rowMaster.Cells.Count; j++)
+                    for (int j = 0; j < rowMaster.LastCellNum; j++)
                     {
-                        if (dataMaster.ContainsKey(rowMaster.GetCell(j).ToString()))
+                        if (rowMaster.GetCell(j) != null && dataMaster.ContainsKey(rowMaster.GetCell(j).ToString()))
                         {
                             rowMaster.GetCell(j).SetCellValue(dataMaster[rowMaster.GetCell(j).ToString()]);
                         }
@@ -538,7 +538,7 @@ public partial class ReportExcel
                         }
                         #endregion
 
-                        if (df.PrtVisible == true && df.ColName != "chkCol" && df.ColFlag != 3 && !(df is CheckBoxFieldEx))
+                        if (df.PrtVisible == true && df.ColName != "chkCol" && df.ColName != "行号" && df.ColFlag != 3 && !(df is CheckBoxFieldEx))
                         {
                             // Widths are HeaderStyle.Width divided by 6.5, then times 256 because
                             // NPOI widths are in 1/256 of a character. A 130-unit header gives 130
@@ -563,9 +563,8 @@ public partial class ReportExcel
 
                             }
                             cell.SetCellValue(printModel.listDf[i].HeaderText);
-                            // A field named "行号" still gets a header cell but is kept out of the
-                            // data mapping, because the row number is written separately. That
-                            // leaves a header cell with no data below it.
+                            // A field named "行号" gets no header cell and is kept out of the
+                            // data mapping, because the row number is written separately.
                             if (df.ColName != "行号")
                             {
                                 listFieldName.Add(df.ColName);
