@@ -32,6 +32,20 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// 服务类型 (CL ServiceType): with a row chosen in the list, 新增 and 保存 add the new type instead of updating the
+        /// chosen one.
+        /// </summary>
+        [Fact]
+        public void ServiceTypeAddedWithARowChosenIsAdded()
+        {
+            const string page = "ProCode/CL/ServiceType.aspx";
+            _site.Sql("insert into t_cl_service_type (type_no, type_name, memo) values ('73', 'LeftoverWash', '')");
+            string opened = _site.PostBack(page, "menuId=F103", "hfCurrentServiceNo=73", "btnInsert=btnInsert");
+            Assert.Contains("保存成功！", _site.PostBackFrom(opened, page, "menuId=F103", "txtTypeNo=74", "txtTypeName=LeftoverCut", "btnSave=btnSave"));
+            Assert.Equal("LeftoverCut", _site.Scalar("select type_name from t_cl_service_type where type_no = '74'"));
+        }
+
+        /// <summary>
         /// 美容师档案 (CL BeauticianInfoEdit, BeauticianInfo): a beautician saved with its type is listed under that type's
         /// node with its status as text (启用), and the list's delete removes it.
         /// </summary>
