@@ -172,6 +172,15 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("value=\"PayerEighteen\"", _site.Get(page, "menuId=R18"));
         }
 
+        /// <summary>周结 (Rpt WeekBalance): a period of last year gives that year's week as its begin and end dates.</summary>
+        [Fact]
+        public void WeekBalancePeriodOfLastYearGivesThatYearsWeek()
+        {
+            int year = System.DateTime.Now.Year - 1;
+            string counted = _site.PostBack("ProCode/Rpt/WeekBalance.aspx", "menuId=C302", "txtweek=" + year + "10", "btnweekCount=btnweekCount");
+            Assert.Matches("<option[^>]*value=\"" + year + "-03-", counted);
+        }
+
         /// <summary>
         /// 采购设置 (Pur PurchaseSetting): choosing 是 of a 是/否 pair (one radio group, as the browser posts it) is saved as the
         /// setting and shown chosen when the page is opened again.
