@@ -155,5 +155,14 @@ namespace JalviNo.CalteNo.Web.Tests
             string added = _site.PostBack(page, "menuId=V31", "ddlCertCode$txtNO=T31", "txtSendNum=2", "btnAdd=btnAdd");
             Assert.Contains("<td>T31</td><td>代金券</td><td>5</td><td><input type=\"text\" value=\"2\"", added);
         }
+
+        /// <summary>积分转储值 (ScoreToSave): a negative number of points to convert is refused, and the card's points stay.</summary>
+        [Fact]
+        public void PointsToStoredValueRefusesNegativePoints()
+        {
+            _site.Sql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, branch_no, acc_num, dec_num) values ('ST41', 'ST41', '01', 'Points', '0', '0000', 50, 0)");
+            Assert.Contains("本次使用积分必须为大于零的数字", _site.PostBack("ProCode/Vip/ScoreToSave.aspx", "menuId=6207", "cardid=ST41", "use_accnum=-10", "btnConvert=btnConvert"));
+            Assert.Equal(0m, Convert.ToDecimal(_site.Scalar("select dec_num from t_rm_vip_info where card_id = 'ST41'")));
+        }
     }
 }
