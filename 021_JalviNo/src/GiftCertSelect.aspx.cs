@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -445,6 +446,11 @@ public class CommonPage_GiftCertSelect : BasePage
     {
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
+            string callbackScript = string.Empty;
+            if (Regex.IsMatch(hidCallback.Value, @"^[A-Za-z_$][\w$]*$") && Regex.IsMatch(hidCallbackArgs.Value, @"^[\w\s,.'""-]*$"))
+            {
+                callbackScript = "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);";
+            }
             string attr = string.Empty;
             attr += " yy_SetRowSelectedAttribute('" + gvItemList.ClientID + "', '" + gvItemList.SelectedRowStyle.CssClass + "',this.id,'" + gvItemList.AllowPaging.ToString() + "');";
             attr += "yy_ChangeRowClassName(this.id, '" + gvItemList.SelectedRowStyle.CssClass + "', true);";
@@ -537,14 +543,14 @@ public class CommonPage_GiftCertSelect : BasePage
                         e.Row.Attributes.Add("onclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';" +
                         "document.getElementById('hidPreItem').value=returnVal;" +
 
-                        "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
+                        callbackScript + "if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
                         return;
                     }
                 }
             }
             else // 复选,回调
             {
-                e.Row.Attributes.Add("ondbclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
+                e.Row.Attributes.Add("ondbclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';" + callbackScript + "if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Text.RegularExpressions;
 using EVMETOR.Common;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.ISHOP4.BLL;
@@ -239,6 +240,7 @@ public partial class CommonPage_ItemBatchSelect : BasePage
     {
         if (e.Row.RowType == System.Web.UI.WebControls.DataControlRowType.DataRow)
         {
+            bool callbackSafe = Regex.IsMatch(this.hidCallback.Value, @"^[A-Za-z_$][\w$]*$") && Regex.IsMatch(this.hidCallbackArgs.Value, @"^[\w\s,.'""-]*$");
 
             string script = string.Empty;
 
@@ -286,7 +288,7 @@ public partial class CommonPage_ItemBatchSelect : BasePage
                 else if (this.MasterSel.Equals("1"))
                 {
                     e.Row.Attributes.Add("onclick", string.Format("Doc.parentModalDialog().document.getElementById('{0}').value='{1}';Doc.parentModalDialog().document.getElementById('{2}').value='{3}';Doc.parentModalDialog().document.getElementById('{4}').value='{5}';" +
-                        "if (typeof Doc.parentModalDialog()." + this.hidCallback.Value + " === 'function') Doc.parentModalDialog()." + this.hidCallback.Value + "(" + this.hidCallbackArgs.Value + ");parent.close();",
+                        (callbackSafe ? "if (typeof Doc.parentModalDialog()." + this.hidCallback.Value + " === 'function') Doc.parentModalDialog()." + this.hidCallback.Value + "(" + this.hidCallbackArgs.Value + ");" : "") + "parent.close();",
                         System.Web.HttpUtility.JavaScriptStringEncode(this.BarcodeTxtIdClient), Utils.Escape(e.Row.Cells[3].Text.Trim()), System.Web.HttpUtility.JavaScriptStringEncode(this.ProduceDateTxtIdClient), Utils.Escape(e.Row.Cells[5].Text.Trim()), System.Web.HttpUtility.JavaScriptStringEncode(this.ValidDateTxtIdClient), Utils.Escape(e.Row.Cells[6].Text.Trim())));
                 }
                 else if (this.MasterSel.Equals("2"))
@@ -314,7 +316,7 @@ public partial class CommonPage_ItemBatchSelect : BasePage
                     e.Row.Attributes.Add("onclick", "try{var returnVal='" +
                         Utils.Escape(e.Row.Cells[3].Text.Trim()) + "';" +
                         "document.getElementById('hidPreItem').value=returnVal;" +
-                        "if (typeof Doc.parentModalDialog()." + this.hidCallback.Value + " === 'function') Doc.parentModalDialog()." + this.hidCallback.Value + "(" + this.hidCallbackArgs.Value + ",returnVal);" +
+                        (callbackSafe ? "if (typeof Doc.parentModalDialog()." + this.hidCallback.Value + " === 'function') Doc.parentModalDialog()." + this.hidCallback.Value + "(" + this.hidCallbackArgs.Value + ",returnVal);" : "") +
                         "if(trim(returnVal)!='')parent.close();" +
                     "}catch(e){alert(e);}");
 
@@ -324,7 +326,7 @@ public partial class CommonPage_ItemBatchSelect : BasePage
             {
                 e.Row.Attributes.Add("ondbclick", "try{var returnVal='" +
                     Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';" +
-                    "if (typeof Doc.parentModalDialog()." + this.hidCallback.Value + " === 'function') Doc.parentModalDialog()." + this.hidCallback.Value + "(" + this.hidCallbackArgs.Value + ",returnVal);" +
+                    (callbackSafe ? "if (typeof Doc.parentModalDialog()." + this.hidCallback.Value + " === 'function') Doc.parentModalDialog()." + this.hidCallback.Value + "(" + this.hidCallbackArgs.Value + ",returnVal);" : "") +
                     "if(trim(returnVal)!='')parent.close();" +
                 "}catch(e){alert(e);}");
             }

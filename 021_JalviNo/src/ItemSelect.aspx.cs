@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -973,6 +974,11 @@ public partial class CommonPage_ItemSelect : BasePage
     {
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
+            string callbackScript = string.Empty;
+            if (Regex.IsMatch(hidCallback.Value, @"^[A-Za-z_$][\w$]*$") && Regex.IsMatch(hidCallbackArgs.Value, @"^[\w\s,.'""-]*$"))
+            {
+                callbackScript = "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);";
+            }
             string onClickAttributes = string.Empty;
             onClickAttributes += " yy_SetRowSelectedAttribute('" + gvItemList.ClientID + "', '" + gvItemList.SelectedRowStyle.CssClass + "',this.id,'" + gvItemList.AllowPaging.ToString() + "');yy_ChangeRowClassName(this.id, '" + gvItemList.SelectedRowStyle.CssClass + "', true);";
             if (hidShowColorCol.Value.Equals("0") || hidShowColorCol.Value.Equals(""))
@@ -1036,13 +1042,13 @@ public partial class CommonPage_ItemSelect : BasePage
                     }
                     else
                     {
-                        e.Row.Attributes.Add("onclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';document.getElementById('hidPreItem').value=returnVal;" + (hidCallback.Value == "" ? "" : "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);") + "if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
+                        e.Row.Attributes.Add("onclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';document.getElementById('hidPreItem').value=returnVal;" + callbackScript + "if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
                     }
                 }
             }
             else
             {
-                e.Row.Attributes.Add("ondbclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';" + (hidCallback.Value == "" ? "" : "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);") + "if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
+                e.Row.Attributes.Add("ondbclick", "try{var returnVal='" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "';" + callbackScript + "if(trim(returnVal)!='')parent.close();}catch(e){alert(e);}");
             }
         }
     }
