@@ -492,6 +492,20 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// The sheet master's 终止 (ProCode/SheetDetailPage.master, under FLSheet): an approved sheet still open is stopped.
+        /// </summary>
+        [Fact]
+        public void SheetDetailPage_stops_an_approved_sheet()
+        {
+            _site.Sql("INSERT INTO t_fm_recpay_fl_master (sheet_no, trans_no, branch_no, begin_date, end_date, approve_flag, order_status, oper_id, oper_date) "
+                + "VALUES ('FL31030001', 'FL', '0001', '2031-03-01', '2031-03-10', '1', '0', '1001', '2031-03-01')");
+
+            Assert.Contains("终止成功!", _site.PostBack("ProCode/Fim/FLSheet.aspx", "menuId=F1&SHEET_NO=FL31030001&general=",
+                "__EVENTTARGET=ctl00_btnSet", "__EVENTARGUMENT=StopSheet"));
+            Assert.Equal("3", _site.Scalar("SELECT order_status FROM t_fm_recpay_fl_master WHERE sheet_no = 'FL31030001'"));
+        }
+
+        /// <summary>
         /// A report's print (ProCode/RptPage.master's print button, here under the member report RptVipInfoQuery) hands
         /// the queried rows to the report page (RdlcDoc/ReportShow, on the report templates of RdlcDoc), which shows them
         /// with the report's title.
