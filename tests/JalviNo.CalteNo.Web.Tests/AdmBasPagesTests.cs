@@ -231,6 +231,21 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// 供应商资料 (Pur SupplierInput): 复制 on a supplier opens a copy of it (found by its number, not its mnemonic code),
+        /// which keeps its contact.
+        /// </summary>
+        [Fact]
+        public void SupplierInputCopiesTheSupplier()
+        {
+            _site.Sql("insert into t_bd_supcust_info (supcust_no, supcust_flag, sup_name, sub_no, sup_man, display_flag) values ('S9801', 'S', '供应商9801', 'GYS9801', 'Man9801', '1')");
+            const string page = "ProCode/Pur/SupplierInput.aspx";
+            string moved = HttpUtility.HtmlDecode(_site.PostBack(page, "menuId=2102&item_no=S9801&supFlag=S&type=3&Refreshid=", "btnCopy=复制"));
+            string copy = _site.Get(page, Regex.Match(moved, "SupplierInput\\.aspx\\?([^\"]+)").Groups[1].Value);
+            Assert.Contains("复制新增", copy);
+            Assert.Contains("value=\"Man9801\"", copy);
+        }
+
+        /// <summary>
         /// 机构 (StoreInfo): a store with two warehouses is refused with the page's message; once one warehouse is deleted,
         /// the store is deleted with the other.
         /// </summary>
