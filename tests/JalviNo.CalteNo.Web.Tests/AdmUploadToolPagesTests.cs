@@ -108,6 +108,18 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
+        /// <summary>系统参数: a change saved (the 微信 子商户号) keeps the stored 商户号, which the page opens with.</summary>
+        [Fact]
+        public void SystemSettingSaveKeepsTheWeChatMerchantNumber()
+        {
+            Sql("delete from t_sys_system where upper(sys_var_id) = 'WZF_MCH_ID'");
+            Sql("insert into t_sys_system (sys_var_id, sys_var_value) values ('wzf_mch_id', '1230001')");
+            Open(root + "ProCode/Adm/SystemSetting.aspx?menuId=E201");
+            browser.ExecuteScript("arguments[0].value = '5670001';", Field("txtWZSHH"));
+            Assert.Equal("保存成功!", Press("btnSave"));
+            Assert.Equal("1230001", Sql("select sys_var_value from t_sys_system where upper(sys_var_id) = 'WZF_MCH_ID'"));
+        }
+
         /// <summary>
         /// 系统工具: with 超级管理员不显示消息提醒 turned off on 系统设置, an unapproved purchase order is listed and its entry opens
         /// the purchase page.
