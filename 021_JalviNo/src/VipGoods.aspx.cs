@@ -135,8 +135,8 @@ public partial class ProCode_Vip_VipGoods : BasePage
             if (index >= 0)
             {
                 string item_no = ((System.Web.UI.WebControls.HyperLink)e.Row.Cells[index].Controls[0]).Text;
-                string branch_no = e.Row.Cells[10].Text;
-                string flow_id = e.Row.Cells[14].Text;
+                string branch_no = e.Row.Cells[this.gvItemGift.GetColIndex("branch_no")].Text;
+                string flow_id = e.Row.Cells[this.gvItemGift.GetColIndex("flow_id")].Text;
                 string flowParam = string.Format("&item_no={0}&branch_no={1}&flow_id={2}", ScriptUrlValue(item_no), ScriptUrlValue(branch_no), ScriptUrlValue(flow_id));
                 String sUrl = String.Format(Url, ScriptUrlValue(MenuID), Convert.ToInt16(SheetState.Edit), flowParam);
                 String param = String.Format(UrlParam, "修改");
