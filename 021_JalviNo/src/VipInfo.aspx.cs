@@ -395,25 +395,25 @@ public partial class ProCode_Vip_VipInfo : BasePage
             if (iCardId >= 0)
             {
                 string cardId = ((HyperLink)e.Row.Cells[iCardId].Controls[0]).Text.Trim();
-                string param = string.Format("&card_id={0}", cardId);
-                string strUrl = string.Format(this.Url, MenuID, (int)SheetState.Modify, param, gvVipInfoList.RowCount);
+                string param = string.Format("&card_id={0}", Uri.EscapeDataString(cardId));
+                string strUrl = string.Format(this.Url, Uri.EscapeDataString(MenuID), (int)SheetState.Modify, param, gvVipInfoList.RowCount);
                 string strUrlParam = string.Format(this.UrlParam, "修改");
                 string strPageSize = this.PageSize;
                 string strJs = string.Format("{0}window.showModalDialog({1}, window, {2});"
                                                 , strPageSize, strUrl, strUrlParam);
-                ((HyperLink)e.Row.Cells[iCardId].Controls[0]).NavigateUrl = "javascript:" + strJs;
+                ((HyperLink)e.Row.Cells[iCardId].Controls[0]).NavigateUrl = "javascript:" + strJs.Replace("%", "%25");
                 ((HyperLink)e.Row.Cells[iCardId].Controls[0]).Style.Add("TEXT-DECORATION", "underline");
                 ((HyperLink)e.Row.Cells[iCardId].Controls[0]).Attributes.Add("onmouseover", "this.style.color='red';");
                 ((HyperLink)e.Row.Cells[iCardId].Controls[0]).Attributes.Add("onmouseout", "this.style.color='black';");
 
-                param = string.Format("&card_id={0}", cardId);
-                strUrl = string.Format(this.Url, MenuID, (int)SheetState.Modify, param, gvVipInfoList.RowCount);
+                param = string.Format("&card_id={0}", Uri.EscapeDataString(cardId));
+                strUrl = string.Format(this.Url, Uri.EscapeDataString(MenuID), (int)SheetState.Modify, param, gvVipInfoList.RowCount);
                 strUrlParam = string.Format(this.UrlParam, "修改");
                 strPageSize = this.PageSize;
                 strJs = string.Format("{0}window.showModalDialog({1}, window, {2});"
                                                 , strPageSize, strUrl, strUrlParam);
                 int iCardNo = gvVipInfoList.GetColIndex("card_no");
-                ((HyperLink)e.Row.Cells[iCardNo].Controls[0]).NavigateUrl = "javascript:" + strJs;
+                ((HyperLink)e.Row.Cells[iCardNo].Controls[0]).NavigateUrl = "javascript:" + strJs.Replace("%", "%25");
                 ((HyperLink)e.Row.Cells[iCardNo].Controls[0]).Style.Add("TEXT-DECORATION", "underline");
                 ((HyperLink)e.Row.Cells[iCardNo].Controls[0]).Attributes.Add("onmouseover", "this.style.color='red';");
                 ((HyperLink)e.Row.Cells[iCardNo].Controls[0]).Attributes.Add("onmouseout", "this.style.color='black';");
@@ -608,7 +608,7 @@ public partial class ProCode_Vip_VipInfo : BasePage
             foreach (DataControlField item in formatCols)
             {
                 BoundFieldEx bfield = item as BoundFieldEx;
-                if (bfield != null && bfield.GlobalFormat != GlobalFormatType.NoFormat && !string.IsNullOrEmpty(dr[item.HeaderText].ToString()))
+                if (bfield != null && bfield.GlobalFormat != GlobalFormatType.NoFormat && targetDt.Columns.Contains(item.HeaderText) && !string.IsNullOrEmpty(dr[item.HeaderText].ToString()))
                 {
 
                     newdr[bfield.HeaderText] = Formatter(dr[bfield.HeaderText].ToString(), bfield.GlobalFormat, bfield.GlobalFormatString);
@@ -616,7 +616,7 @@ public partial class ProCode_Vip_VipInfo : BasePage
                 else
                 {
                     HyperLinkFieldEx hfield = item as HyperLinkFieldEx;
-                    if (hfield != null && hfield.GlobalFormat != GlobalFormatType.NoFormat && !string.IsNullOrEmpty(dr[item.HeaderText].ToString()))
+                    if (hfield != null && hfield.GlobalFormat != GlobalFormatType.NoFormat && targetDt.Columns.Contains(item.HeaderText) && !string.IsNullOrEmpty(dr[item.HeaderText].ToString()))
                     {
 
                         newdr[hfield.HeaderText] = Formatter(dr[hfield.HeaderText].ToString(), hfield.GlobalFormat, hfield.GlobalFormatString);
@@ -624,7 +624,7 @@ public partial class ProCode_Vip_VipInfo : BasePage
                     else
                     {
                         TemplateFieldEx titem = item as TemplateFieldEx;
-                        if (titem != null && titem.GlobalFormat != GlobalFormatType.NoFormat && !string.IsNullOrEmpty(dr[item.HeaderText].ToString()))
+                        if (titem != null && titem.GlobalFormat != GlobalFormatType.NoFormat && targetDt.Columns.Contains(item.HeaderText) && !string.IsNullOrEmpty(dr[item.HeaderText].ToString()))
                         {
 
                             newdr[titem.HeaderText] = Formatter(dr[titem.HeaderText].ToString(), titem.GlobalFormat, titem.GlobalFormatString);
