@@ -75,6 +75,25 @@ namespace JalviNo.CalteNo.Web.Tests
             });
         }
         /// <summary>
+        /// 充值赠送 (VipRechargePresent) for two branches of which the second already has the same rule: the page's
+        /// message comes back and the first branch is not given the rule either.
+        /// </summary>
+        [Fact]
+        public void RechargeGiftRuleForBranchesIsSavedForNoneWhenOneHasIt()
+        {
+            _site.Run(() =>
+            {
+                var login = System.Web.HttpContext.Current.Request.Cookies["SessionVar"];
+                login.Values["RightDiscountRate"] = "1";
+                login.Values["IsVipOnly"] = "0";
+                var page = new ProCode_Vip_VipRechargePresent();
+                Assert.Equal("0", page.AddRecharegBranch("2000", "2999", "2030-01-01", "2030-06-30", "80", "0001", "0", "1", "", "1", "1", "", "0", "", 0, 0));
+
+                Assert.Equal(" 该充值优惠已存在，请无需再添加！", page.AddRecharegBranch("2000", "2999", "2030-01-01", "2030-06-30", "80", "000001,0001", "0", "1", "", "1", "1", "", "0", "", 0, 0));
+                Assert.Equal(0, Convert.ToInt32(EVMETOR.ISHOP4.DAL.DBHelper.GetSingle("select count(*) from t_rm_vip_saveset where start_amt = 2000 and branch_no = '000001'")));
+            });
+        }
+        /// <summary>
         /// 积分转储值 (ScoreToSave): with the rule "5 points give 1 yuan" for stored value cards, points below 5 and points
         /// that are not a multiple of 5 are refused with the page's messages, 10 points pass and are worth 2 yuan.
         /// </summary>
@@ -163,6 +182,17 @@ namespace JalviNo.CalteNo.Web.Tests
             _site.Sql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, branch_no, acc_num, dec_num) values ('ST41', 'ST41', '01', 'Points', '0', '0000', 50, 0)");
             Assert.Contains("本次使用积分必须为大于零的数字", _site.PostBack("ProCode/Vip/ScoreToSave.aspx", "menuId=6207", "cardid=ST41", "use_accnum=-10", "btnConvert=btnConvert"));
             Assert.Equal(0m, Convert.ToDecimal(_site.Scalar("select dec_num from t_rm_vip_info where card_id = 'ST41'")));
+        }
+
+        /// <summary>
+        /// 营销赠券 (VipMarkPlanCertInfo) opened for a saved plan: 确定 takes the list without an error.
+        /// </summary>
+        [Fact]
+        public void MarketingVouchersOfASavedPlanAreTaken()
+        {
+            _site.Sql("insert into t_vip_mk_plan_master (plan_no, plan_name, oper_date, oper_man, branch_flag, approve_flag) values ('MK2612150085', 'Vouchers', getdate(), '1001', '0000', '0')");
+            string taken = _site.PostBack("ProCode/Vip/VipMarkPlanCertInfo.aspx", "menuId=V31&hidPlanNo=MK2612150085", "__EVENTTARGET=linkCerts");
+            Assert.StartsWith("200", taken);
         }
     }
 }

@@ -122,6 +122,14 @@ namespace JalviNo.CalteNo.Web.Tests
             }
         }
 
+        /// <summary>储值卡反充值 (ValueCardRefund): 增加 with the amounts left empty is answered with the page's message.</summary>
+        [Fact]
+        public void RefundWithoutAmountsIsAnsweredWithTheMessage()
+        {
+            _site.Sql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, branch_no, use_num) values ('PB851', 'PB851', '01', 'Empty', '0', '0001', null)");
+            Assert.Contains("请输入有效的反充金额和实退金额！", _site.PostBack("ProCode/Vip/ValueCardRefund.aspx", "menuId=V17", "cardid=PB851", "card_id=PB851", "recharge_amt=", "pay_amt=", "btnAdd=btnAdd"));
+        }
+
         /// <summary>
         /// 会员设置 (VipSetting): the birthday price (会员价3, 会员价折扣, 90) is saved with the other settings.
         /// </summary>
