@@ -711,7 +711,7 @@ public partial class ProCode_Weixin_WItemInfo : BasePage
         get { return ViewState["strQurey"] == null ? string.Empty : ViewState["strQurey"].ToString(); }
         set { ViewState["strQurey"] = value; }
     }
-    private static int index = 0;
+    private int index = 0;
 
     protected void btnGroup_Click(object sender, EventArgs e)
     {
@@ -765,15 +765,18 @@ public partial class ProCode_Weixin_WItemInfo : BasePage
                         StringBuilder strParam = new StringBuilder();
                         strParam.Append("{");
                         strParam.AppendFormat("\"dish_no\":\"{0}\",", r["item_no"].ToString().Trim());
-                        strParam.AppendFormat("\"dish_name\":\"{0}\",", r["item_name"].ToString().Trim());
+                        strParam.AppendFormat("\"dish_name\":\"{0}\",", HttpUtility.JavaScriptStringEncode(r["item_name"].ToString().Trim()));
                         strParam.AppendFormat("\"type_no\":\"{0}\",", r["item_clsno"].ToString().Trim());
-                        strParam.AppendFormat("\"dish_unit\":\"{0}\",", r["unit_no"].ToString().Trim());
+                        strParam.AppendFormat("\"dish_unit\":\"{0}\",", HttpUtility.JavaScriptStringEncode(r["unit_no"].ToString().Trim()));
                         strParam.AppendFormat("\"dish_spec\":\"{0}\",", "");
                         strParam.AppendFormat("\"dish_price\":\"{0}\",", r["price"].ToString().Trim());
                         strParam.AppendFormat("\"branch_no\":\"{0}\",", "0000");
                         strParam.AppendFormat("\"shopid\":\"{0}\"", shoppId);
                         strParam.Append("}");
-                        GrounDing(strParam.ToString(), shoppId, "0000");
+                        if (GrounDing(strParam.ToString(), shoppId, "0000") == "error")
+                        {
+                            throw new Exception();
+                        }
 
                         bllInfo.UpdateItemStatus(r["item_no"].ToString().Trim(), 0);
                     }
@@ -844,7 +847,10 @@ public partial class ProCode_Weixin_WItemInfo : BasePage
                         strParam.AppendFormat("\"branch_no\":\"{0}\",", "0000");
                         strParam.AppendFormat("\"shopid\":\"{0}\"", shoppId);
                         strParam.Append("}");
-                        UnderCarriage(strParam.ToString(), shoppId, "0000");
+                        if (UnderCarriage(strParam.ToString(), shoppId, "0000") == "error")
+                        {
+                            throw new Exception();
+                        }
 
                         bllInfo.UpdateItemStatus(r["item_no"].ToString().Trim(), 1);
                     }
@@ -898,15 +904,18 @@ public partial class ProCode_Weixin_WItemInfo : BasePage
                     StringBuilder strParam = new StringBuilder();
                     strParam.Append("{");
                     strParam.AppendFormat("\"dish_no\":\"{0}\",", r["item_no"].ToString().Trim());
-                    strParam.AppendFormat("\"dish_name\":\"{0}\",", r["item_name"].ToString().Trim());
+                    strParam.AppendFormat("\"dish_name\":\"{0}\",", HttpUtility.JavaScriptStringEncode(r["item_name"].ToString().Trim()));
                     strParam.AppendFormat("\"type_no\":\"{0}\",", r["item_clsno"].ToString().Trim());
-                    strParam.AppendFormat("\"dish_unit\":\"{0}\",", r["unit_no"].ToString().Trim());
+                    strParam.AppendFormat("\"dish_unit\":\"{0}\",", HttpUtility.JavaScriptStringEncode(r["unit_no"].ToString().Trim()));
                     strParam.AppendFormat("\"dish_spec\":\"{0}\",", "");
                     strParam.AppendFormat("\"dish_price\":\"{0}\",", r["price"].ToString().Trim());
                     strParam.AppendFormat("\"branch_no\":\"{0}\",", "0000");
                     strParam.AppendFormat("\"shopid\":\"{0}\"", shoppId);
                     strParam.Append("}");
-                    GrounDing(strParam.ToString(), shoppId, "0000");
+                    if (GrounDing(strParam.ToString(), shoppId, "0000") == "error")
+                    {
+                        throw new Exception();
+                    }
 
                     bllInfo.UpdateItemStatus(r["item_no"].ToString().Trim(), 0);
 
