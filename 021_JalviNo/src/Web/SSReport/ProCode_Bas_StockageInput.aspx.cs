@@ -1213,8 +1213,8 @@ namespace Web.SSReport
                         ISheet sheet = hssfworkbook.GetSheetAt(0);
                         for (int j = sheet.FirstRowNum; j <= sheet.LastRowNum; j++)
                         {
-                            // A row with an empty first cell has no cell object, and ToString on
-                            // it throws. The outer catch then shows the exception text.
+                            // A row without a first cell has no code and is skipped.
+                            if (sheet.GetRow(j) == null || sheet.GetRow(j).GetCell(0) == null) continue;
                             string cardid = sheet.GetRow(j).GetCell(0).ToString();
                             importCardId = importCardId + cardid + ",";
                             if (sheet.GetRow(j).GetCell(1) != null)
@@ -1239,6 +1239,7 @@ namespace Web.SSReport
                         ISheet sheet = hssfworkbook.GetSheetAt(0);
                         for (int j = sheet.FirstRowNum; j <= sheet.LastRowNum; j++)
                         {
+                            if (sheet.GetRow(j) == null || sheet.GetRow(j).GetCell(0) == null) continue;
                             string cardid = sheet.GetRow(j).GetCell(0).ToString();
                             importCardId = importCardId + cardid + ",";
                             if (sheet.GetRow(j).GetCell(1) != null)
@@ -1436,7 +1437,7 @@ namespace Web.SSReport
                             ISheet sheet = hssfworkbook.GetSheetAt(0);
                             for (int j = sheet.FirstRowNum; j <= sheet.LastRowNum; j++)
                             {
-                                string itemNo = sheet.GetRow(j).GetCell(0).ToString();
+                                string itemNo = sheet.GetRow(j) == null || sheet.GetRow(j).GetCell(0) == null ? string.Empty : sheet.GetRow(j).GetCell(0).ToString();
                                 // importCardId is an instance field, so it starts empty on each
                                 // request and collects codes only from this file.
                                 importCardId = importCardId + itemNo + ",";
@@ -1449,7 +1450,7 @@ namespace Web.SSReport
                             ISheet sheet = hssfworkbook.GetSheetAt(0);
                             for (int j = sheet.FirstRowNum; j <= sheet.LastRowNum; j++)
                             {
-                                string itemNo = sheet.GetRow(j).GetCell(0).ToString();
+                                string itemNo = sheet.GetRow(j) == null || sheet.GetRow(j).GetCell(0) == null ? string.Empty : sheet.GetRow(j).GetCell(0).ToString();
                                 importCardId = importCardId + itemNo + ",";
 
                             }
