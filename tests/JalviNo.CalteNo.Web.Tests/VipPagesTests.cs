@@ -46,6 +46,29 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// 专项储值 (VipRechargeSpec): store 0001's operator deletes its own plan; store 0002's plan is refused with the
+        /// page's message and stays.
+        /// </summary>
+        [Fact]
+        public void StoreDeletesItsOwnSpecificBalancePlanOnly()
+        {
+            _site.Run(() =>
+            {
+                // the rest of the login cookie as the login page writes it, for store 0001
+                var login = System.Web.HttpContext.Current.Request.Cookies["SessionVar"];
+                login.Values["RightDiscountRate"] = "1";
+                login.Values["LoginBranchNo"] = "0001";
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_rm_vip_specsav_master (plan_no, plan_name, branch_no) values ('S901', 'Own', '0001'), ('S902', 'Other', '0002')");
+                var page = new ProCode_Vip_VipRechargeSpec();
+                Assert.Equal("分店无权限删除该充值优惠!", page.DelRechareg("S902"));
+                Assert.Equal("0", page.DelRechareg("S901"));
+                DataTable left = EVMETOR.ISHOP4.DAL.DBHelper.GetData("select plan_no from t_rm_vip_specsav_master where plan_no in ('S901', 'S902')");
+                Assert.Equal(1, left.Rows.Count);
+                Assert.Equal("S902", left.Rows[0]["plan_no"].ToString());
+            });
+        }
+
+        /// <summary>
         /// 充值赠送 (VipRechargePresent): a rule that ended yesterday is refused with the page's message; a good rule is
         /// saved for all branches and the page's look-up gives its amounts and dates back in the page's format.
         /// </summary>
