@@ -199,5 +199,28 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("保存成功！", _site.PostBack(page, "menuId=V17&type=0", "txtVipTypeId=17", "txtTypeName=TypePB", "ddlSaleWay=1", "ddlVipType=2", "btnSave=btnSave"));
             Assert.Contains("TypePB", _site.PostBack("ProCode/Vip/VipType.aspx", "menuId=V17", "ctl00$MPContent$btnRefresh=btnRefresh"));
         }
+
+        /// <summary>
+        /// 回访主题 (VisitSubject): a detail whose stored 满意度标准 is 3星 opens for 修改明细 with 3星 chosen.
+        /// </summary>
+        [Fact]
+        public void VisitDetailOpensForEditWithItsStoredStandard()
+        {
+            string opened = _site.PostBack("ProCode/Visit/VisitSubject.aspx", "menuId=H102", "ctl00$MPContent$hidstdt=3星", "ctl00$MPContent$ImgPageUpdate=修改明细");
+            Assert.True(opened.StartsWith("200"), Regex.Match(opened, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
+            Assert.Contains("<option selected=\"selected\" value=\"3星\">", opened);
+        }
+
+        /// <summary>
+        /// 专项储值方案 (VipRechargeSpecDetail): classes 01, 0101 and 02 chosen together are added as 01 and 02, each with its
+        /// own name (0101 is within 01).
+        /// </summary>
+        [Fact]
+        public void SpecificBalanceClassesKeepTheirOwnNames()
+        {
+            string added = _site.PostBack("ProCode/Vip/VipRechargeSpecDetail.aspx", "menuId=6201&type=0", "ddlSaleItems=C",
+                "txtClass$txtNO=01,0101,02", "txtClass$txtName=ClsA,ClsAB,ClsB", "txtPayRate=50", "btnAddSpec=添加");
+            Assert.Matches("<td>02</td><td>ClsB</td>", added);
+        }
     }
 }
