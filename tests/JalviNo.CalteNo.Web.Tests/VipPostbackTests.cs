@@ -212,6 +212,23 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// 回访登记 (VisitDetail) of a planned visit: the 奖励积分 box opens empty of the member's points, and the reward
+        /// saved is added to the member's points once.
+        /// </summary>
+        [Fact]
+        public void VisitReviewAddsItsRewardToThePoints()
+        {
+            _site.Sql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, branch_no, acc_num, dec_num) values ('VD41', 'VD41', '01', 'Visited', '0', '0001', 50, 0)");
+            _site.Sql("insert into t_rm_vip_visit (card_id, visit_subjectno, visit_date, visit_status) values ('VD41', '9901', getdate(), '0')");
+            string query = "menuId=H101&sub_no=9901&visitId=" + _site.Scalar("select max(flow_no) from t_rm_vip_visit where card_id = 'VD41'");
+            string opened = _site.Get("ProCode/Visit/VisitDetail.aspx", query);
+            Assert.DoesNotContain("value=\"50", Regex.Match(opened, "<input[^>]*txt_acc[^>]*>").Value);
+
+            Assert.Contains("保存成功！", _site.PostBackFrom(opened, "ProCode/Visit/VisitDetail.aspx", query, "Radostate=1", "txt_acc=10", "btnSave=保存"));
+            Assert.Equal(60m, Convert.ToDecimal(_site.Scalar("select acc_num from t_rm_vip_info where card_id = 'VD41'")));
+        }
+
+        /// <summary>
         /// 专项储值方案 (VipRechargeSpecDetail): classes 01, 0101 and 02 chosen together are added as 01 and 02, each with its
         /// own name (0101 is within 01).
         /// </summary>
