@@ -513,6 +513,15 @@ public class BasePage : System.Web.UI.Page
         return null;
     }
     /// <summary>
+    /// True when a picker's callback is a plain function name and its arguments plain literals, so both may be
+    /// written into the row's script.
+    /// </summary>
+    public static bool IsPlainCallback(string callback, string args)
+    {
+        return System.Text.RegularExpressions.Regex.IsMatch(callback, @"^[A-Za-z_$][\w$]*$")
+            && System.Text.RegularExpressions.Regex.IsMatch(args, @"^[\w\s,.'""-]*$");
+    }
+    /// <summary>
     /// 变价权限（零售，销售）
     /// </summary>
     /// <returns></returns>

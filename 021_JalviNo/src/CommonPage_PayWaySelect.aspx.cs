@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Web;
-using System.Text.RegularExpressions;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -183,7 +182,7 @@ public partial class CommonPage_PayWaySelect : BasePage
             }
 
             string callbackScript = string.Empty;
-            if (Regex.IsMatch(hidCallback.Value, @"^[A-Za-z_$][\w$]*$") && Regex.IsMatch(hidCallbackArgs.Value, @"^[\w\s,.'""-]*$"))
+            if (IsPlainCallback(hidCallback.Value, hidCallbackArgs.Value))
             {
                 callbackScript = "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);";
             }

@@ -3,7 +3,6 @@ using System.Data;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using System.Text.RegularExpressions;
 using EVMETOR.ISHOP4.BLL;
 using EVMETOR.WebControl;
 using EVMETOR.ISHOP4.COMMON;
@@ -88,7 +87,7 @@ public partial class CommonPage_SaleManSelect : BasePage
 
             string strCallback = hidCallback.Value;
             string strCallbackArgs = hidCallbackArgs.Value;
-            if (!Regex.IsMatch(strCallback, @"^[A-Za-z_$][\w$]*$") || !Regex.IsMatch(strCallbackArgs, @"^[\w\s,.'""\-]*$"))
+            if (!IsPlainCallback(strCallback, strCallbackArgs))
             {
                 strCallback = "undefined";
                 strCallbackArgs = "null";

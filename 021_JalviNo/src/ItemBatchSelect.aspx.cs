@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Text.RegularExpressions;
 using EVMETOR.Common;
 using EVMETOR.ISHOP4.MODEL;
 using EVMETOR.ISHOP4.BLL;
@@ -240,7 +239,7 @@ public partial class CommonPage_ItemBatchSelect : BasePage
     {
         if (e.Row.RowType == System.Web.UI.WebControls.DataControlRowType.DataRow)
         {
-            bool callbackSafe = Regex.IsMatch(this.hidCallback.Value, @"^[A-Za-z_$][\w$]*$") && Regex.IsMatch(this.hidCallbackArgs.Value, @"^[\w\s,.'""-]*$");
+            bool callbackSafe = IsPlainCallback(this.hidCallback.Value, this.hidCallbackArgs.Value);
 
             string script = string.Empty;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -975,7 +974,7 @@ public partial class CommonPage_ItemSelect : BasePage
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
             string callbackScript = string.Empty;
-            if (Regex.IsMatch(hidCallback.Value, @"^[A-Za-z_$][\w$]*$") && Regex.IsMatch(hidCallbackArgs.Value, @"^[\w\s,.'""-]*$"))
+            if (IsPlainCallback(hidCallback.Value, hidCallbackArgs.Value))
             {
                 callbackScript = "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);";
             }

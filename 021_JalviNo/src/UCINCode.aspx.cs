@@ -1,5 +1,4 @@
 using System;
-using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -87,7 +86,7 @@ public class CommonPage_UCINCode : BasePage
 
             // 回调，传递参数
             string callbackScript = string.Empty;
-            if (Regex.IsMatch(hidCallback.Value, @"^[A-Za-z_$][\w$]*$") && Regex.IsMatch(hidCallbackArgs.Value, @"^[\w\s,.'""-]*$"))
+            if (IsPlainCallback(hidCallback.Value, hidCallbackArgs.Value))
             {
                 callbackScript = "if (typeof Doc.parentModalDialog()." + hidCallback.Value + " === 'function') Doc.parentModalDialog()." + hidCallback.Value + "(" + hidCallbackArgs.Value + ",returnVal);";
             }
