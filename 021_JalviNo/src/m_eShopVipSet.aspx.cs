@@ -205,7 +205,24 @@ public class ProCode_Weixin_eShopVipSet : BasePage
                 if (apiresult.success)
                 {
                     //激活成功
-                    SetValueByPramId("eshop_vip_status", "1");
+                    string oldStatus = GetValueByPramId("eshop_vip_status");
+                    string mainShopId = GetValueByPramId("wx_shopid");
+                    Dictionary<string, string> dictStatus = new Dictionary<string, string>();
+                    if (oldStatus.Equals("1") && !string.IsNullOrEmpty(mainShopId))
+                    {
+                        dictStatus[mainShopId] = "1";
+                    }
+                    else if (!string.IsNullOrEmpty(oldStatus) && !oldStatus.Equals("0") && !oldStatus.Equals("1"))
+                    {
+                        foreach (var part in oldStatus.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                        {
+                            var kv = part.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+                            dictStatus[kv[0]] = kv[1];
+                        }
+                    }
+                    dictStatus[shopId] = "1";
+                    string newStatus = string.Join(";", dictStatus.Select(c => c.Key + ":" + c.Value));
+                    SetValueByPramId("eshop_vip_status", newStatus == mainShopId + ":1" ? "1" : newStatus);
                     lblAppMessage.Text = "激活成功";
                     lblAppMessage.Visible = true;
                 }
