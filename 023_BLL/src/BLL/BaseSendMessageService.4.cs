@@ -44,12 +44,14 @@ namespace BLL
 
                             int giftCount = 0;
                             List<SendVipMessing> listModel = new List<SendVipMessing>();
-                            // sendContent is overwritten in place. Each placeholder is filled from
-                            // the first row that still contains it. Later rows find no
-                            // placeholder, so every member gets the first row's gift details.
+                            string giftTemplate = sendContent;
+                            Dictionary<string, string> giftContents = new Dictionary<string, string>();
+                            // sendContent is refilled from the template for each row. Each member
+                            // keeps the gift details of its own first row.
                             foreach (DataRow item in dataTable.Rows)
                             {
                                 SendVipMessing model = new SendVipMessing();
+                                sendContent = giftTemplate;
                                 model.card_id = item["card_id"].ToString();
                                 model.mobile = item["mobile"].ToString();
                                 model.gift_kind = item["gift_kind"].ToString();
@@ -103,17 +105,18 @@ namespace BLL
                                     model.giftCount = 1;
                                     model.maxflow_id = model.flow_id;
                                     listModel.Add(model);
+                                    giftContents[model.card_id] = sendContent;
                                 }
                             }
                             foreach (var item in listModel)
                             {
-                                item.content = sendContent;
+                                item.content = giftContents[item.card_id];
 
-                                // SetParamtes is applied to the shared template, never to the
+                                // SetParamtes is applied to the member's filled template, never to the
                                 // content from the previous line. Only the result of the last call
                                 // is kept.
-                                item.content = bllDataOfSqlServer.SetParamtes(sendContent, item.mobile, "", item.card_id, 0, "", "");
-                                item.content = bllDataOfSqlServer.SetParamtes(sendContent, item.mobile, "", item.card_id, 0, "", "");
+                                item.content = bllDataOfSqlServer.SetParamtes(giftContents[item.card_id], item.mobile, "", item.card_id, 0, "", "");
+                                item.content = bllDataOfSqlServer.SetParamtes(giftContents[item.card_id], item.mobile, "", item.card_id, 0, "", "");
                                 // #giftcert_num is replaced after the member parameters are filled
                                 // in, so it stays in the text SetParamtes receives.
                                 item.content = item.content.Replace("#giftcert_num", item.giftCount.ToString());
@@ -237,6 +240,10 @@ namespace BLL
                                 maxflowid = dataTable.Rows[dataTable.Rows.Count - 1]["Flow_id"].ToString();
                             }
                             List<MessingModel> listMessing = new List<MessingModel>();
+                            // A message moves the breakpoint only to the highest Flow_id of the
+                            // rows read up to it, never to the batch-wide maxflowid.
+                            Dictionary<MessingModel, string> giftBreakpoints = new Dictionary<MessingModel, string>();
+                            string readflowid = "0";
                             foreach (var vip in listVip)
                             {
                                 //找出上面会员的礼券
@@ -308,6 +315,7 @@ namespace BLL
                                         model.cardId = vip.card_id;
                                         model.vipname = vip.vipname;
                                         listMessing.Add(model);
+                                        giftBreakpoints[model] = readflowid;
 
                                         builder.Clear();
                                         builder.Append(sendGift + ";");
@@ -315,6 +323,10 @@ namespace BLL
                                     else
                                     {
                                         builder.Append(sendGift + ";");
+                                    }
+                                    if (Convert.ToInt32(readflowid) < Convert.ToInt32(row["Flow_id"].ToString()))
+                                    {
+                                        readflowid = row["Flow_id"].ToString();
                                     }
                                     // The last gift of a member flushes whatever is still buffered
                                     // as the final message for that member.
@@ -333,6 +345,7 @@ namespace BLL
                                             model.cardId = vip.card_id;
                                             model.vipname = vip.vipname;
                                             listMessing.Add(model);
+                                            giftBreakpoints[model] = readflowid;
                                         }
                                     }
                                 }
@@ -358,7 +371,7 @@ namespace BLL
                                         //is_check=2 通过短信通知,0默认值为不通知
                                         bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.cardId, item.minflowid, item.maxflowid, "2", item.content);
                                         //更新断点值
-                                        bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", maxflowid, "线下发送礼券", "0");
+                                        bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线下发送礼券", "0");
                                         bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.cardId);
                                     }
                                     else
@@ -388,7 +401,7 @@ namespace BLL
                                         {
                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.cardId, item.minflowid, item.maxflowid, "2", item.content);
                                             //更新断点值
-                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflowid, "线下发送礼券", "0");
+                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线下发送礼券", "0");
                                             bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.cardId);
                                         }
                                         else
