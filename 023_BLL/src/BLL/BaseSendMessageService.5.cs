@@ -54,6 +54,7 @@ namespace BLL
                                 Afterflowid = dtusercard.Rows[dtusercard.Rows.Count - 1]["Flow_id"].ToString();
                             }
                             List<SendVipMessing> modelList = new List<SendVipMessing>();
+                            string templateContent = sendContent;
                             foreach (DataRow dr in dtusercard.Rows)
                             {
 
@@ -71,9 +72,9 @@ namespace BLL
                                 model.giftCount = 1;
                                 #region 整合内容
                                 {
-                                    // sendContent is reassigned here, so once a placeholder is
-                                    // replaced it is gone for every later row. Only the first
-                                    // row's coupon data ends up in the text.
+                                    // sendContent is reset to the template for each row, and the
+                                    // filled text is kept on the row's model.
+                                    sendContent = templateContent;
                                     if (sendContent.Contains("#gift_limit_date"))
                                     {
                                         string limitlimit_date = "";
@@ -118,6 +119,7 @@ namespace BLL
 
                                 }
                                 #endregion
+                                model.content = sendContent;
 
                                 // Rows are merged per card_id. A member who received several
                                 // coupons gets a single message, and giftCount holds the number of
@@ -137,14 +139,12 @@ namespace BLL
 
 
                             }
+                            bool giftSendFailed = false;
                             foreach (var item in modelList)
                             {
-                                // The template was already filled from the row fields in the first
-                                // loop. Because sendContent was overwritten in place there, every
-                                // member in this batch gets the coupon values of the first row
-                                // that contained each placeholder.
-                                item.content = sendContent;
-                                item.content = bllDataOfSqlServer.SetParamtes(sendContent, item.mobile, "", item.card_id, 0, "", "");
+                                // The template was already filled from the member's first row
+                                // in the first loop and is kept in item.content.
+                                item.content = bllDataOfSqlServer.SetParamtes(item.content, item.mobile, "", item.card_id, 0, "", "");
                                 // #giftcert_num is replaced last, after SetParamtes, so the
                                 // per-member coupon count wins over anything SetParamtes might put
                                 // there.
@@ -166,13 +166,15 @@ namespace BLL
                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.card_id, Forflowid, Afterflowid, "2", item.content);
                                             // The checkpoint is advanced per member to that
                                             // member's last Flow_id. If the source rows are
-                                            // unordered, it can move backwards.
-                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
+                                            // unordered, it can move backwards. It is not moved
+                                            // once a send in this batch has failed.
+                                            if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
                                             bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.card_id);
                                         }
                                         else
                                         {
                                             ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + errormess);
+                                            giftSendFailed = true;
                                         }
                                     }
                                 }
@@ -186,7 +188,7 @@ namespace BLL
                                         if (onlymsg != "1")
                                         {
                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "2", item.card_id, Forflowid, Afterflowid, "0", item.content);
-                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
+                                            if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
                                         }
                                         else
                                         {
@@ -195,12 +197,13 @@ namespace BLL
                                                 if (sendMessage.SendMessageByJxt(item.content, item.mobile, out errormess))
                                                 {
                                                     bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.card_id, Forflowid, Afterflowid, "2", item.content);
-                                                    bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
+                                                    if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
                                                     bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.card_id);
                                                 }
                                                 else
                                                 {
                                                     ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + errormess);
+                                                    giftSendFailed = true;
                                                 }
                                             }
                                         }
@@ -220,12 +223,13 @@ namespace BLL
                                                     if (sendMessage.SendMessageByJxt(item.content, item.mobile, out errormess))
                                                     {
                                                         bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.card_id, Forflowid, Afterflowid, "2", item.content);
-                                                        bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
+                                                        if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
                                                         bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.card_id);
                                                     }
                                                     else
                                                     {
                                                         ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + errormess);
+                                                        giftSendFailed = true;
                                                     }
                                                 }
                                             }
@@ -241,12 +245,13 @@ namespace BLL
                                                             // This text branch records status "0", while the
                                                             // text-only branches record "2".
                                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.card_id, Forflowid, Afterflowid, "0", item.content);
-                                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
+                                                            if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
                                                             bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.card_id);
                                                         }
                                                         else
                                                         {
                                                             ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + errormess);
+                                                            giftSendFailed = true;
                                                         }
                                                     }
                                                     else
@@ -255,7 +260,7 @@ namespace BLL
                                                         // The notice is then recorded for the chat channel
                                                         // instead of being dropped.
                                                         bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "2", item.card_id, Forflowid, Afterflowid, "0", item.content);
-                                                        bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
+                                                        if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
                                                     }
                                                 }
                                                 else
@@ -271,7 +276,7 @@ namespace BLL
                                                         {
                                                             //已经绑定微信号，发微信
                                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "2", item.card_id, Forflowid, Afterflowid, "0", item.content);
-                                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
+                                                            if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
                                                         }
                                                         else
                                                         {
@@ -280,12 +285,13 @@ namespace BLL
                                                                 if (sendMessage.SendMessageByJxt(item.content, item.mobile, out errormess))
                                                                 {
                                                                     bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "2", item.card_id, Forflowid, Afterflowid, "0", item.content);
-                                                                    bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
+                                                                    if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
                                                                     bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.card_id);
                                                                 }
                                                                 else
                                                                 {
                                                                     ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + errormess);
+                                                                    giftSendFailed = true;
                                                                 }
                                                             }
 
