@@ -22,14 +22,18 @@ namespace BLL
             bool IsSendSMS_Yes = true;//是否发短信 true：发短信；false：不发短信
             try
             {
+                // Like the other senders below, this method returns without work unless
+                // isOpenFlag is 1.
+                if (!isOpenFlag.Equals(1))
+                {
+                    return;
+                }
                 // The start and end times go to the query as culture-dependent strings from
                 // DateTime.ToString(). The query side has to parse them in the same culture the
                 // service runs under.
                 DataTable dt_mess = bllDataOfSqlServer.GetVipBonusPoints(saveStartSendTiem.ToString(), saveEndSendTiem.ToString(), allsalehh);
                 for (int i = 0; i < dt_mess.Rows.Count; i++)
                 {
-                    // This method has no isOpenFlag guard, so it runs every time it is called. The
-                    // other senders below return without work unless isOpenFlag is 1.
                     System.Data.DataRow rdtr = dt_mess.Rows[i];
                     string mobile = rdtr["mobile"].ToString();
                     string card_no = rdtr["card_no"].ToString();
@@ -82,9 +86,9 @@ namespace BLL
                         }
                         if (sendMessage.SendMessageByJxt(sendcontent, mobile, out retMsg))
                         {
-                            // Convert.ToDecimal throws on an empty acc_num. The outer catch then
-                            // ends the whole batch, not just this row.
-                            bllDataOfSqlServer.InsertVipBonusPoints(card_id, Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "2", sendcontent);//生成【自动】会员积分奖励信息
+                            // An empty acc_num is recorded as 0 here and below, so the row is
+                            // still marked as sent.
+                            bllDataOfSqlServer.InsertVipBonusPoints(card_id, string.IsNullOrEmpty(acc_num) ? 0m : Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "2", sendcontent);//生成【自动】会员积分奖励信息
                             bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_vip_acclist", flow_id, "会员积分奖励", "1");
                             bllDataOfSqlServer.InsertLog((sendcontent + userEnd).ToString(), mobile, "会员积分奖励自动发送", rdtr["vip_name"].ToString(), card_id);//记录发送（短信/微信）日记	
                         }
@@ -100,7 +104,7 @@ namespace BLL
                         // SendType "1" is messaging-app only. The record is written with status
                         // "0" and no SMS call and no send log, and the source is marked done at
                         // once.
-                        bllDataOfSqlServer.InsertVipBonusPoints(card_id, Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "0", sendcontent);//生成【自动】会员积分奖励信息
+                        bllDataOfSqlServer.InsertVipBonusPoints(card_id, string.IsNullOrEmpty(acc_num) ? 0m : Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "0", sendcontent);//生成【自动】会员积分奖励信息
                         bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_vip_acclist", flow_id, "会员积分奖励", "1");
                         continue;
                     }
@@ -114,13 +118,13 @@ namespace BLL
                             //发送(短信+微信),短信为主
                             if (string.IsNullOrEmpty(mobile))
                             {
-                                bllDataOfSqlServer.InsertVipBonusPoints(card_id, Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "0", sendcontent);//生成【自动】会员积分奖励信息
+                                bllDataOfSqlServer.InsertVipBonusPoints(card_id, string.IsNullOrEmpty(acc_num) ? 0m : Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "0", sendcontent);//生成【自动】会员积分奖励信息
                                 bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_vip_acclist", flow_id, "会员积分奖励", "1");
                                 continue;
                             }
                             if (sendMessage.SendMessageByJxt(sendcontent, mobile, out retMsg))
                             {
-                                bllDataOfSqlServer.InsertVipBonusPoints(card_id, Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "0", sendcontent);//生成【自动】会员积分奖励信息
+                                bllDataOfSqlServer.InsertVipBonusPoints(card_id, string.IsNullOrEmpty(acc_num) ? 0m : Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "0", sendcontent);//生成【自动】会员积分奖励信息
                                 bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_vip_acclist", flow_id, "会员积分奖励", "1");
                                 bllDataOfSqlServer.InsertLog((sendcontent + userEnd).ToString(), mobile, "会员积分奖励自动发送", rdtr["vip_name"].ToString(), card_id);//记录发送（短信/微信）日记	
                             }
@@ -137,7 +141,7 @@ namespace BLL
                                 // only members without one fall back to SMS.
                                 if (bllDataOfSqlServer.IsOpenID(card_id))//判断会员是否有OpenID（没有认证或绑定）
                                 {
-                                    bllDataOfSqlServer.InsertVipBonusPoints(card_id, Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "0", sendcontent);//生成【自动】会员积分奖励信息
+                                    bllDataOfSqlServer.InsertVipBonusPoints(card_id, string.IsNullOrEmpty(acc_num) ? 0m : Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "0", sendcontent);//生成【自动】会员积分奖励信息
                                     bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_vip_acclist", flow_id, "会员积分奖励", "1");
                                 }
                                 else
@@ -148,7 +152,7 @@ namespace BLL
                                     }
                                     if (sendMessage.SendMessageByJxt(sendcontent, mobile, out retMsg))
                                     {
-                                        bllDataOfSqlServer.InsertVipBonusPoints(card_id, Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "2", sendcontent);//生成【自动】会员积分奖励信息
+                                        bllDataOfSqlServer.InsertVipBonusPoints(card_id, string.IsNullOrEmpty(acc_num) ? 0m : Convert.ToDecimal(acc_num), branch_no, ope_date, flow_id, "2", sendcontent);//生成【自动】会员积分奖励信息
                                         bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_vip_acclist", flow_id, "会员积分奖励", "1");
                                         bllDataOfSqlServer.InsertLog((sendcontent + userEnd).ToString(), mobile, "会员积分奖励自动发送", rdtr["vip_name"].ToString(), card_id);//记录发送（短信/微信）日记	
                                     }
