@@ -335,7 +335,7 @@ namespace BLL
                     string tempDateStr2 = caretimeend;
 
                     // A time-only string such as "08:00" parses to that time today. Strings that
-                    // cannot be parsed throw into the outer catch, which swallows them silently.
+                    // cannot be parsed throw into the outer catch, which logs them and sets isStart.
                     DateTime dtime1 = Convert.ToDateTime(tempDateStr1);
                     DateTime dtime2 = Convert.ToDateTime(tempDateStr2);
                     DateTime nowTime = DateTime.Now;
@@ -496,10 +496,10 @@ namespace BLL
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
-
+                ErrorLog.WriteErrorLog("发送【会员升级】短信给运营商时报错：" + ex.ToString());
+                isStart = true;
             }
         }
 
@@ -533,9 +533,12 @@ namespace BLL
                 string item_name = dtVipUpgradeResultList.Rows[j]["item_name"].ToString().Trim();
                 string item_instructions = dtVipUpgradeResultList.Rows[j]["item_instructions"].ToString().Trim();
 
-                // The result is not checked for empty here. A row that fills to empty still goes
-                // through the send modes below.
+                // A row that fills to empty is skipped and not sent or recorded.
                 string saveMessageObject = bllDataOfSqlServer.SetParamtes(Sendcontent, vipMobile, markingFlowID, vipCardID, 0, "", "");
+                if (string.IsNullOrEmpty(saveMessageObject))
+                {
+                    continue;
+                }
                 // The #item_name and #item_instructions placeholders are filled after SetParamtes,
                 // so that call does not see them.
                 saveMessageObject = saveMessageObject.Replace("#item_name", item_name);
@@ -626,7 +629,7 @@ namespace BLL
         #region 营销赠送金额，积分 
         
         /// <summary>
-        /// There is no enable flag or isStart here. The outer catch swallows every error that
+        /// There is no enable flag or isStart here. The outer catch logs every error that
         /// escapes the per-row try.
         /// </summary>
         public void vip_MarkingGivemoney(string saveStartSendTiem, string saveEndSendTiem, string sendContent, int allsalehh, string userEnd)
@@ -647,7 +650,8 @@ namespace BLL
                     string vipMobile = dtMarkingSendData.Rows[j]["mobile"].ToString();
                     string vipCardID = dtMarkingSendData.Rows[j]["card_id"].ToString();
                     // decimal.Parse runs outside the per-row try, so an empty or non-numeric value
-                    // ends the whole batch through the silent outer catch.
+                    // would end the whole batch through the outer catch. The query reads a
+                    // missing amount as 0, so both values parse.
                     decimal saleMoney = decimal.Parse(dtMarkingSendData.Rows[j]["consum_amt"].ToString());
                     // acc_num is parsed the same way and carries the same risk of ending the
                     // batch.
@@ -834,8 +838,9 @@ namespace BLL
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ErrorLog.WriteErrorLog("发送【营销送积分/储值】短信给运营商时报错：" + ex.ToString());
             }
         }
         #endregion
