@@ -542,8 +542,8 @@ namespace BLL
                                         else
                                         {
                                             // Without SMS credentials in this mode, the row is
-                                            // marked "1" and logged without a carrier call.
-                                            bllDataOfSqlServer.UppdateVip_messStatus(FlowId, "1", Messing);
+                                            // marked "2" for WeChat delivery and logged.
+                                            bllDataOfSqlServer.UppdateVip_messStatus(FlowId, "2", Messing);
                                             bllDataOfSqlServer.InsertLog((Messing + sendmodel.Messname).ToString(), Mobile, "会员消费满自动发送", dtVip.Rows[iVip]["vip_name"].ToString(), dtVip.Rows[iVip]["card_id"].ToString());
                                         }
                                         break;
