@@ -444,7 +444,7 @@ namespace BLL
                                         if (bllDataOfSqlServer.IsOpenID(cardid))
                                         {
                                             bllDataOfSqlServer.Eshop5InsertNewjiciGrantWX(dt.Rows[i]["card_id"].ToString(), dt.Rows[i]["flow_no"].ToString(),
-                                            Convert.ToDateTime(dt.Rows[i]["oper_date"]), newcontent, "计次消费", "");
+                                            Convert.ToDateTime(dt.Rows[i]["oper_date"]), newcontent, branchno, "计次消费");
                                             bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_vip_stored_saleflow", flowid, "会员计次消费X次以上", "0");
                                         }
                                     }
