@@ -108,9 +108,9 @@ namespace BLL
             strSql.Append(" convert(decimal(16,2),sum( b.avg_profit_amt)) as avg_profit_amt ");
             strSql.Append(" from t_da_jxc_daysum b ");
             strSql.Append(" where ");
-            // Style 20 yields yyyy-mm-dd, so the string compare keeps every day up to and
-            // including today. Branch '0000' and rows with no movement are left out.
-            strSql.Append(" CONVERT(varchar(10),b.oper_date,20) <= CONVERT(varchar(10),getdate(),20)  and (b.pos_qty <> 0 or b.pos_ret_qty <> 0 or b.pos_send_qty <> 0 or b.so_qty<> 0 or b.so_amt<> 0) and b.branch_no <>'0000'  ");
+            // Style 20 yields yyyy-mm-dd, so the string compare keeps only
+            // today. Branch '0000' and rows with no movement are left out.
+            strSql.Append(" CONVERT(varchar(10),b.oper_date,20) = CONVERT(varchar(10),getdate(),20)  and (b.pos_qty <> 0 or b.pos_ret_qty <> 0 or b.pos_send_qty <> 0 or b.so_qty<> 0 or b.so_amt<> 0) and b.branch_no <>'0000'  ");
             return strSql.ToString();
         }
         /// <summary>
