@@ -891,7 +891,7 @@ namespace BLL
                     {
                         // DISTINCT with a subquery for the name gives one row per project and
                         // time. Only the first row is used.
-                        strSql = "SELECT DISTINCT (SELECT TOP 1 plus_name FROM t_rm_vip_plus WHERE plus_no=d.plus_no) AS plus_name,d.oper_date FROM t_rm_vip_plusflow d WHERE d.flow_id=" + SafeSqlNumber(flow_id);
+                        strSql = "SELECT DISTINCT (SELECT TOP 1 plus_name FROM t_rm_vip_plus WHERE plus_no=d.plus_no) AS plus_name,d.oper_date FROM t_rm_vip_plusflow d WHERE d.flow_id=" + (string.IsNullOrEmpty(flow_id) ? "0" : SafeSqlNumber(flow_id));
                         dtTemp = DBHelper.GetData(strSql, "dt").Tables[0];
                         if (dtTemp.Rows.Count > 0)
                         {
