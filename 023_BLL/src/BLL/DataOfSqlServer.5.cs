@@ -557,14 +557,14 @@ namespace BLL
         {
             StringBuilder strSql = new StringBuilder();
 
-            // Savelist rows are inner joined and acclist rows are left joined, both on card_id
+            // Savelist rows and acclist rows are both left joined, on card_id
             // only. A member with 2 pending savelist rows and 3 pending acclist rows gives 6 rows,
             // and DISTINCT keeps all of them because the flow ids differ. A member with only
-            // acclist rows is not returned. Both sides take oper_type '8', com_flag '0' and rows
+            // acclist rows is returned with NULL savelist columns. Both sides take oper_type '8', com_flag '0' and rows
             // within allsalehh hours. Eshop5UpdateStatus2 and Eshop5UpdateStatus3 set com_flag
             // '1', which takes rows out. Missing amounts read as 0.
             strSql.Append("select distinct select_flag = '0',A.card_id,A.card_no,vip_name,vip_tel,mobile,b.flow_id as sav_flow_id, isnull(b.consum_amt,0) consum_amt,c.flow_id as acc_flow_id,isnull(c.acc_num,0) acc_num ");
-            strSql.Append(" FROM t_rm_vip_info as A with(nolock) inner join   (select card_id,flow_no,flow_id,consum_amt from  t_rm_vip_savelist   with(nolock) where card_id is not null and oper_type = '8' and com_flag = '0'   and datediff( hh, ope_date, GETDATE())<=@allsalehh ");
+            strSql.Append(" FROM t_rm_vip_info as A with(nolock) left join   (select card_id,flow_no,flow_id,consum_amt from  t_rm_vip_savelist   with(nolock) where card_id is not null and oper_type = '8' and com_flag = '0'   and datediff( hh, ope_date, GETDATE())<=@allsalehh ");
             // An empty checkpoint leaves the filter out, so the whole hour window is read.
             if (!string.IsNullOrEmpty(sav_flow_id))
             {
