@@ -824,9 +824,10 @@ namespace BLL.ProductBLL
                                     }
                                     else
                                     {
-                                        // On a successful retry, only the breakpoint entry is
-                                        // written. No upgrade record and no send log are stored on
-                                        // this path, unlike the SendType "2" branch.
+                                        // On a successful retry, the upgrade record and the
+                                        // breakpoint entry are written. No send log is stored on
+                                        // this path, as in the SendType "2" branch.
+                                        DataBll.InsertNewVipUpgrade(dtVip.Rows[i]["card_id"].ToString(), dtVip.Rows[i]["branch_no"].ToString(), oper_date, GlobalVar.Send_flag_wx, SendMessage);
                                         DataBll.Putmess_t_sys_breakpoint("t_rm_vipupgrade_record", smgflow_id, "会员升级", "0");//插入记录到通知部门
                                     }
                                 }
@@ -1092,12 +1093,15 @@ namespace BLL.ProductBLL
                         try
                         {
                             WebRequest request = WebRequest.Create(WebRequestUrl);
-                            WebResponse response = request.GetResponse();
-                            Stream dataStream = response.GetResponseStream();
-                            StreamReader reader = new StreamReader(dataStream);
-                            // The reply is split on '/', and only the first field decides the
-                            // outcome.
-                            string[] statusStr = reader.ReadToEnd().Split('/');
+                            string[] statusStr;
+                            using (WebResponse response = request.GetResponse())
+                            using (Stream dataStream = response.GetResponseStream())
+                            using (StreamReader reader = new StreamReader(dataStream))
+                            {
+                                // The reply is split on '/', and only the first field decides the
+                                // outcome.
+                                statusStr = reader.ReadToEnd().Split('/');
+                            }
                             int retStatusInt = 0;
                             bool tryStatusSucess = false;
                             // For the gateway that answers with text, a reply starting "OK:" is
