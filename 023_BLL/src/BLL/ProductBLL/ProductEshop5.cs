@@ -1452,11 +1452,14 @@ namespace BLL.ProductBLL
                         {
                             //发送
                             WebRequest wReq = WebRequest.Create(SMS_url);
-                            WebResponse wResp = wReq.GetResponse();
-                            Stream rs = wResp.GetResponseStream();
-                            StreamReader sr = new StreamReader(rs);
-                            // The reply is split on '/' and only its first part is checked.
-                            string[] arrayStr = sr.ReadToEnd().Split('/');
+                            string[] arrayStr;
+                            using (WebResponse wResp = wReq.GetResponse())
+                            using (Stream rs = wResp.GetResponseStream())
+                            using (StreamReader sr = new StreamReader(rs))
+                            {
+                                // The reply is split on '/' and only its first part is checked.
+                                arrayStr = sr.ReadToEnd().Split('/');
+                            }
                             int returnValue = 0;
                             bool bo = false;
                             if (MessageAgentModel.messageSend.Equals("三三得玖"))
