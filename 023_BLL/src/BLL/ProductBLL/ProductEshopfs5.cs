@@ -941,11 +941,14 @@ namespace BLL.ProductBLL
                             try
                             {
                                 WebRequest wReq = WebRequest.Create(msgURL);
-                                WebResponse wResp = wReq.GetResponse();
-                                Stream s = wResp.GetResponseStream();
-                                StreamReader sr = new StreamReader(s);
-                                // The reply is split on '/' and only the first part is read.
-                                string[] resultInfo = sr.ReadToEnd().Split('/');
+                                string[] resultInfo;
+                                using (WebResponse wResp = wReq.GetResponse())
+                                using (Stream s = wResp.GetResponseStream())
+                                using (StreamReader sr = new StreamReader(s))
+                                {
+                                    // The reply is split on '/' and only the first part is read.
+                                    resultInfo = sr.ReadToEnd().Split('/');
+                                }
                                 int resultNum = 0;
                                 bool IsResult;
                                 // IsResult here means "reply not understood". For the provider
