@@ -109,13 +109,22 @@ namespace BLL.ProductBLL
                                 mybytes4 = Encoding.GetEncoding("gb2312").GetBytes(sb4.ToString());
                             else mybytes4 = Encoding.GetEncoding("GBK").GetBytes(sb4.ToString());
                             string url = "";
-                            // Only this gateway name gets a URL in this handler. For it, every
-                            // parameter is also placed in the query string, as well as in the
-                            // posted body.
+                            // Three gateway names get a URL in this handler: the first a fixed
+                            // host, the other two linkRef, the gateway address of the settings.
+                            // For the first two, every parameter is also placed in the query
+                            // string, as well as in the posted body.
                             if (this.MessageAgentModel.messageSend.Equals("吉信通"))
                             {
                                 //吉信通接口
                                 url = "http://service.winic.org:8009/sys_port/gateway/?id=" + System.Web.HttpUtility.UrlEncode(this.MessageAgentModel.userId, Encoding.GetEncoding("gb2312")) + "&pwd=" + System.Web.HttpUtility.UrlEncode(g_20_UserPwd, System.Text.Encoding.GetEncoding("gb2312")) + "&to=" + System.Web.HttpUtility.UrlEncode(mobile, System.Text.Encoding.GetEncoding("gb2312")) + "&content=" + System.Web.HttpUtility.UrlEncode(messcontent + this.MessageAgentModel.userEnd, System.Text.Encoding.GetEncoding("gb2312")) + "&time=";
+                            }
+                            else if (this.MessageAgentModel.messageSend.Equals("三三得玖"))
+                            {
+                                url = this.MessageAgentModel.linkRef + "username=" + this.MessageAgentModel.linkID + ":" + this.MessageAgentModel.userId + "&password=" + this.MessageAgentModel.userPwd + "&from=001&to=" + mobile + "&content=" + System.Web.HttpUtility.UrlEncode(messcontent + this.MessageAgentModel.userEnd, System.Text.Encoding.GetEncoding("gb2312")) + "&presendTime=";
+                            }
+                            else if (this.MessageAgentModel.messageSend.Equals("快易通"))
+                            {
+                                url = this.MessageAgentModel.linkRef;
                             }
                             else url = "";
 
@@ -125,9 +134,9 @@ namespace BLL.ProductBLL
                                 // An empty url makes WebRequest.Create throw. The catch below then
                                 // takes it, so no marker or log is written for that row.
                                 System.Net.HttpWebRequest myReq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
-                                // The 5-second timeout covers getting the request stream. The
-                                // response is never read here, so the gateway's reply is not
-                                // checked.
+                                // The 5-second timeout covers getting the request stream and the
+                                // response. The response is closed unread, so the gateway's reply
+                                // is not checked.
                                 myReq.Timeout = 5000;
                                 myReq.Method = "POST";
                                 myReq.ContentType = "application/x-www-form-urlencoded";
@@ -135,6 +144,7 @@ namespace BLL.ProductBLL
                                 System.IO.Stream stream = myReq.GetRequestStream();
                                 stream.Write(mybytes4, 0, mybytes4.Length);
                                 stream.Close();
+                                myReq.GetResponse().Close();
                                 // The dedupe marker and the log are written only after the body
                                 // was fully written. If the post fails, the row stays unmarked and
                                 // is retried on the next tick.
@@ -225,7 +235,8 @@ namespace BLL.ProductBLL
                         else if (this.MessageAgentModel.messageSend.Equals("三三得玖"))
                         {
                             // For this gateway the URL is linkRef followed by the same fields as
-                            // the body. Its sibling handlers use a fixed host instead of linkRef.
+                            // the body, as in the low-balance handler. The later handlers use a
+                            // fixed host instead of linkRef.
                             url = this.MessageAgentModel.linkRef + "username=" + this.MessageAgentModel.linkID + ":" + this.MessageAgentModel.userId + "&password=" + this.MessageAgentModel.userPwd + "&from=001&to=" + mobile + "&content=" + System.Web.HttpUtility.UrlEncode(messcontent + this.MessageAgentModel.userEnd, System.Text.Encoding.GetEncoding("gb2312")) + "&presendTime=";
                         }
                         else if (this.MessageAgentModel.messageSend.Equals("快易通"))
@@ -250,6 +261,7 @@ namespace BLL.ProductBLL
                             System.IO.Stream stream = myReq.GetRequestStream();
                             stream.Write(mybytes4, 0, mybytes4.Length);
                             stream.Close();
+                            myReq.GetResponse().Close();
                             // Eshop5UpdateStatus2 runs before UpdateStatus1, and both run only
                             // after the post succeeded. A failure leaves both flags unset, so the
                             // sale is offered again.
@@ -578,6 +590,7 @@ namespace BLL.ProductBLL
                             System.IO.Stream stream = myReq.GetRequestStream();
                             stream.Write(mybytes4, 0, mybytes4.Length);
                             stream.Close();
+                            myReq.GetResponse().Close();
                             // InsertCardIdScore with "5" marks a card-payment notice, and
                             // UpdateStatus2 flags the payment flow. Both are written only after
                             // the post.
@@ -925,12 +938,14 @@ namespace BLL.ProductBLL
                 {
                     //定义从URL读取网页源代码的方法
                     System.Net.WebRequest myReq = System.Net.WebRequest.Create(url);
-                    // Unlike the automatic notices, this waits for and reads the reply, with the
-                    // default WebRequest timeout.
+                    // Unlike the automatic notices, this reads the reply, with the default
+                    // WebRequest timeout.
                     System.Net.WebResponse wResp = myReq.GetResponse();
                     System.IO.Stream Stream = wResp.GetResponseStream();
                     System.IO.StreamReader sr = new System.IO.StreamReader(Stream);
                     string sbody = sr.ReadToEnd();
+                    sr.Close();
+                    wResp.Close();
                     // Only the text before the first '/' of the reply is examined. For example, a
                     // reply of "0/..." gives r[0] = "0".
                     string[] r = sbody.Split('/');
