@@ -8,6 +8,7 @@ using System.Configuration.Install;
 using System.IO;
 using System.Reflection;
 using System.Resources;
+using System.Runtime.CompilerServices;
 using System.ServiceProcess;
 using JalviNo.Framework.DBHelper;
 using System.Xml.Serialization;
@@ -34,12 +35,20 @@ namespace WxMessageSend
         /// </summary>
         static void Main(string[] args)
         {
+            //程序启动后运行的代码
+            ResolveResource();
+            Run(args);
+        }
+
+        // Kept apart from Main so that the libraries it uses are loaded only after the resolve
+        // handler is registered.
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void Run(string[] args)
+        {
             // Any exception, including a malformed startup argument, is only written to log.txt,
             // and Main then returns without running the service.
             try
             {
-                //程序启动后运行的代码
-                ResolveResource();
 
                 ServiceBase[] ServicesToRun;
                 // This is created only after ResolveResource, so assemblies that Service1
