@@ -156,6 +156,7 @@ CREATE TABLE t_rm_tend_luggage_info (
 );
 
 CREATE TABLE t_rm_gift_certificate (
+    Flow_id      int IDENTITY(1,1) NOT NULL,
     giftcert_no  varchar(40)   NOT NULL PRIMARY KEY,
     cert_code    varchar(20)   NULL,
     gift_type    varchar(10)   NULL,
@@ -169,13 +170,16 @@ CREATE TABLE t_rm_gift_certificate (
     begin_date   datetime      NULL,
     end_date     datetime      NULL,
     send_branch  varchar(20)   NULL,
-    send_flowno  varchar(40)   NULL
+    send_flowno  varchar(40)   NULL,
+    flow_no      varchar(40)   NULL
 );
 
 CREATE TABLE t_rm_giftcert_baseinfo (
     cert_code  varchar(20)  NOT NULL PRIMARY KEY,
     cert_type  varchar(20)  NULL,
-    memo       varchar(100) NULL
+    memo       varchar(100) NULL,
+    week       varchar(7)   NULL,
+    consume_amt decimal(16,4) NULL
 );
 
 CREATE TABLE t_rm_vip_storedinfo (
