@@ -108,6 +108,7 @@ namespace BLL
                                     giftContents[model.card_id] = sendContent;
                                 }
                             }
+                            bool giftSendFailed = false;
                             foreach (var item in listModel)
                             {
                                 item.content = giftContents[item.card_id];
@@ -134,8 +135,9 @@ namespace BLL
                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.card_id, minflowid, maxflowid, "2", item.content);
                                             // The breakpoint advances to this member's highest
                                             // Flow_id, but only after a successful send. A failed
-                                            // member leaves it where the previous member set it.
-                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线下发送礼券", "0");
+                                            // member leaves it where the previous member set it,
+                                            // and later members no longer move it.
+                                            if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线下发送礼券", "0");
                                             bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", "", item.card_id);
                                         }
                                         else
@@ -144,6 +146,7 @@ namespace BLL
                                             // isStart is set on a send failure, and the loop keeps
                                             // going with the other members.
                                             isStart = true;
+                                            giftSendFailed = true;
                                         }
                                     }
                                 }
@@ -160,20 +163,21 @@ namespace BLL
                                         if (bllDataOfSqlServer.IsOpenID(item.card_id))
                                         {
                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "2", item.card_id, minflowid, maxflowid, "0", item.content);
-                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线下发送礼券", "0");
+                                            if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线下发送礼券", "0");
                                         }
                                         else if (!string.IsNullOrEmpty(item.mobile))
                                         {
                                             if (sendMessage.SendMessageByJxt(item.content, item.mobile, out exceptionInfo))
                                             {
                                                 bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.card_id, minflowid, maxflowid, "2", item.content);
-                                                bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线下发送礼券", "0");
+                                                if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线下发送礼券", "0");
                                                 bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", "", item.card_id);
                                             }
                                             else
                                             {
                                                 ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + exceptionInfo);
                                                 isStart = true;
+                                                giftSendFailed = true;
                                             }
                                         }
                                     }
@@ -184,22 +188,24 @@ namespace BLL
                                             if (sendMessage.SendMessageByJxt(item.content, item.mobile, out exceptionInfo))
                                             {
                                                 bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.card_id, minflowid, maxflowid, "0", item.content);
-                                                bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线下发送礼券", "0");
+                                                if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线下发送礼券", "0");
                                                 bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", "", item.card_id);
                                             }
                                             else
                                             {
                                                 ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + exceptionInfo);
                                                 isStart = true;
+                                                giftSendFailed = true;
                                             }
                                         }
                                         else
                                         {
                                             // With no mobile and OnlySendWx off, the grant is
-                                            // still recorded and the breakpoint moved, so these
-                                            // rows are not picked up again.
+                                            // still recorded and, unless a send failed before, the
+                                            // breakpoint moved, so these rows are not picked up
+                                            // again.
                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.card_id, minflowid, maxflowid, "0", item.content);
-                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线下发送礼券", "0");
+                                            if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线下发送礼券", "0");
                                         }
                                     }
                                 }
@@ -354,6 +360,7 @@ namespace BLL
                             // number: "100" sorts before "99". Entries with equal maxflowid keep
                             // their order.
                             listMessing = listMessing.OrderBy(p => p.maxflowid).ToList();
+                            bool giftSendFailed = false;
                             foreach (var item in listMessing)
                             {
                                 string exceptionInfo = string.Empty;
@@ -371,12 +378,13 @@ namespace BLL
                                         //is_check=2 通过短信通知,0默认值为不通知
                                         bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.cardId, item.minflowid, item.maxflowid, "2", item.content);
                                         //更新断点值
-                                        bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线下发送礼券", "0");
+                                        if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线下发送礼券", "0");
                                         bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.cardId);
                                     }
                                     else
                                     {
                                         ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + exceptionInfo);
+                                        giftSendFailed = true;
                                     }
                                 }
                                 else if (GlobalVar.SendType == "1")
@@ -401,12 +409,13 @@ namespace BLL
                                         {
                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.cardId, item.minflowid, item.maxflowid, "2", item.content);
                                             //更新断点值
-                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线下发送礼券", "0");
+                                            if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线下发送礼券", "0");
                                             bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.cardId);
                                         }
                                         else
                                         {
                                             ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + exceptionInfo);
+                                            giftSendFailed = true;
                                         }
                                     }
                                 }
