@@ -333,6 +333,10 @@ namespace BLL
                                 Afterflowid = dtusercard.Rows[dtusercard.Rows.Count - 1]["Flow_id"].ToString();
                             }
                             List<MessingModel> modellist = new List<MessingModel>();
+                            // A message moves the checkpoint only to the highest Flow_id of the
+                            // rows read up to it, never to the batch-wide Afterflowid.
+                            Dictionary<MessingModel, string> giftBreakpoints = new Dictionary<MessingModel, string>();
+                            string readflowid = "0";
                             foreach (var item in modelList)
                             {
 
@@ -413,12 +417,17 @@ namespace BLL
                                         mmodel.cardId = item.card_id;
                                         mmodel.vipname = item.vipname;
                                         modellist.Add(mmodel);
+                                        giftBreakpoints[mmodel] = readflowid;
                                         // The cleared buffer is then filled with the row that did
                                         // not fit, so that row is not lost.
                                         sbtemp.Clear();
                                         sbtemp.Append(msgContent1 + ";");
                                     }
                                     else { sbtemp.Append(msgContent1 + ";"); }
+                                    if (Convert.ToInt32(readflowid) < Convert.ToInt32(dr["Flow_id"].ToString()))
+                                    {
+                                        readflowid = dr["Flow_id"].ToString();
+                                    }
                                     // After the last row of a member, the rest is saved as a final
                                     // message. Its length is at most 400 unless a single row is
                                     // itself longer than 400, in which case that last chunk is
@@ -434,10 +443,12 @@ namespace BLL
                                         mmodel.cardId = item.card_id;
                                         mmodel.vipname = item.vipname;
                                         modellist.Add(mmodel);
+                                        giftBreakpoints[mmodel] = readflowid;
                                     }
 
                                 }
                             }
+                            bool giftSendFailed = false;
                             foreach (var item in modellist)
                             {
                                 //发送通知短信
@@ -450,15 +461,16 @@ namespace BLL
                                     if (sendMessage.SendMessageByJxt(item.content, item.mobile, out errormess))
                                     {
                                         bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.cardId, Forflowid, Afterflowid, "2", item.content);
-                                        // The checkpoint is written with the shared Afterflowid,
-                                        // which is the maximum over all rows processed so far, not
-                                        // just this member's rows.
-                                        bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", Afterflowid, "线下发送礼券", "1");
+                                        // The checkpoint is written with the highest Flow_id read
+                                        // up to this message, and not once a send in this batch
+                                        // has failed.
+                                        if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线下发送礼券", "1");
                                         bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.cardId);
                                     }
                                     else
                                     {
                                         ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + errormess);
+                                        giftSendFailed = true;
                                     }
                                 }
                                 else
@@ -481,12 +493,13 @@ namespace BLL
                                             if (sendMessage.SendMessageByJxt(item.content, item.mobile, out errormess))
                                             {
                                                 bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.cardId, Forflowid, Afterflowid, "2", item.content);
-                                                bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", Afterflowid, "线上发送礼券", "1");
+                                                if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线上发送礼券", "1");
                                                 bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.cardId);
                                             }
                                             else
                                             {
                                                 ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + errormess);
+                                                giftSendFailed = true;
                                             }
                                         }
                                     }
@@ -499,12 +512,13 @@ namespace BLL
                                                 if (sendMessage.SendMessageByJxt(item.content, item.mobile, out errormess))
                                                 {
                                                     bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.cardId, Forflowid, Afterflowid, "2", item.content);
-                                                    bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", Afterflowid, "线上发送礼券", "1");
+                                                    if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线上发送礼券", "1");
                                                     bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.cardId);
                                                 }
                                                 else
                                                 {
                                                     ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + errormess);
+                                                    giftSendFailed = true;
                                                 }
                                             }
                                             else
@@ -517,12 +531,13 @@ namespace BLL
                                                         if (sendMessage.SendMessageByJxt(item.content, item.mobile, out errormess))
                                                         {
                                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.cardId, Forflowid, Afterflowid, "0", item.content);
-                                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", Afterflowid, "线上发送礼券", "1");
+                                                            if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线上发送礼券", "1");
                                                             bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.cardId);
                                                         }
                                                         else
                                                         {
                                                             ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + errormess);
+                                                            giftSendFailed = true;
                                                         }
                                                     }
                                                     else
@@ -531,7 +546,7 @@ namespace BLL
                                                         // Afterflowid, while the text-message branches pass
                                                         // Forflowid as the first one.
                                                         bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "2", item.cardId, Afterflowid, Afterflowid, "0", item.content);
-                                                        bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", Afterflowid, "赠送礼券后自动发送", "1");
+                                                        if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "赠送礼券后自动发送", "1");
                                                     }
                                                 }
                                                 else
@@ -542,7 +557,7 @@ namespace BLL
                                                         {
                                                             //已经绑定微信号，发微信
                                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "2", item.cardId, Afterflowid, Afterflowid, "0", item.content);
-                                                            bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", Afterflowid, "赠送礼券后自动发送", "1");
+                                                            if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "赠送礼券后自动发送", "1");
                                                         }
                                                         else
                                                         {
@@ -551,12 +566,13 @@ namespace BLL
                                                                 if (sendMessage.SendMessageByJxt(item.content, item.mobile, out errormess))
                                                                 {
                                                                     bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.cardId, Forflowid, Afterflowid, "2", item.content);
-                                                                    bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", Afterflowid, "线上发送礼券", "1");
+                                                                    if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线上发送礼券", "1");
                                                                     bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.cardId);
                                                                 }
                                                                 else
                                                                 {
                                                                     ErrorLog.WriteErrorLog("发送【礼券发送提醒】短信给运营商时报错：" + errormess);
+                                                                    giftSendFailed = true;
                                                                 }
                                                             }
                                                         }
