@@ -217,6 +217,78 @@ namespace BLL.Tests
             Assert.Equal("0", queued.Rows[0]["send_flag_wx"]);
         }
 
+        /// <summary>
+        /// A new round of the gift notice (offline feed: members with a mobile and no openid): no gift or breakpoint
+        /// left by other tests, the certificate kind LQ, and the job's window of onlineorlinunder hours at 1.
+        /// </summary>
+        private void GiftRound(string template)
+        {
+            db.Exec("delete from t_rm_gift_certificate");
+            db.Exec("delete from mess_t_sys_breakpoint where breakpoint_id='t_rm_gift_certificate'");
+            db.Exec("delete from t_rm_giftcert_baseinfo where cert_code='LQ'");
+            db.Exec("insert into t_rm_giftcert_baseinfo (cert_code, cert_type, memo, week, consume_amt) values ('LQ', '0', '', '1111111', 0)");
+            db.Setting("gift_grant", "1/" + template);
+            db.Setting("onlineorlinunder", "1");
+        }
+
+        private void Gift(string cardId, string certNo)
+        {
+            db.Exec("insert into t_rm_gift_certificate (giftcert_no, cert_code, gift_money, card_id, status, oper_date) values (@p0, 'LQ', 10, @p1, '1', getdate())", certNo, cardId);
+        }
+
+        [Fact]
+        public void GiftCount_SendsEachMemberTheirOwnCertificate()
+        {
+            GiftRound("#cust，您有#giftcert_num张新礼券#giftcert_no");
+            db.Member("GN01", "甲一", "13800000201");
+            db.Member("GN02", "乙二", "13800000202");
+            Gift("GN01", "LQ0001");
+            Gift("GN02", "LQ0002");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+
+            shop.vip_CouponSend(null, null);
+
+            Assert.Equal("甲一，您有1张新礼券LQ0001[门店]", db.Sms.TextTo("13800000201"));
+            Assert.Equal("乙二，您有1张新礼券LQ0002[门店]", db.Sms.TextTo("13800000202"));
+        }
+
+        [Fact]
+        public void GiftList_SmsRefusedAfterAnotherMembersIsSentOnTheNextRound()
+        {
+            GiftRound("#cust，您获得礼券#giftcert_no");
+            db.Member("GL01", "丙三", "13800000211");
+            db.Member("GL02", "丁四", "13800000212");
+            Gift("GL01", "LQ0011");
+            Gift("GL02", "LQ0012");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+            db.Sms.Refused.Add("13800000212");
+            shop.vip_CouponSend(null, null);
+            db.Sms.Refused.Remove("13800000212");
+
+            shop.vip_CouponSend(null, null);
+
+            Assert.Equal("丁四，您获得礼券LQ0012;[门店]", db.Sms.TextTo("13800000212"));
+            Assert.Single(db.Sms.Sent.FindAll(s => s.Key == "13800000211"));
+        }
+
+        [Fact]
+        public void GiftCount_SmsRefusedBeforeAnotherMembersIsSentOnTheNextRound()
+        {
+            GiftRound("#cust，您有#giftcert_num张新礼券");
+            db.Member("GR01", "戊五", "13800000221");
+            db.Member("GR02", "己六", "13800000222");
+            Gift("GR01", "LQ0021");
+            Gift("GR02", "LQ0022");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+            db.Sms.Refused.Add("13800000221");
+            shop.vip_CouponSend(null, null);
+            db.Sms.Refused.Remove("13800000221");
+
+            shop.vip_CouponSend(null, null);
+
+            Assert.Equal("戊五，您有1张新礼券[门店]", db.Sms.TextTo("13800000221"));
+        }
+
         [Fact]
         public void StoredValueExpiring_MarksWaitingNoticeForWeChat()
         {
