@@ -216,7 +216,7 @@ namespace BLL
                         Messing = Messing.Replace("#use_day", prepareData.Rows[i]["use_day"].ToString());
                     }
                     // A per-row try keeps one failing member from stopping the rest. The outer
-                    // catch swallows errors silently.
+                    // catch logs errors that end the run.
                     try
                     {
                         string err = string.Empty;
@@ -284,6 +284,7 @@ namespace BLL
             }
             catch(Exception e)
             {
+                ErrorLog.WriteErrorLog("发送【会员购买的商品根据推算使用天数，提前N天自动发送短信提醒】短信报错：" + e.ToString());
             }
         }
 
@@ -388,6 +389,7 @@ namespace BLL
             }
             catch(Exception e)
             {
+                ErrorLog.WriteErrorLog("发送【PLUS会员生日前X天】短信报错：" + e.ToString());
             }
         }
 
@@ -747,6 +749,7 @@ namespace BLL
             }
             catch (Exception e)
             {
+                ErrorLog.WriteErrorLog("发送【会员积分有效期还有N天到期，自动发送短信提醒】短信报错：" + e.ToString());
             }
         }
     }
