@@ -206,6 +206,8 @@ namespace BLL
                     if (Mobile.Trim() == "")
                         continue;
                     Messing = bllDataOfSqlServer.SetParamtes(sendContent, Mobile, "", VipNo, 0, "", "");
+                    if (string.IsNullOrEmpty(Messing))
+                        continue;
                     if (Messing.Contains("#use_item"))
                     {
                         // #use_item is rendered as "name(code)", for example "Milk(1001)".
@@ -317,6 +319,8 @@ namespace BLL
                     if (Mobile.Trim() == "")
                         continue;
                     Messing = bllDataOfSqlServer.SetParamtes(sendContent, Mobile, "", VipNo, 0, "", "");
+                    if (string.IsNullOrEmpty(Messing))
+                        continue;
                     try
                     {
                         string err = string.Empty;
@@ -680,6 +684,8 @@ namespace BLL
                     if (Mobile.Trim() == "")
                         continue;
                     Messing = bllDataOfSqlServer.SetParamtes(sendContent, Mobile, "", VipNo, 0,"","");
+                    if (string.IsNullOrEmpty(Messing))
+                        continue;
                     try
                     {
                         string err = string.Empty;
