@@ -30,7 +30,7 @@ namespace BLL
                 string carebirthtimeend = caretimeend;  //发送时间范围结束
 
                 // A window string that cannot be parsed throws here, and the outer catch ends the
-                // whole run silently with nothing logged.
+                // whole run and logs it.
                 DateTime timestart = Convert.ToDateTime(carebirthtimestart);
                 DateTime timeend = Convert.ToDateTime(carebirthtimeend);
                 DateTime timenow = DateTime.Now;
@@ -149,8 +149,9 @@ namespace BLL
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ErrorLog.WriteErrorLog("发送【会员储值有效期还有N天到期，自动发送短信提醒】短信报错：" + ex.ToString());
             }
         }
         #endregion
