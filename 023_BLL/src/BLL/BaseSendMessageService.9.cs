@@ -61,6 +61,10 @@ namespace BLL
                             // The template is filled per member from the mobile and card_id; the
                             // other parameters are passed empty or zero.
                             string content = bllDataOfSqlServer.SetParamtes(sendContent, mobile, "", card_id, 0, "", "");
+                            if (string.IsNullOrEmpty(content))
+                            {
+                                continue;
+                            }
                             // This per-member catch logs the failure and moves on, so one bad
                             // member does not stop the rest of the batch.
                             try
