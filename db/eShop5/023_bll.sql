@@ -130,6 +130,20 @@ CREATE TABLE t_rm_vip_savelist (
     com_flag    varchar(1)    NULL
 );
 
+CREATE TABLE t_rm_vip_acclist (
+    flow_id     int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    flow_no     varchar(40)   NULL,
+    card_id     varchar(30)   NULL,
+    card_no     varchar(30)   NULL,
+    branch_no   varchar(20)   NULL,
+    oper_type   varchar(2)    NULL,
+    oper_des    varchar(100)  NULL,
+    acc_num     decimal(16,4) NULL,
+    remain_acc  decimal(16,4) NULL,
+    ope_date    datetime      NULL,
+    com_flag    varchar(1)    NULL
+);
+
 CREATE TABLE t_rm_payflow (
     flow_id       int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     flow_no       varchar(40)   NULL,
