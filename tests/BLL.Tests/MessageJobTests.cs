@@ -123,6 +123,22 @@ namespace BLL.Tests
         }
 
         [Fact]
+        public void BonusPoints_SendsRewardWithNoPointsAmountOnceAndRecordsIt()
+        {
+            db.Member("K001", "唐五", "13800000151");
+            db.Exec("insert into t_rm_vip_acclist (card_id, card_no, branch_no, oper_type, oper_des, acc_num, ope_date) values ('K001', 'K001', '000101', '2', '积分奖励', null, getdate())");
+            db.Setting("vip_bonus_points", "1/#cust，您获得积分奖励#point_send分");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+            shop.MessageAutoModel.saveStartSendTiem = DateTime.Now.AddDays(-2);
+
+            shop.VipBonusPointsSendMessage(null, null);
+            shop.VipBonusPointsSendMessage(null, null);
+
+            Assert.Single(db.Sms.Sent, s => s.Key == "13800000151");
+            Assert.Equal(0m, Convert.ToDecimal(db.Query("select acc_num from mess_t_vip_message where card_id='K001' and oper_type='Y'").Rows[0][0]));
+        }
+
+        [Fact]
         public void WaitingQueue_SendsLoggedSmsAndMarksItSent()
         {
             db.Exec("insert into t_ms_mess_flow (mobile, mess, region, memo, oper_date) values ('13800000061', '您预订的商品已到店', '0', '', getdate())");
