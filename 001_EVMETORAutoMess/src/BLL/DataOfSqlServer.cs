@@ -1613,7 +1613,7 @@ WHERE 1=1     AND a.status='1'
             sbSql.Append(" convert(decimal(16,2),sum( b.avg_profit_amt)) as avg_profit_amt ");
             sbSql.Append(" from t_da_jxc_daysum b ");
             sbSql.Append(" where ");
-            sbSql.Append(" CONVERT(varchar(10),b.oper_date,20) <= CONVERT(varchar(10),getdate(),20)  and (b.pos_qty <> 0 or b.pos_ret_qty <> 0 or b.pos_send_qty <> 0 or b.so_qty<> 0 or b.so_amt<> 0) and b.branch_no <>'0000'  ");
+            sbSql.Append(" CONVERT(varchar(10),b.oper_date,20) = CONVERT(varchar(10),getdate(),20)  and (b.pos_qty <> 0 or b.pos_ret_qty <> 0 or b.pos_send_qty <> 0 or b.so_qty<> 0 or b.so_amt<> 0) and b.branch_no <>'0000'  ");
             return sbSql.ToString();
         }
         /// <summary>
