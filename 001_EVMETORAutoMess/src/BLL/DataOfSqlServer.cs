@@ -2516,7 +2516,7 @@ WHERE 1=1     AND a.status='1'
                 {
                     if (str.Contains("#plus_name")|| str.Contains("#plus_oper_date"))
                     {
-                        str_comm = @"SELECT DISTINCT (SELECT TOP 1 plus_name FROM t_rm_vip_plus WHERE plus_no=d.plus_no) AS plus_name,d.oper_date FROM t_rm_vip_plusflow d WHERE d.flow_id=" + flow_id;
+                        str_comm = @"SELECT DISTINCT (SELECT TOP 1 plus_name FROM t_rm_vip_plus WHERE plus_no=d.plus_no) AS plus_name,d.oper_date FROM t_rm_vip_plusflow d WHERE d.flow_id=" + (string.IsNullOrEmpty(flow_id) ? "0" : flow_id);
                         tb = DBHelper.GetData(str_comm, "dt").Tables[0];
                         if (tb.Rows.Count > 0)
                         {
