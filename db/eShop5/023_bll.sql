@@ -144,6 +144,22 @@ CREATE TABLE t_rm_vip_acclist (
     com_flag    varchar(1)    NULL
 );
 
+-- The day summary the owner's daily report reads (GetBranchSaleData).
+CREATE TABLE t_da_jxc_daysum (
+    branch_no       varchar(20)    NOT NULL,
+    item_no         varchar(40)    NOT NULL,
+    oper_date       datetime       NOT NULL,
+    so_qty          decimal(16,4)  NULL,
+    so_amt          decimal(16,4)  NULL,
+    pos_qty         decimal(16,4)  NULL,
+    pos_amt         decimal(16,4)  NULL,
+    pos_ret_qty     decimal(16,4)  NULL,
+    pos_ret_amt     decimal(16,4)  NULL,
+    pos_send_qty    decimal(16,4)  NULL,
+    avg_cost_amt    decimal(16,4)  NULL,
+    avg_profit_amt  decimal(16,4)  NULL
+);
+
 CREATE TABLE t_rm_payflow (
     flow_id       int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     flow_no       varchar(40)   NULL,
