@@ -120,5 +120,26 @@ namespace EVMETOR.AutoMess.Tests
             Assert.Equal("周末会员日", row["mess"]);
             Assert.Equal("PL01", row["plan_no"]);
         }
+
+        [Fact]
+        public void OwnerDailyReport_DaySummaryTotalsOnlyToday()
+        {
+            // eBeauty5 reads the day summary table; yesterday's sales stay out of today's report.
+            string appCode = GlobalVar.AppCode;
+            GlobalVar.AppCode = "eBeauty5";
+            try
+            {
+                SqlHelper.ExecuteSql("INSERT INTO t_da_jxc_daysum (branch_no, item_no, oper_date, so_amt, pos_qty, pos_amt, pos_ret_amt, avg_cost_amt, avg_profit_amt) VALUES ('000101', 'DS01', DATEADD(day, -1, GETDATE()), 0, 1, 100, 0, 60, 40)");
+                SqlHelper.ExecuteSql("INSERT INTO t_da_jxc_daysum (branch_no, item_no, oper_date, so_amt, pos_qty, pos_amt, pos_ret_amt, avg_cost_amt, avg_profit_amt) VALUES ('000101', 'DS01', GETDATE(), 0, 2, 30, 0, 20, 10)");
+                string today = DateTime.Now.ToString("yyyy-MM-dd");
+
+                DataRow row = new DataOfSqlServer().GetBranchSaleData(today, today, "0000", "0").Rows[0];
+                Assert.Equal(new[] { 30m, 20m, 10m }, new[] { row["so_amt"], row["avg_cost_amt"], row["avg_profit_amt"] }.Select(Convert.ToDecimal));
+            }
+            finally
+            {
+                GlobalVar.AppCode = appCode;
+            }
+        }
     }
 }
