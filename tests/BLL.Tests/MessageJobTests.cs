@@ -334,6 +334,20 @@ namespace BLL.Tests
             Assert.Equal("宋七，您的洗护套餐即将到期[门店]", db.Sms.TextTo("13800000121"));
             Assert.Equal(1, db.Query("select flow_id from t_ms_mess_flow where mobile='13800000121'").Rows.Count);
         }
+
+        [Fact]
+        public void MarketingGift_SendsSmsForPointsGivenWithoutStoredValue()
+        {
+            db.Member("A801", "邓八", "13800000801");
+            db.Exec("insert into t_rm_vip_acclist (card_id, oper_type, acc_num, ope_date, com_flag) values ('A801', '8', 30, getdate(), '0')");
+            db.Setting("marking_send", "1/#cust，赠送您#market_send_point积分");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+
+            shop.vip_MarkingGivemoney(null, null);
+
+            Assert.Equal("邓八，赠送您30.00积分[门店]", db.Sms.TextTo("13800000801"));
+            Assert.Equal("1", db.Query("select com_flag from t_rm_vip_acclist where card_id='A801'").Rows[0][0]);
+        }
     
 
         /// <summary>
