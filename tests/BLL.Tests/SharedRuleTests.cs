@@ -31,6 +31,15 @@ namespace BLL.Tests
         }
 
         [Fact]
+        public void Template_MultiTripCardLabelWithoutFlowKeepsTheMessage()
+        {
+            db.Member("T801", "邹九", "13800000802");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "1");
+
+            Assert.StartsWith("邹九，", shop.DataBll.SetParamtes("#cust，您的次卡#plus_name", "13800000802", "", "T801", 0));
+        }
+
+        [Fact]
         public void SendWindow_JobOutsideTodaysSmsWindowLeavesNoticeWaiting()
         {
             db.Member("T002", "韩九", "13800000132", "openid-T002");
