@@ -1348,6 +1348,8 @@ namespace BLL.ProductBLL
                             Stream s = wResp.GetResponseStream();
                             StreamReader sr = new StreamReader(s);
                             var stingResult = sr.ReadToEnd();
+                            sr.Close();
+                            wResp.Close();
                             // The first '/'-separated part of the reply decides success.
                             String[] strResult = stingResult.Split('/');
 
