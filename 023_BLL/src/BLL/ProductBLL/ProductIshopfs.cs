@@ -375,6 +375,7 @@ namespace BLL.ProductBLL
                             System.IO.Stream stream = myReq.GetRequestStream();
                             stream.Write(mybytes4, 0, mybytes4.Length);
                             stream.Close();
+                            myReq.GetResponse().Close();
                             DataBll.InsertNewVipScore(cardid, "J", Convert.ToInt32(cartype[1]));
                             DataBll.InsertLog((messcontent + this.MessageAgentModel.userEnd).ToString(), mobile, "会员积分满自动发送", dtobjpo.Rows[i]["vip_name"].ToString());
                         }
@@ -488,6 +489,7 @@ namespace BLL.ProductBLL
                                 System.IO.Stream stream = myReq.GetRequestStream();
                                 stream.Write(mybytes4, 0, mybytes4.Length);
                                 stream.Close();
+                                myReq.GetResponse().Close();
                                 // The year written here must match the year string used in the
                                 // check above. Otherwise the same member is texted again on the
                                 // next tick.
@@ -690,6 +692,7 @@ namespace BLL.ProductBLL
                             System.IO.Stream stream = myReq.GetRequestStream();
                             stream.Write(mybytes4, 0, mybytes4.Length);
                             stream.Close();
+                            myReq.GetResponse().Close();
                             // The marker and the flow flag must be written together. If only one
                             // is written, the recharge row can be selected and texted again.
                             DataBll.InsertCardIdScore(cardid, "4");
@@ -787,6 +790,7 @@ namespace BLL.ProductBLL
                             System.IO.Stream stream = myReq.GetRequestStream();
                             stream.Write(mybytes4, 0, mybytes4.Length);
                             stream.Close();
+                            myReq.GetResponse().Close();
                             // UpdateStatus1 is keyed on card_id and flow_id and is what stops the
                             // card from being selected again. If it is skipped, the welcome text
                             // repeats on every tick.
@@ -887,6 +891,7 @@ namespace BLL.ProductBLL
                             System.IO.Stream stream = myReq.GetRequestStream();
                             stream.Write(mybytes4, 0, mybytes4.Length);
                             stream.Close();
+                            myReq.GetResponse().Close();
                             DataBll.UpdateStatus1(dtobjpo.Rows[i]["card_id"].ToString(), dtobjpo.Rows[i]["flow_id"].ToString(), messcontent);
                             DataBll.InsertLog((messcontent + this.MessageAgentModel.userEnd).ToString(), mobile, "积分兑换自动发送", dtobjpo.Rows[i]["vip_name"].ToString());
                         }
