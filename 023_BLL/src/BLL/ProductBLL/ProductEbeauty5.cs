@@ -1137,6 +1137,8 @@ namespace BLL.ProductBLL
                             //获取响应内容
                             StreamReader streamReader = new StreamReader(stream);
                             string result3 = streamReader.ReadToEnd();
+                            streamReader.Close();
+                            webResponse.Close();
                             //发送情况
                             string[] reArr = result3.Split('/');
                             int rr = 0;
