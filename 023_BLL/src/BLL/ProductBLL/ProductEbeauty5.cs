@@ -846,6 +846,7 @@ namespace BLL.ProductBLL
                                         }
                                         else
                                         {
+                                            DataBll.InsertNewVipUpgrade(dt.Rows[i]["card_id"].ToString(), dt.Rows[i]["branch_no"].ToString(), logdate, GlobalVar.Send_flag_wx, message);
                                             //成功后把短信id粗线入库
                                             DataBll.Putmess_t_sys_breakpoint("t_rm_vipupgrade_record", flow, "会员升级", "0");
                                         }
