@@ -672,15 +672,19 @@ namespace BLL.ProductBLL
                                         string IsRestate = IsResult ? "成功" : "失败";
                                         ErrorTimerCanllbak.GetMessing("重新发送短信" + IsRestate + ":" + IsRestate + "短信为t_rm_vipupgrade_record表中" + strFlowId + "的项", "_myTimer", "Start");
                                     }
-                                    // A success after retry only advances the breakpoint. No
-                                    // upgrade record or send log is written in this branch, and a
-                                    // final failure here does not set IsStart.
+                                    // A success after retry stores the upgrade record and
+                                    // advances the breakpoint. No send log is written in this
+                                    // branch, and a final failure here does not set IsStart.
                                     if (!IsResult)
                                     {
                                         WxMessageSend.BLL.Comm.ErrorLog.WriteErrorLog("发送【会员升级】短信给运营商时报错：" + strerr);
                                     }
                                     else
+                                    {
+                                        DataBll.InsertNewVipUpgrade(dbMessInfo.Rows[i]["card_id"].ToString(),
+                                            dbMessInfo.Rows[i]["branch_no"].ToString(), dbOperDate, Model.GlobalVar.Send_flag_wx, mess);
                                         DataBll.Putmess_t_sys_breakpoint("t_rm_vipupgrade_record", strFlowId, "会员升级", "0");
+                                    }
                                 }
                             }
                             else if (ProductModel.SendType == "2")
