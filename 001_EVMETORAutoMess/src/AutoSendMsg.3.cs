@@ -250,6 +250,19 @@ namespace EVMETOR.AutoMess
                                                      "&content=" + HttpUtility.UrlEncode(content + link_net_year, System.Text.Encoding.GetEncoding("gb2312")) +
                                                      "&time=";
                                         }
+                                        else if (mess_supplier.Equals("三三得玖"))
+                                        {
+                                            msg_url = link_net_ref + "username=" + link_net_id + ":"
+                                                             + link_net_user
+                                                             + "&password=" + link_net_pass
+                                                             + "&from=001&to=" + sa_mobile + "&content="
+                                                             + HttpUtility.UrlEncode(content + link_net_year, System.Text.Encoding.GetEncoding("gb2312"))
+                                                             + "&presendTime=";
+                                        }
+                                        else if (mess_supplier.Equals("快易通"))
+                                        {
+                                            msg_url = link_net_ref;
+                                        }
                                         else
                                         {
                                             msg_url = "";
