@@ -270,7 +270,8 @@ namespace EVMETOR.AutoMess
                                         try
                                         {
                                             HttpWebRequest objWebRequest = (HttpWebRequest)WebRequest.Create(msg_url);
-                                            // 5000 ms bounds the wait in GetRequestStream.
+                                            // 5000 ms bounds the wait in GetRequestStream and in
+                                            // GetResponse.
                                             objWebRequest.Timeout = 5000;
                                             objWebRequest.Method = "POST";
                                             objWebRequest.ContentType = "application/x-www-form-urlencoded";
@@ -284,6 +285,7 @@ namespace EVMETOR.AutoMess
                                             stream = objWebRequest.GetRequestStream();
                                             stream.Write(bt, 0, bt.Length);
                                             stream.Close();
+                                            objWebRequest.GetResponse().Close();
                                             //插入信息
                                             //--控制重复发送
                                             bllDataOfSqlServer.InsertNewVipScore(sa_card_id, "D", Convert.ToInt32(acc_card_little[1]));
@@ -407,6 +409,7 @@ namespace EVMETOR.AutoMess
                                     stream1 = objWebRequest1.GetRequestStream();
                                     stream1.Write(bt, 0, bt.Length);
                                     stream1.Close();
+                                    objWebRequest1.GetResponse().Close();
 
                                     //是否开启单次消费满X元短信
                                     if (vip_sale_single)
@@ -545,6 +548,7 @@ namespace EVMETOR.AutoMess
                                             stream2 = objWebRequest2.GetRequestStream();
                                             stream2.Write(bt, 0, bt.Length);
                                             stream2.Close();
+                                            objWebRequest2.GetResponse().Close();
                                             //--插入生日记录到vip_birthday
                                             bllDataOfSqlServer.InsertNewVipBirthday(aa_card_id, DateTime.Now.Year.ToString(), "7");
                                             // The birthday record uses code "7". The baby-birthday
@@ -666,6 +670,7 @@ namespace EVMETOR.AutoMess
                                         stream3 = objWebRequest3.GetRequestStream();
                                         stream3.Write(bt, 0, bt.Length);
                                         stream3.Close();
+                                        objWebRequest3.GetResponse().Close();
 
                                         //插入信息
                                         bllDataOfSqlServer.InsertNewVipScore(kk_card_id, "J", Convert.ToInt32(acc_acc_num[1]));
@@ -785,6 +790,7 @@ namespace EVMETOR.AutoMess
                                     stream4 = objWebRequest4.GetRequestStream();
                                     stream4.Write(bt, 0, bt.Length);
                                     stream4.Close();
+                                    objWebRequest4.GetResponse().Close();
 
                                     //修改不符条件的积分活动重复执行积分错误BUG  修改积分规则的更新值
                                     bllDataOfSqlServer.InsertCardIdScore(cz_card_id, "5");
@@ -905,6 +911,7 @@ namespace EVMETOR.AutoMess
                                     stream5 = objWebRequest5.GetRequestStream();
                                     stream5.Write(bt, 0, bt.Length);
                                     stream5.Close();
+                                    objWebRequest5.GetResponse().Close();
 
                                     //修改不符条件的积分活动重复执行积分错误BUG  修改积分规则的更新值
                                     bllDataOfSqlServer.InsertCardIdScore(chz_card_id, "4");
@@ -1024,6 +1031,7 @@ namespace EVMETOR.AutoMess
                                     stream6 = objWebRequest6.GetRequestStream();
                                     stream6.Write(bt, 0, bt.Length);
                                     stream6.Close();
+                                    objWebRequest6.GetResponse().Close();
 
 
                                     bllDataOfSqlServer.UpdateStatus1(dt_list.Rows[v]["card_id"].ToString(), dt_list.Rows[v]["flow_id"].ToString());
@@ -1141,6 +1149,7 @@ namespace EVMETOR.AutoMess
                                     stream7 = objWebRequest7.GetRequestStream();
                                     stream7.Write(bt, 0, bt.Length);
                                     stream7.Close();
+                                    objWebRequest7.GetResponse().Close();
                                     // The row is marked by card and flow_id only after the body
                                     // was written without an exception. Until then it stays in
                                     // GetVipGift's result.
