@@ -1207,6 +1207,8 @@ namespace EVMETOR.AutoMess
                         Stream hresp = hres.GetResponseStream();
                         StreamReader hreader = new StreamReader(hresp);
                         string hrst = hreader.ReadToEnd();
+                        hreader.Close();
+                        hres.Close();
                         // Only the text before the first '/' decides the outcome. "0/123" gives
                         // res 0. "OK:5" passes the prefix test for the supplier below and res
                         // becomes 200. "-1/x" parses to -1, which matches no success code.
@@ -3725,6 +3727,8 @@ namespace EVMETOR.AutoMess
                                 Stream resp = wres.GetResponseStream();
                                 StreamReader reader = new StreamReader(resp);
                                 string rst = reader.ReadToEnd();
+                                reader.Close();
+                                wres.Close();
                                 string[] feedback = rst.Split('/');
                                 int res = 0;
                                 bool isNotError;
