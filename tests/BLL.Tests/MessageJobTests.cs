@@ -387,5 +387,24 @@ namespace BLL.Tests
             Assert.Equal("冯一您好，您的预约已确认[门店]", db.Sms.TextTo("13800000141"));
             Assert.Equal("1", db.Query("select send_flag from mess_t_vip_message where card_id='Y001'").Rows[0][0]);
         }
+
+        [Fact]
+        public void Consumption_PostsEveryNoticeOfTheRunToTheGateway()
+        {
+            foreach (string n in new[] { "1", "2", "3" })
+            {
+                db.Member("X00" + n, "顾客" + n, "1380000015" + n);
+                db.Exec("insert into mess_t_vip_message (mess_type, oper_type, send_flag, branch_no, card_id, flow_no, flow_amt, oper_date) values ('2', '0', '0', '0000', @p0, @p1, 150, getdate())", "X00" + n, "XF00" + n);
+            }
+            db.Setting("consumer_auto", "1/100/#cust，感谢您的惠顾");
+            ProductIshopfs shop = db.Start(p => new ProductIshopfs(p), "iShopFS", "0");
+            // The gateway this notice posts to at the link_net_ref address.
+            shop.MessageAgentModel.messageSend = "三三得玖";
+            shop.MessageAgentModel.linkID = "001";
+
+            shop.vip_CheckConsumptionSend(null, null);
+
+            Assert.Equal(3, db.Query("select card_id from mess_t_vip_message where card_id in ('X001','X002','X003') and send_flag='1'").Rows.Count);
+        }
     }
 }
