@@ -187,6 +187,25 @@ namespace JalviNo.CalteNo.Web.Tests
                 _site.PostBack("ProCode/Vip/CardOperate.aspx", "menuId=6110", "txtVipInfoNO$txtNO=WX0801", "btnQuery=查询"));
         }
 
+        /// <summary>微店会员设置 (eShopVipSet): the main merchant number (wx_shopid) and a store's are listed, the main one marked.</summary>
+        [Fact]
+        public void ShopVipSetListsTheMainAndTheStoresMerchantNumbers()
+        {
+            _site.Sql("insert into t_sys_system (sys_var_id, sys_var_value) values ('wx_shopid', '50011111')");
+            _site.Sql("insert into t_sys_branch_shopid (branch_no, shopid, oper_date) values ('0002', '50022222', getdate())");
+            try
+            {
+                string shown = _site.Get("ProCode/Weixin/eShopVipSet.aspx", "menuId=G105");
+                Assert.Contains("50011111 【主商户】", shown);
+                Assert.Contains("50022222", shown);
+            }
+            finally
+            {
+                _site.Sql("delete from t_sys_system where sys_var_id = 'wx_shopid'");
+                _site.Sql("delete from t_sys_branch_shopid where shopid = '50022222'");
+            }
+        }
+
         /// <summary>
         /// 会员等级 (VipTypeInput, VipType): a type sold at member price with no price level chosen is refused with the page's
         /// message; with 会员价2 it is saved and listed.

@@ -85,10 +85,11 @@ namespace EVMETOR.ISHOP4.WEBSERVICE
             return RmSql.Any("select 1 from t_bd_branch_info where branch_no = @p0 and trade_type in ('0', '1') and (@p1 = '' or area = @p1)", branch_no ?? "", area_no ?? "");
         }
 
-        /// <summary>所有集团: every merchant number the stores are registered under.</summary>
+        /// <summary>所有集团: the main merchant number (wx_shopid, main 1) and every other one the stores are registered under.</summary>
         public DataTable GetAllShopId()
         {
-            return RmSql.Query("select distinct shopid from t_sys_branch_shopid where isnull(shopid, '') <> '' order by shopid");
+            return RmSql.Query("select sys_var_value, '1' as main from t_sys_system where sys_var_id = 'wx_shopid' and isnull(sys_var_value, '') <> '' "
+                + "union select distinct shopid, '0' from t_sys_branch_shopid where isnull(shopid, '') <> '' and shopid not in (select sys_var_value from t_sys_system where sys_var_id = 'wx_shopid') order by main desc, sys_var_value");
         }
 
         /// <summary>The merchant numbers of the store the card belongs to.</summary>
