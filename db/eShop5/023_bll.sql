@@ -227,7 +227,36 @@ CREATE TABLE t_rm_vip_stored (
     ret_num       decimal(16,4) NULL,
     approve_flag  varchar(1)    NULL,
     oper_date     datetime      NULL,
-    valid_date    datetime      NULL
+    valid_date    datetime      NULL,
+    cust_no       varchar(30)   NULL,
+    cust_name     varchar(40)   NULL,
+    tel_no        varchar(20)   NULL
+);
+
+CREATE TABLE t_rm_vip_stored_saleflow (
+    flow_id        int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    sheet_no       varchar(40)   NULL,
+    branch_no      varchar(20)   NULL,
+    consume_count  int           NULL,
+    oper_date      datetime      NULL,
+    approve_date   datetime      NULL
+);
+
+CREATE TABLE t_rm_vipupgrade_record (
+    flow_id       numeric(18,0) IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    card_id       varchar(30)   NULL,
+    old_cardtype  varchar(10)   NULL,
+    new_cardtype  varchar(10)   NULL,
+    upgrade_type  varchar(1)    NULL,
+    oper_date     datetime      NULL,
+    auto_flag     varchar(1)    NULL,
+    memo          varchar(255)  NULL
+);
+
+CREATE TABLE t_rm_vip_manualgrade_record (
+    flow_id    numeric(18,0) IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    card_id    varchar(30)   NULL,
+    oper_date  datetime      NULL
 );
 
 CREATE TABLE t_rm_vip_plus (
