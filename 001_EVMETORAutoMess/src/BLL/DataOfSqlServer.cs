@@ -806,7 +806,7 @@ namespace EVMETOR.AutoMess.BLL
         {
             StringBuilder v_sql = new StringBuilder();
             v_sql.Append(@"select * from (
-	                            SELECT  a.card_id ,b.vip_name ,b.mobile,b.branch_no ,a.oper_date   
+	                            SELECT  a.card_id ,b.vip_name ,b.mobile,b.branch_no ,a.oper_date ,a.flow_id   
 	                            FROM t_rm_vipupgrade_record a  
 	                            INNER JOIN t_rm_vip_info b ON a.card_id = b.card_id 
 
@@ -815,7 +815,7 @@ namespace EVMETOR.AutoMess.BLL
 
 	                            union all
 
-	                            SELECT  a.card_id ,b.vip_name ,b.mobile,b.branch_no ,a.oper_date   
+	                            SELECT  a.card_id ,b.vip_name ,b.mobile,b.branch_no ,a.oper_date ,a.flow_id   
 	                            FROM t_rm_vip_manualgrade_record a  
 	                            INNER JOIN t_rm_vip_info b ON a.card_id = b.card_id 
 
