@@ -611,7 +611,9 @@ namespace EVMETOR.AutoMess.BLL
         private string getObjpoDataListSqlijici(int count, string beginTitem, string endTitem)
         {
             StringBuilder v_sql = new StringBuilder();
-            v_sql.Append(@" SELECT a.sheet_no AS flow_no, tel_no AS mobile,cust_no as card_id,cust_name as vip_name,a.oper_date FROM
+            v_sql.Append(@" SELECT a.sheet_no AS flow_no, tel_no AS mobile,cust_no as card_id,cust_name as vip_name,a.oper_date,a.flow_id,a.branch_no as consum_branch_no,b.valid_date as expire_date,
+                            (SELECT s.server_name FROM t_rm_vip_storedinfo s WHERE s.server_no=b.server_no) AS server_name,
+                            (SELECT r.branch_name FROM t_bd_branch_info r WHERE r.branch_no=a.branch_no) AS consum_branch_name FROM
                             t_rm_vip_stored_saleflow  a
                             LEFT JOIN t_rm_vip_stored B
                             ON a.sheet_no=b.sheet_no
