@@ -406,5 +406,40 @@ namespace BLL.Tests
 
             Assert.Equal(3, db.Query("select card_id from mess_t_vip_message where card_id in ('X001','X002','X003') and send_flag='1'").Rows.Count);
         }
+
+        [Fact]
+        public void Upgrade_SendsSmsAndRecordsTheUpgradeNotice()
+        {
+            db.Member("U001", "曹一", "13800000161");
+            db.Exec("update t_rm_vip_info set branch_no='0001' where card_id='U001'");
+            db.Exec("insert into t_rm_vipupgrade_record (card_id, old_cardtype, new_cardtype, upgrade_type, oper_date, auto_flag) values ('U001', '01', '02', '1', getdate(), '1')");
+            db.Setting("vip_grade", "1/#cust，恭喜您升级为新等级会员");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+            // The job runs only strictly between these times of day, and reads today's upgrades between them.
+            shop.MessageAutoModel.caretimestart = "00:00";
+            shop.MessageAutoModel.caretimeend = "23:59:59.9999999";
+
+            shop.vip_UpgradeSend(null, null);
+
+            Assert.Equal("曹一，恭喜您升级为新等级会员[门店]", db.Sms.TextTo("13800000161"));
+            Assert.Equal("0001", db.Query("select branch_no from mess_t_vip_message where card_id='U001' and mess_type='VU'").Rows[0][0]);
+        }
+
+        [Fact]
+        public void TimedConsumption_SendsSmsAndRecordsTheNoticeAtTheConsumingBranch()
+        {
+            db.Member("Z001", "窦二", "13800000171");
+            db.Exec("insert into t_rm_vip_stored (sheet_no, card_id, approve_flag, oper_date, cust_no, cust_name, tel_no) values ('CK0171', 'Z001', '1', getdate(), 'Z001', '窦二', '13800000171')");
+            db.Exec("insert into t_rm_vip_stored_saleflow (sheet_no, branch_no, consume_count, oper_date) values ('CK0171', '000102', 3, getdate())");
+            db.Setting("consumer_jici", "1/2/#cust，您本次计次消费已完成");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+            shop.MessageAutoModel.saveStartSendTiem = DateTime.Now.AddDays(-2);
+            shop.MessageAutoModel.saveEndSendTiem = DateTime.Now.AddDays(1);
+
+            shop.vip_GountConsumptionSend(null, null);
+
+            Assert.Equal("窦二，您本次计次消费已完成[门店]", db.Sms.TextTo("13800000171"));
+            Assert.Equal("000102", db.Query("select branch_no from mess_t_vip_message where card_id='Z001' and oper_type='C'").Rows[0][0]);
+        }
     }
 }
