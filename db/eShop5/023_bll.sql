@@ -28,7 +28,8 @@ CREATE TABLE t_bd_branch_info (
     branch_no    varchar(20)  NOT NULL PRIMARY KEY,
     branch_name  varchar(60)  NULL,
     address      varchar(100) NULL,
-    branch_tel   varchar(40)  NULL
+    branch_tel   varchar(40)  NULL,
+    branch_clsno varchar(40)  NULL
 );
 
 CREATE TABLE t_rm_vip_type (
@@ -54,6 +55,7 @@ CREATE TABLE t_rm_vip_info (
     openid        varchar(60)  NULL,
     residual_amt  varchar(100) NULL,
     acc_num       decimal(16,4) NULL,
+    dec_num       decimal(16,4) NULL,
     branch_no       varchar(20)  NULL,
     vip_start_date  datetime     NULL,
     oper_date       datetime     NULL
@@ -62,7 +64,8 @@ CREATE TABLE t_rm_vip_info (
 CREATE TABLE t_rm_vip_info_spec_mombaby (
     card_id        varchar(30) NOT NULL,
     baby_name      varchar(40) NULL,
-    baby_birthday  datetime    NULL
+    baby_birthday  datetime    NULL,
+    birth_flag     varchar(1)  NULL
 );
 
 CREATE TABLE mess_t_vip_message (
@@ -169,7 +172,8 @@ CREATE TABLE t_rm_payflow (
     sale_amount   decimal(16,4) NULL,
     pay_amount    decimal(16,4) NULL,
     oper_orderno  varchar(40)   NULL,
-    oper_date     datetime      NULL
+    oper_date     datetime      NULL,
+    com_flag      varchar(1)    NULL
 );
 
 CREATE TABLE t_rm_tend_luggage_info (
@@ -209,7 +213,11 @@ CREATE TABLE t_rm_giftcert_baseinfo (
     cert_type  varchar(20)  NULL,
     memo       varchar(100) NULL,
     week       varchar(7)   NULL,
-    consume_amt decimal(16,4) NULL
+    consume_amt decimal(16,4) NULL,
+    begin_date    datetime    NULL,
+    end_date      datetime    NULL,
+    validity_type varchar(1)  NULL,
+    start_day     int         NULL
 );
 
 CREATE TABLE t_rm_vip_storedinfo (
@@ -278,6 +286,107 @@ CREATE TABLE t_rm_vip_plusflow (
     plus_no    varchar(20) NULL,
     oper_date  datetime    NULL,
     com_flag   varchar(1)  NULL
+);
+
+-- The rebates the rebate notices read (t_rm_vip_rebate), the timed-service packages the package top-up notice reads,
+-- the POS API call log the monitor job uploads and clears, the baby marketing plans BabyMarktingSentGift reads, and
+-- the operators, roles, items and till sale lines the daily summary to decision makers and the stored-card payment
+-- notice read.
+CREATE TABLE t_rm_vip_rebate (
+    voucher_no  varchar(40)   NULL,
+    card_id     varchar(30)   NULL,
+    oper_type   varchar(2)    NULL,
+    send_flag   varchar(1)    NULL,
+    send_cnt    decimal(16,4) NULL,
+    send_amt    decimal(16,4) NULL,
+    oper_date   datetime      NULL
+);
+
+CREATE TABLE t_rm_vip_stored_package (
+    sheet_no      varchar(40) NOT NULL PRIMARY KEY,
+    package_no    varchar(20) NULL,
+    approve_flag  varchar(1)  NULL,
+    oper_date     datetime    NULL,
+    approve_date  datetime    NULL
+);
+
+CREATE TABLE t_rm_vip_packageinfo (
+    package_no    varchar(20) NOT NULL PRIMARY KEY,
+    package_name  varchar(60) NULL,
+    pack_way      varchar(1)  NULL
+);
+
+CREATE TABLE t_rm_vip_packageinfo_detail (
+    package_no          varchar(20) NULL,
+    server_no           varchar(20) NULL,
+    default_valid_date  varchar(40) NULL
+);
+
+CREATE TABLE t_sys_trace_apilog (
+    pos_flag      varchar(20)   NULL,
+    method_name   varchar(100)  NULL,
+    invoke_spend  decimal(16,4) NULL,
+    create_date   datetime      NULL
+);
+
+CREATE TABLE t_vip_bs_plan_master (
+    plan_no       varchar(40) NOT NULL PRIMARY KEY,
+    vip_type      varchar(20) NULL,
+    cal_type      int         NULL,
+    begin_date    datetime    NULL,
+    end_date      datetime    NULL,
+    approve_flag  varchar(1)  NULL,
+    confirm_date  datetime    NULL
+);
+
+CREATE TABLE t_vip_bs_plan_time (
+    time_guid    varchar(40) NOT NULL PRIMARY KEY,
+    plan_no      varchar(40) NULL,
+    birth_days   int         NULL,
+    birth_range  varchar(40) NULL
+);
+
+CREATE TABLE t_vip_bs_plan_cert (
+    time_guid  varchar(40) NULL,
+    plan_no    varchar(40) NULL,
+    cert_code  varchar(20) NULL,
+    send_num   int         NULL,
+    pre_day    int         NULL
+);
+
+CREATE TABLE t_sys_operator (
+    oper_id        varchar(6)  NOT NULL PRIMARY KEY,
+    mobile         varchar(20) NULL,
+    openid         varchar(60) NULL,
+    area_no        varchar(40) NULL,
+    branch_no      varchar(20) NULL,
+    decision_flag  varchar(1)  NULL
+);
+
+CREATE TABLE t_sys_oper_roles (
+    oper_id  varchar(6) NOT NULL,
+    role_id  varchar(6) NOT NULL
+);
+
+CREATE TABLE t_sys_role (
+    role_id  varchar(6) NOT NULL PRIMARY KEY,
+    branch   varchar(6) NULL
+);
+
+CREATE TABLE t_bd_item_info (
+    item_no        varchar(40)   NOT NULL PRIMARY KEY,
+    item_name      varchar(100)  NULL,
+    item_sup_flag  varchar(1)    NULL,
+    sup_rate       decimal(16,4) NULL
+);
+
+CREATE TABLE t_rm_saleflow (
+    flow_id    int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    flow_no    varchar(40) NULL,
+    branch_no  varchar(20) NULL,
+    card_id    varchar(30) NULL,
+    item_no    varchar(40) NULL,
+    oper_date  datetime    NULL
 );
 
 -- Start settings: WeChat only (send_type 1), a round every 1 minute, sending all day.
