@@ -675,7 +675,7 @@ namespace EVMETOR.AutoMess.BLL
         private string getCardPaySql(string beginTitem, string endTitem)
         {
             StringBuilder v_sql = new StringBuilder();
-            v_sql.Append(" SELECT distinct select_flag = '0',A.card_id,A.card_no,vip_name,vip_tel,social_id,mobile,vip_add,live_place,b.card_id as card_id,b.flow_no as flow_no,MAX(b.flow_id) as flow_id ");
+            v_sql.Append(" SELECT distinct select_flag = '0',A.card_id,A.card_no,vip_name,vip_tel,social_id,mobile,vip_add,live_place,b.card_id as card_id,b.flow_no as flow_no,MAX(b.flow_id) as flow_id,(select max(flow_id) from mess_t_vip_message where card_id=b.card_id and flow_no=b.flow_no) as msflowid ");
             v_sql.Append(" FROM t_rm_vip_info as A  left join t_rm_vip_savelist b on a.card_id=b.card_id ");
             v_sql.Append(" WHERE b.card_id is not null and b.oper_type = '5' and b.com_flag = '0' and  a.card_status = '0' ");
             v_sql.Append(" and b.ope_date >= '" + beginTitem + "' and b.ope_date <= '" + endTitem + "' ");
@@ -773,7 +773,7 @@ namespace EVMETOR.AutoMess.BLL
         private string getCardThSql(string beginTitem, string endTitem)
         {
             StringBuilder v_sql = new StringBuilder();
-            v_sql.Append(" SELECT distinct select_flag = '0',A.card_id,A.card_no,vip_name,vip_tel,social_id,mobile,vip_add,live_place,b.flow_no as flow_no,c.flow_id as flow_id    ");
+            v_sql.Append(" SELECT distinct select_flag = '0',A.card_id,A.card_no,vip_name,vip_tel,social_id,mobile,vip_add,live_place,b.flow_no as flow_no,c.flow_id as flow_id,c.flow_id as msflowid    ");
             v_sql.Append(" FROM t_rm_vip_info as A ,   ");
             v_sql.Append(" (select card_no,card_id,flow_no,flow_id,oper_date from  t_rm_payflow  where  ISNULL(card_id,'')<>''  and  sell_way = 'B' and  ISNULL(com_flag,'0') = '0'  ) as  b    ");
             v_sql.Append(" , (select card_id,flow_no,flow_id from  mess_t_vip_message  where card_id is not null  " +
