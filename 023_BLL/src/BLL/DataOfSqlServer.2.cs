@@ -334,7 +334,7 @@ namespace BLL
             strSql.Append(" and b.oper_date >= @beginTitem and b.oper_date <= @endTitem ");
             strSql.Append(" and datediff( hh, b.oper_date, GETDATE())<=@allsalehh");
             // Only the last comparison in this list ignores case; the others must match exactly.
-            if (Model.GlobalVar.AppCode == Model.ProductInfo.ehopYYT6_DB_Name || Model.GlobalVar.AppCode == Model.ProductInfo.ehopEWEIGHT5_DB_Name || Model.GlobalVar.AppCode == Model.ProductInfo.ehopESHOP5_DB_Name || Model.GlobalVar.AppCode == Model.ProductInfo.ehopEBEAUTY5_DB_Name || Model.GlobalVar.AppCode == Model.ProductInfo.ehopFS5_DB_Name || Model.GlobalVar.AppCode.ToLower() == Model.ProductInfo.eShopXN6_DB_Name.ToLower())
+            if (Model.GlobalVar.AppCode == Model.ProductInfo.ehopYYT6_DB_Name || Model.GlobalVar.AppCode == Model.ProductInfo.ehopEWEIGHT5_DB_Name || Model.GlobalVar.AppCode == Model.ProductInfo.ehopESHOP5_DB_Name || Model.GlobalVar.AppCode == Model.ProductInfo.ehopEBEAUTY5_DB_Name || Model.GlobalVar.AppCode == Model.ProductInfo.ehopFS5_DB_Name || Model.GlobalVar.AppCode == Model.EProducts.eBeauty5_5.ToString() || Model.GlobalVar.AppCode.ToLower() == Model.ProductInfo.eShopXN6_DB_Name.ToLower())
             {
                 // For the listed products the default query built above is thrown away and
                 // replaced by this message-table query. Only this branch reads the checkpoint and
