@@ -159,6 +159,12 @@ namespace BLL
         }
 
         /// <summary>
+        /// Member birthday notices (type '7') and PLUS expiry notices (type 'S') that are queued.
+        /// </summary>
+        public DataTable GetVipBirthdayPending() { return GetPendingMessages("7", ""); }
+        public DataTable GetPlusVipFrontDayPending() { return GetPendingMessages("S", ""); }
+
+        /// <summary>
         /// Stored-value expiry notices (type 'W') that are queued.
         /// </summary>
         public DataTable GetVipSavEndDate()
