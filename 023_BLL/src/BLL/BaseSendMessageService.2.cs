@@ -399,7 +399,7 @@ namespace BLL
                         }
                         // The day argument is passed to the query unchanged. Which members are due
                         // is decided there.
-                        DataTable dtCardQ = bllDataOfSqlServer.GetObjpoAllList2(day);
+                        DataTable dtCardQ = bllDataOfSqlServer.GetVipBirthdayPending();
                         for (int i = 0; i <= dtCardQ.Rows.Count - 1; i++)
                         {
                             string mobile = dtCardQ.Rows[i]["mobile"].ToString();
