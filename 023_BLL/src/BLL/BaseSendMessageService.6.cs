@@ -336,7 +336,7 @@ namespace BLL
                     {
                         // Rows are selected by the day offset only, with no saved time range. Only
                         // the flow status update keeps a row from being picked again.
-                        DataTable dt_mess = bllDataOfSqlServer.GetPlusVipFrontDay(day);
+                        DataTable dt_mess = bllDataOfSqlServer.GetPlusVipFrontDayPending();
                         for (int i = 0; i <= dt_mess.Rows.Count - 1; i++)
                         {
                             string mobile = dt_mess.Rows[i]["mobile"].ToString();
