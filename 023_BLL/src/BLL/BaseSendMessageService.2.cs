@@ -397,8 +397,8 @@ namespace BLL
                                 return;
                             }
                         }
-                        // The day argument is passed to the query unchanged. Which members are due
-                        // is decided there.
+                        // The queued birthday notices (type 7) are read. Which members are due was
+                        // decided when they were queued.
                         DataTable dtCardQ = bllDataOfSqlServer.GetVipBirthdayPending();
                         for (int i = 0; i <= dtCardQ.Rows.Count - 1; i++)
                         {

@@ -334,8 +334,8 @@ namespace BLL
                     // never matches.
                     if (DateTime.Compare(StartTime, dt) < 0 && DateTime.Compare(EndTime, dt) > 0)
                     {
-                        // Rows are selected by the day offset only, with no saved time range. Only
-                        // the flow status update keeps a row from being picked again.
+                        // The queued PLUS expiry notices (type S) are read, with no saved time range.
+                        // Only the flow status update keeps a row from being picked again.
                         DataTable dt_mess = bllDataOfSqlServer.GetPlusVipFrontDayPending();
                         for (int i = 0; i <= dt_mess.Rows.Count - 1; i++)
                         {
