@@ -129,6 +129,8 @@ CREATE TABLE t_rm_vip_savelist (
     oper_des    varchar(100)  NULL,
     consum_amt  decimal(16,4) NULL,
     real_amt    decimal(16,4) NULL,
+    remain_amt  decimal(16,4) NULL,
+    specsav_flag varchar(1)   NULL,
     ope_date    datetime      NULL,
     com_flag    varchar(1)    NULL
 );
@@ -410,3 +412,12 @@ VALUES ('V0001', 'V0001', '01', '0', '王芳', '女', '13800000000', DATEADD(yea
 INSERT INTO t_rm_vip_info (card_id, card_no, card_type, card_status, vip_name, vip_sex, mobile, acc_num, vip_start_date, branch_no)
 VALUES ('V0002', 'V0002', '01', '0', '李强', '男', '13900000000', 520, DATEADD(year, -1, GETDATE()), '0001');
 INSERT INTO mess_t_vip_message (mess_type, oper_type, send_flag, branch_no, card_id, oper_date) VALUES ('2', 'J', '0', '0000', 'V0002', GETDATE());
+
+-- ProductEshop5 (eShop5): the special-purpose stored value (专项储值) that the #save label of its notices adds to the balance.
+CREATE TABLE t_rm_vip_specsav (
+    flow_id     int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    card_id     varchar(30)   NULL,
+    acc_num     decimal(16,4) NULL,
+    dec_num     decimal(16,4) NULL,
+    end_date    datetime      NULL
+);
