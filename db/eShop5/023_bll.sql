@@ -174,6 +174,7 @@ CREATE TABLE t_rm_payflow (
     sale_amount   decimal(16,4) NULL,
     pay_amount    decimal(16,4) NULL,
     oper_orderno  varchar(40)   NULL,
+    rdm_no        varchar(40)   NULL,
     oper_date     datetime      NULL,
     com_flag      varchar(1)    NULL
 );
@@ -188,6 +189,8 @@ CREATE TABLE t_rm_tend_luggage_info (
     sell_way   varchar(2)   NULL,
     com_flag   varchar(1)   NULL,
     memo       varchar(100) NULL,
+    limit_qty  decimal(16,4) NULL,
+    real_qty   decimal(16,4) NULL,
     oper_date  datetime     NULL
 );
 
