@@ -229,7 +229,8 @@ CREATE TABLE t_rm_vip_storedinfo (
     server_no    varchar(20) NOT NULL PRIMARY KEY,
     server_name  varchar(60) NULL,
     stored_flag  varchar(1)  NULL,
-    begin_flag   varchar(1)  NULL
+    begin_flag   varchar(1)  NULL,
+    consum_count int         NULL
 );
 
 CREATE TABLE t_rm_vip_stored (
@@ -238,6 +239,7 @@ CREATE TABLE t_rm_vip_stored (
     server_no     varchar(20)   NULL,
     tot_num       decimal(16,4) NULL,
     ret_num       decimal(16,4) NULL,
+    real_money    decimal(16,4) NULL,
     approve_flag  varchar(1)    NULL,
     oper_date     datetime      NULL,
     valid_date    datetime      NULL,
