@@ -426,3 +426,15 @@ CREATE TABLE t_rm_vip_specsav (
     dec_num     decimal(16,4) NULL,
     end_date    datetime      NULL
 );
+
+-- ProductIshopfs (iShopFS): today's item flow, read by the daily summary to the decision maker (GetBranchSaleData).
+CREATE TABLE t_im_flow (
+    item_no     varchar(40)   NULL,
+    trans_no    varchar(10)   NULL,
+    sale_way    varchar(1)    NULL,
+    real_qty    decimal(16,4) NULL,
+    cost_price  decimal(16,4) NULL,
+    sheet_amt   decimal(16,4) NULL,
+    profit_amt  decimal(16,4) NULL,
+    oper_date   datetime      NULL
+);
