@@ -10,3 +10,12 @@ CREATE TABLE t_ms_comm_used (
 );
 
 INSERT INTO t_ms_comm_used (mess_title, mess_content, mess_type) VALUES ('生日祝福', '#cust#sex，祝您生日快乐！', '会员生日');
+
+-- 001 AutoSendMsg (part B): the days each member's bought item lasts, which the use-day reminder
+-- (GetVipUseDays) reads with the member's sales since lastsale_date.
+CREATE TABLE t_vip_item_useday (
+    card_id        varchar(30)  NOT NULL,
+    item_no        varchar(40)  NOT NULL,
+    use_day        int          NULL,
+    lastsale_date  datetime     NULL
+);
