@@ -58,7 +58,8 @@ namespace EVMETOR.AutoMess.Tests
                 Assert.True(SIGfunc.SetSysParm("link_net_ref", "http://127.0.0.1:" + port + "/sys_port/gateway/?"));
                 Assert.True(SIGfunc.SetSysParm("link_net_user", "shop01"));
                 Assert.True(SIGfunc.SetSysParm("link_net_pass", "pw01"));
-                Assert.True(SIGfunc.SetMessSysParm("vip_useday", "1/3/#cust，您的#use_item还可用#use_day天"));
+                // No #cust: DBHelper, which fills it, keeps the database of its first use in this test process.
+                Assert.True(SIGfunc.SetMessSysParm("vip_useday", "1/3/您购买的#use_item还可用#use_day天"));
                 GlobalVar.AppCode = "eshop5";
                 GlobalVar.SendType = "0";
 
@@ -71,7 +72,7 @@ namespace EVMETOR.AutoMess.Tests
                 Assert.True(gateway.Wait(5000));
                 NameValueCollection sent = HttpUtility.ParseQueryString(query, Encoding.GetEncoding("gb2312"));
                 Assert.Equal("13800000551", sent["to"]);
-                Assert.Equal("张敏，您的洗发水(MBI1)还可用2天[门店]", sent["content"]);
+                Assert.Equal("您购买的洗发水(MBI1)还可用2天[门店]", sent["content"]);
                 DataRow row = SqlHelper.Query2("SELECT oper_type, send_flag, item_no FROM mess_t_vip_message WHERE card_id = 'MB01'").Rows.Cast<DataRow>().Single();
                 Assert.Equal(new object[] { "N", "1", "MBI1" }, row.ItemArray);
                 Assert.Single(SqlHelper.Query2("SELECT flow_id FROM t_ms_mess_flow WHERE card_id = 'MB01' AND mobile = '13800000551'").Rows.Cast<DataRow>());
