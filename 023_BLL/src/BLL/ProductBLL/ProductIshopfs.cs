@@ -528,9 +528,9 @@ namespace BLL.ProductBLL
             string[] cartype = objpocartype.Split('/');
             if (cartype[0].ToString().Equals("1"))
             {
-                // The query receives saveEndSendTiem as both of its first two arguments, together
+                // The query receives the saveStartSendTiem to saveEndSendTiem window, together
                 // with allsalehh.
-                dtobjpo = DataBll.GetCardPay(this.MessageAutoModel.saveEndSendTiem.ToString(), this.MessageAutoModel.saveEndSendTiem.ToString(), this.MessageAutoModel.allsalehh);   //取要发送的记录
+                dtobjpo = DataBll.GetCardPay(this.MessageAutoModel.saveStartSendTiem.ToString(), this.MessageAutoModel.saveEndSendTiem.ToString(), this.MessageAutoModel.allsalehh);   //取要发送的记录
                 if (dtobjpo.Rows.Count > 0)
                 {
                     for (int i = 0; i < dtobjpo.Rows.Count; i++)
@@ -630,7 +630,7 @@ namespace BLL.ProductBLL
             string[] cartype = objpocartype.Split('/');
             if (cartype[0].ToString().Equals("1"))
             {
-                dtobjpo = DataBll.GetCardSave(this.MessageAutoModel.saveEndSendTiem.ToString(), this.MessageAutoModel.saveEndSendTiem.ToString(), this.MessageAutoModel.allsalehh);   //取要发送的记录
+                dtobjpo = DataBll.GetCardSave(this.MessageAutoModel.saveStartSendTiem.ToString(), this.MessageAutoModel.saveEndSendTiem.ToString(), this.MessageAutoModel.allsalehh);   //取要发送的记录
                 if (dtobjpo.Rows.Count > 0)
                 {
                     for (int i = 0; i < dtobjpo.Rows.Count; i++)
