@@ -19,3 +19,22 @@ CREATE TABLE t_vip_item_useday (
     use_day        int          NULL,
     lastsale_date  datetime     NULL
 );
+
+-- 001 AutoSendMsg (part A): the company name the message-count report sends (GetCustomName) and the
+-- stock flow the eShop4 and eBeauty5 decision-maker reports total today's sales from (GetSaleData).
+CREATE TABLE t_sys_customer (
+    name  varchar(100) NULL
+);
+
+CREATE TABLE t_im_flow (
+    flow_id     int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    oper_date   datetime      NULL,
+    item_no     varchar(40)   NULL,
+    branch_no   varchar(20)   NULL,
+    trans_no    varchar(4)    NULL,
+    sale_way    varchar(1)    NULL,
+    real_qty    decimal(16,4) NULL,
+    cost_price  decimal(16,4) NULL,
+    sheet_amt   decimal(16,4) NULL,
+    profit_amt  decimal(16,4) NULL
+);

@@ -363,6 +363,7 @@ CREATE TABLE t_vip_bs_plan_cert (
 
 CREATE TABLE t_sys_operator (
     oper_id        varchar(6)  NOT NULL PRIMARY KEY,
+    oper_name      varchar(40) NULL,
     mobile         varchar(20) NULL,
     openid         varchar(60) NULL,
     area_no        varchar(40) NULL,
@@ -425,16 +426,4 @@ CREATE TABLE t_rm_vip_specsav (
     acc_num     decimal(16,4) NULL,
     dec_num     decimal(16,4) NULL,
     end_date    datetime      NULL
-);
-
--- ProductIshopfs (iShopFS): today's item flow, read by the daily summary to the decision maker (GetBranchSaleData).
-CREATE TABLE t_im_flow (
-    item_no     varchar(40)   NULL,
-    trans_no    varchar(10)   NULL,
-    sale_way    varchar(1)    NULL,
-    real_qty    decimal(16,4) NULL,
-    cost_price  decimal(16,4) NULL,
-    sheet_amt   decimal(16,4) NULL,
-    profit_amt  decimal(16,4) NULL,
-    oper_date   datetime      NULL
 );
