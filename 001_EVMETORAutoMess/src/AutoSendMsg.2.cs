@@ -495,7 +495,7 @@ namespace EVMETOR.AutoMess
 
             _myJugleTimer.Start();
 
-            if (("eshop4/ishopfs/ebeauty5/eshop5/eweight5/" + Constant.ehop_EBEAUTY5_5_DB_Name + "/" + ProductInfo.ehopFS5_DB_Name + "/" + ProductInfo.ehopYYT6_DB_Name).Contains(tempProductFlag))
+            if (("eshop4/ishopfs/ebeauty5/eshop5/eweight5/" + Constant.ehop_EBEAUTY5_5_DB_Name + "/" + ProductInfo.ehopFS5_DB_Name + "/" + ProductInfo.ehopYYT6_DB_Name.ToLower()).Contains(tempProductFlag))
             {
                 _havenum = bllDataOfSqlServer.GetMessageCount();
 
