@@ -95,11 +95,17 @@ namespace EVMETOR.AutoMess.Tests
             SIXmlEditor.SetXmlNode(cfg, "MMSSETTINGS", "DBName", "eShop5");
             SIXmlEditor.SetXmlNode(cfg, "MMSSETTINGS", "SendMsgNumUrl", url + "online/sendMsgNum.aspx");
             var frm = new AutoSendMsg();
+            // Closed by the test, not by a user: no confirmation.
+            typeof(AutoSendMsg).GetField("_noTip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(frm, true);
             frm.Disposed += (s, e) =>
             {
                 foreach (string timer in new[] { "_myTimer", "_myJugleTimer", "_myCompanyTimer", "_lsMarkTimer" })
                     Field<System.Timers.Timer>(frm, timer).Stop();
             };
+            // DBHelper builds its connection string once, on first use; in the program that is during this
+            // start. An earlier test in this process may have built it for another database: build it anew.
+            typeof(DBHelper).GetField("CONN_STRING", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, "Data Source=" + GlobalVar.ServerName + ";Initial Catalog=eShop5;User ID=sa;Password=x;Connect Timeout=5");
             frm.Show();
             Application.DoEvents();
             return frm;
@@ -139,6 +145,7 @@ namespace EVMETOR.AutoMess.Tests
                 Field<System.Timers.Timer>(frm, "_myCompanyTimer").Interval = 100;
 
                 NameValueCollection report = WaitForCountReport();
+                frm.Close();
                 Assert.NotNull(report);
                 Assert.Equal("1", report["num"]);
                 Assert.Equal("MA Trading", report["username"]);
@@ -167,6 +174,7 @@ namespace EVMETOR.AutoMess.Tests
             using (var frm = Start("eShop5"))
             {
                 Call(frm, "SendMessageToDecisionMakerForEshop5", Field<System.Timers.Timer>(frm, "_myJugleTimer"), null);
+                frm.Close();
             }
 
             Assert.StartsWith("MA移动支付设置已变更[", Assert.Single(Sent("13866600101"))["content"]);
@@ -189,6 +197,7 @@ namespace EVMETOR.AutoMess.Tests
                 using (var frm = Start("eShop4"))
                 {
                     Call(frm, "SendMessageToDecisionMakerForEshop4", Field<System.Timers.Timer>(frm, "_myJugleTimer"), null);
+                    frm.Close();
                     }
             }
             finally
