@@ -21,10 +21,7 @@ namespace BLL.Tests
 
         private ProductEshop5 Start()
         {
-            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
-            shop.MessageAutoModel.saveStartSendTiem = DateTime.Now.AddDays(-2);
-            shop.MessageAutoModel.saveEndSendTiem = DateTime.Now.AddDays(1);
-            return shop;
+            return db.StartForRecentRows(p => new ProductEshop5(p), "eShop5", "0");
         }
 
         [Fact]

@@ -21,10 +21,7 @@ namespace BLL.Tests
 
         private ProductEshopfs5 Start()
         {
-            ProductEshopfs5 shop = db.Start(p => new ProductEshopfs5(p), "eshopfs5", "0");
-            shop.MessageAutoModel.saveStartSendTiem = DateTime.Now.AddDays(-2);
-            shop.MessageAutoModel.saveEndSendTiem = DateTime.Now.AddDays(1);
-            return shop;
+            return db.StartForRecentRows(p => new ProductEshopfs5(p), "eshopfs5", "0");
         }
 
         [Fact]

@@ -20,21 +20,13 @@ namespace BLL.Tests
             this.db = db;
         }
 
-        private ProductEweight5 Shop()
-        {
-            ProductEweight5 shop = db.Start(p => new ProductEweight5(p), "eWeight5", "0");
-            shop.MessageAutoModel.saveStartSendTiem = DateTime.Now.AddDays(-2);
-            shop.MessageAutoModel.saveEndSendTiem = DateTime.Now.AddDays(1);
-            return shop;
-        }
-
         [Fact]
         public void MonitorNight_UploadsYesterdaysApiCallsAndClearsWeekOldOnes()
         {
             db.Exec("insert into t_sys_trace_apilog (pos_flag, method_name, invoke_spend, create_date) values ('1', 'W5Sale', 5, convert(varchar(10), dateadd(day, -1, getdate()), 120))");
             db.Exec("insert into t_sys_trace_apilog (pos_flag, method_name, invoke_spend, create_date) values ('1', 'W5Old', 5, convert(varchar(10), dateadd(day, -10, getdate()), 120))");
             Model.GlobalVar.MonitorUrl = db.Sms.Root;
-            ProductEweight5 shop = Shop();
+            ProductEweight5 shop = db.StartForRecentRows(p => new ProductEweight5(p), "eWeight5", "0");
             // The jobs UploadMonitorMessage starts at 01:00 and 03:00.
             foreach (string job in new[] { "UploadTheMessage", "DeleteTheOldMessage" })
                 typeof(ProductEweight5).GetMethod(job, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(shop, null);

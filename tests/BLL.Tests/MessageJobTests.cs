@@ -432,9 +432,7 @@ namespace BLL.Tests
             db.Exec("insert into t_rm_vip_stored (sheet_no, card_id, approve_flag, oper_date, cust_no, cust_name, tel_no) values ('CK0171', 'Z001', '1', getdate(), 'Z001', '窦二', '13800000171')");
             db.Exec("insert into t_rm_vip_stored_saleflow (sheet_no, branch_no, consume_count, oper_date) values ('CK0171', '000102', 3, getdate())");
             db.Setting("consumer_jici", "1/2/#cust，您本次计次消费已完成");
-            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
-            shop.MessageAutoModel.saveStartSendTiem = DateTime.Now.AddDays(-2);
-            shop.MessageAutoModel.saveEndSendTiem = DateTime.Now.AddDays(1);
+            ProductEshop5 shop = db.StartForRecentRows(p => new ProductEshop5(p), "eShop5", "0");
 
             shop.vip_GountConsumptionSend(null, null);
 

@@ -56,6 +56,17 @@ namespace BLL.Tests
             return p;
         }
 
+        /// <summary>
+        /// Start, with the notices' search window (saveStartSendTiem to saveEndSendTiem) from two days ago to tomorrow.
+        /// </summary>
+        public T StartForRecentRows<T>(Func<ProductDataInfo, T> create, string product, string sendType) where T : SendMessingBase
+        {
+            T p = Start(create, product, sendType);
+            p.MessageAutoModel.saveStartSendTiem = DateTime.Now.AddDays(-2);
+            p.MessageAutoModel.saveEndSendTiem = DateTime.Now.AddDays(1);
+            return p;
+        }
+
         public int Exec(string sql, params object[] args)
         {
             using (SqlConnection conn = new SqlConnection(Server.ConnectionString(Name)))
