@@ -152,7 +152,7 @@ namespace EVMETOR.AutoMess.Tests
         }
 
         /// <summary>
-        /// The use-day reminder of AutoSendMsg.8.cs, run as the member timer runs it (SendMessageToCustomerPart with the
+        /// The use-day reminder of AutoSendMsg.OtherSendSettings.cs, run as the member timer runs it (SendMessageToCustomerPart with the
         /// settings rows GetMessageInfoAuto and GetMessageInfo give).
         /// </summary>
         [Fact]

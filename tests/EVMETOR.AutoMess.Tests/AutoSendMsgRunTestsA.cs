@@ -18,7 +18,8 @@ using static EVMETOR.AutoMess.Tests.AutoSendMsgJobTests;
 namespace EVMETOR.AutoMess.Tests
 {
     /// <summary>
-    /// Timer jobs of the AutoSendMsg window (AutoSendMsg.cs to AutoSendMsg.4.cs) run with data: the window starts
+    /// Timer jobs of the AutoSendMsg window (AutoSendMsg.cs, AutoSendMsg.DatabaseSettingsAndJobs.cs,
+    /// AutoSendMsg.MemberMessages.cs and AutoSendMsg.ReportsAndFormEvents.cs) run with data: the window starts
     /// from its config file against the SQL Server stand-in (database eShop5), and the SMS gateway and the
     /// message-count address are an HTTP listener on this machine.
     /// </summary>
