@@ -1060,13 +1060,13 @@ namespace BLL.ProductBLL
 
                 if (str_onconfig[0].ToString().Equals("1"))
                 {
-                    DateTime champm = MessageAutoModel.saveStartSendTiem;
-                    DateTime champm1 = MessageAutoModel.saveEndSendTiem;
+                    DateTime saveStartSendTiem = MessageAutoModel.saveStartSendTiem;
+                    DateTime saveEndSendTiem = MessageAutoModel.saveEndSendTiem;
                     DateTime now = DateTime.Now;
 
                     // Clearing happens only strictly inside the saved send window, with both
                     // bounds excluded.
-                    if (DateTime.Compare(champm, now) < 0 && DateTime.Compare(champm1, now) > 0)
+                    if (DateTime.Compare(saveStartSendTiem, now) < 0 && DateTime.Compare(saveEndSendTiem, now) > 0)
                     {
                         // The second part of clearmsg_save is passed unchanged to both the query
                         // and the delete.
