@@ -345,7 +345,7 @@ namespace BLL.ProductBLL
                                     // send leaves no record, so the row is tried again on a later
                                     // tick.
                                     dataOfSqlServer.Eshop5InsertNewjiciGrant(dataTable.Rows[i]["card_id"].ToString(), dataTable.Rows[i]["flow_no"].ToString(), Convert.ToDateTime(dataTable.Rows[i]["oper_date"]), sendMess, "2", branchNo, "计次消费");
-                                    dataOfSqlServer.InsertLog(sendMess + (string)userEnd, cardMobile, "会员计次消费满自动发送", dataTable.Rows[i]["vip_name"].ToString(), dataTable.Rows[i]["card_id"].ToString());
+                                    dataOfSqlServer.InsertLog(sendMess + userEnd, cardMobile, "会员计次消费满自动发送", dataTable.Rows[i]["vip_name"].ToString(), dataTable.Rows[i]["card_id"].ToString());
                                 }
                                 else
                                 {
@@ -373,7 +373,7 @@ namespace BLL.ProductBLL
                                     if (sendMessage.SendMessageByJxt(sendMess, cardMobile,out ErrInfo) == true)
                                     {
                                         dataOfSqlServer.Eshop5InsertNewjiciGrant(dataTable.Rows[i]["card_id"].ToString(), dataTable.Rows[i]["flow_no"].ToString(), Convert.ToDateTime(dataTable.Rows[i]["oper_date"]), sendMess, "0", branchNo, "计次消费");
-                                        dataOfSqlServer.InsertLog(sendMess + (string)userEnd, cardMobile, "会员计次消费满自动发送", dataTable.Rows[i]["vip_name"].ToString(), dataTable.Rows[i]["card_id"].ToString());
+                                        dataOfSqlServer.InsertLog(sendMess + userEnd, cardMobile, "会员计次消费满自动发送", dataTable.Rows[i]["vip_name"].ToString(), dataTable.Rows[i]["card_id"].ToString());
                                     }
                                     else
                                     {
@@ -397,7 +397,7 @@ namespace BLL.ProductBLL
                                     if (sendMessage.SendMessageByJxt(sendMess, cardMobile, out ErrInfo) == true)
                                     {
                                         dataOfSqlServer.Eshop5InsertNewjiciGrant(dataTable.Rows[i]["card_id"].ToString(), dataTable.Rows[i]["flow_no"].ToString(), Convert.ToDateTime(dataTable.Rows[i]["oper_date"]), sendMess, "2", branchNo, "计次消费");
-                                        dataOfSqlServer.InsertLog(sendMess + (string)userEnd, cardMobile, "会员计次消费满自动发送", dataTable.Rows[i]["vip_name"].ToString(), dataTable.Rows[i]["card_id"].ToString());
+                                        dataOfSqlServer.InsertLog(sendMess + userEnd, cardMobile, "会员计次消费满自动发送", dataTable.Rows[i]["vip_name"].ToString(), dataTable.Rows[i]["card_id"].ToString());
                                     }
                                     else
                                     {
@@ -1458,7 +1458,7 @@ namespace BLL.ProductBLL
                                         DataBll.UpdateStatus1(cardId, flowid, content);
 
                                         //记录待发送信息
-                                        DataBll.InsertLog(content + (string)MessageAgentModel.userEnd, phone, "精准营销短信文本自动发送", vipName, cardId);
+                                        DataBll.InsertLog(content + MessageAgentModel.userEnd, phone, "精准营销短信文本自动发送", vipName, cardId);
                                     }
                                     else
                                     {
