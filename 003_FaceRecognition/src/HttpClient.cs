@@ -268,8 +268,7 @@ namespace FaceRecognition
         /// </summary>
         internal static long DateTimeToUNIX(DateTime dateTime, long precision)
         {
-            long unixTime = (dateTime.Ticks - TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0, 0)).Ticks) / precision;
-            return unixTime;
+            return (dateTime.Ticks - TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0, 0)).Ticks) / precision;
         }
         /// <summary>
         /// Inverse of DateTimeToUNIX with the same local-time origin; param * precision can
@@ -277,8 +276,7 @@ namespace FaceRecognition
         /// </summary>
         internal static DateTime UNIXToDateTime(long param, long precision)
         {
-            DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddTicks(param * precision);
-            return dateTime;
+            return TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddTicks(param * precision);
         }
         internal static long UNIXPrecision
         {

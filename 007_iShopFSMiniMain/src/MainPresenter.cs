@@ -30,8 +30,7 @@ namespace iShopFSMini.Main
         /// </summary>
         private string InitSettings()
         {
-            string ss = SIXmlEditor.GetXmlNode(System.Windows.Forms.Application.StartupPath + "\\" + AppInfo.ConfigFile, "MMSSETTINGS", "Product", "");
-            return ss;
+            return SIXmlEditor.GetXmlNode(System.Windows.Forms.Application.StartupPath + "\\" + AppInfo.ConfigFile, "MMSSETTINGS", "Product", "");
         }
 
         public void InitModules()

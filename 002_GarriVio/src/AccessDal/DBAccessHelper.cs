@@ -258,8 +258,7 @@ namespace GarriVio.AccessDal
             {
                 try
                 {
-                    OleDbDataReader myReader = myCommand.ExecuteReader(CommandBehavior.SingleResult);
-                    return myReader;
+                    return myCommand.ExecuteReader(CommandBehavior.SingleResult);
                 }
                 catch (OleDbException ex)
                 {
@@ -296,8 +295,7 @@ namespace GarriVio.AccessDal
             {
                 try
                 {
-                    int rows = cmd.ExecuteNonQuery();
-                    return rows;
+                    return cmd.ExecuteNonQuery();
                 }
                 catch (OleDbException ex)
                 {
@@ -373,8 +371,7 @@ namespace GarriVio.AccessDal
                 myCommand.Parameters.Add(myParameter);
                 try
                 {
-                    int rows = myCommand.ExecuteNonQuery();
-                    return rows;
+                    return myCommand.ExecuteNonQuery();
                 }
                 catch (OleDbException ex)
                 {

@@ -19,8 +19,7 @@ namespace GarriVio.Dal
             // sheet number.
             string sql = "select right(rtrim(sheet_no),8) from t_im_check_init where approve_flag = '0' and com_flag = '0' "
                        + "and oper_date >=  dateadd(dd,-30,getdate()) and oper_date <= dateadd(dd,  1,getdate())";
-            DataTable dt = Gfunc.db.GetData(sql);
-            return dt;
+            return Gfunc.db.GetData(sql);
         }
 
         public static DataTable GetPdBillNo(string branch_no)

@@ -1055,21 +1055,18 @@ namespace GarriVio.Dal
         public static DataTable GetAutoItems()
         {
             string sql = "SELECT  cs.comb_item_no , cs.item_no FROM t_bd_item_combsplit cs INNER JOIN t_bd_item_info i ON cs.comb_item_no = i.item_no AND i.combine_sta = '4' ";
-            DataTable dt = Gfunc.db.GetData(sql);
-            return dt;
+            return Gfunc.db.GetData(sql);
         }
         public static DataTable GetElementItems()
         {
             string sql = "SELECT item_no FROM t_bd_item_info WHERE combine_sta='A'";
-            DataTable dt = Gfunc.db.GetData(sql);
-            return dt;
+            return Gfunc.db.GetData(sql);
 
         }
         public static DataTable GetKBItems()
         {
             string sql = "SELECT item_no FROM t_bd_item_info WHERE combine_sta='1'";
-            DataTable dt = Gfunc.db.GetData(sql);
-            return dt;
+            return Gfunc.db.GetData(sql);
         }
     }
 }
