@@ -59,7 +59,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("是否启用打印自动换页", Rows("gvRpt", "是否启用打印自动换行", true));
         }
 
-        /// <summary>操作员停用: 踢出 ends the clicked login (a till's, issue52_h8.sql) and logs it.</summary>
+        /// <summary>操作员停用: 踢出 ends the clicked login (a till's, 101_till_login.sql) and logs it.</summary>
         [Fact]
         public void OperatorStopKicksOutTheClickedLogin()
         {

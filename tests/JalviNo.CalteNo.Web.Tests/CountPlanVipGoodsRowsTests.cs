@@ -6,7 +6,7 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// 计次方案 (6304) and its editor JCPlanDetail, 会员商品 (6302): a row's click chooses the row the buttons act on, in
-    /// chromium on the running site (#52, #53). JC52 and its stores are start rows (db/CalteNo/issue52_h2.sql).
+    /// chromium on the running site (#52, #53). JC52 and its stores are start rows (db/CalteNo/100_count_plan.sql).
     /// </summary>
     public class CountPlanVipGoodsRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {

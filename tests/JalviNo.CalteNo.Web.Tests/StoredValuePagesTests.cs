@@ -5,7 +5,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// 储值卡提醒 (6205) and 储值卡充值 (6204) on the member V0048 of db/CalteNo/issue47_stored_value.sql, 充值赠送方案 (6219)
+    /// 储值卡提醒 (6205) and 储值卡充值 (6204) on the member V0048 of db/CalteNo/097_stored_value.sql, 充值赠送方案 (6219)
     /// with 储值充值 (6201) and 储值充值's 专项赠送 plan, in chromium on the running site (issues 47, 49).
     /// </summary>
     public class StoredValuePagesTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
