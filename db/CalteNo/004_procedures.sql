@@ -1,5 +1,5 @@
 -- The stored procedures and the function that 004_EVMETOReShopMonitor (AutoCheckService, connection string
--- DBCommon: database CalteNo) calls (issue 22), written from its timed jobs, and the tables they use that no
+-- DBCommon: database CalteNo) calls, written from its timed jobs, and the tables they use that no
 -- other file creates (columns from 016's entities of the same name):
 --   fn_get_residual_amt             a card's stored balance (t_rm_vip_info.residual_amt, kept as 013's AmtDeEncrypt
 --                                   text) as a number (SaveModify); fn_set_residual_amt is the stored form of an amount

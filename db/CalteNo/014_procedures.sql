@@ -1,4 +1,4 @@
--- The stored procedures of 014 (JalviNo.CalteNo.Domain) and 017 (EvmetorRepository) on the site's database (issue 22),
+-- The stored procedures of 014 (JalviNo.CalteNo.Domain) and 017 (EvmetorRepository) on the site's database,
 -- each written from its callers:
 --   price lists   PriceService: pr_get_scheme_price_list(_new), pr_get_valid_price_list, pr_get_pf_price,
 --                 pr_get_base_price_list, pr_get_item_price_base_list, pr_get_avg_cost_list(2), pr_get_item_procode

@@ -1,4 +1,4 @@
--- The site's stored procedures (issue 22), written from their callers:
+-- The site's stored procedures, written from their callers:
 --   pr_getOperationRights  014 OperGrantService.GetOperationRights (the menus and rights of an operator)
 --   pr_get_sheet_status    021 SheetDetailPage.Master ApproveSheet (the approval state of an FL sheet)
 -- and the approval tables the FL sheet's save and approve read and write (016 t_au_project_master,

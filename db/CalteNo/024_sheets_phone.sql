@@ -1,4 +1,4 @@
--- Phone wholesale sheets (issue 20): 016's t_wm_sheet_master maps these columns, which the EF queries of the
+-- Phone wholesale sheets: 016's t_wm_sheet_master maps these columns, which the EF queries of the
 -- MSO / MRI / LORREVEX phone controllers (022 Phone/Wsm) select.
 ALTER TABLE t_wm_sheet_master ADD paid_order decimal(18, 4) NULL;
 ALTER TABLE t_wm_sheet_master ADD pay_date datetime NULL;

@@ -1,4 +1,4 @@
--- Issue 22 (014's PLUS procedures, db/CalteNo/014_procedures.sql, and VipPlusService's grant and refund): the columns
+-- For 014's PLUS procedures (db/CalteNo/014_procedures.sql) and VipPlusService's grant and refund: the columns
 -- of 016's t_rm_vip_plus, t_rm_vip_plusflow (024_webservice_plus.sql) and t_rm_giftgoodsvip (024_rm.sql) that those
 -- files do not create; loaded after them (files load in name order).
 ALTER TABLE t_rm_vip_plus ADD source_price numeric(16, 4) NULL;

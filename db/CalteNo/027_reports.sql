@@ -1,4 +1,4 @@
--- 027 reports (issue 21): start rows that give each report of 022 (purchase, member sale, gift
+-- 027 reports: start rows that give each report of 022 (purchase, member sale, gift
 -- certificate, sale flow, funds, chart) and the CS/YX query methods something to show.
 -- Every table is created elsewhere (024_bd, 024_rm, 024_sheets, 004, 012).
 

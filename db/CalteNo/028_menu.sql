@@ -1,4 +1,4 @@
--- 021 main frame's menu (#28): the modules (t_sys_menu MODU, one per folder of the site's pages; a module's groups
+-- 021 main frame's menu: the modules (t_sys_menu MODU, one per folder of the site's pages; a module's groups
 -- and pages begin with its first character, as MainIndex and SYSMenuBll group them), their groups (t_sys_menu_sub) and
 -- the pages a user opens on his own (MENU, menu_code the page's URL; pickers, detail pages and pop-ups opened from
 -- another page have none). A page takes the menu id its code or its openers name (E201 SystemSetting, E220 the

@@ -1,4 +1,4 @@
--- The sheets the 系统工具 / 待办 reminders count (014's TipMessageService over 016's entities, issue 43): price changes,
+-- The sheets the 系统工具 / 待办 reminders count (014's TipMessageService over 016's entities): price changes,
 -- supplier/customer charges and settlements, consignment accounts. Columns as the entity classes have them.
 -- 商品调价单 (PX ...)
 CREATE TABLE t_pc_price_flow_master (

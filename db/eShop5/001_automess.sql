@@ -11,7 +11,7 @@ CREATE TABLE t_ms_comm_used (
 
 INSERT INTO t_ms_comm_used (mess_title, mess_content, mess_type) VALUES ('生日祝福', '#cust#sex，祝您生日快乐！', '会员生日');
 
--- 001 AutoSendMsg (part B): the days each member's bought item lasts, which the use-day reminder
+-- 001 AutoSendMsg: the days each member's bought item lasts, which the use-day reminder
 -- (GetVipUseDays) reads with the member's sales since lastsale_date.
 CREATE TABLE t_vip_item_useday (
     card_id        varchar(30)  NOT NULL,
@@ -20,7 +20,7 @@ CREATE TABLE t_vip_item_useday (
     lastsale_date  datetime     NULL
 );
 
--- 001 AutoSendMsg (part A): the company name the message-count report sends (GetCustomName) and the
+-- 001 AutoSendMsg: the company name the message-count report sends (GetCustomName) and the
 -- stock flow the eShop4 and eBeauty5 decision-maker reports total today's sales from (GetSaleData).
 CREATE TABLE t_sys_customer (
     name  varchar(100) NULL

@@ -1,5 +1,5 @@
 -- The stored procedures that 023_BLL (WxMessageSend's BLL, on the store database named by its start settings,
--- DBName eShop5) calls (issue 22), written from their callers, and the tables and columns they use that
+-- DBName eShop5) calls, written from their callers, and the tables and columns they use that
 -- 023_bll.sql lacks (columns from 016's entities of the same name):
 --   pr_vip_get_gift_no              a new certificate number (DataOfSqlServer.AddSingleCert, OUTPUT @newGiftCertNo)
 --   pr_vip_plus_his_proc            PLUS memberships follow their purchases, ended ones stop (ExcuteVipPlusSendCert)
