@@ -9,7 +9,7 @@ using Xunit;
 namespace EVMETOR.ISHOP4.Tests
 {
     /// <summary>
-    /// The data classes 累计满赠 (VipCumalativeFullGiftSet) and 计次类型 (JCType) call, on the CalteNo stand-in (#49).
+    /// The data classes 累计满赠 (VipCumalativeFullGiftSet) and 计次类型 (JCType) call, on the CalteNo stand-in.
     /// </summary>
     public class FullGiftCountPlanDataTests : IClassFixture<CalteNoSite>
     {

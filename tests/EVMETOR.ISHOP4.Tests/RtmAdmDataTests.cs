@@ -7,7 +7,7 @@ using Xunit;
 
 namespace EVMETOR.ISHOP4.Tests
 {
-    /// <summary>月结 with the sheets approved in the month (#49.1) and 营业员提成 by 提成设置's 业务方式 (#49.7), on the CalteNo stand-in.</summary>
+    /// <summary>月结 with the sheets approved in the month and 营业员提成 by 提成设置's 业务方式, on the CalteNo stand-in.</summary>
     public class RtmAdmDataTests : IClassFixture<CalteNoSite>
     {
         private readonly CalteNoSite _db;

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace EVMETOR.ISHOP4.Tests
 {
-    /// <summary>储值卡充值's data (RMTendVipInfoBll, issue 49.5) on the CalteNo stand-in.</summary>
+    /// <summary>储值卡充值's data (RMTendVipInfoBll) on the CalteNo stand-in.</summary>
     public class StoredValueTests : IClassFixture<CalteNoSite>
     {
         private readonly CalteNoSite _db;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace EVMETOR.ISHOP4.Tests
 {
-    /// <summary>商品编码修改 (1311) of a supplier number: the checks BDSupcustInfoBll answers before the change (#49.6).</summary>
+    /// <summary>商品编码修改 (1311) of a supplier number: the checks BDSupcustInfoBll answers before the change.</summary>
     public class SupplierNumberChangeTests : IClassFixture<CalteNoSite>
     {
         private readonly CalteNoSite _db;

@@ -157,7 +157,7 @@ namespace EVMETOR.ISHOP4.Tests
 
         /// <summary>
         /// The code boxes' names (UCBaseCode, UCBranchNo) by the box's type come from the table its picker lists: a store
-        /// area, a warehouse, a store of a store list, a member, a visit subject and a member gift's item (#74.3).
+        /// area, a warehouse, a store of a store list, a member, a visit subject and a member gift's item.
         /// </summary>
         [Fact]
         public void BoxTypesNameTheirCodesFromTheirPickersTables()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace EVMETOR.ISHOP4.Tests
 {
-    /// <summary>会员升级 (6108): a level's save writes only the threshold of the chosen upgrade mode (#49).</summary>
+    /// <summary>会员升级 (6108): a level's save writes only the threshold of the chosen upgrade mode.</summary>
     public class VipUpgradeThresholdTests : IClassFixture<CalteNoSite>
     {
         private readonly CalteNoSite _db;

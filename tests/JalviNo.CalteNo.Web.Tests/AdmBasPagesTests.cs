@@ -9,7 +9,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The system and base-data pages (issue 16: ProCode_Adm_*, ProCode_Bas_*) through their own server-side methods, as
+    /// The system and base-data pages (ProCode_Adm_*, ProCode_Bas_*) through their own server-side methods, as
     /// their scripts call them, on the CalteNo database of the stand-in, logged in as store 0000's operator 1001.
     /// </summary>
     [Collection(SiteCollection.Name)]
@@ -61,7 +61,7 @@ namespace JalviNo.CalteNo.Web.Tests
             });
         }
     }
-    /// <summary>The base-data pages of issue 16 requested as the browser asks for them (markup, postbacks).</summary>
+    /// <summary>The base-data pages requested as the browser asks for them (markup, postbacks).</summary>
     [Collection(PageSiteCollection.Name)]
     public class AdmBasPagePostBackTests
     {
@@ -89,7 +89,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("value=\"Tester16\" name=\"txtOperatorName\"", edited);
         }
 
-        /// <summary>操作员 (OperatorDetail): opened to edit an operator saved with store 0000 and its 区域, it shows 区域 with its name (#74.3).</summary>
+        /// <summary>操作员 (OperatorDetail): opened to edit an operator saved with store 0000 and its 区域, it shows 区域 with its name.</summary>
         [Fact]
         public void OperatorDetailShowsTheAreaWithItsName()
         {

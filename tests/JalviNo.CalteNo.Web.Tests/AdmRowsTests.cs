@@ -8,8 +8,8 @@ namespace JalviNo.CalteNo.Web.Tests
     /// <summary>
     /// Issues 52 and 53.7: the admin lists 公告管理 (A109), 操作日志 (A105), 操作员停用 (A106), 手机管理(新) (A308) and 系统设置's
     /// 文件管理 (E201) act on the row clicked (or ticked), and their grids have captions, in chromium on the running site;
-    /// 手机管理's 生成手机端二维码 shows the site's QR code; 单据设置's and 配送设置's 还原默认 and 数据清理's 保存 (issue 67); 操作员管理's
-    /// 新增 (issue 70.3); 自定义桌面's and 角色管理's 权限复制 (issue 74); 自定义桌面's 系统 menus (issue 77); 自定义桌面's and 角色管理's 全选 (issue 80.3).
+    /// 手机管理's 生成手机端二维码 shows the site's QR code; 单据设置's and 配送设置's 还原默认 and 数据清理's 保存; 操作员管理's
+    /// 新增; 自定义桌面's and 角色管理's 权限复制; 自定义桌面's 系统 menus; 自定义桌面's and 角色管理's 全选.
     /// </summary>
     public class AdmRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -139,7 +139,7 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// 单据设置's and 配送设置's 还原默认 store the defaults (电子秤条码标识 23 back to 22, 总部可直接为门店完成出入库调货 back
-        /// to 不启用, also on reopening) and log the reset in 操作日志, with no script error (#67.4).
+        /// to 不启用, also on reopening) and log the reset in 操作日志, with no script error.
         /// </summary>
         [Fact]
         public void SettingResetsAreKeptAndLogged()
@@ -164,7 +164,7 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// 采购设置's, 商品设置's, 批发设置's and 会员设置's 还原默认 store the defaults: a changed 采购订单有效天数, 商品货号精确查询长度,
-        /// 批发订单有效天数 and 生日会员提醒天数 are back to 30, 13, 30 and 0 on reopening (#67.4).
+        /// 批发订单有效天数 and 生日会员提醒天数 are back to 30, 13, 30 and 0 on reopening.
         /// </summary>
         [Theory]
         [InlineData("ProCode/Pur/PurchaseSetting.aspx?menuId=3104", "txtSheetDate", "30")]
@@ -179,7 +179,7 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal(kept, Field(box).GetAttribute("value"));
         }
 
-        /// <summary>在库设置's 还原默认 stores the defaults: a saved 盘点单/商品指定库存行数 是 is 否 on reopening (#67.4).</summary>
+        /// <summary>在库设置's 还原默认 stores the defaults: a saved 盘点单/商品指定库存行数 是 is 否 on reopening.</summary>
         [Fact]
         public void StockSettingResetIsKept()
         {
@@ -198,7 +198,7 @@ namespace JalviNo.CalteNo.Web.Tests
             return saved;
         }
 
-        /// <summary>数据清理's 保存: no script error, and each row's day box is open only while the row is ticked (#67.7).</summary>
+        /// <summary>数据清理's 保存: no script error, and each row's day box is open only while the row is ticked.</summary>
         [Fact]
         public void CleanDataSaveLeavesTheDayBoxesWithTheirTicks()
         {
@@ -213,7 +213,7 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// 操作员管理's 新增: a role other than 001 picked (the page then sets its store type) and store 0000 picked fill 区域;
-        /// the operator is saved, and 角色管理 then refuses to delete that role (#70.3).
+        /// the operator is saved, and 角色管理 then refuses to delete that role.
         /// </summary>
         [Fact]
         public void NewOperatorTakesAPickedRoleAndStore()
@@ -235,7 +235,7 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// 自定义桌面's 权限复制: its layer lists the other roles of the kind, a row's click picks one, and a pick goes with the
-        /// layer's 关闭 (保存 then asks for one); 保存 gives the role chosen in the tree the picked role's 自定义 ticks (#74.1).
+        /// layer's 关闭 (保存 then asks for one); 保存 gives the role chosen in the tree the picked role's 自定义 ticks.
         /// </summary>
         [Fact]
         public void CustomizeCopiesThePickedRolesTicks()
@@ -267,7 +267,7 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// 自定义桌面: the module 系统 (A000) opens its menus, whose boxes the page builds anew on each load; a 系统 menu ticked and
-        /// saved with 权限保存 shows ticked when the role is chosen again (#77.1).
+        /// saved with 权限保存 shows ticked when the role is chosen again.
         /// </summary>
         [Fact]
         public void CustomizeSavesASystemMenuTicked()
@@ -286,7 +286,7 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// 自定义桌面's and 角色管理's 全选 ticks every box of the module shown, and unticked clears them; ticked again, 权限保存
-        /// stores every menu shown (#80.3).
+        /// stores every menu shown.
         /// </summary>
         [Fact]
         public void TickAllTicksEveryMenuShownAndSavesThem()
@@ -308,7 +308,7 @@ namespace JalviNo.CalteNo.Web.Tests
             }
         }
 
-        /// <summary>角色管理's 权限复制: the layer's list picks one role, the last clicked, whose rights 保存 gives the role chosen in the tree (#74.2).</summary>
+        /// <summary>角色管理's 权限复制: the layer's list picks one role, the last clicked, whose rights 保存 gives the role chosen in the tree.</summary>
         [Fact]
         public void RoleCopyTakesTheOneRolePicked()
         {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>Issue 38, item 1: the rights the Role page saves, as its script calls it, reach the role and its operators' menu.</summary>
+    /// <summary>The rights the Role page saves, as its script calls it, reach the role and its operators' menu.</summary>
     [Collection(SiteCollection.Name)]
     public class AdmRoleRightsFaultTests
     {
@@ -43,7 +43,7 @@ namespace JalviNo.CalteNo.Web.Tests
         }
     }
 
-    /// <summary>Issue 38, item 3: settings that answered 保存成功 and opened again unchanged.</summary>
+    /// <summary>Settings that answered 保存成功 and opened again unchanged.</summary>
     [Collection(PageSiteCollection.Name)]
     public class AdmSettingsFaultTests
     {

@@ -10,8 +10,8 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// Issue 43 items 4, 5, 8 and 9 (系统参数's upload tabs, 商品打印设置, 系统工具, the pay pages' merchant check) and issue 44
-    /// item 8 (the captions of 商品设置, 零售设置 and the operator's data-rights grid), in chromium on the running site.
+    /// 系统参数's upload tabs, 商品打印设置, 系统工具, the pay pages' merchant check and
+    /// the captions of 商品设置, 零售设置 and the operator's data-rights grid, in chromium on the running site.
     /// </summary>
     public class AdmUploadToolPagesTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {

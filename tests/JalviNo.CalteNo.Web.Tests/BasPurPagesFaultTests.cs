@@ -3,7 +3,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>The basic-data and purchase pages' faults of issues 38 and 39 (helper 2's pages), run through the pages' own code.</summary>
+    /// <summary>The basic-data and purchase pages' faults, run through the pages' own code.</summary>
     [Collection(PageSiteCollection.Name)]
     public class BasPurPagesFaultTests
     {

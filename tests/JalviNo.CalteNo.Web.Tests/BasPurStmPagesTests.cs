@@ -8,7 +8,7 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// 商品编码修改 (1311) with the 供应商 form, 采购向导, 商品成分 (1104), 证照类型 (1105), 商品税号 (1107), 会计科目 (1102)
-    /// and 盘点申请 (9103), in chromium on the running site (#48, #49).
+    /// and 盘点申请 (9103), in chromium on the running site.
     /// </summary>
     public class BasPurStmPagesTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {

@@ -46,7 +46,7 @@ namespace JalviNo.CalteNo.Web.Tests
             string config = File.ReadAllText(Path.Combine(root, "web.config"));
             string connection = Convert.ToBase64String(Encoding.ASCII.GetBytes(Server.ConnectionString("CalteNo")));
             config = Regex.Replace(config, "(<add name=\"issESHOP5\" connectionString=\")[^\"]*", "${1}" + connection);
-            // the site's Global and session module are issue 10's; the pages need neither
+            // the site's Global and session module are left out; the pages need neither
             config = Regex.Replace(config, "<httpModules>.*?</httpModules>", "", RegexOptions.Singleline);
             File.WriteAllText(Path.Combine(_site, "web.config"), config);
             _runner = (PageRunner)ApplicationHost.CreateApplicationHost(typeof(PageRunner), "/", _site);

@@ -8,7 +8,7 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// 门店信息 (1201), 商品货位 (1108), 门店商品价格 (1205), 商品不打折 (1313) and 商品更新清单 (1312): a row's click chooses
-    /// it for 修改 and 删除, and an .xls chosen in the file box is imported, in chromium on the running site (#52, #53);
+    /// it for 修改 and 删除, and an .xls chosen in the file box is imported, in chromium on the running site;
     /// 门店配送商品 (5103)'s 新增 opens its editor.
     /// </summary>
     public class BasicDataRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>

@@ -5,7 +5,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The client functions several pages call (JS/Common.js, #37) in chromium, on the running site, logged in as 1001.
+    /// The client functions several pages call (JS/Common.js) in chromium, on the running site, logged in as 1001.
     /// </summary>
     public class ClientFunctionsBrowserTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -111,7 +111,7 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// 角色管理 (Role): a new role's 新增 (连续新增 unticked) and then its 修改 each end with the role saved chosen in the
-        /// tree, after the save's message (SelectLastRole, #70.4): its node's click brings the page back with the role and
+        /// tree, after the save's message (SelectLastRole): its node's click brings the page back with the role and
         /// its kind (自营店, 3); no script error.
         /// </summary>
         [Fact]

@@ -7,7 +7,7 @@ namespace JalviNo.CalteNo.Web.Tests
     /// <summary>
     /// 计次方案 (6304)'s editor JCPlanDetail: 充值门店 and 使用门店 get their stores through the store picker
     /// (CommonPage/UCBranchNo), which fills hidNewSelBranchNo / hidNewSelBranchName and presses the grid's 添加门店, in
-    /// chromium on the running site (#56).
+    /// chromium on the running site.
     /// </summary>
     public class CountPlanStoresTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -26,7 +26,7 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// #56.1: a new plan gets two 充值门店 and one 使用门店 through 添加's picker, saves them and reopens from its link
+        /// A new plan gets two 充值门店 and one 使用门店 through 添加's picker, saves them and reopens from its link
         /// with them.
         /// </summary>
         [Fact]

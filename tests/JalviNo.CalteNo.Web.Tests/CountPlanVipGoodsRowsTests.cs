@@ -6,7 +6,7 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// 计次方案 (6304) and its editor JCPlanDetail, 会员商品 (6302): a row's click chooses the row the buttons act on, in
-    /// chromium on the running site (#52, #53). JC52 and its stores are start rows (db/CalteNo/100_count_plan.sql).
+    /// chromium on the running site. JC52 and its stores are start rows (db/CalteNo/100_count_plan.sql).
     /// </summary>
     public class CountPlanVipGoodsRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -82,7 +82,7 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
-        /// #53.1: JC52 opens from its number link with its goods, stores and operators; a click on a 充值门店 and a 使用门店 row
+        /// JC52 opens from its number link with its goods, stores and operators; a click on a 充值门店 and a 使用门店 row
         /// chooses it for its 删除, and the plan saves again with the stores left.
         /// </summary>
         [Fact]

@@ -7,7 +7,7 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// 累计满赠 (6218, its sheet editor VipCumalativeFullGiftSet), 计次类型 (6305) and 计次方案 (6304, its editor
-    /// JCPlanDetail), in chromium on the running site (#47, #49).
+    /// JCPlanDetail), in chromium on the running site.
     /// </summary>
     public class FullGiftCountPlanPagesTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {

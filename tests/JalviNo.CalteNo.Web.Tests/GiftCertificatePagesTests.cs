@@ -8,7 +8,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The 礼券 pages (issue 42) through the page methods their buttons call: 客户礼券生成's SaveData, the two batch pages'
+    /// The 礼券 pages through the page methods their buttons call: 客户礼券生成's SaveData, the two batch pages'
     /// CreateData and 礼券状态's ModifyData, on the stand-in's CalteNo database as store 0000's operator 1001.
     /// </summary>
     [Collection(SiteCollection.Name)]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>礼券设置's 商品范围 from the menu, in chromium on the running site (#56).</summary>
+    /// <summary>礼券设置's 商品范围 from the menu, in chromium on the running site.</summary>
     public class GiftCertificateRangeTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
         public GiftCertificateRangeTests(LoggedInBrowser logged) : base(logged)

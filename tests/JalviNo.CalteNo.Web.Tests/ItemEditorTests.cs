@@ -4,7 +4,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>商品档案录入 (ProCode_Bas_BasItemImput, issue 16) requested as the browser asks for it.</summary>
+    /// <summary>商品档案录入 (ProCode_Bas_BasItemImput) requested as the browser asks for it.</summary>
     [Collection(PageSiteCollection.Name)]
     public class ItemEditorTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>商品成分 (1104) lists the 混售商品 (combine_sta A), with their components where they have them (#57).</summary>
+    /// <summary>商品成分 (1104) lists the 混售商品 (combine_sta A), with their components where they have them.</summary>
     public class ItemElementListTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
         public ItemElementListTests(LoggedInBrowser logged) : base(logged)

@@ -8,7 +8,7 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// The item pages (新增商品, 商品批量修改(其他), the item picker), 采购向导's import and the supplier editor, in chromium on
-    /// the running site (#44, #43).
+    /// the running site.
     /// </summary>
     public class ItemPurchasePagesTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {

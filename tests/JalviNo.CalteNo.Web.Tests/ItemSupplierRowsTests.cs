@@ -5,8 +5,8 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// 组合商品's and 商品成分's component editors and the 供应商 form (#52, #53): a row's click chooses the row that 删除
-    /// removes; a changed 经营方式 reaches the supplier's items on 保存; a customer saved with its member card (#80.1).
+    /// 组合商品's and 商品成分's component editors and the 供应商 form: a row's click chooses the row that 删除
+    /// removes; a changed 经营方式 reaches the supplier's items on 保存; a customer saved with its member card.
     /// </summary>
     public class ItemSupplierRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -86,7 +86,7 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// With members kept beside customers (supcust_async_vip 1), a customer saved with 同步会员 ticked gets its member card
-        /// (卡号 = 客户编码, the contact's name), which 卡操作 (6110) finds (#80.1).
+        /// (卡号 = 客户编码, the contact's name), which 卡操作 (6110) finds.
         /// </summary>
         [Fact]
         public void CustomerSavedWithItsMemberCard()

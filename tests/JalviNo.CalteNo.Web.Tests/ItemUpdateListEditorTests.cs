@@ -5,7 +5,7 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// 商品更新清单 (1312): 新增, 修改, 复制 and the 货号 link open the item editor (BasItemImput) in a layer, and once the
-    /// layer closes the list shows what its save changed, in chromium on the running site (#56).
+    /// layer closes the list shows what its save changed, in chromium on the running site.
     /// </summary>
     public class ItemUpdateListEditorTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>The CL and SMS pages (issue 17) and the common pickers (issue 15) requested as the browser asks for them (markup, postbacks).</summary>
+    /// <summary>The CL and SMS pages and the common pickers requested as the browser asks for them (markup, postbacks).</summary>
     [Collection(PageSiteCollection.Name)]
     public class LeftoverPagesTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// Issue 56.4: 手机管理(新) (A308)'s picture editor offers its 位置 (1 图片轮播, 2 Banner, 3 LOGO) and its one 上传图片
+    /// 手机管理(新) (A308)'s picture editor offers its 位置 (1 图片轮播, 2 Banner, 3 LOGO) and its one 上传图片
     /// button uploads the chosen file, in chromium on the running site.
     /// </summary>
     public class MobilePictureEditTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>

@@ -7,7 +7,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The pages of issue 30 (part A) that the site's pages open by URL: member input and picker, the promotion's item
+    /// The pages that the site's pages open by URL: member input and picker, the promotion's item
     /// picker and the temporary-sheet list, requested with the values their openers pass.
     /// </summary>
     [Collection(PageSiteCollection.Name)]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>Faults of issue 32 found driving the site's pages (member types, operators, purchase guide, promotions, stored value).</summary>
+    /// <summary>Faults found driving the site's pages (member types, operators, purchase guide, promotions, stored value).</summary>
     [Collection(PageSiteCollection.Name)]
     public class PageFaultTests
     {
@@ -115,7 +115,7 @@ namespace JalviNo.CalteNo.Web.Tests
         }
     }
 
-    /// <summary>The purchase guide's import of issue 32, run in the site's application domain (logged in as store 0000's 1001).</summary>
+    /// <summary>The purchase guide's import, run in the site's application domain (logged in as store 0000's 1001).</summary>
     [Collection(SiteCollection.Name)]
     public class PurchaseGuideImportTests
     {

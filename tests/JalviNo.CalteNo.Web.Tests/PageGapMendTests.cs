@@ -7,7 +7,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// Jobs of issue 30/32's pages mended in their markup or controls (i30c), through the pages as their openers open
+    /// Jobs of pages mended in their markup or controls, through the pages as their openers open
     /// them, logged in as store 0000's operator 1001, on the CalteNo start rows.
     /// </summary>
     [Collection(PageSiteCollection.Name)]

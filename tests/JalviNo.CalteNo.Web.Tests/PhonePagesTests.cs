@@ -12,7 +12,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The phone site (issue 20): the pages under PhoneWeb2 (and the ESHOP5 MDISheetQuery served beside them), their
+    /// The phone site: the pages under PhoneWeb2 (and the ESHOP5 MDISheetQuery served beside them), their
     /// master pages, the entry /phoneweb2/Index.html and the Web API the phone sheet pages' scripts call.
     /// </summary>
     [Collection(PageSiteCollection.Name)]

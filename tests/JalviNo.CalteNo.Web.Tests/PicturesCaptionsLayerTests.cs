@@ -4,7 +4,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// What a user sees (#52, #53): the promotion guide's 区域/门店 pictures are big enough to see and click, 积分规则's
+    /// What a user sees: the promotion guide's 区域/门店 pictures are big enough to see and click, 积分规则's
     /// band grid has Chinese captions, and a picker wider than the layer it opens from starts inside it.
     /// </summary>
     public class PicturesCaptionsLayerTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>

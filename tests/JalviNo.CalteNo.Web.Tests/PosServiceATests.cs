@@ -9,7 +9,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The till's stored-value card, coupon and shift calls of PosService (issue 14, part A), through the service
+    /// The till's stored-value card, coupon and shift calls of PosService (part A), through the service
     /// class as the SOAP handler calls it, on the stand-in; the rows belong to store A01 and card A-V1.
     /// </summary>
     [Collection(SiteCollection.Name)]

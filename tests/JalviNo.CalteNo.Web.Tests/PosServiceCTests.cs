@@ -12,7 +12,7 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// The till's member, return, notice and deposit calls and the licence calls of PosService / LicenseService
-    /// (issue 14, part C), through the service classes as the SOAP handler calls them, on the stand-in.
+    /// (part C), through the service classes as the SOAP handler calls them, on the stand-in.
     /// </summary>
     [Collection(SiteCollection.Name)]
     public class PosServiceCTests

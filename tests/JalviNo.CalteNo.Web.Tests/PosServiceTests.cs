@@ -6,7 +6,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The tills' SOAP services (issue 14) through the service classes, as the SOAP handler calls them, on the
+    /// The tills' SOAP services through the service classes, as the SOAP handler calls them, on the
     /// CalteNo database of the stand-in.
     /// </summary>
     [Collection(SiteCollection.Name)]

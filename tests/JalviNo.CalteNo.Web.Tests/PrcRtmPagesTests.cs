@@ -6,7 +6,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The Prc/Rtm/Rpt/Stm/Pur/Fim/Dcm/Wsm pages (issue 18) through their own server-side methods, as their scripts
+    /// The Prc/Rtm/Rpt/Stm/Pur/Fim/Dcm/Wsm pages through their own server-side methods, as their scripts
     /// call them through AjaxPro, on the CalteNo database of the stand-in, logged in as store 0000's operator 1001.
     /// </summary>
     [Collection(SiteCollection.Name)]
@@ -116,7 +116,7 @@ namespace JalviNo.CalteNo.Web.Tests
             });
         }
     }
-    /// <summary>The Rtm/Rpt/Pur/Stm pages of issue 18 requested as the browser asks for them (markup, postbacks).</summary>
+    /// <summary>The Rtm/Rpt/Pur/Stm pages requested as the browser asks for them (markup, postbacks).</summary>
     [Collection(PageSiteCollection.Name)]
     public class PrcRtmPagePostBackTests
     {

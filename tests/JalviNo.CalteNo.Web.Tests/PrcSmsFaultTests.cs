@@ -8,7 +8,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>Faults of issue 39 found using the promotion and SMS pages in a browser (helper 4's task).</summary>
+    /// <summary>Faults found using the promotion and SMS pages in a browser.</summary>
     [Collection(PageSiteCollection.Name)]
     public class PrcSmsFaultTests
     {

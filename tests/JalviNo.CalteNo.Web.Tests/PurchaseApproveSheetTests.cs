@@ -8,7 +8,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// Issue 39 item 5: the Web API's purchase approval (api/YX/ApproveSheet, 027's BaseSheetAppService on 016's
+    /// The Web API's purchase approval (api/YX/ApproveSheet, 027's BaseSheetAppService on 016's
     /// t_pm_sheet_master) reads and saves the purchase sheets it approves.
     /// </summary>
     [Collection(SiteCollection.Name)]

@@ -5,7 +5,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// 返利单's list filtered by its 加盟店, and 组合商品's list giving the combined item to its 货号 link and row click (#57).
+    /// 返利单's list filtered by its 加盟店, and 组合商品's list giving the combined item to its 货号 link and row click.
     /// </summary>
     public class RebateComposeListTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {

@@ -7,8 +7,8 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// 返利单生成's empty list after a rebate not reached (#60.4), and 手机管理(新)'s list refreshed by the picture
-    /// editor's save after 修改 (#61.1), in chromium on the running site.
+    /// 返利单生成's empty list after a rebate not reached, and 手机管理(新)'s list refreshed by the picture
+    /// editor's save after 修改, in chromium on the running site.
     /// </summary>
     public class RebateCreateRefreshTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -20,7 +20,7 @@ namespace JalviNo.CalteNo.Web.Tests
         /// 返利单生成 (4210), store 0001 with two approved 返利单 (1000/10, 2000/25, 3000/40) in January and February: with
         /// 500 taken in each, 生成 answers that the rebate is not reached and 保存 that there is nothing to save; with 2000
         /// more in January, 生成 lists January's 25.00 alone under the grid's captions and 保存 books it alone; once
-        /// February reaches 1000, 生成 lists its 10.00 and 保存 books it (#60.4, #64).
+        /// February reaches 1000, 生成 lists its 10.00 and 保存 books it.
         /// </summary>
         [Fact]
         public void RebateIsSavedOnlyOnceReached()

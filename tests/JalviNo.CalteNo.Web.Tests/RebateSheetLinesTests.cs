@@ -4,7 +4,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>返利单's lines (FLSheet, B102): typed into the rows 新增页 gives, saved with the sheet and changed on its draft (#60).</summary>
+    /// <summary>返利单's lines (FLSheet, B102): typed into the rows 新增页 gives, saved with the sheet and changed on its draft.</summary>
     public class RebateSheetLinesTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
         public RebateSheetLinesTests(LoggedInBrowser logged) : base(logged)

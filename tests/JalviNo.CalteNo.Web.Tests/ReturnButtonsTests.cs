@@ -6,7 +6,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// 返回 / 关闭 buttons that did nothing or posted the same page back (#64, point 3; shared/gaps/w10-return.md): a menu
+    /// 返回 / 关闭 buttons that did nothing or posted the same page back: a menu
     /// page's takes the main frame's content frame home, as 4104 POS注册's does; a layer's closes the layer.
     /// </summary>
     public class ReturnButtonsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>

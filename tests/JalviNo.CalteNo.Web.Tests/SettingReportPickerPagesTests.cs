@@ -5,7 +5,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The pages issue 30 adds for the site's openers (part B), requested as their openers open them, logged in as
+    /// The pages added for the site's openers, requested as their openers open them, logged in as
     /// store 0000's operator 1001, on the CalteNo start rows.
     /// </summary>
     [Collection(PageSiteCollection.Name)]

@@ -5,8 +5,8 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The sheet master's scripts after a save and its header's 新增, 删除 and 返回 on 返利单 (#60), and 返回 of 组合商品's
-    /// editor (#61).
+    /// The sheet master's scripts after a save and its header's 新增, 删除 and 返回 on 返利单, and 返回 of 组合商品's
+    /// editor.
     /// </summary>
     public class SheetHeaderScriptsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
@@ -31,7 +31,7 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// 保存 on a draft shows its message with the 是否审核 prompt, whose OK approves the sheet; opened again from B102's
-        /// list, the approved sheet shows its number, line and 审核人, with 打印 enabled and 保存, 审核 and 删除 disabled (#64).
+        /// list, the approved sheet shows its number, line and 审核人, with 打印 enabled and 保存, 审核 and 删除 disabled.
         /// </summary>
         [Fact]
         public void SaveShowsItsMessageAndThePromptToApprove()

@@ -10,7 +10,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// Issue 33: sheets and payments of the till (PosService, as the SOAP handler calls it) read back through 022's
+    /// Sheets and payments of the till (PosService, as the SOAP handler calls it) read back through 022's
     /// controllers, and the stock that approvals move (t_im_branch_stock, as the till's stock query reads it).
     /// </summary>
     [Collection(SiteCollection.Name)]

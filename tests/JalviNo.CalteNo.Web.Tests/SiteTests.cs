@@ -132,7 +132,7 @@ namespace JalviNo.CalteNo.Web.Tests
         /// <summary>
         /// A plain handler (a script, style or ajaxpro proxy) given a session by the module ends its request within
         /// BeginProcessRequest, on the pipeline's thread: Mono lost a callback from another thread that came just after
-        /// Begin returned, and the page waited for that request until nginx gave up (#70).
+        /// Begin returned, and the page waited for that request until nginx gave up.
         /// </summary>
         [Fact]
         public void PlainHandlerEndsItsRequestBeforeBeginReturns()

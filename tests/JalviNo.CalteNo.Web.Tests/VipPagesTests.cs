@@ -9,7 +9,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The member pages (issue 17) through their own server-side methods, as their scripts call them, on the
+    /// The member pages through their own server-side methods, as their scripts call them, on the
     /// CalteNo database of the stand-in, logged in as store 0000's operator 1001.
     /// </summary>
     [Collection(SiteCollection.Name)]
@@ -170,7 +170,7 @@ namespace JalviNo.CalteNo.Web.Tests
         }
     }
 
-    /// <summary>The member pages (issue 17) requested as the browser asks for them (markup, view state, postbacks).</summary>
+    /// <summary>The member pages requested as the browser asks for them (markup, view state, postbacks).</summary>
     [Collection(PageSiteCollection.Name)]
     public class VipPagePostbackTests
     {

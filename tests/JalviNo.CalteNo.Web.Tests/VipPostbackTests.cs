@@ -6,7 +6,7 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>The member pages of issue 17 (ProCode/Vip) requested as the browser asks for them (markup, postbacks).</summary>
+    /// <summary>The member pages (ProCode/Vip) requested as the browser asks for them (markup, postbacks).</summary>
     [Collection(PageSiteCollection.Name)]
     public class VipPostbackTests
     {
@@ -156,7 +156,7 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// 卡操作 (CardOperate): 查询 shows the card of a member stored without its 储值总额 (save_amt), one seeded (V0002) and one
-        /// that 微信会员注册's 审核 made from WX0001, with a balance of 0.00; 挂失 and then 恢复 are taken for it (#77.2).
+        /// that 微信会员注册's 审核 made from WX0001, with a balance of 0.00; 挂失 and then 恢复 are taken for it.
         /// </summary>
         [Fact]
         public void CardOperateShowsMembersStoredWithoutTheirSavedTotal()
@@ -174,7 +174,7 @@ namespace JalviNo.CalteNo.Web.Tests
 
         /// <summary>
         /// A member that 微信会员注册's 审核 makes with the seeded type 01 takes its limit_times as its use count, so 储值充值
-        /// (6201) takes 100 and 卡操作 shows a balance of 100.00 (#80.2).
+        /// (6201) takes 100 and 卡操作 shows a balance of 100.00.
         /// </summary>
         [Fact]
         public void MemberOfASeededTypeIsRecharged()

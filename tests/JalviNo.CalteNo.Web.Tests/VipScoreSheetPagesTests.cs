@@ -5,7 +5,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// 积分规则单 (6216), 积分赠送单 (6217) and 积分规则 (6213) in chromium on the running site (issue 47).
+    /// 积分规则单 (6216), 积分赠送单 (6217) and 积分规则 (6213) in chromium on the running site.
     /// </summary>
     public class VipScoreSheetPagesTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {

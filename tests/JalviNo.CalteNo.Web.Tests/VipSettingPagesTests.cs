@@ -6,7 +6,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The member settings pages (#47): 会员卡设置 (6105), 储值设置 (6106), 会员升级 (6108), 换卡 (6109), 会员日设置 (6111) and
+    /// The member settings pages: 会员卡设置 (6105), 储值设置 (6106), 会员升级 (6108), 换卡 (6109), 会员日设置 (6111) and
     /// a menu page's 关闭, in chromium on the running site.
     /// </summary>
     public class VipSettingPagesTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>

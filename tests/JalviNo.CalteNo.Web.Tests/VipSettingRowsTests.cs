@@ -7,7 +7,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The member settings' rows (#52, #53): a row's click chooses the row that 修改 and 删除 act on (会员类型, 积分抵现,
+    /// The member settings' rows: a row's click chooses the row that 修改 and 删除 act on (会员类型, 积分抵现,
     /// 积分规则, 会员日设置), 会员类型's 品类列表 and 批量积分奖励's import, in chromium on the running site.
     /// </summary>
     public class VipSettingRowsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
@@ -160,7 +160,7 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
-        /// <summary>会员日设置 (#53.5): 全部类别 saved reads back under its name, as the page named it, and as the code ALL.</summary>
+        /// <summary>会员日设置: 全部类别 saved reads back under its name, as the page named it, and as the code ALL.</summary>
         [Fact]
         public void MemberDayAllClassesKeepsItsName()
         {

@@ -10,7 +10,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The pages of the JalviNo.CalteNo.Web namespaces (issue 19): WebPages, CommonPage, ProCode/Adm and the
+    /// The pages of the JalviNo.CalteNo.Web namespaces: WebPages, CommonPage, ProCode/Adm and the
     /// Excel-import base Controllers.BaseController, requested as the browser asks for them with operator 1001's login.
     /// </summary>
     [Collection(PageSiteCollection.Name)]
