@@ -24,7 +24,7 @@ namespace EVMETOR.AutoMess.Tests
     /// message-count address are an HTTP listener on this machine.
     /// </summary>
     [Collection("AutoMess database")]
-    public class AutoSendMsgRunTestsA : IDisposable
+    public class AutoSendMsgRunTests : IDisposable
     {
         readonly string path = Path.Combine(Path.GetTempPath(), "automess-a-" + Guid.NewGuid().ToString("N") + ".cfg");
         readonly string oldConfigFile = GlobalVar.ConfigFile;
@@ -33,7 +33,7 @@ namespace EVMETOR.AutoMess.Tests
         readonly List<KeyValuePair<string, NameValueCollection>> requests = new List<KeyValuePair<string, NameValueCollection>>();
         readonly string url;
 
-        public AutoSendMsgRunTestsA()
+        public AutoSendMsgRunTests()
         {
             var db = SqlServerStandIn.Shared;
             GlobalVar.ServerName = "127.0.0.1," + db.Port;
