@@ -8,7 +8,7 @@ using System.Linq.Expressions;
 namespace JalviNo.CalteNo.Domain.Admin.Implement
 {
     /// <summary>
-    /// 提示消息: the counts and checks the other pieces call (written from their callers, in the way of .4, .5 and .8)
+    /// 提示消息: the counts and checks the other pieces call, in the way of NoticeCounts, PurchaseSheets and HomeSheetCounts
     /// </summary>
     public partial class TipMessageService : ITipMessageService, IHomeSheetService
     {
