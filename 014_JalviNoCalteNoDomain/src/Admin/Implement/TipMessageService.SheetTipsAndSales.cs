@@ -704,13 +704,13 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
                 int count;
                 // count comes from the helper and is used for the badge; the subjects are listed
                 // only when it is above zero, so MsgList stays unset otherwise.
-                List<t_sys_mailmsg_info> isTip = GetSysMsg(operId, builderWhere, branch, out count);
+                List<t_sys_mailmsg_info> sysMsgs = GetSysMsg(operId, builderWhere, branch, out count);
                 // Announcements link to the menu with no extra query string.
                 tipData.MenuUrl = FormatUrl(rightData.menuUrl, tipData.MenuID, null);
                 tipData.MsgNum = count.ToString();
                 if (count > 0)
                 {
-                    tipData.MsgList = isTip.Select(t => t.msg_subject).ToList();
+                    tipData.MsgList = sysMsgs.Select(t => t.msg_subject).ToList();
                 }
             }
 
