@@ -2,7 +2,7 @@ namespace JalviNo.CalteNo.PosUpdate.WebServicePosInfo {
     using System.ComponentModel;
     
     // The PosService proxy's completion handlers (one per web method), whose fields and events
-    // PosService.cs, .2.cs and .3.cs declare. Nothing raises them: the proxy's methods are not in the repo.
+    // PosService.cs, PosService.AppointmentAndOrderEvents.cs and PosService.SheetAndGiftEvents.cs declare. Nothing raises them: the proxy's methods are not in the repo.
     public delegate void GetCSOrderNewDetailCompletedEventHandler(object sender, AsyncCompletedEventArgs e);
     public delegate void GetSaleFlowInfoCompletedEventHandler(object sender, AsyncCompletedEventArgs e);
     public delegate void GetPayFlowDetailsCompletedEventHandler(object sender, AsyncCompletedEventArgs e);
