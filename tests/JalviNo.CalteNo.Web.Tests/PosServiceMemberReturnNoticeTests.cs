@@ -12,14 +12,14 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
     /// The till's member, return, notice and deposit calls and the licence calls of PosService / LicenseService
-    /// (part C), through the service classes as the SOAP handler calls them, on the stand-in.
+    /// through the service classes as the SOAP handler calls them, on the stand-in.
     /// </summary>
     [Collection(SiteCollection.Name)]
-    public class PosServiceCTests
+    public class PosServiceMemberReturnNoticeTests
     {
         private readonly CalteNoSite _site;
 
-        public PosServiceCTests(CalteNoSite site)
+        public PosServiceMemberReturnNoticeTests(CalteNoSite site)
         {
             _site = site;
         }

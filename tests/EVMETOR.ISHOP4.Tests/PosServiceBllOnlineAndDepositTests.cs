@@ -13,11 +13,11 @@ namespace EVMETOR.ISHOP4.Tests
     /// The tills' web-service calls of PosService.2/.3 (return applications, deposits, price change, face binding,
     /// online score exchange and prizes) through PosServiceBll on the CalteNo stand-in.
     /// </summary>
-    public class PosServiceBllBTests : IClassFixture<CalteNoSite>
+    public class PosServiceBllOnlineAndDepositTests : IClassFixture<CalteNoSite>
     {
         private readonly CalteNoSite _db;
 
-        public PosServiceBllBTests(CalteNoSite db)
+        public PosServiceBllOnlineAndDepositTests(CalteNoSite db)
         {
             _db = db;
         }

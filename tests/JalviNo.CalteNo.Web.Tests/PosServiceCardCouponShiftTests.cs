@@ -9,15 +9,15 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// The till's stored-value card, coupon and shift calls of PosService (part A), through the service
+    /// The till's stored-value card, coupon and shift calls of PosService, through the service
     /// class as the SOAP handler calls it, on the stand-in; the rows belong to store A01 and card A-V1.
     /// </summary>
     [Collection(SiteCollection.Name)]
-    public class PosServiceATests
+    public class PosServiceCardCouponShiftTests
     {
         private readonly CalteNoSite _site;
 
-        public PosServiceATests(CalteNoSite site)
+        public PosServiceCardCouponShiftTests(CalteNoSite site)
         {
             _site = site;
         }
