@@ -828,7 +828,7 @@ function GetFunc(name) { _postBack('ctl00_btnSet', name); }
 function SalePayment(msg) { if (msg) alert(msg); }
 function TotSumAmt(msg) { if (msg) alert(msg); }
 /* A code typed in a sheet master's detail row opens the item picker after MasterValiad (SheetDetailPage.Master.cs,
-   SheetDetailPageNew.3.Master.cs): the sheet's header is checked by its save (SaveSheet), so the picker opens. */
+   SheetDetailPageNew.Commands.Master.cs): the sheet's header is checked by its save (SaveSheet), so the picker opens. */
 function MasterValiad() { return true; }
 
 /* The detail grid after an unknown code: key 37 (left) puts the cursor back into the cell left of the last one
