@@ -60,7 +60,7 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
 
     public void GetData()
     {
-        //#126 计次方案编码自动生成
+        //计次方案编码自动生成
         string jc_server_no_auto = PubClass.GetSystemValue("jc_server_no_auto", "0");
         if (Request.QueryString["server_no"] != null)
         {
@@ -90,7 +90,7 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
                     hidServerNo.Text = "";
                     txtplan_no.Enabled = true;
                     if (jc_server_no_auto == "1")
-                    {//#126 自动,则不可修改编号
+                    {//自动,则不可修改编号
                         txtplan_no.Enabled = false;
                     }
                 }
@@ -187,7 +187,7 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
             strTitle = "方案新增";
             txtplan_no.Enabled = true;
             if (jc_server_no_auto == "1")
-            {//#126 自动,则不可修改编号
+            {//自动,则不可修改编号
                 txtplan_no.Enabled = false;
             }
             var server_id = Request.QueryString["server_id"].ToString();
@@ -471,7 +471,7 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
             tbi.server_no = txtplan_no.Text;
             int jc_server_no = 0;
             if (jc_server_no_auto == "1")
-            {//#126 如果是自动生成编号
+            {//如果是自动生成编号
                 string server_no = GetJCServerNo(out jc_server_no);
                 // Six characters matches the default two-letter prefix plus four digits. A counter
                 // above 9999 gives seven characters and stops the save here.
@@ -492,13 +492,13 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
             {
                 tbi.consum_count = txtcomsum_count.Text.Trim() == "" ? 0 : Convert.ToInt32(txtcomsum_count.Text.Trim());
             }
-            // #412 计次方案管理，总部能不能添加门店级的方案？
+            // 计次方案管理，总部能不能添加门店级的方案？
             if (PubClass.GetSystemValue("enable_hq_pos", "0") != "1" && gvSBList != null && gvSBList.Rows.Count > 0)
             {
                 DataTable dtLimitSendBranch = (new DataView(gvSBList.DtSource.Copy(), "branch_no<>''", "branch_no", DataViewRowState.CurrentRows)).ToTable();
                 if (dtLimitSendBranch != null && dtLimitSendBranch.Rows.Count > 0)
                 {
-                    //#126 系统参数 (控制：是否可以允许总部门店的记次方案时）
+                    //系统参数 (控制：是否可以允许总部门店的记次方案时）
                     if (dtLimitSendBranch.AsEnumerable().Any(x => x.Field<string>("branch_no").Equals("0000")))
                     {
                         Alert("总部不允许添加计次方案，请重新选择其它门店！", this.Page);
@@ -560,7 +560,7 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
                     hidServerNo.Text = tbi.server_no;
                 }
                 if (jc_server_no_auto == "1")
-                {//#126 更新推荐SET
+                {//更新推荐SET
                     // The counter is only written back after the plan row was inserted, so a
                     // failed save does not use up the number.
                     PubClass.SetSystemValue("jc_server_no", jc_server_no.ToString());
@@ -689,7 +689,7 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
     /// <returns></returns>
     private bool validateItemStockType(DataTable dtItems)
     {
-        // #public #126 计次方案可新增批次商品（严格模式） 选择了商品，save()前 【汇总】对应商品信息查询批次不为空
+        // #public 计次方案可新增批次商品（严格模式） 选择了商品，save()前 【汇总】对应商品信息查询批次不为空
         var itemNos = dtItems.Select("item_no<>'' ").Select(d => d["item_no"].ToString()).ToArray();
         //查询到的批次不为空,说明对应货号存在批次
         DataTable dtItemInfo = _storedInfoBll.ValidateiItemBarcodeInfos(itemNos);
@@ -697,7 +697,7 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
         var itemBarcodes = dtItemInfo.Select("item_no<>'' ").Select(d => d["item_no"].ToString()).ToArray();
         for (var i = 0; i < dtItems.Rows.Count; i++)
         {
-            //#416 计次方案中选择允许录入计次商品批次的商品,需要录入批次号,否则不允许选择添加
+            //计次方案中选择允许录入计次商品批次的商品,需要录入批次号,否则不允许选择添加
             if (itemBarcodes.Contains(dtItems.Rows[i]["item_no"].ToString()))
             {
                 // A batch item must carry a batch number, and a non-batch item must not carry one.
@@ -710,7 +710,7 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
             }
             else
             {
-                //#416 当允许录入计次商品批次的商品修改中未选择批次时,对应商品是非效期非批次商品,不可输入非空批次
+                //当允许录入计次商品批次的商品修改中未选择批次时,对应商品是非效期非批次商品,不可输入非空批次
                 if (!string.IsNullOrWhiteSpace(dtItems.Rows[i]["item_barcode"].ToString().Trim()))
                 {
                     Alert(string.Format("货号{0}不是批次商品，不可输入批次！", dtItems.Rows[i]["item_no"].ToString()), Page);
@@ -723,7 +723,7 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
 
     private bool validateBeforeSave(t_rm_vip_storedinfo tbi, DataTable dtItems)
     {
-        //#126 系统参数 (控制：计次方案需要根据规则自动生成方案编号）
+        //系统参数 (控制：计次方案需要根据规则自动生成方案编号）
         var jc_server_no_auto = PubClass.GetSystemValue("jc_server_no_auto", "0");
         // When numbers are generated automatically, a blank plan number is allowed.
         if (jc_server_no_auto == "0" && string.IsNullOrWhiteSpace(txtplan_no.Text))

@@ -721,7 +721,7 @@ function bindScroll() {
     if (e) { e.scrollIntoView({ block: 'nearest' }); e.focus(); }
 }
 
-/* ---- Functions several pages' code calls (#37) ---- */
+/* ---- Functions several pages' code calls ---- */
 /* A message box. */
 function Alert(msg) { alert(msg); }
 
