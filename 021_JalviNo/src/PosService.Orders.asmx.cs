@@ -1211,7 +1211,7 @@ public partial class PosService : System.Web.Services.WebService
     }
 
     /// <summary>
-    /// GL_PT_33156 定制接口
+    /// 定制接口
     /// 拼多多实销
     /// 查询pos本地销售单
     /// </summary>
@@ -1238,7 +1238,7 @@ public partial class PosService : System.Web.Services.WebService
     }
 
     /// <summary>
-    /// GL_PT_33156 定制接口
+    /// 定制接口
     /// 拼多多实销
     /// 修改单据上传拼多多状态
     /// </summary>
@@ -1263,7 +1263,6 @@ public partial class PosService : System.Web.Services.WebService
         }
     }
 
-    /// AYF-41068
     /// <summary>获取门店验票记录</summary>
     /// <param name="branchNo"></param>
     /// <param name="operId"></param>

@@ -191,7 +191,7 @@ public partial class ProCode_Vip_ValueTendCardMind : BasePage
                         }
                         else
                         {
-                            //项目中配置的不能删除（EVMETOR-1458）只录入会员表中的才能被删除
+                            //项目中配置的不能删除，只录入会员表中的才能被删除
                             DataTable memberTypeItemDt = objTendBll.GetTendVipTypeItemInfo(cardId, itemNo);
                             // Items returned by GetTendVipTypeItemInfo are treated as default
                             // items and cannot be removed. Only rows entered for the member alone
