@@ -2888,7 +2888,6 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
             master.certs = new List<t_vip_mk_plan_cert>();
             master.Cert_code = "";
 
-            //BUG:03033 相关修改
             //先把方案信息中所有的礼券信息赋值给单据，防止在刷新方案的时候把礼券的信息都丢了
             //在客户选择礼券并保存后，此时要判断session是否有值，有值则以session为准
             master.certs = MasterModel.certs;
@@ -3016,7 +3015,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
             }
             #endregion
             #region stored
-            #region BUG:03033 计次、礼券不见的另外保存
+            #region 计次、礼券不见的另外保存
             // Position 4 is the stored-service flag. Rows come from MasterModel unless the
             // stored-service dialog has set its Session flag, and every row must carry a
             // server_no.
