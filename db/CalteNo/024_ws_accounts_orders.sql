@@ -1,5 +1,5 @@
--- The tills' web services, part A (021 PosService.asmx.cs and EVMETOR/ISHOP4/WEBSERVICE/PosService.asmx.cs:
--- 024 PosServiceBll.*.A.cs): the cashiers' shift accounts, customer orders and their payments, non-sale bills,
+-- The tills' web services (021 PosService.asmx.cs and PosService.CardsAndRegister.asmx.cs: 024 PosServiceBll's
+-- Order, Pay, Tend and Vip pieces): the cashiers' shift accounts, customer orders and their payments, non-sale bills,
 -- the coupons used at the till and the members' health checks.
 
 -- 交班记录 (columns of the 016 entity t_rm_pos_account)

@@ -1,5 +1,5 @@
--- POS-D: the tables of the tills' download service (DownloadBll) and of the POS calls PosServiceBll.CustSend.D /
--- PosServiceBll.Stock.D. Columns of the t_* tables come from 016's entities of the same name.
+-- The tables of the tills' download service (DownloadBll) and of the POS calls PosServiceBll.CustSend /
+-- PosServiceBll.Stock. Columns of the t_* tables come from 016's entities of the same name.
 
 -- 变更日志: one row per changed row of a download table (com_table, key1 = the row's key); com_no is the number the
 -- tills' increments (minFlowId, oldTS/targetTS) count by. Columns as the tills' own copy (012 AutoDoBranchDownDataDal).

@@ -1,5 +1,5 @@
--- The tills' web services, part C (021 JalviNo/CalteNo/Web/PosService.asmx.cs, shop4/Services/PosService.asmx.cs,
--- LicenseService.asmx.cs; 024 PosServiceBll.*.C.cs): the member extras the till keeps and the rows it reads.
+-- The tills' web services (021 PosService.MembersAndReturns.asmx.cs, PosService.MemberPlus.asmx.cs,
+-- LicenseService.asmx.cs; 024 PosServiceBll's Funds, JiCi, MemberProfile, Other and Return pieces): the member extras the till keeps and the rows it reads.
 
 -- 会员: the store the card is kept at (com_flag), the WeChat user id and Alipay id the card is bound to.
 ALTER TABLE t_rm_vip_info ADD com_flag varchar(6) NULL;

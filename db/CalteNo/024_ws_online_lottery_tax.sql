@@ -1,4 +1,5 @@
--- The tills' web services, part B (021 PosService.2/.3: 024 PosServiceBll.*.B.cs, 027 VipAppointmentBll and
+-- The tills' web services (021 PosService.Orders/.SheetsAndMembers: 024 PosServiceBll's ChOrder, Lottery,
+-- VipValueAdded and Weight pieces, 027 VipAppointmentBll and
 -- PosTaxTicketBll): online return/exchange applications, the stores' take-out shop numbers, birthday-plan flows,
 -- face bindings, lotteries and online prizes, online score exchange, tax tickets and appointments.
 -- Columns from the 016 entities of the same name where there is one.

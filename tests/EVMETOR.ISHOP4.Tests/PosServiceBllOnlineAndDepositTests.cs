@@ -10,7 +10,7 @@ using Xunit;
 namespace EVMETOR.ISHOP4.Tests
 {
     /// <summary>
-    /// The tills' web-service calls of PosService.2/.3 (return applications, deposits, price change, face binding,
+    /// The tills' web-service calls of PosService.Orders/.SheetsAndMembers (return applications, deposits, price change, face binding,
     /// online score exchange and prizes) through PosServiceBll on the CalteNo stand-in.
     /// </summary>
     public class PosServiceBllOnlineAndDepositTests : IClassFixture<CalteNoSite>
