@@ -35,7 +35,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 if (value == string.Empty)
                 {
                     e.CurrentRow["brand_name"] = string.Empty;
-                    #region 赠送таблица
+                    #region 赠送表
                     if (MasterModel.rule_no == "FG" || MasterModel.rule_no == "FI" || MasterModel.rule_no == "FN")
                     {
                         row_id = SIString.TryInt(e.CurrentRow["row_id"]);
@@ -96,7 +96,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 if (value == string.Empty)
                 {
                     e.CurrentRow["cls_name"] = string.Empty;
-                    #region 赠送таблица
+                    #region 赠送表
                     if (MasterModel.rule_no == "FG" || MasterModel.rule_no == "FI" || MasterModel.rule_no == "FN")
                     {
                         row_id = SIString.TryInt(e.CurrentRow["row_id"]);
@@ -237,7 +237,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 if (String.IsNullOrEmpty(value))
                 {
                     e.CurrentRow["item_name"] = string.Empty;
-                    #region 赠送таблица
+                    #region 赠送表
                     if (MasterModel.rule_no == "FG" || MasterModel.rule_no == "FI" || MasterModel.rule_no == "FN")
                     {
                         row_id = SIString.TryInt(e.CurrentRow["row_id"]);
@@ -291,7 +291,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                     e.CurrentRow["sale_price"] = Convert.ToDecimal(0).ToString(GVar.PriceFormat);
                     e.CurrentRow["in_price"] = Convert.ToDecimal(0).ToString(GVar.PriceFormat);
                     e.CurrentRow["vip_price"] = Convert.ToDecimal(0).ToString(GVar.PriceFormat);
-                    #region 赠送таблица
+                    #region 赠送表
                     if (MasterModel.rule_no == "FG" || MasterModel.rule_no == "FI" || MasterModel.rule_no == "FN")
                     {
                         row_id = SIString.TryInt(e.CurrentRow["row_id"]);
