@@ -272,11 +272,11 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                     // The tooltip is set to an empty string when the price is not below cost,
                     // which clears a warning left by an earlier edit.
                     string tooltip = spec_price_ < cell_inp_price ? "特价金额低于进价金额" : "";
-                    ((GridView)gvList).Rows[e.RowIndex].Cells[e.ColumnIndex].Attributes.Add("title", tooltip);
+                    gvList.Rows[e.RowIndex].Cells[e.ColumnIndex].Attributes.Add("title", tooltip);
                     // A price equal to cost is not flagged.
                     check_in_vari = spec_price_ < cell_inp_price;
                 }
-                ((GridView)gvList).Rows[e.RowIndex].Cells[e.ColumnIndex].BackColor = check_sale_vari ||
+                gvList.Rows[e.RowIndex].Cells[e.ColumnIndex].BackColor = check_sale_vari ||
                                                                                      check_in_vari
                     ? Color.Red
                     : Color.White;
@@ -284,13 +284,13 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 // special price is back in range.
                 if (indexSaleColumn != -1)
                 {
-                    ((GridView)gvList).Rows[e.RowIndex].Cells[indexSaleColumn].BackColor = check_sale_vari
+                    gvList.Rows[e.RowIndex].Cells[indexSaleColumn].BackColor = check_sale_vari
                         ? Color.Red
                         : Color.White;
                 }
                 if (indexInColumn != -1)
                 {
-                    ((GridView)gvList).Rows[e.RowIndex].Cells[indexInColumn].BackColor = check_in_vari
+                    gvList.Rows[e.RowIndex].Cells[indexInColumn].BackColor = check_in_vari
                         ? Color.Red
                         : Color.White;
                 }
@@ -904,7 +904,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         }
                         gvGiftCert.DataTableBing();
 
-                        ((GridView)gvList).SelectedIndex = ncointer - 1;
+                        gvList.SelectedIndex = ncointer - 1;
                     }
                 }
             }
@@ -934,7 +934,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         }
                         gvSend.DataTableBing();
 
-                        ((GridView)gvList).SelectedIndex = ncointer - 1;
+                        gvList.SelectedIndex = ncointer - 1;
                     }
                 }
             }
@@ -965,7 +965,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         }
                         gvSend.DataTableBing();
 
-                        ((GridView)gvList).SelectedIndex = ncointer - 1;
+                        gvList.SelectedIndex = ncointer - 1;
                     }
                 }
             }

@@ -162,7 +162,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
 
             // Editing the last grid row appends a blank row, so there is always an empty row left
             // for the next entry.
-            if (e.RowIndex == ((GridView)gvBrand).Rows.Count - 1)
+            if (e.RowIndex == gvBrand.Rows.Count - 1)
             {
                 gvBrand.DtSource.Rows.Add(gvBrand.DtSource.NewRow());
                 gvBrand.DataTableBing();
@@ -495,7 +495,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
 
             }
             // Editing the last row adds a new blank row for further input.
-            if (e.RowIndex == ((GridView)gvItem).Rows.Count - 1)
+            if (e.RowIndex == gvItem.Rows.Count - 1)
             {
                 
                 gvItem.DtSource.Rows.Add(gvItem.DtSource.NewRow());
