@@ -103,9 +103,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                             case PromRuleNo.PH:
                                 //itemNo 0 
                                 //优惠金额1   
-                                string price1 = "";
-                                price1 = itemInfo[1];
-                                itemDto.discount = SIString.TryDec(price1);
+                                itemDto.discount = SIString.TryDec(itemInfo[1]);
                                 // canRepeat decides de-duplication below. Rules with true keep
                                 // every row for the same item, for example several
                                 // full_amt/discount tiers, while rules with false keep only the
@@ -116,52 +114,38 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                                 //itemNo 0 
                                 //满足金额1   
                                 //优惠金额2  
-                                string price2 = "";
-                                price2 = itemInfo[1];
-                                itemDto.full_amt = SIString.TryDec(price2);
-                                price2 = itemInfo[2];
-                                itemDto.discount = SIString.TryDec(price2);
+                                itemDto.full_amt = SIString.TryDec(itemInfo[1]);
+                                itemDto.discount = SIString.TryDec(itemInfo[2]);
                                 itemDto.canRepeat = true;
                                 break;
                             case PromRuleNo.RQ:
                                 //itemNo 0
                                 //满足数量1   
                                 //优惠金额2   
-                                string price3 = "";
-                                price3 = itemInfo[1];
-                                itemDto.full_qty = SIString.TryDec(price3);
-                                price3 = itemInfo[2];
-                                itemDto.discount = SIString.TryDec(price3);
+                                itemDto.full_qty = SIString.TryDec(itemInfo[1]);
+                                itemDto.discount = SIString.TryDec(itemInfo[2]);
                                 itemDto.canRepeat = true;
                                 break;
                             case PromRuleNo.HA:
                                 //itemNo 0 
                                 //促销价1
                                 //限购数量2
-                                string price4 = "";
-                                price4 = itemInfo[1];
-                                itemDto.spec_price = SIString.TryDec(price4);
-                                price4 = itemInfo[2];
-                                itemDto.limit_qty = SIString.TryDec(price4);
+                                itemDto.spec_price = SIString.TryDec(itemInfo[1]);
+                                itemDto.limit_qty = SIString.TryDec(itemInfo[2]);
                                 itemDto.canRepeat = false;
                                 break;
                             case PromRuleNo.HB:
                                 //itemNo 0 
                                 //满足数量1  
                                 //促销价2
-                                string price5 = "";
-                                price5 = itemInfo[1];
-                                itemDto.full_qty = SIString.TryDec(price5);
-                                price5 = itemInfo[2];
-                                itemDto.spec_price = SIString.TryDec(price5);
+                                itemDto.full_qty = SIString.TryDec(itemInfo[1]);
+                                itemDto.spec_price = SIString.TryDec(itemInfo[2]);
                                 itemDto.canRepeat = false;
                                 break;
                             case PromRuleNo.TP:
                                 //itemNo 0 
                                 //促销价1
-                                string price6 = "";
-                                price6 = itemInfo[1];
-                                itemDto.spec_price = SIString.TryDec(price6);
+                                itemDto.spec_price = SIString.TryDec(itemInfo[1]);
                                 itemDto.canRepeat = false;
                                 break;
                             case PromRuleNo.ND:
@@ -169,26 +153,19 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                                 //满足数量1
                                 //促销价2  
                                 //分组码3
-                                string price7 = "";
-                                price7 = itemInfo[1];
-                                itemDto.full_qty = SIString.TryDec(price7);
-                                price7 = itemInfo[2];
-                                itemDto.spec_price = SIString.TryDec(price7);
+                                itemDto.full_qty = SIString.TryDec(itemInfo[1]);
+                                itemDto.spec_price = SIString.TryDec(itemInfo[2]);
                                 // ND is the only rule that reads a fourth column as text
                                 // (group_no) instead of a number.
-                                price7 = itemInfo[3];
-                                itemDto.group_no = SIString.TryStr(price7).Trim();
+                                itemDto.group_no = SIString.TryStr(itemInfo[3]).Trim();
                                 itemDto.canRepeat = false;
                                 break;
                             case PromRuleNo.NY:
                                 //itemNo 0 
                                 //满足数量1  
                                 //终端价2  
-                                string price8 = "";
-                                price8 = itemInfo[1];
-                                itemDto.full_qty = SIString.TryDec(price8);
-                                price8 = itemInfo[2];
-                                itemDto.pay_amt = SIString.TryDec(price8);
+                                itemDto.full_qty = SIString.TryDec(itemInfo[1]);
+                                itemDto.pay_amt = SIString.TryDec(itemInfo[2]);
                                 itemDto.canRepeat = true;
                                 break;
                             case PromRuleNo.MZ:
@@ -200,11 +177,8 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                                 //itemNo 0 
                                 //满足金额 1    
                                 //赠送数量2
-                                string price10 = "";
-                                price10 = itemInfo[1];
-                                itemDto.full_amt = SIString.TryDec(price10);
-                                price10 = itemInfo[2];
-                                itemDto.send_amt = SIString.TryDec(price10);
+                                itemDto.full_amt = SIString.TryDec(itemInfo[1]);
+                                itemDto.send_amt = SIString.TryDec(itemInfo[2]);
                                 itemDto.canRepeat = true;
                                 break;
                             case PromRuleNo.ND2:
@@ -212,33 +186,24 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                                 //itemNo 0 
                                 //满足金额 1   
                                 //减价金额2  
-                                string price11 = "";
-                                price11 = itemInfo[1];
-                                itemDto.full_amt = SIString.TryDec(price11);
-                                price11 = itemInfo[2];
-                                itemDto.reduce_amt = SIString.TryDec(price11);
+                                itemDto.full_amt = SIString.TryDec(itemInfo[1]);
+                                itemDto.reduce_amt = SIString.TryDec(itemInfo[2]);
                                 itemDto.canRepeat = true;
                                 break;
                             case PromRuleNo.YT:
                                 //itemNo 0 
                                 //满足金额 1   
                                 //加价金额2
-                                string price12 = "";
-                                price12 = itemInfo[1];
-                                itemDto.full_amt = SIString.TryDec(price12);
-                                price12 = itemInfo[2];
-                                itemDto.add_amt = SIString.TryDec(price12);
+                                itemDto.full_amt = SIString.TryDec(itemInfo[1]);
+                                itemDto.add_amt = SIString.TryDec(itemInfo[2]);
                                 itemDto.canRepeat = true;
                                 break;
                             case PromRuleNo.XB:
                                 //itemNo 0 
                                 //满足数量1  
                                 //搭售金额2
-                                string price13 = "";
-                                price13 = itemInfo[1];
-                                itemDto.full_qty = SIString.TryDec(price13);
-                                price13 = itemInfo[2];
-                                itemDto.add_amt = SIString.TryDec(price13);
+                                itemDto.full_qty = SIString.TryDec(itemInfo[1]);
+                                itemDto.add_amt = SIString.TryDec(itemInfo[2]);
                                 itemDto.canRepeat = true;
                                 break;
                             case PromRuleNo.XC:
@@ -247,13 +212,9 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                                 //满足数量1   
                                 //数量上限2
                                 //金额上限3
-                                string price15 = "";
-                                price15 = itemInfo[1];
-                                itemDto.full_qty = SIString.TryDec(price15);
-                                price15 = itemInfo[2];
-                                itemDto.limit_qty = SIString.TryDec(price15);
-                                price15 = itemInfo[3];
-                                itemDto.limit_amt = SIString.TryDec(price15);
+                                itemDto.full_qty = SIString.TryDec(itemInfo[1]);
+                                itemDto.limit_qty = SIString.TryDec(itemInfo[2]);
+                                itemDto.limit_amt = SIString.TryDec(itemInfo[3]);
                                 itemDto.canRepeat = true;
                                 break;
                             case PromRuleNo.XA:
@@ -261,9 +222,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                                 //itemNo 0
                                 //满足金额1
                                 //是否仅限会员(无需设置)
-                                string price16 = "";
-                                price16 = itemInfo[1];
-                                itemDto.full_amt = SIString.TryDec(price16);
+                                itemDto.full_amt = SIString.TryDec(itemInfo[1]);
                                 itemDto.canRepeat = false;
                                 break;
                             case PromRuleNo.XD:
@@ -272,9 +231,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                                 //满足金额1   
                                 //是否仅限会员(无需设置)
                                 //是否限定且配合优惠券(无需设置)
-                                string price17 = "";
-                                price17 = itemInfo[1];
-                                itemDto.full_amt = SIString.TryDec(price17);
+                                itemDto.full_amt = SIString.TryDec(itemInfo[1]);
                                 itemDto.canRepeat = false;
                                 break;
                             case PromRuleNo.NZ:
@@ -282,20 +239,15 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                                 //itemNo 0 
                                 //满足数量1   
                                 //减价金额2
-                                string price18 = "";
-                                price18 = itemInfo[1];
-                                itemDto.full_qty = SIString.TryDec(price18);
-                                price18 = itemInfo[2];
-                                itemDto.reduce_amt = SIString.TryDec(price18);
+                                itemDto.full_qty = SIString.TryDec(itemInfo[1]);
+                                itemDto.reduce_amt = SIString.TryDec(itemInfo[2]);
                                 itemDto.canRepeat = true;
                                 break;
                             case PromRuleNo.NP:
                                 //满XX件,指定商品再赠送一件(将赠送的数量=满足数量)
                                 //itemNo 0 
                                 //满足数量1
-                                string price19 = "";
-                                price19 = itemInfo[1];
-                                itemDto.full_qty = SIString.TryDec(price19);
+                                itemDto.full_qty = SIString.TryDec(itemInfo[1]);
                                 itemDto.canRepeat = false;
                                 break;
                             case PromRuleNo.XE:
@@ -303,11 +255,8 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                                 //itemNo 0 
                                 //满足数量1
                                 //加购换购价金额2
-                                string price20 = "";
-                                price20 = itemInfo[1];
-                                itemDto.full_qty = SIString.TryDec(price20);
-                                price20 = itemInfo[2];
-                                itemDto.add_amt = SIString.TryDec(price20);
+                                itemDto.full_qty = SIString.TryDec(itemInfo[1]);
+                                itemDto.add_amt = SIString.TryDec(itemInfo[2]);
                                 itemDto.canRepeat = false;
                                 break;
                             case PromRuleNo.XF:
@@ -349,9 +298,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                                 //满金额商品赠送储值卡
                                 //满数量商品减储值卡
                                 //满金额商品减储值卡
-                                string price21 = "";
-                                price21 = itemInfo[1];
-                                itemDto.qty = SIString.TryDec(price21);
+                                itemDto.qty = SIString.TryDec(itemInfo[1]);
                                 itemDto.canRepeat = false;
                                 break;
                         }
