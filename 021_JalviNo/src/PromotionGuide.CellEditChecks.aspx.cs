@@ -886,11 +886,11 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         }
                         string hidrow = hidtxtSelectsGvlistRowID.Text;
                         // The hidden row id is 1-based, which is why SelectedIndex is set to
-                        // ncointer - 1. A value that is not a number parses to 0 and gives index
+                        // selectedRowId - 1. A value that is not a number parses to 0 and gives index
                         // -1, which clears the selection.
-                        int ncointer = SIString.TryInt(hidrow);
+                        int selectedRowId = SIString.TryInt(hidrow);
 
-                        DataTable dt = GetDetailSendCertData(gvGiftCertOther.DtSource, ncointer);
+                        DataTable dt = GetDetailSendCertData(gvGiftCertOther.DtSource, selectedRowId);
                         if (dt == null || dt.Rows.Count == 0)
                         {
                             // With no stored detail, a single blank row is added so the grid still
@@ -904,7 +904,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         }
                         gvGiftCert.DataTableBing();
 
-                        gvList.SelectedIndex = ncointer - 1;
+                        gvList.SelectedIndex = selectedRowId - 1;
                     }
                 }
             }
@@ -920,9 +920,9 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                             SetDetailSendData();
                         }
                         string hidrow = hidtxtSelectsGvlistRowID.Text;
-                        int ncointer = SIString.TryInt(hidrow);
+                        int selectedRowId = SIString.TryInt(hidrow);
 
-                        DataTable dt = GetDetailSendData(gvSendOther.DtSource, ncointer);
+                        DataTable dt = GetDetailSendData(gvSendOther.DtSource, selectedRowId);
                         if (dt == null || dt.Rows.Count == 0)
                         {
                             gvSend.DtSource.Clear();
@@ -934,7 +934,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         }
                         gvSend.DataTableBing();
 
-                        gvList.SelectedIndex = ncointer - 1;
+                        gvList.SelectedIndex = selectedRowId - 1;
                     }
                 }
             }
@@ -951,9 +951,9 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                             SetDetailSendData();
                         }
                         string hidrow = hidtxtSelectsGvlistRowID.Text;
-                        int ncointer = SIString.TryInt(hidrow);
+                        int selectedRowId = SIString.TryInt(hidrow);
 
-                        DataTable dt = GetDetailSendData(gvSendOther.DtSource, ncointer);
+                        DataTable dt = GetDetailSendData(gvSendOther.DtSource, selectedRowId);
                         if (dt == null || dt.Rows.Count == 0)
                         {
                             gvSend.DtSource.Clear();
@@ -965,7 +965,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         }
                         gvSend.DataTableBing();
 
-                        gvList.SelectedIndex = ncointer - 1;
+                        gvList.SelectedIndex = selectedRowId - 1;
                     }
                 }
             }
@@ -984,9 +984,9 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
 
                         // No SelectedIndex is set on this path, unlike the detail grids above.
                         string hidrow = hidtxtSelectsGvlistRowID.Text;
-                        int ncointer = SIString.TryInt(hidrow);
+                        int selectedRowId = SIString.TryInt(hidrow);
 
-                        DataTable dt = GetPubBrandData(gvPubBrandOther.DtSource, ncointer);
+                        DataTable dt = GetPubBrandData(gvPubBrandOther.DtSource, selectedRowId);
                         //进入相同的类别，以前保留的类别信息显示出来
                         if (dt == null || dt.Rows.Count == 0)
                         {
@@ -1017,9 +1017,9 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         }
 
                         string hidrow = hidtxtSelectsGvlistRowID.Text;
-                        int ncointer = SIString.TryInt(hidrow);
+                        int selectedRowId = SIString.TryInt(hidrow);
 
-                        DataTable dt = GetDetailBrandData(gvBrandOther.DtSource, ncointer);
+                        DataTable dt = GetDetailBrandData(gvBrandOther.DtSource, selectedRowId);
                         //进入相同的类别，以前保留的类别信息显示出来
                         if (dt == null || dt.Rows.Count == 0)
                         {
