@@ -88,7 +88,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
     {
 
         List<barcodemodel> results = JsonConvert.DeserializeObject<List<barcodemodel>>(this.hidrowdata.Text);
-        DataTable tabls = Getbardatasuore(results);
+        DataTable tabls = GetBarcodeDataSource(results);
         Gridbatch.DataSource = tabls;
         Gridbatch.DataTableBing();
     }

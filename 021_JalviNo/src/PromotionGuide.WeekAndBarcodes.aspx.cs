@@ -120,13 +120,13 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 pbarcodelist.Add(barcodeModel);
             }
 
-            DataTable Row = Getbardatasuore(pbarcodelist);
+            DataTable barcodeTable = GetBarcodeDataSource(pbarcodelist);
             // The full list, including entries for other products and the blank entry, is written
             // back to hidrowdata so it is kept between requests.
             hidrowdata.Text = JsonConvert.SerializeObject(pbarcodelist);
 
             //重新绑定Gridview
-            Gridbatch.DataSource = Row;
+            Gridbatch.DataSource = barcodeTable;
             #region//去空记录
             for (int i = 0; i < Gridbatch.DtSource.Rows.Count; i++)
             {
@@ -162,10 +162,10 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
     /// the current product, numbering row_id from 1 in list order; the returned table is that same
     /// DtSource.
     /// </summary>
-    public DataTable Getbardatasuore(List<barcodemodel> list)
+    public DataTable GetBarcodeDataSource(List<barcodemodel> list)
     {
-        DataTable Row = Gridbatch.DtSource;
-        Row.Clear();
+        DataTable barcodeTable = Gridbatch.DtSource;
+        barcodeTable.Clear();
         int sindex = 1;
         foreach (barcodemodel temp in list)
         {
@@ -175,10 +175,10 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                 rw["row_id"] = SIString.TryStr(sindex);
                 rw["item_barcode"] = temp.rule_val;
                 rw["item_no"] = temp.item_no;
-                Row.Rows.Add(rw);
+                barcodeTable.Rows.Add(rw);
                 sindex = sindex + 1;
             }
         }
-        return Row;
+        return barcodeTable;
     }
 }
