@@ -556,8 +556,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
     /// </summary>
     public DataTable GetGrDetailData(string planNo, string ruleNo, string rangeFlag)
     {
-        DataTable dtSource = _detailBll.GetDetail(planNo, ruleNo, rangeFlag);
-        return dtSource;
+        return _detailBll.GetDetail(planNo, ruleNo, rangeFlag);
     }
 
     /// <summary>
