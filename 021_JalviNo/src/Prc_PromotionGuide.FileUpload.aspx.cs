@@ -155,9 +155,6 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
             //促销商品
             gvList.DtSource.Clone();
 
-            //促销赠品
-            new BDItemInfoBll();
-
             List<string> noInItemLst = new List<string>();
             List<string> noStutsItemLst = new List<string>();
 

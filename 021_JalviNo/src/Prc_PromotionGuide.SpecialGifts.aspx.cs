@@ -431,8 +431,6 @@ using EVMETOR.WebControl;
         /// <returns></returns>
         private bool IsDoubleSend(string planNo)
         {
-            // This object is created and immediately discarded. Nothing uses it.
-            new BDItemInfoBll();
             DataTable dtRuleDetail = _detailBll.GetDetail(planNo);
             // Field<string> gives null for a DBNull rule_para, and Trim on that null throws. A
             // "D1" row marks the plan as allowing repeat purchase.
