@@ -541,7 +541,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                             }
                         }
                         hidrowdata.Text = JsonConvert.SerializeObject(list);
-                        dtgrid = Getbardatasuore(list);
+                        dtgrid = GetBarcodeDataSource(list);
                         Gridbatch.DtSource = dtgrid;
                         Gridbatch.DataTableBing();
                     }

@@ -145,7 +145,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                     {
                         List<barcodemodel> SourceBarcodes = JsonConvert.DeserializeObject<List<barcodemodel>>(this.hidrowdata.Text);
 
-                        Gridbatch.DtSource = Getbardatasuore(SourceBarcodes);
+                        Gridbatch.DtSource = GetBarcodeDataSource(SourceBarcodes);
                     }
                     Gridbatch.DataTableBing();
                     Gridbatch.DataBind();
@@ -178,7 +178,7 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                     {
                         List<barcodemodel> SourceBarcodes = JsonConvert.DeserializeObject<List<barcodemodel>>(this.hidrowdata.Text);
 
-                        Gridbatch.DtSource = Getbardatasuore(SourceBarcodes);
+                        Gridbatch.DtSource = GetBarcodeDataSource(SourceBarcodes);
                     }
                     Gridbatch.DataTableBing();
                     Gridbatch.DataBind();
