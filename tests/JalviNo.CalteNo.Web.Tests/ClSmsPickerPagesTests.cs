@@ -5,11 +5,11 @@ namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>The CL and SMS pages and the common pickers requested as the browser asks for them (markup, postbacks).</summary>
     [Collection(PageSiteCollection.Name)]
-    public class LeftoverPagesTests
+    public class ClSmsPickerPagesTests
     {
         private readonly PageSite _site;
 
-        public LeftoverPagesTests(PageSite site)
+        public ClSmsPickerPagesTests(PageSite site)
         {
             _site = site;
         }

@@ -6,9 +6,9 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>营销方案查询's 新增, 微信商品's 添加商品 and 类别新增, and 营业员提成 of a 实收价格 rate, in chromium.</summary>
-    public class LeftoverFaultTests2 : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
+    public class MarkPlanWeixinItemCommissionTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
-        public LeftoverFaultTests2(LoggedInBrowser logged) : base(logged)
+        public MarkPlanWeixinItemCommissionTests(LoggedInBrowser logged) : base(logged)
         {
         }
 

@@ -5,12 +5,12 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// Buttons and pages left by the others (商品批量修改, 组合商品, the customer editor, 客户礼券生成, the item picker), in
+    /// Buttons and pages (商品批量修改, 组合商品, the customer editor, 客户礼券生成, the item picker), in
     /// chromium on the running site.
     /// </summary>
-    public class LeftoverButtonFaultTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
+    public class ItemCustomerCertificateButtonsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
-        public LeftoverButtonFaultTests(LoggedInBrowser logged) : base(logged)
+        public ItemCustomerCertificateButtonsTests(LoggedInBrowser logged) : base(logged)
         {
         }
 

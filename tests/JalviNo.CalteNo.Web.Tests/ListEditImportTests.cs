@@ -7,12 +7,12 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// What a walk of the lists and imports from the menu found failing, in chromium on the running site: 会员商品's
+    /// Lists and imports opened from the menu, in chromium on the running site: 会员商品's
     /// 修改 saves again, 商品货位's start shelf opens for 修改, 营销方案's 导入 stays on 会员筛选 with captions.
     /// </summary>
-    public class MenuWalkMendsTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
+    public class ListEditImportTests : BrowserPageTests, IClassFixture<BrowserPageTests.LoggedInBrowser>
     {
-        public MenuWalkMendsTests(LoggedInBrowser logged) : base(logged)
+        public ListEditImportTests(LoggedInBrowser logged) : base(logged)
         {
             browser.SwitchTo().DefaultContent();
         }

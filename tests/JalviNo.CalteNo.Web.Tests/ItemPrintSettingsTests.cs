@@ -2,13 +2,13 @@ using Xunit;
 
 namespace JalviNo.CalteNo.Web.Tests
 {
-    /// <summary>Faults left over from the page helpers, checked as the browser asks for the pages.</summary>
+    /// <summary>商品打印设置 (ItemPrintSettings), checked as the browser asks for the page.</summary>
     [Collection(PageSiteCollection.Name)]
-    public class LeftoverFaultTests
+    public class ItemPrintSettingsTests
     {
         private readonly PageSite _site;
 
-        public LeftoverFaultTests(PageSite site)
+        public ItemPrintSettingsTests(PageSite site)
         {
             _site = site;
         }

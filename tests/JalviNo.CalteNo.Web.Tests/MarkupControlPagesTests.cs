@@ -7,15 +7,15 @@ using Xunit;
 namespace JalviNo.CalteNo.Web.Tests
 {
     /// <summary>
-    /// Jobs of pages mended in their markup or controls, through the pages as their openers open
+    /// Jobs of pages that rest on their markup or controls, through the pages as their openers open
     /// them, logged in as store 0000's operator 1001, on the CalteNo start rows.
     /// </summary>
     [Collection(PageSiteCollection.Name)]
-    public class PageGapMendTests
+    public class MarkupControlPagesTests
     {
         private readonly PageSite _site;
 
-        public PageGapMendTests(PageSite site)
+        public MarkupControlPagesTests(PageSite site)
         {
             _site = site;
         }
