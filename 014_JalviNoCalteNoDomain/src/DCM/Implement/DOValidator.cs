@@ -263,7 +263,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
 
 			//分店商品配送设置
 			List<t_pc_branch_price_extend> plst = _rep.t_pc_branch_price_extend
-					  .Where(t => t.branch_no == branchNo || t.branch_no == "ALL")   //CS864【limit点击重新装载后会导致最大最小单位配置的值两个单位同时出现】
+					  .Where(t => t.branch_no == branchNo || t.branch_no == "ALL")   //limit点击重新装载后会导致最大最小单位配置的值两个单位同时出现
 					  .ToList();
 			if (plst != null && plst.Count > 0)
 			{
@@ -682,8 +682,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
 								err = string.Format("捆绑商品[{0}]的成分商品[{1}]的主供应商与选择的供应商不一致!", item.item_no, comItemsList[j].combsplit.item_no);
 								return false;
 							}
-							//CS1266【BUG】配送【补发汇总单】有门店商品单独设置为停购，门店用户补发汇总单时，勾选了补发的商品，汇总单中未增加该商品
-							//CS1353【BUG】配送【补发汇总单】有门店商品单独设置为停购，门店用户出库单中没有停购商品,补发汇总单中可以看到
+							//配送【补发汇总单】有门店商品单独设置为停购，门店用户补发汇总单时，勾选了补发的商品，汇总单中未增加该商品
+							//配送【补发汇总单】有门店商品单独设置为停购，门店用户出库单中没有停购商品,补发汇总单中可以看到
 							var itemSaleFlag = "0";
 							// For branch 0000 the item-level sale flag is used. Other branches use
 							// their own price row, and a missing row counts as "0".
@@ -1498,7 +1498,7 @@ GROUP BY s.stock_qty, s.item_no, m.sheet_no
 
 				if ("PI".Equals(bill))
 				{
-					//CS1371未启用要货单一次引用设置 导致采购到货单可以被多次引用
+					//未启用要货单一次引用设置 导致采购到货单可以被多次引用
 					if (_doSetSrv.PISheetOne())
 					{
 						var ndbill = _rep.t_im_sheet_master
