@@ -1733,10 +1733,8 @@ namespace JalviNo.CalteNo.Common
                                 y = attributeOrderNum.OrderNum;
                             }
                             ICell cell = newRow.CreateCell(y);
-                            object propertyValue = null;
-                            propertyValue = item.GetValue(m, null);
                             // Every value is written as trimmed text.
-                            string cellVal = SIConverter.TryStr(propertyValue, "").Trim();
+                            string cellVal = SIConverter.TryStr(item.GetValue(m, null), "").Trim();
                             cell.SetCellValue(cellVal);
 
                             x++;
@@ -2472,10 +2470,10 @@ namespace JalviNo.CalteNo.Common
                 int startIndex = 22;
 
                 var csTitle = GetBroderCellStyle(workbook);
-                var fonett = workbook.CreateFont();
-                fonett.IsBold = true;
-                fonett.FontName = "微软雅黑";
-                csTitle.SetFont(fonett);
+                var titleFont = workbook.CreateFont();
+                titleFont.IsBold = true;
+                titleFont.FontName = "微软雅黑";
+                csTitle.SetFont(titleFont);
                 csTitle.Alignment = HorizontalAlignment.Left;
 
                 var csContent = GetBroderCellStyle(workbook);
