@@ -232,13 +232,13 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
             var limit_service_grant_operid = _rep.t_sys_operator.Where(i => i.oper_id == operId)
                 .Select(i => new { i.service_grant }).FirstOrDefault();
 
-            var ttt = "0";
+            var serviceGrant = "0";
             if (limit_service_grant_operid != null)
             {
-                ttt = SIConverter.TryStr(limit_service_grant_operid.service_grant, "0");
+                serviceGrant = SIConverter.TryStr(limit_service_grant_operid.service_grant, "0");
             }
             // 从t_sys_operator表里取配置数据
-            if (operId == "1001" || ttt.Equals("0"))
+            if (operId == "1001" || serviceGrant.Equals("0"))
             {
                 DataRight dataRight = new DataRight();
                 dataRight.dataRightType = DataRightType.All;
