@@ -399,7 +399,7 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
             }
 
             // Access is decided from the login context, not from the sheet.
-            string brandet = GlobalContext.Gvar.LoginBranchNo;
+            string loginBranchNo = GlobalContext.Gvar.LoginBranchNo;
 
             bool isoper = GlobalContext.Gvar.IsAreaOper;
 
@@ -422,8 +422,8 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
                 // Other users are matched on the first four characters of their login branch. The
                 // warehouse passes if either its own number or its header starts with those
                 // characters.
-                if (!branch.branch_no.StartsWith(brandet.Substring(0, 4))  //如果是第一级别
-                    && !branch.branch_header.StartsWith(brandet.Substring(0, 4)) //如果是第二级别
+                if (!branch.branch_no.StartsWith(loginBranchNo.Substring(0, 4))  //如果是第一级别
+                    && !branch.branch_header.StartsWith(loginBranchNo.Substring(0, 4)) //如果是第二级别
                     )
                 {
                     err = string.Format("仓库【{0}】不存在或没有权限！", branch.branch_no);
