@@ -565,8 +565,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
 				if (dCredit.Value != 0)
 				{
 					//信用额度不为0则需进行信用额度比对
-					var dbsff = _rep.t_bd_branch_info.Where(t => t.branch_no == mst.branch_no.Substring(0, 4)).FirstOrDefault();
-					if (dbsff == null)
+					var outBranch = _rep.t_bd_branch_info.Where(t => t.branch_no == mst.branch_no.Substring(0, 4)).FirstOrDefault();
+					if (outBranch == null)
 					{
 						msg = "调出机构异常！";
 						return false;
@@ -578,7 +578,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
 						isUsedHead = mdsys.sys_var_value == "1";//统一配送或统一采购时设置为1
 					}
 					//加盟店统一配送需求，对账加数据根据设置启用或停用
-					if (isUsedHead && dbsff.trade_type == "1")
+					if (isUsedHead && outBranch.trade_type == "1")
 					{
 						//统一采购
 
