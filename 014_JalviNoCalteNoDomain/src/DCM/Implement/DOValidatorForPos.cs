@@ -428,8 +428,8 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
                 var guidePrefix = voucherSheet.Substring(0, 2);
                 // This looks for another document that references the same voucher. It only blocks
                 // a DY or AP reference, and only when the DySheetOne setting is on.
-                var cghHasGuid = _rep.t_im_sheet_master.FirstOrDefault(t => t.voucher_no == voucherSheet && t.sheet_no != master.sheet_no);
-                if (cghHasGuid != null)
+                var sheetWithSameVoucher = _rep.t_im_sheet_master.FirstOrDefault(t => t.voucher_no == voucherSheet && t.sheet_no != master.sheet_no);
+                if (sheetWithSameVoucher != null)
                 {
                     if (guidePrefix == "DY" || guidePrefix == "AP")
                     {
