@@ -555,12 +555,12 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
             {
                 // Own-purchase suppliers come from the branch price table, joined on branch and
                 // item, for active own-purchase rows of this sheet's four-character branch.
-                var dtail = from its in _rep.t_bd_item_self
+                var selfItems = from its in _rep.t_bd_item_self
                             join ibs in _rep.t_pc_branch_price on new { its.branch_no, its.item_no } equals new { ibs.branch_no, ibs.item_no }
                             where its.status == "1" && its.branch_no == master.branch_no.Substring(0, 4)
                             select ibs;
                 //查询单据中商品的自采供应商
-                var result = dtail.Where(e => itemNos.Contains(e.item_no)).Select(i => new { itemNo = i.item_no, supply = i.supcust_no }).ToList();
+                var result = selfItems.Where(e => itemNos.Contains(e.item_no)).Select(i => new { itemNo = i.item_no, supply = i.supcust_no }).ToList();
                 //查询不一致的商品
                 var diffItems = result.Where(e => (e.supply ?? "").Trim() != master.supcust_no.Trim()).ToList();
                 if (diffItems != null && diffItems.Count > 0)
