@@ -344,7 +344,7 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                 foreach (t_bd_item_info item in itemCombine)
                 {
                     //获取捆绑商品成分信息
-                    var qwe = _rep.t_bd_item_combsplit.Join(_rep.t_bd_item_info,
+                    var comItemsList = _rep.t_bd_item_combsplit.Join(_rep.t_bd_item_info,
                     c => c.item_no, i => i.item_no,
                     (c, i) => new { c = c, i = i })
                     .Where(info => info.c.comb_item_no == item.item_no).Select(info =>
@@ -356,28 +356,28 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                         }).ToList();
 
                     //判断捆绑商品成分信息是否有错误
-                    if (qwe != null && qwe.Count > 0)
+                    if (comItemsList != null && comItemsList.Count > 0)
                     {
                         // Per component, the order is: quantity, status "1", item_stock "1", then
                         // sale flag "3" before "2". The first failing rule sets err.
-                        for (int j = 0; j < qwe.Count; j++)
+                        for (int j = 0; j < comItemsList.Count; j++)
                         {
                             //先判断商品数量
-                            if (qwe[j].item_qty==0)
+                            if (comItemsList[j].item_qty==0)
                             {
-                                err = string.Format("捆绑商品[{0}]的成分商品[{1}]数量不能为0!", item.item_no, qwe[j].combsplit.item_no);
+                                err = string.Format("捆绑商品[{0}]的成分商品[{1}]数量不能为0!", item.item_no, comItemsList[j].combsplit.item_no);
                                 return false;
                             }
                             //再判断商品状态
-                            if (!qwe[j].combsplit.status.Equals("1"))
+                            if (!comItemsList[j].combsplit.status.Equals("1"))
                             {
-                                err = string.Format("捆绑商品[{0}]的成分商品[{1}]不允许采购!", item.item_no, qwe[j].combsplit.item_no);
+                                err = string.Format("捆绑商品[{0}]的成分商品[{1}]不允许采购!", item.item_no, comItemsList[j].combsplit.item_no);
                                 return false;
                             }
                             //再判断是否管理库存
-                            if (!qwe[j].combsplit.item_stock.Equals("1"))
+                            if (!comItemsList[j].combsplit.item_stock.Equals("1"))
                             {
-                                err = string.Format("捆绑商品[{0}]的成分商品[{1}]不管理库存!", item.item_no, qwe[j].combsplit.item_no);
+                                err = string.Format("捆绑商品[{0}]的成分商品[{1}]不管理库存!", item.item_no, comItemsList[j].combsplit.item_no);
                                 return false;
                             }
                             //是否为停购商品
@@ -386,23 +386,23 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                             // sale_flag; other branches use the branch price flag.
                             if (master.branch_no.Substring(0, 4) == "0000")
                             { //总部的
-                                saleFlgType = qwe[j].combsplit.sale_flag;
+                                saleFlgType = comItemsList[j].combsplit.sale_flag;
                             }
                             else
                             {
                                 // A component with no branch price row gets "0", which passes both
                                 // sale-flag checks.
-                                saleFlgType = qwe[j].sale_flag == null ? "0" : qwe[j].sale_flag;
+                                saleFlgType = comItemsList[j].sale_flag == null ? "0" : comItemsList[j].sale_flag;
                             }
                             if (saleFlgType.Equals("3"))
                             {
-                                err = string.Format("捆绑商品[{0}]的成分商品[{1}]是停购商品!", item.item_no, qwe[j].combsplit.item_no);
+                                err = string.Format("捆绑商品[{0}]的成分商品[{1}]是停购商品!", item.item_no, comItemsList[j].combsplit.item_no);
                                 return false;
                             }
                             //是否为淘汰商品
                             if (saleFlgType.Equals("2"))
                             {
-                                err = string.Format("捆绑商品[{0}]的成分商品[{1}]是淘汰商品!", item.item_no, qwe[j].combsplit.item_no);
+                                err = string.Format("捆绑商品[{0}]的成分商品[{1}]是淘汰商品!", item.item_no, comItemsList[j].combsplit.item_no);
                                 return false;
                             }
                         }
