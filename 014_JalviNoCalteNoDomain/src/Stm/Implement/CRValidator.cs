@@ -193,14 +193,14 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                     // record and takes the sale flag from the branch price table for the first
                     // four characters of the warehouse. A null component quantity becomes 0, so
                     // the zero check below also rejects undefined quantities.
-                    var tetsItems = from c in _rep.t_bd_item_combsplit
+                    var combItemsQuery = from c in _rep.t_bd_item_combsplit
                                     from i in _rep.t_bd_item_info
                                     where c.item_no == i.item_no
                                         && c.comb_item_no == item.item_no
 
                                     select new PODetailInfo() { combsplit = i, item_qty = c.item_qty == null ? Convert.ToDecimal(0) : (decimal)c.item_qty, sale_flag = _rep.t_pc_branch_price.Where(b => b.item_no == i.item_no && b.branch_no == master.branch_no.Substring(0, 4)).Select(b => b.sale_flag).FirstOrDefault() };
 
-                    var combItems = tetsItems.ToList();
+                    var combItems = combItemsQuery.ToList();
 
                     // A bundled item with no component rows is rejected. The loop alone would
                     // treat it as valid.
@@ -280,13 +280,13 @@ namespace JalviNo.CalteNo.Domain.Stm.Implement
                 foreach (var item in combineItems)
                 {
                     // This mirrors the bundled-item query, for items whose combine_sta is "P".
-                    var tetsItems = from c in _rep.t_bd_item_combsplit
+                    var combItemsQuery = from c in _rep.t_bd_item_combsplit
                                     from i in _rep.t_bd_item_info
                                     where c.item_no == i.item_no
                                     && c.comb_item_no == item.item_no
                                     select new PODetailInfo() { combsplit = i, item_qty = c.item_qty == null ? Convert.ToDecimal(0) : (decimal)c.item_qty, sale_flag = _rep.t_pc_branch_price.Where(b => b.item_no == i.item_no && b.branch_no == master.branch_no.Substring(0, 4)).Select(b => b.sale_flag).FirstOrDefault() };
                     
-                    var combItems = tetsItems.ToList();
+                    var combItems = combItemsQuery.ToList();
 
                     // An auto-processed item with no component rows is rejected.
                     if (combItems != null && combItems.Count > 0)
