@@ -53,16 +53,16 @@ namespace JalviNo.CalteNo.Domain.Vip.Implement
             if (!ValidateMaster(master, ref err))
                 return false;
 
-            bool vgb = base.ValidateBeforeUpdateSave(master, details, addedDetails, updatedDetails, deletedDetails, ref err, focus);
-            return vgb;
+            bool isValid = base.ValidateBeforeUpdateSave(master, details, addedDetails, updatedDetails, deletedDetails, ref err, focus);
+            return isValid;
         }
 
         public override bool ValidateBeforeApprove(t_rm_tend_vip_conver_master master, IList<t_rm_tend_vip_conver_detail> details, ref string err, FocusHelper focus)
         {
             if (!ValidateMaster(master, ref err))
                 return false;
-            bool vgb = base.ValidateBeforeApprove(master, details, ref err, focus);
-            return vgb;
+            bool isValid = base.ValidateBeforeApprove(master, details, ref err, focus);
+            return isValid;
         }
         /// <summary>
         /// Every check runs and its message is collected, one per line, so the user sees all
