@@ -657,7 +657,7 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
             var data = _rep.Database.SqlQuery<TipModDataPrc>("exec dbo.pr_get_sheet_notapprove @oper_id", pars);
             // The rows are read into memory first, because FormatUrl cannot be turned into SQL. A
             // null count is shown as "0", and every row is shown, even one with a zero count.
-            var reslu = data.ToList().Select(q => new TipModData()
+            var tipRows = data.ToList().Select(q => new TipModData()
             {
                 IsShow = true,
                 IsShowNum = true,
@@ -668,7 +668,7 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
                 ShowType = "2"
             }).ToList();
 
-            return reslu;
+            return tipRows;
         }
 
         /// <summary>
