@@ -117,13 +117,13 @@ namespace JalviNo.CalteNo.WebApi.Fim
                 // Children are branches, other than trade_type "5", whose branch_header is one of
                 // the parent numbers. With an empty lstParent this returns no rows.
                 var que = ssQuery.t_bd_branch_info.Where(a => a.trade_type != "5" && lstParent.Contains(a.branch_header));
-                var aqww = que.Select(a => a.branch_no);
+                var childBranchNos = que.Select(a => a.branch_no);
                 // Children are expanded by the same four-character prefix join as the parents, so
                 // sub-numbers of each child are included too.
-                aqww = aqww.Join(ssQuery.t_bd_branch_info, a => a, b => b.branch_no.Substring(0, 4), (a, b) => b.branch_no);
-                if (aqww.Any())
+                childBranchNos = childBranchNos.Join(ssQuery.t_bd_branch_info, a => a, b => b.branch_no.Substring(0, 4), (a, b) => b.branch_no);
+                if (childBranchNos.Any())
                 {
-                    lstChild = aqww.ToList();
+                    lstChild = childBranchNos.ToList();
                 }
 
                 bool IsBranchLeague = GlobalContext.Gvar.IsBranchLeague;
