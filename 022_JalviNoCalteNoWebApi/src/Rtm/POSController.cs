@@ -258,10 +258,10 @@ namespace JalviNo.CalteNo.WebApi.Rtm {
         {
             ResponseDto responseDto = new ResponseDto();
             string message = string.Empty;
-            CertbagFlowValidatorDto metvalue = GetPostData<CertbagFlowValidatorDto>();
+            CertbagFlowValidatorDto certbagFlow = GetPostData<CertbagFlowValidatorDto>();
             // card_id comes from the query string, while the card id list and the detail data come
             // from the posted body.
-            responseDto.success = bll.CertbagFlowValidator(card_id, metvalue.certbags_ids, metvalue.certDetail, out message);
+            responseDto.success = bll.CertbagFlowValidator(card_id, certbagFlow.certbags_ids, certbagFlow.certDetail, out message);
             responseDto.message = message;
             return responseDto;
         }
