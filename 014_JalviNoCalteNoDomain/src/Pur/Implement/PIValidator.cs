@@ -94,12 +94,12 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
         private bool CheckPri(t_pm_sheet_master master, IList<t_pm_sheet_detail> details, ref string err)
         {
             //不允许单价高于档案进价
-            bool bzero = _poSetSrv.NoallowInp();
+            bool noallowInp = _poSetSrv.NoallowInp();
             //不允许单价高于成本价
-            bool szero = _poSetSrv.NoallowCost();
+            bool noallowCost = _poSetSrv.NoallowCost();
             // Both price limits come from the purchase settings; when neither is on, no price
             // lists are loaded and the check passes.
-            if (bzero || szero)
+            if (noallowInp || noallowCost)
             {
                 List<string> itemNos = details.Select(p => p.item_no).ToList();
                 //获取档案进价
@@ -123,27 +123,27 @@ namespace JalviNo.CalteNo.Domain.Pur.Implement
                               };
 
                 //判断单价是否高于档案进价
-                if (bzero)
+                if (noallowInp)
                 {
                     // Equal prices pass; only a line price strictly above the recorded purchase
                     // price fails, and only the first such item is named.
-                    var isbzero = prilist.FirstOrDefault(p => p.item_price < p.price);
-                    if (isbzero != null)
+                    var aboveInpItem = prilist.FirstOrDefault(p => p.item_price < p.price);
+                    if (aboveInpItem != null)
                     {
-                        err = "提交失败，商品" + isbzero.item_no + "的单价高于档案进价时不允许做单！";
+                        err = "提交失败，商品" + aboveInpItem.item_no + "的单价高于档案进价时不允许做单！";
                         return false;
                     }
                 }
 
                 //判断单价是否高于成本价
-                if (szero)
+                if (noallowCost)
                 {
                     // As above, a line price equal to the average cost passes; only one strictly
                     // above it fails.
-                    var iszero = prilist.FirstOrDefault(p => p.cost_price < p.price);
-                    if (iszero != null)
+                    var aboveCostItem = prilist.FirstOrDefault(p => p.cost_price < p.price);
+                    if (aboveCostItem != null)
                     {
-                        err = "提交失败，商品" + iszero.item_no + "的单价高于成本价时不允许做单！";
+                        err = "提交失败，商品" + aboveCostItem.item_no + "的单价高于成本价时不允许做单！";
                         return false;
                     }
                 }
