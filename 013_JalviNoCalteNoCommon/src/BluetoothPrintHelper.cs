@@ -64,7 +64,7 @@ namespace JalviNo.CalteNo.Common
 
             bCommand[0] = (byte)27;
             bCommand[1] = (byte)33;
-            bCommand[2] = (byte)size;
+            bCommand[2] = size;
 
             Array.Copy(bText, 0, bCommand, 3, bText.Length);
             bCommand[bCommand.Length - 3] = (byte)27;
