@@ -528,7 +528,7 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
 		{
 			var amount = details.Sum(t => t.sub_amt);
 			//amount = 金额
-			var dmh = amount == null ? 0 : amount.Value;
+			var sheetAmt = amount == null ? 0 : amount.Value;
 			var branchNo = mst.d_branch_no.Substring(0, 4);
 
 			//验证收货门店的额度要大于当前总金额
@@ -610,18 +610,18 @@ namespace JalviNo.CalteNo.Domain.DCM.Implement
 						var zpDzAmt = zpDzList.Sum(t => t.not_amt);
 						// Example: credit 1000, this sheet 300 and 800 unsettled make 1100, which
 						// is over 1000, so approval is refused.
-						if (dCredit.Value < dmh + zpDzAmt)
+						if (dCredit.Value < sheetAmt + zpDzAmt)
 						{
 							msg = string.Format("门店{3}配送信用额度不足，不能审核，门店信用总额度：{1}，当前订单总额：{0}，门店待结算金额：{2}",
-								dmh.ToString("f2"), dCredit.Value.ToString("f2"), zpDzAmt.ToString("f2"), branchNo);
+								sheetAmt.ToString("f2"), dCredit.Value.ToString("f2"), zpDzAmt.ToString("f2"), branchNo);
 							return false;
 						}
 					}
 					else
 					{
-						if (dCredit.Value < dmh)
+						if (dCredit.Value < sheetAmt)
 						{
-							msg = string.Format("门店{2}配送信用额度不足，不能审核，门店信用总额度：{1}，当前订单总额：{0}", dmh.ToString("f2"), dCredit.Value.ToString("f2"), branchNo);
+							msg = string.Format("门店{2}配送信用额度不足，不能审核，门店信用总额度：{1}，当前订单总额：{0}", sheetAmt.ToString("f2"), dCredit.Value.ToString("f2"), branchNo);
 							return false;
 						}
 					}
@@ -1016,9 +1016,9 @@ GROUP BY s.stock_qty, s.item_no, m.sheet_no
 					return false;
 				}
 
-				var boperSt = _branchSrv.GetOnlyBranch(bstr.Trim().Substring(0, 4), 4);
+				var loginHeaderBranch = _branchSrv.GetOnlyBranch(bstr.Trim().Substring(0, 4), 4);
 
-				if (boperSt == null)
+				if (loginHeaderBranch == null)
 				{
 					msg = string.Format("当前用户的上级机构【{0}】不存在!", bstr.Trim());
 					return false;
@@ -1043,7 +1043,7 @@ GROUP BY s.stock_qty, s.item_no, m.sheet_no
 						return false;
 					}
 				}
-				else if (boperSt.trade_type == "1")
+				else if (loginHeaderBranch.trade_type == "1")
 				{
 					//加盟店模式
 					var frombrstore = _branchSrv.GetOnlyBranch(todBrStoreSix.branch_header.Trim().Substring(0, 4), 4);
@@ -1279,9 +1279,9 @@ GROUP BY s.stock_qty, s.item_no, m.sheet_no
 					return false;
 				}
 
-				var boperSt = _branchSrv.GetOnlyBranch(bstr.Trim().Substring(0, 4), 4);
+				var loginHeaderBranch = _branchSrv.GetOnlyBranch(bstr.Trim().Substring(0, 4), 4);
 
-				if (boperSt == null)
+				if (loginHeaderBranch == null)
 				{
 					msg = string.Format("当前用户的上级机构【{0}】不存在!", bstr.Trim());
 					return false;
@@ -1306,7 +1306,7 @@ GROUP BY s.stock_qty, s.item_no, m.sheet_no
 						return false;
 					}
 				}
-				else if (boperSt.trade_type == "1")
+				else if (loginHeaderBranch.trade_type == "1")
 				{
 					//加盟店模式
 					var frombrstore = _branchSrv.GetOnlyBranch(fromBrStore.branch_header.Trim().Substring(0, 4), 4);
