@@ -305,8 +305,8 @@ namespace JalviNo.CalteNo.WebApi.Pur
                     return retDTO;
                 }
                 ISupplyService ss = new SupplyService();
-                string supply_ocde = data["supcust_no"].ToObject<string>();
-                retDTO.data = ss.GetSupply(supply_ocde);
+                string supply_code = data["supcust_no"].ToObject<string>();
+                retDTO.data = ss.GetSupply(supply_code);
                 return retDTO;
             }
             catch (Exception ex)
