@@ -56,10 +56,7 @@ namespace JalviNo.CalteNo.Domain.Vip.Implement
         /// <returns></returns>
         private t_vip_rebate_system_set QueryByVarId(string varId)
         {
-            object result = null;
-
-            result = _rep.t_vip_rebate_system_set.Where(e => e.sys_var_id == varId).FirstOrDefault();
-            return result as t_vip_rebate_system_set;
+            return _rep.t_vip_rebate_system_set.Where(e => e.sys_var_id == varId).FirstOrDefault();
         }
 
         /// <summary>
