@@ -110,7 +110,7 @@ namespace JalviNo.CalteNo.WebApi.Common
                 // League flag, header branch and trade type come from the global context, so the
                 // request body cannot change them.
                 var isLeague = GlobalContext.Gvar.IsBranchLeague;     //联销统配和配货
-                var headerTraveStock = GlobalContext.Gvar.BranchHeader;
+                var branchHeader = GlobalContext.Gvar.BranchHeader;
                 var tt = GlobalContext.Gvar.TradeType;
 
                 // The null test also covers a status sent as JSON null. With no status, the
@@ -118,7 +118,7 @@ namespace JalviNo.CalteNo.WebApi.Common
                 // league flag and status are used instead.
                 if (status == null || string.IsNullOrEmpty(status))
                 {
-                    list = ComAS.QueryBranchesStockQuery(CurrentBranchNo, tt, headerTraveStock, CurrentOperId, IsAreaLogin, CurrentAreaNo, clsNo, tradeType, filterTradeType, query, page, rows, out total);
+                    list = ComAS.QueryBranchesStockQuery(CurrentBranchNo, tt, branchHeader, CurrentOperId, IsAreaLogin, CurrentAreaNo, clsNo, tradeType, filterTradeType, query, page, rows, out total);
                 }
                 else
                 {
