@@ -422,7 +422,7 @@ public partial class ProCode_Bas_BranchWarehouseDetail : BasePage
 
     protected void btnInsert_Click(object sender, EventArgs e)
     {
-        decimal pimited = 99999999.99m;
+        decimal maxArea = 99999999.99m;
 
         string strMail = @"\w{1,}@\w{1,}\.\w{1,}";
         string strZip = "^[1-9]\\d{5}$";
@@ -577,7 +577,7 @@ public partial class ProCode_Bas_BranchWarehouseDetail : BasePage
                         DDLBranchHeader.Focus();
                         return;
                     }
-                    else if (model1.area > pimited)
+                    else if (model1.area > maxArea)
                     {
                         BasePage.Alert("最大面积不可超过8位数！", this.Page);
                         txtarea.Focus();
@@ -713,7 +713,7 @@ public partial class ProCode_Bas_BranchWarehouseDetail : BasePage
                     txtoperNum.Focus();
                     return;
                 }
-                else if (model.area > pimited)
+                else if (model.area > maxArea)
                 {
                     BasePage.Alert("最大面积不可超过8位数！", this.Page);
                     txtarea.Focus();
@@ -828,7 +828,7 @@ public partial class ProCode_Bas_BranchWarehouseDetail : BasePage
                     return;
                 }
             }
-            if (model.area > pimited)
+            if (model.area > maxArea)
             {
                 BasePage.Alert("最大面积不可超过8位数！", this.Page);
                 txtarea.Focus();
