@@ -441,8 +441,8 @@ public class ProCode_Bas_ItemAllUpdateOther : BasePage
                                                 DataTable itmDt = pBll.SelectPCBranchPriceInfo(eu.branch_no, dt.Rows[k]["comb_item_no"].ToString());
                                                 if (itmDt.Rows.Count > 0)
                                                 {
-                                                    string rrr = itmDt.Rows[0]["sale_flag"].ToString();
-                                                    if (rrr == "1" || rrr == "2" || rrr == "3")
+                                                    string saleFlag = itmDt.Rows[0]["sale_flag"].ToString();
+                                                    if (saleFlag == "1" || saleFlag == "2" || saleFlag == "3")
                                                     {
                                                         Alert(string.Format("机构{0}下存在自动转货商品的商品状态是被淘汰、停购或者停售，不允许修改成分商品！", eu.branch_no), this.Page);
                                                         return;
@@ -467,8 +467,8 @@ public class ProCode_Bas_ItemAllUpdateOther : BasePage
                                         DataTable itmDt = pBll.SelectPCBranchPriceInfo(eu.branch_no, dt.Rows[k]["comb_item_no"].ToString());
                                         if (itmDt.Rows.Count > 0)
                                         {
-                                            string rrr = itmDt.Rows[0]["sale_flag"].ToString();
-                                            if (rrr == "1" || rrr == "2" || rrr == "3")
+                                            string saleFlag = itmDt.Rows[0]["sale_flag"].ToString();
+                                            if (saleFlag == "1" || saleFlag == "2" || saleFlag == "3")
                                             {
                                                 Alert(string.Format("机构{0}下存在自动转货商品的商品状态是被淘汰、停购或者停售，不允许修改成分商品！", eu.branch_no), this.Page);
                                                 return;
