@@ -275,8 +275,8 @@ public class ProCode_Rtm_DeliveryStaffListInput : BasePage
                 }
                 else
                 {
-                    var boll = _bll2.DeleteByStaffId(txtCodeID.Text.Trim());
-                    if (!boll)
+                    var deleted = _bll2.DeleteByStaffId(txtCodeID.Text.Trim());
+                    if (!deleted)
                     {
                         BasePage.Alert("保存失败!", this.Page);
                         return;
