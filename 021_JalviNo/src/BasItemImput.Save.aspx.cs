@@ -693,7 +693,7 @@ public partial class ProCode_Bas_BasItemImput : BasePage
                 DataTable dtItemOld = _objItemInfoBll.GetItemInfoByItem(this.txtItemNo.Text.Trim());
 
                 //如果有约定价变动，生成日志
-                string slogtet = string.Empty;
+                string supPriceLog = string.Empty;
                 DataTable dtSup = gvSupList.DtSource;
                 DataTable dtCustomer = gvCustomerList.DtSource;
                 // Supplier rows are matched by position, not by key. A row is compared only when
@@ -710,7 +710,7 @@ public partial class ProCode_Bas_BasItemImput : BasePage
                                 // Each entry ends with "。" because the text is later split on that
                                 // character into one log record per change. A price value that
                                 // contains "。" would split an entry in two.
-                                slogtet += "[" + gvSupList.DtSource.Rows[i]["appointed_price"].ToString().Trim() + "]约定价格旧值为:" + dtSupStar.Rows[i]["appointed_price"].ToString().Trim() + "新值为:" + gvSupList.DtSource.Rows[i]["appointed_price"].ToString().Trim() + "。";
+                                supPriceLog += "[" + gvSupList.DtSource.Rows[i]["appointed_price"].ToString().Trim() + "]约定价格旧值为:" + dtSupStar.Rows[i]["appointed_price"].ToString().Trim() + "新值为:" + gvSupList.DtSource.Rows[i]["appointed_price"].ToString().Trim() + "。";
                             }
                         }
                     }
@@ -1131,10 +1131,10 @@ public partial class ProCode_Bas_BasItemImput : BasePage
 
                 }
                 #region 供应商价格修改写日志
-                if (!string.IsNullOrEmpty(slogtet))
+                if (!string.IsNullOrEmpty(supPriceLog))
                 {
                     //记录详细是供应商价格修改的原值和新值
-                    string[] strEventslogre = slogtet.Split('。');
+                    string[] strEventslogre = supPriceLog.Split('。');
                     for (int i = 0; i < strEventslogre.Length; i++)
                     {
                         if (strEventslogre[i].Trim() != "")
