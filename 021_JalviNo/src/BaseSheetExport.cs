@@ -361,15 +361,15 @@ public class BaseSheetExport : System.Web.UI.Page
                         {
                             //商品的行号列仍显示为第一次进入该界面默认的"1"显示列，故先进行列名的替换
 
-                            var tmpeditcili = df as EditClickReadonlyCellField;
-                            if (tmpeditcili != null)
+                            var editClickField = df as EditClickReadonlyCellField;
+                            if (editClickField != null)
                             {
                                 // Colour and size code columns print their display text field
                                 // instead of the code field, so the name is swapped before any
                                 // node is created from it.
                                 if (df1.ColName.ToUpper() == "COLOR_CODE" || df1.ColName.ToUpper() == "SIZE_CODE")
                                 {
-                                    df1.ColName = tmpeditcili.DataTextField;
+                                    df1.ColName = editClickField.DataTextField;
                                 }
                             }
 
@@ -398,10 +398,10 @@ public class BaseSheetExport : System.Web.UI.Page
                             // characters, e.g. 12.35 becomes "12.3cm".
                             string tmpwidth = Math.Round(df.HeaderStyle.Width.Value / 37.8, 2).ToString();
 
-                            string tmp222 = tmpwidth.Length >= 4 ? tmpwidth.Substring(0, 4) + "cm" : tmpwidth + "cm";
+                            string widthCm = tmpwidth.Length >= 4 ? tmpwidth.Substring(0, 4) + "cm" : tmpwidth + "cm";
 
                             //创建数据格式列
-                            this.CreatewideNode(ndColWide, xmlDoc, tmp222);
+                            this.CreatewideNode(ndColWide, xmlDoc, widthCm);
 
                             //调整商品店销、商品毛利、供应商综合毛利
                             if (_printModel.menuId == "5202" && df1.ColName == "avg_percent")
