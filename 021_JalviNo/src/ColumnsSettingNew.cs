@@ -528,8 +528,8 @@ public static class ColumnsSettingNew
         string[] hol = new string[col.Length];
         string[] holC = new string[col.Length];
 
-        string hutao = "";
-        string hutaoC = "";
+        string orderedCols = "";
+        string orderedColsC = "";
         string temp = "";
         string tempC = "";
 
@@ -556,18 +556,18 @@ public static class ColumnsSettingNew
         // separators before one '&' is re-added.
         for (int i = 0; i < hol.Length; i++)
         {
-            hutaoC += holC[i] + "&";
-            hutao += hol[i] + "&";
+            orderedColsC += holC[i] + "&";
+            orderedCols += hol[i] + "&";
         }
 
         string returnStr = "";
         if (type == "colid")
         {
-            returnStr = (hutao + temp).TrimEnd(new char[] { '&' }) + "&";
+            returnStr = (orderedCols + temp).TrimEnd(new char[] { '&' }) + "&";
         }
         else
         {
-            returnStr = (hutaoC + tempC).TrimEnd(new char[] { '&' }) + "&";
+            returnStr = (orderedColsC + tempC).TrimEnd(new char[] { '&' }) + "&";
         }
 
         return returnStr;
