@@ -179,28 +179,28 @@ public partial class ProCode_Bas_AccountingCode : BasePage
             // by this code. The row-binding code uses >= 0 for jf_flag_name.
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = false;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = false;
                 (this.gvItemFabric.GetColumn("jf_flag_name") as BoundFieldEx).ColVisible = false;
             }
 
             idx = this.gvItemFabric.GetColIndex("acc_flag");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = false;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = false;
                 (this.gvItemFabric.GetColumn("acc_flag") as BoundFieldEx).ColVisible = false;
             }
 
             idx = this.gvItemFabric.GetColIndex("open_drawer_flag");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = false;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = false;
                 (this.gvItemFabric.GetColumn("open_drawer_flag") as BoundFieldEx).ColVisible = false;
             }
 
             idx = this.gvItemFabric.GetColIndex("virtual_flag");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = false;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = false;
                 (this.gvItemFabric.GetColumn("virtual_flag") as BoundFieldEx).ColVisible = false;
             }
         }
@@ -209,14 +209,14 @@ public partial class ProCode_Bas_AccountingCode : BasePage
             int idx = this.gvItemFabric.GetColIndex("open_drawer_flag");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = true;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = true;
                 (this.gvItemFabric.GetColumn("open_drawer_flag") as BoundFieldEx).ColVisible = true;
             }
 
             idx = this.gvItemFabric.GetColIndex("virtual_flag");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = true;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = true;
                 (this.gvItemFabric.GetColumn("virtual_flag") as BoundFieldEx).ColVisible = true;
             }
         }
@@ -227,7 +227,7 @@ public partial class ProCode_Bas_AccountingCode : BasePage
             int idx = this.gvItemFabric.GetColIndex("jk_flag_name");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = false;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = false;
                 (this.gvItemFabric.GetColumn("jk_flag_name") as BoundFieldEx).ColVisible = false;
             }
         }
@@ -286,28 +286,28 @@ public partial class ProCode_Bas_AccountingCode : BasePage
             int idx = this.gvItemFabric.GetColIndex("jf_flag_name");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = true;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = true;
                 (this.gvItemFabric.GetColumn("jf_flag_name") as BoundFieldEx).ColVisible = true;
             }
 
             idx = this.gvItemFabric.GetColIndex("acc_flag");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = true;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = true;
                 (this.gvItemFabric.GetColumn("acc_flag") as BoundFieldEx).ColVisible = true;
             }
 
             idx = this.gvItemFabric.GetColIndex("open_drawer_flag");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = true;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = true;
                 (this.gvItemFabric.GetColumn("open_drawer_flag") as BoundFieldEx).ColVisible = true;
             }
 
             idx = this.gvItemFabric.GetColIndex("virtual_flag");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = true;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = true;
                 (this.gvItemFabric.GetColumn("virtual_flag") as BoundFieldEx).ColVisible = true;
             }
         }
@@ -316,28 +316,28 @@ public partial class ProCode_Bas_AccountingCode : BasePage
             int idx = this.gvItemFabric.GetColIndex("jf_flag_name");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = false;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = false;
                 (this.gvItemFabric.GetColumn("jf_flag_name") as BoundFieldEx).ColVisible = false;
             }
 
             idx = this.gvItemFabric.GetColIndex("acc_flag");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = false;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = false;
                 (this.gvItemFabric.GetColumn("acc_flag") as BoundFieldEx).ColVisible = false;
             }
 
             idx = this.gvItemFabric.GetColIndex("open_drawer_flag");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = false;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = false;
                 (this.gvItemFabric.GetColumn("open_drawer_flag") as BoundFieldEx).ColVisible = false;
             }
 
             idx = this.gvItemFabric.GetColIndex("virtual_flag");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = false;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = false;
                 (this.gvItemFabric.GetColumn("virtual_flag") as BoundFieldEx).ColVisible = false;
             }
         }
@@ -347,7 +347,7 @@ public partial class ProCode_Bas_AccountingCode : BasePage
             int idx = this.gvItemFabric.GetColIndex("jk_flag_name");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = true;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = true;
                 (this.gvItemFabric.GetColumn("jk_flag_name") as BoundFieldEx).ColVisible = true;
             }
         }
@@ -356,7 +356,7 @@ public partial class ProCode_Bas_AccountingCode : BasePage
             int idx = this.gvItemFabric.GetColIndex("jk_flag_name");
             if (idx > 0)
             {
-                ((BoundFieldEx)((GridView)this.gvItemFabric).Columns[idx]).ColVisible = false;
+                ((BoundFieldEx)this.gvItemFabric.Columns[idx]).ColVisible = false;
                 (this.gvItemFabric.GetColumn("jk_flag_name") as BoundFieldEx).ColVisible = false;
             }
         }
@@ -936,7 +936,7 @@ public partial class ProCode_Bas_AccountingCode : BasePage
         objprint.menuId = menuId;
         // Passes the grid's column collection, so the printout follows the current column
         // visibility and settings.
-        objprint.listDf = ((GridView)this.gvItemFabric).Columns;
+        objprint.listDf = this.gvItemFabric.Columns;
         objprint.rptParam = paras;
         objprint.dtdata = GetAllCode(page).ResultDt;
         //传值至Session
