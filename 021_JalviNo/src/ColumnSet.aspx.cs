@@ -133,7 +133,7 @@ public partial class CommonPage_ColumnSet : BasePage
 
     public void SaveNewConfig()
     {
-        if (((GridView)this.gvCol).Rows.Count <= 0) return;
+        if (this.gvCol.Rows.Count <= 0) return;
         //排除了页面
 
         var pageid = Request.QueryString["page_id"];
@@ -147,7 +147,7 @@ public partial class CommonPage_ColumnSet : BasePage
 
         SIS.t_sys_print_column_setting.RemoveRange(needRemove);
 
-        var list = ((GridView)this.gvCol).Rows
+        var list = this.gvCol.Rows
                 .Cast<GridViewRow>()
                 .Where(x =>
                  {
@@ -180,7 +180,7 @@ public partial class CommonPage_ColumnSet : BasePage
 
     public void RemoveNewConfig()
     {
-        if (((GridView)this.gvCol).Rows.Count <= 0) return;
+        if (this.gvCol.Rows.Count <= 0) return;
         //排除了页面
 
         var pageid = Request.QueryString["page_id"];
@@ -303,10 +303,10 @@ public partial class CommonPage_ColumnSet : BasePage
     {
         HtmlInputCheckBox chkView;
         HtmlInputCheckBox chkPrintView;
-        for (int i = 0; i < ((GridView)this.gvCol).Rows.Count; i++)
+        for (int i = 0; i < this.gvCol.Rows.Count; i++)
         {
-            chkView = ((GridView)this.gvCol).Rows[i].Cells[0].Controls[1] as HtmlInputCheckBox;
-            chkPrintView = ((GridView)this.gvCol).Rows[i].Cells[1].Controls[1] as HtmlInputCheckBox;
+            chkView = this.gvCol.Rows[i].Cells[0].Controls[1] as HtmlInputCheckBox;
+            chkPrintView = this.gvCol.Rows[i].Cells[1].Controls[1] as HtmlInputCheckBox;
             if (_defaultDt.Rows[i]["col_visible"].ToString() == "1")
             {
                 chkView.Checked = true;
@@ -330,7 +330,7 @@ public partial class CommonPage_ColumnSet : BasePage
                 chkPrintView.Disabled = true;
                 chkPrintView.Checked = false;
             }
-            if (menuID == "E202" && ((GridView)this.gvCol).Rows[i].Cells[5].Text == "flow_id")
+            if (menuID == "E202" && this.gvCol.Rows[i].Cells[5].Text == "flow_id")
             {
                 chkView.Checked = true;
                 chkView.Disabled = true;
@@ -341,24 +341,24 @@ public partial class CommonPage_ColumnSet : BasePage
                 chkPrintView.Disabled = true;
                 chkPrintView.Checked = false;
             }
-            if (menuID == "E205" && ((GridView)this.gvCol).Rows[i].Cells[5].Text == "flow_id")
+            if (menuID == "E205" && this.gvCol.Rows[i].Cells[5].Text == "flow_id")
             {
                 chkView.Checked = true;
                 chkView.Disabled = true;
             }
 
 
-            if (((GridView)this.gvCol).Rows[i].Cells[7].Text == "1")//自定义文本行
+            if (this.gvCol.Rows[i].Cells[7].Text == "1")//自定义文本行
             {
                 chkView.Checked = true;
                 chkView.Disabled = false;
                 chkPrintView.Checked = true;
                 chkPrintView.Disabled = false;
-                ((GridView)this.gvCol).Rows[i].Cells[2].Text = "行号";
-                ((TextBox)((GridView)this.gvCol).Rows[i].Cells[3].Controls[0]).Text = "行号";
-                ((TextBox)((GridView)this.gvCol).Rows[i].Cells[3].Controls[0]).Enabled = false;
-                ((TextBox)((GridView)this.gvCol).Rows[i].Cells[4].Controls[0]).Text = "40";
-                ((TextBox)((GridView)this.gvCol).Rows[i].Cells[4].Controls[0]).Enabled = false;
+                this.gvCol.Rows[i].Cells[2].Text = "行号";
+                ((TextBox)this.gvCol.Rows[i].Cells[3].Controls[0]).Text = "行号";
+                ((TextBox)this.gvCol.Rows[i].Cells[3].Controls[0]).Enabled = false;
+                ((TextBox)this.gvCol.Rows[i].Cells[4].Controls[0]).Text = "40";
+                ((TextBox)this.gvCol.Rows[i].Cells[4].Controls[0]).Enabled = false;
                 chkView.Visible = false;
                 chkPrintView.Visible = false;
 
@@ -381,8 +381,8 @@ public partial class CommonPage_ColumnSet : BasePage
                 chkPrintView.Disabled = false;
                 chkView.Visible = false;
                 chkPrintView.Visible = false;
-                ((TextBox)((GridView)this.gvCol).Rows[i].Cells[3].Controls[0]).Enabled = false;
-                ((TextBox)((GridView)this.gvCol).Rows[i].Cells[4].Controls[0]).Enabled = false;
+                ((TextBox)this.gvCol.Rows[i].Cells[3].Controls[0]).Enabled = false;
+                ((TextBox)this.gvCol.Rows[i].Cells[4].Controls[0]).Enabled = false;
             }
         }
     }
@@ -412,52 +412,52 @@ public partial class CommonPage_ColumnSet : BasePage
         {
             int rowindex = int.Parse(e.CommandArgument.ToString());
             if (rowindex <= 0) return;
-            if (rowindex >= ((GridView)this.gvCol).Rows.Count - 1 && e.CommandName == "ChangeRowDown") return;
-            if (((GridView)this.gvCol).Rows[rowindex].Cells[7].Text == "1") return;
-            if (((GridView)this.gvCol).Rows[rowindex + n].Cells[7].Text == "1") return;
-            bool b = ((HtmlInputCheckBox)((GridView)this.gvCol).Rows[rowindex].Cells[0].Controls[1]).Checked;
-            bool p = ((HtmlInputCheckBox)((GridView)this.gvCol).Rows[rowindex].Cells[1].Controls[1]).Checked;
-            string c = ((GridView)this.gvCol).Rows[rowindex].Cells[2].Text;
-            string d = ((TextBox)((GridView)this.gvCol).Rows[rowindex].Cells[3].Controls[0]).Text;
-            string f = ((TextBox)((GridView)this.gvCol).Rows[rowindex].Cells[4].Controls[0]).Text;
-            string g = ((GridView)this.gvCol).Rows[rowindex].Cells[5].Text;
-            string t = ((GridView)this.gvCol).Rows[rowindex].Cells[6].Text;
-            string end_flag = ((GridView)this.gvCol).Rows[rowindex].Cells[7].Text;
-            string eidt_flag = ((GridView)this.gvCol).Rows[rowindex].Cells[8].Text;
+            if (rowindex >= this.gvCol.Rows.Count - 1 && e.CommandName == "ChangeRowDown") return;
+            if (this.gvCol.Rows[rowindex].Cells[7].Text == "1") return;
+            if (this.gvCol.Rows[rowindex + n].Cells[7].Text == "1") return;
+            bool b = ((HtmlInputCheckBox)this.gvCol.Rows[rowindex].Cells[0].Controls[1]).Checked;
+            bool p = ((HtmlInputCheckBox)this.gvCol.Rows[rowindex].Cells[1].Controls[1]).Checked;
+            string c = this.gvCol.Rows[rowindex].Cells[2].Text;
+            string d = ((TextBox)this.gvCol.Rows[rowindex].Cells[3].Controls[0]).Text;
+            string f = ((TextBox)this.gvCol.Rows[rowindex].Cells[4].Controls[0]).Text;
+            string g = this.gvCol.Rows[rowindex].Cells[5].Text;
+            string t = this.gvCol.Rows[rowindex].Cells[6].Text;
+            string end_flag = this.gvCol.Rows[rowindex].Cells[7].Text;
+            string eidt_flag = this.gvCol.Rows[rowindex].Cells[8].Text;
 
-            bool bn = ((HtmlInputCheckBox)((GridView)this.gvCol).Rows[rowindex + n].Cells[0].Controls[1]).Checked;
-            bool pn = ((HtmlInputCheckBox)((GridView)this.gvCol).Rows[rowindex + n].Cells[1].Controls[1]).Checked;
-            string cn = ((GridView)this.gvCol).Rows[rowindex + n].Cells[2].Text;
-            string dn = ((TextBox)((GridView)this.gvCol).Rows[rowindex + n].Cells[3].Controls[0]).Text;
-            string fn = ((TextBox)((GridView)this.gvCol).Rows[rowindex + n].Cells[4].Controls[0]).Text;
-            string gn = ((GridView)this.gvCol).Rows[rowindex + n].Cells[5].Text;
-            string tn = ((GridView)this.gvCol).Rows[rowindex + n].Cells[6].Text;
-            string end_flagn = ((GridView)this.gvCol).Rows[rowindex + n].Cells[7].Text;
-            string eidt_flagn = ((GridView)this.gvCol).Rows[rowindex + n].Cells[8].Text;
+            bool bn = ((HtmlInputCheckBox)this.gvCol.Rows[rowindex + n].Cells[0].Controls[1]).Checked;
+            bool pn = ((HtmlInputCheckBox)this.gvCol.Rows[rowindex + n].Cells[1].Controls[1]).Checked;
+            string cn = this.gvCol.Rows[rowindex + n].Cells[2].Text;
+            string dn = ((TextBox)this.gvCol.Rows[rowindex + n].Cells[3].Controls[0]).Text;
+            string fn = ((TextBox)this.gvCol.Rows[rowindex + n].Cells[4].Controls[0]).Text;
+            string gn = this.gvCol.Rows[rowindex + n].Cells[5].Text;
+            string tn = this.gvCol.Rows[rowindex + n].Cells[6].Text;
+            string end_flagn = this.gvCol.Rows[rowindex + n].Cells[7].Text;
+            string eidt_flagn = this.gvCol.Rows[rowindex + n].Cells[8].Text;
 
 
 
             if (end_flag == "3" || end_flagn == "3" || end_flag == "4" || end_flagn == "4") return;
             //上移
-            ((HtmlInputCheckBox)((GridView)this.gvCol).Rows[rowindex].Cells[0].Controls[1]).Checked = bn;
-            ((HtmlInputCheckBox)((GridView)this.gvCol).Rows[rowindex].Cells[1].Controls[1]).Checked = pn;
-            ((GridView)this.gvCol).Rows[rowindex].Cells[2].Text = cn;
-            ((TextBox)((GridView)this.gvCol).Rows[rowindex].Cells[3].Controls[0]).Text = dn;
-            ((TextBox)((GridView)this.gvCol).Rows[rowindex].Cells[4].Controls[0]).Text = fn;
-            ((GridView)this.gvCol).Rows[rowindex].Cells[5].Text = gn;
-            ((GridView)this.gvCol).Rows[rowindex].Cells[6].Text = tn;
-            ((GridView)this.gvCol).Rows[rowindex].Cells[7].Text = end_flagn;
-            ((GridView)this.gvCol).Rows[rowindex].Cells[8].Text = eidt_flagn;
+            ((HtmlInputCheckBox)this.gvCol.Rows[rowindex].Cells[0].Controls[1]).Checked = bn;
+            ((HtmlInputCheckBox)this.gvCol.Rows[rowindex].Cells[1].Controls[1]).Checked = pn;
+            this.gvCol.Rows[rowindex].Cells[2].Text = cn;
+            ((TextBox)this.gvCol.Rows[rowindex].Cells[3].Controls[0]).Text = dn;
+            ((TextBox)this.gvCol.Rows[rowindex].Cells[4].Controls[0]).Text = fn;
+            this.gvCol.Rows[rowindex].Cells[5].Text = gn;
+            this.gvCol.Rows[rowindex].Cells[6].Text = tn;
+            this.gvCol.Rows[rowindex].Cells[7].Text = end_flagn;
+            this.gvCol.Rows[rowindex].Cells[8].Text = eidt_flagn;
             //下移
-            ((HtmlInputCheckBox)((GridView)this.gvCol).Rows[rowindex + n].Cells[0].Controls[1]).Checked = b;
-            ((HtmlInputCheckBox)((GridView)this.gvCol).Rows[rowindex + n].Cells[1].Controls[1]).Checked = p;
-            ((GridView)this.gvCol).Rows[rowindex + n].Cells[2].Text = c;
-            ((TextBox)((GridView)this.gvCol).Rows[rowindex + n].Cells[3].Controls[0]).Text = d;
-            ((TextBox)((GridView)this.gvCol).Rows[rowindex + n].Cells[4].Controls[0]).Text = f;
-            ((GridView)this.gvCol).Rows[rowindex + n].Cells[5].Text = g;
-            ((GridView)this.gvCol).Rows[rowindex + n].Cells[6].Text = t;
-            ((GridView)this.gvCol).Rows[rowindex + n].Cells[7].Text = end_flag;
-            ((GridView)this.gvCol).Rows[rowindex + n].Cells[8].Text = eidt_flag;
+            ((HtmlInputCheckBox)this.gvCol.Rows[rowindex + n].Cells[0].Controls[1]).Checked = b;
+            ((HtmlInputCheckBox)this.gvCol.Rows[rowindex + n].Cells[1].Controls[1]).Checked = p;
+            this.gvCol.Rows[rowindex + n].Cells[2].Text = c;
+            ((TextBox)this.gvCol.Rows[rowindex + n].Cells[3].Controls[0]).Text = d;
+            ((TextBox)this.gvCol.Rows[rowindex + n].Cells[4].Controls[0]).Text = f;
+            this.gvCol.Rows[rowindex + n].Cells[5].Text = g;
+            this.gvCol.Rows[rowindex + n].Cells[6].Text = t;
+            this.gvCol.Rows[rowindex + n].Cells[7].Text = end_flag;
+            this.gvCol.Rows[rowindex + n].Cells[8].Text = eidt_flag;
         }
     }
 
@@ -481,7 +481,7 @@ public partial class CommonPage_ColumnSet : BasePage
             BasePage.Alert("眉脚不能包含特殊字符: $ & #", this);
             return;
         }
-        foreach (GridViewRow gvr in ((GridView)this.gvCol).Rows)
+        foreach (GridViewRow gvr in this.gvCol.Rows)
         {
             bool check = false;
             HtmlInputCheckBox chkCheck = gvr.Cells[0].Controls[1] as HtmlInputCheckBox;
@@ -519,7 +519,7 @@ public partial class CommonPage_ColumnSet : BasePage
 
     public void save()
     {
-        if (((GridView)this.gvCol).Rows.Count <= 0) return;
+        if (this.gvCol.Rows.Count <= 0) return;
         string colID = string.Empty;
         string nameTemp = string.Empty;
         string name = string.Empty;
@@ -534,7 +534,7 @@ public partial class CommonPage_ColumnSet : BasePage
         int defSortTmp = 0;
         DataTable dtOld = ColumnsSetting.TransToView(this.GetData(), true, true);
 
-        foreach (GridViewRow gvr in ((GridView)this.gvCol).Rows)
+        foreach (GridViewRow gvr in this.gvCol.Rows)
         {
             HtmlInputCheckBox chkView = gvr.Cells[0].Controls[1] as HtmlInputCheckBox;
             if (chkView.Checked)
