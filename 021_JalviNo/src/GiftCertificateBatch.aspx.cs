@@ -688,13 +688,13 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
         string cBranchAearNo = GVar.CBranchAearNo;  //当前门店所属区域
 
         this.gvVipInfo.CurrentPageIndex = 0;
-        ((GridView)this.gvVipInfo).PageSize = 200;
+        this.gvVipInfo.PageSize = 200;
         if (!string.IsNullOrEmpty(txtRecordCount.Text.Trim()))
         {
             int recordCount = SIString.TryInt(txtRecordCount.Text.Trim());
             if (recordCount <= 5000)
             {
-                ((GridView)this.gvVipInfo).PageSize = recordCount;
+                this.gvVipInfo.PageSize = recordCount;
             }
         }
         _isImortNo = false;
@@ -870,13 +870,13 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
             _isImortNo = true;
             ViewState["importCardId"] = course;
 
-            ((GridView)this.gvVipInfo).PageSize = 200;
+            this.gvVipInfo.PageSize = 200;
             if (!string.IsNullOrEmpty(txtRecordCount.Text.Trim()))
             {
                 int recordCount = SIString.TryInt(txtRecordCount.Text.Trim());
                 if (recordCount <= 5000)
                 {
-                    ((GridView)this.gvVipInfo).PageSize = recordCount;
+                    this.gvVipInfo.PageSize = recordCount;
                 }
             }
             this.gvVipInfo.DataTableBing();
