@@ -880,7 +880,7 @@ public partial class ProCode_Bas_BasItemImput : BasePage
     {
         // Branch prices are loaded only the first time the tab is opened, while the grid is still
         // empty.
-        if (((GridView)this.gvBranchList).Rows.Count == 0)
+        if (this.gvBranchList.Rows.Count == 0)
         {
             BindBranchList(txtItemNo.Text.Trim());
         }

@@ -174,7 +174,7 @@ public partial class ProCode_VIP_BatchToSave : BasePage
         bool selectflag = false;
         #region 判断gvVipInfoList查询有无数据
         // Cells[2] is the card id column. A grid with only blank rows counts as not yet queried.
-        foreach (GridViewRow gr in ((GridView)this.gvVipInfoList).Rows)
+        foreach (GridViewRow gr in this.gvVipInfoList.Rows)
         {
             string curSave = gr.Cells[2].Text.Replace("&nbsp;", "").Trim();
             if (!string.IsNullOrEmpty(curSave))
