@@ -179,7 +179,7 @@ public class ProCode_Bas_ItemElementSet : BasePage
                 {
                     if (gv.DtSource.Columns.Contains(col.colName))
                     {
-                        IDataField detailCol = ((GridView)gv).Columns[gv.GetColIndex(col.colName)] as IDataField;
+                        IDataField detailCol = gv.Columns[gv.GetColIndex(col.colName)] as IDataField;
                         switch (detailCol.GlobalFormat)
                         {
                             case GlobalFormatType.String:

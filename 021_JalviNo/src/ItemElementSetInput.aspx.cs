@@ -445,8 +445,8 @@ public class ProCode_Bas_ItemElementSetInput : BasePage
         }
         else if (brandCnt >= 1)
         {
-            EditClickCellField dataField = (((GridView)((GridViewEx)sender)).Columns[e.ColumnIndex]) as EditClickCellField;
-            TextBox editBox = (((GridView)((GridViewEx)sender)).Rows[e.RowIndex].Cells[e.ColumnIndex].Controls[0]) as TextBox;
+            EditClickCellField dataField = (((GridViewEx)sender).Columns[e.ColumnIndex]) as EditClickCellField;
+            TextBox editBox = (((GridViewEx)sender).Rows[e.RowIndex].Cells[e.ColumnIndex].Controls[0]) as TextBox;
             RegisterJs2("OpenPreQty", "setTimeout(function(){PopWindow('" + dataField.BtnURL + "&item_no=" + HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(itemNo.Trim())) + "&freQty=1','" + dataField.OpenParam + "','" + editBox.ClientID + "')},0);", this.Page);
             editBox.Text = string.Empty;
         }
