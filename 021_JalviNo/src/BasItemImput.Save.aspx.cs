@@ -865,7 +865,7 @@ public partial class ProCode_Bas_BasItemImput : BasePage
                     string strBaseFlag = dtItemOld.Rows[0]["Base_Sn_Flag"].ToString().Trim();
                     string strVipMarkPercentage = dtItemOld.Rows[0]["vip_mark_percentage"].ToString().Trim();
                     string strTryflag = dtItemOld.Rows[0]["try_flag"].ToString().Trim();
-                    string strstock_type = dtItemOld.Rows[0]["stock_type"].ToString().Trim(); //库管标志位判断，是为了批次->标准 使用。8.2.C4323
+                    string strstock_type = dtItemOld.Rows[0]["stock_type"].ToString().Trim(); //库管标志位判断，是为了批次->标准 使用。
 
                     //转换前的库管方式
                     strBaseBefore = strstock_type;//库管方式Base。empty201409121001
