@@ -369,19 +369,19 @@ public partial class Controls_UCItemPlace : System.Web.UI.UserControl
                     {
                         if (dtNo.Rows[0][1].ToString().Trim().ToUpper() == "ALL")
                         {
-                            string fillScript = string.Empty;
+                            string judgeCode = string.Empty;
                             if (txtNoID.Contains("txtShow"))
                             {
                                 string stID = txtNoID;
                                 txtNoID = txtNoID.Replace("txtShow", "txtNO");
                                 string textShow = HttpUtility.JavaScriptStringEncode(string.Format("[{0}]{1}", dtNo.Rows[1][1].ToString().Trim(), dtNo.Rows[1][2].ToString()));
-                                fillScript += "document.all." + stID + ".value='" + textShow + "';";
+                                judgeCode += "document.all." + stID + ".value='" + textShow + "';";
                             }
-                            fillScript += "document.all." + txtNoID + ".value='" + dtNo.Rows[1][1].ToString().Trim() + "';";
-                            b = fillScript;
+                            judgeCode += "document.all." + txtNoID + ".value='" + dtNo.Rows[1][1].ToString().Trim() + "';";
+                            b = judgeCode;
                             if (txtNameID.Trim() != "")
                             {
-                                b = fillScript + " document.all." + txtNameID + ".value='" + HttpUtility.JavaScriptStringEncode(dtNo.Rows[1][2].ToString()) + "';try{document.getElementById('" + txtNameID + "').focus();}catch(e){}";
+                                b = judgeCode + " document.all." + txtNameID + ".value='" + HttpUtility.JavaScriptStringEncode(dtNo.Rows[1][2].ToString()) + "';try{document.getElementById('" + txtNameID + "').focus();}catch(e){}";
                             }
                             if (hidbuttonid.Trim() != "")
                             {
@@ -390,19 +390,19 @@ public partial class Controls_UCItemPlace : System.Web.UI.UserControl
                         }
                         else
                         {
-                            string fillScript = string.Empty;
+                            string judgeCode = string.Empty;
                             if (txtNoID.Contains("txtShow"))
                             {
                                 string stID = txtNoID;
                                 txtNoID = txtNoID.Replace("txtShow", "txtNO");
                                 string textShow = HttpUtility.JavaScriptStringEncode(string.Format("[{0}]{1}", dtNo.Rows[0][1].ToString().Trim(), dtNo.Rows[0][2].ToString()));
-                                fillScript += "document.all." + stID + ".value='" + textShow + "';";
+                                judgeCode += "document.all." + stID + ".value='" + textShow + "';";
                             }
-                            fillScript += "document.all." + txtNoID + ".value='" + dtNo.Rows[0][1].ToString().Trim() + "';";
-                            b = fillScript;
+                            judgeCode += "document.all." + txtNoID + ".value='" + dtNo.Rows[0][1].ToString().Trim() + "';";
+                            b = judgeCode;
                             if (txtNameID.Trim() != "")
                             {
-                                b = fillScript + " document.all." + txtNameID + ".value='" + HttpUtility.JavaScriptStringEncode(dtNo.Rows[0][2].ToString()) + "';try{document.getElementById('" + txtNameID + "').focus();}catch(e){}";
+                                b = judgeCode + " document.all." + txtNameID + ".value='" + HttpUtility.JavaScriptStringEncode(dtNo.Rows[0][2].ToString()) + "';try{document.getElementById('" + txtNameID + "').focus();}catch(e){}";
                             }
                             if (hidbuttonid.Trim() != "")
                             {
