@@ -330,7 +330,7 @@ public partial class ProCode_Rpt_AddTarget : BasePage
         {
             DateTime dt1 = EVMETOR.Common.SIString.TryDateTime(dt, DateTime.MinValue);
             DateTime dt2 = EVMETOR.Common.SIString.TryDateTime(dtend, DateTime.MinValue);
-            string isbn = EVMETOR.Common.SIString.TryStr(txtName.Text);
+            string themeName = EVMETOR.Common.SIString.TryStr(txtName.Text);
 
             // TryDateTime falls back to MinValue on empty or unparsable text, which is how a
             // missing bound is detected.
@@ -346,13 +346,13 @@ public partial class ProCode_Rpt_AddTarget : BasePage
                 txtYearMonth.Focus();
                 return;
             }
-            if (string.IsNullOrEmpty(isbn))
+            if (string.IsNullOrEmpty(themeName))
             {
                 Alert("结束主题必须录入！", this.Page);
                 txtName.Focus();
                 return;
             }
-            model.Year_month = isbn;
+            model.Year_month = themeName;
             model.start_date = dt1.ToString("yyyy-MM-dd");
             model.end_date = dt2.ToString("yyyy-MM-dd");
         }
