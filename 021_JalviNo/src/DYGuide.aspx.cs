@@ -417,7 +417,7 @@ public partial class ProCode_Dcm_DYGuide : BasePage
             string sub_amt = "";
             string real_qty = "";
             string tag_price = "";
-            string bluser_no = "";
+            string large_qty = "";
             decimal order_qty = 0;
             int selectCount = 0;
             int creatOrderCount = 0;
@@ -450,9 +450,9 @@ public partial class ProCode_Dcm_DYGuide : BasePage
                 sub_amt = (tempDataTable.Rows[0]["sub_amt"].ToString().Trim() == "") ? "0" : tempDataTable.Rows[0]["sub_amt"].ToString().Trim();
                 item_no = tempDataTable.Rows[0]["item_no"].ToString().Trim();
                 order_qty = System.Convert.ToDecimal(tempDataTable.Rows[0]["real_qty"].ToString().Trim() == "" ? "0" : tempDataTable.Rows[0]["real_qty"].ToString().Trim());
-                bluser_no = (tempDataTable.Rows[0]["item_spec"].ToString() == "" || System.Convert.ToDecimal(tempDataTable.Rows[0]["item_spec"].ToString()) == 0) ? "0" : (System.Convert.ToDecimal(real_qty)/ System.Convert.ToDecimal(tempDataTable.Rows[0]["item_spec"].ToString())).ToString();
+                large_qty = (tempDataTable.Rows[0]["item_spec"].ToString() == "" || System.Convert.ToDecimal(tempDataTable.Rows[0]["item_spec"].ToString()) == 0) ? "0" : (System.Convert.ToDecimal(real_qty)/ System.Convert.ToDecimal(tempDataTable.Rows[0]["item_spec"].ToString())).ToString();
                 item_branchno = tempDataTable.Rows[0]["branch_no"].ToString().Trim();
-                str_buffer[0] = item_no + "^" + sheet_no + "^" + order_qty + "^" + bluser_no + "^" + main_supcust + "^" + real_qty + "^" + item_size + "^" +
+                str_buffer[0] = item_no + "^" + sheet_no + "^" + order_qty + "^" + large_qty + "^" + main_supcust + "^" + real_qty + "^" + item_size + "^" +
                     tag_price + "^" + sub_amt + "^" + tax + "^" + sale_price + "^" + main_supcusts + "^" + item_branchno;
                 sheetno = PubClass.GetSheetNo(_transNo);
                 getordersheetno = sheetno;
@@ -472,10 +472,10 @@ public partial class ProCode_Dcm_DYGuide : BasePage
                     sub_amt = (tempDataTable.Rows[i]["sub_amt"].ToString().Trim() == "") ? "0" : tempDataTable.Rows[i]["sub_amt"].ToString().Trim();
                     item_no = tempDataTable.Rows[i]["item_no"].ToString().Trim();
                     order_qty = System.Convert.ToDecimal(tempDataTable.Rows[i]["real_qty"].ToString().Trim() == "" ? "0" : tempDataTable.Rows[i]["real_qty"].ToString().Trim());
-                    bluser_no = (tempDataTable.Rows[i]["item_spec"].ToString() == "" || System.Convert.ToDecimal(tempDataTable.Rows[i]["item_spec"].ToString()) == 0) ? "0" : (System.Convert.ToDecimal(real_qty) / System.Convert.ToDecimal(tempDataTable.Rows[i]["item_spec"].ToString())).ToString();
+                    large_qty = (tempDataTable.Rows[i]["item_spec"].ToString() == "" || System.Convert.ToDecimal(tempDataTable.Rows[i]["item_spec"].ToString()) == 0) ? "0" : (System.Convert.ToDecimal(real_qty) / System.Convert.ToDecimal(tempDataTable.Rows[i]["item_spec"].ToString())).ToString();
                     
                     item_branchno = tempDataTable.Rows[i]["branch_no"].ToString().Trim();
-                    str_buffer[i] = item_no + "^" + sheet_no + "^" + order_qty + "^" + bluser_no + "^" + main_supcust + "^" + real_qty + "^" + item_size + "^" +
+                    str_buffer[i] = item_no + "^" + sheet_no + "^" + order_qty + "^" + large_qty + "^" + main_supcust + "^" + real_qty + "^" + item_size + "^" +
                         tag_price + "^" + sub_amt + "^" + tax + "^" + sale_price + "^" + main_supcusts + "^" + item_branchno;
 
                 }
