@@ -776,7 +776,7 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
     {
         try
         {
-            string course = string.Empty;
+            string importCardIds = string.Empty;
             string uploadPath = string.Empty;
             try
             {
@@ -813,10 +813,10 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
                     string temp = sr.ReadLine();
                     while (temp != null)
                     {
-                        course = course + "'" + temp.Replace("'", "''") + "'" + ",";
+                        importCardIds = importCardIds + "'" + temp.Replace("'", "''") + "'" + ",";
                         temp = sr.ReadLine();
                     }
-                    course = course.TrimEnd(new char[] { ',' });
+                    importCardIds = importCardIds.TrimEnd(new char[] { ',' });
                 }
             }
             if (filenameExt.ToUpper().Equals(".XLS"))
@@ -833,11 +833,11 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
                             if (sheet.GetRow(ii).GetCell(0) != null)
                             {
                                 string value = sheet.GetRow(ii).GetCell(0).ToString();
-                                course = course + "'" + value.Replace("'", "''") + "'" + ",";
+                                importCardIds = importCardIds + "'" + value.Replace("'", "''") + "'" + ",";
                             }
                         }
                     }
-                    course = course.TrimEnd(new char[] { ',' });
+                    importCardIds = importCardIds.TrimEnd(new char[] { ',' });
                 }
             }
             if (filenameExt.ToUpper().Equals(".XLSX"))
@@ -854,21 +854,21 @@ public class ProCode_Prc_GiftCertificateBatch : BasePage
                             if (sheet.GetRow(ii).GetCell(0) != null)
                             {
                                 string value = sheet.GetRow(ii).GetCell(0).ToString();
-                                course = course + "'" + value.Replace("'", "''") + "'" + ",";
+                                importCardIds = importCardIds + "'" + value.Replace("'", "''") + "'" + ",";
                             }
                         }
                     }
-                    course = course.TrimEnd(new char[] { ',' });
+                    importCardIds = importCardIds.TrimEnd(new char[] { ',' });
                 }
             }
-            if (string.IsNullOrEmpty(course))
+            if (string.IsNullOrEmpty(importCardIds))
             {
                 Alert("导入失败,文件第一列没有数据", Page);
                 return;
             }
 
             _isImortNo = true;
-            ViewState["importCardId"] = course;
+            ViewState["importCardId"] = importCardIds;
 
             this.gvVipInfo.PageSize = 200;
             if (!string.IsNullOrEmpty(txtRecordCount.Text.Trim()))
