@@ -314,7 +314,7 @@ public partial class ProCode_Visit_AddVisit : BasePage
             else
             {
                 // Without check-all only the rows of the current grid page can be chosen.
-                dtVipSel = (DataTable)gvVipInfo.DtSource;
+                dtVipSel = gvVipInfo.DtSource;
                 
             }
             getSelectedDt(gvVipInfo, dtVipSel, dtSel, allbox.Checked);
@@ -351,7 +351,7 @@ public partial class ProCode_Visit_AddVisit : BasePage
             }
             else
             {
-                dtVipSel = (DataTable)gvVipInfo2.DtSource;
+                dtVipSel = gvVipInfo2.DtSource;
 
             }
             getSelectedDt(gvVipInfo2, dtVipSel, dtSel,allbox.Checked);
@@ -387,7 +387,7 @@ public partial class ProCode_Visit_AddVisit : BasePage
             }
             else
             {
-                dtVipSel = (DataTable)gvVipInfo3.DtSource;
+                dtVipSel = gvVipInfo3.DtSource;
             }
             getSelectedDt(gvVipInfo3, dtVipSel, dtSel, allbox.Checked);
             if (dtSel.Rows.Count == 0)
