@@ -363,7 +363,7 @@ public partial class Controls_UCItemPlace : System.Web.UI.UserControl
             {
                 //仓库需求 默认带出ALL时出赋值
                 //如果是仓库查询结果2条查询结果时，判断第一行记录是否是ALL仓库时
-                if (controlsType == (UCType)(UCType.BranchBase) && dtNo.Rows.Count == 2)
+                if (controlsType == UCType.BranchBase && dtNo.Rows.Count == 2)
                 {
                     if (dtNo.Rows[0][1].ToString().Trim().ToUpper() == "ALL" || dtNo.Rows[1][1].ToString().Trim().ToUpper() == "ALL")
                     {
