@@ -416,7 +416,7 @@ public partial class ProCode_Bas_ItemPlace : BasePage
         // filtered list.
         _pasing.GeAllData = true;
         bll.menuId = menuId;
-        bll.listDf = ((GridView)gvItemFabric).Columns;
+        bll.listDf = gvItemFabric.Columns;
         bll.rptParam = arrParam;
         bll.dtdata = FabricDataBind(_pasing).ResultDt;
         Session["ProCode_Bas_ItemPlace.PrintObj"] = bll.dtdata.ToJson();
