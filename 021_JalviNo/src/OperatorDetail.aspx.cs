@@ -1635,7 +1635,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
             string cashier_flag = dt.Rows[0]["cashier_flag"].ToString().Trim();
 
 
-            string migy = PubClass.GetSystemValue("TradeVersions");
+            string tradeVersion = PubClass.GetSystemValue("TradeVersions");
 
             this.cbBuyerFlag.Checked = (dt.Rows[0]["buyer_flag"] ?? "").ToString() == "" || (dt.Rows[0]["buyer_flag"] ?? "").ToString() == "1";
             this.cbSalesmanFlag.Checked = (dt.Rows[0]["salesman_flag"] ?? "").ToString() == "" || (dt.Rows[0]["salesman_flag"] ?? "").ToString() == "1";
@@ -1674,7 +1674,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
                     this.cb23.Checked = custgrant[22].Equals('1');
                     this.cb24.Checked = custgrant[23].Equals('1');
                     this.cb25.Checked = custgrant[24].Equals('1');
-                    if (migy == "A")
+                    if (tradeVersion == "A")
                     {
                         this.cb26.Checked = false;
                         this.cb26.Disabled = true;
@@ -1697,7 +1697,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
                     this.cb38.Checked = custgrant.Length > 37 ? custgrant[37].Equals('1') : false;
 
                     this.cb39.Checked = custgrant.Length > 38 ? custgrant[38].Equals('1') : false;
-                    if (migy != "A")
+                    if (tradeVersion != "A")
                     {
                         this.cb39.Disabled = true;
                         this.cb39.Checked = false;
