@@ -1544,8 +1544,8 @@ public partial class ProCode_Prc_GiftCertificateSetDetail : BasePage
         }
         else if (rdoLimitService.SelectedValue == "C")
         {
-            EVMETOR.ISHOP4.BLL.BDBaseCodeBll rvsi = new EVMETOR.ISHOP4.BLL.BDBaseCodeBll();
-            dtInfo = rvsi.GetAllCode("JC", "",codeid);
+            EVMETOR.ISHOP4.BLL.BDBaseCodeBll baseCodeBll = new EVMETOR.ISHOP4.BLL.BDBaseCodeBll();
+            dtInfo = baseCodeBll.GetAllCode("JC", "",codeid);
             if (dtInfo == null || dtInfo.Rows.Count != 1)
             {
                 RegisterJs2("focubk4", "setTimeout(function(){alert('该计次方案类型不存在！');focusBack();},200);", this.Page);
