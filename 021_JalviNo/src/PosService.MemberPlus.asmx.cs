@@ -38,8 +38,8 @@ using JalviNo.CalteNo.Entity;
             PosServiceBll serviceBll = new PosServiceBll();
             try
             {
-                decimal isVipStoredExists = serviceBll.GetVipSpecSaveBalanceByCardId(cardId);
-                return isVipStoredExists;
+                decimal specSaveBalance = serviceBll.GetVipSpecSaveBalanceByCardId(cardId);
+                return specSaveBalance;
             }
             catch (Exception ex)
             {
@@ -606,9 +606,9 @@ using JalviNo.CalteNo.Entity;
                 //为表添加数据
                 foreach (var row in showTime)
                 {
-                    DataRow nullRow = showTimeDt.NewRow();
-                    nullRow.SetField("time", row);
-                    showTimeDt.Rows.Add(nullRow);
+                    DataRow newRow = showTimeDt.NewRow();
+                    newRow.SetField("time", row);
+                    showTimeDt.Rows.Add(newRow);
                 }
 
                 return showTimeDt;
