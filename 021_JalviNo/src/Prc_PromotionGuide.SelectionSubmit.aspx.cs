@@ -252,13 +252,13 @@ using EVMETOR.Common.Common;
                             }
 
                             string strGvListRowID = hidtxtSelectsGvlistRowID.Text;
-                            int iLisName = SIString.TryInt(strGvListRowID);
-                            if (iLisName == 0 || strGvListRowID == null || strGvListRowID == "")
+                            int iLisNum = SIString.TryInt(strGvListRowID);
+                            if (iLisNum == 0 || strGvListRowID == null || strGvListRowID == "")
                             {
                                 Alert("请先选择一行明细商品信息！", this.Page);
                                 return;
                             }
-                            strGvListRowID = GetGvlistRowID(iLisName);
+                            strGvListRowID = GetGvlistRowID(iLisNum);
                             if (strGvListRowID == "0")
                             {
                                 Alert("请先添加选中行，明细信息！", this.Page);
@@ -266,11 +266,10 @@ using EVMETOR.Common.Common;
                             }
 
                             int iIsName = gvList.GetColIndex("full_qty");
-                            // Only the first detail row's full_qty is checked, even though the
-                            // variable is named for an amount.
-                            decimal iFull_amt = SIString.TryDec(gvList.DtSource.Rows[0]["full_qty"]);
+                            // Only the first detail row's full_qty is checked.
+                            decimal iFull_qty = SIString.TryDec(gvList.DtSource.Rows[0]["full_qty"]);
 
-                            if (iFull_amt == 0)
+                            if (iFull_qty == 0)
                             {
                                 Alert("请先设置买满数量，明细信息！", this.Page);
                                 return;
@@ -396,14 +395,14 @@ using EVMETOR.Common.Common;
                                     return;
                                 }
                                 string strGvListRowID = hidtxtSelectsGvlistRowID.Text;
-                                int iLisName = SIString.TryInt(strGvListRowID);
+                                int iLisNum = SIString.TryInt(strGvListRowID);
 
                                 // With range_flag A the whole range applies, so no detail row has
                                 // to be selected. The checks below use the first row's thresholds
                                 // instead.
                                 if (MasterModel.range_flag != "A")
                                 {
-                                    if (iLisName == 0 || strGvListRowID == null || strGvListRowID == "")
+                                    if (iLisNum == 0 || strGvListRowID == null || strGvListRowID == "")
                                     {
                                         Alert("请先选择一行明细商品信息！", this.Page);
                                         return;
@@ -411,7 +410,7 @@ using EVMETOR.Common.Common;
                                 }
 
 
-                                strGvListRowID = GetGvlistRowID(iLisName);
+                                strGvListRowID = GetGvlistRowID(iLisNum);
                                 // For range A a "0" id is accepted, and the gift rows then carry
                                 // row_id 0.
                                 if (MasterModel.range_flag != "A" && strGvListRowID == "0")
