@@ -120,9 +120,9 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         var url = "../../CommonPage/ItemSelect.aspx?mutilFlag=0";
                         if (count > 1 && !string.IsNullOrEmpty(ItemNoStr))
                         {
-                            BoundField boundField = (BoundField)((System.Web.UI.WebControls.GridView)(GridViewEx)sender).Columns[e.ColumnIndex];
+                            BoundField boundField = (BoundField)((GridViewEx)sender).Columns[e.ColumnIndex];
 
-                            var txtFoucs = ((System.Web.UI.WebControls.GridView)(GridViewEx)sender).Rows[e.RowIndex].Cells[e.ColumnIndex].Controls[0] as TextBox;
+                            var txtFoucs = ((GridViewEx)sender).Rows[e.RowIndex].Cells[e.ColumnIndex].Controls[0] as TextBox;
                             BasePage.RegisterJs2("OpenPreQty", "setTimeout(function(){PopWindow('" + url + "&item_no='+ escape('" + HttpUtility.JavaScriptStringEncode(ItemNoStr.Trim()) + "')+'&freQty=1','dialogHeight=450px;dialogWidth=774px; center=yes; scroll=no; resizable=no; status=no','" + txtFoucs.ClientID + "')},0);", Page);
                             return;
                         }
