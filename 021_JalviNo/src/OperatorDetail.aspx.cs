@@ -227,7 +227,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
             this.dtServiceGrant = this._objOperatorBll.SelectServiceGrantByOperId(this.hidoperId.Text.Trim());
             this.dtMacGrant = this._objOperatorBll.SelectMacGrantByOperId(this.hidoperId.Text.Trim());
             this.GetDataGrantType(hidoperId.Text.Trim());
-            this.UnintPage();
+            this.InitPage();
             this.GetDataGrantType();
             this.GetMacGrant();
             this.GetServiceGrant();
@@ -1051,7 +1051,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
     /// <summary>
     /// 页面加载时初始化页面方法
     /// </summary>
-    private void UnintPage()
+    private void InitPage()
     {
         if (string.IsNullOrEmpty(Request.QueryString["OperatorId"]))//新增
         {
