@@ -772,9 +772,9 @@ public partial class ProCode_Bas_ItemSetting : BasePage
                     divbm2.Visible = false;
                     // The vendor-number length counts toward the prefix. The sequence part is
                     // whatever remains of the total length.
-                    int beforeIntList = SIString.TryInt(txtVenderNo.Text.Trim(), 0);
-                    int IntList = SIString.TryInt(txtPreNums1.Text.Trim(), 0) + beforeIntList;
-                    if (itemNoNum <= IntList)
+                    int vendorNoLength = SIString.TryInt(txtVenderNo.Text.Trim(), 0);
+                    int prefixLength = SIString.TryInt(txtPreNums1.Text.Trim(), 0) + vendorNoLength;
+                    if (itemNoNum <= prefixLength)
                     {
                         Alert("货号编码位数不能小于或等于前缀位数！", base.Page);
                         txtPreNums1.Focus();
@@ -785,27 +785,27 @@ public partial class ProCode_Bas_ItemSetting : BasePage
                     // 1 give sequence 13-4-2=7 and the stored value "cls/4/7/1/13/2".
                     Item_No = "cls/";
                     Item_No += txtPreNums1.Text.Trim() + "/";
-                    int xh = itemNoNum - IntList;
+                    int xh = itemNoNum - prefixLength;
                     Item_No += xh + "/" + noNum + "/" + itemNoNum;
                 }
                 else if (ddlItemNoPreType.SelectedIndex == 0)
                 {
                     divbm2.Visible = true;
                     divbm1.Visible = false;
-                    int afterIntList = SIString.TryInt(txtVenderNo.Text.Trim(), 0);
+                    int vendorNoLength = SIString.TryInt(txtVenderNo.Text.Trim(), 0);
                     // Here the prefix is literal text, so its character count is used, not a
                     // number typed by the user. The int overload of TryInt just returns that
                     // length.
-                    int IntLists = SIString.TryInt(txtPreNums2.Text.Trim().Length, 0) + afterIntList;
-                    if (itemNoNum <= IntLists)
+                    int fixedLength = SIString.TryInt(txtPreNums2.Text.Trim().Length, 0) + vendorNoLength;
+                    if (itemNoNum <= fixedLength)
                     {
                         Alert("长度编码位数不能小于或等于固定位数！", base.Page);
                         txtPreNums2.Focus();
                         return;
                     }
-                    // This is reached only when the total length is above IntLists. Because the
+                    // This is reached only when the total length is above fixedLength. Because the
                     // total is at most 40, this check cannot fail once the one above has passed.
-                    if (40 <= IntLists)
+                    if (40 <= fixedLength)
                     {
                         Alert("货号固定位数长度不能大于或等于货号最大长度！", base.Page);
                         txtPreNums2.Focus();
