@@ -308,17 +308,17 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         // The price columns are filled from the store's item record. If no record
                         // comes back, the item is dropped from the result without being added to
                         // either skip list.
-                        DataRow itemInfoTable = itemBll.GetItemInfoForPromote(itemDto.item_no, branchNo);
-                        if (itemInfoTable != null)
+                        DataRow itemInfoRow = itemBll.GetItemInfoForPromote(itemDto.item_no, branchNo);
+                        if (itemInfoRow != null)
                         {
-                            itemDto.item_name = SIString.TryStr(itemInfoTable["item_name"]);
-                            itemDto.item_subno = SIString.TryStr(itemInfoTable["item_subno"]);
-                            itemDto.unit_no = SIString.TryStr(itemInfoTable["unit_no"]);
+                            itemDto.item_name = SIString.TryStr(itemInfoRow["item_name"]);
+                            itemDto.item_subno = SIString.TryStr(itemInfoRow["item_subno"]);
+                            itemDto.unit_no = SIString.TryStr(itemInfoRow["unit_no"]);
                             // Prices are stored as strings in GVar.PriceFormat. in_price comes
                             // from the "price" column.
-                            itemDto.sale_price = SIString.TryDec(itemInfoTable["sale_price"]).ToString(GVar.PriceFormat);
-                            itemDto.in_price = SIString.TryDec(itemInfoTable["price"]).ToString(GVar.PriceFormat);
-                            itemDto.vip_price = SIString.TryDec(itemInfoTable["vip_price"]).ToString(GVar.PriceFormat);
+                            itemDto.sale_price = SIString.TryDec(itemInfoRow["sale_price"]).ToString(GVar.PriceFormat);
+                            itemDto.in_price = SIString.TryDec(itemInfoRow["price"]).ToString(GVar.PriceFormat);
+                            itemDto.vip_price = SIString.TryDec(itemInfoRow["vip_price"]).ToString(GVar.PriceFormat);
                             // This round-trips spec_price through PriceFormat so the value matches
                             // the displayed precision. It leaves 0 for rules that never set
                             // spec_price.
