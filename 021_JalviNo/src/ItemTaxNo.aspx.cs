@@ -297,26 +297,26 @@ public partial class ProCode_Bas_ItemTaxNo : BasePage
                         {
                             continue;
                         }
-                        string strCardNo = string.Empty;
-                        string strCardName = string.Empty;
+                        string strItemNo = string.Empty;
+                        string strTaxNo = string.Empty;
                         if (sheet.GetRow(i).GetCell(0) != null)
                         {
                             // Column A is the item number and column B the tax code. ToString
                             // returns the cell's display form, so a numeric cell may come out in
                             // number formatting rather than as typed text.
-                            strCardNo = sheet.GetRow(i).GetCell(0).ToString();
+                            strItemNo = sheet.GetRow(i).GetCell(0).ToString();
                         }
                         if (sheet.GetRow(i).GetCell(1) != null)
                         {
-                            strCardName = sheet.GetRow(i).GetCell(1).ToString();
+                            strTaxNo = sheet.GetRow(i).GetCell(1).ToString();
                         }
                         // A row is added only when both columns hold non-blank text.
-                        if (!string.IsNullOrWhiteSpace(strCardNo) && !string.IsNullOrWhiteSpace(strCardName))
+                        if (!string.IsNullOrWhiteSpace(strItemNo) && !string.IsNullOrWhiteSpace(strTaxNo))
                         {
                             entity.Add(new t_bd_item_tax
                             {
-                                item_no = strCardNo,
-                                tax_no = strCardName,
+                                item_no = strItemNo,
+                                tax_no = strTaxNo,
                                 oper_date = System.DateTime.Now
                             });
                         }
@@ -337,23 +337,23 @@ public partial class ProCode_Bas_ItemTaxNo : BasePage
                         {
                             continue;
                         }
-                        string strCardNo = string.Empty;
-                        string strCardName = string.Empty;
+                        string strItemNo = string.Empty;
+                        string strTaxNo = string.Empty;
                         if (sheet.GetRow(i).GetCell(0) != null)
                         {
-                            strCardNo = sheet.GetRow(i).GetCell(0).ToString();
+                            strItemNo = sheet.GetRow(i).GetCell(0).ToString();
                         }
                         if (sheet.GetRow(i).GetCell(1) != null)
                         {
-                            strCardName = sheet.GetRow(i).GetCell(1).ToString();
+                            strTaxNo = sheet.GetRow(i).GetCell(1).ToString();
 
                         }
-                        if (!string.IsNullOrWhiteSpace(strCardNo) && !string.IsNullOrWhiteSpace(strCardName))
+                        if (!string.IsNullOrWhiteSpace(strItemNo) && !string.IsNullOrWhiteSpace(strTaxNo))
                         {
                             entity.Add(new t_bd_item_tax
                             {
-                                item_no = strCardNo,
-                                tax_no = strCardName,
+                                item_no = strItemNo,
+                                tax_no = strTaxNo,
                                 oper_date = System.DateTime.Now
                             });
                         }
