@@ -621,12 +621,12 @@ public partial class ProCode_Prc_GiftProject : BasePage
         }
 
         CommReport commRpt = new CommReport();
-        string menuName = Request.QueryString["MenuId"].ToString();
+        string menuId = Request.QueryString["MenuId"].ToString();
         string strRptName = "BasicCode";
 
         //增加报表的打印参数
         Microsoft.Reporting.WebForms.ReportParameter paramOper = new Microsoft.Reporting.WebForms.ReportParameter("inoper_id", GVar.OperName);
-        Microsoft.Reporting.WebForms.ReportParameter paramTitle = new Microsoft.Reporting.WebForms.ReportParameter("print_title", CommonBLL.GetMenuName(menuName).Trim());
+        Microsoft.Reporting.WebForms.ReportParameter paramTitle = new Microsoft.Reporting.WebForms.ReportParameter("print_title", CommonBLL.GetMenuName(menuId).Trim());
         Microsoft.Reporting.WebForms.ReportParameter param = new Microsoft.Reporting.WebForms.ReportParameter("searchTime", "");
 
         Microsoft.Reporting.WebForms.ReportParameter[] rptParam = { paramOper, paramTitle, param };
@@ -635,7 +635,7 @@ public partial class ProCode_Prc_GiftProject : BasePage
         pageTemp.GeAllData = true;//全部信息
 
 
-        commRpt.menuId = menuName;
+        commRpt.menuId = menuId;
         commRpt.listDf = gvList.Columns;
         commRpt.rptParam = rptParam;
         commRpt.dtdata = this._giftBll.GetList(pageTemp, GetConditions()).ResultDt;
@@ -643,7 +643,7 @@ public partial class ProCode_Prc_GiftProject : BasePage
         Session["pintQryData"] = commRpt;
 
         //将信息加入报表中
-        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + strRptName + "&menuId=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(menuName)) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
+        ScriptManager.RegisterStartupScript(Page, Page.GetType(), "onrptprint", "<script>var win=window.open('../../RdlcDoc/ReportShow.aspx?ReportName=" + strRptName + "&menuId=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(menuId)) + "','newwindow','top=0,left=0,menubar=no, scrollbars=no,location=no,resizable=yes');var h = screen.availHeight;var w = screen.availWidth;win.resizeTo(w,h);window.opener=null;window.open('','_self');  </script>", false);
 
 
     }
