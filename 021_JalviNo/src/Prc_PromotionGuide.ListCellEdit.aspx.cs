@@ -519,9 +519,9 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
                         #region 买赠规则特殊处理
                         if (MasterModel.rule_no == "FG")
                         {
-                            string limit_qty = SIString.TryStr(e.CurrentRow["full_qty"]).Trim();
+                            string fullQty = SIString.TryStr(e.CurrentRow["full_qty"]).Trim();
 
-                            if (string.IsNullOrEmpty(limit_qty))
+                            if (string.IsNullOrEmpty(fullQty))
                             {
                                 e.CurrentRow["full_qty"] = string.Empty;
                                 SetColNumber(e.CurrentRow);
