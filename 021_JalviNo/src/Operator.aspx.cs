@@ -147,13 +147,13 @@ public partial class ProCode_Adm_Operator : BasePage
             string strclickfun = @"var iWidth=680;var iHeight=540;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;
                         window.showModalDialog('OperatorDetail.aspx?menuId=" + EncodeUrlParam(Request.QueryString["menuId"].ToString()) + "&OperatorId=" + EncodeUrlParam((e.Row.DataItem as System.Data.DataRowView)["oper_id"].ToString().Trim()) + "&type=3&Refreshid=" + btnRefresh.ClientID + "&gvCount=" + gvOperorList.RowCount + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px;title=" + Title + " - 修改; center=yes; scroll=no; resizable=no; status=no');";
 
-            int opeid = gvOperorList.GetColIndex("oper_id");
-            if (opeid >= 0)
+            int operIdColIndex = gvOperorList.GetColIndex("oper_id");
+            if (operIdColIndex >= 0)
             {
-                ((HyperLink)e.Row.Cells[opeid].Controls[0]).NavigateUrl = "javascript:" + strclickfun.Replace("%", "%25");
-                ((HyperLink)e.Row.Cells[opeid].Controls[0]).Style.Add("text-decoration", "underline");
-                ((HyperLink)e.Row.Cells[opeid].Controls[0]).Attributes.Add("onmouseover", "this.style.color='red';");
-                ((HyperLink)e.Row.Cells[opeid].Controls[0]).Attributes.Add("onmouseout", "this.style.color='black';");
+                ((HyperLink)e.Row.Cells[operIdColIndex].Controls[0]).NavigateUrl = "javascript:" + strclickfun.Replace("%", "%25");
+                ((HyperLink)e.Row.Cells[operIdColIndex].Controls[0]).Style.Add("text-decoration", "underline");
+                ((HyperLink)e.Row.Cells[operIdColIndex].Controls[0]).Attributes.Add("onmouseover", "this.style.color='red';");
+                ((HyperLink)e.Row.Cells[operIdColIndex].Controls[0]).Attributes.Add("onmouseout", "this.style.color='black';");
             }
 
         }
