@@ -106,8 +106,8 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
     {
         string monthly = this.txtmonth.Text.Trim();
         string string_year = monthly.Substring(0, 4);
-        int string_month = Convert.ToInt32(monthly.Substring(4, monthly.Length - 4));
-        if (string_month < 1 || string_month > 12)
+        int month = Convert.ToInt32(monthly.Substring(4, monthly.Length - 4));
+        if (month < 1 || month > 12)
         {
             btnMonth.Enabled = false;
             Alert("无效的期间数，请重新输入!", Page);
@@ -117,7 +117,7 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
         DateTime beginTime = System.DateTime.Now;
         DateTime endTime = System.DateTime.Now;
         bool success = false;
-        int string_yearT;
+        int year;
         string mdsday = EVMETOR.ISHOP4.BLL.PubClass.GetSystemValue("MonthSettle_Day");
         int iday = 0;
         if (string.IsNullOrEmpty(mdsday))
@@ -136,7 +136,7 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
         // 设置月结截止时间
         try
         {
-            endTime = new DateTime(Convert.ToInt32(string_year), string_month, iday);
+            endTime = new DateTime(Convert.ToInt32(string_year), month, iday);
             success = true;
         }
         catch
@@ -146,41 +146,41 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
         {
             if (iday > 28)
             {
-                string_month = string_month + 1;
-                string_yearT = Convert.ToInt16(string_year);
-                if (string_month >= 13)
+                month = month + 1;
+                year = Convert.ToInt16(string_year);
+                if (month >= 13)
                 {
-                    string_month = 1;
-                    string_yearT = string_yearT + 1;
+                    month = 1;
+                    year = year + 1;
                 }
-                DateTime tempDate = new DateTime(string_yearT, string_month, 1);
+                DateTime tempDate = new DateTime(year, month, 1);
                 endTime = tempDate.AddDays(-1);
             }
         }
 
         success = false;
-        string_yearT = Convert.ToInt16(string_year);
-        string_month = Convert.ToInt32(monthly.Substring(4, monthly.Length - 4)) - 1;
+        year = Convert.ToInt16(string_year);
+        month = Convert.ToInt32(monthly.Substring(4, monthly.Length - 4)) - 1;
         int day = iday + 1;  //月结开始日期
-        if (string_month <= 0)
+        if (month <= 0)
         {
-            string_month = 12;
-            string_yearT--;
+            month = 12;
+            year--;
         }
-        if (day > GetMonthDays(string_yearT, string_month))
+        if (day > GetMonthDays(year, month))
         {
             day = 1;
-            string_month++;
+            month++;
         }
-        if (string_month > 12)
+        if (month > 12)
         {
-            string_month = string_month - 12;
-            string_yearT += 1;
+            month = month - 12;
+            year += 1;
         }
         //设置月结开始时间
         try
         {
-            beginTime = new DateTime(string_yearT, string_month, day);
+            beginTime = new DateTime(year, month, day);
             success = true;
         }
         catch 
@@ -190,13 +190,13 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
         {
             if (day > 28)
             {
-                string_month = string_month + 1;
-                if (string_month >= 13)
+                month = month + 1;
+                if (month >= 13)
                 {
-                    string_month = 1;
-                    string_yearT = string_yearT + 1;
+                    month = 1;
+                    year = year + 1;
                 }
-                DateTime tempDate = new DateTime(string_yearT, string_month, 1);
+                DateTime tempDate = new DateTime(year, month, 1);
                 beginTime = tempDate.AddDays(-1);
             }
         }
@@ -285,8 +285,8 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
     public string MonthSum(string monthly, string beginTime, string endTime, string branchNo)
     {
         //判断月份期间是否输入正确(是否是201301这种格式)
-        int string_month = Convert.ToInt32(monthly.Substring(4, monthly.Length - 4));
-        if (string_month < 1 || string_month > 12)
+        int month = Convert.ToInt32(monthly.Substring(4, monthly.Length - 4));
+        if (month < 1 || month > 12)
         {
 
             return "无效的期间数，请重新输入!";
@@ -351,15 +351,15 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
     protected string setBeginEndDate2(string monthly)
     {
         string string_year = monthly.Substring(0, 4);
-        int string_month = Convert.ToInt32(monthly.Substring(4, monthly.Length - 4));
-        if (string_month < 1 || string_month > 12)
+        int month = Convert.ToInt32(monthly.Substring(4, monthly.Length - 4));
+        if (month < 1 || month > 12)
         {
             return "无效的期间数，请重新输入!";
         }
         DateTime beginTime = System.DateTime.Now;
         DateTime endTime = System.DateTime.Now;
         bool success = false;
-        int string_yearT;
+        int year;
         string mdsday = PubClass.GetSystemValue("MonthSettle_Day");
         int iday = 0;
         if (string.IsNullOrEmpty(mdsday))
@@ -377,7 +377,7 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
 
         try
         {
-            endTime = new DateTime(Convert.ToInt32(string_year), string_month, iday);
+            endTime = new DateTime(Convert.ToInt32(string_year), month, iday);
             success = true;
         }
         catch
@@ -388,41 +388,41 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
         {
             if (iday > 28)
             {
-                string_month = string_month + 1;
-                string_yearT = Convert.ToInt16(string_year);
-                if (string_month >= 13)
+                month = month + 1;
+                year = Convert.ToInt16(string_year);
+                if (month >= 13)
                 {
-                    string_month = 1;
-                    string_yearT = string_yearT + 1;
+                    month = 1;
+                    year = year + 1;
                 }
-                DateTime tempDate = new DateTime(string_yearT, string_month, 1);
+                DateTime tempDate = new DateTime(year, month, 1);
                 endTime = tempDate.AddDays(-1);
             }
         }
 
         success = false;
-        string_yearT = Convert.ToInt16(string_year);
-        string_month = Convert.ToInt32(monthly.Substring(4, monthly.Length - 4)) - 1;
+        year = Convert.ToInt16(string_year);
+        month = Convert.ToInt32(monthly.Substring(4, monthly.Length - 4)) - 1;
         int day = iday + 1;
-        if (string_month <= 0)
+        if (month <= 0)
         {
-            string_month = 12;
-            string_yearT--;
+            month = 12;
+            year--;
         }
-        if (day > GetMonthDays(string_yearT, string_month))
+        if (day > GetMonthDays(year, month))
         {
             day = 1;
-            string_month++;
+            month++;
         }
-        if (string_month > 12)
+        if (month > 12)
         {
-            string_month = string_month - 12;
-            string_yearT += 1;
+            month = month - 12;
+            year += 1;
         }
        
         try
         {
-            beginTime = new DateTime(string_yearT, string_month, day);
+            beginTime = new DateTime(year, month, day);
             success = true;
         }
         catch
@@ -433,13 +433,13 @@ public partial class ProCode_Rpt_MonthBalance : BasePage
         {
             if (day > 28)
             {
-                string_month = string_month + 1;
-                if (string_month >= 13)
+                month = month + 1;
+                if (month >= 13)
                 {
-                    string_month = 1;
-                    string_yearT = string_yearT + 1;
+                    month = 1;
+                    year = year + 1;
                 }
-                DateTime tempDate = new DateTime(string_yearT, string_month, 1);
+                DateTime tempDate = new DateTime(year, month, 1);
                 beginTime = tempDate.AddDays(-1);
             }
         }
