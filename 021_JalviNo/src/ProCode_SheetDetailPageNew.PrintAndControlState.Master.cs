@@ -62,9 +62,9 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
         #region 检测合计列
         // Collects the sum columns as "a$b$c". The trailing "$" is dropped below, and the result
         // stays empty when no column sums.
-        for (int i = 0; i < ((GridViewEx)(gvDetails)).Columns.Count; i++)
+        for (int i = 0; i < gvDetails.Columns.Count; i++)
         {
-            var df = ((System.Web.UI.WebControls.DataControlField)(((GridViewEx)(gvDetails)).Columns[i])) as IDataField;
+            var df = gvDetails.Columns[i] as IDataField;
 
             if (df != null && df.IsSum)
             {
@@ -131,7 +131,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
             
         cr.menuId = menuId;
         cr.dtdata = pagingModel.ResultDt;
-        cr.listDf = ((GridView)(gvDetails)).Columns;
+        cr.listDf = gvDetails.Columns;
         // An empty detail set stops printing here, before any JSON is built.
         if (cr.dtdata == null || cr.dtdata.Rows.Count < 1)
         {
