@@ -141,20 +141,20 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
         //geader
         string thead = "";
         string theadwidth="";
-        string iteamalig = "";
+        string tbodyAlignment = "";
         //数字foot
         string tfoot = "";
         string total = "";
         //hear
-        string tbuoy="";
+        string tbody="";
         // The print JSON is assembled by hand. Each fragment opens its brace here and adds a
         // trailing comma after every key; the commas are trimmed after the column loop.
         thead = "\"thead\" : { \r\n";
         theadwidth = "\"theadWidth\" : { \r\n";
-        iteamalig = "\"tbodyAlignment\" : { \r\n";
+        tbodyAlignment = "\"tbodyAlignment\" : { \r\n";
         tfoot = "\"tfoot\" : { \r\n";
         total = "\"total\" : { \r\n";
-        tbuoy = "\"tbody\" : [{ \r\n";
+        tbody = "\"tbody\" : [{ \r\n";
         foreach (DataControlField dcf in cr.listDf)
         {
             var df = dcf as IDataField;
@@ -227,7 +227,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                                     // thead, theadWidth, tbodyAlignment and tfoot all get the same
                                     // keys in the same order.
                                     theadwidth = theadwidth + "\"" + df.ColName + "\" : \"" + dcf.HeaderStyle.Width.Value.ToString() + "\",";
-                                    iteamalig = iteamalig + "\"" + df.ColName + "\" : \"" + dcf.ItemStyle.HorizontalAlign.ToString() + "\","; //向对齐方式 ,中，左，右
+                                    tbodyAlignment = tbodyAlignment + "\"" + df.ColName + "\" : \"" + dcf.ItemStyle.HorizontalAlign.ToString() + "\","; //向对齐方式 ,中，左，右
 
                                     //结尾合计
                                     if (df.IsSum)
@@ -262,8 +262,8 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
         thead += "},";
         theadwidth = theadwidth.Substring(0, theadwidth.Length - 1);
         theadwidth += "},";
-        iteamalig = iteamalig.Substring(0, iteamalig.Length - 1);
-        iteamalig += "},";
+        tbodyAlignment = tbodyAlignment.Substring(0, tbodyAlignment.Length - 1);
+        tbodyAlignment += "},";
         tfoot = tfoot.Substring(0, tfoot.Length - 1);
         tfoot += "}, ";
         total += "} ";
@@ -323,14 +323,14 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                                     {
                                         if (String.IsNullOrEmpty(cr.dtdata.Rows[j][df.ColName].ToString()))
                                         {
-                                            tbuoy = tbuoy + "\"" + df.ColName + "\" : \"" + " " + "\",";
+                                            tbody = tbody + "\"" + df.ColName + "\" : \"" + " " + "\",";
                                         }
                                         else
                                         {
                                             // A value that does not parse as a date prints as
                                             // 1900-01-01 in the column format, instead of
                                             // throwing.
-                                            tbuoy = tbuoy + "\"" + df.ColName + "\" : \"" + SIString.TryDateTime(cr.dtdata.Rows[j][df.ColName].ToString().Trim()
+                                            tbody = tbody + "\"" + df.ColName + "\" : \"" + SIString.TryDateTime(cr.dtdata.Rows[j][df.ColName].ToString().Trim()
                                                 , Convert.ToDateTime("1900-01-01")).ToString(df.GlobalFormatString) + "\",";
                                         }
                                     }
@@ -343,13 +343,13 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                                         // Numeric cells go through TryDec before formatting, so
                                         // the forced two-decimal pattern from the logo flag
                                         // applies to the body as well.
-                                        tbuoy = tbuoy + "\"" + df.ColName + "\" : \"" + SIString.TryDec(cr.dtdata.Rows[j][df.ColName].ToString().Trim()).ToString(df.GlobalFormatString) + "\",";
+                                        tbody = tbody + "\"" + df.ColName + "\" : \"" + SIString.TryDec(cr.dtdata.Rows[j][df.ColName].ToString().Trim()).ToString(df.GlobalFormatString) + "\",";
                                     }
                                     else
                                     {
                                         // Plain text cells are trimmed and JavaScript-encoded so
                                         // they can sit inside the JSON string.
-                                        tbuoy = tbuoy + "\"" + df.ColName + "\" : \"" + HttpUtility.JavaScriptStringEncode(cr.dtdata.Rows[j][df.ColName].ToString().Trim())+ "\",";
+                                        tbody = tbody + "\"" + df.ColName + "\" : \"" + HttpUtility.JavaScriptStringEncode(cr.dtdata.Rows[j][df.ColName].ToString().Trim())+ "\",";
                                     }
                                 }
                             }
@@ -360,17 +360,17 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
             }
             // Drops the row's trailing comma and closes the row with "},{", which opens the next
             // row.
-            tbuoy = tbuoy.Substring(0, tbuoy.Length - 1);
-            tbuoy += "},{" ;
+            tbody = tbody.Substring(0, tbody.Length - 1);
+            tbody += "},{" ;
 
         }
          // Removes the ",{" left after the last row and closes the array. For two rows the result
          // is [{...},{...}],.
-         tbuoy = tbuoy.Substring(0, tbuoy.Length - 2);
-            tbuoy += "],";
+         tbody = tbody.Substring(0, tbody.Length - 2);
+            tbody += "],";
 
             //第一个json结果返回
-            printStr = "{"+thead +"\r\n"+ theadwidth+ "\r\n" + tbuoy + "\r\n"+   iteamalig+ "\r\n"+ tfoot   + "\r\n"+ total +"}";
+            printStr = "{"+thead +"\r\n"+ theadwidth+ "\r\n" + tbody + "\r\n"+   tbodyAlignment+ "\r\n"+ tfoot   + "\r\n"+ total +"}";
             // The same JSON is also placed in hidPrint, so the page can read it after the
             // postback.
             hidPrint.Text = printStr;
