@@ -539,7 +539,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
     protected void gvSheet_Bind()
     {
         GridViewEx gvSheets = GetGridViewEx();
-        string noSeam = string.Empty;
+        string sheetNo = string.Empty;
         string checkNo = string.Empty;
 
         // Editable states read lines from the working copy and other states read the saved
@@ -550,21 +550,21 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
             case SheetState.制单:
                 if (SheetModel.TransNO.Equals("PD"))
                 {
-                    noSeam = SheetModel.SheetNo;
+                    sheetNo = SheetModel.SheetNo;
                 }
                 else if (SheetModel.TransNO.Equals("CR"))
                 {
                     checkNo = SheetModel.CheckNo;
-                    noSeam = SheetModel.TempSheetNo;
-                    noSeam = string.Format("{0}|{1}", noSeam, checkNo);
+                    sheetNo = SheetModel.TempSheetNo;
+                    sheetNo = string.Format("{0}|{1}", sheetNo, checkNo);
                 }
                 else
                 {
-                    noSeam = SheetModel.TempSheetNo;
+                    sheetNo = SheetModel.TempSheetNo;
                 }
                 break;
             default:
-                noSeam = SheetModel.SheetNo;
+                sheetNo = SheetModel.SheetNo;
                 break;
         }
 
@@ -589,7 +589,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
         }
         else if (SheetModel.TransNO == "PD")
         {
-            _commSheetBll.GetItemListCR(SheetModel.TransNO, noSeam, paging, BasePage.CurDataGrant);
+            _commSheetBll.GetItemListCR(SheetModel.TransNO, sheetNo, paging, BasePage.CurDataGrant);
         }
         else if (SheetModel.TransNO == "CS")
         {
@@ -603,11 +603,11 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                 if (ctl != null)
                     WareHouse = ((TextBox)ctl).Text;
             }
-            _commSheetBll.GetItemListCS(SheetModel.TransNO, noSeam, WareHouse, paging);
+            _commSheetBll.GetItemListCS(SheetModel.TransNO, sheetNo, WareHouse, paging);
         }
         else if (SheetModel.TransNO == "DY")
         {
-            _commSheetBll.GetItemListDY(noSeam, SheetModel, paging);
+            _commSheetBll.GetItemListDY(sheetNo, SheetModel, paging);
         }
         else if (SheetModel.TransNO == "DO")
         {
@@ -624,11 +624,11 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                         t_im_sheet_Model.d_branch_no = ((TextBox)ctl).Text;
                 }
             }
-            _commSheetBll.GetItemListDO(noSeam, t_im_sheet_Model, paging);
+            _commSheetBll.GetItemListDO(sheetNo, t_im_sheet_Model, paging);
         }
         else
         {
-            _commSheetBll.GetItemList(SheetModel.TransNO, noSeam, paging);
+            _commSheetBll.GetItemList(SheetModel.TransNO, sheetNo, paging);
         }
 
         if (SheetModel.TransNO == "PI")
