@@ -344,20 +344,20 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
     /// </summary>
     public static DateTime? GetObjectProperty(object obj, string propertyName)
     {
-        DateTime? myfewad=null;
+        DateTime? noDate=null;
 
         try
         {
             if (obj == null)
             {
-                return myfewad;
+                return noDate;
             }
 
            System.Reflection.PropertyInfo pro = obj.GetType().GetProperty(propertyName, BindingFlags.Public | BindingFlags.Instance);
 
             if (pro == null)
             {
-                return myfewad;
+                return noDate;
             }
             
             return pro.GetValue(obj, null).TryDateTime();
@@ -365,7 +365,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
         catch
         {
 
-            return myfewad;
+            return noDate;
         }
     }
     #region Ajax方法
@@ -638,7 +638,7 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
         else if (istate >= 1)
         {
 
-            EditClickCellField rew = ((GridViewEx)sender).Columns[e.ColumnIndex] as EditClickCellField;
+            EditClickCellField clickField = ((GridViewEx)sender).Columns[e.ColumnIndex] as EditClickCellField;
 
             TextBox txt = ((GridViewEx)sender).Rows[e.RowIndex].Cells[e.ColumnIndex].Controls[0] as TextBox;
             // This condition is true for every type other than FL, so only FL opens the popup
@@ -649,13 +649,13 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
                 // finishes. It reads the branch stock and sheet type from the master's hidden
                 // fields.
                 BasePage.RegisterJs2("OpenPreQty", "setTimeout(function(){" +
-                   "if (!MasterValiad()) return false;PopWindow('" + rew.BtnURL + "&item_no='+ escape('" + HttpUtility.JavaScriptStringEncode(itemNo.Trim()) + "')+'&freQty=1&BranchStock='+document.all.ctl00_hidBranchStock.value+'&TransNO='+document.all.ctl00_hidTransNO.value,'" + rew.OpenParam + "','" + txt.ClientID + "')},0);", Page);
+                   "if (!MasterValiad()) return false;PopWindow('" + clickField.BtnURL + "&item_no='+ escape('" + HttpUtility.JavaScriptStringEncode(itemNo.Trim()) + "')+'&freQty=1&BranchStock='+document.all.ctl00_hidBranchStock.value+'&TransNO='+document.all.ctl00_hidTransNO.value,'" + clickField.OpenParam + "','" + txt.ClientID + "')},0);", Page);
             }
             else
             {
                 //费用不需要传参数
                 BasePage.RegisterJs2("OpenPreQty", "setTimeout(function(){" +
-                    "PopWindow('" + rew.BtnURL + "&item_no='+ escape('" + HttpUtility.JavaScriptStringEncode(itemNo.Trim()) + "'),'" + rew.OpenParam + "','" + txt.ClientID + "')},200)", Page);
+                    "PopWindow('" + clickField.BtnURL + "&item_no='+ escape('" + HttpUtility.JavaScriptStringEncode(itemNo.Trim()) + "'),'" + clickField.OpenParam + "','" + txt.ClientID + "')},200)", Page);
             }
 
             // The typed code is cleared so the cell is filled from the popup's result rather than
