@@ -101,18 +101,18 @@ public partial class ProCode_Sms_SendGroup : BaseController
         // The menu id is URL-encoded and then JavaScript-encoded because it is placed inside a
         // script string that builds the dialog URL.
         String menuId = HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(Request.QueryString["menuId"].ToString().Trim()));
-        string pezz = "var iWidth=600;var iHeight=540;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
+        string dialogSizeScript = "var iWidth=600;var iHeight=540;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
 
         if (Request.QueryString["Seamil"] == null)
         {
-            System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW1", "<script>" + pezz +
+            System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW1", "<script>" + dialogSizeScript +
             "window.showModalDialog('SelectVipNum.aspx?isAllvip=1&Refreshid=" + hidBtn.ClientID + "&menuId=" + menuId + "&filter='+Math.random()" +
             ", window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px;title=" + Title + "会员选择; center=yes; scroll=no; resizable=no; status=no');</script>", false);
 
         }
         else
         {
-            System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW1", "<script>" + pezz +
+            System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW1", "<script>" + dialogSizeScript +
             "window.showModalDialog('../Sms/SelectVipNum.aspx?Seamil=1&Refreshid=" + hidBtn.ClientID + "&menuId=" + menuId + "&filter='+Math.random()" +
             ", window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px;title=" + Title + "会员选择; center=yes; scroll=no; resizable=no; status=no');</script>", false);
         }
