@@ -159,13 +159,13 @@ public partial class ProCode_Sms_SelectVipNum : BasePage
                             }
                             if (!ishave)
                             {
-                                DataRow havedrg = dtnum.NewRow();
+                                DataRow newRow = dtnum.NewRow();
                                 // The row is attached before its fields are filled, so a failure
                                 // while filling would still leave a partly empty row in the table.
-                                dtnum.Rows.Add(havedrg);
-                                havedrg["name"] = tel_name[0].Replace("&nbsp;", "").Trim();
-                                havedrg["mobelNmu"] = tel_name[1].Replace("&nbsp;", "").Trim();
-                                havedrg["cardId"] = tel_name[2].Replace("&nbsp;", "").Trim();
+                                dtnum.Rows.Add(newRow);
+                                newRow["name"] = tel_name[0].Replace("&nbsp;", "").Trim();
+                                newRow["mobelNmu"] = tel_name[1].Replace("&nbsp;", "").Trim();
+                                newRow["cardId"] = tel_name[2].Replace("&nbsp;", "").Trim();
                             }
                         }
                     }
