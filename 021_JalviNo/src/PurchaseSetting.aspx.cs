@@ -1148,8 +1148,8 @@ public class ProCode_Pur_PurchaseSetting : BasePage
                         txtPreNum1.Focus();
                         return;
                     }
-                    int pirInfo1 = 0;
-                    if (!int.TryParse(txtPreNum1.Text.Trim(), out pirInfo1))
+                    int prefixDigits = 0;
+                    if (!int.TryParse(txtPreNum1.Text.Trim(), out prefixDigits))
                     {
                         Alert("区域编码前缀位数必须为1-2之间的正整数！", this.Page);
                         txtPreNum1.Focus();
@@ -1157,7 +1157,7 @@ public class ProCode_Pur_PurchaseSetting : BasePage
                     }
 
                     // The region prefix may only be 1 or 2 digits.
-                    if (pirInfo1 <= 0 || pirInfo1 > 2)
+                    if (prefixDigits <= 0 || prefixDigits > 2)
                     {
                         Alert("区域编码前缀位数必须为1-2之间的正整数！", this.Page);
                         txtPreNum1.Focus();
@@ -1168,7 +1168,7 @@ public class ProCode_Pur_PurchaseSetting : BasePage
                     // for the sequence. For example, a 2-digit prefix with 6 digits in total
                     // leaves 4 digits for the sequence number, while a 2-digit prefix with 2
                     // digits in total is rejected.
-                    if (subInfo <= pirInfo1)
+                    if (subInfo <= prefixDigits)
                     {
                         Alert("前缀使用区域编码位数必须小于编码位数！", this.Page);
                         txtPreNum1.Focus();
@@ -1176,7 +1176,7 @@ public class ProCode_Pur_PurchaseSetting : BasePage
                     }
                     // For example, prefix 2, step 1 and 6 digits produce "cls/2/1/6", which Show
                     // splits back by position.
-                    defInfo = defInfo + pirInfo1 + "/" + subNumInfo + "/" + subInfo;
+                    defInfo = defInfo + prefixDigits + "/" + subNumInfo + "/" + subInfo;
                 }
                 else if (ddlPris.SelectedIndex == 0)
                 {
