@@ -1166,7 +1166,7 @@ public partial class ProCode_Vip_ScoreRule : BasePage
     [AjaxPro.AjaxMethod]
     public bool IsExistCode(int flag, string code_id)
     {
-        string initMsa = "";
+        string result = "";
         bool retFlag = true;
         // Single quotes are doubled because the code is placed inside a quoted SQL literal in the
         // where fragment. Flag values other than 1 and 3 return true without any lookup.
@@ -1179,7 +1179,7 @@ public partial class ProCode_Vip_ScoreRule : BasePage
             string strWhere = string.Format(" and item_clsno='{0}' ", safeCode);
             string strWhatFiled = "item_clsno";
             //检查是否存在
-            retFlag = PubClass.GetListCode(null, table, strWhere, strWhatFiled, ref initMsa);
+            retFlag = PubClass.GetListCode(null, table, strWhere, strWhatFiled, ref result);
         }
         else if (flag == 3)
         {
@@ -1188,7 +1188,7 @@ public partial class ProCode_Vip_ScoreRule : BasePage
             string strWhere = string.Format(" and item_brand='{0}' ", safeCode);
             string strWhatFiled = "item_brand";
             //检查是否存在
-            retFlag = PubClass.GetListCode(null, table, strWhere, strWhatFiled, ref initMsa);
+            retFlag = PubClass.GetListCode(null, table, strWhere, strWhatFiled, ref result);
         }
        
 
