@@ -170,11 +170,11 @@ public partial class ProCode_Bas_StoreDetail : BasePage
                 // This is rerun after _branch_header is set, because the supply list filter for
                 // type 3 depends on it.
                 DdlCss_option_SelectChanged(null, null);
-                string sss = dt.Rows[0]["branch_header"].ToString().Trim();
-                if (!string.IsNullOrEmpty(sss))
+                string branchHeader = dt.Rows[0]["branch_header"].ToString().Trim();
+                if (!string.IsNullOrEmpty(branchHeader))
                 {
                     if (DDLBranchHeader != null)
-                        DDLBranchHeader.SelectedValue = sss;
+                        DDLBranchHeader.SelectedValue = branchHeader;
                 }
                 ddlprice_option.SelectedValue = dt.Rows[0]["price_option"].ToString();
                 switch (dt.Rows[0]["price_option"].ToString())
