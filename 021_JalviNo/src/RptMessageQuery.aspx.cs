@@ -403,8 +403,8 @@ public partial class ProCode_Sms_RptMessageQuery : BasePage
         // returning false.
         System.Net.WebRequest request = System.Net.WebRequest.Create(url);
         System.Net.WebResponse rep = request.GetResponse();
-        Stream burst = rep.GetResponseStream();
-        StreamReader reader = new StreamReader(burst);
+        Stream responseStream = rep.GetResponseStream();
+        StreamReader reader = new StreamReader(responseStream);
         string rt = reader.ReadToEnd();
         // Only the text before the first "/" is read as the gateway's numeric code.
         string[] rts = rt.Split('/');

@@ -392,8 +392,8 @@ public partial class ProCode_Sms_RptMessageQueryNew : BasePage
         // The request is synchronous. Network errors throw rather than returning false.
         System.Net.WebRequest request = System.Net.WebRequest.Create(url);
         System.Net.WebResponse rep = request.GetResponse();
-        Stream burst = rep.GetResponseStream();
-        StreamReader reader = new StreamReader(burst);
+        Stream responseStream = rep.GetResponseStream();
+        StreamReader reader = new StreamReader(responseStream);
         string rt = reader.ReadToEnd();
         // The numeric code is the text before the first "/".
         string[] rts = rt.Split('/');
