@@ -177,10 +177,8 @@ public class ProCode_Vip_VipMarkPlanStoredInfo : BasePage
         // grid table and the JSON can both contain the blank row.
         gvList.DtSource = StoredModel.ToDataTable<t_vip_mk_plan_stored>();
         gvList.DataBind();
-        string _gvListJson = string.Empty;
-        _gvListJson = JsonConvert.SerializeObject(branchList);
         // Hands the current list to client script as JSON.
-        this.hidGiftStoredList.Value = _gvListJson;
+        this.hidGiftStoredList.Value = JsonConvert.SerializeObject(branchList);
     }
 
     protected void linkCerts_Click(object sender, EventArgs e)
