@@ -426,9 +426,7 @@ public partial class ProCode_Adm_SystemSetting : BasePage
             rdoFeatureYearSeasonN.Checked = !rdoFeatureYearSeasonY.Checked;
 
             //显示商品选单窗口商品行数
-            string txtPagerows = "";
-            txtPagerows = _settingConverter.GetSystemValue("pop_pagesize_set", "200");
-            txtPageSize.Text = txtPagerows;
+            txtPageSize.Text = _settingConverter.GetSystemValue("pop_pagesize_set", "200");
 
             // 显示商品选单窗口-商品编码
             string itemNoSetting = _settingConverter.GetSystemValue("itemselect_itemNo", "1");
