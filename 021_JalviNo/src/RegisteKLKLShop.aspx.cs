@@ -437,7 +437,6 @@ public class ProCode_Rtm_RegisteKLKLShop : BasePage
     private t_sys_branch_shopid GetEnityModel()
     {
         t_sys_branch_shopid model = new t_sys_branch_shopid();
-        model = new t_sys_branch_shopid();
         model.branch_no = txtBranchNo.objNo.Text.Trim();
         model.shopid = this.txtShopID.Text.Trim();
         model.other = this.txtMemo.Text.Trim();
