@@ -1165,12 +1165,12 @@ public partial class ProCode_Pur_PurchaseGuide : BasePage
                     {
                         //note:遍历为空指的是订单详细中相同商品行就会为空，从而判断两个订单是不是同一供应商编号，同一机构编号，
                         //同一厂家编号：通过订单编号变更；否则订单编号一直没有变
-                        string[] rptg = gvValue[j].Trim().Split('^');
-                        if (statusSup_temp != rptg[10] || statusBranch_temp != rptg[11])
+                        string[] rowFields = gvValue[j].Trim().Split('^');
+                        if (statusSup_temp != rowFields[10] || statusBranch_temp != rowFields[11])
                         {
                             sendsheet = sendsheet + 1;
-                            statusSup_temp = rptg[10].Trim();
-                            statusBranch_temp = rptg[11].Trim();
+                            statusSup_temp = rowFields[10].Trim();
+                            statusBranch_temp = rowFields[11].Trim();
                             purSheetNo = PubClass.GetSheetNo(_transNo);
                             curPoSheets = curPoSheets == "" ? "'" + purSheetNo + "'" : curPoSheets + ",'" + purSheetNo + "'";
                             strArry[j] = gvValue[j] + "^" + purSheetNo;
