@@ -109,10 +109,10 @@ public partial class ProCode_Prc_PromotionGuide : BasePage
 
             // bdata always ends with a trailing comma, so this split yields a final empty entry;
             // that empty code becomes a blank grid row, which the removal loop further down drops.
-            string[] Barcodex = bdata.Split(new char[] { ',' });
+            string[] newBarcodes = bdata.Split(new char[] { ',' });
             //改为使用bardata转换后的datatable数据
             List<barcodemodel> pbarcodelist = JsonConvert.DeserializeObject<List<barcodemodel>>(hidrowdata.Text);
-            foreach (string item in Barcodex)
+            foreach (string item in newBarcodes)
             {
                 barcodemodel barcodeModel = new barcodemodel();
                 barcodeModel.item_no = hiditemo.Text;
