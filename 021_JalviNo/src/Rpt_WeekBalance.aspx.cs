@@ -75,19 +75,19 @@ public partial class ProCode_Rpt_WeekBalance : BasePage
         }
         // Week number uses the first-day rule with Sunday start, matching setBeginEndDate, so the
         // default period always lands on the current week.
-        int foo = new GregorianCalendar().GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstDay, DayOfWeek.Sunday);
-        string foos = "";
+        int weekOfYear = new GregorianCalendar().GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstDay, DayOfWeek.Sunday);
+        string weekText = "";
         // Pads to two digits so the period is six characters, e.g. week 7 of 2024 becomes
         // "202407".
-        if (foo.ToString().Length == 1)
+        if (weekOfYear.ToString().Length == 1)
         {
-            foos = "0" + foo.ToString();
+            weekText = "0" + weekOfYear.ToString();
         }
         else
         {
-            foos = foo.ToString();
+            weekText = weekOfYear.ToString();
         }
-        txtweek.Text = DateTime.Now.Year.ToString() + foos;
+        txtweek.Text = DateTime.Now.Year.ToString() + weekText;
         setBeginEndDate();
     }
     protected void btnweekCount_Click(object sender, EventArgs e)
