@@ -529,11 +529,11 @@ public partial class ProCode_RptPage : System.Web.UI.MasterPage
         // The recipient table is placed in session before the dialog script is registered. It is
         // stored even when every mobile was filtered out, leaving it empty.
         this.Session["seldt"] = dt;
-        const int uri = 6604;
+        const int sendGroupMenuId = 6604;
 
         const string feature = @"var iWidth=630;var iHeight=623;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
         // A random filter value makes each dialog URL distinct.
-        ScriptManager.RegisterStartupScript(Page, GetType(), "SHOW", "<script> " + feature + " window.showModalDialog('../Sms/SendGroup.aspx?Seamil=1&menuId=" + uri + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; center=yes; scroll=no; resizable=no; status=no');</script>", false);
+        ScriptManager.RegisterStartupScript(Page, GetType(), "SHOW", "<script> " + feature + " window.showModalDialog('../Sms/SendGroup.aspx?Seamil=1&menuId=" + sendGroupMenuId + "&filter='+Math.random(), window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; center=yes; scroll=no; resizable=no; status=no');</script>", false);
     }
 
     /// <summary>
