@@ -1145,10 +1145,10 @@ public partial class ProCode_Bas_StoreDetail : BasePage
         else if (_otypes != "" && _otypes == "3")
         {
             //门店值过滤加盟总部
-            string xx = string.IsNullOrEmpty(this._branch_header) ? this.DDLBranchHeader.SelectedValue : this._branch_header;
+            string branchHeader = string.IsNullOrEmpty(this._branch_header) ? this.DDLBranchHeader.SelectedValue : this._branch_header;
             // A store under the head office may be supplied by type 0 or 2 branches. A store under
             // a franchise HQ may only be supplied by that HQ.
-            if (xx == "0000")
+            if (branchHeader == "0000")
             {
                 dt = new DataView(dt.Copy(),
                    " trade_type='0' or trade_type='2'"
@@ -1157,7 +1157,7 @@ public partial class ProCode_Bas_StoreDetail : BasePage
             else
             {
                 dt = new DataView(dt.Copy(),
-                   " trade_type='1' and branch_no='" + xx + "'"
+                   " trade_type='1' and branch_no='" + branchHeader + "'"
                    , "branch_no", DataViewRowState.CurrentRows).ToTable();
             }
         }
@@ -1227,14 +1227,14 @@ public partial class ProCode_Bas_StoreDetail : BasePage
     }
     protected void ddlBranchHeader_option_SelectChanged(System.Object sender, System.EventArgs e)
     {
-        string xx = this.DDLBranchHeader.SelectedValue;
-        this._branch_header = xx;
+        string branchHeader = this.DDLBranchHeader.SelectedValue;
+        this._branch_header = branchHeader;
         // Choosing a franchise HQ restricts supply to that HQ alone. Choosing "0000" rebuilds the
         // full list for the current type.
-        if (xx != "0000")
+        if (branchHeader != "0000")
         {
             DataTable dtbranch = _bif.SelectBranch("", "'1'");
-            dtbranch = new DataView(dtbranch.Copy(), " branch_no='" + xx + "' ", "branch_no", DataViewRowState.CurrentRows).ToTable();
+            dtbranch = new DataView(dtbranch.Copy(), " branch_no='" + branchHeader + "' ", "branch_no", DataViewRowState.CurrentRows).ToTable();
             ddlApplyGoodsBranch.DataTextField = "branch_name";
             ddlApplyGoodsBranch.DataValueField = "branch_no";
             ddlApplyGoodsBranch.DataSource = dtbranch;
