@@ -20,7 +20,7 @@ public class ProCode_Sms_SendOne : BasePage
 {
     MSMessFlowBll _mfb = new MSMessFlowBll();
 
-    private string sendSucpust;
+    private string smsSupplier;
     private string userId;
     private string userPwd;
     private string userEnd;
@@ -67,7 +67,7 @@ public class ProCode_Sms_SendOne : BasePage
         // still null.
         try
         {
-            sendSucpust = PubClass.GetSystemValue("mess_supplier");
+            smsSupplier = PubClass.GetSystemValue("mess_supplier");
             userId = PubClass.GetSystemValue("link_net_user");
             userPwd = PubClass.GetSystemValue("link_net_pass");
             userEnd = PubClass.GetSystemValue("link_net_messname");
@@ -98,7 +98,7 @@ public class ProCode_Sms_SendOne : BasePage
 
         // For this provider the reply is XML, and the text of the top-level "string" element is
         // the result code. If several top-level elements match, the last one wins.
-        if (sendSucpust == "久宁短信")
+        if (smsSupplier == "久宁短信")
         {
             string receiveStr = "";
             XmlDocument xml = new XmlDocument();
@@ -118,7 +118,7 @@ public class ProCode_Sms_SendOne : BasePage
             stream.Close();
             sr.Close();
             // An empty message from getErrMsg counts as success.
-            if (string.IsNullOrEmpty(_mfb.getErrMsg(receiveStr, sendSucpust)))
+            if (string.IsNullOrEmpty(_mfb.getErrMsg(receiveStr, smsSupplier)))
             {
                 InsertNewLog("1");
                 Alert("发送成功！", Page);
@@ -127,7 +127,7 @@ public class ProCode_Sms_SendOne : BasePage
             {
                 // The failure path returns before SetNull, so the user's input stays on the page
                 // for another try.
-                Alert("短信发送失败：" + _mfb.getErrMsg(receiveStr, sendSucpust) + ",检测到服务器无法访问公网，此短信将会写到短信发送队列，由短信自动发送工具发送！", Page);
+                Alert("短信发送失败：" + _mfb.getErrMsg(receiveStr, smsSupplier) + ",检测到服务器无法访问公网，此短信将会写到短信发送队列，由短信自动发送工具发送！", Page);
                 InsertNewLog("0");
                 return;
             }
@@ -138,7 +138,7 @@ public class ProCode_Sms_SendOne : BasePage
             // inspected.
             string[] sResult = sr.ReadToEnd().Split('/');
             int retValue = 0;
-            if (sendSucpust == "三三得玖")
+            if (smsSupplier == "三三得玖")
             {
                 // Success is a reply starting with "OK:", which is then mapped to 200 before the
                 // shared getErrMsg check. For a failure, the first 6 characters are cut off to
@@ -146,7 +146,7 @@ public class ProCode_Sms_SendOne : BasePage
                 // line breaks throws.
                 if (!sResult[0].StartsWith("OK:"))
                 {
-                    Alert("短信发送失败：" + _mfb.getErrMsg(sResult[0].Replace("\r\n", "").Substring(6).Trim(), sendSucpust) + ",检测到服务器无法访问公网，此短信将会写到短信发送队列，由短信自动发送工具发送！", Page);
+                    Alert("短信发送失败：" + _mfb.getErrMsg(sResult[0].Replace("\r\n", "").Substring(6).Trim(), smsSupplier) + ",检测到服务器无法访问公网，此短信将会写到短信发送队列，由短信自动发送工具发送！", Page);
                     InsertNewLog("0");
                     return;
                 }
@@ -158,12 +158,12 @@ public class ProCode_Sms_SendOne : BasePage
                 // left at 0.
                 if (!int.TryParse(sResult[0], out retValue))
                 {
-                    Alert("短信发送失败：" + _mfb.getErrMsg(retValue, sendSucpust) + ",检测到服务器无法访问公网，此短信将会写到短信发送队列，由短信自动发送工具发送！", Page);
+                    Alert("短信发送失败：" + _mfb.getErrMsg(retValue, smsSupplier) + ",检测到服务器无法访问公网，此短信将会写到短信发送队列，由短信自动发送工具发送！", Page);
                     InsertNewLog("0");
                     return;
                 }
             }
-            string msg = _mfb.getErrMsg(retValue, sendSucpust);
+            string msg = _mfb.getErrMsg(retValue, smsSupplier);
             if (string.IsNullOrEmpty(msg))
             {
                 InsertNewLog("1");
@@ -277,7 +277,7 @@ public class ProCode_Sms_SendOne : BasePage
         {
             // The 久宁短信 provider gets full-width brackets around the signature, and all others get
             // ASCII brackets.
-            if (sendSucpust.Equals("久宁短信"))
+            if (smsSupplier.Equals("久宁短信"))
             {
                 strEnd = "【" + strEnd.Trim().ToString() + "】";
             }
@@ -291,12 +291,12 @@ public class ProCode_Sms_SendOne : BasePage
         string content = txtContent.Text.ToString().Replace('【', '[').Replace('】', ']') + strEnd;
         try
         {
-            if (sendSucpust.Equals("吉信通"))
+            if (smsSupplier.Equals("吉信通"))
             {
                 url = linkRef + "id=" + HttpUtility.UrlEncode(userId, System.Text.Encoding.GetEncoding("gb2312")) + "&pwd=" + HttpUtility.UrlEncode(userPwd, System.Text.Encoding.GetEncoding("gb2312")) + "&to=" + HttpUtility.UrlEncode(receiver, System.Text.Encoding.GetEncoding("gb2312")) + "&content=" + HttpUtility.UrlEncode(content, System.Text.Encoding.GetEncoding("gb2312")) + "&time=";
                 SendMessage(url);
             }
-            else if (sendSucpust.Equals("久宁短信"))
+            else if (smsSupplier.Equals("久宁短信"))
             {
                 //md5加密
                 System.Security.Cryptography.MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
@@ -307,14 +307,14 @@ public class ProCode_Sms_SendOne : BasePage
                 url = linkRef + "sn=" + HttpUtility.UrlEncode(userId, System.Text.Encoding.GetEncoding("utf-8")) + "&pwd=" + HttpUtility.UrlEncode(pwd, System.Text.Encoding.GetEncoding("utf-8")) + "&mobile=" + HttpUtility.UrlEncode(receiver, System.Text.Encoding.GetEncoding("utf-8")) + "&content=" + HttpUtility.UrlEncode(content, System.Text.Encoding.GetEncoding("utf-8")) + "&ext=&stime=&rrid=&msgfmt=";
                 SendMessage(url);
             }
-            else if (sendSucpust.Equals("三三得玖"))
+            else if (smsSupplier.Equals("三三得玖"))
             {
                 // The username is linkID and userId joined by ':'. Here and for 快易通, only the
                 // content is URL-encoded.
                 url = linkRef + "username=" + linkID + ":" + userId + "&password=" + userPwd + "&from=001&to=" + receiver + "&content=" + HttpUtility.UrlEncode(content, System.Text.Encoding.GetEncoding("gb2312")) + "&presendTime=";
                 SendMessage(url);
             }
-            else if (sendSucpust.Equals("快易通"))
+            else if (smsSupplier.Equals("快易通"))
             {
                 url = linkRef + "id=" + userId + "&pwd=" + userPwd + "&to=" + receiver + "&content=" + HttpUtility.UrlEncode(content, System.Text.Encoding.GetEncoding("gb2312")) + "&time=";
                 SendMessage(url);

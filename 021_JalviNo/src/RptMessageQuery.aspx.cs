@@ -25,7 +25,7 @@ public partial class ProCode_Sms_RptMessageQuery : BasePage
     /// Settings filled by GetSetInfo on each send click. They are not kept across postbacks, so
     /// they are empty until that call runs.
     /// </summary>
-    private string sendSucpust;
+    private string smsSupplier;
     private string userId;
     private string userPwd;
     private string userEnd;
@@ -326,7 +326,7 @@ public partial class ProCode_Sms_RptMessageQuery : BasePage
                     flowId = gvMess.Rows[i].Cells[2].Text.ToString().Trim();//流水号
                     // Only the supplier named in mess_supplier with this exact value triggers a
                     // send. Any other supplier sends nothing.
-                    if (sendSucpust.Equals("吉信通"))
+                    if (smsSupplier.Equals("吉信通"))
                     {
                         // The message text is URL-encoded as gb2312 for the gateway. The account
                         // and phone number use the default encoding.
@@ -373,7 +373,7 @@ public partial class ProCode_Sms_RptMessageQuery : BasePage
     {
         try
         {
-            sendSucpust = PubClass.GetSystemValue("mess_supplier");//哪个供应商
+            smsSupplier = PubClass.GetSystemValue("mess_supplier");//哪个供应商
             userId = PubClass.GetSystemValue("link_net_user");//用户名
             userPwd = PubClass.GetSystemValue("link_net_pass");//密码
             userEnd = PubClass.GetSystemValue("link_net_messname");//个性签名
@@ -419,7 +419,7 @@ public partial class ProCode_Sms_RptMessageQuery : BasePage
 
 
         // An empty message for the code means success. Any text is returned as the error.
-        string sResult = _mfb.getErrMsg(retVal, sendSucpust);
+        string sResult = _mfb.getErrMsg(retVal, smsSupplier);
         if (string.IsNullOrEmpty(sResult))
         {
             errMsg = "";

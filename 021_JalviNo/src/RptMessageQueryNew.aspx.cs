@@ -24,7 +24,7 @@ public partial class ProCode_Sms_RptMessageQueryNew : BasePage
     /// <summary>
     /// Settings filled by GetSetInfo on each send click. They are empty on other postbacks.
     /// </summary>
-    private string sendSucpust;
+    private string smsSupplier;
     private string userId;
     private string userPwd;
     private string userEnd;
@@ -313,7 +313,7 @@ public partial class ProCode_Sms_RptMessageQueryNew : BasePage
                     flowId = gvMess.Rows[i].Cells[2].Text.ToString().Trim();//流水号
                     // Only this exact supplier value triggers a send. Any other supplier sends
                     // nothing.
-                    if (sendSucpust.Equals("吉信通"))
+                    if (smsSupplier.Equals("吉信通"))
                     {
                         // The message is URL-encoded as gb2312. The other query values use the
                         // default encoding.
@@ -364,7 +364,7 @@ public partial class ProCode_Sms_RptMessageQueryNew : BasePage
     {
         try
         {
-            sendSucpust = PubClass.GetSystemValue("mess_supplier");//哪个供应商
+            smsSupplier = PubClass.GetSystemValue("mess_supplier");//哪个供应商
             userId = PubClass.GetSystemValue("link_net_user");//用户名
             userPwd = PubClass.GetSystemValue("link_net_pass");//密码
             userEnd = PubClass.GetSystemValue("link_net_messname");//个性签名
@@ -408,7 +408,7 @@ public partial class ProCode_Sms_RptMessageQueryNew : BasePage
 
 
         // An empty message for the code means success.
-        string sResult = _mfb.getErrMsg(retVal, sendSucpust);
+        string sResult = _mfb.getErrMsg(retVal, smsSupplier);
         if (string.IsNullOrEmpty(sResult))
         {
             errMsg = "";

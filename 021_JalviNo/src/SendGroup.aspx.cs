@@ -26,7 +26,7 @@ using t_ms_mess_flow = EVMETOR.ISHOP4.MODEL.t_ms_mess_flow;
 
 public partial class ProCode_Sms_SendGroup : BaseController
 {
-    string sendSucpust = "";    //短信供应商(吉信通、久宁短信、三三得玖)
+    string smsSupplier = "";    //短信供应商(吉信通、久宁短信、三三得玖)
     string userId = "";         //企业账号(Id)
     string userPwd = "";        //企业账号(pwd)
     string userEnd = "";        //限制短信结尾
@@ -192,7 +192,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
         {
             // That provider gets the signature in full-width 【】 brackets, every other provider in
             // [] brackets.
-            if (sendSucpust.Equals("久宁短信"))
+            if (smsSupplier.Equals("久宁短信"))
             {
                 strEnd = "【" + strEnd.Trim().ToString() + "】";
             }
@@ -264,7 +264,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
                     }
                 }
             
-                        if (sendSucpust.Equals("吉信通"))
+                        if (smsSupplier.Equals("吉信通"))
                         {
                             // A batch is posted once it holds more than 100 numbers or the last
                             // number has been reached; toMoble is cleared afterwards so the next
@@ -282,7 +282,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
                                 toMoble = "";
                             }
                         }
-                        if (sendSucpust.Equals("久宁短信"))
+                        if (smsSupplier.Equals("久宁短信"))
                         {
                             if (toMoble.Split(',').Length - 1 > 100 || j + 2 == stretch.Count())
                             {
@@ -310,7 +310,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
             // For these two providers every send already happened inside the loop, so the method
             // returns here and the code after it only runs for other providers. SendFlag is set
             // when SendMessage returns "0", so a "1" flag leads to the failure log and alert.
-            if (sendSucpust.Equals("吉信通") || sendSucpust.Equals("久宁短信"))
+            if (smsSupplier.Equals("吉信通") || smsSupplier.Equals("久宁短信"))
             {
                 if (SendFlag == "1")
                 {
@@ -328,14 +328,14 @@ public partial class ProCode_Sms_SendGroup : BaseController
             #endregion
             // For the remaining providers all numbers go in one request; the user id, password and
             // numbers are put into the URL without encoding.
-            if (!sendSucpust.Equals("吉信通"))
+            if (!smsSupplier.Equals("吉信通"))
             {
-                if (sendSucpust.Equals("三三得玖"))
+                if (smsSupplier.Equals("三三得玖"))
                 {
                     posturl = linkRef + "username=" + linkID + ":" + userId + "&password=" + userPwd + "&from=001&to=" + toMoble + "&content=" + HttpUtility.UrlEncode(contentSms, Encoding.GetEncoding("gb2312")) + "&presendTime=";
                     SendMessage(posturl);
                 }
-                else if (sendSucpust.Equals("快易通"))
+                else if (smsSupplier.Equals("快易通"))
                 {
                     posturl = linkRef + "id=" + userId + "&pwd=" + userPwd + "&to=" + toMoble + "&content=" + HttpUtility.UrlEncode(contentSms, Encoding.GetEncoding("gb2312")) + "&time=";
                     SendMessage(posturl);
@@ -503,7 +503,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
         try
         {
             //短信供应商
-            sendSucpust = PubClass.GetSystemValue("mess_supplier");
+            smsSupplier = PubClass.GetSystemValue("mess_supplier");
             //企业账号
             userId = PubClass.GetSystemValue("link_net_user");
             userPwd = PubClass.GetSystemValue("link_net_pass");
@@ -529,7 +529,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
         int returnNumber = 0;
         try
         {
-            if (sendSucpust == "吉信通")
+            if (smsSupplier == "吉信通")
             {
                 HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(url);
                 httpRequest.Timeout = 5000;
@@ -554,7 +554,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
                     return "0";
                 }
             }
-            else if (sendSucpust == "久宁短信")
+            else if (smsSupplier == "久宁短信")
             {
                 WebRequest httpRequest = WebRequest.Create(url);
                 WebResponse httpResponse = httpRequest.GetResponse();
@@ -577,7 +577,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
                 str.Close();
                 //发送失败：返回错误原因
                 // The log and alert are left to the caller, which handles all batches at once.
-                if (String.IsNullOrEmpty(_mfb.getErrMsg(str1, sendSucpust)))
+                if (String.IsNullOrEmpty(_mfb.getErrMsg(str1, smsSupplier)))
                 {
                     return "1";
                 }
@@ -595,14 +595,14 @@ public partial class ProCode_Sms_SendGroup : BaseController
                 string[] item = str.ReadToEnd().Split('/');
 
                 //添加支持OK返回值情况
-                if (sendSucpust == "三三得玖")
+                if (smsSupplier == "三三得玖")
                 {
                     // This provider replies with "ERROR:" or "OK:" prefixes instead of a number;
                     // Substring(6) drops the "ERROR:" prefix, and "OK:" is mapped to code 200 for
                     // the lookup below.
                     if (item[0].StartsWith("ERROR:"))
                     {
-                        BasePage.Alert("短信发送失败：" + _mfb.getErrMsg(item[0].Replace("\r\n", "").Substring(6).Trim(), sendSucpust) + ",检测到服务器无法访问公网，此短信将会写到短信发送队列，由短信自动发送工具发送！", this.Page);
+                        BasePage.Alert("短信发送失败：" + _mfb.getErrMsg(item[0].Replace("\r\n", "").Substring(6).Trim(), smsSupplier) + ",检测到服务器无法访问公网，此短信将会写到短信发送队列，由短信自动发送工具发送！", this.Page);
                         //写入发送日志信息
                         InsertNewLog("0");
                         return "0";
@@ -615,19 +615,19 @@ public partial class ProCode_Sms_SendGroup : BaseController
                 else if (!int.TryParse(item[0], out returnNumber))
                 {
                     //判断返回值是不是数字
-                    BasePage.Alert("短信发送失败：" + _mfb.getErrMsg(returnNumber, sendSucpust) + ",检测到服务器无法访问公网，此短信将会写到短信发送队列，由短信自动发送工具发送！", this.Page);
+                    BasePage.Alert("短信发送失败：" + _mfb.getErrMsg(returnNumber, smsSupplier) + ",检测到服务器无法访问公网，此短信将会写到短信发送队列，由短信自动发送工具发送！", this.Page);
                     //写入发送日志信息
                     InsertNewLog("0");
                     return "0";
                 }
             }
             //发送失败：返回错误原因
-            string sendResult = _mfb.getErrMsg(returnNumber, sendSucpust);
+            string sendResult = _mfb.getErrMsg(returnNumber, smsSupplier);
             if (String.IsNullOrEmpty(sendResult))
             {
                 // For that provider the log and alert are left to the caller, which handles a
                 // whole batch at once.
-                if (sendSucpust != "吉信通")
+                if (smsSupplier != "吉信通")
                 {
                     //写入发送日志信息
                     InsertNewLog("1");
@@ -637,7 +637,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
             }
             else
             {
-                if (sendSucpust != "吉信通")
+                if (smsSupplier != "吉信通")
                 {
                     InsertNewLog("0");
                     BasePage.Alert("发送失败：" + sendResult + "\\r\\n" + "此短信将会写到短信发送队列，由短信自动发送工具发送！", this.Page);
@@ -647,7 +647,7 @@ public partial class ProCode_Sms_SendGroup : BaseController
         }
         catch (Exception ex)
         {
-            if (sendSucpust != "吉信通")
+            if (smsSupplier != "吉信通")
             {
                 BasePage.Alert("发送失败！" + ex.Message, this.Page);
             }
