@@ -67,7 +67,7 @@ public partial class ProCode_Rtm_GoodSaleSetting : BasePage
     /// <param name="e"></param>
     protected void hidBFAdd_Click(object sender, EventArgs e)
     {
-        DataTable tmp = (DataTable)gvBF.DtSource;
+        DataTable tmp = gvBF.DtSource;
 
         DataRow dr = tmp.NewRow();
         dr["rownumber"] = (tmp.Rows.Count + 1).ToString();
@@ -97,7 +97,7 @@ public partial class ProCode_Rtm_GoodSaleSetting : BasePage
             Alert("请选择需要删除的商品有效行！", this.Page);
             return;
         }
-        DataTable tmp = (DataTable)gvBF.DtSource;
+        DataTable tmp = gvBF.DtSource;
 
         tmp.Rows.RemoveAt(SIString.TryInt(delNo) - 1);
         hidBFExistNames.Text = "";
