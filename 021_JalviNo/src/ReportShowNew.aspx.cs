@@ -547,7 +547,7 @@ public partial class RdlcDoc_ReportShowNew : System.Web.UI.Page
                         CreateheadNode(newHeadTableRow, xmlDoc, _df.ColName, df.HeaderText);
 
                         //需要处理列宽的问题
-                        string s1 = Math.Round((double)((double)df.HeaderStyle.Width.Value / 37.8), 2).ToString();
+                        string s1 = Math.Round(df.HeaderStyle.Width.Value / 37.8, 2).ToString();
                         CreatewideNode(newBodyWideRow, xmlDoc, (s1.Length >= 4 ? s1.Substring(0, 4) : s1) + "cm");
 
                         //按老报表合计平均金额、毛利率
