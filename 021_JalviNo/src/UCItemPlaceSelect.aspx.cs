@@ -466,12 +466,12 @@ public class CommonPage_UCItemPlaceSelect : BasePage
         bool retFlag = true;
         string loginOperId = GVar.OperId.Trim();//操作员
         string ownerNo = GVar.LoginBranchNo.Trim();//登陆网点
-        bool claesls = GVar.IsAreaOper;//是否为分公司操作层（true：[分公司登陆]，false为[网点登陆]）
+        bool isAreaOper = GVar.IsAreaOper;//是否为分公司操作层（true：[分公司登陆]，false为[网点登陆]）
         string gAreaNo = GVar.CBranchAearNo;//分公司编码
 
         if (loginOperId != "1001")
         {
-            if (claesls)//如果是分公司登陆
+            if (isAreaOper)//如果是分公司登陆
             {
                 if (ownerNo.Equals("0000"))//指定分公司编码，如果是总公司登陆
                 {
