@@ -741,8 +741,8 @@ public partial class ProCode_VIP_ValueCardRefund : BasePage
                 printFlag = false;
             }
             dtPosPrintSetInfo.Rows[0]["com_no"].ToString().Trim();
-            string curpooed = dtPosPrintSetInfo.Rows[0]["cutpaper_order"].ToString().Trim();//切纸字符
-            foreach (string ps in curpooed.Split(','))
+            string cutPaperCodes = dtPosPrintSetInfo.Rows[0]["cutpaper_order"].ToString().Trim();//切纸字符
+            foreach (string ps in cutPaperCodes.Split(','))
             {
                 CutPaperOrder = CutPaperOrder + "+String.fromCharCode(" + ps + ")";
             }
