@@ -96,7 +96,7 @@ namespace Web.SSReport
                 branchNo = SIString.TryStr(Request.QueryString["branch_no"]).Trim();
                 placeNo = SIString.TryStr(Request.QueryString["place_no"]).Trim();
                 //JSON返回排序条件
-                string qrSortul = SIString.TryStr(Request.QueryString["JsonUrl"]).Trim();
+                string jsonUrl = SIString.TryStr(Request.QueryString["JsonUrl"]).Trim();
 
                 if (!string.IsNullOrEmpty(itemNo))
                 {
@@ -111,9 +111,9 @@ namespace Web.SSReport
                     setOrderMessage("", "");
                     hidReturnUrl.Text = "StockageObjective.aspx?menuId=" + Request.QueryString["menuId"].Trim();
                 }
-                if (!string.IsNullOrEmpty(qrSortul))
+                if (!string.IsNullOrEmpty(jsonUrl))
                 {
-                    hidReturnUrl.Text += "&JsonUrl=" + qrSortul;
+                    hidReturnUrl.Text += "&JsonUrl=" + jsonUrl;
                 }
             }
 
