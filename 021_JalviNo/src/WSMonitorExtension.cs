@@ -129,8 +129,8 @@ public class WSMonitorExtension : SoapExtension
                     {
                         // A non-numeric _t throws here. The catch swallows it, and reqDelaySpan
                         // keeps its previous value.
-                        var sand = new TimeSpan(long.Parse(sendTimeStr));
-                        reqDelaySpan = new TimeSpan(time).Subtract(sand);
+                        var sendTime = new TimeSpan(long.Parse(sendTimeStr));
+                        reqDelaySpan = new TimeSpan(time).Subtract(sendTime);
                     }
                 }
                 catch (Exception)
