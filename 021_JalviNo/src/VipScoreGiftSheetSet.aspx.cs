@@ -791,9 +791,9 @@ public partial class ProCode_Vip_VipScoreGiftSheetSet : BasePage
                 int col = iRow.Table.Columns.IndexOf(searchColName);
                 if (col >= 0)
                 {
-                    string clocColName = iRow[col].ToString().Trim();
+                    string rowIdText = iRow[col].ToString().Trim();
 
-                    iRowId = SIString.TryInt(clocColName);
+                    iRowId = SIString.TryInt(rowIdText);
                     if (iRowId > iRowIdMax)
                     {
                         iRowIdMax = iRowId;
