@@ -266,11 +266,11 @@ public partial class CommonPage_UCMultipleBranchNo : BasePage
     public string CheckCustomIsBranch(string supcustNo, string branchNo)
     {
         BDItemCombsplitBll bll = new BDItemCombsplitBll();
-        string recordCount = "0";
-        recordCount = bll.GetCheckCustomIsBranch(supcustNo, branchNo);
-        recordCount = string.IsNullOrEmpty(recordCount) ? "0" : recordCount;
+        string result = "0";
+        result = bll.GetCheckCustomIsBranch(supcustNo, branchNo);
+        result = string.IsNullOrEmpty(result) ? "0" : result;
 
-        return recordCount;
+        return result;
     }
 
 	protected void gvBaseCode_RowDataBound(object sender, GridViewRowEventArgs e)
