@@ -449,9 +449,7 @@ public partial class Controls_UCColorSize : System.Web.UI.UserControl
     {
         BasePage.RegisterJs("InputCSS();", this.Page);
 
-        string strSizeGroup = "";
-        strSizeGroup = ddlSize.SelectedValue.Trim();
-        hidSizeGroup.Text = strSizeGroup;
+        hidSizeGroup.Text = ddlSize.SelectedValue.Trim();
 
         DataTable dtSize = gvSize.DtSource;
         if (dtSize != null && dtSize.Rows.Count != 0)
