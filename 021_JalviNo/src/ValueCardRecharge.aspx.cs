@@ -463,9 +463,7 @@ public partial class ProCode_VIP_ValueCardRecharge : BasePage
                 break;
         }
         this.use_num.Text = PubClass.FormatNum(model.use_num.ToString());
-        decimal result = new decimal(0);
-        result = _objVipInfoBll.Decrypt(model.residual_amt);
-        this.residual_amt.Text = PubClass.FormatAmount(result);
+        this.residual_amt.Text = PubClass.FormatAmount(_objVipInfoBll.Decrypt(model.residual_amt));
         this.now_acc_num.Text = model.now_acc_num == null ? PubClass.FormatAmount("0") : PubClass.FormatAmount(model.now_acc_num.ToString());
     }
 

@@ -204,9 +204,7 @@ public partial class ProCode_VIP_ValueCardRefund : BasePage
                 break;
         }
         use_num.Text = PubClass.FormatNum(model.use_num.ToString());
-        decimal residual_amtDecimal = new decimal(0);
-        residual_amtDecimal = _objVipInfoBll.Decrypt(model.residual_amt);
-        residual_amt.Text = PubClass.FormatAmount(residual_amtDecimal);
+        residual_amt.Text = PubClass.FormatAmount(_objVipInfoBll.Decrypt(model.residual_amt));
         now_acc_num.Text = model.now_acc_num.HasValue ? PubClass.FormatAmount(model.now_acc_num.ToString()) : PubClass.FormatAmount("0");
         gvList.CurrentPageIndex = 0;
         gvList.DataTableBing();
