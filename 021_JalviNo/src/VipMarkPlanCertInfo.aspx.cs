@@ -167,9 +167,7 @@ public partial class ProCode_Vip_VipMarkPlanCertInfo : BasePage
 
         EVMETOR.ISHOP4.MODEL.t_rm_giftcert_baseinfo model = new EVMETOR.ISHOP4.MODEL.t_rm_giftcert_baseinfo();
         model = _certificateBll.GetGiftCertModel(cert_code);
-        decimal cert_amt = 0.00m;
-        cert_amt = model.cert_amt ?? 0;
-        txtCertAmt.Text = SIString.TryDec(cert_amt).ToString("0.00");
+        txtCertAmt.Text = SIString.TryDec(model.cert_amt ?? 0).ToString("0.00");
         txtSendNum.Text = SIString.TryStr(SIString.TryInt(txtSendNum.Text, 1));
     }
 
@@ -192,9 +190,7 @@ public partial class ProCode_Vip_VipMarkPlanCertInfo : BasePage
         gvList.DtSource = CertsModel.ToDataTable();
         gvList.DataBind();
 
-        string data = string.Empty;
-        data = JsonConvert.SerializeObject(list);
-        hidGiftCertList.Value = data;
+        hidGiftCertList.Value = JsonConvert.SerializeObject(list);
     }
 
     protected void btnAdd_Click(object sender, EventArgs e)
