@@ -347,9 +347,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
 
         if (rdo_gift_cert.Checked)
         {
-            string sPlanInfo = string.Empty;
-            sPlanInfo = JsonConvert.SerializeObject(MasterModel);
-            hidMkPlanInfo.Value = sPlanInfo;
+            hidMkPlanInfo.Value = JsonConvert.SerializeObject(MasterModel);
         }
         // The Session entries are refreshed after the gift flags are applied, so the dialogs see
         // the current send_type.
@@ -1340,9 +1338,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
     }
     protected void dropNotOrSaleItem_SelectedIndexChanged(object sender, EventArgs e)
     {
-        string strItemClass = string.Empty;
-        strItemClass = dropNotOrSaleItem.SelectedValue;
-        switch (strItemClass)
+        switch (dropNotOrSaleItem.SelectedValue)
         {
             case "并未购买":
                 break;
@@ -1352,9 +1348,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
     }
     protected void dropNotOrSaleItem_a_SelectedIndexChanged(object sender, EventArgs e)
     {
-        string strItemClass = string.Empty;
-        strItemClass = dropNotOrSaleItem_a.SelectedValue;
-        switch (strItemClass)
+        switch (dropNotOrSaleItem_a.SelectedValue)
         {
             case "并未购买":
                 break;
@@ -1364,9 +1358,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
     }
     protected void dropNotOrSaleItem_b_SelectedIndexChanged(object sender, EventArgs e)
     {
-        string strItemClass = string.Empty;
-        strItemClass = dropNotOrSaleItem_b.SelectedValue;
-        switch (strItemClass)
+        switch (dropNotOrSaleItem_b.SelectedValue)
         {
             case "并未购买":
                 break;
@@ -1376,9 +1368,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
     }
     protected void dropNotOrSaleItem_c_SelectedIndexChanged(object sender, EventArgs e)
     {
-        string strItemClass = string.Empty;
-        strItemClass = dropNotOrSaleItem_c.SelectedValue;
-        switch (strItemClass)
+        switch (dropNotOrSaleItem_c.SelectedValue)
         {
             case "并未购买":
                 break;
@@ -1389,9 +1379,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
 
     protected void dropItemClass_SelectedIndexChanged(object sender, EventArgs e)
     {
-        string strItemClass = string.Empty;
-        strItemClass = dropItemClass.SelectedValue;
-        switch (strItemClass)
+        switch (dropItemClass.SelectedValue)
         {
             case "类别":
                 dv_ucItemInfo.Visible = false;
@@ -1429,9 +1417,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
 
     protected void dropItemClass_a_SelectedIndexChanged(object sender, EventArgs e)
     {
-        string strItemClass = string.Empty;
-        strItemClass = dropItemClass_a.SelectedValue;
-        switch (strItemClass)
+        switch (dropItemClass_a.SelectedValue)
         {
             case "类别":
                 dv_ucItemInfo_a.Visible = false;
@@ -1464,9 +1450,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
     }
     protected void dropItemClass_b_SelectedIndexChanged(object sender, EventArgs e)
     {
-        string strItemClass = string.Empty;
-        strItemClass = dropItemClass_b.SelectedValue;
-        switch (strItemClass)
+        switch (dropItemClass_b.SelectedValue)
         {
             case "类别":
                 dv_ucItemInfo_b.Visible = false;
@@ -1499,9 +1483,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
     }
     protected void dropItemClass_c_SelectedIndexChanged(object sender, EventArgs e)
     {
-        string strItemClass = string.Empty;
-        strItemClass = dropItemClass_c.SelectedValue;
-        switch (strItemClass)
+        switch (dropItemClass_c.SelectedValue)
         {
             case "类别":
                 dv_ucItemInfo_c.Visible = false;
@@ -1534,9 +1516,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
     }
     protected void dropItemClass_d_SelectedIndexChanged(object sender, EventArgs e)
     {
-        string strItemClass = string.Empty;
-        strItemClass = dropItemClass_d.SelectedValue;
-        switch (strItemClass)
+        switch (dropItemClass_d.SelectedValue)
         {
             case "类别":
                 dv_ucItemInfo_d.Visible = false;
@@ -3076,10 +3056,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
                 {
                     jro.Add(ikey, planFind[ikey]);
                 }
-                string strFind = string.Empty;
-                strFind = JsonConvert.SerializeObject(jro);
-
-                master.find_cond = strFind;
+                master.find_cond = JsonConvert.SerializeObject(jro);
             }
 
             #endregion
@@ -3281,9 +3258,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
 
         InitGiftCheck();
 
-        string stemp = string.Empty;
-        stemp = JsonConvert.SerializeObject(MasterModel);
-        hidMkPlanInfo.Value = stemp;
+        hidMkPlanInfo.Value = JsonConvert.SerializeObject(MasterModel);
 
         // The coupon dialog reads the plan from this Session entry, so the entry is replaced
         // whenever the coupon box changes.
@@ -3293,9 +3268,7 @@ public partial class ProCode_Vip_VipMarkPlanInfo : BasePage
     {
         InitGiftCheck();
 
-        string stemp = string.Empty;
-        stemp = JsonConvert.SerializeObject(MasterModel);
-        hidMkPlanInfo.Value = stemp;
+        hidMkPlanInfo.Value = JsonConvert.SerializeObject(MasterModel);
 
         // The stored-service dialog reads the plan from this Session entry, so the entry is
         // replaced whenever the stored-service box changes.
