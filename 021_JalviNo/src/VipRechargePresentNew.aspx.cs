@@ -83,9 +83,7 @@ public class ProCode_Vip_VipRechargePresentNew : BasePage
         double cnt = Math.Floor(rows);
         gvVipRecharge.PageSize = Convert.ToInt32(cnt);
         PagingBase page = ColumnsSetting.GetPagingModel(gvVipRecharge);
-        string branchNo = "";
-        branchNo = GVar.LoginBranchNo.Trim();
-        bll.GetDataNew(page, branchNo, GVar.TradeType, GVar.IsAreaOper, GVar.OperId);
+        bll.GetDataNew(page, GVar.LoginBranchNo.Trim(), GVar.TradeType, GVar.IsAreaOper, GVar.OperId);
         ColumnsSetting.SetPagingModel(page, gvVipRecharge);
     }
 
