@@ -595,7 +595,7 @@ public partial class ProCode_Weixin_YZItemInfoNew : BasePage
         pageModel.GeAllData = true;
 
         reportPara.menuId = menuid;
-        reportPara.listDf = ((GridView)this.gvItemCls).Columns;
+        reportPara.listDf = this.gvItemCls.Columns;
         reportPara.rptParam = rptParam;
         reportPara.dtdata = ClsDataBind(pageModel).ResultDt;
         // The report page reads its data and parameters from this session entry.
