@@ -333,7 +333,7 @@ public partial class ProCode_Weixin_YZItemInfo : BasePage
 
             //检验数据
             string saleItemNo = "";
-            string hasbuss = "";
+            string bussItemNo = "";
             foreach (DataRow row in dt.Rows)
             {
                 if (row["saleflag"].ToString().ToLower() == "0")
@@ -343,7 +343,7 @@ public partial class ProCode_Weixin_YZItemInfo : BasePage
 
                 if (objItemYZbll.BussExists(row["item_no"].ToString().Trim()))
                 {
-                    hasbuss += row["item_no"].ToString().Trim() + ",";
+                    bussItemNo += row["item_no"].ToString().Trim() + ",";
                 }
             }
 
@@ -354,10 +354,10 @@ public partial class ProCode_Weixin_YZItemInfo : BasePage
                 return;
             }
 
-            if (!string.IsNullOrEmpty(hasbuss))
+            if (!string.IsNullOrEmpty(bussItemNo))
             {
-                hasbuss = hasbuss.Substring(0, hasbuss.Length - 1);  
-                Alert("商品[" + hasbuss + "]是已经存在业务，不允许删除！", this.Page);
+                bussItemNo = bussItemNo.Substring(0, bussItemNo.Length - 1);  
+                Alert("商品[" + bussItemNo + "]是已经存在业务，不允许删除！", this.Page);
                 return;
             }
 
