@@ -52,13 +52,13 @@ public partial class CommonPage_UCPromotionProject : BasePage
         string _OperId = GVar.OperId;
         string _TradeType = GVar.TradeType;
 
-        var _strap = new Dictionary<string, string>();
+        var conditions = new Dictionary<string, string>();
         if (this.txtQuery.Text.Trim() != "")
         {
-            _strap.Add("keyword", this.txtQuery.Text.Trim());
+            conditions.Add("keyword", this.txtQuery.Text.Trim());
         }
 
-        _planMasterBll.GetMasterList(pageModel, _strap);
+        _planMasterBll.GetMasterList(pageModel, conditions);
     }
 
     protected void gvBaseCode_RowDataBound(object sender, GridViewRowEventArgs e)
