@@ -41,10 +41,10 @@ public partial class ProCode_Visit_VistChart : BasePage, ICommPrint
     }
     private void InitPage()
     {
-        int randHandleDays = 0;
-        if (int.TryParse(PubClass.GetSystemValue("Report_Query_day"), out randHandleDays))
+        int queryDays = 0;
+        if (int.TryParse(PubClass.GetSystemValue("Report_Query_day"), out queryDays))
         {
-            ucOperDateStart.Text = DateTime.Now.AddDays(-randHandleDays).ToString("yyyy-MM-dd");
+            ucOperDateStart.Text = DateTime.Now.AddDays(-queryDays).ToString("yyyy-MM-dd");
         }
         else
         {
