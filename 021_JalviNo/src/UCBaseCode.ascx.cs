@@ -1032,11 +1032,11 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
                 // adm_customer_type is a "/"-separated system value, and only its first segment is
                 // compared. For example, "2/1" gives "2". An empty or blank value leaves
                 // admCustomer empty, so the branch check below is skipped.
-                string bidCustomer = PubClass.GetSystemValue("adm_customer_type", string.Empty);
+                string admCustomerType = PubClass.GetSystemValue("adm_customer_type", string.Empty);
 
-                if (!string.IsNullOrWhiteSpace(bidCustomer))
+                if (!string.IsNullOrWhiteSpace(admCustomerType))
                 {
-                    var varValues = bidCustomer.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+                    var varValues = admCustomerType.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
 
                     admCustomer = varValues[0].TryStr();
                 }
