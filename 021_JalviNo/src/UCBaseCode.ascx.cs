@@ -726,7 +726,7 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
     /// </summary>
     protected void hidQuery_OnClick(object sender, EventArgs e)
     {
-        PagingBase bikPage = null;
+        PagingBase resultPage = null;
         PagingBase objPaging = new PagingBase();
         // Only the first page of 10 rows is fetched. A count of one means an exact single match
         // only when the result is not cut short.
@@ -751,8 +751,8 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
             Dictionary<string, string> Addition = new Dictionary<string, string>();
             Addition.Add("sale_flag", BasePage.GVar.Sale_flag.ToString());
             Addition.Add("sale_id", BasePage.GVar.Sale_id);
-            bikPage = UCCommonBLL.GetBaseCode(_ucBaseType, PageName, _currBranchNo, txtNO.Text, "G", "", _currUserId, _currTradeType, BasePage.GVar.IsVipOnly, objPaging, Addition);
-            DataTable dt = bikPage.ResultDt;
+            resultPage = UCCommonBLL.GetBaseCode(_ucBaseType, PageName, _currBranchNo, txtNO.Text, "G", "", _currUserId, _currTradeType, BasePage.GVar.IsVipOnly, objPaging, Addition);
+            DataTable dt = resultPage.ResultDt;
 
             #region 会员限制处理
             // MemberTypeAll and SPMemberType accept the codes Y, N and ALL (case-insensitive) even
@@ -869,7 +869,7 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
                 _currTradeType = "99";
             }
 
-            PagingBase bikPage = null;
+            PagingBase resultPage = null;
             PagingBase objPaging = new PagingBase();
             objPaging.PageSize = 10;
             objPaging.PageIndex = 0;
@@ -882,21 +882,21 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
             Addition.Add("sale_flag", BasePage.GVar.Sale_flag.ToString());
             Addition.Add("sale_id", BasePage.GVar.Sale_id);
             Addition.Add("ItemClsDataGrant", BasePage.GVar.ItemClsDataGrant);
-            bikPage = UCCommonBLL.GetBaseCode(uCType, pageType, _currBranchNo, strNo.Trim(), "G", "", _currUserId, _currTradeType, BasePage.GVar.IsVipOnly, objPaging, Addition);
+            resultPage = UCCommonBLL.GetBaseCode(uCType, pageType, _currBranchNo, strNo.Trim(), "G", "", _currUserId, _currTradeType, BasePage.GVar.IsVipOnly, objPaging, Addition);
             //插件了不存在太多的相似性的问题
             DataTable dtResult = new DataTable();
             if (EVMETOR.ISHOP4.DAL.CommonDAL.GetSystemValue("SOExactQueryCustom", "0") == "1")
             {
                 if (uCType == UCType.Control_WebControlBaseCode_Customer || uCType == UCType.ALLCustom)
                 {
-                    DataTable dtSource = bikPage.ResultDt.Clone();
+                    DataTable dtSource = resultPage.ResultDt.Clone();
                     string filterNo = strNo.Replace("'", "''");
                     // Exact-match filtering runs only when the system value SOExactQueryCustom is
                     // "1" and the type is a customer type. A single exact hit on the customer code
                     // column is preferred over a single hit on sub_no. Single quotes are doubled
                     // because DataTable.Select uses quoted string literals.
-                    DataRow[] rows = bikPage.ResultDt.Select(" 客户编码='" + filterNo + "'");
-                    DataRow[] subRows = bikPage.ResultDt.Select(" sub_no='" + filterNo + "'");
+                    DataRow[] rows = resultPage.ResultDt.Select(" 客户编码='" + filterNo + "'");
+                    DataRow[] subRows = resultPage.ResultDt.Select(" sub_no='" + filterNo + "'");
                     if (rows.Length == 1)
                     {
                         dtSource.ImportRow(rows[0]);
@@ -909,7 +909,7 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
                     // so a fuzzy search can still open the picker.
                     if (dtSource == null || dtSource.Rows.Count <= 0)
                     {
-                        dtResult = bikPage.ResultDt;
+                        dtResult = resultPage.ResultDt;
                     }
                     else
                     {
@@ -918,12 +918,12 @@ public class Controls_UCBaseCode : System.Web.UI.UserControl
                 }
                 else
                 {
-                    dtResult = bikPage.ResultDt;
+                    dtResult = resultPage.ResultDt;
                 }
             }
             else
             {
-                dtResult = bikPage.ResultDt;
+                dtResult = resultPage.ResultDt;
             }
 
             #region 会员限制处理
