@@ -108,9 +108,9 @@ public partial class ProCode_Bas_BranchItemPriceSetInput : BasePage
                 ProCode_Bas_BranchItemPriceSetInput.Alert("商品不能为空!", Page);
                 return;
             }
-            // "ALL" applies the setting to every branch, so there is no single branch to look up
-            // and the access check is skipped.
-            if (model.branch_no != "ALL")
+            // "ALL" applies the setting to every branch, so there is no single branch to look up;
+            // only head office (not an area operator) may use it and skips the access check.
+            if (model.branch_no != "ALL" || !GVar.LoginBranchNo.Equals("0000") || GVar.IsAreaOper)
             {
                 if (!branchBll.Exists(model.branch_no, GVar.LoginBranchNo, GVar.TradeType, GVar.IsAreaOper, GVar.OperId))
                 {
