@@ -347,8 +347,8 @@ public partial class ProCode_Dcm_BranchItemDcmSet : BasePage
         string strItemNo = strQuery[2].Replace("item_no=", "");
         if (!string.IsNullOrEmpty(strBranchNo) && !string.IsNullOrEmpty(strItemNo))
         {
-            // "ALL" skips the per-branch existence and permission check.
-            if (strBranchNo != "ALL" && !_objBranchBll.Exists(strBranchNo, GVar.LoginBranchNo, GVar.TradeType, GVar.IsAreaOper, GVar.OperId))
+            // "ALL" skips the per-branch existence and permission check, for head office (not an area operator) only.
+            if ((strBranchNo != "ALL" || !GVar.LoginBranchNo.Equals("0000") || GVar.IsAreaOper) && !_objBranchBll.Exists(strBranchNo, GVar.LoginBranchNo, GVar.TradeType, GVar.IsAreaOper, GVar.OperId))
             {
                 Alert("机构不存在或无权限！", Page);
                 return;

@@ -118,7 +118,7 @@ public partial class ProCode_Bas_BranchItemDcmSetInput : BasePage
                 Alert("商品不能为空!", Page);
                 return;
             }
-            if (model.branch_no != "ALL" && !branchBll.Exists(model.branch_no, GVar.LoginBranchNo, GVar.TradeType, GVar.IsAreaOper, GVar.OperId))
+            if ((model.branch_no != "ALL" || !GVar.LoginBranchNo.Equals("0000") || GVar.IsAreaOper) && !branchBll.Exists(model.branch_no, GVar.LoginBranchNo, GVar.TradeType, GVar.IsAreaOper, GVar.OperId))
             {
                 Alert("机构不存在或无权限！", Page);
                 return;

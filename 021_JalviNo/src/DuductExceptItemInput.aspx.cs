@@ -144,9 +144,10 @@ public partial class ProCode_Rtm_DuductExceptItemInput : BasePage
                 return;
             }
 
-            // "ALL" skips the store check, so an exclusion can apply to every store. Any other
-            // store must exist and be usable by the signed-in operator.
-            if (model.branch_no != "ALL" && !branchBll.Exists(model.branch_no, GVar.LoginBranchNo, GVar.TradeType, GVar.IsAreaOper, GVar.OperId))
+            // "ALL" skips the store check for head office (not an area operator) only, so its
+            // exclusion can apply to every store. Any other store must exist and be usable by the
+            // signed-in operator.
+            if ((model.branch_no != "ALL" || !GVar.LoginBranchNo.Equals("0000") || GVar.IsAreaOper) && !branchBll.Exists(model.branch_no, GVar.LoginBranchNo, GVar.TradeType, GVar.IsAreaOper, GVar.OperId))
             {
                 BasePage.Alert("机构不存在或无权限！", this.Page);
                 return;

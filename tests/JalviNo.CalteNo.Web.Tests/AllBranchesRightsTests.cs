@@ -49,6 +49,26 @@ namespace JalviNo.CalteNo.Web.Tests
             });
         }
 
+        /// <summary>门店配送商品 (BranchItemDcmSet): store 0001's operator deleting an ALL row is refused and the row stays.</summary>
+        [Fact]
+        public void StoreCannotDeleteAnAllBranchesDeliveryRow()
+        {
+            _site.Run(() =>
+            {
+                // the rest of the login cookie as the login page writes it, for store 0001
+                var login = System.Web.HttpContext.Current.Request.Cookies["SessionVar"];
+                login.Values["RightDiscountRate"] = "1";
+                login.Values["LoginBranchNo"] = "0001";
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_pc_branch_price_extend (branch_no, item_no, dm_min_vol, dm_max_vol) values ('ALL', '690000000001', 5, 50)");
+                var page = new ProCode_Dcm_BranchItemDcmSet();
+                Set(page, "hidCardID", new TextBox { Text = "ALL&branch_name=全部&item_no=690000000001" });
+                Set(page, "gvVipInfoList", new EVMETOR.WebControl.GridViewEx()); // a deletion would rebind the list
+                Click(page, "btnDelete_Click");
+                Assert.Equal("1", EVMETOR.ISHOP4.DAL.DBHelper.GetSingle(
+                    "select count(*) from t_pc_branch_price_extend where branch_no = 'ALL' and item_no = '690000000001'").ToString());
+            });
+        }
+
         private static void Set(object page, string name, object control)
         {
             page.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, control);
