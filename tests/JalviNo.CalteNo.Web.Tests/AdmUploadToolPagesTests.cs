@@ -41,7 +41,10 @@ namespace JalviNo.CalteNo.Web.Tests
         private static readonly byte[] Png = Convert.FromBase64String(
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGP4//8/AwAI/AL+p5qgoAAAAABJRU5ErkJggg==");
 
-        /// <summary>公司信息: an uploaded login logo shows, is kept as SysLoginPageLogo and shows again when the tab is reopened.</summary>
+        /// <summary>
+        /// 公司信息: an uploaded login logo shows, is kept as SysLoginPageLogo and shows again when the tab is reopened; a path
+        /// the page's script is given outside Photo/SysLog is kept inside it (还原 deletes the file kept).
+        /// </summary>
         [Fact]
         public void UploadedCompanyLogoShowsAgainAfterReopening()
         {
@@ -54,6 +57,9 @@ namespace JalviNo.CalteNo.Web.Tests
             SettingTab("btnCompany");
             Assert.True(Wait(() => (long)browser.ExecuteScript("var i = document.getElementById('imgUpPic1'); return i.complete ? i.naturalWidth : 0;") == 1));
             AssertNoScriptError();
+
+            browser.ExecuteScript("ProCode_Adm_CompanyInfo.SaveLogoPath('1', '~/Web.config');");
+            Assert.Equal("~/Photo/SysLog/Web.config", Sql("select sys_var_value from t_sys_system where sys_var_id = 'SysLoginPageLogo'"));
         }
 
         /// <summary>签名设置: an uploaded page header shows and is kept as sheet_print_header.</summary>
