@@ -88,5 +88,15 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.StartsWith("供应商切换经营方式请确保其名下商品库存为0", Wait(() => Alert()));
             Assert.Equal("A", Sql("select sale_way from t_bd_supcust_info where supcust_no = '0001'"));
         }
+
+        /// <summary>供应商: a picture path posted back outside the upload control's folder (Photo/Item) is shown, and kept, inside it.</summary>
+        [Fact]
+        public void PostedPicturePathStaysInTheUploadFolder()
+        {
+            Open(root + "ProCode/Pur/SupplierInputWithOtherInfo.aspx?menuId=2102&item_no=0001&supFlag=S&type=3");
+            browser.ExecuteScript("arguments[0].value = 'SupplierInput'; arguments[1].value = '~/Web.config';", Field("hidPageName"), Field("hidImg"));
+            Reloads(() => Click(Field("btnHid")));
+            Assert.EndsWith("/Photo/Item/Web.config", Field("img_UpPic").GetAttribute("src"));
+        }
     }
 }
