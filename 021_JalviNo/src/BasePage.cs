@@ -1003,6 +1003,13 @@ public class BasePage : System.Web.UI.Page
             FiltrateWhereModel item = listFiltrateWhere[i];
             if (!string.IsNullOrEmpty(item.Value))
             {
+                if (!System.Text.RegularExpressions.Regex.IsMatch(item.Text ?? "", @"^[A-Za-z_][\w.]*$")
+                    || !new string[] { "=", "<>", "!=", ">", ">=", "<", "<=", "含有", "左含有", "不含" }.Contains(item.Expression)
+                    || !System.Text.RegularExpressions.Regex.IsMatch(item.Condition ?? "", "^(?i:AND|OR)?$")
+                    || (item.Format == "5" && !decimal.TryParse(item.Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out decimal number)))
+                {
+                    continue;
+                }
                 string[] dateArray = new string[] { "oper_date", "pay_date", "acc_date", "work_date", "end_date", "begin_date" };
                 if (dateArray.Contains(item.Text))
                 {

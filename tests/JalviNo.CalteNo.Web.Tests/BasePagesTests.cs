@@ -542,6 +542,25 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// A report's filter (BasePage.CreateFiltrateWhere, from the filter JSON the report pages post) keeps a plain
+        /// name 含有 filter and a numeric = filter as before, and leaves out a column that is not a plain name, an
+        /// operator the filter does not offer, a join other than AND/OR and a numeric value that is not a number.
+        /// </summary>
+        [Fact]
+        public void CreateFiltrateWhere_leaves_out_items_that_are_not_plain()
+        {
+            _site.Run(() =>
+            {
+                string json = "[{Text:'vip_name',Expression:'含有',Value:'Li',Format:'1'},{Text:'len(vip_name)',Expression:'=',Value:'2',Format:'5'},"
+                    + "{Text:'card_no',Expression:'like',Value:'V1',Format:'1'},{Text:'card_no',Expression:'=',Value:'V1',Format:'1',Condition:'XOR'},"
+                    + "{Text:'acc_num',Expression:'>',Value:'five',Format:'5'},{Text:'acc_num',Expression:'=',Value:'5',Format:'5'}]";
+                string where = (string)typeof(BasePage).GetMethod("CreateFiltrateWhere", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(new BasePage(), new object[] { json });
+                Assert.Equal(" vip_name like '%Li%' AND  acc_num = 5 ", where);
+            });
+        }
+
+        /// <summary>
         /// BasePage.GVar rebuilds the login from the SessionVar cookie while the TimeOut cookie (the login time)
         /// is within the appSetting TimeOut (30 minutes), and answers no login after that (70 minutes on: the whole span counts, not its minutes part).
         /// </summary>
