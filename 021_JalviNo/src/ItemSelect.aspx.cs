@@ -1012,15 +1012,15 @@ public partial class CommonPage_ItemSelect : BasePage
                 {
                     if (MasterSel.Equals("1"))
                     {
-                        e.Row.Attributes.Add("onclick", string.Format("Doc.parentModalDialog().document.getElementById('{0}').value='{1}';Doc.parentModalDialog().document.getElementById('{2}').value='{3}';Doc.parentModalDialog().document.getElementById('{4}').value='{5}';parent.close();", TxtNoClient, Utils.Escape(e.Row.Cells[2].Text.Trim()), TxtNameClient, Utils.Escape(e.Row.Cells[4].Text.Trim()), TxtShowClient, string.IsNullOrEmpty(Utils.Escape(e.Row.Cells[2].Text.Trim())) ? string.Empty : "[" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "]" + Utils.Escape(e.Row.Cells[4].Text.Trim())));
+                        e.Row.Attributes.Add("onclick", string.Format("Doc.parentModalDialog().document.getElementById('{0}').value='{1}';Doc.parentModalDialog().document.getElementById('{2}').value='{3}';Doc.parentModalDialog().document.getElementById('{4}').value='{5}';parent.close();", System.Web.HttpUtility.JavaScriptStringEncode(TxtNoClient), Utils.Escape(e.Row.Cells[2].Text.Trim()), System.Web.HttpUtility.JavaScriptStringEncode(TxtNameClient), Utils.Escape(e.Row.Cells[4].Text.Trim()), System.Web.HttpUtility.JavaScriptStringEncode(TxtShowClient), string.IsNullOrEmpty(Utils.Escape(e.Row.Cells[2].Text.Trim())) ? string.Empty : "[" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "]" + Utils.Escape(e.Row.Cells[4].Text.Trim())));
                     }
                     else if (MasterSel.Equals("2"))
                     {
-                        e.Row.Attributes.Add("onclick", string.Format("Doc.parentModalDialog().document.getElementById('{0}').value='{1}';Doc.parentModalDialog().document.getElementById('{2}').value='{3}';parent.close();", TxtNoClient, Utils.Escape(e.Row.Cells[2].Text.Trim()), TxtShowClient, string.IsNullOrEmpty(Utils.Escape(e.Row.Cells[2].Text.Trim())) ? string.Empty : "[" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "]"));
+                        e.Row.Attributes.Add("onclick", string.Format("Doc.parentModalDialog().document.getElementById('{0}').value='{1}';Doc.parentModalDialog().document.getElementById('{2}').value='{3}';parent.close();", System.Web.HttpUtility.JavaScriptStringEncode(TxtNoClient), Utils.Escape(e.Row.Cells[2].Text.Trim()), System.Web.HttpUtility.JavaScriptStringEncode(TxtShowClient), string.IsNullOrEmpty(Utils.Escape(e.Row.Cells[2].Text.Trim())) ? string.Empty : "[" + Utils.Escape(e.Row.Cells[2].Text.Trim()) + "]"));
                     }
                     else if (MasterSel.Equals("3"))
                     {
-                        e.Row.Attributes.Add("onclick", string.Format("Doc.parentModalDialog().document.getElementById('{0}').value='{1}';Doc.parentModalDialog().document.getElementById('{2}').value='{3}';parent.close();", TxtNoClient, Utils.Escape(e.Row.Cells[2].Text.Trim()), TxtShowClient, string.IsNullOrEmpty(Utils.Escape(e.Row.Cells[4].Text.Trim())) ? string.Empty : Utils.Escape(e.Row.Cells[4].Text.Trim())));
+                        e.Row.Attributes.Add("onclick", string.Format("Doc.parentModalDialog().document.getElementById('{0}').value='{1}';Doc.parentModalDialog().document.getElementById('{2}').value='{3}';parent.close();", System.Web.HttpUtility.JavaScriptStringEncode(TxtNoClient), Utils.Escape(e.Row.Cells[2].Text.Trim()), System.Web.HttpUtility.JavaScriptStringEncode(TxtShowClient), string.IsNullOrEmpty(Utils.Escape(e.Row.Cells[4].Text.Trim())) ? string.Empty : Utils.Escape(e.Row.Cells[4].Text.Trim())));
                     }
                     else if (hidReturnRowData.Value.Equals("2"))
                     {

@@ -28,6 +28,14 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.True(Wait(() => browser.FindElements(By.CssSelector("[id$='gvItemList'] tr")).Any(r => r.Text.Contains("牙刷"))));
         }
 
+        /// <summary>The picker for a code box (MasterSel 1) whose box id holds a quote gives a row's click that id as script text.</summary>
+        [Fact]
+        public void PickerRowClickHoldsTheBoxIdEncoded()
+        {
+            Open(root + "CommonPage/ItemSelect.aspx?mutilFlag=0&MasterSel=1&txtNo=a%27b&txtName=n&txtShow=s");
+            Assert.Contains("getElementById('a\\u0027b')", Row("gvItemList", "690000000001").GetAttribute("onclick"));
+        }
+
         /// <summary>采购向导: an .xlsx of item numbers and quantities chosen and 导入 fills the order lines.</summary>
         [Fact]
         public void PurchaseGuideImportsAnXlsx()
