@@ -400,7 +400,7 @@ public partial class ProCode_Adm_MobileAdm2 : BasePage
         {
             RegisterJs("TabSelect('Set');", Page);
             string strParas = "var iWidth=400;var iHeight=400;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
-            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + strParas + "window.showModalDialog('MobileAdmPictureEdit.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&item_no=&supFlag=C&type=1&Refreshid=" + btnRefresh.ClientID + "&filter='+Math.random()"
+            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + strParas + "window.showModalDialog('MobileAdmPictureEdit.aspx?menuId=" + HttpUtility.UrlEncode(Request.QueryString["menuId"].ToString()) + "&item_no=&supFlag=C&type=1&Refreshid=" + btnRefresh.ClientID + "&filter='+Math.random()"
                 + ", window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=" + Title + " - 新增;center=yes; scroll=no; resizable=no; status=no');</script>", false);
 
         }
@@ -432,7 +432,7 @@ public partial class ProCode_Adm_MobileAdm2 : BasePage
                 return;
             }
             string strParas = "var iWidth=400;var iHeight=400;var iTop = (window.screen.availHeight-30-iHeight)/2;var iLeft = (window.screen.availWidth-10-iWidth)/2;";
-            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + strParas + "window.showModalDialog('MobileAdmPictureEdit.aspx?menuId=" + Request.QueryString["menuId"].ToString() + "&hidId=" + realId + "&Refreshid=" + btnRefresh.ClientID + "&filter='+Math.random()"
+            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "SHOW", "<script> " + strParas + "window.showModalDialog('MobileAdmPictureEdit.aspx?menuId=" + HttpUtility.UrlEncode(Request.QueryString["menuId"].ToString()) + "&hidId=" + realId + "&Refreshid=" + btnRefresh.ClientID + "&filter='+Math.random()"
                 + ", window, 'dialogHeight='+iHeight+'px; dialogWidth='+iWidth+'px; title=" + Title + "-编辑;center=yes; scroll=no; resizable=no; status=no');</script>", false);
 
         }

@@ -42,5 +42,15 @@ namespace JalviNo.CalteNo.Web.Tests
                 Assert.Matches(picture.Name + " " + picture.Value + @" 0 /Photo/PhoneWeb/\w+_" + picture.Name + @"\.png", Rows("gvOrderList", picture.Name));
             }
         }
+
+        /// <summary>新增 from a list opened with a quote in its menuId opens the editor with that menuId.</summary>
+        [Fact]
+        public void InsertOpensTheEditorForAMenuIdWithAQuote()
+        {
+            Open(root + "ProCode/Adm/MobileAdm2.aspx?menuId=A308%27");
+            Click(Field("tabSet"));
+            Click(Field("btnInsert"));
+            Assert.True(Wait(() => browser.FindElements(By.CssSelector(".dlg-box iframe")).Any(f => f.GetAttribute("src").Contains("menuId=A308%27&"))));
+        }
     }
 }
