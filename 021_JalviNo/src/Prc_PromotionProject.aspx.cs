@@ -457,6 +457,11 @@ public partial class ProCode_Prc_PromotionProject : BasePage
                 }
                 else
                 {
+                    if (!_planMasterBll.IsOperBranch(this.ctl00_hidSheet_No.Text.Trim(), GVar.LoginBranchNo))
+                    {
+                        Alert("操作失败，本促销不是在本门店创建，不允许在此门店终止！", this.Page);
+                        return;
+                    }
                     if (_planMasterBll.IsBranchList(this.ctl00_hidSheet_No.Text.Trim()) > 1)
                     {
                         Alert("操作失败，本促销涉及多个门店，只能由总部进行终止！", this.Page);

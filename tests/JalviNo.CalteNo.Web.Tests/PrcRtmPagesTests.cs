@@ -1,5 +1,8 @@
 using System;
 using System.Data;
+using System.Reflection;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
 using Enterprise.Tests.Shared;
 using Xunit;
 
@@ -113,6 +116,34 @@ namespace JalviNo.CalteNo.Web.Tests
                 Assert.Equal("2", rows.Rows[0]["approve_flag"].ToString());
                 Assert.Equal("1001", rows.Rows[0]["stop_man"].ToString().Trim());
                 Assert.Equal("0", rows.Rows[1]["approve_flag"].ToString());
+            });
+        }
+
+        /// <summary>
+        /// 促销方案 (Prc PromotionProject): store 0001's operator cannot 终止 an approved plan store 0002 made for itself;
+        /// the plan stays approved.
+        /// </summary>
+        [Fact]
+        public void StoreCannotStopAnotherStoresPlan()
+        {
+            _site.Run(() =>
+            {
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_rm_plan_master (plan_no, rule_no, range_flag, approve_flag, oper_branch) values ('PS2610020001', 'MD', 'A', '1', '0002'); " +
+                    "insert into t_rm_plan_branch (plan_no, branch_no) values ('PS2610020001', '0002')");
+                // the rest of the login cookie as the login page writes it, for store 0001
+                var login = System.Web.HttpContext.Current.Request.Cookies["SessionVar"];
+                login.Values["RightDiscountRate"] = "1";
+                login.Values["LoginBranchNo"] = "0001";
+                var page = new ProCode_Prc_PromotionProject();
+                typeof(ProCode_Prc_PromotionProject).GetField("ctl00_hidSheet_No", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .SetValue(page, new TextBox { Text = "PS2610020001" });
+                // an empty date range, so a stop's list refresh ends at its date check
+                var dates = new Controls_UCOperDate();
+                typeof(Controls_UCOperDate).GetField("txtBeginDate", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dates, new HtmlInputText());
+                typeof(ProCode_Prc_PromotionProject).GetField("txtOperDate", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, dates);
+                typeof(ProCode_Prc_PromotionProject).GetMethod("btnStop_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(page, new object[] { page, EventArgs.Empty });
+                Assert.Equal("1", EVMETOR.ISHOP4.DAL.DBHelper.GetSingle("select approve_flag from t_rm_plan_master where plan_no = 'PS2610020001'").ToString());
             });
         }
     }
