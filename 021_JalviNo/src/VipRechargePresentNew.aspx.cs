@@ -287,6 +287,11 @@ public class ProCode_Vip_VipRechargePresentNew : BasePage
             {
                 return "该分店不存在！";
             }
+            t_rm_vip_saveset saved = bll.GetData(flow_id);
+            if (GVar.LoginBranchNo.Trim() != "0000" && (saved.branch_no == "ALL" || item.branch_no.IndexOf("ALL") > -1 || !_dbBranchInfoBll.Exists(saved.branch_no, GVar.LoginBranchNo, GVar.TradeType, GVar.IsAreaOper, GVar.OperId)))
+            {
+                return "分店无权限修改该充值优惠!";
+            }
             bll.UpdateNew(item);
             return "0";
         }

@@ -69,6 +69,28 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// 充值赠送方案 (VipRechargePresentNew): store 0001's operator changing the head office's (ALL) rule is refused with
+        /// the page's message and the rule stays; its own store's rule is changed.
+        /// </summary>
+        [Fact]
+        public void StoreChangesItsOwnRechargeRuleOnly()
+        {
+            _site.Run(() =>
+            {
+                // the rest of the login cookie as the login page writes it, for store 0001
+                var login = System.Web.HttpContext.Current.Request.Cookies["SessionVar"];
+                login.Values["RightDiscountRate"] = "1";
+                login.Values["LoginBranchNo"] = "0001";
+                EVMETOR.ISHOP4.DAL.DBHelper.ExecuteSql("insert into t_rm_vip_saveset (flow_id, branch_no, start_amt, end_amt, send_amt) values (9201, 'ALL', 100, 200, 10), (9202, '0001', 100, 200, 10)");
+                var page = new ProCode_Vip_VipRechargePresentNew();
+                Assert.Equal("分店无权限修改该充值优惠!", page.UpRecharegBranch("100", "200", "2030-01-01", "2030-12-31", "20", "9201", "0001", "", "", "", "", "", "", ""));
+                Assert.Equal("0", page.UpRecharegBranch("100", "200", "2030-01-01", "2030-12-31", "20", "9202", "0001", "", "", "", "", "", "", ""));
+                Assert.Equal(10m, Convert.ToDecimal(EVMETOR.ISHOP4.DAL.DBHelper.GetSingle("select send_amt from t_rm_vip_saveset where flow_id = 9201")));
+                Assert.Equal(20m, Convert.ToDecimal(EVMETOR.ISHOP4.DAL.DBHelper.GetSingle("select send_amt from t_rm_vip_saveset where flow_id = 9202")));
+            });
+        }
+
+        /// <summary>
         /// 充值赠送 (VipRechargePresent): a rule that ended yesterday is refused with the page's message; a good rule is
         /// saved for all branches and the page's look-up gives its amounts and dates back in the page's format.
         /// </summary>
