@@ -237,7 +237,7 @@ public partial class ProCode_Adm_CompanyInfo : BasePage
         {
             return;
         }
-        absolutePath = ProCode_Adm_CompanyLogoUpFile.GetRootPathByType(type) + "/" + System.IO.Path.GetFileName(absolutePath);
+        absolutePath = ProCode_Adm_CompanyLogoUpFile.GetRootPathByType(type) + "/" + System.IO.Path.GetFileName(absolutePath.Replace('\\', '/'));
         if ("1".Equals(type))
         {
             PubClass.SetSystemValue("SysLoginPageLogo", absolutePath);

@@ -1408,7 +1408,7 @@ public partial class ProCode_Pur_SupplierInputWithOtherInfo : BasePage
             if (!string.IsNullOrEmpty(ImgPath))
             {
                 img_UpPic.Visible = true;
-                img_UpPic.ImageUrl = "~/Photo/Item/" + System.IO.Path.GetFileName(ImgPath);
+                img_UpPic.ImageUrl = "~/Photo/Item/" + System.IO.Path.GetFileName(ImgPath.Replace('\\', '/'));
                 MakeZeroImage(img_UpPic);
             }
             RegisterJs("ShowIsDivBySupply('6','btnShopCardPicture');", Page);
@@ -1418,7 +1418,7 @@ public partial class ProCode_Pur_SupplierInputWithOtherInfo : BasePage
             if (!string.IsNullOrEmpty(ImgPath))
             {
                 img_UpPic2.Visible = true;
-                img_UpPic2.ImageUrl = "~/Photo/Item/" + System.IO.Path.GetFileName(ImgPath);
+                img_UpPic2.ImageUrl = "~/Photo/Item/" + System.IO.Path.GetFileName(ImgPath.Replace('\\', '/'));
                 MakeZeroImage(img_UpPic2);
             }
             RegisterJs("ShowIsDivBySupply('7','btnAccNoPicture');", Page);
