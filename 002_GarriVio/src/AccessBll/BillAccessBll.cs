@@ -17,8 +17,7 @@ namespace GarriVio.AccessBll
         /// <returns></returns>
         public static bool ImportBillList(DataTable dtBill, SetProgressValueDelegate showProcessMethod)
         {
-            // The DAL always returns false for this call, so this result does not indicate whether
-            // the import succeeded.
+            // True once the import is committed; a failed import throws.
             return GarriVio.AccessDal.BillAccessDal.ImportBillList(dtBill, showProcessMethod);
 
         }

@@ -54,10 +54,10 @@ namespace GarriVio.AccessDal
                     showProcessMethod(i);
             }
             // The clear, the counter reset and every insert go to ExecuteOleDbTran together, so
-            // they are handed over as one batch. Its outcome is not checked here.
+            // they are handed over as one batch. A failed batch is rolled back and throws, so
+            // reaching the next line means the import was committed.
             Gfunc.accessDb.ExecuteOleDbTran(cmdList);
-            // bResult is never assigned after initialisation, so this method always returns false
-            // whatever the import did. Callers cannot use the return value to detect success.
+            bResult = true;
             return bResult;
         }
         /// <summary>
