@@ -48,6 +48,7 @@ namespace GarriVio
             this.btnOk.TabIndex = 1;
             this.btnOk.Text = "确定";
             this.btnOk.UseVisualStyleBackColor = true;
+            this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
             // 
             // btnEsc
             // 

@@ -33,6 +33,13 @@ namespace GarriVio
             }
         }
 
+        private void btnOk_Click(object sender, EventArgs e)
+        {
+            if (datag.CurrentRow == null)
+                return;
+            datag_CellDoubleClick(sender, new DataGridViewCellEventArgs(1, datag.CurrentRow.Index));
+        }
+
         private void btnEsc_Click(object sender, EventArgs e)
         {
             this.Close();

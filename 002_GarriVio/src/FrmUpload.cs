@@ -446,7 +446,7 @@ namespace GarriVio
                     else
                     {
                         //相同条码进行累加
-                        DataRow[] drs = dt.Select(" item_barcode='" + barcode1.Replace("'", "''") + "'");
+                        DataRow[] drs = dt.Select(" item_barcode='" + barcode.Replace("'", "''") + "'");
                         if (drs.Length > 0)
                         {
                             drs[0]["qty"] = SIString.TryDec(drs[0]["qty"]) + iqty;
@@ -700,7 +700,7 @@ namespace GarriVio
                     else
                     {
                         //相同条码进行累加
-                        DataRow[] drs = dt.Select(" item_barcode='" + barcode1.Replace("'", "''") + "'");
+                        DataRow[] drs = dt.Select(" item_barcode='" + barcode.Replace("'", "''") + "'");
                         if (drs.Length > 0)
                         {
                             drs[0]["qty"] = SIString.TryDec(drs[0]["qty"]) + iqty;

@@ -94,6 +94,18 @@ CREATE TABLE t_im_check_detail (
     recheck_qty  decimal(16,4) NULL
 );
 
+-- The clothing edition (思迅eShop服装管理系统4) keeps a sheet's quantity per barcode here; the
+-- detail's real_qty is their sum per item.
+CREATE TABLE t_im_sheet_barcode_qty (
+    trans_no      varchar(4)    NULL,
+    sheet_no      varchar(30)   NOT NULL,
+    line_no       int           NULL,
+    item_no       varchar(20)   NOT NULL,
+    item_barcode  varchar(30)   NOT NULL,
+    qty           decimal(16,4) NULL,
+    qty3          decimal(16,4) NULL
+);
+
 CREATE TABLE t_sys_sheetno_flow (
     sheet_id     varchar(4)  NOT NULL,
     branch_no    varchar(20) NOT NULL,

@@ -238,6 +238,79 @@ namespace GarriVio.Tests
             Assert.Equal(1, lines1.Rows.Count);
             Assert.Equal(2.8m, Convert.ToDecimal(lines1.Rows[0]["sale_price"]));
         }
+
+        // The clothing edition looks each scanned barcode up for its item number; one barcode
+        // scanned on two lines is one line of the sheet with both counts.
+        [Fact]
+        public void ClothingStocktakeUpload_SumsTheLinesOfOneBarcode()
+        {
+            Connect();
+            Gfunc.db.ExecuteSqlTran(new List<CommandInfo> {
+                new CommandInfo("insert into t_bd_item_info(item_no,item_subno,item_name,sale_price,purchase_spec,item_stock,combine_sta) values(@no,@no,'测试服装',50,1,'1','0')", new SqlParameter("@no", "UT0002")),
+                new CommandInfo("insert into t_bd_item_barcode(item_no,item_barcode) values(@no,'6900000000022')", new SqlParameter("@no", "UT0002")),
+                new CommandInfo("insert into t_im_check_init(sheet_no,branch_no,oper_range,check_cls,approve_flag) values(@sheet,'000002','1','','0')", new SqlParameter("@sheet", "PC000002")),
+            });
+            string savedVersion = GlobalVar.AppVersion;
+            GlobalVar.AppVersion = "思迅eShop服装管理系统4";
+            GlobalVar.SXpdType = "SX3700";
+            GlobalVar.SXpdCOM = "COM1";
+            GlobalVar.SXpdBT = "57600";
+            GlobalVar.SXpdNum = "1";
+            GlobalVar.AllowSubNo = "0";
+            GlobalVar.BranchNo = "0000";
+            GlobalVar.Stock_no = "000002";
+            GlobalVar.OperId = "1001";
+
+            string appBase = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
+            Directory.SetCurrentDirectory(appBase);
+            string savedLog = GlobalVar.pathLog;
+            GlobalVar.pathLog = Path.Combine(appBase, "log-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(GlobalVar.pathLog);
+            string lines = ",,6900000000022,测试服装,0,件,,3,0,0,30,50\r\n,,6900000000022,测试服装,0,件,,2,0,0,30,50\r\n";
+            File.WriteAllText(appBase + "ePos.txt", lines, Encoding.GetEncoding("GB2312"));
+            File.WriteAllText("ePos.txt", lines, Encoding.GetEncoding("GB2312"));
+
+            try
+            {
+                using (Upload frm = new Upload())
+                {
+                    frm.Show();
+                    frm.Read();
+                }
+            }
+            finally
+            {
+                File.Delete(appBase + "ePos.txt");
+                File.Delete("ePos.txt");
+                Directory.Delete(GlobalVar.pathLog, true);
+                GlobalVar.pathLog = savedLog;
+                GlobalVar.AppVersion = savedVersion;
+            }
+
+            DataTable lines1 = Gfunc.db.GetData("select d.real_qty from t_im_check_master m join t_im_check_detail d on d.sheet_no = m.sheet_no where m.check_no=@sheet and d.item_no=@no",
+                new SqlParameter("@sheet", "PC000002"), new SqlParameter("@no", "UT0002"));
+            Assert.Equal(1, lines1.Rows.Count);
+            Assert.Equal(5m, Convert.ToDecimal(lines1.Rows[0]["real_qty"]));
+        }
+
+        // 确定 takes the sheet of the current row, as a double click on it does.
+        [Fact]
+        public void ExistSheet_OkTakesTheCurrentRowsSheet()
+        {
+            var sheets = new DataTable();
+            foreach (string c in new[] { "sheet_type", "sheet_no", "iPDANo" })
+                sheets.Columns.Add(c);
+            sheets.Rows.Add("盘点", "P0901-7", "7");
+            sheets.Rows.Add("入库", "P0902-7", "7");
+            using (FrmExistSheet frm = new FrmExistSheet(sheets))
+            {
+                frm.Show();
+                DataGridView grid = Field<DataGridView>(frm, "datag");
+                grid.CurrentCell = grid.Rows[1].Cells[1];
+                Field<Button>(frm, "btnOk").PerformClick();
+                Assert.Equal("P0902-7", frm.SNo);
+            }
+        }
     }
 
     /// <summary>
