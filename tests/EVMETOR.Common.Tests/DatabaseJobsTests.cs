@@ -78,6 +78,26 @@ namespace EVMETOR.Common.Tests
         }
 
         [Fact]
+        public void VipLevelDownload_KeepsTheOldLevelsWhenALevelCannotBeWritten()
+        {
+            DBCommon.db.ExecuteSql("delete from t_rm_vip_type");
+            DBCommon.db.ExecuteSql("insert into t_rm_vip_type(type_id, type_name, update_acc) values('01', 'old', 5)");
+            using (var cloud = new CloudMemberStandIn())
+            {
+                cloud.Replies[CloudConfig.VIP_LEVEL_ALL_QUERY] = "{\"returnCode\":1000,\"dataInfo\":["
+                    + "{\"levelNo\":\"02\",\"levelName\":\"Silver\",\"updatedTime\":\"\",\"scoredDeductionRuleList\":[]},"
+                    + "{\"levelName\":\"no number\",\"updatedTime\":\"\",\"scoredDeductionRuleList\":[]}]}";
+
+                Assert.False(CloudMemberService.VipLevelDownload(MerchantId, Key, Iv));
+            }
+
+            DataTable dt = DBCommon.db.GetData("select type_id, update_acc from t_rm_vip_type order by type_id");
+            Assert.Equal(1, dt.Rows.Count);
+            Assert.Equal("01", dt.Rows[0]["type_id"]);
+            Assert.Equal(5m, Convert.ToDecimal(dt.Rows[0]["update_acc"]));
+        }
+
+        [Fact]
         public void VipLevelDownload_FailsWhenServiceRefuses()
         {
             using (var cloud = new CloudMemberStandIn())

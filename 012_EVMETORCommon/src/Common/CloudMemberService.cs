@@ -482,11 +482,15 @@ namespace EVMETOR.Common.Common
                     // for them.
                     string sql = "select * from t_rm_vip_type";
                     var dtType = DBCommon.dbService.GetData(sql);
-                    // The table is emptied before any level is written, and nothing wraps the
-                    // truncate and inserts in a transaction. An exception part-way leaves only the
-                    // levels written so far and returns false.
+                    // The table is emptied before any level is written, in one transaction with
+                    // the inserts. An exception part-way rolls it back, so the old levels stay,
+                    // and returns false.
                     string sqlTruncate = "truncate table t_rm_vip_type";
-                    DBCommon.dbService.ExecuteSql(sqlTruncate);
+                    using (SqlConnection conn = new SqlConnection(DBCommon.ConnectionString))
+                    {
+                    conn.Open();
+                    SqlTransaction tran = conn.BeginTransaction();
+                    ExecuteSql(tran, sqlTruncate);
                     foreach (var dto in data)
                     {
                         // After the truncate the EXISTS test only catches a levelNo repeated
@@ -506,7 +510,7 @@ namespace EVMETOR.Common.Common
                         // becomes 99999. scoredDeductionRuleList must not be null. oper_date goes
                         // through StampToDateTime directly, so an empty updatedTime gives the
                         // epoch rather than NULL.
-                        DBCommon.dbService.ExecuteSql(sqlSave
+                        ExecuteSql(tran, sqlSave
                      , new SqlParameter("@type_id", dto.levelNo) { SqlDbType = SqlDbType.VarChar, Size = 8 }
                      , new SqlParameter("@type_name", dto.levelName) { SqlDbType = SqlDbType.VarChar, Size = 30 }
                      , new SqlParameter("@sale_way", PreferentialWay(dto.preferentialWay)) { SqlDbType = SqlDbType.Char, Size = 1 }
@@ -534,6 +538,8 @@ namespace EVMETOR.Common.Common
 
                      );
                     }
+                    tran.Commit();
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -546,6 +552,19 @@ namespace EVMETOR.Common.Common
             {
                 LogDal.SaveLog("云会员-同步会员类别信息异常:", LogType.Error, "VipLevelDownload", "U", "", ex.Message);
                 return false;
+            }
+        }
+
+        /// <summary>
+        /// DBCommon.dbService.ExecuteSql inside the caller's transaction: a null value is sent as NULL.
+        /// </summary>
+        private static int ExecuteSql(SqlTransaction tran, string sql, params SqlParameter[] parameters)
+        {
+            using (SqlCommand cmd = new SqlCommand(sql, tran.Connection, tran))
+            {
+                foreach (SqlParameter parameter in parameters)
+                    cmd.Parameters.Add(parameter).Value = parameter.Value ?? DBNull.Value;
+                return cmd.ExecuteNonQuery();
             }
         }
 
