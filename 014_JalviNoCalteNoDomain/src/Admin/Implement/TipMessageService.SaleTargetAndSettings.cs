@@ -50,7 +50,9 @@ namespace JalviNo.CalteNo.Domain.Admin.Implement
             //计算实际值
             if (salAmt == null)
             {
-                var daySums = _rep.t_da_jxc_daysum.Where(
+                string b = dtBegin.ToString("yyyy-MM-dd");
+                string e = dtEnd.ToString("yyyy-MM-dd");
+                var daySums = _rep.t_da_jxc_daysum.Where(t => string.Compare(t.oper_date, b) >= 0 && string.Compare(t.oper_date, e) <= 0).Where(
                     jd => (jd.pos_qty != null && jd.pos_qty != 0)
                     || (jd.so_amt != null && jd.so_amt != 0)
                     || (jd.pos_amt != null && jd.pos_amt != 0)
