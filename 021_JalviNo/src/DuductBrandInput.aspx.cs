@@ -105,9 +105,9 @@ public partial class ProCode_Rtm_DuductBrandInput : BasePage
     /// <param name="e"></param>
     protected void btnSave_Click(object sender, EventArgs e)
     {
-        t_bd_duduct_brand_set objModel = ControlToModel();
         try
         {
+            t_bd_duduct_brand_set objModel = ControlToModel();
             BDItemBrandBll bll = new BDItemBrandBll();
             BDBranchInfoBll bllb = new BDBranchInfoBll();
             if (string.IsNullOrEmpty(objModel.branch_no))

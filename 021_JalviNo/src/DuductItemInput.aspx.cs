@@ -135,10 +135,9 @@ public partial class ProCode_Rtm_DuductItemInput : BasePage
     /// </summary>
     protected void btnSave_Click(object sender, EventArgs e)
     {
-        EVMETOR.ISHOP4.MODEL.t_bd_deduct_item_set model = ControlToModel();
-
         try
         {
+            EVMETOR.ISHOP4.MODEL.t_bd_deduct_item_set model = ControlToModel();
 
             EVMETOR.ISHOP4.BLL.BDItemInfoBll itemBll = new EVMETOR.ISHOP4.BLL.BDItemInfoBll();
             EVMETOR.ISHOP4.BLL.BDBranchInfoBll branchBll = new EVMETOR.ISHOP4.BLL.BDBranchInfoBll();

@@ -182,15 +182,15 @@ public class ProCode_Vip_ScoreDiscountInput : BasePage
             txtAccDisc.Focus();
             return;
         }
-        t_rm_vip_discount model = new t_rm_vip_discount();
-        model.vip_type = ddlVipType.SelectedValue;
-        model.acc_num = Convert.ToDecimal(txtAccNum.Text.Trim());
-        model.memo = txtMemo.Text;
-        // The reverse of the display rule: 95 entered is saved as 0.95. Non-numeric text throws
-        // before the try block and is not caught.
-        model.acc_disc = Convert.ToDecimal(txtAccDisc.Text.Trim()) / 100;
         try
         {
+            t_rm_vip_discount model = new t_rm_vip_discount();
+            model.vip_type = ddlVipType.SelectedValue;
+            model.acc_num = Convert.ToDecimal(txtAccNum.Text.Trim());
+            model.memo = txtMemo.Text;
+            // The reverse of the display rule: 95 entered is saved as 0.95. Non-numeric text throws
+            // and is reported by the catch below.
+            model.acc_disc = Convert.ToDecimal(txtAccDisc.Text.Trim()) / 100;
             if (OperType == Convert.ToInt16(SheetState.Add))
             {
                 //判断编码是否存在数据库中

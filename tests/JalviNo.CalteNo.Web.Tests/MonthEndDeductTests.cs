@@ -100,5 +100,16 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("计算完成!", Wait(() => Alert()));
             AssertNoScriptError();
         }
+
+        /// <summary>商品扣率 with the rate box cleared: the save answers 保存失败 and keeps nothing.</summary>
+        [Fact]
+        public void ItemRateLeftEmptySaysTheSaveFailed()
+        {
+            Open(root + "ProCode/Rtm/DuductItemInput.aspx?menuId=4204&type=0");
+            browser.ExecuteScript("_el('ucWarehouse_txtNO').value = '0001'; _el('txtItemNo_txtNO').value = '690000000004';");
+            Field("txtDiscount").Clear();
+            Assert.StartsWith("保存失败!原因：", Press("btnSave"));
+            Assert.Equal("0", Sql("select count(*) from t_bd_deduct_item_set where item_no = '690000000004'"));
+        }
     }
 }

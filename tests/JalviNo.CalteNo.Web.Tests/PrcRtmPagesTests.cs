@@ -365,5 +365,14 @@ namespace JalviNo.CalteNo.Web.Tests
                 "txtCodeID=D71", "txtName=StaffSeventyOne", "txtBranchNo$txtNO=0001", "txtRate=0.1", "txtBranchList=Z71", "btnSave=btnSave"));
             Assert.Equal(0, Convert.ToInt32(_site.Scalar("SELECT COUNT(*) FROM t_rm_delivery_staff WHERE id = 'D71'")));
         }
+
+        /// <summary>品牌提成 with the rate box cleared: the save answers 保存失败 and keeps nothing.</summary>
+        [Fact]
+        public void BrandCommissionWithAnEmptyRateSaysTheSaveFailed()
+        {
+            Assert.Contains("保存失败!原因：", _site.PostBack("ProCode/Rtm/DuductBrandInput.aspx", "menuId=R18&type=0", "ucWarehouse$txtNO=0001",
+                "txtItemBrand$txtNO=01", "txtDiscount=", "txtMomo=EmptyRate", "btnSave=btnSave"));
+            Assert.Equal(0, Convert.ToInt32(_site.Scalar("SELECT COUNT(*) FROM t_bd_duduct_brand_set WHERE memo = 'EmptyRate'")));
+        }
     }
 }

@@ -197,5 +197,16 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal(decimal.Parse(before) + 30, decimal.Parse(Sql("select acc_num from t_rm_vip_info where card_id = 'V0047'")));
             AssertNoScriptError();
         }
+
+        /// <summary>积分抵现 with a discount typed as 90%: the save answers 保存失败 and keeps nothing.</summary>
+        [Fact]
+        public void ScoreDiscountTypedWithAPercentSignSaysTheSaveFailed()
+        {
+            Open(root + "ProCode/Vip/ScoreDiscountInput.aspx?menuId=6214&type_id=&acc_num=&type=22");
+            Type("txtAccNum", "300");
+            Type("txtAccDisc", "90%");
+            Assert.StartsWith("保存失败：", Press("btnSave"));
+            Assert.Equal("0", Sql("select count(*) from t_rm_vip_discount where acc_num = 300"));
+        }
     }
 }
