@@ -103,9 +103,9 @@ public partial class ProCode_Rtm_DuductClsInput : BasePage
     /// <param name="e"></param>
     protected void btnSave_Click(object sender, EventArgs e)
     {
-        EVMETOR.ISHOP4.MODEL.t_bd_duduct_cls_set model = ControlToModel();
         try
         {
+            EVMETOR.ISHOP4.MODEL.t_bd_duduct_cls_set model = ControlToModel();
             BDItemClsBll _itemClsBLL = new BDItemClsBll();
             BDBranchInfoBll _branchBLL = new BDBranchInfoBll();
             if (String.IsNullOrEmpty(model.branch_no))

@@ -1328,7 +1328,7 @@ public partial class ProCode_Adm_OperatorDetail : BasePage
                 oper.mobile_grant = mobile_grant;
                 if (this.txtOperatorID.Text.Trim() == "1001")
                 {
-                    oper.mobile_grant = "1111111";
+                    oper.mobile_grant = "11111111";
                 }
 
                 if (!string.IsNullOrEmpty(this.txtOpenId.Text))

@@ -98,6 +98,14 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("value=\"[01]华东区\" name=\"txtBranchArea$txtShow\"", _site.Get("ProCode/Adm/OperatorDetail.aspx", "menuId=A101&type=3&OperatorId=8174"));
         }
 
+        /// <summary>操作员 (OperatorDetail): operator 1001, saved, keeps every one of the eight 移动终端 rights, 销售走势 too.</summary>
+        [Fact]
+        public void OperatorDetailKeepsEveryPhoneRightOfTheFirstOperator()
+        {
+            Assert.Contains("保存成功！", _site.PostBack("ProCode/Adm/OperatorDetail.aspx", "menuId=A101&type=3&OperatorId=1001", "btnSave=btnSave"));
+            Assert.Equal("11111111", (string)_site.Scalar("SELECT mobile_grant FROM t_sys_operator WHERE oper_id = '1001'"));
+        }
+
         /// <summary>
         /// 单据设置 (SheetSetting): a scale-barcode prefix that is not two characters is refused with the page's message and
         /// nothing is saved; a good one is saved as the system value and shown when the page is opened again.

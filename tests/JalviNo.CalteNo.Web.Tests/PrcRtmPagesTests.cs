@@ -374,5 +374,14 @@ namespace JalviNo.CalteNo.Web.Tests
                 "txtItemBrand$txtNO=01", "txtDiscount=", "txtMomo=EmptyRate", "btnSave=btnSave"));
             Assert.Equal(0, Convert.ToInt32(_site.Scalar("SELECT COUNT(*) FROM t_bd_duduct_brand_set WHERE memo = 'EmptyRate'")));
         }
+
+        /// <summary>类别扣率 with the rate box cleared: the save answers 保存失败 and keeps nothing.</summary>
+        [Fact]
+        public void ClassRateLeftEmptySaysTheSaveFailed()
+        {
+            Assert.Contains("保存失败!原因：", _site.PostBack("ProCode/Rtm/DuductClsInput.aspx", "menuId=R18&type=0", "ucWarehouse$txtNO=0001",
+                "txtItemClsNo$txtNO=01", "txtDiscount=", "txtMomo=EmptyClsRate", "btnSave=btnSave"));
+            Assert.Equal(0, Convert.ToInt32(_site.Scalar("SELECT COUNT(*) FROM t_bd_duduct_cls_set WHERE memo = 'EmptyClsRate'")));
+        }
     }
 }
