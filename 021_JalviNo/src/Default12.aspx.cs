@@ -211,17 +211,16 @@ public partial class CommonPage_Default12 : System.Web.UI.Page
     {
         int result = 0;
         DropDownList ddlOp = ddlModelName;
-        // The delete runs before the default-template check, so the warning below is shown after
-        // DeletePrintModel has already been called.
-        result = _commSheetBll.DeletePrintModel(hidFrmId.Text, SIString.TryInt(hidTableId.Text));
-        // Values "0" and "99" are the synthetic default entries added by ddlDataBind.
-        if (ddlOp.SelectedValue.ToString().Trim() == "0" || ddlOp.SelectedValue.ToString() == "99") //不允许删除缺省模板(不包括缺省模板2)
+        // Values "0" and "99" are the synthetic default entries added by ddlDataBind; the check reads
+        // the id DeletePrintModel is given (hidTableId, the open template), not the list's entry.
+        if (SIString.TryInt(hidTableId.Text) == 0 || SIString.TryInt(hidTableId.Text) == 99) //不允许删除缺省模板(不包括缺省模板2)
         {
             ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "successScript", "<script>alert('缺省模板不能删除!')</script>", false);
 
         }
         else
         {
+            result = _commSheetBll.DeletePrintModel(hidFrmId.Text, SIString.TryInt(hidTableId.Text));
             if (result > 0)
             {
                 // On success, clicking the hidden new-model button sends the page back to a blank
