@@ -754,6 +754,11 @@ public partial class ProCode_Dcm_BranchItemDcmSet : BasePage
             {
                 File.Delete(filePath);
             }
+            if (lstItems.Count > 0 && new RMDuductItemBll().AddImport(lstItems) == 0)
+            {
+                Alert("导入失败，请检查导入文件数据!", Page);
+                return;
+            }
             // Rows with unknown items or a branch without permission are dropped without a
             // message.
             Alert("导入完成,无效的商品编号会自动舍弃", Page);

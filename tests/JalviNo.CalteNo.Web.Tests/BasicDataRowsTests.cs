@@ -180,5 +180,17 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("0", Sql("select count(1) from t_bd_item_info where item_no like 'T26%'"));
             AssertNoScriptError();
         }
+
+        /// <summary>门店配送商品: an .xls of 货号, 按比率, 扣率 imported for store 0001 chosen in the tree is stored with its rate.</summary>
+        [Fact]
+        public void StoreDeliveryImportStoresTheRows()
+        {
+            Open(root + "ProCode/Dcm/BranchItemDcmSet.aspx?menuId=5103");
+            Reloads(() => Click(browser.FindElements(By.CssSelector("[id$='TVVipType'] a")).First(a => a.Text == "一号店")));
+            ChooseFile("branch-delivery", new object[] { "690000000003", "按比率", 5.0 });
+            Assert.Equal("导入完成,无效的商品编号会自动舍弃", Press("Button1"));
+            Assert.Equal("1", Sql("select count(1) from t_bd_deduct_item_set where branch_no = '0001' and item_no = '690000000003' and dpfm_type = '0' and item_rate = 5 and memo = '外部文件导入'"));
+            AssertNoScriptError();
+        }
     }
 }

@@ -13,7 +13,7 @@
     <asp:TextBox ID="hidBranchNo" runat="server" Style="display: none" />
     <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" Text="刷新" Style="display: none" />
     <input type="text" id="hideFileName" runat="server" style="display: none" />
-    <asp:FileUpload ID="fileUploadItemNo" runat="server" />
+    <asp:FileUpload ID="fileUploadItemNo" runat="server" onchange="takeFileName(this, 'hideFileName')" />
     <asp:Button ID="btnInsert" runat="server" OnClick="btnInsert_Click" Text="新增" />
     <asp:Button ID="btnPrint" runat="server" OnClick="btnPrint_Click" Text="打印" />
     <asp:Button ID="btnSet" runat="server" OnClick="btnSet_Click" Text="设置" />
