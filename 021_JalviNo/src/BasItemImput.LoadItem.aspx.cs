@@ -147,30 +147,6 @@ public partial class ProCode_Bas_BasItemImput : BasePage
             this.txtSecond_remind.Text = SIString.TryInt(dtOrderMessage.Rows[0]["second_remind"].ToString().Trim(), 0).ToString();
             this.txtThird_remind.Text = SIString.TryInt(dtOrderMessage.Rows[0]["third_remind"].ToString().Trim(), 0).ToString();
 
-            //计算毛利率
-            if (SIString.TryDec(dtOrderMessage.Rows[0]["sale_price"]) > 0)
-            {
-                // Margin is (sale_price - price) / sale_price, cut to four decimals before
-                // formatting. For example, sale 10.00 and price 8.00 give 0.2000. This runs before
-                // the branch override below, so it always uses the head-office prices. A sale
-                // price of zero or less shows 0.00 and avoids division by zero.
-                txtMlRate.Text = PubClass.FormatRate(((
-SIString.TryDec(dtOrderMessage.Rows[0]["sale_price"]) - SIString.TryDec(dtOrderMessage.Rows[0]["price"]))
-                    / SIString.TryDec(dtOrderMessage.Rows[0]["sale_price"])).ToString("0.0000"));
-            }
-            else
-            {
-                txtMlRate.Text = PubClass.FormatRate("0.00");
-            }
-
-            // The first PriceRight character gates both the purchase price and the margin. A
-            // TextBox in Password mode does not render its Text, so the value is written as an
-            // attribute. That keeps the field holding a value while the browser shows it masked.
-            if (!GVar.PriceRight.Substring(0, 1).Equals("1"))
-            {
-                this.txtMlRate.TextMode = TextBoxMode.Password;
-                this.txtMlRate.Attributes.Add("value", this.txtMlRate.Text);
-            }
             txtItemSize.Text = dtOrderMessage.Rows[0]["item_size"].ToString().Trim();
             txtProductArea.Text = dtOrderMessage.Rows[0]["product_area"].ToString().Trim();
             txtPurchaseSpec.Text = dtOrderMessage.Rows[0]["purchase_spec"].ToString().Trim();
@@ -250,6 +226,31 @@ SIString.TryDec(dtOrderMessage.Rows[0]["sale_price"]) - SIString.TryDec(dtOrderM
                 }
             }
 
+
+            //计算毛利率
+            if (SIString.TryDec(dtOrderMessage.Rows[0]["sale_price"]) > 0)
+            {
+                // Margin is (sale_price - price) / sale_price, cut to four decimals before
+                // formatting. For example, sale 10.00 and price 8.00 give 0.2000. This runs after
+                // the branch override above, so it uses the prices shown. A sale
+                // price of zero or less shows 0.00 and avoids division by zero.
+                txtMlRate.Text = PubClass.FormatRate(((
+SIString.TryDec(dtOrderMessage.Rows[0]["sale_price"]) - SIString.TryDec(dtOrderMessage.Rows[0]["price"]))
+                    / SIString.TryDec(dtOrderMessage.Rows[0]["sale_price"])).ToString("0.0000"));
+            }
+            else
+            {
+                txtMlRate.Text = PubClass.FormatRate("0.00");
+            }
+
+            // The first PriceRight character gates both the purchase price and the margin. A
+            // TextBox in Password mode does not render its Text, so the value is written as an
+            // attribute. That keeps the field holding a value while the browser shows it masked.
+            if (!GVar.PriceRight.Substring(0, 1).Equals("1"))
+            {
+                this.txtMlRate.TextMode = TextBoxMode.Password;
+                this.txtMlRate.Attributes.Add("value", this.txtMlRate.Text);
+            }
 
             //售价权限
             if (GVar.PriceRight.Substring(0, 1).Equals("1"))

@@ -73,6 +73,41 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal(3m, VipPrice("T6201"));
         }
 
+        /// <summary>
+        /// 商品查询 (operation=ItemQuery) at store 0001, of an item with its own store price row (进价 5, 零售价 10, head
+        /// office 8 and 10): the 毛利率 shown is the one of the store prices shown, 0.5.
+        /// </summary>
+        [Fact]
+        public void ItemQueryAtAStoreShowsTheMarginOfTheStorePrices()
+        {
+            _site.Sql("INSERT INTO t_bd_item_info (item_no, item_subno, item_name, item_clsno, price, sale_price, combine_sta, main_supcust) VALUES ('T390001', 'S39', 'ItemThirtyNine', '0101', 8, 10, '0', '0001')");
+            _site.Sql("INSERT INTO t_pc_branch_price (branch_no, item_no, supcust_no, price, sale_price, sale_flag) VALUES ('0001', 'T390001', '0001', 5, 10, '0')");
+            _site.Run(() =>
+            {
+                // the page requested by store 0001's operator 1001, with all price rights, as the login writes the cookie
+                var output = new System.IO.StringWriter();
+                var context = new System.Web.HttpContext(new System.Web.Hosting.SimpleWorkerRequest("ProCode/Bas/BasItemImput.aspx",
+                    "menuId=B1&type=3&item_no=T390001&operation=ItemQuery", output));
+                System.Web.SessionState.SessionStateUtility.AddHttpSessionStateToContext(context, new System.Web.SessionState.HttpSessionStateContainer("t39",
+                    new System.Web.SessionState.SessionStateItemCollection(), new System.Web.HttpStaticObjectsCollection(), 20, true,
+                    System.Web.HttpCookieMode.UseCookies, System.Web.SessionState.SessionStateMode.InProc, false));
+                context.Request.Cookies.Add(new System.Web.HttpCookie("TimeOut", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
+                var login = new System.Web.HttpCookie("SessionVar");
+                login.Values["OperId"] = "1001";
+                login.Values["LoginBranchNo"] = "0001";
+                login.Values["TradeType"] = "0";
+                login.Values["RightDiscountRate"] = "1";
+                login.Values["PriceRight"] = "11111111";
+                context.Request.Cookies.Add(login);
+                System.Web.HttpContext.Current = context;
+                ((System.Web.IHttpHandler)System.Web.Compilation.BuildManager.CreateInstanceFromVirtualPath("~/ProCode/Bas/BasItemImput.aspx", typeof(System.Web.UI.Page))).ProcessRequest(context);
+                context.Response.Flush();
+                string html = output.ToString();
+                Assert.Contains("value=\"" + EVMETOR.ISHOP4.BLL.PubClass.FormatPrice("5") + "\"", Regex.Match(html, "<input[^>]*name=\"txtPrice\"[^>]*>").Value);
+                Assert.Contains("value=\"" + EVMETOR.ISHOP4.BLL.PubClass.FormatRate("0.5000") + "\"", Regex.Match(html, "<input[^>]*name=\"txtMlRate\"[^>]*>").Value);
+            });
+        }
+
         private decimal VipPrice(string itemNo)
         {
             using (var cn = new System.Data.SqlClient.SqlConnection(_site.Server.ConnectionString("CalteNo")))
