@@ -272,8 +272,8 @@ public partial class ProCode_Visit_AddVisit : BasePage
     {
 
         // Every tab whose grid has been bound adds its picks to the same dtSel, in the order tab
-        // 1, 2, 3. The empty check after each tab sees the running total, so a later tab raises
-        // the alert only when nothing has been chosen in any tab so far.
+        // 1, 2, 3. The empty check after each tab sees the running total and runs only in the last
+        // bound tab, so the alert is raised only when nothing has been chosen in any tab.
         string Refreshid = Request.QueryString["Refreshid"];
         DataTable dtSel = new DataTable();
         DataColumn col_card_id = new DataColumn();
@@ -318,14 +318,14 @@ public partial class ProCode_Visit_AddVisit : BasePage
                 
             }
             getSelectedDt(gvVipInfo, dtVipSel, dtSel, allbox.Checked);
-            if (dtSel.Rows.Count == 0)
+            if (dtSel.Rows.Count == 0 && gvVipInfo2.DtSource == null && gvVipInfo3.DtSource == null)
             {
                 BasePage.Alert("请选择会员!", Page);
                 BasePage.RegisterJs("TabShowDiv('divBlock1','btnAllVip');", Page);//指定会员tab
                 hidSelectID.Text = "1";//触发“指定会员”tab
                 return;
             }
-            else
+            else if (dtSel.Rows.Count > 0)
             {             
                 // Clicks hidBtn in the parent dialog so it can pick up the selection, then closes.
                 // Errors from a missing parent are swallowed so the close still runs.
@@ -356,14 +356,14 @@ public partial class ProCode_Visit_AddVisit : BasePage
             }
             getSelectedDt(gvVipInfo2, dtVipSel, dtSel,allbox.Checked);
             
-            if (dtSel.Rows.Count == 0)
+            if (dtSel.Rows.Count == 0 && gvVipInfo3.DtSource == null)
             {
                 BasePage.Alert("请选择会员!", Page);
                 BasePage.RegisterJs("TabShowDiv('divBlock2','btnSaleVip');", Page);//按销售tab
                 hidSelectID.Text = "2";//触发“按销售”tab
                 return;
             }
-            else
+            else if (dtSel.Rows.Count > 0)
             {
                 BasePage.RegisterJs2("myjs1", "try{Doc.parentModalDialog().document.getElementById('hidBtn').click();}catch(e){}parent.close();", Page);
 
