@@ -423,7 +423,7 @@ public class ProCode_Rtm_SaleSetting : BasePage
                  "USE_PUB_ZKPROM","USE_PUB_PROMIF","POS_CX_MA_SEPCITEM","POS_ONE_FGMG","POS_CX_NUM_MODIFY",
                  "POS_SPECSAVPAY_FLAG","POS_ACOPAY_FLAG","pos_icvip_input","POS_SAV_USEBRANCHNO","pos_QHPwd","look_codemsg_jc",
                  "autofill_codemsg_jc","pos_saleman_more","all_dis_alow_minp","enable_hq_pos","SpecSendGift_BrandNo","new_pay_kezhi",
-                 "SetChangeSalePrice","enable_acc_time","POS_RETURN_RMB_TIP","nlimit_luggege_byjm","nlimit_get_luggege",
+                 "SetChangeSalePrice","ChangeSalePrice","TakeGoods","ChangeSalePriceSN","ChangeSalePriceSP","ChangeSalePriceDBN","enable_acc_time","POS_RETURN_RMB_TIP","nlimit_luggege_byjm","nlimit_get_luggege",
                  "nlimit_luggege_jmd","pos_giftpart_return","onorder_not_all_branch","pos_QHCode_ValidTime"
                  ,"pos_sale_part_itemstock","pos_QHCode_model", "pos_certpay_notsend", "mms_to_source_price", "mms_to_source_price_all",
                  "pos_standard_non_stock_sale", "pos_batch_non_stock_sale", "pos_notips_unvip" };
@@ -433,6 +433,10 @@ public class ProCode_Rtm_SaleSetting : BasePage
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
+        // Recomputed on every request, postbacks included, because GetData below and SaveData (from
+        // the click handler, which runs after Page_Load) read this field.
+        isSetChangeSalePrice = _settingConverter.GetSystemValue("SetChangeSalePrice", "0") == "1";
+
         // Controls are filled from stored settings only on the first request; on postback the
         // values posted by the user are kept, and reloading them here would overwrite the edits.
         if (!IsPostBack)
@@ -445,9 +449,6 @@ public class ProCode_Rtm_SaleSetting : BasePage
             GetData();
         }
 
-        // Recomputed on every request, postbacks included, because SaveData reads this field from
-        // the click handler, which runs after Page_Load.
-        isSetChangeSalePrice = _settingConverter.GetSystemValue("SetChangeSalePrice", "0") == "1";
         if (isSetChangeSalePrice)
         {
             // The change-price section is shown only when the SetChangeSalePrice switch is "1".

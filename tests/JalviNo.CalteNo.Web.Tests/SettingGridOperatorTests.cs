@@ -116,5 +116,37 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("复制列设置成功", saved);
             Assert.Equal(1, System.Convert.ToInt32(_site.Scalar("select count(*) from t_sys_oper_roles where oper_id = '8132'")));
         }
+
+        /// <summary>
+        /// 零售设置 with 前台调价 switched on (SetChangeSalePrice): the page opens on the stored 允许前台调价, 分店要货单 and server
+        /// name, and 保存 keeps them.
+        /// </summary>
+        [Fact]
+        public void SaleSettingChangePriceOptionsOpenAsStoredAndSaveKeepsThem()
+        {
+            const string page = "ProCode/Rtm/SaleSetting.aspx", query = "menuId=6104", p = "ctl00$CPHSettingDetail$";
+            foreach (string[] set in new[] { new[] { "SetChangeSalePrice", "1" }, new[] { "ChangeSalePrice", "1" }, new[] { "TakeGoods", "1" }, new[] { "ChangeSalePriceSN", "srv47" } })
+            {
+                _site.Sql("DELETE FROM t_sys_system WHERE sys_var_id = @id", new System.Data.SqlClient.SqlParameter("@id", set[0]));
+                _site.Sql("INSERT INTO t_sys_system (sys_var_id, sys_var_value) VALUES (@id, @value)",
+                    new System.Data.SqlClient.SqlParameter("@id", set[0]), new System.Data.SqlClient.SqlParameter("@value", set[1]));
+            }
+            try
+            {
+                string first = _site.Get(page, query);
+                Assert.Contains("checked", Input(first, "_ChangSalePriceY"));
+                Assert.Contains("checked", Input(first, "_TakeGoodsY"));
+                Assert.Contains("value=\"srv47\"", Input(first, "_txtServerName"));
+
+                Assert.StartsWith("200", _site.PostBackFrom(first, page, query, Ticked(first, p + "btnSave=保存")));
+                Assert.Equal("1", _site.Scalar("select sys_var_value from t_sys_system where sys_var_id = 'ChangeSalePrice'"));
+                Assert.Equal("1", _site.Scalar("select sys_var_value from t_sys_system where sys_var_id = 'TakeGoods'"));
+                Assert.Equal("srv47", _site.Scalar("select sys_var_value from t_sys_system where sys_var_id = 'ChangeSalePriceSN'"));
+            }
+            finally
+            {
+                _site.Sql("UPDATE t_sys_system SET sys_var_value = '0' WHERE sys_var_id = 'SetChangeSalePrice'");
+            }
+        }
     }
 }
