@@ -518,7 +518,7 @@ public partial class ProCode_Adm_MobileAdm2 : BasePage
         dictCondition.Add("BranchHeader", GVar.BranchHeader);
         dictCondition.Add("TradeType", GVar.TradeType);
         //关键字
-        string keyword = string.Empty;
+        string keyword = txtItemNo.Text.Trim();
         if (txtItemNo.Text != "关键字可输入名称进行查询")
         {
             dictCondition.Add("keyword", keyword);

@@ -325,5 +325,18 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("1102", Sql("select menu_id from t_sys_role_grant where role_id = 'R745'"));
             Assert.Equal("1", Sql("select count(*) from t_sys_role_grant where role_id = 'R745'"));
         }
+
+        /// <summary>手机管理(新): 查询 lists the pictures whose name holds the keyword typed, and not the others.</summary>
+        [Fact]
+        public void MobileAdm2QueryListsThePicturesOfTheKeyword()
+        {
+            Sql("insert into t_bd_phone_pitures (Id, name, position, sort) values ('P45A', 'Pic45A', '1', 1); "
+                + "insert into t_bd_phone_pitures (Id, name, position, sort) values ('P45B', 'Pic45B', '1', 2)");
+            Open(root + "ProCode/Adm/MobileAdm2.aspx?menuId=A308");
+            Click(Field("tabSet"));
+            Type("txtItemNo", "Pic45B");
+            Reloads(() => Click(Field("btnQuery")));
+            Assert.DoesNotContain("Pic45A", Rows("gvOrderList", "Pic45B"));
+        }
     }
 }
