@@ -540,7 +540,6 @@ public partial class Controls_UCColorSize : System.Web.UI.UserControl
     {
         string hidColor = hidColorNO.Text.Trim();
         string hidGroup = hidColorGroup.Text.Trim();
-        hidColorQueryNO.Text = "";
         DataTable dtTmpColor = null;
         if (hidColorQueryNO.Text.Trim() == "" && hidisdbclick.Text.Trim() == "1")
         {
@@ -560,6 +559,7 @@ public partial class Controls_UCColorSize : System.Web.UI.UserControl
             }
              dtTmpColor = _objColorGroupDeatil.SelectList(hidColor, hidGroup);
         }
+        hidColorQueryNO.Text = "";
         SetColorID(dtTmpColor);
         return dtTmpColor;
     }

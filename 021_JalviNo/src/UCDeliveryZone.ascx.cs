@@ -353,7 +353,6 @@ public partial class Controls_UCDeliveryZone : System.Web.UI.UserControl
     {
         string strColor = hidColorNO.Text.Trim();
         string strColorGroupNo = hidColorGroup.Text.Trim();
-        hidColorQueryNO.Text = "";
 
         DataTable dt = null;
         if (hidColorQueryNO.Text.Trim() == ""
@@ -378,6 +377,7 @@ public partial class Controls_UCDeliveryZone : System.Web.UI.UserControl
 
 
         }
+        hidColorQueryNO.Text = "";
         SetColorID(dt);
         return dt;
 

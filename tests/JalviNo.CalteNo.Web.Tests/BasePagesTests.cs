@@ -617,5 +617,27 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("6902", read.Rows[1]["item_no"]);
             Assert.Equal(4.5m, Convert.ToDecimal(read.Rows[1]["qty"]));
         }
+
+        /// <summary>
+        /// The delivery zone and colour/size controls (Controls/UCDeliveryZone, UCColorSize): 选中 after a colour query adds the
+        /// queried colour (hidColorQueryNO) to the colours chosen.
+        /// </summary>
+        [Fact]
+        public void Colour_controls_choose_adds_the_queried_colour()
+        {
+            _site.Sql("INSERT INTO t_bd_base_code (type_no, code_id, code_name, code_type) VALUES ('S5', 'C49', 'Colour49', 'G49')");
+            foreach (string name in new[] { "UCDeliveryZone", "UCColorSize" })
+            {
+                _site.Page(name + "Probe.aspx", "<%@ Page Language=\"C#\" Inherits=\"BasePage\" %><%@ Register Src=\"~/Controls/" + name + ".ascx\" TagName=\"" + name
+                    + "\" TagPrefix=\"uc\" %><html><body><form id=\"form1\" runat=\"server\"><asp:ScriptManager ID=\"sm\" runat=\"server\" /><uc:" + name
+                    + " ID=\"uc\" runat=\"server\" /></form></body></html>");
+
+                string page = _site.PostBack(name + "Probe.aspx", "", "uc$hidColorQueryNO='C49'", "uc$btnColorChk=选中");
+
+                Assert.True(page.StartsWith("200"), Regex.Match(page, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
+                string box = Regex.Match(page, "<input[^>]*name=\"uc\\$hidColorNO\"[^>]*>").Value;
+                Assert.Equal("'C49'", HttpUtility.HtmlDecode(Regex.Match(box, "value=\"([^\"]*)\"").Groups[1].Value));
+            }
+        }
     }
 }
