@@ -14,10 +14,10 @@ public partial class CommonPage_ValueTendSelect : BasePage
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        this.TranNO = Request["TranNO"];
+
         if (!IsPostBack)
         {
-            this.TranNO = Request["TranNO"];
-
             if (!string.IsNullOrEmpty(Request["BtnClientID"]))
             {
                 BtnClientID = Request["BtnClientID"];

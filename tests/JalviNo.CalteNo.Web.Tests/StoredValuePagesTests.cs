@@ -138,5 +138,16 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("0", Sql("select count(*) from t_rm_vip_specsav_master where plan_no = 'P47'"));
             AssertNoScriptError();
         }
+
+        /// <summary>储值项目选择 opened for 储值卡发卡 sheets (TranNO=CV): its 查询 lists those sheets again, not 充值 (CF) ones.</summary>
+        [Fact]
+        public void TendSelectQueryKeepsTheSheetKindItOpenedFor()
+        {
+            Sql("insert into t_rm_tend_vip_conver_master (sheet_no, trans_no, card_id, card_no, branch_no, approve_flag) values ('CV5000000050', 'CV', 'V5050', 'V5050', '0000', '1')");
+            Open(root + "CommonPage/ValueTendSelect.aspx?TranNO=CV");
+            Assert.Contains("CV5000000050", Rows("gvVipTendInfo", "CV5000000050"));
+            Reloads(() => Click(Field("btnSearch")));
+            Assert.Contains("CV5000000050", Rows("gvVipTendInfo", "CV5000000050"));
+        }
     }
 }
