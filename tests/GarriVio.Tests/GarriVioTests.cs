@@ -179,26 +179,16 @@ namespace GarriVio.Tests
             }
         }
 
-        // Each detail line of the stock-take sheet is priced by the database function
-        // dbo.fn_get_sale_price (db/eBeauty5/002_procedures.sql): the branch's price from
-        // t_pc_branch_price, over the item's own.
-        [Fact]
-        public void StocktakeUpload_WritesTheSheetPricedAtTheBranchSalePrice()
+        // Uploads the scanner lines as the program does after a read, to the stock-take sheet of stockNo.
+        private static void UploadScannerLines(string stockNo, string lines)
         {
-            Connect();
-            Gfunc.db.ExecuteSqlTran(new List<CommandInfo> {
-                new CommandInfo("insert into t_bd_item_info(item_no,item_subno,item_name,sale_price,purchase_spec,item_stock,combine_sta) values(@no,@no,'测试商品',2.5,1,'1','0')", new SqlParameter("@no", "UT0001")),
-                new CommandInfo("insert into t_pc_branch_price(branch_no,item_no,sale_price) values('0000',@no,2.8)", new SqlParameter("@no", "UT0001")),
-                new CommandInfo("insert into t_im_check_init(sheet_no,branch_no,oper_range,check_cls,approve_flag) values(@sheet,'000001','1','','0')", new SqlParameter("@sheet", "PC000001")),
-            });
-            GlobalVar.AppVersion = "思迅eShop美丽管家管理系统5";
             GlobalVar.SXpdType = "SX3700";
             GlobalVar.SXpdCOM = "COM1";
             GlobalVar.SXpdBT = "57600";
             GlobalVar.SXpdNum = "1";
             GlobalVar.AllowSubNo = "0";
             GlobalVar.BranchNo = "0000";
-            GlobalVar.Stock_no = "000001";
+            GlobalVar.Stock_no = stockNo;
             GlobalVar.OperId = "1001";
 
             // What the scanner leaves after a read: sheet, supplier, item, name, code type, unit,
@@ -213,7 +203,6 @@ namespace GarriVio.Tests
             string savedLog = GlobalVar.pathLog;
             GlobalVar.pathLog = Path.Combine(appBase, "log-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(GlobalVar.pathLog);
-            string lines = ",,UT0001,测试商品,0,个,,3,0,0,1.5,2.5\r\n,,UT0001,测试商品,0,个,,2,0,0,1.5,2.5\r\n";
             File.WriteAllText(appBase + "ePos.txt", lines, Encoding.GetEncoding("GB2312"));
             File.WriteAllText("ePos.txt", lines, Encoding.GetEncoding("GB2312"));
 
@@ -232,6 +221,22 @@ namespace GarriVio.Tests
                 Directory.Delete(GlobalVar.pathLog, true);
                 GlobalVar.pathLog = savedLog;
             }
+        }
+
+        // Each detail line of the stock-take sheet is priced by the database function
+        // dbo.fn_get_sale_price (db/eBeauty5/002_procedures.sql): the branch's price from
+        // t_pc_branch_price, over the item's own.
+        [Fact]
+        public void StocktakeUpload_WritesTheSheetPricedAtTheBranchSalePrice()
+        {
+            Connect();
+            Gfunc.db.ExecuteSqlTran(new List<CommandInfo> {
+                new CommandInfo("insert into t_bd_item_info(item_no,item_subno,item_name,sale_price,purchase_spec,item_stock,combine_sta) values(@no,@no,'测试商品',2.5,1,'1','0')", new SqlParameter("@no", "UT0001")),
+                new CommandInfo("insert into t_pc_branch_price(branch_no,item_no,sale_price) values('0000',@no,2.8)", new SqlParameter("@no", "UT0001")),
+                new CommandInfo("insert into t_im_check_init(sheet_no,branch_no,oper_range,check_cls,approve_flag) values(@sheet,'000001','1','','0')", new SqlParameter("@sheet", "PC000001")),
+            });
+            GlobalVar.AppVersion = "思迅eShop美丽管家管理系统5";
+            UploadScannerLines("000001", ",,UT0001,测试商品,0,个,,3,0,0,1.5,2.5\r\n,,UT0001,测试商品,0,个,,2,0,0,1.5,2.5\r\n");
 
             DataTable lines1 = Gfunc.db.GetData("select d.real_qty, d.sale_price from t_im_check_master m join t_im_check_detail d on d.sheet_no = m.sheet_no where m.check_no=@sheet and d.item_no=@no",
                 new SqlParameter("@sheet", "PC000001"), new SqlParameter("@no", "UT0001"));
@@ -252,38 +257,12 @@ namespace GarriVio.Tests
             });
             string savedVersion = GlobalVar.AppVersion;
             GlobalVar.AppVersion = "思迅eShop服装管理系统4";
-            GlobalVar.SXpdType = "SX3700";
-            GlobalVar.SXpdCOM = "COM1";
-            GlobalVar.SXpdBT = "57600";
-            GlobalVar.SXpdNum = "1";
-            GlobalVar.AllowSubNo = "0";
-            GlobalVar.BranchNo = "0000";
-            GlobalVar.Stock_no = "000002";
-            GlobalVar.OperId = "1001";
-
-            string appBase = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
-            Directory.SetCurrentDirectory(appBase);
-            string savedLog = GlobalVar.pathLog;
-            GlobalVar.pathLog = Path.Combine(appBase, "log-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(GlobalVar.pathLog);
-            string lines = ",,6900000000022,测试服装,0,件,,3,0,0,30,50\r\n,,6900000000022,测试服装,0,件,,2,0,0,30,50\r\n";
-            File.WriteAllText(appBase + "ePos.txt", lines, Encoding.GetEncoding("GB2312"));
-            File.WriteAllText("ePos.txt", lines, Encoding.GetEncoding("GB2312"));
-
             try
             {
-                using (Upload frm = new Upload())
-                {
-                    frm.Show();
-                    frm.Read();
-                }
+                UploadScannerLines("000002", ",,6900000000022,测试服装,0,件,,3,0,0,30,50\r\n,,6900000000022,测试服装,0,件,,2,0,0,30,50\r\n");
             }
             finally
             {
-                File.Delete(appBase + "ePos.txt");
-                File.Delete("ePos.txt");
-                Directory.Delete(GlobalVar.pathLog, true);
-                GlobalVar.pathLog = savedLog;
                 GlobalVar.AppVersion = savedVersion;
             }
 
