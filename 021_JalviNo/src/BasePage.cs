@@ -1006,7 +1006,7 @@ public class BasePage : System.Web.UI.Page
                 if (!System.Text.RegularExpressions.Regex.IsMatch(item.Text ?? "", @"^[A-Za-z_][\w.]*$")
                     || !new string[] { "=", "<>", "!=", ">", ">=", "<", "<=", "含有", "左含有", "不含" }.Contains(item.Expression)
                     || !System.Text.RegularExpressions.Regex.IsMatch(item.Condition ?? "", "^(?i:AND|OR)?$")
-                    || (item.Format == "5" && !decimal.TryParse(item.Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out decimal number)))
+                    || (item.Format == "5" && !decimal.TryParse(item.Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _)))
                 {
                     continue;
                 }

@@ -210,17 +210,17 @@ public partial class CommonPage_Default12 : System.Web.UI.Page
     protected void btnDeleteModel_Click(object sender, EventArgs e)
     {
         int result = 0;
-        DropDownList ddlOp = ddlModelName;
         // Values "0" and "99" are the synthetic default entries added by ddlDataBind; the check reads
         // the id DeletePrintModel is given (hidTableId, the open template), not the list's entry.
-        if (SIString.TryInt(hidTableId.Text) == 0 || SIString.TryInt(hidTableId.Text) == 99) //不允许删除缺省模板(不包括缺省模板2)
+        int tableId = SIString.TryInt(hidTableId.Text);
+        if (tableId == 0 || tableId == 99) //不允许删除缺省模板(不包括缺省模板2)
         {
             ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "successScript", "<script>alert('缺省模板不能删除!')</script>", false);
 
         }
         else
         {
-            result = _commSheetBll.DeletePrintModel(hidFrmId.Text, SIString.TryInt(hidTableId.Text));
+            result = _commSheetBll.DeletePrintModel(hidFrmId.Text, tableId);
             if (result > 0)
             {
                 // On success, clicking the hidden new-model button sends the page back to a blank

@@ -94,7 +94,7 @@ CREATE TABLE t_im_check_detail (
     recheck_qty  decimal(16,4) NULL
 );
 
--- The clothing edition (思迅eShop服装管理系统4) keeps a sheet's quantity per barcode here; the
+-- The clothing edition keeps a sheet's quantity per barcode here; the
 -- detail's real_qty is their sum per item.
 CREATE TABLE t_im_sheet_barcode_qty (
     trans_no      varchar(4)    NULL,
