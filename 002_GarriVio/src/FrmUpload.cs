@@ -1823,6 +1823,7 @@ namespace GarriVio
             // the default left alignment.
             StringFormat datStringFormat = new StringFormat();
             datStringFormat.Alignment = StringAlignment.Center;
+            if (e.Index < 0) return;
             e.Graphics.DrawString(lbSheet.Items[e.Index].ToString(), e.Font, new SolidBrush(e.ForeColor), e.Bounds);
         }
 

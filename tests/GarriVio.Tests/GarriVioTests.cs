@@ -290,6 +290,26 @@ namespace GarriVio.Tests
                 Assert.Equal("P0902-7", frm.SNo);
             }
         }
+
+        // 机构 lists no sheets; the empty list is still drawn (index -1) when it gets focus.
+        [Fact]
+        public void Upload_EmptySheetListIsDrawn()
+        {
+            Connect();
+            GlobalVar.AppVersion = "思迅eShop美丽管家管理系统5";
+            GlobalVar.SXpdType = "SX3700";
+            GlobalVar.BranchNo = "0000";
+            GlobalVar.Stock_no = "000001";
+            using (FrmUpload frm = new FrmUpload())
+            {
+                frm.Show();
+                Field<ComboBox>(frm, "cmbVersion").SelectedItem = "机构";
+                ListBox list = Field<ListBox>(frm, "lbSheet");
+                Assert.Equal(0, list.Items.Count);
+                using (System.Drawing.Graphics g = list.CreateGraphics())
+                    Call(frm, "lbSheet_DrawItem", list, new DrawItemEventArgs(g, list.Font, list.ClientRectangle, -1, DrawItemState.Focus));
+            }
+        }
     }
 
     /// <summary>
