@@ -410,8 +410,8 @@ namespace GarriVio.AccessDal
         /// <summary>
         /// 在一个事务中执行多条语句，上一条语句的输出参数值传给下一条语句的输入输出参数
         /// </summary>
-        /// <param name="OleDbStringList"></param>
-        public void ExecuteOleDbTranWithIndentity(Hashtable OleDbStringList)
+        /// <param name="OleDbStringList">键为语句，值为其参数，按加入的顺序执行</param>
+        public void ExecuteOleDbTranWithIndentity(System.Collections.Specialized.OrderedDictionary OleDbStringList)
         {
             using (OleDbTransaction tx = this._oleDbconn.BeginTransaction(IsolationLevel.ReadUncommitted))
             {
