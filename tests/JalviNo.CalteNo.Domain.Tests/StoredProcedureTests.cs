@@ -29,6 +29,9 @@ namespace JalviNo.CalteNo.Domain.Tests
             rep.Database.ExecuteSqlCommand(sql);
         }
 
+        /// <summary>Card types follow PLUS plans both ways; the PLUS refund tests share it.</summary>
+        private const string PlusAutoVipType = "insert into t_sys_system (sys_var_id, sys_var_value) select 'plus_auto_vip_type', '1/1' where not exists (select 1 from t_sys_system where sys_var_id = 'plus_auto_vip_type')";
+
         [Fact]
         public void PriceListsReadTheSupplierBranchItemAndStockPrices()
         {
@@ -67,7 +70,7 @@ namespace JalviNo.CalteNo.Domain.Tests
             {
                 using (var rep = new EvmetorRepository())
                 {
-                    Exec(rep, "insert into t_sys_system (sys_var_id, sys_var_value) values ('plus_auto_vip_type', '1/1')");
+                    Exec(rep, PlusAutoVipType);
                     Exec(rep, "insert into t_rm_vip_info (card_id, card_no, card_type) values ('PK1', 'PK1', '01')");
                     Exec(rep, "insert into t_rm_vip_plus (plus_no, plus_name, sale_price, valid_days, auto_vip_type_flag, auto_vip_type) values ('PRF1', 'gold', 99, 30, '1', '02')");
                     Exec(rep, "insert into t_rm_giftcert_baseinfo (cert_code, cert_type, cert_amt, validity_day) values ('PQ5', '1', 5, 10)");
@@ -95,6 +98,31 @@ namespace JalviNo.CalteNo.Domain.Tests
                     Assert.Equal("PRF2", rep.Database.SqlQuery<string>("select plus_no from t_rm_vip_plusinfo where card_id = 'PK1'").Single());
                     var end = rep.Database.SqlQuery<DateTime>("select end_date from t_rm_vip_plusinfo where card_id = 'PK1'").Single();
                     Assert.Equal(DateTime.Today.AddDays(30), end.Date);
+                }
+            });
+        }
+
+        [Fact]
+        public void PlusRefundKeepsTheCardTypeThatAnotherPlanGave()
+        {
+            _site.Run(() =>
+            {
+                using (var rep = new EvmetorRepository())
+                {
+                    Exec(rep, PlusAutoVipType);
+                    Exec(rep, "insert into t_rm_vip_info (card_id, card_no, card_type) values ('PK54', 'PK54', '03')");
+                    Exec(rep, "insert into t_rm_vip_plus (plus_no, plus_name, sale_price, valid_days) values ('PRF54', 'silver', 99, 30)");
+                    Exec(rep, "insert into t_rm_vip_plus (plus_no, plus_name, sale_price, valid_days) values ('PRG54', 'gold', 199, 30)");
+                    Exec(rep, "insert into t_rm_vip_plusflow (card_id, plus_no, branch_no, flow_no, sell_way, oper_id, begin_date, end_date) values ('PK54', 'PRF54', '0001', 'PRFLOW54', 'A', '1001', dateadd(day, -1, getdate()), dateadd(day, 29, getdate()))");
+                    // the card's latest upgrade, made while PRFLOW54 runs, came from the other plan
+                    Exec(rep, "insert into t_rm_vipupgrade_record (card_id, old_cardtype, new_cardtype, upgrade_type, oper_date, auto_flag, memo) values ('PK54', '02', '03', '5', getdate(), '1', 'PRG54')");
+                }
+
+                var result = new VipPlusService().Execute(new VipPlusRefundCommand("PRREF54", "PRFLOW54", false));
+                Assert.True(result.Success, result.Message);
+                using (var rep = new EvmetorRepository())
+                {
+                    Assert.Equal("03", rep.Database.SqlQuery<string>("select rtrim(card_type) from t_rm_vip_info where card_id = 'PK54'").Single());
                 }
             });
         }

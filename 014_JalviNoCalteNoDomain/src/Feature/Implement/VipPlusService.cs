@@ -458,15 +458,15 @@ WHERE s.plus_no=@plus_no and s.plan_type='2' and s.gift_type='5' and v.card_id=@
                         if (_vipSettingService.VipPlusAutoDownCardType())
                         {
                             // Looks only at the card's latest upgrade record; if that record is a
-                            // type '5' upgrade whose time falls inside the refunded flow's
-                            // validity, the card is moved back below.
+                            // type '5' upgrade by the refunded flow's plan whose time falls inside
+                            // that flow's validity, the card is moved back below.
                             sqlReBuild(@"
                             select top 1 r.* from 
                             (
 	                            select top 1 r.* from  t_rm_vipupgrade_record r where card_id=@card_id order by oper_date desc
                             ) r
                             join t_rm_vip_plus vp on r.memo=vp.plus_no
-                            join t_rm_vip_plusflow f on vp.plus_no=vp.plus_no and r.oper_date between f.begin_date and f.end_date  
+                            join t_rm_vip_plusflow f on f.plus_no=vp.plus_no and r.oper_date between f.begin_date and f.end_date  
                             where r.upgrade_type='5' and f.flow_no=@flow_no and f.sell_way in ('A','C') and ISNULL(f.return_flowno,'')=''"
                             , new List<SqlParameter>() { 
                                 new SqlParameter("@flow_no",t.VoucherFlowNo), 
