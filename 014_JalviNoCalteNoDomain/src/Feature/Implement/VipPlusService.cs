@@ -112,8 +112,8 @@ WHERE ISNULL(stop_flag,'0')='0' AND status<>'0'
                             DateTime? beginDate = null;
                             DateTime? endDate = null;
                             bool isRenewPlus = false;
-                            // plusInfo is read once before the loop, so with several plans in one
-                            // call every plan sees the row as it stood before the first grant.
+                            // plusInfo is read again after each grant, so with several plans in one
+                            // call each plan sees the row as the grant before it left it.
                             if (plusInfo == null)
                             {
                                 beginDate = DateTime.Now;
@@ -160,6 +160,7 @@ WHERE ISNULL(stop_flag,'0')='0' AND status<>'0'
                             // appended and an empty command is executed; beginDate stays null and
                             // .Value below throws.
                             _db.Database.ExecuteSqlCommand(sql.ToString(), ps.ToArray());
+                            plusInfo = _db.t_rm_vip_plusinfo.AsNoTracking().FirstOrDefault(p => p.card_id == t.CardId);
                             #endregion
 
                             #region PLUS行为日志
