@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Enterprise.Tests.Shared;
+using JalviNo.CalteNo.Domain.Admin.Implement;
 using JalviNo.CalteNo.Domain.Fim.Implement;
 using JalviNo.CalteNo.Domain.Stm.Implement;
+using JalviNo.CalteNo.Domain.Wsm.Implement;
 using JalviNo.CalteNo.Entity;
 using JalviNo.CalteNo.Infrastructure.Repositories;
 using JalviNo.CalteNo.PublicComponent;
@@ -10,7 +12,7 @@ using Xunit;
 namespace JalviNo.CalteNo.Domain.Tests
 {
     /// <summary>
-    /// Sheet validators: the branch reach of the finance sheets, and the stock check of outgoing and combine sheets.
+    /// Sheet validators: the branch reach of the finance sheets, and the stock check of outgoing, combine and milk delivery sheets.
     /// </summary>
     [Collection(SiteCollection.Name)]
     public class SheetValidatorTests
@@ -83,6 +85,43 @@ namespace JalviNo.CalteNo.Domain.Tests
                 err = "";
                 Assert.False(new JOStockCheck().Check(outSheet, outLines, ref err));
                 Assert.Equal("商品[CS01]\r\n库存不足！", err);
+            });
+        }
+
+        private class MMStockCheck : MMValidator
+        {
+            public bool Check(t_wm_sheet_master master, ref string err)
+            {
+                return UnApproveWhenOutOfStock(master, new List<t_wm_sheet_detail>(), ref err);
+            }
+        }
+
+        [Fact]
+        public void MilkDeliveryBatchWithoutBatchStockIsShortEvenWhenTheBranchHasStock()
+        {
+            _site.Run(() =>
+            {
+                using (var rep = new EvmetorRepository())
+                {
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_im_branch_stock (item_no, branch_no, stock_qty) VALUES ('MM71', '000071', 10)");
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_im_branch_stock (item_no, branch_no, stock_qty) VALUES ('MM72', '000071', 2.5)");
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_im_barcode_stock (item_no, branch_no, item_barcode, stock_qty) VALUES ('MM72', '000071', 'B72', 2.5)");
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_wm_sheet_detail (sheet_no, item_no, real_qty, item_barcode) VALUES ('MM0071', 'MM72', 1.5, 'B72')");
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_wm_sheet_detail (sheet_no, item_no, real_qty, item_barcode) VALUES ('MM0071', 'MM71', 5, 'B71')");
+                }
+                // trade version A with batches, short stock blocking approval; set back before the checks
+                System.Action<string, string, string> settings = (stockNum, tradeVersion, itemBatch) =>
+                {
+                    new SysSettingService().UpdateSystemValByVarId("wm_stock_num", stockNum);
+                    new SysSettingService().UpdateSystemValByVarId("TradeVersions", tradeVersion);
+                    new SysSettingService().UpdateSystemValByVarId("item_batch", itemBatch);
+                };
+                settings("1", "A", "1");
+                string err = "";
+                var passed = new MMStockCheck().Check(new t_wm_sheet_master { sheet_no = "MM0071", branch_no = "000071" }, ref err);
+                settings("0", "", "0");
+                Assert.False(passed);
+                Assert.Equal("商品[MM71]批次[B71],库存不足！", err);
             });
         }
     }

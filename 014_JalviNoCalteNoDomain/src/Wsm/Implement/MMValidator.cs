@@ -369,11 +369,13 @@ INNER JOIN  t_wm_sheet_detail_extension  e ON e.flow_id=t.flow_id
                     if (isTradeA)
                     {
                         // Detail rows are read fresh from the database by sheet_no, so the check
-                        // runs against the saved sheet, not the in-memory details passed in.
+                        // runs against the saved sheet, not the in-memory details passed in. A row
+                        // keeps its own batch barcode when the branch has no stock row of that
+                        // batch, so it is checked against a batch stock of 0.
                         var sql = @"
 SELECT  d.item_no AS item_no,
 cs.comb_item_no AS comb_item_no,
-bs.item_barcode AS item_barcode,
+ISNULL(bs.item_barcode, NULLIF(d.item_barcode,'0')) AS item_barcode,
 (ISNULL(d.real_qty,0) + ISNULL(d.send_qty,0)) AS out_qty,
 ISNULL(s.stock_qty,0) AS s_qty,
 ISNULL(bs.stock_qty,0) AS bs_qty 
@@ -718,7 +720,7 @@ WHERE   d.sheet_no = @sheet_no ";
                         string sql = @"
 SELECT  d.item_no AS item_no,
 cs.comb_item_no AS comb_item_no,
-bs.item_barcode AS item_barcode,
+ISNULL(bs.item_barcode, NULLIF(d.item_barcode,'0')) AS item_barcode,
 (ISNULL(d.real_qty,0) + ISNULL(d.send_qty,0)) AS out_qty,
 ISNULL(s.stock_qty,0) AS s_qty,
 ISNULL(bs.stock_qty,0) AS bs_qty 
