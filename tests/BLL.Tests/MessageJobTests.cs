@@ -306,6 +306,45 @@ namespace BLL.Tests
         }
 
         [Fact]
+        public void GiftCount_SmsRefusedForAMemberBetweenAnotherMembersCertificatesIsSentOnTheNextRound()
+        {
+            GiftRound("#cust，您有#giftcert_num张新礼券");
+            db.Member("GI01", "壬九", "13800000241");
+            db.Member("GI02", "癸十", "13800000242");
+            Gift("GI01", "LQ0041");
+            Gift("GI02", "LQ0042");
+            Gift("GI01", "LQ0043");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+            db.Sms.Refused.Add("13800000242");
+            shop.vip_CouponSend(null, null);
+            db.Sms.Refused.Remove("13800000242");
+
+            shop.vip_CouponSend(null, null);
+
+            Assert.Equal("癸十，您有1张新礼券[门店]", db.Sms.TextTo("13800000242"));
+        }
+
+        [Fact]
+        public void GiftOnlineList_SmsRefusedForAMemberBetweenAnotherMembersCertificatesIsSentOnTheNextRound()
+        {
+            GiftRound("#cust，您获得礼券#giftcert_no");
+            db.Member("GO01", "庚七", "13800000231", "openid-GO01");
+            db.Member("GO02", "辛八", "13800000232", "openid-GO02");
+            Gift("GO01", "LQ0031");
+            Gift("GO02", "LQ0032");
+            Gift("GO01", "LQ0033");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+            BaseSendMessageService service = new BaseSendMessageService();
+            db.Sms.Refused.Add("13800000232");
+            service.GiftOnlineCounpSendMessage(1, "#cust，您获得礼券#giftcert_no", shop.MessageAgentModel.userEnd, 1, "1", ref shop.IsStart);
+            db.Sms.Refused.Remove("13800000232");
+
+            service.GiftOnlineCounpSendMessage(1, "#cust，您获得礼券#giftcert_no", shop.MessageAgentModel.userEnd, 1, "1", ref shop.IsStart);
+
+            Assert.Equal("辛八，您获得礼券LQ0032;[门店]", db.Sms.TextTo("13800000232"));
+        }
+
+        [Fact]
         public void StoredValueExpiring_MarksWaitingNoticeForWeChat()
         {
             db.Member("W001", "梁六", "13800000111");

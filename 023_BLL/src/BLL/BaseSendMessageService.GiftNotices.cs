@@ -93,12 +93,14 @@ namespace BLL
                                     sendContent = sendContent.Replace("#gift_memo", item["memo"].ToString());
                                 }
                                 // Members are merged by card_id. For card 7 with rows of Flow_id
-                                // 10 and 12, the entry has giftCount 2 and maxflow_id 12.
+                                // 10 and 12, the entry has giftCount 2. maxflow_id of the member
+                                // added last is moved to each later row, so it stays below the
+                                // next member's first row: 12 here, or 10 when card 8 has row 11.
                                 if (listModel.Exists(p => p.card_id == model.card_id))
                                 {
                                     SendVipMessing sendModel = listModel.Find(p => p.card_id == model.card_id);
                                     sendModel.giftCount = sendModel.giftCount + 1;
-                                    sendModel.maxflow_id = model.maxflow_id;
+                                    listModel[listModel.Count - 1].maxflow_id = model.maxflow_id;
                                 }
                                 else
                                 {
@@ -133,8 +135,8 @@ namespace BLL
                                         if (sendMessage.SendMessageByJxt(item.content, item.mobile, out exceptionInfo))
                                         {
                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.card_id, minflowid, maxflowid, "2", item.content);
-                                            // The breakpoint advances to this member's highest
-                                            // Flow_id, but only after a successful send. A failed
+                                            // The breakpoint advances to this member's maxflow_id,
+                                            // but only after a successful send. A failed
                                             // member leaves it where the previous member set it,
                                             // and later members no longer move it.
                                             if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线下发送礼券", "0");
@@ -246,10 +248,12 @@ namespace BLL
                                 maxflowid = dataTable.Rows[dataTable.Rows.Count - 1]["Flow_id"].ToString();
                             }
                             List<MessingModel> listMessing = new List<MessingModel>();
-                            // A message moves the breakpoint only to the highest Flow_id of the
-                            // rows read up to it, never to the batch-wide maxflowid.
+                            // A message moves the breakpoint only to the highest Flow_id up to
+                            // which every row has been read, never to the batch-wide maxflowid.
                             Dictionary<MessingModel, string> giftBreakpoints = new Dictionary<MessingModel, string>();
                             string readflowid = "0";
+                            HashSet<DataRow> readRows = new HashSet<DataRow>();
+                            int readupto = 0;
                             foreach (var vip in listVip)
                             {
                                 //找出上面会员的礼券
@@ -330,9 +334,10 @@ namespace BLL
                                     {
                                         builder.Append(sendGift + ";");
                                     }
-                                    if (Convert.ToInt32(readflowid) < Convert.ToInt32(row["Flow_id"].ToString()))
+                                    readRows.Add(row);
+                                    while (readupto < dataTable.Rows.Count && readRows.Contains(dataTable.Rows[readupto]))
                                     {
-                                        readflowid = row["Flow_id"].ToString();
+                                        readflowid = dataTable.Rows[readupto++]["Flow_id"].ToString();
                                     }
                                     // The last gift of a member flushes whatever is still buffered
                                     // as the final message for that member.

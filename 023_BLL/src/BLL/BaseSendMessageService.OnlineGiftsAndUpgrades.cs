@@ -123,9 +123,10 @@ namespace BLL
 
                                 // Rows are merged per card_id. A member who received several
                                 // coupons gets a single message, and giftCount holds the number of
-                                // rows for that card. For example, three rows for card A give
-                                // giftCount 3, and maxflow_id becomes the Flow_id of the last of
-                                // those rows.
+                                // rows for that card. maxflow_id of the member added last is moved
+                                // to each later row, so it is the highest Flow_id below the next
+                                // member's first row: rows 1 and 3 for card A and row 2 for card B
+                                // give A 1 and B 3.
                                 if (!modelList.Exists(a => a.card_id == model.card_id))
                                 {
                                     modelList.Add(model);
@@ -134,7 +135,7 @@ namespace BLL
                                 {
                                     var data = modelList.Find(a => a.card_id == model.card_id);
                                     data.giftCount += 1;
-                                    data.maxflow_id = model.maxflow_id;
+                                    modelList[modelList.Count - 1].maxflow_id = model.maxflow_id;
                                 }
 
 
@@ -164,10 +165,10 @@ namespace BLL
                                             // failure is logged and will come back on the next
                                             // run.
                                             bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.card_id, Forflowid, Afterflowid, "2", item.content);
-                                            // The checkpoint is advanced per member to that
-                                            // member's last Flow_id. If the source rows are
-                                            // unordered, it can move backwards. It is not moved
-                                            // once a send in this batch has failed.
+                                            // The checkpoint is advanced per member to its
+                                            // maxflow_id, below every row of the members after
+                                            // it. It is not moved once a send in this batch has
+                                            // failed.
                                             if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", item.maxflow_id.ToString(), "线上发送礼券", "1");
                                             bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.card_id);
                                         }
@@ -333,10 +334,14 @@ namespace BLL
                                 Afterflowid = dtusercard.Rows[dtusercard.Rows.Count - 1]["Flow_id"].ToString();
                             }
                             List<MessingModel> modellist = new List<MessingModel>();
-                            // A message moves the checkpoint only to the highest Flow_id of the
-                            // rows read up to it, never to the batch-wide Afterflowid.
+                            // A message moves the checkpoint only to the highest Flow_id up to
+                            // which every row has been read, never to the batch-wide Afterflowid.
+                            // Rows come in Flow_id order, so a later member's lower row stays
+                            // above the checkpoint until that member's message is read.
                             Dictionary<MessingModel, string> giftBreakpoints = new Dictionary<MessingModel, string>();
                             string readflowid = "0";
+                            HashSet<DataRow> readRows = new HashSet<DataRow>();
+                            int readupto = 0;
                             foreach (var item in modelList)
                             {
 
@@ -424,9 +429,10 @@ namespace BLL
                                         sbtemp.Append(msgContent1 + ";");
                                     }
                                     else { sbtemp.Append(msgContent1 + ";"); }
-                                    if (Convert.ToInt32(readflowid) < Convert.ToInt32(dr["Flow_id"].ToString()))
+                                    readRows.Add(dr);
+                                    while (readupto < dtusercard.Rows.Count && readRows.Contains(dtusercard.Rows[readupto]))
                                     {
-                                        readflowid = dr["Flow_id"].ToString();
+                                        readflowid = dtusercard.Rows[readupto++]["Flow_id"].ToString();
                                     }
                                     // After the last row of a member, the rest is saved as a final
                                     // message. Its length is at most 400 unless a single row is
@@ -461,9 +467,9 @@ namespace BLL
                                     if (sendMessage.SendMessageByJxt(item.content, item.mobile, out errormess))
                                     {
                                         bllDataOfSqlServer.Eshop5InsertNewGiftGrantNew("G", "1", item.cardId, Forflowid, Afterflowid, "2", item.content);
-                                        // The checkpoint is written with the highest Flow_id read
-                                        // up to this message, and not once a send in this batch
-                                        // has failed.
+                                        // The checkpoint is written with the highest Flow_id up
+                                        // to which every row was read by this message, and not
+                                        // once a send in this batch has failed.
                                         if (!giftSendFailed) bllDataOfSqlServer.Putmess_t_sys_breakpoint("t_rm_gift_certificate", giftBreakpoints[item], "线下发送礼券", "1");
                                         bllDataOfSqlServer.InsertLog(item.content + userEnd, item.mobile, "赠送礼券后自动发送", item.vipname, item.cardId);
                                     }
