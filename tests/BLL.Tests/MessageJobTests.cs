@@ -199,6 +199,22 @@ namespace BLL.Tests
         }
 
         [Fact]
+        public void Deposit_FillsTheDepositAndThePickupDetailEachFromItsOwnRows()
+        {
+            db.Member("D002", "何四", "13800000092");
+            db.Exec("insert into t_bd_item_info (item_no, item_name) values ('I092', '寄存品')");
+            db.Exec("insert into t_rm_tend_luggage_info (flow_no, card_no, item_no, other2, branch_no, sell_way, com_flag, memo, limit_qty, oper_date) values ('JC092', 'D002', 'I092', '', '000101', 'A', '0', '', 3, getdate())");
+            db.Exec("insert into t_rm_tend_luggage_info (flow_no, card_no, item_no, other2, branch_no, sell_way, com_flag, memo, limit_qty, oper_date) values ('JC092', 'D002', 'I092', '', '000101', 'B', '0', '', 1, getdate())");
+            db.Setting("jc_save", "1/#cust，寄存：#jc_detail；取货：#qh_detail");
+            ProductEshop5 shop = db.Start(p => new ProductEshop5(p), "eShop5", "0");
+
+            shop.vip_DepositSend(null, null);
+
+            Assert.Contains("寄存：寄存品，寄存数量3.00，剩余数量", db.Sms.TextTo("13800000092"));
+            Assert.Contains("取货：寄存品，取货数量1.00，剩余数量", db.Sms.TextTo("13800000092"));
+        }
+
+        [Fact]
         public void Clearance_DeletesOldSentMessagesAndKeepsRecentOnes()
         {
             db.Exec("insert into mess_t_vip_message (mess_type, oper_type, send_flag, card_id, oper_date) values ('2', '7', '1', 'C001', dateadd(day, -40, getdate()))");

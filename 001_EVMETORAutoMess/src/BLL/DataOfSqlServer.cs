@@ -2603,6 +2603,11 @@ WHERE 1=1     AND a.status='1'
             string strDetail = string.Empty;
             string strCommSql = string.Empty;
             System.Data.DataTable tb = new DataTable();
+            // A template with both placeholders gets the deposit detail filled first on its own.
+            if (str.Contains("#jc_detail") && str.Contains("#qh_detail"))
+            {
+                str = str.Replace("#jc_detail", GetJcqhReplaceStr("#jc_detail", flowNo, card_id));
+            }
             if (str.Contains("#jc_detail"))
             {
                 strCommSql = @"select a.item_no,b.item_name,a.limit_qty as jc_qty from t_rm_tend_luggage_info a left join t_bd_item_info b on a.item_no=b.item_no 

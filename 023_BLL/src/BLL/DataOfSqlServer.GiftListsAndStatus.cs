@@ -43,9 +43,12 @@ namespace BLL
             string Sql = string.Empty;
             DataTable dt = new DataTable();
 
-            // When str holds both placeholders, the pickup query below replaces this one. Rows
-            // then come from sell_way 'B', and each row gets both the deposit and the pickup
-            // clause.
+            // When str holds both placeholders, the deposit detail is filled first on its own,
+            // so each placeholder gets the text of its own rows.
+            if (str.Contains("#jc_detail") && str.Contains("#qh_detail"))
+            {
+                str = str.Replace("#jc_detail", GetJcqhReplaceStr("#jc_detail", flowNo, card_id, card_no));
+            }
             if (str.Contains("#jc_detail"))
             {
                 // A row matches on either card_no or card_id. memo != '计次充值寄存' also drops rows
@@ -187,8 +190,8 @@ namespace BLL
                 reStr = reStr.TrimEnd('；');
             }
 
-            // Both placeholders get the same text, so a template holding both shows it twice. With
-            // no rows, reStr is empty and the placeholders are simply removed.
+            // Only one placeholder is left here. With no rows, reStr is empty and the placeholder
+            // is simply removed.
             str = str.Replace("#jc_detail", reStr).Replace("#qh_detail", reStr);
             return str;
         }
