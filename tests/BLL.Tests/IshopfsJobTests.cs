@@ -35,5 +35,19 @@ namespace BLL.Tests
             Assert.Equal("K", queued.Rows[0]["oper_type"]);
             Assert.Equal("总销售金额为：200.00，总销售成本为：120.00，总销售毛利为：80.00", queued.Rows[0]["mess"]);
         }
+
+        [Fact]
+        public void WaitingQueue_SendsTheQueuedSmsThroughTheSanSanDeJiuGateway()
+        {
+            db.Exec("insert into t_ms_mess_flow (mobile, mess, region, memo, oper_date) values ('13866600110', '您预订的商品已到店', '0', '', getdate())");
+            ProductIshopfs shop = db.Start(p => new ProductIshopfs(p), "iShopFS", "0");
+            // The gateway this queue sends to at the link_net_ref address.
+            shop.MessageAgentModel.messageSend = "三三得玖";
+            shop.MessageAgentModel.linkID = "001";
+
+            shop.SpecialInfo(null, null);
+
+            Assert.Equal("您预订的商品已到店", db.Sms.TextTo("13866600110"));
+        }
     }
 }

@@ -931,9 +931,17 @@ namespace BLL.ProductBLL
                 decimal flow_id = (decimal)dr["flow_id"];
                 if (this.MessageAgentModel.messageSend.Equals("吉信通"))
                 {
-                    // Only this gateway name gets a URL here. It is built from linkRef with a GET
-                    // query, so the message text must fit the URL length the gateway accepts.
+                    // The three gateway names get a URL here. Each is built from linkRef with a
+                    // GET query, so the message text must fit the URL length the gateway accepts.
                     url = this.MessageAgentModel.linkRef + "id=" + System.Web.HttpUtility.UrlEncode(this.MessageAgentModel.userId, Encoding.GetEncoding("gb2312")) + "&pwd=" + System.Web.HttpUtility.UrlEncode(this.MessageAgentModel.userPwd, System.Text.Encoding.GetEncoding("gb2312")) + "&to=" + System.Web.HttpUtility.UrlEncode(mobile_no, System.Text.Encoding.GetEncoding("gb2312")) + "&content=" + System.Web.HttpUtility.UrlEncode(mess, System.Text.Encoding.GetEncoding("gb2312")) + "&time=";
+                }
+                else if (this.MessageAgentModel.messageSend.Equals("三三得玖"))
+                {
+                    url = this.MessageAgentModel.linkRef + "username=" + this.MessageAgentModel.linkID + ":" + this.MessageAgentModel.userId + "&password=" + this.MessageAgentModel.userPwd + "&from=001&to=" + mobile_no + "&content=" + System.Web.HttpUtility.UrlEncode(mess, System.Text.Encoding.GetEncoding("gb2312")) + "&presendTime=";
+                }
+                else if (this.MessageAgentModel.messageSend.Equals("快易通"))
+                {
+                    url = this.MessageAgentModel.linkRef + "sn=" + this.MessageAgentModel.userId + "&pwd=" + EncryptAndDecrypt.GetMd5(this.MessageAgentModel.userId + this.MessageAgentModel.userPwd) + "&mobile=" + mobile_no + "&content=" + System.Web.HttpUtility.UrlEncode(mess, System.Text.Encoding.GetEncoding("gb2312")) + "&ext=&rrid=&stime=";
                 }
                 else
                 {
