@@ -1193,6 +1193,16 @@ namespace EVMETOR.AutoMess
                                     "&to=" + HttpUtility.UrlEncode(mobile, Encoding.GetEncoding("gb2312")) +
                                     "&content=" + HttpUtility.UrlEncode(mess, Encoding.GetEncoding("gb2312")) + "&time=";
                     }
+                    else if (mess_supplier.Equals("三三得玖"))
+                    {
+                        url = link_net_ref + "username=" + link_net_id + ":" + link_net_user + "&password=" + link_net_pass +
+                                    "&from=001&to=" + mobile + "&content=" + HttpUtility.UrlEncode(mess, Encoding.GetEncoding("gb2312")) + "&presendTime=";
+                    }
+                    else if (mess_supplier.Equals("快易通"))
+                    {
+                        url = link_net_ref + "sn=" + link_net_user + "&pwd=" + EncryptAndDecrypt.GetMd5(link_net_user + link_net_pass) +
+                                    "&mobile=" + mobile + "&content=" + HttpUtility.UrlEncode(mess, Encoding.GetEncoding("gb2312")) + "&ext=&rrid=&stime=";
+                    }
                     else
                     {
                         url = "";

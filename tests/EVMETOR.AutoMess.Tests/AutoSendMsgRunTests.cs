@@ -183,6 +183,21 @@ namespace EVMETOR.AutoMess.Tests
         }
 
         [Fact]
+        public void CustomerJob_iShopFS_SendsTheWaitingSmsThroughTheSanSanDeJiuGateway()
+        {
+            Assert.True(SIGfunc.SetSysParm("mess_supplier", "三三得玖"));
+            Assert.True(SIGfunc.SetSysParm("link_net_id", "001"));
+            SqlHelper.ExecuteSql("INSERT INTO t_ms_mess_flow (mobile, mess, region, memo, oper_date) VALUES ('13866600120', 'MA待发短信', '0', '', GETDATE())");
+            using (var frm = Start("iShopFS"))
+            {
+                Call(frm, "SendMessageToCustomer", Field<System.Timers.Timer>(frm, "_myTimer"), null);
+                frm.Close();
+            }
+
+            Assert.Equal("MA待发短信", Assert.Single(Sent("13866600120"))["content"]);
+        }
+
+        [Fact]
         public void DecisionMakerJob_eShop4_SendsTodaysSalesTotalsToTheHeadOfficeDecisionMaker()
         {
             SqlHelper.ExecuteSql("INSERT INTO t_sys_operator (oper_id, mobile, decision_flag) VALUES ('MAO2', '13866600102', '1')");
