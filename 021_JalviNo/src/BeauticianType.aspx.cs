@@ -51,6 +51,7 @@ public partial class ProCode_CL_BeauticianType : BasePage
         txtTypeNO.Enabled       = true;
         txtTypeNO.Focus();
         txtTypeName.Text        = string.Empty;
+        txtMemo.Text            = string.Empty;
         lbInfo.Text             = string.Empty;
         hfCurrentTypeNo.Value   = string.Empty;
         chkInsert.Checked       = chkInsert.Enabled = true;
@@ -80,6 +81,7 @@ public partial class ProCode_CL_BeauticianType : BasePage
         txtTypeNO.Text    = result.Data.type_no;
         txtTypeNO.Enabled = false;
         txtTypeName.Text  = result.Data.type_name;
+        txtMemo.Text      = result.Data.memo;
         txtTypeName.Focus();
         // Continuous entry is switched off and locked while editing.
         chkInsert.Enabled = chkInsert.Checked = false;
@@ -126,6 +128,7 @@ public partial class ProCode_CL_BeauticianType : BasePage
             txtTypeNO.Focus();
             txtTypeNO.Enabled      = true;
             txtTypeName.Text       = "";
+            txtMemo.Text           = "";
             RegisterJs("$('#BigDiv').remove();openDiv('" + pnlInsert.ClientID + "');", this.Page);
         }
 

@@ -31,6 +31,17 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains(">71</a></td><td>LeftoverNails</td>", found);
         }
 
+        /// <summary>美容师类型: 修改 opens the chosen type with its 备注, and 保存 of the opened panel keeps that 备注.</summary>
+        [Fact]
+        public void BeauticianTypeModifiedKeepsItsMemo()
+        {
+            const string page = "ProCode/CL/BeauticianType.aspx";
+            _site.Sql("insert into t_cl_beautician_type (type_no, type_name, memo) values ('75', 'LeftoverSkin', 'KeepMemo')");
+            string opened = _site.PostBack(page, "menuId=CL01", "hfCurrentTypeNo=75", "btnModify=btnModify");
+            Assert.Contains("保存成功！", _site.PostBackFrom(opened, page, "menuId=CL01", "txtTypeName=LeftoverFace", "btnSave=btnSave"));
+            Assert.Equal("KeepMemo", _site.Scalar("select memo from t_cl_beautician_type where type_no = '75'"));
+        }
+
         /// <summary>
         /// 服务类型 (CL ServiceType): with a row chosen in the list, 新增 and 保存 add the new type instead of updating the
         /// chosen one.
