@@ -418,16 +418,15 @@ public partial class CommonPage_UCBaseCode : BasePage
                 if (Request.QueryString["txtName"].ToString().Trim() != "")
                 {
                     script += "   try{Doc.parentModalDialog().document.getElementById('" + QueryJs("txtName") + "').value='" + e.Row.Cells[2].Text.Trim() + "';}catch(e){}";
-
-                    if (Request.QueryString["HidButtonID"].ToString().Trim() != "")
-                    {
-                        script = script + " try{ Doc.parentModalDialog().document.getElementById('" + QueryJs("HidButtonID") + "').click();}catch(e){}";
-                    }
-                    script += "parent.close();";
-                    script += " } ";
-                    e.Row.Attributes.Add("onclick", script);
-
                 }
+
+                if (Request.QueryString["HidButtonID"].ToString().Trim() != "")
+                {
+                    script = script + " try{ Doc.parentModalDialog().document.getElementById('" + QueryJs("HidButtonID") + "').click();}catch(e){}";
+                }
+                script += "parent.close();";
+                script += " } ";
+                e.Row.Attributes.Add("onclick", script);
             }
             else if (Request.QueryString["PageName"].ToString().Trim() == EVMETOR.Common.PageType.MailMsg.ToString()
                 || Request.QueryString["PageName"].ToString().Trim() == EVMETOR.Common.PageType.JCBranch.ToString()

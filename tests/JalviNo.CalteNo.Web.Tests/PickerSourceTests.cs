@@ -33,5 +33,14 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("SubjPS", Picker("VisitSubject"));
             Assert.Contains("牙刷", Picker("VipItemInfo"));
         }
+
+        /// <summary>The role picker (PageName Role) of a box without a name field: a row's click still fills the code and closes.</summary>
+        [Fact]
+        public void RolePickerWithoutNameFieldClosesOnRowClick()
+        {
+            string page = System.Web.HttpUtility.HtmlDecode(_site.Get("CommonPage/UCBaseCode.aspx",
+                "UCBaseType=Role&BtnID=b&PageName=Role&HidButtonID=&FilterCondition=&txtShow=s&txtNO=n&txtOtherID=&txtName="));
+            Assert.Matches("onclick=\"[^\"]*getElementById\\('n'\\)\\.value='001';[^\"]*parent\\.close\\(\\);", page);
+        }
     }
 }
