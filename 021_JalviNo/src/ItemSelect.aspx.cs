@@ -27,7 +27,11 @@ public partial class CommonPage_ItemSelect : BasePage
     BDSupcustInfoBll dbSupcustInfoBll = new BDSupcustInfoBll();
     BDBaseCodeBll bdBaseCodeBll = new BDBaseCodeBll();
     BDItemInfoBll bdItemInfoBll = new BDItemInfoBll();
-    private static string modeItem = string.Empty;
+    private string modeItem
+    {
+        get { return (string)this.ViewState["modeItem"] ?? string.Empty; }
+        set { this.ViewState["modeItem"] = value; }
+    }
 
     public string TxtNoClient
     {

@@ -36,6 +36,19 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("getElementById('a\\u0027b')", Row("gvItemList", "690000000001").GetAttribute("onclick"));
         }
 
+        /// <summary>
+        /// The picker opened for a promotion (modeItem Promotion) leaves out the retired item 690000000003 (苹果); the picker
+        /// opened next without that mode lists it.
+        /// </summary>
+        [Fact]
+        public void PickerOpenedAfterAPromotionPickerListsEveryItem()
+        {
+            Open(root + "CommonPage/ItemSelect.aspx?mutilFlag=1&modeItem=Promotion&item_no=690000000003");
+            Assert.DoesNotContain("苹果", Field("gvItemList").Text);
+            Open(root + "CommonPage/ItemSelect.aspx?mutilFlag=1&item_no=690000000003");
+            Assert.Contains("苹果", Field("gvItemList").Text);
+        }
+
         /// <summary>采购向导: an .xlsx of item numbers and quantities chosen and 导入 fills the order lines.</summary>
         [Fact]
         public void PurchaseGuideImportsAnXlsx()
