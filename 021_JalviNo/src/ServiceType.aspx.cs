@@ -50,6 +50,7 @@ public partial class ProCode_CL_ServiceType : BasePage
         txtTypeNo.Enabled       = true;
         txtTypeNo.Focus();
         txtTypeName.Text        = string.Empty;
+        txtMemo.Text            = string.Empty;
         lbInfo.Text             = string.Empty;
         hfCurrentServiceNo.Value = string.Empty;
         chkInsert.Checked       = chkInsert.Enabled = true;
@@ -79,6 +80,7 @@ public partial class ProCode_CL_ServiceType : BasePage
         txtTypeNo.Text    = result.Data.type_no;
         txtTypeNo.Enabled = false;
         txtTypeName.Text  = result.Data.type_name;
+        txtMemo.Text      = result.Data.memo;
         txtTypeName.Focus();
         // Continuous entry cannot be used while editing.
         chkInsert.Enabled = chkInsert.Checked = false;
@@ -124,6 +126,7 @@ public partial class ProCode_CL_ServiceType : BasePage
             txtTypeNo.Focus();
             txtTypeNo.Enabled      = true;
             txtTypeName.Text       = "";
+            txtMemo.Text           = "";
             RegisterJs("$('#BigDiv').remove();openDiv('" + pnlInsert.ClientID + "');", this.Page);
         }
 

@@ -56,6 +56,17 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("LeftoverCut", _site.Scalar("select type_name from t_cl_service_type where type_no = '74'"));
         }
 
+        /// <summary>服务类型: 修改 opens the chosen type with its 备注, and 保存 of the opened panel keeps that 备注.</summary>
+        [Fact]
+        public void ServiceTypeModifiedKeepsItsMemo()
+        {
+            const string page = "ProCode/CL/ServiceType.aspx";
+            _site.Sql("insert into t_cl_service_type (type_no, type_name, memo) values ('76', 'LeftoverDye', 'KeepMemo')");
+            string opened = _site.PostBack(page, "menuId=F103", "hfCurrentServiceNo=76", "btnModify=btnModify");
+            Assert.Contains("保存成功！", _site.PostBackFrom(opened, page, "menuId=F103", "txtTypeName=LeftoverTint", "btnSave=btnSave"));
+            Assert.Equal("KeepMemo", _site.Scalar("select memo from t_cl_service_type where type_no = '76'"));
+        }
+
         /// <summary>
         /// 美容师档案 (CL BeauticianInfoEdit, BeauticianInfo): a beautician saved with its type is listed under that type's
         /// node with its status as text (启用), and the list's delete removes it.
