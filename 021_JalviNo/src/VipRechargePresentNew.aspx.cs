@@ -129,7 +129,7 @@ public class ProCode_Vip_VipRechargePresentNew : BasePage
                 branch_no = GVar.IsVipOnly == "1" ? GVar.LoginBranchNo : "ALL",
                 send_acc = string.IsNullOrEmpty(send_acc.Trim()) ? 0 : send_acc.Trim().TryDec()
             };
-            if (bll.Insert(item, null) > 0)
+            if (bll.Insert(item, null) > 0 && this.HFlowID != null)
             {
                 this.HFlowID.Value = "";
             }

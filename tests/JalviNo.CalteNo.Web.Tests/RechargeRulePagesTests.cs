@@ -100,6 +100,15 @@ namespace JalviNo.CalteNo.Web.Tests
             AssertNoScriptError();
         }
 
+        /// <summary>充值赠送方案's AddRechareg (a rule of every branch) answers 0 for the rule it saves.</summary>
+        [Fact]
+        public void RechargeRuleAddedThroughAddRecharegIsAnsweredAsSaved()
+        {
+            Open(root + "ProCode/Vip/VipRechargePresentNew.aspx?menuId=6219");
+            Assert.Equal("0", browser.ExecuteScript("return ProCode_Vip_VipRechargePresentNew.AddRechareg('7100', '7200', '2026-01-01', '2027-12-31', '11', '').value;"));
+            Assert.Equal("1", Sql("select count(*) from t_rm_vip_saveset where start_amt = 7100"));
+        }
+
         /// <summary>储值设置: a second 积分档 of the same points is refused (IsExistVipAcc) and not saved.</summary>
         [Fact]
         public void DuplicatePointsTierIsRefused()
