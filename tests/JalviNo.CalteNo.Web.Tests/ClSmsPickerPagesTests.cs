@@ -131,6 +131,7 @@ namespace JalviNo.CalteNo.Web.Tests
             const string page = "CommonPage/ParStopWindow.aspx";
             string opened = _site.Get(page, "plan_no=PS15&protype=I");
             Assert.Contains("<td>690000000001</td><td>1</td><td>矿泉水</td><td>否</td>", opened);
+            Assert.Contains("<td>690000000002</td>", opened);
 
             _site.PostBackFrom(opened, page, "plan_no=PS15&protype=I", "gvItemList$ctl02$cbitem=on", "btnSave=btnSave");
 

@@ -15,7 +15,7 @@
         <asp:ListItem Value="0">未终止</asp:ListItem>
         <asp:ListItem Value="1">已终止</asp:ListItem>
     </asp:RadioButtonList>
-    <tc3:GridViewEx ID="gvItemList" runat="server" AutoGenerateColumns="False"><Columns><tc3:TemplateFieldEx ColName="cbitem" HeaderText="选择"><ItemTemplate><input type="checkbox" id="cbitem" runat="server" /></ItemTemplate></tc3:TemplateFieldEx></Columns></tc3:GridViewEx>
+    <tc3:GridViewEx ID="gvItemList" runat="server" AllowPaging="False" AutoGenerateColumns="False"><Columns><tc3:TemplateFieldEx ColName="cbitem" HeaderText="选择"><ItemTemplate><input type="checkbox" id="cbitem" runat="server" /></ItemTemplate></tc3:TemplateFieldEx></Columns></tc3:GridViewEx>
     <input type="hidden" id="hidplanno" runat="server" />
     <input type="hidden" id="hidtotype" runat="server" />
     <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="终止" />
