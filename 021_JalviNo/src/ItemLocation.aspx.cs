@@ -60,9 +60,8 @@ public partial class ProCode_Bas_Itemlocation : BasePage
             txtEnd_DATE.Value = PubClass.FormatDate(DateTime.Now);
         }
 
-        // int.Parse throws on an empty or non-numeric count, so the total field needs a valid
-        // integer here.
-        int total = int.Parse(txttotal.Text);
+        // An empty or non-numeric count is taken as 0.
+        int total = txttotal.Text.TryInt();
 
         string querystring = Request.QueryString["btnId"].ToString();
 
@@ -77,7 +76,7 @@ public partial class ProCode_Bas_Itemlocation : BasePage
     protected void btnPur_Click(object sender, EventArgs e)
     {
 
-        int total = int.Parse(txtDay.Text);
+        int total = txtDay.Text.TryInt();
 
         // The purchase variant sends only index/days, e.g. "3/15", so the opener tells the two
         // forms apart by field count.

@@ -30,6 +30,15 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal(17m, System.Convert.ToDecimal(_site.Scalar("select purchase_tax from t_bd_item_info where item_no = 'T3802'")));
         }
 
+        /// <summary>淘汰商品定位 (Itemlocation): 确定 with the count left empty answers the opener its criteria, the count as 0.</summary>
+        [Fact]
+        public void ItemLocationWithAnEmptyCountAnswersTheCriteria()
+        {
+            string answered = _site.PostBack("ProCode/Bas/Itemlocation.aspx", "id=hidLocation&btnId=btnLocation", "rblLocation=0", "txttotal=", "btnNext1=btnNext1");
+            Assert.True(answered.StartsWith("200"), Regex.Match(answered, "(?s)<h2 class=\"exceptionMessage\">.{0,400}").Value);
+            Assert.Matches("value='0/[0-9-]+/[0-9-]+/0'", answered);
+        }
+
         /// <summary>货架货位 (ItemPlaceDetail): its 保存 saves the place, and the place list (ItemPlace) lists it.</summary>
         [Fact]
         public void ItemPlaceDetailSaveSavesAPlaceTheListShows()
