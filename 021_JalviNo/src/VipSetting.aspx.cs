@@ -1097,6 +1097,7 @@ public class ProCode_Vip_VipSetting : BasePage
         if (!autoUpgrade)
         {
             rdoPlusAutoDowngrade_N.Checked = true;
+            rdoPlusAutoDowngrade_Y.Checked = false;
         }
     }
 

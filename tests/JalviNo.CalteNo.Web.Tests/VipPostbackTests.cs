@@ -145,6 +145,16 @@ namespace JalviNo.CalteNo.Web.Tests
             }
         }
 
+        /// <summary>会员设置 (VipSetting): with PLUS auto-upgrade stored off and auto-downgrade on, a save stores downgrade off too.</summary>
+        [Fact]
+        public void PlusDowngradeIsSavedOffWithUpgradeOff()
+        {
+            _site.Sql("delete from t_sys_system where upper(sys_var_id) = 'PLUS_AUTO_VIP_TYPE'");
+            _site.Sql("insert into t_sys_system (sys_var_id, sys_var_value) values ('plus_auto_vip_type', '0/1')");
+            Assert.Contains("保存成功!", _site.PostBack("ProCode/Vip/VipSetting.aspx", "menuId=V17", "ctl00$CPHSettingDetail$rdoPlusAutoUpgrade_=rdoPlusAutoUpgrade_N", "ctl00$CPHSettingDetail$btnSave=btnSave"));
+            Assert.Equal("0/0", Convert.ToString(_site.Scalar("select sys_var_value from t_sys_system where upper(sys_var_id) = 'PLUS_AUTO_VIP_TYPE'")).Trim());
+        }
+
         /// <summary>会员查询 (RptVipInfoQuery): 储值余额 is the card's balance as an amount, not its stored text.</summary>
         [Fact]
         public void VipQueryShowsTheBalanceAsAnAmount()
