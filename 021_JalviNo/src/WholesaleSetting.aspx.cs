@@ -126,11 +126,11 @@ public class ProCode_Wsm_WholesaleSetting : BasePage
     }
     /// <summary>
     /// These are the setting keys the converter is created with. Some keys used on this page, such
-    /// as sh_sellprc_with_amt and so_negative, are not in this list.
+    /// as so_negative, are not in this list.
     /// </summary>
     private static List<string> SysList = new List<string>() {"WS_BUYER_DEFAULT", "WS_PROMIT_LESSCREDIT", "WS_ORDER_VALIDITY", "WS_BACK_BY_ORDER", "WS_BY_ORDER", "WM_LOWSALE_TIP", "WM_SHOP_CARD", 
                                                               "PAY_ATONCE", "WM_STOCK_NUM", "ALLOW_EDIT_WM", "COL_PRESELL_QTY", "ADM_CUSTOMER_TYPE", "HQ_WHOLESALE", "APP_FOR_LOWERLEVEL", 
-                                                              "WMUSEVIP","CHANGEWEIXINSHEET","SOIMPORTWXFORVIP","SOIMPORTWXFORCUS","ADMMANAGECUSTOMER","SO_CHECK","SO_RATE_MORE","BI_AUTO_CUST_SET"};
+                                                              "WMUSEVIP","CHANGEWEIXINSHEET","SOIMPORTWXFORVIP","SOIMPORTWXFORCUS","ADMMANAGECUSTOMER","SO_CHECK","SO_RATE_MORE","BI_AUTO_CUST_SET","SH_SELLPRC_WITH_AMT"};
     /// <summary>
     /// Adds an HTML attribute to the radio button's rendered markup, by default data-id carrying
     /// the setting key.
@@ -701,6 +701,17 @@ public class ProCode_Wsm_WholesaleSetting : BasePage
             Describe = "允许营业执号重复：" + (rdoShopCard2Y.Checked ? "启用" : "不启用");
             Describe2 = (rdoShopCard2Y.Checked ? "启用" : "不启用");
             _settingConverter.GetOperLog(OperItem, Describe, oper, Describe2, tablename, "wm_shop_card");
+            #endregion
+
+            #region 自动带出批发价
+            if (rdoNum1N.Checked)
+            {
+                _settingConverter.SetSystemValue("sh_sellprc_with_amt", "0");
+            }
+            else if (rdoNum1Y.Checked)
+            {
+                _settingConverter.SetSystemValue("sh_sellprc_with_amt", "1");
+            }
             #endregion
 
 

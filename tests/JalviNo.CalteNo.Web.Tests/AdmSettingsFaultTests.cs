@@ -119,6 +119,15 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("谢谢惠顾！", Convert.ToString(_site.Scalar("SELECT sys_var_value FROM t_sys_system WHERE upper(sys_var_id) = 'AUTOPOS_PRN_FOOTER'")).Trim());
         }
 
+        /// <summary>批发设置: 自动带出批发价 turned on is saved and the page opens with it on.</summary>
+        [Fact]
+        public void WholesaleSettingKeepsTheWholesalePriceSwitch()
+        {
+            const string page = "ProCode/Wsm/WholesaleSetting.aspx";
+            Assert.Contains("保存成功!", _site.PostBack(page, "menuId=7104", P + "rdoNum1=rdoNum1Y", P + "btnSave=btnSave"));
+            Assert.Contains("value=\"rdoNum1Y\" checked=\"checked\"", _site.Get(page, "menuId=7104"));
+        }
+
         /// <summary>
         /// 门店支付设置: a store's WeChat Pay merchant number is shown when the store is queried, so a save that does not
         /// retype it keeps it.
