@@ -423,9 +423,8 @@ namespace PubPosFileUpdate
             /// </summary>
             public static decimal Round(decimal decValue)
             {
-                // Math.Round without a mode rounds a midpoint to the even digit, so 2.345 becomes
-                // 2.34 and 2.355 becomes 2.36.
-                return Math.Round(decValue, 2);
+                // A midpoint rounds away from zero, so 2.345 becomes 2.35 and 2.355 becomes 2.36.
+                return Math.Round(decValue, 2, MidpointRounding.AwayFromZero);
             }
 
             /// <summary>

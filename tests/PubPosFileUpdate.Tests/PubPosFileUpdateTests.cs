@@ -126,6 +126,7 @@ namespace PubPosFileUpdate.Tests
             Assert.Equal(7, Gfunc.SIString.TryInt("12.0", 7));
             Assert.Equal(12, Gfunc.SIString.TryInt(" 12", 7));
             Assert.Equal(1.5m, Gfunc.SIString.TryDec("1.5"));
+            Assert.Equal(2.35m, Gfunc.SIString.Round(2.345m));
             Assert.Equal("abc", Gfunc.SIString.SubChar("  abcdef ", 3));
             Assert.Equal("  ab", Gfunc.SIString.SubChar("  abcdef ", 4, false));
             Assert.Equal("   ", Gfunc.SIString.SubChar("   ", 2));
