@@ -364,7 +364,7 @@ namespace JalviNo.CalteNo.Common
                 {
                     return (T)Convert.ChangeType(DateTime.MinValue, typeof(T));
                 }
-                if ((DateTime)Convert.ChangeType(obj, typeof(DateTime)) == DateTime.MinValue)
+                if (obj is DateTime && (DateTime)obj == DateTime.MinValue)
                 {
                     return (T)Convert.ChangeType(DateTime.MinValue, typeof(T));
                 }

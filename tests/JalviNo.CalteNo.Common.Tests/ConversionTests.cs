@@ -16,6 +16,7 @@ namespace JalviNo.CalteNo.Common.Tests
             Assert.Null(SIConverter.TryDateTime(""));
             Assert.Equal(new DateTime(2020, 1, 2), SIConverter.TryDateTime("not a date", new DateTime(2020, 1, 2)));
             Assert.Equal(new DateTime(2021, 3, 4, 5, 6, 7), SIConverter.TryDateTime("2021-03-04 05:06:07"));
+            Assert.Equal(new DateTime(2020, 1, 2), SIConverter.Get<DateTime>("not a date", new DateTime(2020, 1, 2)));
         }
 
         [Fact]
