@@ -1,3 +1,5 @@
+using System.Collections.Concurrent;
+using System.Linq;
 using System.Threading;
 using JalviNo.CalteNo.Common.SmartMq;
 using Xunit;
@@ -15,10 +17,12 @@ namespace JalviNo.CalteNo.Common.Tests
         {
             public readonly ManualResetEventSlim Received = new ManualResetEventSlim();
             public object Data;
+            public readonly ConcurrentQueue<object> All = new ConcurrentQueue<object>();
 
             public void Handle(MqEventArgs o)
             {
                 Data = o.Data;
+                All.Enqueue(o.Data);
                 Received.Set();
             }
         }
@@ -40,6 +44,25 @@ namespace JalviNo.CalteNo.Common.Tests
 
             Assert.True(handler.Received.Wait(15000));
             Assert.Same(job, handler.Data);
+        }
+
+        [Fact]
+        public void Messages_published_in_sequence_reach_the_consumer_in_publish_order()
+        {
+            var handler = new Handler();
+            var consumer = new ConsumeClient();
+            consumer.QueueBind<int>();
+            consumer.SetMessageHandler(handler);
+            Assert.True(consumer.BasicConsume());
+
+            var producer = new ProductClient();
+            for (int i = 1; i <= 8; i++)
+            {
+                producer.Public<int>(i);
+            }
+
+            Assert.True(SpinWait.SpinUntil(() => handler.All.Count == 8, 30000));
+            Assert.Equal(Enumerable.Range(1, 8).Cast<object>(), handler.All.ToArray());
         }
     }
 }

@@ -40,6 +40,11 @@ namespace JalviNo.CalteNo.Common.SmartMq
         /// 写队列
         /// </summary>
         private SortedList writeData = new SortedList();
+
+        /// <summary>
+        /// 发布序号, 两个队列按它排序, 即按发布顺序推送
+        /// </summary>
+        private long publicNo;
         
         /// <summary>
         /// 防止仍存在读操作
@@ -111,7 +116,7 @@ namespace JalviNo.CalteNo.Common.SmartMq
                     return;
                 }
                 ProductData productData = new ProductData(quenekey, o);
-                this.writeData.Add(System.Guid.NewGuid().ToString("N"), productData);
+                this.writeData.Add(++publicNo, productData);
             }
         }
 
