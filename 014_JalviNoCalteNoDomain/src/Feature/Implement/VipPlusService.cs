@@ -270,10 +270,7 @@ GETDATE(), @oper_id, @sale_man, @oper_id, @memo, NULL, '0', '1',@checkdata)");
                                     { //入会较晚，入会时时间已过 1年
                                         if (DateTime.DaysInMonth(DateTime.Today.Year + 1, birthday.Value.Month) < birthday.Value.Day)
                                         {
-                                            // daysOfMonth was computed for this year, so this
-                                            // clamp uses this year's month length while building
-                                            // next year's date.
-                                            beginDate = new DateTime(DateTime.Today.Year + 1, beginDate.Value.Month, daysOfMonth);
+                                            beginDate = new DateTime(DateTime.Today.Year + 1, beginDate.Value.Month, DateTime.DaysInMonth(DateTime.Today.Year + 1, birthday.Value.Month));
                                         }
                                         else
                                         {
