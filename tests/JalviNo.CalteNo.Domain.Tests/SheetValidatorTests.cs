@@ -124,5 +124,30 @@ namespace JalviNo.CalteNo.Domain.Tests
                 Assert.Equal("商品[MM71]批次[B71],库存不足！", err);
             });
         }
+
+        [Fact]
+        public void MilkDeliveryRowWhosePlanIsGoneIsReported()
+        {
+            _site.Run(() =>
+            {
+                using (var rep = new EvmetorRepository())
+                {
+                    rep.Database.ExecuteSqlCommand("CREATE TABLE t_rm_vip_reserve_milk_plan (id int NOT NULL PRIMARY KEY, card_id varchar(20) NULL, item_no varchar(20) NULL, branch_no varchar(20) NULL, unit_price numeric(16, 4) NOT NULL, plan_state int NOT NULL, delivery_type int NOT NULL, item_quantity int NOT NULL, delivery_once_quantity int NOT NULL, interval_days int NOT NULL, continuity_delivery_days int NOT NULL, begin_date datetime NOT NULL, end_date datetime NOT NULL)");
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_rm_vip_reserve_milk_plan VALUES (90, 'V090', 'MILK', '000091', 5, 0, 1, 30, 1, 0, 1, '2026-06-01', '2026-06-30')");
+                }
+                // plan 91 was deleted; the date check and the state check both name it
+                var rows = new List<t_wm_sheet_detail_extension>
+                {
+                    new t_wm_sheet_detail_extension { vip_card_id = "V090", plan_id = 90 },
+                    new t_wm_sheet_detail_extension { vip_card_id = "V091", plan_id = 91 },
+                };
+                string err = "";
+                Assert.True(new MMValidator().ValidateMilkPlanDate(new t_wm_sheet_master { sheet_no = "MM0091", valid_date = new System.DateTime(2026, 6, 2) }, rows, ref err, null));
+                Assert.Equal("会员[V091]的订奶单[91]不存在！", err);
+                err = "";
+                Assert.True(new MMValidator().ValidateMilkPlanFlag(rows, ref err, null));
+                Assert.Equal("会员[V091]的订奶单[91]不存在！", err);
+            });
+        }
     }
 }

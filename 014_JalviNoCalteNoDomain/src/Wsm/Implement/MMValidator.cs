@@ -140,13 +140,18 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
         public bool ValidateMilkPlanFlag(IList<t_wm_sheet_detail_extension> details, ref string err, FocusHelper focus)
         {
             // Returns true when an error was found, the reverse of the other validators; a plan id
-            // with no plan row makes detail null and the state read throws.
+            // with no plan row is reported as such.
             var plan_id = -100;
             var detailsList = details.Select(d => d).ToList();
             foreach (var item in detailsList)
             {
                 plan_id = item.plan_id;
                 var detail = _rep.t_rm_vip_reserve_milk_plan.SingleOrDefault(u => u.id == plan_id);
+                if (detail == null)
+                {
+                    err = string.Format("会员[{0}]的订奶单[{1}]不存在！", item.vip_card_id, plan_id);
+                    return true;
+                }
                 if (((int)detail.plan_state) != 0)
                 {
                     // Any state other than 0 blocks; 1 is reported as paused and every other value
@@ -176,6 +181,11 @@ namespace JalviNo.CalteNo.Domain.Wsm.Implement
                 DateTime endTime;
                 plan_id = item.plan_id;
                 var detail = _rep.t_rm_vip_reserve_milk_plan.SingleOrDefault(u => u.id == plan_id);
+                if (detail == null)
+                {
+                    err = string.Format("会员[{0}]的订奶单[{1}]不存在！", item.vip_card_id, plan_id);
+                    return true;
+                }
                 beginTime = detail.begin_date;
                 endTime = detail.end_date;
 
