@@ -149,5 +149,27 @@ namespace JalviNo.CalteNo.Domain.Tests
                 Assert.Equal("会员[V091]的订奶单[91]不存在！", err);
             });
         }
+
+        [Fact]
+        public void MilkDeliveryForTheSameMemberAndDayIsFoundWhateverTheTimeOfDay()
+        {
+            _site.Run(() =>
+            {
+                using (var rep = new EvmetorRepository())
+                {
+                    rep.Database.ExecuteSqlCommand("CREATE TABLE t_wm_sheet_detail_extension (flow_id numeric(16, 0) NOT NULL PRIMARY KEY, vip_card_id varchar(20) NULL, vip_name varchar(40) NULL, vip_address varchar(200) NULL, delivery_time_name varchar(20) NULL, delivery_time int NOT NULL, area_id varchar(20) NULL, area_name varchar(40) NULL, plan_id int NOT NULL, is_paid bit NOT NULL)");
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_wm_sheet_master (sheet_no, trans_no, branch_no, order_man, approve_flag, valid_date) VALUES ('MM0089', 'MM', '000089', '089', '0', '2026-06-01 10:30:00')");
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_wm_sheet_detail (sheet_no, item_no, real_qty) VALUES ('MM0089', 'MILK', 1)");
+                    rep.Database.ExecuteSqlCommand("INSERT INTO t_wm_sheet_detail_extension (flow_id, vip_card_id, vip_name, delivery_time_name, delivery_time, area_id, area_name, plan_id, is_paid) SELECT flow_id, 'V089', '张三', '上午', 1, 'A89', '东区', 89, 0 FROM t_wm_sheet_detail WHERE sheet_no = 'MM0089'");
+                }
+                // a second sheet for the same staff, branch, day, area, member and delivery time, entered at 10:30
+                var master = new t_wm_sheet_master { sheet_no = "MM0090", branch_no = "000089", order_man = "089", valid_date = new System.DateTime(2026, 6, 1, 10, 30, 0) };
+                var rows = new List<t_wm_sheet_detail_extension> { new t_wm_sheet_detail_extension { vip_card_id = "V089", delivery_time_name = "上午", area_id = "A89" } };
+                string err = "";
+                Assert.True(new MMValidator().ValidateMMSave(master, rows, ref err, null));
+                Assert.StartsWith("[张三]在[", err);
+                Assert.EndsWith("的[上午]已有未审核派送单，请先审核!", err);
+            });
+        }
     }
 }

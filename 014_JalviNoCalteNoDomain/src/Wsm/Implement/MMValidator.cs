@@ -234,7 +234,7 @@ INNER JOIN  t_wm_sheet_detail_extension  e ON e.flow_id=t.flow_id
   AND e.delivery_time_name=@delivery_time_name ";
                  List<C2> list =_rep.Database.SqlQuery<C2>(sql,
                        new SqlParameter("@order_man", orderMan),
-                        new SqlParameter("@valid_date", date),
+                        new SqlParameter("@valid_date", date.ToString("yyyy-MM-dd")),
                         new SqlParameter("@branch_no", branchNo),
                         new SqlParameter("@area_id", areaId),
                         new SqlParameter("@vip_card_id", vipCardId),
