@@ -719,12 +719,11 @@ public class BasePage : System.Web.UI.Page
             }
         }
     }
-    static DataGrantEntity _DataGrantEntity = null;
     public static DataGrantEntity CurDataGrant
     {
         get
         {
-            _DataGrantEntity = new DataGrantEntity();
+            DataGrantEntity _DataGrantEntity = new DataGrantEntity();
             _DataGrantEntity.ItemDataGrantType = GVar.DataGrantType == "0" ? DataGrantType.ItemClsDataGrant : GVar.DataGrantType == "1" ? DataGrantType.ItemBrandDataGrant : DataGrantType.None;
             _DataGrantEntity.ItemClsDataGrant = GVar.ItemClsDataGrant;
             _DataGrantEntity.ItemBrandDataGrant = GVar.ItemBrandDataGrant;
