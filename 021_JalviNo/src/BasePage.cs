@@ -1135,7 +1135,8 @@ public class BasePage : System.Web.UI.Page
                 }
             }
         }
-        return sb.ToString();
+        // a row left out at the end leaves the join (AND/OR) of the row before it, which ends no condition
+        return System.Text.RegularExpressions.Regex.Replace(sb.ToString(), @"\s(?i:AND|OR)\s*$", " ");
     }
 
     /// <summary>

@@ -561,6 +561,22 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// A report's filter whose last row is left out (no value) ends with the row before it, without that row's join
+        /// (OR here), which would end the query's condition.
+        /// </summary>
+        [Fact]
+        public void CreateFiltrateWhere_drops_the_join_before_a_last_row_left_out()
+        {
+            _site.Run(() =>
+            {
+                string json = "[{Text:'vip_name',Expression:'含有',Value:'Li',Format:'1',Condition:'OR'},{Text:'card_no',Expression:'=',Value:'',Format:'1'}]";
+                string where = (string)typeof(BasePage).GetMethod("CreateFiltrateWhere", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(new BasePage(), new object[] { json });
+                Assert.Equal(" vip_name like '%Li%' ", where);
+            });
+        }
+
+        /// <summary>
         /// BasePage.GVar rebuilds the login from the SessionVar cookie while the TimeOut cookie (the login time)
         /// is within the appSetting TimeOut (30 minutes), and answers no login after that (70 minutes on: the whole span counts, not its minutes part).
         /// </summary>
