@@ -239,8 +239,8 @@
                 string fileLine;
                 while ((fileLine = file.ReadLine()) != null)
                 {
-                    // Tab wins over comma, comma over space. A line with none of these is dropped,
-                    // but myRow keeps the previous line's fields for the length check.
+                    // Tab wins over comma, comma over space. A line with none of these is a bare
+                    // item number; an empty line is dropped.
                     if (fileLine.Contains('\t'))  //若包含字符串"\t",证明该行为整行数据
                     {
                         myRow = fileLine.Split('\t');
@@ -254,6 +254,11 @@
                     else if (fileLine.Contains(' '))
                     {
                         myRow = fileLine.Split(' ');
+                        alRows.Add(myRow);
+                    }
+                    else if (fileLine != "")
+                    {
+                        myRow = new string[] { fileLine };
                         alRows.Add(myRow);
                     }
                     // More than three fields on any line means this is a full detail file and not
@@ -391,10 +396,9 @@
                         }
                         else if (SheetModel.TransNO.Trim().Equals("DY"))
                         {
-                            // Needs a second column with the quantity; a line with only an item
-                            // number throws IndexOutOfRange here. A non-number counts as 0, which
-                            // passes any nonzero ratio.
-                            int itemCount = SIString.TryInt(((string[])alRows[i])[1], 0);
+                            // The quantity is the second column; a line with only an item number,
+                            // like a non-number, counts as 0, which passes any nonzero ratio.
+                            int itemCount = SIString.TryInt(((string[])alRows[i]).ElementAtOrDefault(1), 0);
                             int packageR;
                             if (!CheckPackageRatio(_itemno, itemCount, out packageR))
                             {
