@@ -1615,8 +1615,12 @@ public partial class ProCode_SheetDetailPage : System.Web.UI.MasterPage
     {
         if (CurSheetState == EVMETOR.Common.SheetState.Saving)
         {
-            _commSheetBll.DeleteSheet(SheetModel);
+            bool deleted = _commSheetBll.DeleteSheet(SheetModel);
             retMsg = _commSheetBll.AlterMessage;
+            if (!deleted)
+            {
+                return false;
+            }
         }
         else
         {

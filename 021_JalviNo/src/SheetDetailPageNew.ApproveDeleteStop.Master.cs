@@ -756,8 +756,12 @@ public partial class ProCode_SheetDetailPageNew : System.Web.UI.MasterPage
         // on success.
         if (this.CurSheetState == SheetState.NEW)
         {
-            _commSheetBll.DeleteSheet(this.SheetModel);
+            bool deleted = _commSheetBll.DeleteSheet(this.SheetModel);
             retMsg = _commSheetBll.AlterMessage;
+            if (!deleted)
+            {
+                return false;
+            }
         }
         else
         {

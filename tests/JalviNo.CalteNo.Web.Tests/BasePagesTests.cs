@@ -506,6 +506,26 @@ namespace JalviNo.CalteNo.Web.Tests
         }
 
         /// <summary>
+        /// The sheet master's 删除 (ProCode/SheetDetailPage.master, under FLSheet) on a draft approved meanwhile in another
+        /// window: the sheet refuses the delete, and the page shows why and stays on the sheet, not opening a new one.
+        /// </summary>
+        [Fact]
+        public void SheetDetailPage_delete_refused_by_the_sheet_stays_on_it()
+        {
+            const string page = "ProCode/Fim/FLSheet.aspx";
+            const string query = "menuId=F1&SHEET_NO=FL31040001&general=";
+            _site.Sql("INSERT INTO t_fm_recpay_fl_master (sheet_no, trans_no, branch_no, begin_date, end_date, approve_flag, order_status, oper_id, oper_date) "
+                + "VALUES ('FL31040001', 'FL', '0001', '2031-04-01', '2031-04-10', '0', '0', '1001', '2031-04-01')");
+            string opened = _site.Get(page, query);
+            _site.Sql("UPDATE t_fm_recpay_fl_master SET approve_flag = '1' WHERE sheet_no = 'FL31040001'");
+
+            string deleted = _site.PostBackFrom(opened, page, query, "__EVENTTARGET=ctl00_btnSet", "__EVENTARGUMENT=DeleteSheet");
+            Assert.Contains("alert('单据已审核，不能删除!')", deleted);
+            Assert.DoesNotContain("GoToNewSheet('", deleted);
+            Assert.Equal(1, Convert.ToInt32(_site.Scalar("SELECT COUNT(*) FROM t_fm_recpay_fl_master WHERE sheet_no = 'FL31040001'")));
+        }
+
+        /// <summary>
         /// A report's print (ProCode/RptPage.master's print button, here under the member report RptVipInfoQuery) hands
         /// the queried rows to the report page (RdlcDoc/ReportShow, on the report templates of RdlcDoc), which shows them
         /// with the report's title.
