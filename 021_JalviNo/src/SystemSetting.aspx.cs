@@ -201,8 +201,7 @@ public partial class ProCode_Adm_SystemSetting : BasePage
     {
         #region Show
         // Any exception here stops all controls after the failing one from being filled, and only
-        // a generic alert is shown. One unparsable value, for example a non-numeric itemselect
-        // width, can leave the rest of the form at its markup defaults.
+        // a generic alert is shown.
         try
         {
             //显示业态类型
@@ -432,8 +431,8 @@ public partial class ProCode_Adm_SystemSetting : BasePage
             string itemNoSetting = _settingConverter.GetSystemValue("itemselect_itemNo", "1");
             // The stored value is either 0 (column hidden), 1 (shown at the default width) or any
             // other number, which is used as the width. For example, "0" unchecks the box and
-            // fills in 110, "1" shows 110, and "150" shows 150. A non-numeric value throws here.
-            int itemNoSettingInt = Convert.ToInt32(itemNoSetting);
+            // fills in 110, "1" shows 110, and "150" shows 150. A non-numeric value reads as 1.
+            int itemNoSettingInt = SIString.TryInt(itemNoSetting, 1);
             string itemNoSettingDefault = "110";
             if (itemNoSettingInt == 0)
             {
@@ -448,7 +447,7 @@ public partial class ProCode_Adm_SystemSetting : BasePage
 
             // 显示商品选单窗口-备用码
             string itemSubNoSetting = _settingConverter.GetSystemValue("itemselect_itemSubNo", "1");
-            int itemSubNoSettingInt = Convert.ToInt32(itemSubNoSetting);
+            int itemSubNoSettingInt = SIString.TryInt(itemSubNoSetting, 1);
             string itemSubNoSettingDefault = "100";
             if (itemSubNoSettingInt == 0)
             {
@@ -463,7 +462,7 @@ public partial class ProCode_Adm_SystemSetting : BasePage
 
             // 显示商品选单窗口-品名
             string itemNameSetting = _settingConverter.GetSystemValue("itemselect_itemName", "1");
-            int itemNameSettingInt = Convert.ToInt32(itemNameSetting);
+            int itemNameSettingInt = SIString.TryInt(itemNameSetting, 1);
             string itemNameSettingDefault = "200";
             if (itemNameSettingInt == 0)
             {
@@ -478,7 +477,7 @@ public partial class ProCode_Adm_SystemSetting : BasePage
 
             // 显示商品选单窗口-尺码
             string itemSizeSetting = _settingConverter.GetSystemValue("itemselect_itemSize", "1");
-            int itemSizeSettingInt = Convert.ToInt32(itemSizeSetting);
+            int itemSizeSettingInt = SIString.TryInt(itemSizeSetting, 1);
             string itemSizeSettingDefault = "60";
             if (itemSizeSettingInt == 0)
             {

@@ -95,6 +95,27 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("value=\"rdoZfb1\" checked=\"checked\"", opened);
         }
 
+        /// <summary>
+        /// 系统参数: a non-numeric 商品编码 column width stored (the box takes any text) opens as the default width, and the
+        /// settings after it, the WeChat merchant number among them, are shown as stored.
+        /// </summary>
+        [Fact]
+        public void SystemSettingWithATextColumnWidthShowsTheSettingsAfterIt()
+        {
+            _site.Sql("DELETE FROM t_sys_system WHERE upper(sys_var_id) IN ('ITEMSELECT_ITEMNO', 'WZF_MCH_ID')");
+            _site.Sql("INSERT INTO t_sys_system (sys_var_id, sys_var_value) VALUES ('itemselect_itemNo', 'wide'), ('wzf_mch_id', '1230097')");
+            try
+            {
+                string opened = _site.Get("ProCode/Adm/SystemSetting.aspx", "menuId=E201");
+                Assert.Contains("value=\"1230097\" name=\"" + P + "txtWSHH\"", opened);
+                Assert.Contains("value=\"110\" name=\"" + P + "txtWidthItemNo\"", opened);
+            }
+            finally
+            {
+                _site.Sql("DELETE FROM t_sys_system WHERE upper(sys_var_id) IN ('ITEMSELECT_ITEMNO', 'WZF_MCH_ID')");
+            }
+        }
+
         /// <summary>配送设置's 还原默认 turns 调拨时只显示当前区域门店 (only_show_areabranch, the setting the page shows) off.</summary>
         [Fact]
         public void DeliverySettingResetTurnsTheAreaRuleOff()
