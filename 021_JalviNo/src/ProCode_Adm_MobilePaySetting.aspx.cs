@@ -206,7 +206,6 @@ public partial class ProCode_Adm_MobilePaySetting : BasePage
     protected void btnSave_Click(object sender, EventArgs e)
     {
         Save();
-        Alert("保存成功！", this.Page);
         //刷新            
         if (PubClass.GetSystemValue("alipay_version", "1.0") == "1.0")
         {

@@ -95,6 +95,25 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("value=\"rdoZfb1\" checked=\"checked\"", opened);
         }
 
+        /// <summary>支付设置: a save whose writing fails (the message table missing) answers 保存失败！ and no 保存成功！ after it.</summary>
+        [Fact]
+        public void MobilePaySettingFailedSaveIsNotAnsweredAsSaved()
+        {
+            _site.Sql("DROP TABLE t_sys_mailmsg_info");
+            try
+            {
+                string saved = _site.PostBack("ProCode/Adm/MobilePaySetting.aspx", "menuId=E220", P + "rdoZfb=rdoZfb1", P + "btnSave=btnSave");
+                Assert.Contains("保存失败！", saved);
+                Assert.DoesNotContain("保存成功！", saved);
+            }
+            finally
+            {
+                _site.Sql("CREATE TABLE t_sys_mailmsg_info (flow_id numeric(18, 0) IDENTITY(1,1) NOT NULL PRIMARY KEY, msg_branch varchar(6) NULL, "
+                    + "msg_oper varchar(6) NULL, msg_subject varchar(200) NULL, msg_detail varchar(4000) NULL, msg_from varchar(6) NULL, oper_id varchar(6) NULL, "
+                    + "oper_date datetime NULL, com_flag varchar(1) NULL)");
+            }
+        }
+
         /// <summary>
         /// 系统参数: a non-numeric 商品编码 column width stored (the box takes any text) opens as the default width, and the
         /// settings after it, the WeChat merchant number among them, are shown as stored.
