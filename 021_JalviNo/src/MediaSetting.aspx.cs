@@ -48,6 +48,8 @@ public partial class ProCode_Adm_MediaSetting : BasePage
             txtSheetScanSuccessFile.Text = string.Format("{0}{1}", baseUrl, "Content/media/sheet_scan_success.ogg");
             txtSheetScanErrorFile.Text = string.Format("{0}{1}", baseUrl, "Content/media/sheet_scan_error.ogg");
         }
+        ShowSheetScanTip("SHEET_SCAN_SUCCESS", txtSheetScanSuccessFile.Text);
+        ShowSheetScanTip("SHEET_SCAN_ERROR", txtSheetScanErrorFile.Text);
 
     }
 
@@ -231,7 +233,6 @@ public partial class ProCode_Adm_MediaSetting : BasePage
         return ".MP3".Equals(ext.ToUpper()) || ".OGG".Equals(ext.ToUpper());
     }
 
-    [AjaxMethod]
     public void ShowSheetScanTip(string uptype, string url)
     {
         string rootPath = GetRootPathByType("SHEET_SCAN_SUCCESS");

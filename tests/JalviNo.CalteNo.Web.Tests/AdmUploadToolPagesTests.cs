@@ -92,6 +92,15 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("还原成功！", Wait(() => Alert()));
         }
 
+        /// <summary>媒体设置 opens with each scan sound's tip, 系统默认 while no sound of its own was set.</summary>
+        [Fact]
+        public void MediaSettingShowsTheScanSoundTips()
+        {
+            SettingTab("btnMediaSetting");
+            Assert.Equal("系统默认", Field("lbSheetScanSuccessFile").Text);
+            Assert.Equal("系统默认", Field("lbSheetScanErrorFile").Text);
+        }
+
         /// <summary>商品打印设置: a ticked 厨房打印1 box is saved by 保存 and is ticked when the item is listed again.</summary>
         [Fact]
         public void TickedItemPrintBoxIsKept()
