@@ -152,6 +152,11 @@ public partial class ProCode_Adm_MobileAdm2 : BasePage
     {
         #region -----接口配置信息------
         //域名
+        if (txtWWW.Text.Trim().IndexOf("phoneweb2") < 0)
+        {
+            lblAppMessage.Text = "激活失败，原因：网址截取失败！";
+            return;
+        }
         string shopUrl = txtWWW.Text.Trim().Substring(0, txtWWW.Text.Trim().IndexOf("phoneweb2"));
         //HttpClient(.Net4.0版本)
         var client = new System.Net.Http.HttpClient()

@@ -108,6 +108,16 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal(165L, Wait(() => browser.ExecuteScript("var i = document.getElementById('imgMobile'); return i && i.complete ? i.naturalWidth : null;")));
         }
 
+        /// <summary>手机管理(新): 生成APP下载二维码 with an address outside phoneweb2 answers that the address cannot be cut.</summary>
+        [Fact]
+        public void MobileAdm2AppCodeOfAnAddressWithoutThePhonePagesIsRefused()
+        {
+            Open(root + "ProCode/Adm/MobileAdm2.aspx?menuId=A308");
+            browser.ExecuteScript("arguments[0].value = 'http://127.0.0.1/shop/';", Field("txtWWW"));
+            Reloads(() => Click(Field("btnApp")));
+            Assert.Equal("激活失败，原因：网址截取失败！", Field("lblAppMessage").Text);
+        }
+
         /// <summary>文件管理: a file uploaded with 上传 is listed, and 删除 removes the clicked one.</summary>
         [Fact]
         public void ChangeFilesDeletesTheClickedFile()
