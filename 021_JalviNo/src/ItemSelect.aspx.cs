@@ -1002,7 +1002,7 @@ public partial class CommonPage_ItemSelect : BasePage
                     {
                         if (!gvItemList.DtSource.Columns[i].ColumnName.Equals("item_color_json"))
                         {
-                            rowDate.Append(string.Format("{0}:'{1}',", gvItemList.DtSource.Columns[i].ColumnName, gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim()));
+                            rowDate.Append(string.Format("{0}:'{1}',", gvItemList.DtSource.Columns[i].ColumnName, System.Web.HttpUtility.JavaScriptStringEncode(gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim())));
                         }
                     }
                     if (rowDate.Length > 0)
@@ -1033,7 +1033,7 @@ public partial class CommonPage_ItemSelect : BasePage
                         {
                             if (!gvItemList.DtSource.Columns[i].ColumnName.Equals("item_color_json"))
                             {
-                                rowDate.Append(string.Format("{0}:'{1}',", gvItemList.DtSource.Columns[i].ColumnName, gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim()));
+                                rowDate.Append(string.Format("{0}:'{1}',", gvItemList.DtSource.Columns[i].ColumnName, System.Web.HttpUtility.JavaScriptStringEncode(gvItemList.DtSource.Rows[e.Row.RowIndex][i].ToString().Trim())));
                             }
                         }
                         if (rowDate.Length > 0)

@@ -36,6 +36,17 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Contains("getElementById('a\\u0027b')", Row("gvItemList", "690000000001").GetAttribute("onclick"));
         }
 
+        /// <summary>The picker that gives back the chosen row's data (returnRowData 1) gives a name with an apostrophe as it is.</summary>
+        [Fact]
+        public void PickerRowDataKeepsAnApostropheInTheName()
+        {
+            Sql("update t_bd_item_info set item_name = 'O''Brien矿泉水' where item_no = '690000000001'");
+            Open(root + "CommonPage/ItemSelect.aspx?mutilFlag=0&returnRowData=1");
+            browser.ExecuteScript("window.close = function (done) { done(); }; window.SetValue = function (rows) { window.picked = rows[0].item_name; };");
+            Click(Row("gvItemList", "690000000001"));
+            Assert.Equal("O'Brien矿泉水", Wait(() => (string)browser.ExecuteScript("return window.picked;")));
+        }
+
         /// <summary>
         /// The picker opened for a promotion (modeItem Promotion) leaves out the retired item 690000000003 (苹果); the picker
         /// opened next without that mode lists it.
