@@ -473,9 +473,9 @@ public partial class ProCode_Vip_JCPlanDetail : BasePage
             if (jc_server_no_auto == "1")
             {//如果是自动生成编号
                 string server_no = GetJCServerNo(out jc_server_no);
-                // Six characters matches the default two-letter prefix plus four digits. A counter
-                // above 9999 gives seven characters and stops the save here.
-                if (string.IsNullOrEmpty(server_no) || server_no.Length != 6)
+                // The number is the prefix (jc_server_no_pre) plus four digits. A counter above 9999
+                // gives one character more and stops the save here.
+                if (string.IsNullOrEmpty(server_no) || server_no.Length != PubClass.GetSystemValue("jc_server_no_pre", "JC").Length + 4)
                 {
                     Alert("计次方案编号自动生成异常！", Page);
                     return;

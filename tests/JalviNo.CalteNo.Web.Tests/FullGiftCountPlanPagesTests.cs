@@ -154,5 +154,36 @@ namespace JalviNo.CalteNo.Web.Tests
             Assert.Equal("1", Sql("select count(*) from t_rm_vip_storedinfo_item where server_no = 'JC06' and item_kind = 0"));
             AssertNoScriptError();
         }
+
+        /// <summary>
+        /// 计次方案 numbered automatically (jc_server_no_auto) with a three-letter prefix (jc_server_no_pre JCX) saves a new plan
+        /// as JCX0001.
+        /// </summary>
+        [Fact]
+        public void AutoNumberedPlanWithAThreeLetterPrefixSaves()
+        {
+            Sql("insert into t_sys_system (sys_var_id, sys_var_name, sys_var_value) values ('jc_server_no_auto', 'jc_server_no_auto', '1')");
+            Sql("insert into t_sys_system (sys_var_id, sys_var_name, sys_var_value) values ('jc_server_no_pre', 'jc_server_no_pre', 'JCX')");
+            try
+            {
+                Open(root + "ProCode/Vip/JCPlan.aspx?menuId=6304");
+                Reloads(() => Click(Wait(() => Field("TVItemType").FindElements(By.TagName("a")).FirstOrDefault(a => a.Text == "[01]洗护计次"))));
+                Click(Field("btnInsert"));
+                IntoLayer();
+                Type("txtplan_name", "洗护五次");
+                Type("comsum_amt", "100");
+                Type("cost_amt", "0");
+                Type("single_cost_amt", "0");
+                Type("txtcomsum_count", "5");
+                Type("ddlValidDays", "90");
+                Assert.Equal("保存成功！", Press("btnInsert"));
+                Assert.Equal("洗护五次", Sql("select server_name from t_rm_vip_storedinfo where server_no = 'JCX0001'"));
+            }
+            finally
+            {
+                browser.SwitchTo().DefaultContent();
+                Sql("delete from t_sys_system where sys_var_id in ('jc_server_no_auto', 'jc_server_no_pre', 'jc_server_no')");
+            }
+        }
     }
 }
