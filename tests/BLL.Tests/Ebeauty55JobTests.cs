@@ -85,5 +85,19 @@ namespace BLL.Tests
             Assert.Equal("到期壬，您的PLUS会员即将到期[门店]", db.Sms.TextTo("13955000032"));
             Assert.Equal("1", SendFlag("B55PS"));
         }
+
+        [Fact]
+        public void WaitingQueue_SendsTheQueuedSmsThroughTheSanSanDeJiuGateway()
+        {
+            db.Exec("insert into t_ms_mess_flow (mobile, mess, region, memo, oper_date) values ('13955000033', '您预约的护理已到时间', '0', '', getdate())");
+            ProductEbeauty55 shop = Shop();
+            // The gateway this queue sends to at the link_net_ref address.
+            shop.MessageAgentModel.messageSend = "三三得玖";
+            shop.MessageAgentModel.linkID = "001";
+
+            shop.SpecialInfo(null, null);
+
+            Assert.Equal("您预约的护理已到时间", db.Sms.TextTo("13955000033"));
+        }
     }
 }

@@ -79,5 +79,19 @@ namespace BLL.Tests
             Assert.Equal("1", db.Query("select send_flag from mess_t_vip_message where card_id='B5P01'").Rows[0][0]);
         }
 
+        [Fact]
+        public void WaitingQueue_SendsTheQueuedSmsThroughTheSanSanDeJiuGateway()
+        {
+            db.Exec("insert into t_ms_mess_flow (mobile, mess, region, memo, oper_date) values ('13855500105', '您预约的美容项目明天到期', '0', '', getdate())");
+            ProductEbeauty5 shop = Start("0");
+            // The gateway this queue sends to at the link_net_ref address.
+            shop.MessageAgentModel.messageSend = "三三得玖";
+            shop.MessageAgentModel.linkID = "001";
+
+            shop.SpecialInfo(null, null);
+
+            Assert.Equal("您预约的美容项目明天到期", db.Sms.TextTo("13855500105"));
+        }
+
     }
 }

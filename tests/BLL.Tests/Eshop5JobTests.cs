@@ -64,5 +64,19 @@ namespace BLL.Tests
 
             Assert.Equal("取五，您已取货2件[门店]", db.Sms.TextTo("13955000301"));
         }
+
+        [Fact]
+        public void WaitingQueue_SendsTheQueuedSmsThroughTheSanSanDeJiuGateway()
+        {
+            db.Exec("insert into t_ms_mess_flow (mobile, mess, region, memo, oper_date) values ('13955000401', '您订购的商品已到店', '0', '', getdate())");
+            ProductEshop5 shop = Start();
+            // The gateway this queue sends to at the link_net_ref address.
+            shop.MessageAgentModel.messageSend = "三三得玖";
+            shop.MessageAgentModel.linkID = "001";
+
+            shop.SpecialInfo(null, null);
+
+            Assert.Equal("您订购的商品已到店", db.Sms.TextTo("13955000401"));
+        }
     }
 }

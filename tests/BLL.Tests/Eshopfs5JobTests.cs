@@ -55,5 +55,19 @@ namespace BLL.Tests
             Assert.Equal("次一，您在服装一店办理的干洗套餐已充值[门店]", db.Sms.TextTo("13955500007"));
             Assert.Equal("1", db.Query("select send_flag from mess_t_vip_message where card_id='F5C1'").Rows[0][0]);
         }
+
+        [Fact]
+        public void WaitingQueue_SendsTheQueuedSmsThroughTheSanSanDeJiuGateway()
+        {
+            db.Exec("insert into t_ms_mess_flow (mobile, mess, region, memo, oper_date) values ('13955500008', '您送洗的衣物已可取回', '0', '', getdate())");
+            ProductEshopfs5 shop = Start();
+            // The gateway this queue sends to at the link_net_ref address.
+            shop.MessageAgentModel.messageSend = "三三得玖";
+            shop.MessageAgentModel.linkID = "001";
+
+            shop.SpecialInfo(null, null);
+
+            Assert.Equal("您送洗的衣物已可取回", db.Sms.TextTo("13955500008"));
+        }
     }
 }

@@ -131,5 +131,19 @@ namespace BLL.Tests
             Assert.Equal("积一，您的积分余额已满300分[门店]", db.Sms.TextTo("13900771701"));
             Assert.Equal("1", db.Query("select send_flag from mess_t_vip_message where card_id='KLI01'").Rows[0][0]);
         }
+
+        [Fact]
+        public void WaitingQueue_SendsTheQueuedSmsThroughTheSanSanDeJiuGateway()
+        {
+            db.Exec("insert into t_ms_mess_flow (mobile, mess, region, memo, oper_date) values ('13900771801', '您预约的洗澡服务已确认', '0', '', getdate())");
+            ProductEykl shop = db.Start(p => new ProductEykl(p), "CalteNo", "0");
+            // The gateway this queue sends to at the link_net_ref address.
+            shop.MessageAgentModel.messageSend = "三三得玖";
+            shop.MessageAgentModel.linkID = "001";
+
+            shop.SpecialInfo(null, null);
+
+            Assert.Equal("您预约的洗澡服务已确认", db.Sms.TextTo("13900771801"));
+        }
     }
 }

@@ -1116,9 +1116,17 @@ namespace BLL.ProductBLL
                         if (MessageAgentModel.messageSend.Equals("吉信通"))
                         {
                             // Each query value is URL-encoded as gb2312 before it is appended.
-                            // Only this gateway name gets a URL; any other gateway leaves it empty
-                            // and the request below fails into the per-row catch.
+                            // The three gateway names get a URL from linkRef; any other gateway
+                            // leaves it empty and the request below fails into the per-row catch.
                             SEND_URL = MessageAgentModel.linkRef + "id=" + HttpUtility.UrlEncode(MessageAgentModel.userId, Encoding.GetEncoding("gb2312")) + "&pwd=" + HttpUtility.UrlEncode(MessageAgentModel.userPwd, Encoding.GetEncoding("gb2312")) + "&to=" + HttpUtility.UrlEncode(phone, Encoding.GetEncoding("gb2312")) + "&content=" + HttpUtility.UrlEncode(flow, Encoding.GetEncoding("gb2312")) + "&time=&filter=" + System.DateTime.Now.ToString();
+                        }
+                        else if (MessageAgentModel.messageSend.Equals("三三得玖"))
+                        {
+                            SEND_URL = MessageAgentModel.linkRef + "username=" + MessageAgentModel.linkID + ":" + MessageAgentModel.userId + "&password=" + MessageAgentModel.userPwd + "&from=001&to=" + phone + "&content=" + HttpUtility.UrlEncode(flow, Encoding.GetEncoding("gb2312")) + "&presendTime=";
+                        }
+                        else if (MessageAgentModel.messageSend.Equals("快易通"))
+                        {
+                            SEND_URL = MessageAgentModel.linkRef + "sn=" + MessageAgentModel.userId + "&pwd=" + EncryptAndDecrypt.GetMd5(MessageAgentModel.userId + MessageAgentModel.userPwd) + "&mobile=" + phone + "&content=" + HttpUtility.UrlEncode(flow, Encoding.GetEncoding("gb2312")) + "&ext=&rrid=&stime=";
                         }
                         else
                         {

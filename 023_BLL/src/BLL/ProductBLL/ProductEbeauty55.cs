@@ -1081,10 +1081,18 @@ namespace BLL.ProductBLL
                         if (MessageAgentModel.messageSend.Equals("吉信通"))
                         {
                             // Every field is URL-encoded with GB2312 for this gateway, and the
-                            // current time is appended as the filter value. Every other gateway
-                            // gets an empty URL, so WebRequest.Create throws and the per-row catch
-                            // logs it.
+                            // current time is appended as the filter value. The three gateway
+                            // names get a URL from linkRef; any other gateway gets an empty URL,
+                            // so WebRequest.Create throws and the per-row catch logs it.
                             WebRequestUrl = MessageAgentModel.linkRef + "id=" + HttpUtility.UrlEncode(MessageAgentModel.userId, System.Text.Encoding.GetEncoding("gb2312")) + "&pwd=" + HttpUtility.UrlEncode(MessageAgentModel.userPwd, System.Text.Encoding.GetEncoding("gb2312")) + "&to=" + HttpUtility.UrlEncode(mobile, System.Text.Encoding.GetEncoding("gb2312")) + "&content=" + HttpUtility.UrlEncode(smg, System.Text.Encoding.GetEncoding("gb2312")) + "&time=&filter=" + DateTime.Now.ToString();
+                        }
+                        else if (MessageAgentModel.messageSend.Equals("三三得玖"))
+                        {
+                            WebRequestUrl = MessageAgentModel.linkRef + "username=" + MessageAgentModel.linkID + ":" + MessageAgentModel.userId + "&password=" + MessageAgentModel.userPwd + "&from=001&to=" + mobile + "&content=" + HttpUtility.UrlEncode(smg, System.Text.Encoding.GetEncoding("gb2312")) + "&presendTime=";
+                        }
+                        else if (MessageAgentModel.messageSend.Equals("快易通"))
+                        {
+                            WebRequestUrl = MessageAgentModel.linkRef + "sn=" + MessageAgentModel.userId + "&pwd=" + EncryptAndDecrypt.GetMd5(MessageAgentModel.userId + MessageAgentModel.userPwd) + "&mobile=" + mobile + "&content=" + HttpUtility.UrlEncode(smg, System.Text.Encoding.GetEncoding("gb2312")) + "&ext=&rrid=&stime=";
                         }
                         else
                         {

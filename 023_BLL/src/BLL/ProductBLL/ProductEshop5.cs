@@ -1435,13 +1435,23 @@ namespace BLL.ProductBLL
                         // The cast needs flow_id to come back boxed as decimal. Any other numeric
                         // type throws and ends the whole pass through the outer catch.
                         flow_id = (decimal)dr["flow_id"];
-                        // A request URL is built only for that gateway name, with every value
-                        // encoded as GB2312. For any other gateway the URL stays empty, so the
-                        // request fails and is logged for each row.
+                        // A request URL is built from linkRef for the three gateway names, with
+                        // the values encoded as GB2312. For any other gateway the URL stays
+                        // empty, so the request fails and is logged for each row.
                         if (MessageAgentModel.messageSend.Equals("吉信通"))
                         {
                             SMS_url = MessageAgentModel.linkRef + "id=" + HttpUtility.UrlEncode(MessageAgentModel.userId, Encoding.GetEncoding("gb2312")) + "&pwd=" + HttpUtility.UrlEncode(MessageAgentModel.userPwd, Encoding.GetEncoding("gb2312"))
                                 + "&to=" + HttpUtility.UrlEncode(mobile, Encoding.GetEncoding("gb2312")) + "&content=" + HttpUtility.UrlEncode(mess_connector, Encoding.GetEncoding("gb2312")) + "&time=&filter=" + DateTime.Now.ToString();
+                        }
+                        else if (MessageAgentModel.messageSend.Equals("三三得玖"))
+                        {
+                            SMS_url = MessageAgentModel.linkRef + "username=" + MessageAgentModel.linkID + ":" + MessageAgentModel.userId + "&password=" + MessageAgentModel.userPwd
+                                + "&from=001&to=" + mobile + "&content=" + HttpUtility.UrlEncode(mess_connector, Encoding.GetEncoding("gb2312")) + "&presendTime=";
+                        }
+                        else if (MessageAgentModel.messageSend.Equals("快易通"))
+                        {
+                            SMS_url = MessageAgentModel.linkRef + "sn=" + MessageAgentModel.userId + "&pwd=" + EncryptAndDecrypt.GetMd5(MessageAgentModel.userId + MessageAgentModel.userPwd)
+                                + "&mobile=" + mobile + "&content=" + HttpUtility.UrlEncode(mess_connector, Encoding.GetEncoding("gb2312")) + "&ext=&rrid=&stime=";
                         }
                         else
                         {

@@ -925,15 +925,32 @@ namespace BLL.ProductBLL
                             //吉信通处理
                             if (MessageAgentModel.messageSend.Equals("吉信通"))
                             {
-                                // The URL is built only for the one provider matched by
-                                // messageSend. Each value is URL-encoded in GB2312 for that
-                                // provider, and filter carries the current time.
+                                // Each value is URL-encoded in GB2312 for this provider, and
+                                // filter carries the current time.
                                 msgURL = MessageAgentModel.linkRef +
                                          "id=" + HttpUtility.UrlEncode(MessageAgentModel.userId, Encoding.GetEncoding("gb2312")) +
                                          "&pwd=" + HttpUtility.UrlEncode(MessageAgentModel.userPwd, Encoding.GetEncoding("gb2312")) +
                                          "&to=" + HttpUtility.UrlEncode(strMobile, Encoding.GetEncoding("gb2312")) +
                                          "&content=" + HttpUtility.UrlEncode(strMessage, Encoding.GetEncoding("gb2312")) +
                                          "&time=" + "&filter=" + System.DateTime.Now.ToString();
+                            }
+                            else if (MessageAgentModel.messageSend.Equals("三三得玖"))
+                            {
+                                msgURL = MessageAgentModel.linkRef +
+                                         "username=" + MessageAgentModel.linkID + ":" + MessageAgentModel.userId +
+                                         "&password=" + MessageAgentModel.userPwd +
+                                         "&from=001&to=" + strMobile +
+                                         "&content=" + HttpUtility.UrlEncode(strMessage, Encoding.GetEncoding("gb2312")) +
+                                         "&presendTime=";
+                            }
+                            else if (MessageAgentModel.messageSend.Equals("快易通"))
+                            {
+                                msgURL = MessageAgentModel.linkRef +
+                                         "sn=" + MessageAgentModel.userId +
+                                         "&pwd=" + EncryptAndDecrypt.GetMd5(MessageAgentModel.userId + MessageAgentModel.userPwd) +
+                                         "&mobile=" + strMobile +
+                                         "&content=" + HttpUtility.UrlEncode(strMessage, Encoding.GetEncoding("gb2312")) +
+                                         "&ext=&rrid=&stime=";
                             }
                             else
                             {
@@ -998,6 +1015,8 @@ namespace BLL.ProductBLL
                                 // The GB2312-encoded password in the URL is replaced with
                                 // asterisks before logging, so the log does not hold the
                                 // credential. With no password set, the URL is logged as is.
+                                // The 快易通 URL carries only an MD5 of account and password,
+                                // which is not replaced.
                                 string logURL = string.IsNullOrEmpty(MessageAgentModel.userPwd) ? msgURL
                                     : msgURL.Replace(HttpUtility.UrlEncode(MessageAgentModel.userPwd, Encoding.GetEncoding("gb2312")), "******");
                                 ErrorLog.WriteErrorLog("发送【待发送短信】给运营商时报错，短信地址【" + logURL + "】：" + ex.Message);

@@ -1325,9 +1325,9 @@ namespace BLL.ProductBLL
                         var phone = dr["mobile"].ToString();
                         var msg = dr["mess"].ToString();
                         var flowid = (Decimal)dr["flow_id"];
-                        // Only one provider value in messageSend builds a request URL. Every other
-                        // provider leaves url empty, and then the request below throws and the row
-                        // is logged and skipped.
+                        // The three provider values in messageSend build a request URL from
+                        // linkRef. Every other provider leaves url empty, and then the request
+                        // below throws and the row is logged and skipped.
                         if (MessageAgentModel.messageSend.Equals("吉信通"))
                         {
                             // Parameters are URL-encoded as gb2312, so the provider receives
@@ -1337,6 +1337,22 @@ namespace BLL.ProductBLL
                                     + "&to=" + System.Web.HttpUtility.UrlEncode(phone, Encoding.GetEncoding("gb2312"))
                                     + "&content=" + System.Web.HttpUtility.UrlEncode(msg, Encoding.GetEncoding("gb2312"))
                                     + "&time=&filter=" + DateTime.Now.ToString();
+                        }
+                        else if (MessageAgentModel.messageSend.Equals("三三得玖"))
+                        {
+                            url = MessageAgentModel.linkRef + "username=" + MessageAgentModel.linkID + ":" + MessageAgentModel.userId
+                                    + "&password=" + MessageAgentModel.userPwd
+                                    + "&from=001&to=" + phone
+                                    + "&content=" + System.Web.HttpUtility.UrlEncode(msg, Encoding.GetEncoding("gb2312"))
+                                    + "&presendTime=";
+                        }
+                        else if (MessageAgentModel.messageSend.Equals("快易通"))
+                        {
+                            url = MessageAgentModel.linkRef + "sn=" + MessageAgentModel.userId
+                                    + "&pwd=" + EncryptAndDecrypt.GetMd5(MessageAgentModel.userId + MessageAgentModel.userPwd)
+                                    + "&mobile=" + phone
+                                    + "&content=" + System.Web.HttpUtility.UrlEncode(msg, Encoding.GetEncoding("gb2312"))
+                                    + "&ext=&rrid=&stime=";
                         }
                         else
                             url = "";
