@@ -233,6 +233,7 @@ public partial class ProCode_Adm_MediaSetting : BasePage
         return ".MP3".Equals(ext.ToUpper()) || ".OGG".Equals(ext.ToUpper());
     }
 
+    [AjaxMethod]
     public void ShowSheetScanTip(string uptype, string url)
     {
         string rootPath = GetRootPathByType("SHEET_SCAN_SUCCESS");
